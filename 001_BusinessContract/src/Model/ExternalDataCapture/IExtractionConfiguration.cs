@@ -1,0 +1,14 @@
+using System;
+
+namespace Business.Contract.Model.ExternalDataCapture
+{
+    /// <summary>
+    /// Typed form of an extraction: what is extracted, with which settings, into which output.
+    /// </summary>
+    public interface IExtractionConfiguration<TExtractionType, TAttributes, TOutput> : IExtractionConfiguration where TExtractionType : Enum
+    {
+        TExtractionType ExtractionType { get; }
+        TAttributes Attributes { get; }
+        TOutput Output { get; }
+    }
+}

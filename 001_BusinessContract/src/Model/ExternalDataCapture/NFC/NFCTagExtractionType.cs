@@ -1,0 +1,11 @@
+namespace Business.Contract.Model.ExternalDataCapture.NFC
+{
+    public enum NFCTagExtractionType
+    {
+        Unknown,
+
+        Property,
+
+        Content
+    }
+}

@@ -1,0 +1,7 @@
+namespace Business.Contract.Model.ExternalDataCapture.QRCode
+{
+    public interface IQRCodeContentConfigurationAttributes : IQRCodeConfigurationAttributes
+    {
+        QRCodeContentExtractionMethod ContentExtractionMethod { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Business.Contract.Model.ExternalDataCapture.QRCode
+{
+    public enum QRCodeExtractionType
+    {
+        Unknown,
+
+        Content
+    }
+}

@@ -1,0 +1,7 @@
+namespace Business.Contract.Model.Form.Field
+{
+    public interface ITextFieldTemplateMetaData : IFormFieldTemplateMetaData
+    {
+        bool MultiLine { get; }
+    }
+}

@@ -1,0 +1,17 @@
+using Business.Contract.Model.User;
+using EntitySynchronizer.Contract.ContainableSynchronizer;
+using EntitySynchronizer.Contract.SynchronizationInfo;
+
+namespace Business.Contract.Model.Subscriber
+{
+    /// <summary>
+    /// A user who subscribes to an entity.
+    /// </summary>
+    public interface ISubscriber : IEntity, ISynchronizable, ICreatedByUserEntity, ICreatedByTeamEntity
+    {
+        /// <summary>
+        /// The subscribed user.
+        /// </summary>
+        IUser User { get; }
+    }
+}

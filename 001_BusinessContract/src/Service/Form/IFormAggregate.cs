@@ -1,0 +1,13 @@
+namespace Business.Contract.Service.Form
+{
+    /// <summary>
+    ///     Contains form information.
+    /// </summary>
+    public interface IFormAggregate : IAggregate<Model.Form.IForm>
+    {
+        /// <summary>
+        ///     The form.
+        /// </summary>
+        Model.Form.IForm Form { get; }
+    }
+}

@@ -1,0 +1,23 @@
+namespace ApplicationService.Contract.Application
+{
+    /// <summary>
+    /// The state of the application.
+    /// </summary>
+    public enum ApplicationState
+    {
+        /// <summary>
+        /// Unknown state.
+        /// </summary>
+        Unknown,
+
+        /// <summary>
+        /// The application is in foreground.
+        /// </summary>
+        Foreground,
+
+        /// <summary>
+        /// The application is in background.
+        /// </summary>
+        Background
+    }
+}

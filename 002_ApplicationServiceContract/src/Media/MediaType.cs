@@ -1,0 +1,9 @@
+namespace ApplicationService.Contract.Media
+{
+    public enum MediaType
+    {
+        Photo = 0,
+
+        Video = 1
+    }
+}

@@ -1,0 +1,14 @@
+namespace ApplicationService.Contract.Navigation
+{
+    /// <summary>
+    /// Zero is Unknown, so an unset action is never read as a push or pop.
+    /// </summary>
+    public enum NavigationAction
+    {
+        Unknown = 0,
+
+        ViewModelPushed = 1,
+
+        ViewModelPopped = 2
+    }
+}

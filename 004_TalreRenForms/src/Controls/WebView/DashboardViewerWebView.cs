@@ -1,0 +1,14 @@
+using TalreRen.Forms.Controls.PinchAndPan;
+
+namespace TalreRen.Forms.Controls.WebView
+{
+    /// <summary>
+    /// Exposes the dashboard viewer delegate through the inherited binding.
+    /// </summary>
+    public class DashboardViewerWebView : BaseWebView<Presentation.UI.Generic.Contract.DashboardViewer.IDashboardViewerWebViewDelegate>
+    {
+        public DashboardViewerWebView()
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace TalreRen.Forms.View.Dialog {
+    [XamlFilePath ( "View/Dialog/DialogProgressPopupPage.xaml" )]
+    public partial class DialogProgressPopupPage {
+        /// <summary>
+        /// Base class, view model type and bindings all come from the XAML partial.
+        /// </summary>
+        public DialogProgressPopupPage ( ) {
+            // Must run first; bindings and content controls exist only after this call.
+            InitializeComponent ();
+        }
+    }
+}

@@ -1,0 +1,78 @@
+using Presentation.ViewModel.FormViewer.Control.InlineEditor;
+using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
+using Rg.Plugins.Popup.Services;
+using Splat;
+using TalreRen.Forms.View.Base;
+using TalreRen.Toolkit.XF.Controls.Field;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
+{
+    /// <summary>
+    /// View for a <see cref="InlineEditorFormViewerControlViewModel" />
+    /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class InlineEditorFormViewerControlContentView : BaseContentView<InlineEditorFormViewerControlViewModel>, IFormViewerControlView
+    {
+        private const string FieldContentViewStyleKey = "FieldContentView";
+
+        /// <summary>
+        /// Template showing a read-only text field on a single line.
+        /// </summary>
+        private DataTemplate CreateReadOnlyTextFieldDataTemplate()
+        {
+            // The factory runs once per item, so each item gets its own editor and card.
+            return new DataTemplate(() => CreateReadOnlyFieldContentView(new SingleLineTextBasedFieldEditorContentView()));
+        }
+
+        /// <summary>
+        /// Template showing a read-only text field over several lines.
+        /// </summary>
+        private DataTemplate CreateReadOnlyNotesFieldDataTemplate()
+        {
+            return new DataTemplate(() => CreateReadOnlyFieldContentView(new MultiLineTextBasedFieldEditorContentView()));
+        }
+
+        /// <summary>
+        /// Wraps the editor in a card styled by FieldContentViewStyleKey; the bindings resolve
+        /// against the BindingContext inherited from the card.
+        /// </summary>
+        private View CreateReadOnlyFieldContentView(View fieldEditor)
+        {
+            var fieldContentView = new BaseContentView<FormViewerInlineReadOnlyTextFieldViewModel>();
+            fieldContentView.Style = FindStyle(FieldContentViewStyleKey);
+
+            fieldEditor.SetBinding(BaseTextBasedFieldEditorContentView.ReadOnlyTextProperty, new Binding(nameof(FormViewerInlineReadOnlyTextFieldViewModel.Text)));
+            // Both flags are set so the field shows its text as read-only and also ignores input.
+            fieldEditor.SetValue(BaseTextBasedFieldEditorContentView.IsReadOnlyProperty, true);
+            fieldEditor.SetValue(VisualElement.IsEnabledProperty, false);
+            fieldEditor.SetBinding(BaseTextBasedFieldEditorContentView.FieldLabelProperty, new Binding(nameof(FormViewerInlineReadOnlyTextFieldViewModel.FieldLabel)));
+            fieldEditor.SetBinding(BaseTextBasedFieldEditorContentView.IsMandatoryProperty, new Binding(nameof(FormViewerInlineReadOnlyTextFieldViewModel.IsMandatory)));
+
+            fieldContentView.Content = fieldEditor;
+            return fieldContentView;
+        }
+
+        private Style FindStyle(string key)
+        {
+            // Looks in this view's own resources first, so a local style with the same key
+            // overrides the application-wide one.
+            if (Resources != null && Resources.TryGetValue(key, out object localValue))
+            {
+                // A resource under this key that is not a Style yields null rather than falling
+                // through to the application lookup.
+                return localValue as Style;
+            }
+
+            // Falls back to the application resources; Application.Current can be null outside a
+            // running app, hence the null check.
+            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out object applicationValue))
+            {
+                return applicationValue as Style;
+            }
+
+            return null;
+        }
+    }
+}

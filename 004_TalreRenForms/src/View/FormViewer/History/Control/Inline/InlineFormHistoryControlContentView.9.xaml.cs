@@ -1,0 +1,13 @@
+using System.Reactive.Disposables;
+using Presentation.ViewModel.FormViewer.History.Control.Inline;
+using TalreRen.Forms.View.Base;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace TalreRen.Forms.View.FormViewer.History.Control.Inline
+{
+    [XamlFilePath("View/FormViewer/History/Control/Inline/InlineFormHistoryControlContentView.xaml")]
+    public partial class InlineFormHistoryControlContentView : BaseContentView<InlineFormHistoryControlViewModel>, IFormHistoryControlView
+    {
+    }
+}

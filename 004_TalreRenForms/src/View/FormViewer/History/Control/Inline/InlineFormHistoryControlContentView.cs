@@ -1,0 +1,17 @@
+namespace TalreRen.Forms.View.FormViewer.History.Control.Inline
+{
+    using Common.Contract.Logger;
+    using Presentation.ViewModel.Common;
+    using Presentation.ViewModel.FormViewer.History.Control.Inline;
+    using ReactiveUI;
+    using TalreRen.Forms.View.Base;
+    using Xamarin.CommunityToolkit.Extensions;
+    using Xamarin.Forms;
+    using Xamarin.Forms.Xaml;
+
+    [XamlFilePath("View/FormViewer/History/Control/Inline/InlineFormHistoryControlContentView.xaml")]
+    public partial class InlineFormHistoryControlContentView : BaseContentView<InlineFormHistoryControlViewModel>,
+        IFormHistoryControlView
+    {
+    }
+}

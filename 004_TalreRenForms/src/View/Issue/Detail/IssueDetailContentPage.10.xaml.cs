@@ -1,0 +1,44 @@
+using System.Reactive.Subjects;
+using System.Reactive.Linq;
+using System.Reactive.Disposables;
+using Autofac;
+using Xamarin.CommunityToolkit.UI.Views;
+using Xamarin.CommunityToolkit.UI.Views.Options;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.Forms.PlatformConfiguration;
+using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
+using TalreRen.Forms.View.Base;
+using TalreRen.Forms.View.Template;
+using TalreRen.Forms.View.Template.IssueOccurrence;
+using TalreRen.Forms.View.Template.Canvas;
+using TalreRen.Forms.View.Template.IssueSummary;
+using TalreRen.Forms.View.Report;
+using TalreRen.Toolkit.XF.View.Converter;
+using Business.Contract.Interface.Factory.Issue;
+using Business.Contract.Interface.Context;
+using Presentation.ViewModel.Issue.Detail;
+using Presentation.UI.Generic.Contract.State;
+using Common.IoC.Contract.Name;
+using Common.IoC.Contract.Resolution;
+using Common.Reactive.Contract.State;
+
+namespace TalreRen.Forms.View.Issue.Detail
+{
+	[XamlFilePath("View/Issue/Detail/IssueDetailContentPage.xaml")]
+	public partial class IssueDetailContentPage : BaseWithBannerContentPage<IssueDetailViewModel>
+	{
+		private sealed partial class TemplateSelection
+		{
+			/// <summary>
+			/// Pairs the given template with true, so every template passed through this helper
+			/// comes out marked active. The template reference is returned unchanged, and a null
+			/// template is passed through as (null, true) without any check.
+			/// </summary>
+			private static (ControlTemplate, bool) SelectTemplate(ControlTemplate template)
+			{
+				return (template, true);
+			}
+		}
+	}
+}

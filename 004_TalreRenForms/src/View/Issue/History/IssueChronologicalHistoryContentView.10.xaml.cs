@@ -1,0 +1,81 @@
+using Presentation.ViewModel;
+using Presentation.ViewModel.Issue.History;
+using TalreRen.Forms.View.Base;
+using TalreRen.Toolkit.XF.Controls;
+using TalreRen.Toolkit.XF.Converters;
+using TalreRen.Toolkit.XF.Core;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.CommunityToolkit.Extensions;
+
+namespace TalreRen.Forms.View.Issue.History
+{
+	[XamlFilePath("View/Issue/History/IssueChronologicalHistoryContentView.xaml")]
+	public partial class IssueChronologicalHistoryContentView : BaseContentView<IssueChronologicalHistoryViewModel>
+	{
+		public IssueChronologicalHistoryContentView ()
+		{
+			InitializeComponent ();
+            CollectionView.SizeChanged += (s, e) =>
+            {
+                var collectionView = s as CollectionView;
+                // Measuring at the current width and height and copying the requested height back
+                // makes the list as tall as its content, so its parent sets its size rather than
+                // an internal scroll.
+                var size = collectionView.Measure(collectionView.Width, collectionView.Height);
+                collectionView.HeightRequest = size.Request.Height;
+            };
+        }
+
+		/// <summary>
+		/// Each entry is one tappable stack whose label and thumbnail bind to the change's own view
+		/// model, so a tap runs that change's ActionCommand.
+		/// </summary>
+		private View CreateResourceValueFieldChangeView()
+		{
+			var layout = new StackLayout();
+
+			var tapGestureRecognizer = new TapGestureRecognizer();
+			tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, nameof(IFieldChangeViewModel.ActionCommand));
+			layout.GestureRecognizers.Add(tapGestureRecognizer);
+
+			var label = new Label
+			{
+				FontAttributes = FontAttributes.Bold,
+				VerticalOptions = LayoutOptions.Center,
+				LineBreakMode = LineBreakMode.WordWrap,
+				MaxLines = (int)FindResource("LabelUnlimitedLineCount")
+			};
+			label.SetBinding(Label.TextProperty, nameof(IFieldChangeViewModel.FieldTemplateProperty));
+			layout.Children.Add(label);
+
+			var thumbnail = new ThumbnailImage
+			{
+				HeightRequest = (double)FindResource("FieldImageHeight")
+			};
+			thumbnail.SetBinding(ThumbnailImage.ImageSourceProperty, "Resource.AsyncResourceLoader", converter: new StreamProviderToImageSourceConverter());
+			layout.Children.Add(thumbnail);
+
+			return layout;
+		}
+
+		/// <summary>
+		/// Keys defined on this view shadow application-wide resources; returns null when neither
+		/// defines the key.
+		/// </summary>
+		private object FindResource(string key)
+		{
+			if (Resources != null && Resources.TryGetValue(key, out var value))
+			{
+				return value;
+			}
+
+			if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
+			{
+				return value;
+			}
+
+			return null;
+		}
+	}
+}

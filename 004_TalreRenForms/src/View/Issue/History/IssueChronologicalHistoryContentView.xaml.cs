@@ -1,0 +1,19 @@
+using Xamarin.Forms.Xaml;
+using Presentation.ViewModel.Issue.History;
+using TalreRen.Forms.View.Base;
+
+namespace TalreRen.Forms.View.Issue.History;
+
+[XamlFilePath("View/Issue/History/IssueChronologicalHistoryContentView.xaml")]
+public partial class IssueChronologicalHistoryContentView : BaseContentView<IssueChronologicalHistoryViewModel>
+{
+    /// <summary>
+    /// Code-behind for the issue history view; layout and bindings live in the XAML file named
+    /// above.
+    /// </summary>
+    public IssueChronologicalHistoryContentView()
+    {
+        // Must run before any named XAML element is touched, since it builds the view from XAML.
+        InitializeComponent();
+    }
+}

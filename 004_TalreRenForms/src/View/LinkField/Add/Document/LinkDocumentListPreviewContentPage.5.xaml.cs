@@ -1,0 +1,15 @@
+using Presentation.ViewModel.Common;
+using Presentation.ViewModel.LinkField.Add.Document;
+using ReactiveUI;
+using ReactiveUI.Validation.Extensions;
+using TalreRen.Forms.View.Base;
+using TalreRen.Toolkit.XF;
+using Xamarin.Forms.Xaml;
+
+namespace TalreRen.Forms.View.LinkField.Add.Document
+{
+    [XamlFilePath("View/LinkField/Add/Document/LinkDocumentListPreviewContentPage.xaml")]
+    public partial class LinkDocumentListPreviewContentPage : BaseWithBannerContentPage<LinkDocumentListPreviewViewModel>
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using Presentation.ViewModel.LinkField.Add.Document;
+using TalreRen.Forms.View.Base;
+using Xamarin.Forms.Xaml;
+
+namespace TalreRen.Forms.View.LinkField.Add.Document
+{
+	[XamlFilePath("View/LinkField/Add/Document/LinkDocumentListPreviewContentPage.xaml")]
+	public partial class LinkDocumentListPreviewContentPage : BaseWithBannerContentPage<LinkDocumentListPreviewViewModel>
+	{
+		/// <summary>
+		/// Page for previewing linked documents; the generic base supplies the banner and binds
+		/// LinkDocumentListPreviewViewModel.
+		/// </summary>
+		public LinkDocumentListPreviewContentPage()
+		{
+			// Loads the XAML layout; must run first so named elements exist before use.
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace TalreRen.Forms.View.Picker.Location
+{
+    public partial class BaseLocationOnDrawingPickerContentPage
+    {
+    }
+}

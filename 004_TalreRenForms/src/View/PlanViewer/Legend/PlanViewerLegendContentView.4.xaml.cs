@@ -1,0 +1,14 @@
+using Presentation.ViewModel.PlanViewer.Legend;
+using ReactiveUI;
+using System.Reactive;
+using System.Reactive.Linq;
+
+using Xamarin.Forms.Xaml;
+
+namespace TalreRen.Forms.View.PlanViewer.Legend
+{
+    [XamlFilePath(filePath: "View/PlanViewer/Legend/PlanViewerLegendContentView.xaml")]
+    public partial class PlanViewerLegendContentView : Base.BaseContentView<PlanViewerLegendViewModel>
+    {
+    }
+}

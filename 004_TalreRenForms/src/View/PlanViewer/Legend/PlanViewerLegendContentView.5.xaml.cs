@@ -1,0 +1,21 @@
+using Presentation.ViewModel.PlanViewer.Legend;
+using TalreRen.Forms.View.Base;
+using System;
+using Xamarin.Forms.Xaml;
+
+namespace TalreRen.Forms.View.PlanViewer.Legend
+{
+    [XamlFilePath("View/PlanViewer/Legend/PlanViewerLegendContentView.xaml")]
+    public partial class PlanViewerLegendContentView : BaseContentView<PlanViewerLegendViewModel>
+    {
+        /// <summary>
+        /// Passes null for both base arguments; callers get an Obsolete compiler warning, so base
+        /// must tolerate nulls.
+        /// </summary>
+        [Obsolete]
+        public PlanViewerLegendContentView() : base(null, null)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,114 @@
+using TalreRen.Forms.View.Base;
+using Presentation.ViewModel.Project.LaunchPad;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Presentation.ViewModel.Project.LaunchPad.Feature;
+using Splat;
+using ReactiveUI;
+using System.Reactive;
+using System.Reactive.Disposables;
+using System.Reactive.Linq;
+using TalreRen.Toolkit.XF.Converters;
+using Xamarin.CommunityToolkit.UI.Views;
+
+namespace TalreRen.Forms.View.Project.LaunchPad
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ProjectLaunchPadContentPage : BaseContentPage<ProjectLaunchPadViewModel>
+    {
+        /// <summary>
+        /// Resolves the view model from the Splat locator, so the page works only after that type
+        /// is registered there.
+        /// </summary>
+        public ProjectLaunchPadContentPage()
+        {
+            InitializeComponent();
+
+            ViewModel = Locator.Current.GetService<ProjectLaunchPadViewModel>();
+
+            // Resolves the view model a second time for bindings; whether this yields the same
+            // instance as ViewModel depends on how the type is registered.
+            BindingContext = Locator.Current.GetService<ProjectLaunchPadViewModel>();
+
+            //Subscribe to messages from the view model:
+            SubscribeToMessages();
+        }
+
+        private void SubscribeToMessages()
+        {
+            // Every value pushed on the subject pops this page, regardless of which feature
+            // command fired.
+            ViewModel.FeatureCommandSubject.Subscribe(_ =>
+            {
+                this.Navigation.PopAsync();
+            });
+        }
+
+        //Template for a feature group: lists the group's feature items.
+        private DataTemplate CreateFeatureGroupTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var featureListContextHolder = new StackLayout
+                {
+                    StyleId = "FeatureListContextHolder",
+                    Orientation = StackOrientation.Vertical,
+                    Spacing = 0d
+                };
+
+                // Sets the holder's context to its own inherited BindingContext, which is the
+                // feature group item.
+                featureListContextHolder.SetBinding(BindingContextProperty, new Binding("BindingContext", source: RelativeBindingSource.Self));
+                featureListContextHolder.SetBinding(BindableLayout.ItemsSourceProperty, new Binding(nameof(FeatureGroupViewModel.FeatureItems)));
+                BindableLayout.SetItemTemplate(featureListContextHolder, CreateFeatureItemTemplate());
+
+                return featureListContextHolder;
+            });
+        }
+
+        //Template for a single feature item: an expander with a header and detail content.
+        private DataTemplate CreateFeatureItemTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var featureListItemExpander = new Expander
+                {
+                    StyleId = "FeatureListItemExpander"
+                };
+
+                var header = new StackLayout
+                {
+                    Orientation = StackOrientation.Vertical
+                };
+
+                // Wraps the single feature item in a one-element sequence so the bindable layout
+                // renders the header template exactly once for it.
+                header.SetBinding(BindableLayout.ItemsSourceProperty, new Binding(".", converter: new ObjectToEnumerableConverter()));
+                // The cast throws if the key is absent from both dictionaries or holds a
+                // non-double value.
+                header.HeightRequest = (double)FindStaticResource("ListFeatureItemHeight");
+                BindableLayout.SetItemTemplate(header, CreateFeatureItemHeaderTemplate());
+
+                featureListItemExpander.Header = header;
+                featureListItemExpander.ContentTemplate = CreateFeatureItemContentTemplate();
+
+                return featureListItemExpander;
+            });
+        }
+
+        /// <summary>
+        /// Page resources take precedence; application resources are the fallback, and null is
+        /// returned when neither has the key.
+        /// </summary>
+        private object FindStaticResource(string key)
+        {
+            if (Resources.TryGetValue(key, out var value))
+            {
+                return value;
+            }
+
+            Application.Current?.Resources.TryGetValue(key, out value);
+            return value;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using Autofac;
+using Presentation.ViewModel.Project.LaunchPad;
+using TalreRen.Forms.Dependency.Contract;
+using TalreRen.Forms.View.Base;
+using TalreRen.Localization.Contract;
+using TalreRen.Toolkit.XF.Behaviors.Tilt;
+using TalreRen.Toolkit.XF.Components.Feature;
+using TalreRen.Toolkit.XF.Enum;
+using TalreRen.Toolkit.XF.Extensions.GIS;
+using System.Reactive.Disposables;
+using Xamanimation;
+using Xamarin.CommunityToolkit.UI.Views.Options;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Rg.Plugins.Popup.Extensions;
+
+namespace TalreRen.Forms.View.Project.LaunchPad {
+  [XamlFilePath("View/Project/LaunchPad/ProjectLaunchPadContentPage.xaml")]
+  public partial class ProjectLaunchPadContentPage
+    : BaseContentPage<ProjectLaunchPadViewModel> {
+
+    /// <summary>
+    /// Parameterless so the page can be created from XAML or by type; the view model is supplied
+    /// through BaseContentPage rather than passed in here.
+    /// </summary>
+    public ProjectLaunchPadContentPage() {
+      // Must run first: it builds the controls declared in the XAML file, and any code touching
+      // them before this call would find them unset.
+      InitializeComponent();
+    }
+  }
+}

@@ -1,0 +1,21 @@
+using System.Diagnostics.CodeAnalysis;
+using Rg.Plugins.Popup.Contracts;
+using TalreRen.Forms.View.Base;
+using Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Issue;
+using Xamarin.Forms.Xaml;
+using TalreRen.Toolkit.XF.Controls;
+using Xamarin.Forms;
+
+namespace TalreRen.Forms.View.UnifiedSearch.FieldData.Issue {
+  [XamlFilePath("View/UnifiedSearch/FieldData/Issue/IssueFieldTemplatePickerPopupPage.xaml")]
+  public partial class IssueFieldTemplatePickerPopupPage : BasePopupPage<IssueFieldTemplatePickerViewModel> {
+    /// <summary>
+    /// Code-behind for a popup whose view model type is fixed by BasePopupPage; layout and bindings
+    /// live in the paired XAML file.
+    /// </summary>
+    public IssueFieldTemplatePickerPopupPage() {
+      // Must run first so the XAML-declared controls exist before anything touches them.
+      InitializeComponent();
+    }
+  }
+}

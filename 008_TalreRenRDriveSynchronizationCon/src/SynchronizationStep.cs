@@ -1,0 +1,36 @@
+namespace TalreRen.RDrive.Synchronization.Contract
+{
+    /// <summary>
+    /// Sync phases in declaration order; Unknown is the default value.
+    /// </summary>
+    public enum SynchronizationStep
+    {
+        Unknown,
+
+
+        Initialization,
+
+        SessionInitialization,
+
+        CollectLocalResources,
+
+        PushLocalResources,
+
+        CollectLocalData,
+
+        PushLocalData,
+
+        /// <summary>
+        /// Remote data is pulled and processed chunk by chunk within this one step.
+        /// </summary>
+        PullAndProcessRemoteData,
+
+        PullRemoteResources,
+
+        ProcessRemoteResources,
+
+        Completion,
+
+        Finalization
+    }
+}

@@ -1,0 +1,12 @@
+namespace TalreRen.RDrive.Synchronization.Contract
+{
+    /// <summary>
+    /// Unknown is the default value of the enum, as distinct from Error.
+    /// </summary>
+    public enum UploadStatus
+    {
+        Unknown,
+        Uploaded,
+        Error
+    }
+}

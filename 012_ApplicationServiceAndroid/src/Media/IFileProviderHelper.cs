@@ -1,0 +1,18 @@
+using System;
+using Android.Content;
+using Android.Net;
+using Java.IO;
+using File = Java.IO.File;
+
+namespace ApplicationService.Android.Media
+{
+    /// <summary>
+    /// Gives files in the app's shared folder content URIs that other apps can open.
+    /// </summary>
+    public interface IFileProviderHelper
+    {
+        global::Android.Net.Uri GetUriForFile(Context context, File sharedFile);
+
+        File GetInternalSharedFileFolder(Context context);
+    }
+}

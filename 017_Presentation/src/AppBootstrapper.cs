@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reactive.Disposables;
+using System.Threading.Tasks;
+using Autofac;
+using Autofac.Core;
+using Business.Contract.Model.User;
+using Common.Contract.Logger;
+using Common.IoC.AutoFAC;
+using Common.IoC.Contract;
+using Common.Logger;
+using Presentation.Contract.Manager;
+using Presentation.Contract.Navigation;
+using Presentation.Contract.Service.Announcement;
+using Presentation.Module;
+using ApplicationService.Contract.Navigation;
+using IContainer = Common.IoC.Contract.IContainer;
+
+namespace Presentation
+{
+    public partial class AppBootstrapper
+    {
+        private IContainer _container;
+        private readonly SerialDisposable _initializationSerialDisposable;
+
+        private readonly Autofac.Module[] _modules = {
+            new BusinessModule(),
+            new CommonModule(),
+            new CommonLoggerModule(),
+            new CommonHttpModule(),
+            new ApplicationServiceModule(),
+            new PresentationModule(),
+            new PresentationViewModelModule()
+        };
+
+        public AppBootstrapper()
+        {
+            _initializationSerialDisposable = new SerialDisposable();
+        }
+
+        public IContainer Container => _container;
+
+        public IContainer InitIoc(IEnumerable<Autofac.Module> platformSpecificModule)
+        {
+            var containerBuilder = new ContainerBuilder();
+            // Registers this bootstrapper instance itself, so components can resolve the same
+            // object that built the container.
+            containerBuilder.Register(c => this);
+            // The lambda reads Container at resolve time, not now; it stays null until _container
+            // is assigned below, so resolving IContainer during Build would yield null.
+            containerBuilder.Register<IContainer>(c => Container);
+            // Shared modules come first and platform modules after, so with Autofac's
+            // last-registration-wins rule a platform module can override a shared service.
+            foreach (var module in _modules.Concat(platformSpecificModule))
+                containerBuilder.RegisterModule(module);
+
+            _container = new AutofacComponentContextContainerAdapter(
+                containerBuilder.Build());
+            return _container;
+        }
+
+        /// <summary>
+        /// Requires InitIoc to have run first; the platform action receives the built container
+        /// before InitApp starts.
+        /// </summary>
+        public void Init(
+            Action<IContainer>
+                initPlatformSpecificAppAction = null)
+        {
+            initPlatformSpecificAppAction?.Invoke(Container);
+            InitApp();
+        }
+
+        public void NavigateToFirstPage()
+        {
+            // Runs off the caller's thread and is not awaited, so an exception inside is
+            // unobserved and navigation happens asynchronously.
+            _ = Task.Run(async () =>
+            {
+                var announcementService = Container.Resolve<IAppAnnouncementService>();
+                // The announcement is consumed by this read, so it affects only the first launch
+                // after it was set.
+                var loginAction = await announcementService.GetAndRemoveAppAnnouncementAsync();
+                switch (loginAction)
+                {
+                    case AppAnnouncement.Default:
+                        break;
+                    case AppAnnouncement.UserRegistered:
+                        // After registration the cached user id is cleared, which makes the check
+                        // below route to the login page.
+                        await Container.Resolve<IUserManager>().CacheUserIdAsync("");
+                        break;
+                }
+
+                var userManager = Container.Resolve<IUserManager>();
+                var user = await userManager.ReadCachedUserAsync();
+                var navigationService = Container.Resolve<INavigationService>();
+                // A cached user with a null or empty Id counts as signed out.
+                if (user == null || string.IsNullOrEmpty(user.Id))
+                {
+                    navigationService.Reset(NavigationObjectId.LoginPage, NavigationPosition.Layer);
+                }
+                else
+                {
+                    navigationService.Reset(NavigationObjectId.HomePage, NavigationPosition.Layer);
+                }
+            });
+        }
+    }
+}

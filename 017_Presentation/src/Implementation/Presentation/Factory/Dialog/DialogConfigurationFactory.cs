@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using ApplicationService.Contract.Dialog;
+using Presentation.Contract.Factory.Dialog;
+using DialogButton = ApplicationService.Contract.Dialog.DialogButton;
+using Resources = Presentation.Resources.i18n.Strings;
+
+namespace Presentation.Implementation.Presentation.Factory.Dialog {
+    public class DialogConfigurationFactory : IDialogConfigurationFactory {
+        /// <summary>
+        /// The single button defaults to id "ok" and the localized OK title.
+        /// </summary>
+        public DialogConfiguration CreateAcknowledgmentDialog(string title, string message,
+            string validationButtonId = "ok", string validationButtonTitle = null) {
+            return new DialogConfiguration.Builder {
+                Title = title,
+                Message = message,
+                Buttons = new List<DialogButton> {
+                    new DialogButton(validationButtonId) {
+                        Style = DialogButton.DialogButtonStyle.Primary,
+                        Title = validationButtonTitle ?? Resources.ButtonOkTitle
+                    }
+                },
+                Type = DialogConfiguration.DialogType.Message,
+                IsDismissable = false
+            }.Build();
+        }
+
+        public DialogConfiguration CreateAreYouSureConfirmationDialog(string title = null, string message = null,
+            string okButtonId = "ok", string cancelButtonId = "cancel") {
+            // Only the title gets a default; a null message is passed on as is.
+            return CreateConfirmationDialog(title ?? Resources.DialogAreYouSureTitle, message, okButtonId,
+                cancelButtonId);
+        }
+
+        /// <summary>
+        /// Cancel is listed before OK; keep this order if button position matters to the renderer.
+        /// </summary>
+        public DialogConfiguration CreateConfirmationDialog(string title, string message, string okButtonId = "ok",
+            string cancelButtonId = "cancel") {
+            return new DialogConfiguration.Builder {
+                Title = title,
+                Message = message,
+                Buttons = new List<DialogButton> {
+                    new DialogButton(cancelButtonId) {
+                        // Button titles are always the localized Cancel and OK texts; only the ids
+                        // can be changed.
+                        Style = DialogButton.DialogButtonStyle.Secondary, Title = Resources.ButtonCancelTitle
+                    },
+                    new DialogButton(okButtonId) {
+                        Style = DialogButton.DialogButtonStyle.Primary, Title = Resources.ButtonOkTitle
+                    }
+                },
+                Type = DialogConfiguration.DialogType.Message,
+                IsDismissable = false
+            }.Build();
+        }
+    }
+}

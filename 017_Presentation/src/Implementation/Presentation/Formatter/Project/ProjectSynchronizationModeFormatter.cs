@@ -1,0 +1,21 @@
+using Business.Contract.Service.Project.Synchronization;
+using Presentation.Contract.Formatter;
+using Presentation.Resources.i18n;
+
+namespace Presentation.Implementation.Presentation.Formatter.Project
+{
+    /// <summary>
+    /// Maps each sync mode to its localized explanation.
+    /// </summary>
+    public class ProjectSynchronizationModeFormatter : IFormatter<ProjectSynchronizationMode>
+    {
+        public string? Format(ProjectSynchronizationMode t)
+            => t switch
+            {
+                ProjectSynchronizationMode.Offline => Strings.SettingsProjectSynchronizationOptionsProjectSynchronizationModeOfflineModeMessage,
+                ProjectSynchronizationMode.FullOnline => Strings.SettingsProjectSynchronizationOptionsProjectSynchronizationModeFullOnlineModeMessage,
+                ProjectSynchronizationMode.BaseOnline => Strings.SettingsProjectSynchronizationOptionsProjectSynchronizationModeBaseOnlineModeMessage,
+                _ => default,
+            };
+    }
+}

@@ -1,0 +1,7 @@
+namespace Presentation.Implementation.Presentation.Provider.CompanyDomain.Processor
+{
+    public interface IUrlProcessor
+    {
+        string Process(string url);
+    }
+}

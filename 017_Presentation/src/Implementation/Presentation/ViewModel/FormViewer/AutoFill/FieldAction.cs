@@ -1,0 +1,8 @@
+namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.AutoFill
+{
+    internal enum FieldAction
+    {
+        SetValue,
+        ClearValue
+    }
+}

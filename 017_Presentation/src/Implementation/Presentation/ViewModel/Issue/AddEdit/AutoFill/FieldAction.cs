@@ -1,0 +1,8 @@
+namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit.AutoFill
+{
+    internal enum FieldAction
+    {
+        SetValue,
+        ClearValue
+    }
+}

@@ -1,0 +1,19 @@
+namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad
+{
+    using System;
+    using System.Collections.Generic;
+
+    using global::Business.Contract.Model.Project;
+    using global::Business.Contract.Model.User;
+
+    using global::Presentation.ViewModel.Project.LaunchPad.Feature;
+
+    public interface IProjectLaunchPadFeatureGroupProvider
+    {
+        /// <summary>
+        /// The optional observable lets observation pause while it emits true; null means no
+        /// suspension.
+        /// </summary>
+        IObservable<IEnumerable<FeatureGroupViewModel>> ObserveFeatureGroups(IUser user, IProject project, IObservable<bool> observationCanBeSuspended = null);
+    }
+}

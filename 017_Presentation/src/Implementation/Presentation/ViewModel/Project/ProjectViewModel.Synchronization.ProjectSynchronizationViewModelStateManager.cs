@@ -1,0 +1,51 @@
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using Business.Contract.Model.Project;
+using Business.Contract.Service.Project.Synchronization;
+using Presentation.Contract.Service.Project;
+
+namespace Presentation.Implementation.Presentation.ViewModel.Project
+{
+    /// <summary>
+    /// Holds one mutable state per synchronization handle and drops it when that synchronization
+    /// completes.
+    /// </summary>
+    public class ProjectSynchronizationViewModelStateManager : IProjectSynchronizationViewModelStateManager, IProjectSynchronizationReportingService
+    {
+        private readonly IDictionary<ISynchronizationHandle, ProjectSynchronizationViewModelMutableState> _mapping;
+
+        public ProjectSynchronizationViewModelStateManager()
+        {
+            _mapping = new ConcurrentDictionary<ISynchronizationHandle, ProjectSynchronizationViewModelMutableState>();
+        }
+
+        public ProjectSynchronizationViewModelMutableState GetMutableState(ISynchronizationHandle synchronizationHandle)
+        {
+            // Lookup and add are two separate steps, so two callers racing on a new handle can
+            // each build a state; TryAdd keeps only the first, and the other caller holds a state
+            // that is not stored.
+            if (!_mapping.TryGetValue(synchronizationHandle, out var state))
+            {
+                state = new ProjectSynchronizationViewModelMutableState();
+                _mapping.TryAdd(synchronizationHandle, state);
+            }
+
+            return state;
+        }
+
+        /// <summary>
+        /// Later calls to GetMutableState with this handle start from an empty state.
+        /// </summary>
+        public void OnProjectSynchronizationCompleted(IProject project, ISynchronizationHandle synchronizationHandle, IDictionary<string, object>? attachments = null)
+        {
+            _mapping.Remove(synchronizationHandle);
+        }
+
+        /// <summary>
+        /// Nothing to set up here; the state is created on first request instead.
+        /// </summary>
+        public void OnProjectSynchronizationStarted(IProject project, ISynchronizationHandle synchronizationHandle, IDictionary<string, object>? attachments = null)
+        {
+        }
+    }
+}

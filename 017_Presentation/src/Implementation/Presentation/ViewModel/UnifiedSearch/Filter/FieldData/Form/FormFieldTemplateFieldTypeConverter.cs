@@ -1,0 +1,67 @@
+using Business.Contract.Extension.Model.Common;
+using Business.Contract.Model.Form;
+using Common.Contract.Converter;
+using Presentation.ViewModel.UnifiedSearch.Filter.FieldData;
+
+using Business.Contract.Model.Form.Field;
+
+
+
+namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Form
+{
+    public class FormFieldTemplateFieldTypeConverter : IConverter<IFormFieldTemplate, FieldType>
+    {
+        /// <summary>
+        /// A null template or an unmapped content type gives FieldType.Unknown, not an exception.
+        /// </summary>
+        public FieldType Convert(IFormFieldTemplate? formFieldTemplate) => formFieldTemplate?.ContentType switch
+        {
+            FormFieldTemplateContentType.FreeText
+            or FormFieldTemplateContentType.ListItem
+            or FormFieldTemplateContentType.Equipment
+            or FormFieldTemplateContentType.TextArea => FieldType.Text,
+
+            FormFieldTemplateContentType.Integer
+            or FormFieldTemplateContentType.Counter => FieldType.Integer,
+
+            FormFieldTemplateContentType.Decimal
+            or FormFieldTemplateContentType.Meter => FieldType.Decimal,
+
+            FormFieldTemplateContentType.Date
+            or FormFieldTemplateContentType.DateEditable
+            or FormFieldTemplateContentType.TimeSpan => FieldType.Date,
+
+            FormFieldTemplateContentType.Time
+            or FormFieldTemplateContentType.TimeEditable => FieldType.Time,
+
+            FormFieldTemplateContentType.DateAndTime 
+            or FormFieldTemplateContentType.DateAndTimeEditable => FieldType.DateTime,
+
+            FormFieldTemplateContentType.Link => FieldType.Link,
+
+            FormFieldTemplateContentType.List => FieldType.List,
+
+            FormFieldTemplateContentType.User
+            or FormFieldTemplateContentType.PerformedBy => FieldType.UserList,
+
+            FormFieldTemplateContentType.AssignedTo 
+            or FormFieldTemplateContentType.AssignedToAndCc => FieldType.TeamList,
+
+            FormFieldTemplateContentType.Boolean when formFieldTemplate.FieldBoxes.Count <= 1 => FieldType.Checkbox,
+            FormFieldTemplateContentType.Boolean => FieldType.LinkedCheckbox,
+
+            FormFieldTemplateContentType.ThumbsUpDown => FieldType.PassFailNa,
+
+            FormFieldTemplateContentType.Image 
+            or FormFieldTemplateContentType.MultiAttachment => FieldType.Image,
+
+            FormFieldTemplateContentType.Signature => FieldType.Signature,
+
+            FormFieldTemplateContentType.Drawing => FieldType.Drawing,
+
+            FormFieldTemplateContentType.Location => FieldType.Location,
+
+            _ => FieldType.Unknown
+        };
+    }
+}

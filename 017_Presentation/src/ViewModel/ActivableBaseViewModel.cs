@@ -1,0 +1,73 @@
+using System;
+using System.Reactive.Disposables;
+using Common.Contract.Logger;
+using Common.Reactive.Contract.Provider;
+using Presentation.Contract.ErrorTracking;
+using Presentation.Contract.EventTracking;
+using ReactiveUI;
+using ReactiveUI.Fody.Helpers;
+
+namespace Presentation.ViewModel
+{
+    public abstract class ActivableBaseViewModel : BaseViewModel, IActivableBaseViewModel
+    {
+        private bool _hasBeenActivated;
+
+        public ActivableBaseViewModel(ILogger logger, ISchedulerProvider schedulerProvider, IEventTracker eventTracker,
+            IErrorTracker errorTracker) : base(logger, schedulerProvider, eventTracker, errorTracker)
+        {
+            // Holds the current activation's disposables; assigning a new set disposes the
+            // previous one, and the holder itself goes with the view model's Disposables.
+            var serialDisposable = new SerialDisposable().DisposeWith(Disposables);
+            this.WhenActivated(
+                activationDisposable =>
+                {
+                    // A disposed view model can still be activated by its view; it then registers
+                    // nothing.
+                    if (IsDisposed)
+                        return;
+
+                    var disposables = new CompositeDisposable();
+                    serialDisposable.Disposable = disposables;
+
+                    IsActivated = true;
+                    // IsActivated returns to false when this activation's disposables are released
+                    // on deactivation or on the next activation.
+                    Disposable.Create(() => IsActivated = false).DisposeWith(disposables);
+
+                    WhenActivated(disposables);
+                });
+        }
+
+        public ViewModelActivator Activator { get; } = new ViewModelActivator();
+
+        [Reactive]
+        public bool IsActivated { get; private set; }
+
+        /// <summary>
+        ///     Execute when activated.
+        ///     Example usage:
+        ///     _ = SomeObservableWithBehaviours
+        ///     .Subscribe(_ => DoSomething)
+        ///     .DisposeWith(disposables);
+        /// </summary>
+        /// <param name="disposables"></param>
+        protected virtual void WhenActivated(CompositeDisposable disposables)
+        {
+            if (!_hasBeenActivated)
+            {
+                // The flag is set after the call, so if OnFirstActivation throws it runs again on
+                // the next activation.
+                OnFirstActivation();
+                _hasBeenActivated = true;
+            }
+        }
+
+        /// <summary>
+        ///     Execute only when first activated.
+        /// </summary>
+        protected virtual void OnFirstActivation()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Presentation.ViewModel.Common.InputMethod
+{
+    public interface IInputManager
+    {
+        IInputMethod PreferredInputMethod { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Presentation.ViewModel.Common
+{
+    public enum MessageLevel
+    {
+        Info,
+        Warning,
+        Error
+    }
+}

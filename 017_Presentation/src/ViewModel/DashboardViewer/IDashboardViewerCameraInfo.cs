@@ -1,0 +1,7 @@
+namespace Presentation.ViewModel.DashboardViewer
+{
+    public interface IDashboardViewerCameraInfo
+    {
+        double Zoom { get; }
+    }
+}

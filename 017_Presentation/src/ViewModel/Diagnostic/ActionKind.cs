@@ -1,0 +1,8 @@
+namespace Presentation.ViewModel.Diagnostic
+{
+    public enum ActionKind
+    {
+        Destructive,
+        NonDestructive
+    }
+}

@@ -1,0 +1,11 @@
+namespace Presentation.ViewModel.Diagnostic
+{
+    using System.Collections.Generic;
+
+    using Presentation.Contract.Service.Diagnostic;
+
+    public interface IDiagnosticRunnerViewModelDelegate
+    {
+        void OnDiagnosticRunnerResultChanged(IEnumerable<IDiagnosticScenarioResult> results);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Presentation.ViewModel.Document
+{
+    public enum DocumentAction
+    {
+        Select,
+        Download,
+        DownloadLatestRevision,
+        DeleteLocally,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Presentation.ViewModel.DocumentRepository
+{
+    public enum FileCategory
+    {
+        All,
+        Video,
+        Audio,
+        Document,
+        Image
+    }
+}

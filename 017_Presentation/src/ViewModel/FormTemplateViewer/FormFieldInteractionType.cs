@@ -1,0 +1,8 @@
+namespace Presentation.ViewModel.FormTemplateViewer
+{
+    public enum FormFieldInteractionType
+    {
+        Primary,
+        Secondary
+    }
+}

@@ -1,0 +1,30 @@
+using Business.Contract.Model.Form.Field;
+using Common.Contract.Logger;
+using Common.Reactive.Contract.Provider;
+using Presentation.Contract.EventTracking;
+using Presentation.Contract.ErrorTracking;
+
+namespace Presentation.ViewModel.FormViewer.AutoFill.Field
+{
+    /// <summary>
+    /// Read-only field holding a fixed external reference string, returned unchanged as its text
+    /// value.
+    /// </summary>
+    public class FormAutoFillExternalReferenceFieldViewModel : BaseFormAutoFillReadOnlyFieldViewModel<string>
+    {
+        public FormAutoFillExternalReferenceFieldViewModel
+            (
+                ILogger logger,
+                ISchedulerProvider schedulerProvider,
+                IEventTracker eventTracker,
+                IErrorTracker errorTracker,
+                IFormFieldTemplate formFieldTemplate,
+                INotCopiableFormFieldAutoFillBehavior autoFillBehavior,
+                bool isEditable,
+                string value
+            )
+            : base(logger, schedulerProvider, eventTracker, errorTracker, formFieldTemplate, autoFillBehavior, isEditable, value)
+        {
+        }
+    }
+}

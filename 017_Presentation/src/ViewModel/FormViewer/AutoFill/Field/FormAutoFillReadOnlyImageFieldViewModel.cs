@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using Business.Contract.Model.Form.Field;
+using Common.Contract;
+using Common.Contract.Logger;
+using Common.Reactive.Contract.Provider;
+using Presentation.Contract.EventTracking;
+using Presentation.Contract.ErrorTracking;
+
+namespace Presentation.ViewModel.FormViewer.AutoFill.Field
+{
+    /// <summary>
+    /// Read-only image field using the shared cached data-URI loading.
+    /// </summary>
+    public class FormAutoFillReadOnlyImageFieldViewModel : BaseFormAutoFillReadOnlyImageFieldViewModel
+    {
+        public FormAutoFillReadOnlyImageFieldViewModel
+            (
+                ILogger logger,
+                ISchedulerProvider schedulerProvider,
+                IEventTracker eventTracker,
+                IErrorTracker errorTracker,
+                IFormFieldTemplate formFieldTemplate,
+                INotCopiableFormFieldAutoFillBehavior autoFillBehavior,
+                bool isEditable,
+                Func<Task<Stream>> value,
+                FileFormatType fileFormatType
+            )
+            : base(logger, schedulerProvider, eventTracker, errorTracker, formFieldTemplate, autoFillBehavior, isEditable, value, fileFormatType)
+        {
+        }
+    }
+}

@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using ApplicationService.Contract.DataInput;
+using Business.Contract.Model.Common.Field.History.MetaData;
+using Business.Contract.Helper.Field.Form;
+using Business.Contract.Model.Form.Field;
+using Common.Contract.Logger;
+using Common.Extension;
+using EntitySynchronizer.Contract.Entity;
+using Presentation.ViewModel.FormViewer.Control.ExternalEditor.ItemViewModel;
+using Presentation.ViewModel.FormViewer.FormFieldValueSetter;
+
+namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler
+{
+	/// <summary>
+	/// Lets the user type or scan an integer, then stores it with the source of the input.
+	/// </summary>
+	internal class IntegerFieldHandler : FormFieldHandlerAbstractBase
+	{
+		private readonly INumberInputService _numberInputService;
+		
+		public IntegerFieldHandler(
+			ILogger logger, 
+			IFormFieldTemplateHelper fieldTemplateHelper,
+			IFormFieldValueSetterResolver formFieldValueSetterResolver,
+			INumberInputService numberInputService) : 
+				base(logger, fieldTemplateHelper, formFieldValueSetterResolver)
+		{
+			numberInputService.AssertNotNull(nameof(numberInputService));
+			
+			_numberInputService = numberInputService;
+		}
+		
+		public override async Task<bool> HandleAsync(FormViewerFormFieldViewModel formField, FormViewerFieldBoxViewModel fieldBox, IReadOnlyDictionary<string, FormViewerFormFieldViewModel> formFields)
+		{
+			if (formField.ContentType != FormFieldTemplateContentType.Integer)
+			{
+				throw new System.Exception("Wrong form field content type.");
+			}
+
+			if (!formField.IsEditable)
+			{
+				Logger.Trace($"Field {formField.FormFieldTemplate.Id} is disabled");
+				return false;
+			}
+
+			// Assumes the template metadata is integer metadata, because the content type was
+			// checked above.
+			var templateMetaData = formField.TemplateMetaData as IIntegerFieldTemplateMetaData;
+			
+			// Seeds the input with the stored value, or leaves it empty when there is no readable
+			// history.
+			int? currentValue = null;
+			if (FieldTemplateHelper.TryExtractFieldHistoryValue(formField.FormFieldTemplate, formField.IsolationContainer.LatestFormFieldHistory, out int historyValue))
+			{
+				currentValue = historyValue;
+			}
+			
+			var numberInputResult = await _numberInputService.InputIntegerAsync(new IntegerInputConfiguration.Builder
+			{
+				Title = formField.Property,
+				Min = templateMetaData.Min,
+				Max = templateMetaData.Max,
+				Value = currentValue
+			}.Build());
+			
+			// Cancelling leaves the field untouched and reports the tap as not handled.
+			if (numberInputResult.Action == DataInputResultAction.Cancelled)
+			{
+				return false;
+			}
+			
+			var formFieldValueSetter = FormFieldValueSetterResolver.GetFormFieldValueSetter<int>(formField.FormFieldTemplate);
+			// Any result other than success or cancel clears the field.
+			if (numberInputResult.Action == DataInputResultAction.Success)
+			{
+				var result = numberInputResult.Value;
+				// The number is serialized the same way history values are stored, so a scanned 42
+				// is recorded in that form alongside its source.
+				var serializedNumber = FieldTemplateHelper.SerializeFieldHistoryValue(formField.FormFieldTemplate, result.Number);
+				
+				var dataInfo = result.NumberSource switch
+				{
+					NumberSource.QRCode => DataInputInfo.FromQRCodeScanning(serializedNumber),
+					NumberSource.NFCTag when result is INFCNumberInputResult<int> nfcResult => DataInputInfo.FromNFCTagScanning(nfcResult.Tag.Identifier, serializedNumber),
+					_ => DataInputInfo.Manual
+				};
+				
+				return await formFieldValueSetter.SetFieldValueAsync(formField.Context.Form, formField.ToFormFieldWrapper(), WrapAllFormFields(formFields), result.Number, dataInfo, null, null);
+			}
+
+			return await formFieldValueSetter.ClearFieldValueAsync(formField.Context.Form, formField.ToFormFieldWrapper(), WrapAllFormFields(formFields), DataInputInfo.Manual, null, null);
+		}
+	}
+}

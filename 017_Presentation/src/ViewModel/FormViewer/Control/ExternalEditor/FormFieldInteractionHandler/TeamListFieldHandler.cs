@@ -1,0 +1,29 @@
+using Business.Contract.Helper.Field.Form;
+using Business.Contract.Model.Form.Field;
+using Common.Contract.Logger;
+using Presentation.ViewModel.FormViewer.Control.FieldPickerSetter;
+using Presentation.ViewModel.FormViewer.FormFieldValueSetter;
+
+namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler
+{
+    /// <summary>
+    /// Picker-based handler for team list fields; behaviour comes entirely from the base class.
+    /// </summary>
+    internal class TeamListFieldHandler : FormFieldPickerSetterHandlerAbstractBase
+    {
+        public TeamListFieldHandler(
+            ILogger logger,
+            IFormFieldTemplateHelper fieldTemplateHelper,
+            IFormFieldValueSetterResolver formFieldValueSetterResolver,
+            IFieldPickerSetterProvider fieldPickerSetterProvider)
+            : base(logger, fieldTemplateHelper, formFieldValueSetterResolver, fieldPickerSetterProvider)
+        {
+        }
+
+        /// <summary>
+        /// Determines which field content type this handler accepts.
+        /// </summary>
+        protected override FormFieldTemplateContentType ExpectedContentType
+            => FormFieldTemplateContentType.TeamList;
+    }
+}

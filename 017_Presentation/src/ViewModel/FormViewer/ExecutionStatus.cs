@@ -1,0 +1,10 @@
+namespace Presentation.ViewModel.FormViewer
+{
+    public enum ExecutionStatus
+    {
+        Unknown,
+        ComputationSuccess,
+        ComputationFailure,
+        NoComputation
+    }
+}

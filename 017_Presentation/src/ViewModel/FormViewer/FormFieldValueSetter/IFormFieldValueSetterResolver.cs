@@ -1,0 +1,31 @@
+using Business.Contract.Model.Form;
+using Business.Contract.Model.Form.Field;
+using Business.Contract.Model.Form.Field.History.MetaData;
+using Business.Contract.Model.Issue.AttachPDF;
+using Business.Contract.Model.Issue.AttachResource;
+using Business.Contract.Model.Issue.AttachTextMarker;
+using Business.Contract.Model.Issue.CapturePhoto;
+using Business.Contract.Model.Issue.MarkupBack;
+using Business.Contract.Model.Issue.SelectResource;
+using Business.Contract.Model.Notification;
+using Business.Contract.Model.Property;
+using Business.Contract.Model.Resource;
+using Business.Contract.Service;
+using Business.Contract.Service.Form;
+using Presentation.Contract.Context;
+using Presentation.ViewModel.Resource;
+
+namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
+{
+    /// <summary>
+    /// Resolves the value setter that fits a field template and value type.
+    /// </summary>
+    public interface IFormFieldValueSetterResolver
+    {
+        /// <summary>
+        /// The value type must match what the template's setter accepts.
+        /// </summary>
+        IFormFieldValueSetter<TFormFieldValue> GetFormFieldValueSetter<TFormFieldValue>(
+            IFormFieldTemplate fieldTemplate);
+    }
+}

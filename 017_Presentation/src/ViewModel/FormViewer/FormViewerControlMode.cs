@@ -1,0 +1,9 @@
+namespace Presentation.ViewModel.FormViewer
+{
+    public enum FormViewerControlMode
+    {
+        None,
+        InlineEditor,
+        ExternalEditor
+    }
+}

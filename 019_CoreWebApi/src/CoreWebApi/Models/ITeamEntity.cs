@@ -1,0 +1,14 @@
+using MessagePack;
+
+namespace CoreWebApi.Models
+{
+    /// <summary>
+    /// Team ownership pair, keyed by property name on the wire.
+    /// </summary>
+    [MessagePackObject(keyAsPropertyName: true)]
+    public interface ITeamEntity
+    {
+        string CreatedByTeamId { get; set; }
+        string ControlledByTeamId { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using MessagePack;
+using System;
+
+namespace CoreWebApi.Models.Interface
+{
+    /// <summary>
+    /// Single-member contract, keyed by property name when serialized.
+    /// </summary>
+    [MessagePackObject(keyAsPropertyName: true)]
+    public interface ICreatedDate
+    {
+        DateTime CreatedDate { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using MessagePack;
+using System;
+
+namespace CoreWebApi.Models.Interface
+{
+    /// <summary>
+    /// Sort orders sets; IsNavigationPlan flags a set apart from the rest.
+    /// </summary>
+    [MessagePackObject(keyAsPropertyName: true)]
+    public interface IDrawingSet
+    {
+        DateTime CreatedDate { get; set; }
+        string Id { get; set; }
+        int Sort { get; set; }
+        DateTime SyncedDate { get; set; }
+        string Title { get; set; }
+        bool IsNavigationPlan { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using CoreWebApi.Models.Interface;
+using MessagePack;
+using System;
+
+namespace CoreWebApi.Models.Interface
+{
+    /// <summary>
+    /// Links one user to one form.
+    /// </summary>
+    [MessagePackObject(keyAsPropertyName: true)]
+    public interface IFormSubscriber
+    {
+        DateTime CreatedDate { get; set; }
+        string FormId { get; set; }
+        string Id { get; set; }
+        DateTime SyncedDate { get; set; }
+        string UserId { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using CoreWebApi.Models.Interface;
+using MessagePack;
+using System;
+
+namespace CoreWebApi.Models.Interface
+{
+    /// <summary>
+    /// Links one user to one issue.
+    /// </summary>
+    [MessagePackObject(keyAsPropertyName: true)]
+    public interface IIssueParticipant
+    {
+        DateTime CreatedDate { get; set; }
+        string Id { get; set; }
+        string IssueId { get; set; }
+        DateTime SyncedDate { get; set; }
+        string UserId { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using MessagePack;
+
+namespace CoreWebApi.Models.Interface
+{
+    /// <summary>
+    /// Resource location contract, keyed "Url" when serialized.
+    /// </summary>
+    [MessagePackObject(keyAsPropertyName: true)]
+    public interface IResource
+    {
+        string Url { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using MessagePack;
+
+namespace CoreWebApi.Models.Interface
+{
+    /// <summary>
+    /// Kept apart from CreatedDate; implementers carry both timestamps.
+    /// </summary>
+    [MessagePackObject(keyAsPropertyName: true)]
+    public interface IServerReceivedDate
+    {
+        DateTime ReceivedDate { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using MessagePack;
+
+namespace CoreWebApi.Models.Interface
+{
+    /// <summary>
+    /// Single SyncedDate contract, keyed by property name.
+    /// </summary>
+    [MessagePackObject(keyAsPropertyName: true)]
+    public interface IServerSyncedDate
+    {
+        DateTime SyncedDate { get; set; }
+    }
+}

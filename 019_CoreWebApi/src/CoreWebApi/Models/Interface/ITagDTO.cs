@@ -1,0 +1,14 @@
+using MessagePack;
+using System.Collections.Generic;
+
+namespace CoreWebApi.Models.Interface
+{
+    /// <summary>
+    /// Tags are plain strings in an ICollection.
+    /// </summary>
+    [MessagePackObject(keyAsPropertyName: true)]
+    public interface ITagDTO
+    {
+        ICollection<string> Tags { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using MessagePack;
+
+namespace CoreWebApi.Models.Interface
+{
+    /// <summary>
+    /// Extends ICompanyTeam with a link to a team profile.
+    /// </summary>
+    [MessagePackObject(keyAsPropertyName: true)]
+    public interface ITeam : ICompanyTeam
+    {
+        string TeamProfileId { get; set; }
+    }
+}

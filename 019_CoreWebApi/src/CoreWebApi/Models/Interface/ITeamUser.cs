@@ -1,0 +1,19 @@
+using CoreWebApi.Models.Interface;
+using MessagePack;
+using System;
+
+namespace CoreWebApi.Models.Interface
+{
+     /// <summary>
+     /// Membership link between one user and one team.
+     /// </summary>
+     [MessagePackObject(keyAsPropertyName: true)]
+     public interface ITeamUser
+    {
+        DateTime CreatedDate { get; set; }
+        string Id { get; set; }
+        DateTime SyncedDate { get; set; }
+        string TeamId { get; set; }
+        string UserId { get; set; }
+    }
+}

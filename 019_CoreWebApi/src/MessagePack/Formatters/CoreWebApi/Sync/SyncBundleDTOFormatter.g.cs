@@ -1,0 +1,144 @@
+using MessagePack.Internal;
+using System;
+using System.Buffers;
+
+#pragma warning disable IDE0081 // Remove unnecessary import
+#pragma warning disable CS0612
+#pragma warning disable CS0414
+#pragma warning disable IDE0023 
+#pragma warning disable IDE0025 
+#pragma warning disable IDE0044 
+#pragma warning disable SA1312 
+
+namespace MessagePack.Formatters.CoreWebApi.Sync
+{
+    public sealed class SyncBundleDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncBundleDTO>
+    {
+        private static global::System.ReadOnlySpan<byte> GetSpan_Id() => new byte[3] { 162, 73, 100 };
+
+        private static global::System.ReadOnlySpan<byte> GetSpan_CreatedDate() => new byte[12] { 171, 67, 114, 101, 97, 116, 101, 100, 68, 97, 116, 101 };
+
+        private static global::System.ReadOnlySpan<byte> GetSpan_ReceivedDate() => new byte[13] { 172, 82, 101, 99, 101, 105, 118, 101, 100, 68, 97, 116, 101 };
+
+        private static global::System.ReadOnlySpan<byte> GetSpan_SyncedDate() => new byte[11] { 170, 83, 121, 110, 99, 101, 100, 68, 97, 116, 101 };
+
+        private static global::System.ReadOnlySpan<byte> GetSpan_Title() => new byte[6] { 165, 84, 105, 116, 108, 101 };
+
+        private static global::System.ReadOnlySpan<byte> GetSpan_Color() => new byte[6] { 165, 67, 111, 108, 111, 114 };
+
+        public void Serialize(ref global::MessagePack.MessagePackWriter writer, global::CoreWebApi.Sync.SyncBundleDTO value, global::MessagePack.MessagePackSerializerOptions options)
+        {
+            if (value == null)
+            {
+                writer.WriteNil();
+                return;
+            }
+
+            global::MessagePack.IFormatterResolver formatterResolver = options.Resolver;
+            writer.WriteMapHeader(6);
+            writer.WriteRaw(GetSpan_Id());
+            formatterResolver.GetFormatterWithVerify<string>().Serialize(ref writer, value.Id, options);
+            writer.WriteRaw(GetSpan_CreatedDate());
+            formatterResolver.GetFormatterWithVerify<global::System.DateTime>().Serialize(ref writer, value.CreatedDate, options);
+            writer.WriteRaw(GetSpan_ReceivedDate());
+            formatterResolver.GetFormatterWithVerify<global::System.DateTime>().Serialize(ref writer, value.ReceivedDate, options);
+            writer.WriteRaw(GetSpan_SyncedDate());
+            formatterResolver.GetFormatterWithVerify<global::System.DateTime>().Serialize(ref writer, value.SyncedDate, options);
+            writer.WriteRaw(GetSpan_Title());
+            formatterResolver.GetFormatterWithVerify<string>().Serialize(ref writer, value.Title, options);
+            writer.WriteRaw(GetSpan_Color());
+            formatterResolver.GetFormatterWithVerify<string>().Serialize(ref writer, value.Color, options);
+        }
+
+        public global::CoreWebApi.Sync.SyncBundleDTO Deserialize(ref global::MessagePack.MessagePackReader reader, global::MessagePack.MessagePackSerializerOptions options)
+        {
+            if (reader.TryReadNil())
+            {
+                return null;
+            }
+
+            options.Security.DepthStep(ref reader);
+            global::MessagePack.IFormatterResolver formatterResolver = options.Resolver;
+            int num = reader.ReadMapHeader();
+            global::CoreWebApi.Sync.SyncBundleDTO sync = new global::CoreWebApi.Sync.SyncBundleDTO();
+            for (int i = 0; i < num; i++)
+            {
+                global::System.ReadOnlySpan<byte> stringKey = CodeGenHelpers.ReadStringSpan(ref reader);
+                switch (stringKey.Length)
+                {
+                    default:
+                        reader.Skip();
+                        continue;
+                    case 2:
+                        if (AutomataKeyGen.GetKey(ref stringKey) != 25673)
+                        {
+                            reader.Skip();
+                        }
+                        else
+                        {
+                            sync.Id = formatterResolver.GetFormatterWithVerify<string>().Deserialize(ref reader, options);
+                        }
+
+                        continue;
+                    case 11:
+                        if (!stringKey.SequenceEqual(GetSpan_CreatedDate().Slice(1)))
+                        {
+                            reader.Skip();
+                        }
+                        else
+                        {
+                            sync.CreatedDate = formatterResolver.GetFormatterWithVerify<global::System.DateTime>().Deserialize(ref reader, options);
+                        }
+
+                        continue;
+                    case 12:
+                        if (!stringKey.SequenceEqual(GetSpan_ReceivedDate().Slice(1)))
+                        {
+                            reader.Skip();
+                        }
+                        else
+                        {
+                            sync.ReceivedDate = formatterResolver.GetFormatterWithVerify<global::System.DateTime>().Deserialize(ref reader, options);
+                        }
+
+                        continue;
+                    case 10:
+                        if (!stringKey.SequenceEqual(GetSpan_SyncedDate().Slice(1)))
+                        {
+                            reader.Skip();
+                        }
+                        else
+                        {
+                            sync.SyncedDate = formatterResolver.GetFormatterWithVerify<global::System.DateTime>().Deserialize(ref reader, options);
+                        }
+
+                        continue;
+                    case 5:
+                        {
+                            ulong key2 = AutomataKeyGen.GetKey(ref stringKey);
+                            if (key2 != 435611265364L)
+                            {
+                                if (key2 != 491495649091L)
+                                {
+                                    reader.Skip();
+                                }
+                                else
+                                {
+                                   sync.Color = formatterResolver.GetFormatterWithVerify<string>().Deserialize(ref reader, options);
+                                }
+                            }
+                            else
+                            {
+                                sync.Title = formatterResolver.GetFormatterWithVerify<string>().Deserialize(ref reader, options);
+                            }
+
+                            continue;
+                        }
+                }
+            }
+
+            reader.Depth--;
+            return sync;
+        }
+    }
+}

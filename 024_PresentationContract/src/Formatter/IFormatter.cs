@@ -1,0 +1,10 @@
+namespace Presentation.Contract.Formatter
+{
+    /// <summary>
+    /// Generic single-value string formatter.
+    /// </summary>
+    public interface IFormatter<T>
+    {
+        string Format(T t);
+    }
+}

@@ -1,0 +1,12 @@
+namespace Presentation.Contract.Helper
+{
+    public interface IAppFileStorageHelper
+    {
+        /// <summary>
+        /// Root path plus private and public subpaths.
+        /// </summary>
+        string AppRootFileStoragePath { get; }
+        string AppPrivateFileStoragePath { get; }
+        string AppPublicFileStoragePath { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Presentation.Contract.Icon
+{
+    public interface IFontBasedIconFactory
+    {
+        /// <summary>
+        /// Builds an icon from a code string.
+        /// </summary>
+        IFontBasedIcon FromCode(string code);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Presentation.Contract.Manager
+{
+    public enum ApplicationUIStyle
+    {
+        System,
+        Light,
+        Dark
+    }
+}

@@ -1,0 +1,10 @@
+namespace Presentation.Contract.Manager
+{
+    public interface IConfigurationManager
+    {
+        /// <summary>
+        /// Settable at runtime.
+        /// </summary>
+        string ServerBaseURL { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Presentation.Contract.Provider
+{
+    public interface IAppDataStorageRootPathProvider
+    {
+        /// <summary>
+        /// Root path for stored app data.
+        /// </summary>
+        string GetAppDataStorageRootPath();
+    }
+}

@@ -1,0 +1,15 @@
+using System.Threading.Tasks;
+
+namespace Presentation.Contract.Service.Application
+{
+    /// <summary>
+    /// This interface declares methods for updating the app.
+    /// </summary>
+    public interface IApplicationUpdaterService
+    {
+        /// <summary>
+        /// Checks for the app update asynchronously.
+        /// </summary>
+        Task CheckForUpdateAsync();
+    }
+}

@@ -1,0 +1,33 @@
+namespace Presentation.Contract.Service.Diagnostic
+{
+    /// <summary>
+    /// This enum represents scenario severity.
+    /// </summary>
+    public enum Severity
+    {
+        /// <summary>
+        /// No severity
+        /// </summary>
+        None,
+
+        /// <summary>
+        /// Low severity
+        /// </summary>
+        Low,
+
+        /// <summary>
+        /// Medium severity
+        /// </summary>
+        Medium,
+
+        /// <summary>
+        /// High severity
+        /// </summary>
+        High,
+
+        /// <summary>
+        /// Critical severity
+        /// </summary>
+        Critical
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using Business.Contract.Model.AutomationRule.Condition;
+using Business.Daemon.Automation.RuleConditionEvaluator;
+using Business.Contract.Model.Issue;
+using Business.Daemon.Automation.EventEmitter.EventArgument;
+using Common.Contract.Logger;
+
+namespace Business.Daemon.Automation.Action
+{
+    /// <summary>
+    /// Matches when the issue's template code is one of the condition's listed codes.
+    /// </summary>
+    internal class IssueTemplateTypeAutomationRuleConditionEvaluator : AbstractAutomationRuleConditionEvaluator<IIssueTemplateTypeAutomationRuleCondition>
+    {
+        public IssueTemplateTypeAutomationRuleConditionEvaluator(ILogger logger, IIssueTemplateTypeAutomationRuleCondition automationRuleCondition) : base(logger, automationRuleCondition)
+        {
+        }
+
+        public override bool Evaluate(AutomationEventArgument eventArg)
+        {
+            IIssue issue = null;
+
+            // Both created and status-changed events carry the issue; any other event argument
+            // throws.
+            switch (eventArg)
+            {
+                case IssueCreatedTypeAutomationEventArgument issueCreatedEventArg:
+                    issue = issueCreatedEventArg.Issue;
+                    break;
+                case IssueStatusChangedTypeAutomationEventArgument issueStatusChangedEventArg:
+                    issue = issueStatusChangedEventArg.Issue;
+                    break;
+                default:
+                    throw new UnsupportedEventArgumentException();
+            }
+
+            // An empty IssueTemplateCodes list never matches.
+            return AutomationRuleCondition.IssueTemplateCodes.Contains(issue.IssueTemplate.Code);
+        }
+    }
+}

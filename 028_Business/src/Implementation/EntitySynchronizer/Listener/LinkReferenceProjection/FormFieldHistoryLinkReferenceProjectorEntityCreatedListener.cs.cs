@@ -1,0 +1,82 @@
+using Business.Context.Project;
+using Business.Contract.Manager;
+using Business.Contract.Model;
+using Business.Contract.Model.Form.Field;
+using Business.Contract.Model.Form.Field.MetaData;
+using Business.Extension.Context;
+using Common.Contract.Converter;
+using Common.Contract.Logger;
+using Data.RealmDatabase.Model.Form.Field;
+using Realms;
+using System;
+
+using System.Threading.Tasks;
+
+namespace Business.Implementation.EntitySynchronizer.Listener.LinkReferenceProjection
+{
+    internal class FormFieldHistoryLinkReferenceProjectorEntityCreatedListener
+        : BaseFieldHistoryLinkReferenceProjectorEntityCreatedListener<IFormFieldHistory>
+    {
+        public FormFieldHistoryLinkReferenceProjectorEntityCreatedListener(
+            ILogger logger,
+            IProjectContextProvider projectContextProvider,
+            IBusinessContextManager businessContextManager,
+            IEnumConverter<ItemType> itemTypeConverter)
+            : base(logger, projectContextProvider, businessContextManager, itemTypeConverter) { }
+
+        /// <summary>
+        /// Only link-typed fields whose metadata is link form field metadata are projected;
+        /// everything else is ignored.
+        /// </summary>
+        protected override void ProjectIfNeeded(IFormFieldHistory entity)
+        {
+            if (entity.FormFieldTemplate.ContentType != FormFieldTemplateContentType.Link)
+                return;
+
+            var fieldHistoryMetaData = entity.MetaData;
+            var linkFieldHistoryMetaData = fieldHistoryMetaData as ILinkFormFieldHistoryMetaData;
+
+            if (linkFieldHistoryMetaData is null)
+                return;
+
+            // Work is moved off the synchronizer's thread; exceptions inside this task are not
+            // observed by the caller.
+            Task.Run(async () =>
+            {
+                // The project context is resolved inside the task, at the moment the task runs.
+                var projectContext = ProjectContextProvider.GetProjectContext(BusinessContextManager);
+
+                // The form id comes from the stored field history, so the entity must already be
+                // saved in the project database; if Find returns null, reading FormId throws and
+                // the projection is skipped.
+                var formId = await projectContext.ProjectRealmService.ExecuteInRealmThreadAsync(
+                    (realm) =>
+                    {
+                        var realmField = realm.Find<RealmFormFieldHistory>(entity.Id);
+                        return realmField.FormId;
+                    });
+
+                // Projection rows live in a separate projection database and are written on that
+                // database's own realm thread.
+                await projectContext.ProjectProjectionRealmService.ExecuteInRealmThreadAsync((realm) =>
+                {
+                    DoProjection(
+                        realm: realm,
+                        parentField: new FieldInfo
+                        {
+                            ParentItemType = ItemType.Form,
+                            FieldTemplateId = entity.FormFieldTemplate.Id,
+                            ParentItemId = formId,
+                            ReferenceCreatedDate = entity.CreatedDate,
+                            ReferenceReceivedDate = entity.ReceivedDate
+                        },
+                        data: new LinkFieldHistoryData
+                        {
+                            IssueIds = linkFieldHistoryMetaData.IssueIds,
+                            ProcessIds = linkFieldHistoryMetaData.ProcessIds
+                        });
+                });
+            });
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using Business.Contract.Helper.Field;
+using Business.Contract.Manager.Field;
+using Business.Contract.Model;
+using Business.Contract.Model.Common;
+using Business.Contract.Model.Common.Field.History;
+using Business.Contract.Model.Common.Field.Template;
+using Business.Contract.Service.Account;
+using Business.Contract.Service.ContentEncryption;
+using Business.Implementation.Model.Field.Data.MetaValidator;
+using Business.Model.Content;
+using Common.Contract.Converter;
+using Common.Contract.Serializer;
+using Common.Extension;
+using System;
+
+namespace Business.Implementation.Helper.Field
+{
+    /// <summary>
+    /// Reads a PassFailNa value from the raw text of a history entry. All other value types go to
+    /// the text helper.
+    /// </summary>
+    internal class GenericPassFailNaTypedFieldTemplateHelper<TFieldTemplate, TFieldHistory, TContentType> : GenericTextTypedFieldTemplateHelper<TFieldTemplate, TFieldHistory, TContentType>
+        where TFieldTemplate : IFieldTemplate
+        where TFieldHistory : IFieldHistory
+    {
+        private readonly IEnumConverter<PassFailNa> _passFailNaEnumConverter;
+
+        public GenericPassFailNaTypedFieldTemplateHelper(
+            TContentType contentType,
+            IEnumConverter<PassFailNa> passFailNaEnumConverter
+        )
+            : base(contentType)
+        {
+            _passFailNaEnumConverter = passFailNaEnumConverter;
+        }
+
+        public override bool TryExtractFieldHistoryValue<TValue>(
+            TFieldTemplate fieldTemplate,
+            TFieldHistory fieldHistory,
+            out TValue value
+        )
+        {
+            if (typeof(TValue) == typeof(PassFailNa))
+            {
+                // A null entry or null raw value is converted from an empty string. The result is
+                // always reported as success, whatever value the converter yields.
+                var passFailNaValue = _passFailNaEnumConverter.FromString(fieldHistory?.RawValue ?? string.Empty);
+
+                value = (TValue) Convert.ChangeType(passFailNaValue, typeof(PassFailNa));
+
+                return true;
+            }
+
+            return base.TryExtractFieldHistoryValue(fieldTemplate, fieldHistory, out value);
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using Business.Contract.Model.Support;
+using Business.Contract.Model.Support.Configuration;
+using Business.Service.Support;
+using IDeviceSupportConfiguration = Data.RestApi.Contract.Model.Support.ISupportConfiguration;
+
+namespace Business.Implementation.Service.Support
+{
+    internal partial class FreshchatSupportConfigurationConverter : ISupportConfigurationConverter, ISupportConfigurationServiceDelegate
+    {
+        /// <summary>
+        /// Provider names from the server are compared exactly, so a different casing such as
+        /// "Freshchat" does not match this converter.
+        /// </summary>
+        private const string _freshchatProviderName = "freshchat";
+
+        public bool CanConvert(string provider) => provider == _freshchatProviderName;
+
+        public bool CanConvert(SupportProvider provider) => provider == SupportProvider.Freshchat;
+
+        public ISupportConfiguration ConvertToBusinessSupportConfiguration(IDeviceSupportConfiguration configuration)
+        {
+            // A missing "restoreId" key leaves restoreId null, which gives a configuration with a
+            // null restore id rather than an exception. The cast fails if the server configuration
+            // is not a string-keyed dictionary.
+            _ = ((IDictionary<string, object>)configuration.Configuration).TryGetValue("restoreId", out var restoreId);
+            return new SupportConfiguration<FreshchatSupportConfiguration>(configuration.Id)
+            {
+                CreatedDate   = configuration.CreatedDate,
+                Provider      = SupportProvider.Freshchat,
+                Configuration = new FreshchatSupportConfiguration(restoreId?.ToString())
+            };
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using Business.Contract.Model.ExternalDataCapture.NFC;
+using Common.Converter.EnumConverter;
+using System.Collections.Generic;
+
+namespace Business.Model.Converter.EnumConverter.ExternalDataCapture.NFC
+{
+    #region MemoryDumpSerializationMethod
+    internal class MemoryDumpSerializationMethodEnumConverter : KeyValuePairEnumConverter<MemoryDumpSerializationMethod>
+    {
+        /// <summary>
+        /// "hexadecimal" maps to HexaDecimal and "utf8" to UTF8String, so keys and member names
+        /// differ.
+        /// </summary>
+        public MemoryDumpSerializationMethodEnumConverter() : base(new Dictionary<string, MemoryDumpSerializationMethod>()
+        {
+            {  "ascii",  MemoryDumpSerializationMethod.Ascii  },
+            {  "base64",  MemoryDumpSerializationMethod.Base64  },
+            {  "hexadecimal",  MemoryDumpSerializationMethod.HexaDecimal  },
+            {  "utf8",  MemoryDumpSerializationMethod.UTF8String  }
+        })
+        {
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,24 @@
+using Business.Contract.Model.Permission.Process;
+using Common.Converter.EnumConverter;
+using System.Collections.Generic;
+
+namespace Business.Model.Converter.EnumConverter.Permission.Action
+{
+    #region ProcessPermissionAction
+    internal class ProcessPermissionActionConverter : KeyValuePairEnumConverter<ProcessPermissionAction>
+    {
+        /// <summary>
+        /// "formCreate" belongs to processes here, which is why it keeps its own prefix while the
+        /// others drop "process".
+        /// </summary>
+        public ProcessPermissionActionConverter() : base(new Dictionary<string, ProcessPermissionAction>()
+        {
+            {  "formCreate",  ProcessPermissionAction.FormCreate  },
+            {  "processChangeController",  ProcessPermissionAction.ChangeController  },
+            {  "processShare",  ProcessPermissionAction.Share  }
+        })
+        {
+        }
+    }
+    #endregion
+}

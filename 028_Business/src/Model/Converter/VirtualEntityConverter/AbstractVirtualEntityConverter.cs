@@ -1,0 +1,43 @@
+using Business.Contract.Model;
+using Business.Model.EntityConverter;
+using Realms;
+using System.Threading.Tasks;
+
+namespace Business.Model.Converter.VirtualEntityConverter
+{
+    /// <summary>
+    /// Base for viewer entities that are built straight from a Realm object without a synchronizer;
+    /// subclasses supply the resolving task.
+    /// </summary>
+    internal abstract class AbstractVirtualEntityConverter<D, B> : IVirtualEntityConverter<D, B>
+        where D : class, IRealmObjectBase
+        where B : class, IVirtualEntity
+    {
+        public abstract IUnresolvedVirtualEntity<B> Convert(D data);
+
+        protected IUnresolvedVirtualEntity<B> ToUnresolvedVirtualEntity(B entity, System.Func<Task> resolvingTaskFactory)
+        {
+            // The continuation runs only on success, so a faulted or cancelled resolving task
+            // leaves the resulting task cancelled instead of yielding the entity.
+            return new UnresolvedEntity<B>()
+            {
+                Entity = entity,
+                ResolvingTaskFactory = () => resolvingTaskFactory().ContinueWith(t => entity, TaskContinuationOptions.OnlyOnRanToCompletion),
+            };
+        }
+
+        /// <summary>
+        /// Exposes the wrapped object under the name Entity expected by the virtual entity
+        /// interface.
+        /// </summary>
+        private class UnresolvedEntity<X> : UnresolvedObject<X>, IUnresolvedVirtualEntity<X>
+            where X : class, IVirtualEntity
+        {
+            public virtual X Entity
+            {
+                get { return Object; }
+                set { Object = value; }
+            }
+        }
+    }
+}

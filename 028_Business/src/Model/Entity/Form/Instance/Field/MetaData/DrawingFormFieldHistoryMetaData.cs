@@ -1,0 +1,11 @@
+using Business.Contract.Model.Form.Field.MetaData;
+
+namespace Business.Model.Entity.Form.Instance.Field.MetaData
+{
+    /// <summary>
+    /// Drawing fields keep only the shared input info.
+    /// </summary>
+    internal class DrawingFormFieldHistoryMetaData : BaseFormFieldHistoryMetaData, IDrawingFormFieldHistoryMetaData
+    {
+    }
+}

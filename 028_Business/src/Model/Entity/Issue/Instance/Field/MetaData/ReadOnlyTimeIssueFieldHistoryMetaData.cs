@@ -1,0 +1,14 @@
+using System;
+using Business.Contract.Model.Issue.Field.MetaData;
+
+namespace Business.Model.Entity.Issue.Instance.Field.MetaData
+{
+    internal class ReadOnlyTimeIssueFieldHistoryMetaData : BaseComputatableIssueFieldHistoryMetaData,
+        IReadOnlyTimeIssueFieldHistoryMetaData
+    {
+        /// <summary>
+        /// Null when the entry holds no time.
+        /// </summary>
+        public DateTime? Time { get; set; }
+    }
+}

@@ -1,0 +1,31 @@
+using Business.Contract.Model.Form.Field;
+using Business.Contract.Model.Preset;
+
+namespace Business.Model.EntityConverter.Form.Field
+{
+    /// <summary>
+    /// Defines the <see cref="ReadOnlyTextFieldTemplateMetaData" />
+    /// </summary>
+    internal class ReadOnlyTextFieldTemplateMetaData : IReadOnlyTextFieldTemplateMetaData
+    {
+        /// <summary>
+        /// Gets or sets a value indicating whether MultiLine
+        /// </summary>
+        public bool MultiLine { get; set; }
+
+        /// <summary>
+        /// Gets or sets the Preset
+        /// </summary>
+        public ITextPreset Preset { get; set; }
+
+        /// <summary>
+        /// Gets or sets the Weighting
+        /// </summary>
+        public float Weighting { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether Placeholder
+        /// </summary>
+        public bool Placeholder { get; set; }
+    }
+}

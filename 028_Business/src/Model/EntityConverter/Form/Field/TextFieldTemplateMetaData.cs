@@ -1,0 +1,25 @@
+using Business.Contract.Model.Form.Field;
+
+namespace Business.Model.EntityConverter.Form.Field
+{
+    /// <summary>
+    /// Defines the <see cref="TextFieldTemplateMetaData" />
+    /// </summary>
+    internal class TextFieldTemplateMetaData : ITextFieldTemplateMetaData
+    {
+        /// <summary>
+        /// Gets or sets a value indicating whether MultiLine
+        /// </summary>
+        public bool MultiLine { get; set; }
+
+        /// <summary>
+        /// Gets or sets the Weighting
+        /// </summary>
+        public float Weighting { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether Placeholder
+        /// </summary>
+        public bool Placeholder { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using Business.Contract.Model.Issue.Field;
+
+namespace Business.Model.EntityConverter.Issue.Field
+{
+    internal class TeamListFieldTemplateMetaData :
+        IssueFieldTemplateMetaData,
+        ITeamListFieldTemplateMetaData
+    {
+    }
+}

@@ -1,0 +1,24 @@
+using Business.Contract.Model.Issue.Field;
+using Common.Converter.EnumConverter;
+using System;
+using System.Collections.Generic;
+
+namespace Business.Model.EnumConverter.Issue.Field
+{
+    /// <summary>
+    /// Capitalized keys, the same as in HeaderDisplayFieldTypeConverter, but the target here is
+    /// IssueDisplayFieldType.
+    /// </summary>
+    class IssueDisplayFieldTemplateFieldTypeConverter : KeyValuePairEnumConverter<IssueDisplayFieldType>
+    {
+        public IssueDisplayFieldTemplateFieldTypeConverter() : base(
+            new Dictionary<string, IssueDisplayFieldType>()
+            {
+                {"Attribute", IssueDisplayFieldType.ATTRIBUTE },
+                {"Field", IssueDisplayFieldType.FIELD},
+                {"Text", IssueDisplayFieldType.TEXT}
+            }
+            )
+        { }
+    }
+}

@@ -1,0 +1,11 @@
+namespace EntitySynchronizer.Contract.Observer
+{
+    /// <summary>
+    /// What happened to a child of an entity.
+    /// </summary>
+    public enum DependencyAction
+    {
+        Added,
+        Removed
+    }
+}

@@ -8,7 +8,7 @@ namespace EntitySynchronizer.Entity
     /// Owns disposables that live as long as the entity, such as synchronization registrations, and
     /// releases them once.
     /// </summary>
-    public class BaseEntity : IDisposable, INotifyPropertyChanged
+    public partial class BaseEntity : IDisposable, INotifyPropertyChanged
     {
 
         private readonly string _id;

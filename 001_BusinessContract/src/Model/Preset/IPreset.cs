@@ -1,5 +1,3 @@
-using EntitySynchronizer.Contract.ContainableSynchronizer;
-using EntitySynchronizer.Contract.SynchronizationInfo;
 using System;
 
 namespace Business.Contract.Model.Preset

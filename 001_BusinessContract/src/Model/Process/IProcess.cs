@@ -1,8 +1,6 @@
 using Business.Contract.Model.Category;
 using Business.Contract.Model.Location;
 using Common.Drawing;
-using EntitySynchronizer.Contract.ContainableSynchronizer;
-using EntitySynchronizer.Contract.SynchronizationInfo;
 
 namespace Business.Contract.Model.Process
 {

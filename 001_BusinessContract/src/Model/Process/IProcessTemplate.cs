@@ -1,6 +1,4 @@
 using Business.Contract.Model.Category;
-using EntitySynchronizer.Contract.ContainableSynchronizer;
-using EntitySynchronizer.Contract.SynchronizationInfo;
 using System;
 using System.Collections.Generic;
 

@@ -1,7 +1,5 @@
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Form.FormStatus;
-using EntitySynchronizer.Contract.ContainableSynchronizer;
-using EntitySynchronizer.Contract.SynchronizationInfo;
 using System;
 
 namespace Business.Contract.Model.Process

@@ -1,6 +1,4 @@
 using Business.Contract.Model.User;
-using EntitySynchronizer.Contract.ContainableSynchronizer;
-using EntitySynchronizer.Contract.SynchronizationInfo;
 
 namespace Business.Contract.Model.Subscriber
 {

@@ -1,7 +1,6 @@
 using Business.Contract.Model.Category;
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Process;
-using EntitySynchronizer.Contract.Service;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;

@@ -17,7 +17,6 @@ using Common.Extension;
 using Common.Reactive.Contract.Provider;
 using Common.Reactive.Extensions;
 using DynamicData;
-using EntitySynchronizer.Contract.Extension;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.Context;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using Business.Contract.Model;
 using EntitySynchronizer.Contract.Entity;
-using EntitySynchronizer.Service.Remote;
 using ReactiveUI;
 using Realms;
 

@@ -38,9 +38,6 @@ using Data.RestApi.Contract.Model.User;
 using Data.RestApi.Contract.Service.Project;
 using Data.RestApi.Contract.Service.SyncAttempt;
 using EntitySynchronizer.Contract.Entity;
-using EntitySynchronizer.Contract.Synchronization;
-using EntitySynchronizer.Contract.Synchronization.Exception;
-using EntitySynchronizer.Contract.Synchronization.Result;
 using Realms;
 using Realms.Schema;
 

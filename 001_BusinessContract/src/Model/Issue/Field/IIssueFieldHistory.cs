@@ -2,8 +2,6 @@ using Business.Contract.Model.Issue.Field.MetaData;
 using Business.Contract.Model.Common;
 using Business.Contract.Model.Common.Field.History;
 using Business.Contract.Model.Common.Field.History.MetaData;
-using EntitySynchronizer.Contract.ContainableSynchronizer;
-using EntitySynchronizer.Contract.SynchronizationInfo;
 
 namespace Business.Contract.Model.Issue.Field
 {

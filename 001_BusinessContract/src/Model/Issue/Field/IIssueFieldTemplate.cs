@@ -1,7 +1,5 @@
 using Business.Contract.Model.Issue.Field.MetaData;
 using Business.Contract.Model.Common.Field.Template;
-using EntitySynchronizer.Contract.ContainableSynchronizer;
-using EntitySynchronizer.Contract.SynchronizationInfo;
 using System;
 using System.Collections.Generic;
 

@@ -1,7 +1,5 @@
 using Business.Contract.Model.Common;
 using EntitySynchronizer.Contract;
-using EntitySynchronizer.Contract.ContainableSynchronizer;
-using EntitySynchronizer.Contract.SynchronizationInfo;
 
 namespace Business.Contract.Model.Issue.Status
 {

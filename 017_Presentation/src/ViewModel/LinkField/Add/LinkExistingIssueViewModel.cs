@@ -32,8 +32,6 @@ using Common.Contract.Logger;
 using Common.Contract.Types;
 using Common.Query;
 using EntitySynchronizer.Contract.Entity;
-using EntitySynchronizer.Contract.Entity.Update;
-using EntitySynchronizer.Contract.Exceptions;
 using Presentation.Events.Tracking;
 using ReactiveUI.Fody.Helpers;
 

@@ -6,7 +6,6 @@ using Business.Contract.Model.Issue;
 using Business.Model.Entity.Issue;
 using Common.Extension;
 using Data.RealmDatabase.Model.Issue;
-using EntitySynchronizer.Contract.Converter;
 using EntitySynchronizer.Contract.Synchronizer;
 using EntitySynchronizer.Extensions;
 

@@ -9,7 +9,6 @@ using Business.Model.Entity.Issue;
 using Common.Contract.Converter;
 using Common.Extension;
 using Data.RealmDatabase.Model.Issue;
-using EntitySynchronizer.Contract.Converter;
 using EntitySynchronizer.Contract.Synchronizer;
 using EntitySynchronizer.Extensions;
 using Newtonsoft.Json;

@@ -13,7 +13,6 @@ using Common.Extension;
 using Data.RealmDatabase.Model.Issue;
 using Data.RealmDatabase.Model.Team;
 using Data.RealmDatabase.Model.User;
-using EntitySynchronizer.Contract.Converter;
 using EntitySynchronizer.Contract.Synchronizer;
 using EntitySynchronizer.Extensions;
 

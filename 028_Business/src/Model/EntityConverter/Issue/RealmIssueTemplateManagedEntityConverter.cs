@@ -11,7 +11,6 @@ using Business.Model.Entity.Issue;
 using Common.Extension;
 using Data.RealmDatabase.Model.Category;
 using Data.RealmDatabase.Model.Issue;
-using EntitySynchronizer.Contract.Converter;
 using EntitySynchronizer.Contract.Synchronizer;
 using EntitySynchronizer.Extensions;
 

@@ -8,7 +8,6 @@ using Common.Extension;
 using Data.RealmDatabase.Model.Process;
 using Data.RealmDatabase.Model.Team;
 using Data.RealmDatabase.Model.User;
-using EntitySynchronizer.Contract.Model.Entity;
 using EntitySynchronizer.Contract.Synchronizer;
 using EntitySynchronizer.Extensions;
 

@@ -4,7 +4,6 @@ using Business.Model.Entity.Process;
 using Business.Model.Exception;
 using Common.Extension;
 using Data.RealmDatabase.Model.Process;
-using EntitySynchronizer.Contract.Model.Entity;
 using EntitySynchronizer.Contract.Synchronizer;
 using EntitySynchronizer.Extensions;
 

@@ -6,7 +6,6 @@ using Business.Model.Entity.Project;
 using Business.Model.Exception;
 using Common.Extension;
 using Data.RealmDatabase.Model.Project;
-using EntitySynchronizer.Contract.Model.Entity;
 using EntitySynchronizer.Contract.Synchronizer;
 using EntitySynchronizer.Extensions;
 using TimeZoneConverter;

@@ -8,7 +8,6 @@ using Business.Resource;
 using Business.Service.Resource;
 using Common.Extension;
 using Data.RealmDatabase.Model.Resource;
-using EntitySynchronizer.Contract.Model.Entity;
 using EntitySynchronizer.Contract.Synchronizer;
 using EntitySynchronizer.Extensions;
 

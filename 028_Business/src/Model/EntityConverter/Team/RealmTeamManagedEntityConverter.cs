@@ -5,7 +5,6 @@ using Business.Contract.Model.Team;
 using Business.Model.Entity.Team;
 using Business.Model.Exception;
 using Data.RealmDatabase.Model.Team;
-using EntitySynchronizer.Contract.Model.Entity;
 using EntitySynchronizer.Contract.Synchronizer;
 using EntitySynchronizer.Extensions;
 using Common.Extension;

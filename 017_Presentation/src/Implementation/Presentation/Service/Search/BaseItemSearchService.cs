@@ -10,7 +10,6 @@ using Business.Contract.Service.Search;
 using Common.Collection;
 using Common.Contract.Logger;
 using Common.Extension;
-using EntitySynchronizer.Contract.Extension;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.Factory.ToastMessage;
 using Presentation.Extension.Entity.Category;

@@ -7,7 +7,6 @@ using Business.Contract.Service.Dashboard;
 using Business.Contract.Service.User;
 using Common.Extension;
 using Common.Reactive.Contract.Provider;
-using EntitySynchronizer.Contract.Manager;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.Manager;
 using Presentation.Contract.Provider;

@@ -31,7 +31,7 @@ namespace ReactiveUI.Fody
             foreach (var type in ModuleDefinition.GetTypes().Where(t => t.IsClass && IsReactiveObject(t)))
             {
                 var self = type.HasGenericParameters ? type.MakeGenericInstanceType(type.GenericParameters.ToArray()) : (TypeReference)type;
-                foreach (var property in type.Properties.ToList())
+                foreach (var property in type.Properties)
                 {
                     if (Has(property, "ReactiveUI.Fody.Helpers.ReactiveAttribute"))
                         WeaveReactive(type, self, property);

@@ -7,7 +7,6 @@ namespace CoreWebApi.Models
     /// <summary>
     /// Serialized as a map keyed by property name, so renaming a property changes the wire key.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IIssueFieldHistory
     {
         string CreatedByUserId { get; set; }

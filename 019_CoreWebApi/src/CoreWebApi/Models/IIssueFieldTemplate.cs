@@ -8,7 +8,6 @@ namespace CoreWebApi.Models
     /// <summary>
     /// Keys are property names, so a rename breaks older peers reading this template.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IIssueFieldTemplate
     {
         string Attributes { get; set; }

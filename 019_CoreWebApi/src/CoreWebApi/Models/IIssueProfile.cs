@@ -7,7 +7,6 @@ namespace CoreWebApi.Models
     /// <summary>
     /// Property names are the serialized keys, so keep them stable.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IIssueProfile
     {
         string Code { get; set; }

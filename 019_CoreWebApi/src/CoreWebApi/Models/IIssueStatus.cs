@@ -9,7 +9,6 @@ namespace CoreWebApi.Models
     /// Flags such as IsInitial and IsTerminal are independent booleans; nothing here forbids
     /// setting both.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IIssueStatus
     {
         string Color { get; set; }

@@ -8,7 +8,6 @@ namespace CoreWebApi.Models
     /// <summary>
     /// Serialized by property name, so renaming a member changes the wire key.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IIssueTemplate
     {
         string Code { get; set; }

@@ -5,7 +5,6 @@ namespace CoreWebApi.Models
     /// <summary>
     /// Team ownership pair, keyed by property name on the wire.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface ITeamEntity
     {
         string CreatedByTeamId { get; set; }

@@ -5,7 +5,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Property names double as serialized keys.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface ICompany
     {
         string DisplayName { get; set; }

@@ -6,7 +6,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Shared team shape; ITeam extends it, so changes affect both.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface ICompanyTeam
     {
         DateTime CreatedDate { get; set; }

@@ -6,7 +6,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Single-member contract, keyed by property name when serialized.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface ICreatedDate
     {
         DateTime CreatedDate { get; set; }

@@ -6,7 +6,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Sort orders sets; IsNavigationPlan flags a set apart from the rest.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IDrawingSet
     {
         DateTime CreatedDate { get; set; }

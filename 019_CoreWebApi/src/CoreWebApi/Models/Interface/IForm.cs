@@ -6,7 +6,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Inherits ReceivedDate, so it carries three timestamps: created, synced and received.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IForm : IServerReceivedDate
     {
         string CreatedByUserId { get; set; }

@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Comment payload; the Reply fields name the author and team being answered.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IFormCommentDTO
     {
         string Value { get; set; }

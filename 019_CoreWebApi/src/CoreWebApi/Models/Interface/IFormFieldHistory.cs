@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Property names are wire keys; renaming breaks sync with existing peers.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IFormFieldHistory
     {
         string CreatedByUserId { get; set; }

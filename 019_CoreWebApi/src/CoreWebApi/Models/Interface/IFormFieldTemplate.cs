@@ -8,7 +8,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Serialized by property name, so keep member names stable.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IFormFieldTemplate
     {
         string Attributes { get; set; }

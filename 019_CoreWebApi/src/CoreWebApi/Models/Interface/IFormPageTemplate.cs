@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Width and Height are kept apart from PaperWidth and PaperHeight as separate measurements.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IFormPageTemplate
     {
         DateTime CreatedDate { get; set; }

@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Links one user to one form, keyed by property name.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IFormParticipant
     {
         DateTime CreatedDate { get; set; }

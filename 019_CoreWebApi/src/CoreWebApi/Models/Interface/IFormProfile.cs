@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Profile tied to a process profile and a form template code.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IFormProfile
     {
         string Id { get; set; }

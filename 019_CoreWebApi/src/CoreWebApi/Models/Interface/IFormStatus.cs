@@ -8,7 +8,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Mirrors IIssueStatus, but keyed to a form template and editable form field tags.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IFormStatus
     {
         string Color { get; set; }

@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Also carries ReceivedDate from IServerReceivedDate, apart from CreatedDate and SyncedDate.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IFormStatusHistory : IServerReceivedDate
     {
         string Note { get; set; }

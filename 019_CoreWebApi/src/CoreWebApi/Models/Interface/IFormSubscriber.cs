@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Links one user to one form.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IFormSubscriber
     {
         DateTime CreatedDate { get; set; }

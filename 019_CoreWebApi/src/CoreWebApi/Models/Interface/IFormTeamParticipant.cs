@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Links one team, rather than a user, to one form.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IFormTeamParticipant
     {
         DateTime CreatedDate { get; set; }

@@ -8,7 +8,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Optional marks a form template that may be left out within its process template.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IFormTemplate
     {
         string Code { get; set; }

@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Links one user to one form as a watcher.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IFormWatcher
     {
         DateTime CreatedDate { get; set; }

@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Issue counterpart of IFormCommentDTO, with IssueId in place of FormId.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IIssueCommentDTO
     {
         string Value { get; set; }

@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Controlling team of an issue; also carries ReceivedDate.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IIssueController : IServerReceivedDate
     {
         string TeamId { get; set; }

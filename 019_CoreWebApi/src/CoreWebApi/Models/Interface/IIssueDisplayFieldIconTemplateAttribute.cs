@@ -6,13 +6,11 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Attribute contracts for issue display fields; property names are the wire keys.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IIssueDisplayFieldIconTemplateAttribute
     {
         string Icon { get; set; }
     }
 
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IIssueDisplayFieldTemplateAttribute
     {
         /// <summary>

@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Links one user to one issue.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IIssueParticipant
     {
         DateTime CreatedDate { get; set; }

@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Adds ReceivedDate through IServerReceivedDate on top of CreatedDate and SyncedDate.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IIssueStatusHistory : IServerReceivedDate
     {
         string CreatedByUserId { get; set; }

@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Status template; Hints is free text shown with the status.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IIssueStatusTemplate
     {
         string Color { get; set; }

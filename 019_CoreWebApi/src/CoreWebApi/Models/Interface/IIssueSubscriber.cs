@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Links one user to one issue as a subscriber.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IIssueSubscriber
     {
         DateTime CreatedDate { get; set; }

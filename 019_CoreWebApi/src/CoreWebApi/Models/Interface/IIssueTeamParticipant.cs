@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Links one team, rather than a user, to one issue.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IIssueTeamParticipant
     {
         DateTime CreatedDate { get; set; }

@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Links one user to one issue as a watcher.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IIssueWatcher
     {
         DateTime CreatedDate { get; set; }

@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Controlling team of a process; also carries ReceivedDate.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IProcessController : IServerReceivedDate
     {
         string TeamId { get; set; }

@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// Process counterpart of the issue attribute, using FormTemplateCode instead of
     /// IssueTemplateCode.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IProcessDisplayFieldTemplateAttribute
     {
         string Attribute { get; set; }

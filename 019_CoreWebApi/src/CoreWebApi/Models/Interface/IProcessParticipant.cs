@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Links one user to one process.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IProcessParticipant
     {
         DateTime CreatedDate { get; set; }

@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Digits is a string, so leading zeros are kept; Current flags the active profile.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IProcessProfile
     {
         string Id { get; set; }

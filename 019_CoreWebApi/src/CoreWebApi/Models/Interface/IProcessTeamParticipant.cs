@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Links one team, rather than a user, to one process.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IProcessTeamParticipant
     {
         DateTime CreatedDate { get; set; }

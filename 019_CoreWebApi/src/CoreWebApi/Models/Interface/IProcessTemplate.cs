@@ -8,7 +8,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Serialized by property name; a rename changes the wire key.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IProcessTemplate
     {
         string Code { get; set; }

@@ -5,7 +5,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Resource location contract, keyed "Url" when serialized.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IResource
     {
         string Url { get; set; }

@@ -5,7 +5,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Resource reference held in three string fields.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IResourceEntity
     {
         string ResourceId { get; set; }

@@ -6,7 +6,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Kept apart from CreatedDate; implementers carry both timestamps.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IServerReceivedDate
     {
         DateTime ReceivedDate { get; set; }

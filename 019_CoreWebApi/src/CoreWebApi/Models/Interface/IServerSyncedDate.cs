@@ -6,7 +6,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Single SyncedDate contract, keyed by property name.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IServerSyncedDate
     {
         DateTime SyncedDate { get; set; }

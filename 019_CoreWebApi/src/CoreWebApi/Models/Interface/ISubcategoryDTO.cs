@@ -5,7 +5,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Flat pair of category and subcategory, with ids and titles side by side.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface ISubcategoryDTO
     {
         string CategoryId { get; set; }

@@ -6,7 +6,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Resource metadata; ResourceType serializes as its numeric value.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface ISyncResourceDTO
     {
         string Id { get; set; }

@@ -6,7 +6,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Tags are plain strings in an ICollection.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface ITagDTO
     {
         ICollection<string> Tags { get; set; }

@@ -5,7 +5,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Extends ICompanyTeam with a link to a team profile.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface ITeam : ICompanyTeam
     {
         string TeamProfileId { get; set; }

@@ -6,7 +6,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Current flags the active profile among versions.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface ITeamProfile
     {
         DateTime CreatedDate { get; set; }

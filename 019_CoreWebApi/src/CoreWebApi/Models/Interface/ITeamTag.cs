@@ -6,7 +6,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Links a tag record to a team by TeamId.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface ITeamTag
     {
         string Id { get; set; }

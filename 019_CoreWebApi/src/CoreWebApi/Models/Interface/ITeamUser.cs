@@ -7,7 +7,6 @@ namespace CoreWebApi.Models.Interface
      /// <summary>
      /// Membership link between one user and one team.
      /// </summary>
-     [MessagePackObject(keyAsPropertyName: true)]
      public interface ITeamUser
     {
         DateTime CreatedDate { get; set; }

@@ -5,7 +5,6 @@ namespace CoreWebApi.Models.Interface
     /// <summary>
     /// Current marks a user record; DefaultTeamId names the team used by default.
     /// </summary>
-    [MessagePackObject(keyAsPropertyName: true)]
     public interface IUser
     {
         string AvatarUrl { get; set; }

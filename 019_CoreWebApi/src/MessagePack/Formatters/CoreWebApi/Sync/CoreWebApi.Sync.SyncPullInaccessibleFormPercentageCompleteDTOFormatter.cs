@@ -6,7 +6,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     using System;
     using MessagePack;
 
-    public sealed class SyncPullInaccessibleFormPercentageCompleteDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncPullInaccessibleFormPercentageCompleteDTO>
+    public sealed class SyncPullInaccessibleFormPercentageCompleteDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncPullInaccessibleFormPercentageCompleteDTO>
     {
 
         static ReadOnlySpan<byte> GetSpan_Id() { return new byte[] { 162, 73, 100 }; }

@@ -7,7 +7,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync {
     /// This formatter maps SyncIssueStatusDTO to a MessagePack map keyed by property name, so both
     /// peers can add or drop fields without breaking each other.
     /// </summary>
-    public sealed class SyncIssueStatusDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueStatusDTO>
+    public sealed class SyncIssueStatusDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueStatusDTO>
     {
         
         private static global::System.ReadOnlySpan<byte> GetSpan_Id() => new byte[] { 162, 73, 100 };
@@ -231,7 +231,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync {
     /// This formatter maps SyncIssueStatusHistoryDTO to a MessagePack map keyed by property name.
     /// The key and skip rules are the same as for the status formatter.
     /// </summary>
-    public sealed class SyncIssueStatusHistoryDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueStatusHistoryDTO>
+    public sealed class SyncIssueStatusHistoryDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueStatusHistoryDTO>
     {
         
         private static global::System.ReadOnlySpan<byte> GetSpan_Id() => new byte[] { 162, 73, 100 };
@@ -364,7 +364,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync {
     /// This formatter maps SyncIssueSubscriberDTO to a MessagePack map keyed by property name. It
     /// follows the same dispatch and skip rules as the other two formatters.
     /// </summary>
-    public sealed class SyncIssueSubscriberDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueSubscriberDTO>
+    public sealed class SyncIssueSubscriberDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueSubscriberDTO>
     {
         
         private static global::System.ReadOnlySpan<byte> GetSpan_Id() => new byte[] { 162, 73, 100 };

@@ -12,7 +12,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Writes and reads a SyncPushResultDTO as a MessagePack map keyed by property name. On read,
     /// keys may arrive in any order, and keys it does not know are skipped.
     /// </summary>
-    public sealed class SyncPushResultDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncPushResultDTO>
+    public sealed class SyncPushResultDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncPushResultDTO>
     {
         // SyncedDate
         private static global::System.ReadOnlySpan<byte> GetSpan_SyncedDate() => new byte[] { 170, 83, 121, 110, 99, 101, 100, 68, 97, 116, 101 };
@@ -131,7 +131,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Writes and reads SyncResourceConfig as a map with the keys PageSize and RetryCount. Both
     /// values are plain ints and are written directly, without a resolver lookup.
     /// </summary>
-    public sealed class SyncResourceConfigFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncResourceConfig>
+    public sealed class SyncResourceConfigFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncResourceConfig>
     {
         // PageSize
         private static global::System.ReadOnlySpan<byte> GetSpan_PageSize() => new byte[] { 168, 80, 97, 103, 101, 83, 105, 122, 101 };
@@ -195,7 +195,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Writes and reads SyncResourceDTO as a nine-entry map. Strings and the nullable FileSize may
     /// be nil. The three DateTime values go through the resolver's DateTime formatter.
     /// </summary>
-    public sealed class SyncResourceDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncResourceDTO>
+    public sealed class SyncResourceDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncResourceDTO>
     {
         // Id
         private static global::System.ReadOnlySpan<byte> GetSpan_Id() => new byte[] { 162, 73, 100 };
@@ -326,7 +326,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Writes and reads SyncResourceEntity. All three members are strings, including ResourceType,
     /// which is written as text and not as the ResourceType enum that SyncResourceDTO uses.
     /// </summary>
-    public sealed class SyncResourceEntityFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncResourceEntity>
+    public sealed class SyncResourceEntityFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncResourceEntity>
     {
         // ResourceId
         private static global::System.ReadOnlySpan<byte> GetSpan_ResourceId() => new byte[] { 170, 82, 101, 115, 111, 117, 114, 99, 101, 73, 100 };
@@ -398,7 +398,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Writes and reads SyncSubcategoryDTO as a nine-entry map. Sort is a plain int. Every other
     /// non-date member is a string that may be nil.
     /// </summary>
-    public sealed class SyncSubcategoryDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncSubcategoryDTO>
+    public sealed class SyncSubcategoryDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncSubcategoryDTO>
     {
         // Id
         private static global::System.ReadOnlySpan<byte> GetSpan_Id() => new byte[] { 162, 73, 100 };

@@ -10,7 +10,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// ignores key order and skips keys it does not know, so a peer with more or fewer fields can
     /// still exchange records.
     /// </summary>
-    public sealed class SyncDocumentDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncDocumentDTO>
+    public sealed class SyncDocumentDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncDocumentDTO>
     {
         /// <summary>
         /// Each GetSpan_ helper returns a complete MessagePack string, header byte first and then

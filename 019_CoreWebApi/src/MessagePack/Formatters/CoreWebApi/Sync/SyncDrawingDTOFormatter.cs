@@ -9,7 +9,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Reads and writes SyncDrawingDTO as a MessagePack map keyed by property name. Unknown keys
     /// are skipped on reading, and keys may come in any order.
     /// </summary>
-    public sealed class SyncDrawingDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncDrawingDTO>
+    public sealed class SyncDrawingDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncDrawingDTO>
     {
         /// <summary>
         /// Each helper holds a MessagePack string, header byte then name bytes. Serialize writes it

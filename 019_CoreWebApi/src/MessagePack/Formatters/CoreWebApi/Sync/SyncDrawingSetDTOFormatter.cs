@@ -9,7 +9,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Reads and writes SyncDrawingSetDTO as a MessagePack map keyed by property name. Unknown keys
     /// are skipped, so newer and older peers can still read each other's records.
     /// </summary>
-    public sealed class SyncDrawingSetDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncDrawingSetDTO>
+    public sealed class SyncDrawingSetDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncDrawingSetDTO>
     {
         /// <summary>
         /// These are ready-encoded MessagePack strings, header byte and then name bytes. Readers

@@ -8,7 +8,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Formats a drawing tag as a map keyed by property name, so readers can match fields by name
     /// in any order and skip keys they do not know.
     /// </summary>
-    public sealed class SyncDrawingTagDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncDrawingTagDTO>
+    public sealed class SyncDrawingTagDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncDrawingTagDTO>
     {
         /// <summary>
         /// Each span is a MessagePack fixstr header byte followed by the key's bytes, written as is

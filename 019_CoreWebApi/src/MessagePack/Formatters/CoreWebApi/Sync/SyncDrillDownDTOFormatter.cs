@@ -9,7 +9,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// The position, both drawing ids and titles, and the creator ids are carried alongside the
     /// sync dates.
     /// </summary>
-    public sealed class SyncDrillDownDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncDrillDownDTO>
+    public sealed class SyncDrillDownDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncDrillDownDTO>
     {
         /// <summary>
         /// As in the other formatters, each span is the fixstr header byte plus the key bytes.

@@ -8,7 +8,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Formats a synchronization event as an eight-entry map keyed by property name. Name,
     /// AggregateId, Aggregate and Data all travel as strings through the resolver.
     /// </summary>
-    public sealed class SyncEventDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncEventDTO>
+    public sealed class SyncEventDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncEventDTO>
     {
         /// <summary>
         /// Each span is the fixstr header byte followed by the key bytes. The header is written

@@ -9,7 +9,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Writes and reads a form record as a map keyed by property name. The map has twelve entries,
     /// and key names are fixed by the byte spans below.
     /// </summary>
-    public sealed class SyncFormDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormDTO>
+    public sealed class SyncFormDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormDTO>
     {
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// same layout and matching rules as the form record formatter, with a different set of twelve
     /// properties.
     /// </summary>
-    public sealed class SyncFormFieldHistoryDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormFieldHistoryDTO>
+    public sealed class SyncFormFieldHistoryDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormFieldHistoryDTO>
     {
 
         /// <summary>

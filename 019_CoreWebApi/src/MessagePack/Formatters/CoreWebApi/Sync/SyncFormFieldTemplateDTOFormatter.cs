@@ -17,7 +17,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Writes and reads a SyncFormFieldTemplateDTO as a MessagePack map keyed by property name, so
     /// the order of the pairs on the wire does not matter to the reader.
     /// </summary>
-    public sealed class SyncFormFieldTemplateDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormFieldTemplateDTO>
+    public sealed class SyncFormFieldTemplateDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormFieldTemplateDTO>
     {
         /// <summary>
         /// Each span is a key already encoded as a MessagePack string, header byte included.

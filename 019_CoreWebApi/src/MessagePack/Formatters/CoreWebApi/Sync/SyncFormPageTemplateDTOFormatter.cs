@@ -17,7 +17,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Writes and reads a SyncFormPageTemplateDTO as a MessagePack map keyed by property name. Keys
     /// are matched by content, not by position.
     /// </summary>
-    public sealed class SyncFormPageTemplateDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormPageTemplateDTO>
+    public sealed class SyncFormPageTemplateDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormPageTemplateDTO>
     {
         /// <summary>
         /// Each span holds a pre-encoded MessagePack key string with its header byte. Deserialize

@@ -17,7 +17,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Writes and reads a SyncFormProfileDTO as a MessagePack map keyed by property name, carrying
     /// the profile title, template code and owning user and team ids.
     /// </summary>
-    public sealed class SyncFormProfileDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormProfileDTO>
+    public sealed class SyncFormProfileDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormProfileDTO>
     {
         /// <summary>
         /// Each span is a MessagePack-encoded key string including its header byte. Slice(1) strips

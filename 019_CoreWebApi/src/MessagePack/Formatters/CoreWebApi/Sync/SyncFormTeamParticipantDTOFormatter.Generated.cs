@@ -12,7 +12,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync {
   /// Writes a SyncFormTeamParticipantDTO as a MessagePack map keyed by property name and reads it
   /// back, tolerating keys in any order and keys it does not know.
   /// </summary>
-  public sealed class SyncFormTeamParticipantDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormTeamParticipantDTO> {
+  public sealed class SyncFormTeamParticipantDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormTeamParticipantDTO> {
       // Id
     static global::System.ReadOnlySpan<byte> GetSpan_Id() { return new byte[] { 162, 73, 100}; }
 

@@ -12,7 +12,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync {
   /// Writes a SyncFormTemplateDTO as a MessagePack map keyed by property name and reads it back,
   /// accepting keys in any order and skipping unknown ones.
   /// </summary>
-  public sealed class SyncFormTemplateDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormTemplateDTO> {
+  public sealed class SyncFormTemplateDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormTemplateDTO> {
       // Id
     static global::System.ReadOnlySpan<byte> GetSpan_Id() { return new byte[] { 162, 73, 100}; }
 

@@ -12,7 +12,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync {
   /// Writes a SyncFormUserParticipantDTO as a MessagePack map keyed by property name and reads it
   /// back, accepting keys in any order and skipping those it does not know.
   /// </summary>
-  public sealed class SyncFormUserParticipantDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormUserParticipantDTO> {
+  public sealed class SyncFormUserParticipantDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncFormUserParticipantDTO> {
       // Id
     static global::System.ReadOnlySpan<byte> GetSpan_Id() { return new byte[] { 162, 73, 100}; }
 

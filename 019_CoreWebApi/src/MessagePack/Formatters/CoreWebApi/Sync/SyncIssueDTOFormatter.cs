@@ -11,7 +11,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// a new SyncIssueDTO. Because entries are matched by name, the reader accepts them in any
     /// order and passes over any key it does not know.
     /// </summary>
-    public sealed class SyncIssueDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueDTO>
+    public sealed class SyncIssueDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueDTO>
     {
         /// <summary>
         /// Each span is one map key already encoded as a MessagePack string: a one-byte length

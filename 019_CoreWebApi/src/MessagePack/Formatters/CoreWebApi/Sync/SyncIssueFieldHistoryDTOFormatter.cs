@@ -11,7 +11,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Writes one field-history entry as a thirteen-entry MessagePack map keyed by property name,
     /// and reads such a map back in any order, skipping unknown keys.
     /// </summary>
-    public sealed class SyncIssueFieldHistoryDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueFieldHistoryDTO>
+    public sealed class SyncIssueFieldHistoryDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueFieldHistoryDTO>
     {
         /// <summary>
         /// Each span is a pre-encoded key: a string-length header byte followed by the name.

@@ -7,7 +7,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// keys in any order, skips unknown keys, and leaves absent properties at their constructor
     /// defaults.
     /// </summary>
-    public sealed class SyncIssueTeamParticipantDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueTeamParticipantDTO>
+    public sealed class SyncIssueTeamParticipantDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueTeamParticipantDTO>
     {
         /// <summary>
         /// Each span holds the ready-encoded map key, header included, so Serialize can copy it

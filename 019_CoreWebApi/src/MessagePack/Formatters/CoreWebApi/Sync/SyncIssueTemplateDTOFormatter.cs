@@ -8,7 +8,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// template objects go through whatever formatters the resolver supplies for those types.
     /// Reading skips unknown keys and leaves absent properties at their defaults.
     /// </summary>
-    public sealed class SyncIssueTemplateDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueTemplateDTO>
+    public sealed class SyncIssueTemplateDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueTemplateDTO>
     {
         /// <summary>
         /// Pre-encoded keys with their header byte. Serialize writes them raw, and Deserialize

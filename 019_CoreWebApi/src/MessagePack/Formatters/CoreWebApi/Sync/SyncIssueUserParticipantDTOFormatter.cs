@@ -7,7 +7,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// team participant except that UserId replaces TeamId. Reading skips unknown keys and keeps
     /// defaults for absent ones.
     /// </summary>
-    public sealed class SyncIssueUserParticipantDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueUserParticipantDTO>
+    public sealed class SyncIssueUserParticipantDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncIssueUserParticipantDTO>
     {
         /// <summary>
         /// These hold the pre-encoded keys including the header byte. WriteRaw copies them whole,

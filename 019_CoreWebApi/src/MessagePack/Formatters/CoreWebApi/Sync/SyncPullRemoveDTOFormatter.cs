@@ -15,7 +15,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// field is a list of strings. Serialize and Deserialize must agree on the key spellings held
     /// in the GetSpan_ byte arrays below.
     /// </summary>
-    public sealed class SyncPullRemoveDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncPullRemoveDTO>
+    public sealed class SyncPullRemoveDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncPullRemoveDTO>
     {
         /// <summary>
         /// Each array is a complete MessagePack string: the header first, then the name's bytes.

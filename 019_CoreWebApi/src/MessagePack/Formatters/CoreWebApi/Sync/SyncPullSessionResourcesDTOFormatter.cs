@@ -14,7 +14,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Formatter for SyncPullSessionResourcesDTO, written as a two-entry map keyed by property
     /// name. Unknown keys are skipped on read, and missing keys keep their constructor defaults.
     /// </summary>
-    public sealed class SyncPullSessionResourcesDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncPullSessionResourcesDTO>
+    public sealed class SyncPullSessionResourcesDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncPullSessionResourcesDTO>
     {
         /// <summary>
         /// Each array holds the MessagePack one-byte string header followed by the name.

@@ -13,7 +13,7 @@ namespace MessagePack.Formatters.CoreWebApi.Sync
     /// Reads and writes SyncPushDTO as a map keyed by property name strings. Each key is written as
     /// pre-encoded bytes and matched on read without allocating a string.
     /// </summary>
-    public sealed class SyncPushDTOFormatter : global::MessagePack.IMessagePackFormatter<global::CoreWebApi.Sync.SyncPushDTO>
+    public sealed class SyncPushDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<global::CoreWebApi.Sync.SyncPushDTO>
     {
         
       /// <summary>

@@ -1,0 +1,88 @@
+using System;
+using global::CoreWebApi.Sync;
+
+namespace MessagePack.Formatters.CoreWebApi.Sync
+{
+    /// <summary>
+    /// Formats a process team participant as a map keyed by property name.
+    /// </summary>
+    public sealed class SyncProcessTeamParticipantDTOFormatter : global::MessagePack.Formatters.IMessagePackFormatter<SyncProcessTeamParticipantDTO>
+    {
+        public void Serialize(ref global::MessagePack.MessagePackWriter writer, SyncProcessTeamParticipantDTO value, global::MessagePack.MessagePackSerializerOptions options)
+        {
+            if (value == null)
+            {
+                writer.WriteNil();
+                return;
+            }
+
+            global::MessagePack.IFormatterResolver formatterResolver = options.Resolver;
+            writer.WriteMapHeader(8);
+            writer.Write("Id");
+            formatterResolver.GetFormatterWithVerify<string>().Serialize(ref writer, value.Id, options);
+            writer.Write("CreatedDate");
+            formatterResolver.GetFormatterWithVerify<DateTime>().Serialize(ref writer, value.CreatedDate, options);
+            writer.Write("ReceivedDate");
+            formatterResolver.GetFormatterWithVerify<DateTime>().Serialize(ref writer, value.ReceivedDate, options);
+            writer.Write("SyncedDate");
+            formatterResolver.GetFormatterWithVerify<DateTime>().Serialize(ref writer, value.SyncedDate, options);
+            writer.Write("CreatedByUserId");
+            formatterResolver.GetFormatterWithVerify<string>().Serialize(ref writer, value.CreatedByUserId, options);
+            writer.Write("CreatedByTeamId");
+            formatterResolver.GetFormatterWithVerify<string>().Serialize(ref writer, value.CreatedByTeamId, options);
+            writer.Write("ProcessId");
+            formatterResolver.GetFormatterWithVerify<string>().Serialize(ref writer, value.ProcessId, options);
+            writer.Write("TeamId");
+            formatterResolver.GetFormatterWithVerify<string>().Serialize(ref writer, value.TeamId, options);
+        }
+
+        public SyncProcessTeamParticipantDTO Deserialize(ref global::MessagePack.MessagePackReader reader, global::MessagePack.MessagePackSerializerOptions options)
+        {
+            if (reader.TryReadNil())
+            {
+                return null;
+            }
+
+            options.Security.DepthStep(ref reader);
+            global::MessagePack.IFormatterResolver formatterResolver = options.Resolver;
+            int length = reader.ReadMapHeader();
+            var result = new SyncProcessTeamParticipantDTO();
+            for (int i = 0; i < length; i++)
+            {
+                switch (reader.ReadString())
+                {
+                    case "Id":
+                        result.Id = formatterResolver.GetFormatterWithVerify<string>().Deserialize(ref reader, options);
+                        break;
+                    case "CreatedDate":
+                        result.CreatedDate = formatterResolver.GetFormatterWithVerify<DateTime>().Deserialize(ref reader, options);
+                        break;
+                    case "ReceivedDate":
+                        result.ReceivedDate = formatterResolver.GetFormatterWithVerify<DateTime>().Deserialize(ref reader, options);
+                        break;
+                    case "SyncedDate":
+                        result.SyncedDate = formatterResolver.GetFormatterWithVerify<DateTime>().Deserialize(ref reader, options);
+                        break;
+                    case "CreatedByUserId":
+                        result.CreatedByUserId = formatterResolver.GetFormatterWithVerify<string>().Deserialize(ref reader, options);
+                        break;
+                    case "CreatedByTeamId":
+                        result.CreatedByTeamId = formatterResolver.GetFormatterWithVerify<string>().Deserialize(ref reader, options);
+                        break;
+                    case "ProcessId":
+                        result.ProcessId = formatterResolver.GetFormatterWithVerify<string>().Deserialize(ref reader, options);
+                        break;
+                    case "TeamId":
+                        result.TeamId = formatterResolver.GetFormatterWithVerify<string>().Deserialize(ref reader, options);
+                        break;
+                    default:
+                        reader.Skip();
+                        break;
+                }
+            }
+
+            reader.Depth--;
+            return result;
+        }
+    }
+}

@@ -6,7 +6,7 @@ using MessagePack;
 namespace CoreWebApi.Sync
 {
     /// <summary>
-    /// Issue profile; Code and Digits make up the numbering of the issues of a template.
+    /// Issue profile of the issue template named by IssueTemplateCode.
     /// </summary>
     [MessagePackObject(keyAsPropertyName: true)]
     public class SyncIssueProfileDTO : ISyncedEntity, IIssueProfile, ICreatedByIdEntity

@@ -6,7 +6,7 @@ using MessagePack;
 namespace CoreWebApi.Sync
 {
     /// <summary>
-    /// Process profile; Code and Digits make up the numbering of the processes of a template.
+    /// Process profile of the process template named by ProcessTemplateCode.
     /// </summary>
     [MessagePackObject(keyAsPropertyName: true)]
     public class SyncProcessProfileDTO : ISyncedEntity, IProcessProfile, ICreatedByIdEntity

@@ -4,7 +4,8 @@ using MessagePack;
 namespace CoreWebApi.Sync
 {
     /// <summary>
-    /// Ids of the records the server removed, one list a kind; the list names match those of SyncPullUpsertDTO.
+    /// Ids of the records the server removed, one list a kind; the list names match those of
+    /// SyncPullUpsertDTO.
     /// </summary>
     [MessagePackObject(true)]
     public class SyncPullRemoveDTO

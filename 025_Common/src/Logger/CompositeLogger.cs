@@ -37,9 +37,9 @@ namespace Common.Logger
 
         public override void Log(LogLevel logLevel, string log)
         {
-            // Dynamic mode skips this logger's own filter and lets each child decide by its own
+            // Pass-through mode skips this logger's own filter and lets each child decide by its own
             // level.
-            if (LogLevelMode == CompositeLogLevelMode.Dynamic)
+            if (LogLevelMode == CompositeLogLevelMode.PassThrough)
             {
                 foreach (var logger in Loggers)
                 {

@@ -7,11 +7,11 @@ namespace Common.JsonConverter
     /// <summary>
     /// Converts an json array token in enumerable of objects
     /// </summary>
-    public class JsonArrayToEnumerableConverterDecorator<TValue> : JsonConverter
+    public class JsonArrayToEnumerableConverterDecorator<TValue> : global::Newtonsoft.Json.JsonConverter
     {
-        private readonly JsonConverter _innerConverter;
+        private readonly global::Newtonsoft.Json.JsonConverter _innerConverter;
 
-        public JsonArrayToEnumerableConverterDecorator(JsonConverter innerConverter)
+        public JsonArrayToEnumerableConverterDecorator(global::Newtonsoft.Json.JsonConverter innerConverter)
         {
             _innerConverter = innerConverter;
         }

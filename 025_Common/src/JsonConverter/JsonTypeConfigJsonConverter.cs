@@ -10,7 +10,7 @@ namespace Common.JsonConverter
     /// Reads objects shaped as {"type": key, "config": ...} and builds the value through the
     /// factory.
     /// </summary>
-    public class JsonTypeConfigJsonConverter<TValue> : JsonConverter
+    public class JsonTypeConfigJsonConverter<TValue> : global::Newtonsoft.Json.JsonConverter
     {
         private readonly IJsonTypeConfigFactory<TValue> _parameterFactory;
 

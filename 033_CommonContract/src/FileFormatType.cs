@@ -1,0 +1,45 @@
+namespace Common.Contract
+{
+    /// <summary>
+    /// Formats of the files the application handles.
+    /// </summary>
+    public enum FileFormatType
+    {
+        Unknown,
+        Undefined,
+        Directory,
+        Folder,
+        Avi,
+        Bmp,
+        Csv,
+        Doc,
+        Docx,
+        Flv,
+        Gif,
+        Jpeg,
+        Jpg,
+        M4A,
+        M4a,
+        M4V,
+        Mov,
+        Mp3,
+        Mp4,
+        Mpeg,
+        Mpg,
+        Pdf,
+        Png,
+        Ppt,
+        Pptx,
+        Svg,
+        Tif,
+        Txt,
+        Video3gp,
+        Wav,
+        WebM,
+        Webp,
+        Wma,
+        Xls,
+        Xlsx,
+        Zip,
+    }
+}

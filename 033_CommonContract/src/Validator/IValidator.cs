@@ -1,0 +1,7 @@
+namespace Common.Contract.Validator
+{
+    public interface IValidator<T>
+    {
+        bool Validate(T value);
+    }
+}

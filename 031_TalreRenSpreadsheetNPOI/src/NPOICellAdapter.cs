@@ -13,7 +13,7 @@ namespace TalreRen.Spreadsheet.NPOI;
 /// Wraps one library cell; every adapter for the same workbook shares one evaluator and one change
 /// subject.
 /// </summary>
-public class NPOICellAdapter : ICell
+public partial class NPOICellAdapter : ICell
 {
     private readonly IObservable<Unit> _valueChangedObservable;
     private readonly IObserver<ICell> _valueChangedObserver;

@@ -87,8 +87,8 @@ public class NPOIWorkbookAdapter : IWorkbook
 
         switch (mergingStrategy)
         {
-            // Overwrite removes the existing sheet so the whole source sheet is copied in below.
-            case MergingStrategy.OverwriteSheetIfPresent when targetSheet is not null:
+            // Replacing removes the existing sheet so the whole source sheet is copied in below.
+            case MergingStrategy.AddOrReplaceWorksheet when targetSheet is not null:
                 _npoiWorkbook.RemoveSheetAt(_npoiWorkbook.GetSheetIndex(targetSheet));
                 targetSheet = null;
                 break;
@@ -129,9 +129,9 @@ public class NPOIWorkbookAdapter : IWorkbook
                             break;
                         default:
                         {
-                            // PreserveTargetSheet fills only empty positions and never overwrites
+                            // Preserving fills only empty positions and never overwrites
                             // an existing target cell.
-                            if (mergingStrategy == MergingStrategy.PreserveTargetSheet)
+                            if (mergingStrategy == MergingStrategy.AddWorksheetOrPreserveCellContent)
                                 break;
 
                             cell.CopyCellTo(targetCell);

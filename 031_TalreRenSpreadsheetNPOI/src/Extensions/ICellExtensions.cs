@@ -175,14 +175,14 @@ internal static class ICellExtensions
         // Unknown.
         FormulaError output = (FormulaErrorEnum)global::NPOI.SS.UserModel.FormulaError.ForInt((int)cellValue.ErrorValue).Code switch
         {
-            FormulaErrorEnum.NoError => default,
-            FormulaErrorEnum.NullIntersection => FormulaError.Null,
-            FormulaErrorEnum.DivisionByZero => FormulaError.Div0,
-            FormulaErrorEnum.InvalidValue => FormulaError.Value,
-            FormulaErrorEnum.CellReferenceInvalid => FormulaError.Ref,
-            FormulaErrorEnum.UnrecognisedFunctionName => FormulaError.Name,
-            FormulaErrorEnum.NumberError => FormulaError.Num,
-            FormulaErrorEnum.NAError => FormulaError.Na,
+            FormulaErrorEnum.NO_ERROR => default,
+            FormulaErrorEnum.NULL => FormulaError.Null,
+            FormulaErrorEnum.DIV_0 => FormulaError.Div0,
+            FormulaErrorEnum.VALUE => FormulaError.Value,
+            FormulaErrorEnum.REF => FormulaError.Ref,
+            FormulaErrorEnum.NAME => FormulaError.Name,
+            FormulaErrorEnum.NUM => FormulaError.Num,
+            FormulaErrorEnum.NA => FormulaError.Na,
             _ => FormulaError.Unknown
         };
 

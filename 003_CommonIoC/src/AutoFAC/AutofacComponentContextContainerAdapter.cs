@@ -1,6 +1,7 @@
 using System;
 using Autofac;
 using Common.IoC.Contract;
+using IContainer = Common.IoC.Contract.IContainer;
 
 namespace Common.IoC.AutoFAC;
 

@@ -1,0 +1,19 @@
+using Common.Contract;
+
+namespace Common.EnumConverter
+{
+    /// <summary>
+    /// Extension forms of the <see cref="FileFormatTypeConverter"/> lookups.
+    /// </summary>
+    public static class FileFormatTypeConverterExtensions
+    {
+        public static string ToExtension(this FileFormatType fileFormatType)
+            => FileFormatTypeConverter.ToExtension(fileFormatType);
+
+        public static string ToMimeType(this FileFormatType fileFormatType)
+            => FileFormatTypeConverter.ToMimeType(fileFormatType);
+
+        public static FileFormatType FromExtension(this string extension)
+            => FileFormatTypeConverter.FromExtension(extension);
+    }
+}

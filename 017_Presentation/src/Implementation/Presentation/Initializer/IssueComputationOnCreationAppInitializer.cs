@@ -12,9 +12,9 @@ namespace Presentation.Implementation.Presentation.Initializer
     using Business.Contract.Service.ComputedField;
     using Business.Contract.Service.Issue;
     using Business.Contract.Service.Permission.Issue;
-    using Common.Contract.Logger;
-    using Common.Extension;
-    using Common.Reactive.Contract.Provider;
+    using global::Common.Contract.Logger;
+    using global::Common.Extension;
+    using global::Common.Reactive.Contract.Provider;
     using global::Presentation.Contract.Manager;
     using global::Presentation.Extension.Entity.Issue;
     using global::Presentation.Extension.Entity.Process;

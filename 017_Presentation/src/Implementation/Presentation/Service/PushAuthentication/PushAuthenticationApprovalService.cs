@@ -2,7 +2,7 @@ namespace Presentation.Implementation.Presentation.Service.PushAuthentication
 {
     using Business.Contract.Service.Authentication;
     using Common;
-    using Common.Extension;
+    using global::Common.Extension;
     using System.Threading.Tasks;
 
     /// <summary>

@@ -1,17 +1,17 @@
 namespace Presentation.Implementation.Presentation.Service.Resource
 {
     using Business.Contract.Model.Resource;
-    using Common.Caching.Contract;
-    using Common.Contract.Logger;
+    using global::Common.Caching.Contract;
+    using global::Common.Contract.Logger;
     using System;
     using global::Presentation.Contract.Manager;
     using System.Drawing;
     using global::Presentation.Contract.Service.Resource;
     using System.Threading.Tasks;
-    using Common.Extension;
+    using global::Common.Extension;
     using System.IO;
     using Common;
-    using Common.Contract;
+    using global::Common.Contract;
     using System.Threading;
     using ApplicationService.Contract.File;
     using ApplicationService.Contract.Media;

@@ -5,9 +5,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
     using System.Reactive;
     using System.Reactive.Disposables;
     using System.Reactive.Linq;
-    using Common.Contract.Logger;
-    using Common.Extension;
-    using Common.Reactive.Contract.Provider;
+    using global::Common.Contract.Logger;
+    using global::Common.Extension;
+    using global::Common.Reactive.Contract.Provider;
     using global::Presentation.Contract.EventTracking;
     using global::Presentation.Contract.Provider;
     using global::Presentation.Exceptions;

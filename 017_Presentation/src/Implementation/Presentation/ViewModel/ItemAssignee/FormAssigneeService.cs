@@ -16,7 +16,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemAssignee
     using Business.Contract.Service.Form;
     using Business.Contract.Service.Permission.Form;
     using Business.Contract.Service.Team;
-    using Common.Extension;
+    using global::Common.Extension;
     using global::Presentation.Contract.Context;
     using global::Presentation.Contract.Helper.Permission;
     using global::Presentation.Extension.Helper.Permission;

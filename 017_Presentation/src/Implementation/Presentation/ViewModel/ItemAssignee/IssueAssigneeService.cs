@@ -17,7 +17,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemAssignee
     using Business.Contract.Service.Permission.Issue;
     using Business.Contract.Service.Permission.PermissionContext;
     using Business.Contract.Service.Team;
-    using Common.Extension;
+    using global::Common.Extension;
     using global::Presentation.Contract.Context;
     using global::Presentation.Contract.Helper.Permission;
     using global::Presentation.Extension.Helper.Permission;

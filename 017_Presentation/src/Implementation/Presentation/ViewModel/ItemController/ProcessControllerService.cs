@@ -14,7 +14,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemController
     using Business.Contract.Service.Permission.Process;
     using Business.Contract.Service.Process;
     using Business.Contract.Service.Team;
-    using Common.Extension;
+    using global::Common.Extension;
     using global::Presentation.Contract.Context;
     using global::Presentation.Contract.Helper.Permission;
     using global::Presentation.Extension.Helper.Permission;

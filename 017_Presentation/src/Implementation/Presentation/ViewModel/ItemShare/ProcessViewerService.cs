@@ -10,7 +10,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemShare
     using Business.Contract.Service.Permission.Process;
     using Business.Contract.Service.Process;
     using Business.Contract.Service.Viewer;
-    using Common.Extension;
+    using global::Common.Extension;
     using global::Presentation.Contract.Context;
     using global::Presentation.Contract.Helper.Permission;
     using global::Presentation.Extension.Helper.Permission;

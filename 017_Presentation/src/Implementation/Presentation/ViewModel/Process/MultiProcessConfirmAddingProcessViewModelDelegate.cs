@@ -3,9 +3,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.Process
     using System;
     using Business.Contract.Model.Category;
     using Business.Contract.Service.Process;
-    using Common.Drawing;
+    using global::Common.Drawing;
     using Business.Contract.Model.Process;
-    using Common.Extension;
+    using global::Common.Extension;
     using global::Presentation.Resources.i18n;
     using System.Collections.Generic;
     using global::Presentation.ViewModel.Process.AddEdit;

@@ -17,11 +17,11 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
     using Business.Contract.Model.Common.Field.History.MetaData;
     using Business.Contract.Model.Form.Field;
     using Business.Contract.Model.Form.Field.MetaData;
-    using Common.Collection;
-    using Common.Contract.Logger;
-    using Common.Extension;
-    using Common.Extension.Collection;
-    using Common.Reactive.Contract.Provider;
+    using global::Common.Collection;
+    using global::Common.Contract.Logger;
+    using global::Common.Extension;
+    using global::Common.Extension.Collection;
+    using global::Common.Reactive.Contract.Provider;
     using DynamicData;
     using EntitySynchronizer.Contract.Entity;
     using Presentation.ViewModel.Picker;

@@ -6,7 +6,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.AutoFill
     using System.Reactive;
     using System.Threading.Tasks;
     using Business.Contract.Model.Form.Field;
-    using Common.Extension;
+    using global::Common.Extension;
     using global::Presentation.Contract.ErrorTracking;
     using global::Presentation.ViewModel.FormViewer.AutoFill.Field;
     using global::Presentation.Extension;

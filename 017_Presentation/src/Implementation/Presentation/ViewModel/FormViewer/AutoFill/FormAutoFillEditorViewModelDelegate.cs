@@ -18,11 +18,11 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.AutoFill
     using Business.Contract.Model.Preset;
     using Business.Contract.Model.Resource;
     using Business.Contract.Service.Form;
-    using Common.Collection;
-    using Common.Contract;
-    using Common.Contract.Logger;
-    using Common.Extension;
-    using Common.Extension.Collection;
+    using global::Common.Collection;
+    using global::Common.Contract;
+    using global::Common.Contract.Logger;
+    using global::Common.Extension;
+    using global::Common.Extension.Collection;
     using global::Presentation.Contract.ErrorTracking;
     using global::Presentation.Resources.i18n;
     using global::Presentation.ViewModel.Common;

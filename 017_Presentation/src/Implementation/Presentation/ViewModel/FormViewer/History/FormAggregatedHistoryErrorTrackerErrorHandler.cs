@@ -1,7 +1,7 @@
 using System;
 namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.History
 {
-    using Common.Extension;
+    using global::Common.Extension;
     using global::Presentation.Contract.ErrorTracking;
     using global::Presentation.ViewModel.FormViewer;
     using global::Presentation.ViewModel.FormViewer.History;

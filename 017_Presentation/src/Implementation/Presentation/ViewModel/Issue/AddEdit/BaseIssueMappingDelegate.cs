@@ -6,8 +6,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
     using Business.Contract.Model.ExternalDataCapture;
     using Business.Contract.Model.Issue;
     using Business.Contract.Service.ExternalDataCapture;
-    using Common.Contract.Logger;
-    using Common.Extension;
+    using global::Common.Contract.Logger;
+    using global::Common.Extension;
     using global::Presentation.Contract.Extractor;
     using global::Presentation.Contract.Factory.ToastMessage;
     using global::Presentation.ViewModel.Issue.AddEdit.Field;

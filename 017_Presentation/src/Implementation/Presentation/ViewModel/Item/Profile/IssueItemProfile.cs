@@ -4,7 +4,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Item.Profile
     using Business.Contract.Model.Category;
     using Business.Contract.Model.Issue;
     using Business.Contract.Service.Issue;
-    using Common.Extension;
+    using global::Common.Extension;
     using global::Presentation.Contract.Icon;
     using global::Presentation.ViewModel.Item.Profile;
 

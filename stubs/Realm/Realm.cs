@@ -1,0 +1,247 @@
+// Stands in for the Realm .NET SDK, which is not served here; written from the callers in the
+// parts: a database held in memory per database path.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Realms.Dynamic;
+using Realms.Exceptions;
+using Realms.Schema;
+using Realms.Sync;
+
+namespace Realms
+{
+    /// <summary>
+    /// One open database. Objects added to it are managed: queries return those same instances,
+    /// and they stay in the database for the process lifetime or until removed.
+    /// </summary>
+    public sealed class Realm : IDisposable
+    {
+        private readonly RealmStore _store;
+        private Transaction _transaction;
+
+        private Realm(RealmConfigurationBase config, RealmStore store)
+        {
+            Config = config;
+            _store = store;
+        }
+
+        public RealmConfigurationBase Config { get; }
+
+        public bool IsInTransaction => _transaction != null;
+
+        /// <summary>
+        /// The classes of the configuration's schema, or of the objects held when it names none.
+        /// </summary>
+        public RealmSchema Schema => new RealmSchema(Config.Schema ?? _store.Types());
+
+        public DynamicRealmApi DynamicApi => new DynamicRealmApi(this);
+
+        internal RealmStore Store => _store;
+
+        /// <summary>
+        /// Opens the database of <paramref name="config"/>. A database kept at an older schema
+        /// version runs the configuration's migration callback first.
+        /// </summary>
+        public static Realm GetInstance(RealmConfigurationBase config)
+        {
+            var store = RealmStore.Open(config.DatabasePath, out var created);
+            var realm = new Realm(config, store);
+            lock (store)
+            {
+                if (!created && store.SchemaVersion < config.SchemaVersion
+                    && config is RealmConfiguration configuration && configuration.MigrationCallback != null)
+                {
+                    realm.Write(() => configuration.MigrationCallback(new Migration(new Realm(config, store), realm), store.SchemaVersion));
+                }
+
+                store.SchemaVersion = Math.Max(store.SchemaVersion, config.SchemaVersion);
+            }
+
+            return realm;
+        }
+
+        public static void DeleteRealm(RealmConfigurationBase config)
+        {
+            RealmStore.Delete(config.DatabasePath);
+        }
+
+        public IQueryable<T> All<T>() where T : IRealmObject
+        {
+            return new RealmResults<T>(this, Live<T>());
+        }
+
+        /// <summary>
+        /// The object of type T whose primary key is <paramref name="primaryKey"/>, or null.
+        /// </summary>
+        public T Find<T>(string primaryKey) where T : IRealmObject
+        {
+            return (T)_store.Find(typeof(T), primaryKey);
+        }
+
+        /// <summary>
+        /// Adds <paramref name="obj"/> and the objects it links to. An object whose primary key is
+        /// held already is refused, or with <paramref name="update"/> copied onto the held one,
+        /// which is returned.
+        /// </summary>
+        public T Add<T>(T obj, bool update = false) where T : IRealmObject
+        {
+            return (T)Manage(obj, update);
+        }
+
+        public void Add<T>(IEnumerable<T> objs, bool update = false) where T : IRealmObject
+        {
+            foreach (var obj in objs)
+            {
+                Manage(obj, update);
+            }
+        }
+
+        public void Remove(IRealmObjectBase obj)
+        {
+            CheckInTransaction();
+            if (RealmStore.OwnerOf(obj) != _store)
+            {
+                throw new RealmException("The object is not managed by this realm.");
+            }
+
+            _store.Remove(new object[] { obj });
+        }
+
+        public void RemoveRange<T>(IQueryable<T> range) where T : IRealmObjectBase
+        {
+            CheckInTransaction();
+            _store.Remove(range.Cast<object>().ToList());
+        }
+
+        public void RemoveAll<T>() where T : IRealmObject
+        {
+            CheckInTransaction();
+            _store.Remove(_store.Objects(typeof(T)));
+        }
+
+        public void RemoveAll()
+        {
+            CheckInTransaction();
+            _store.Remove(_store.Types().SelectMany(_store.Objects).ToList());
+        }
+
+        /// <summary>
+        /// Runs <paramref name="action"/> in a write transaction, committed when it returns and
+        /// rolled back when it throws.
+        /// </summary>
+        public void Write(Action action)
+        {
+            using (var transaction = BeginWrite())
+            {
+                action();
+                transaction.Commit();
+            }
+        }
+
+        /// <summary>
+        /// Starts the write transaction; it waits for one open on the same path by another realm.
+        /// </summary>
+        public Transaction BeginWrite()
+        {
+            if (IsInTransaction)
+            {
+                throw new RealmInvalidTransactionException("The realm is already in a write transaction.");
+            }
+
+            _store.WriteLock.Wait();
+            return _transaction = new Transaction(this, _store.Save());
+        }
+
+        /// <summary>
+        /// Writes the objects held into the database of <paramref name="config"/>, as copies.
+        /// </summary>
+        public void WriteCopy(RealmConfigurationBase config)
+        {
+            var copies = _store.Types().SelectMany(_store.Objects)
+                .ToDictionary(o => o, o => ObjectShape.Of(o.GetType()).Read(o), ReferenceEqualityComparer.Instance)
+                .ToDictionary(o => o.Key, o =>
+                {
+                    var copy = Activator.CreateInstance(o.Key.GetType(), true);
+                    ObjectShape.Of(copy.GetType()).Write(copy, o.Value);
+                    return copy;
+                }, ReferenceEqualityComparer.Instance);
+
+            using (var target = GetInstance(config))
+            {
+                target.Write(() =>
+                {
+                    foreach (var copy in copies.Values)
+                    {
+                        ObjectShape.Of(copy.GetType()).Relink(copy, o => copies.TryGetValue(o, out var c) ? c : null);
+                    }
+
+                    foreach (var copy in copies.Values)
+                    {
+                        target.Manage(copy, true);
+                    }
+                });
+            }
+        }
+
+        public void Dispose()
+        {
+            _transaction?.Dispose();
+        }
+
+        internal void EndTransaction()
+        {
+            _transaction = null;
+            _store.WriteLock.Release();
+        }
+
+        private object Manage(object obj, bool update)
+        {
+            CheckInTransaction();
+            var owner = RealmStore.OwnerOf(obj);
+            if (owner == _store)
+            {
+                return obj;
+            }
+
+            if (owner != null)
+            {
+                throw new RealmObjectManagedByAnotherRealmException("The object is managed by another realm.");
+            }
+
+            var shape = ObjectShape.Of(obj.GetType());
+            var managed = shape.Key == null ? null : _store.Find(obj.GetType(), shape.Key.GetValue(obj));
+            if (managed == null)
+            {
+                _store.Insert(obj);
+                managed = obj;
+            }
+            else if (update)
+            {
+                shape.Write(managed, shape.Read(obj));
+            }
+            else
+            {
+                throw new RealmException($"An object of {shape.Name} with primary key {shape.Key.GetValue(obj)} is held already.");
+            }
+
+            shape.Relink(managed, o => Manage(o, update));
+            return managed;
+        }
+
+        private IEnumerable<T> Live<T>()
+        {
+            foreach (var obj in _store.Objects(typeof(T)))
+            {
+                yield return (T)obj;
+            }
+        }
+
+        private void CheckInTransaction()
+        {
+            if (!IsInTransaction)
+            {
+                throw new RealmInvalidTransactionException("Cannot change a realm outside a write transaction.");
+            }
+        }
+    }
+}

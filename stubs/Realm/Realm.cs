@@ -16,13 +16,12 @@ namespace Realms
     /// </summary>
     public sealed class Realm : IDisposable
     {
-        private readonly RealmStore _store;
         private Transaction _transaction;
 
         private Realm(RealmConfigurationBase config, RealmStore store)
         {
             Config = config;
-            _store = store;
+            Store = store;
         }
 
         public RealmConfigurationBase Config { get; }
@@ -32,11 +31,11 @@ namespace Realms
         /// <summary>
         /// The classes of the configuration's schema, or of the objects held when it names none.
         /// </summary>
-        public RealmSchema Schema => new RealmSchema(Config.Schema ?? _store.Types());
+        public RealmSchema Schema => new RealmSchema(Config.Schema ?? Store.Types());
 
         public DynamicRealmApi DynamicApi => new DynamicRealmApi(this);
 
-        internal RealmStore Store => _store;
+        internal RealmStore Store { get; }
 
         /// <summary>
         /// Opens the database of <paramref name="config"/>. A database kept at an older schema
@@ -44,11 +43,11 @@ namespace Realms
         /// </summary>
         public static Realm GetInstance(RealmConfigurationBase config)
         {
-            var store = RealmStore.Open(config.DatabasePath, out var created);
+            var store = RealmStore.Open(config.DatabasePath, config.SchemaVersion);
             var realm = new Realm(config, store);
             lock (store)
             {
-                if (!created && store.SchemaVersion < config.SchemaVersion
+                if (store.SchemaVersion < config.SchemaVersion
                     && config is RealmConfiguration configuration && configuration.MigrationCallback != null)
                 {
                     realm.Write(() => configuration.MigrationCallback(new Migration(new Realm(config, store), realm), store.SchemaVersion));
@@ -75,7 +74,7 @@ namespace Realms
         /// </summary>
         public T Find<T>(string primaryKey) where T : IRealmObject
         {
-            return (T)_store.Find(typeof(T), primaryKey);
+            return (T)Store.Find(typeof(T), primaryKey);
         }
 
         /// <summary>
@@ -99,30 +98,30 @@ namespace Realms
         public void Remove(IRealmObjectBase obj)
         {
             CheckInTransaction();
-            if (RealmStore.OwnerOf(obj) != _store)
+            if (RealmStore.OwnerOf(obj) != Store)
             {
                 throw new RealmException("The object is not managed by this realm.");
             }
 
-            _store.Remove(new object[] { obj });
+            Store.Remove(new object[] { obj });
         }
 
         public void RemoveRange<T>(IQueryable<T> range) where T : IRealmObjectBase
         {
             CheckInTransaction();
-            _store.Remove(range.Cast<object>().ToList());
+            Store.Remove(range.Cast<object>().ToList());
         }
 
         public void RemoveAll<T>() where T : IRealmObject
         {
             CheckInTransaction();
-            _store.Remove(_store.Objects(typeof(T)));
+            Store.Remove(Store.Objects(typeof(T)));
         }
 
         public void RemoveAll()
         {
             CheckInTransaction();
-            _store.Remove(_store.Types().SelectMany(_store.Objects).ToList());
+            Store.Remove(Store.Types().SelectMany(Store.Objects).ToList());
         }
 
         /// <summary>
@@ -148,8 +147,8 @@ namespace Realms
                 throw new RealmInvalidTransactionException("The realm is already in a write transaction.");
             }
 
-            _store.WriteLock.Wait();
-            return _transaction = new Transaction(this, _store.Save());
+            Store.WriteLock.Wait();
+            return _transaction = new Transaction(this, Store.Save());
         }
 
         /// <summary>
@@ -157,14 +156,12 @@ namespace Realms
         /// </summary>
         public void WriteCopy(RealmConfigurationBase config)
         {
-            var copies = _store.Types().SelectMany(_store.Objects)
-                .ToDictionary(o => o, o => ObjectShape.Of(o.GetType()).Read(o), ReferenceEqualityComparer.Instance)
-                .ToDictionary(o => o.Key, o =>
-                {
-                    var copy = Activator.CreateInstance(o.Key.GetType(), true);
-                    ObjectShape.Of(copy.GetType()).Write(copy, o.Value);
-                    return copy;
-                }, ReferenceEqualityComparer.Instance);
+            var copies = Store.Types().SelectMany(Store.Objects).ToDictionary(o => o, o =>
+            {
+                var copy = Activator.CreateInstance(o.GetType(), true);
+                ObjectShape.Of(o.GetType()).Write(copy, ObjectShape.Of(o.GetType()).Read(o));
+                return copy;
+            }, ReferenceEqualityComparer.Instance);
 
             using (var target = GetInstance(config))
             {
@@ -191,14 +188,14 @@ namespace Realms
         internal void EndTransaction()
         {
             _transaction = null;
-            _store.WriteLock.Release();
+            Store.WriteLock.Release();
         }
 
         private object Manage(object obj, bool update)
         {
             CheckInTransaction();
             var owner = RealmStore.OwnerOf(obj);
-            if (owner == _store)
+            if (owner == Store)
             {
                 return obj;
             }
@@ -209,10 +206,10 @@ namespace Realms
             }
 
             var shape = ObjectShape.Of(obj.GetType());
-            var managed = shape.Key == null ? null : _store.Find(obj.GetType(), shape.Key.GetValue(obj));
+            var managed = shape.Key == null ? null : Store.Find(obj.GetType(), shape.Key.GetValue(obj));
             if (managed == null)
             {
-                _store.Insert(obj);
+                Store.Insert(obj);
                 managed = obj;
             }
             else if (update)
@@ -230,7 +227,7 @@ namespace Realms
 
         private IEnumerable<T> Live<T>()
         {
-            foreach (var obj in _store.Objects(typeof(T)))
+            foreach (var obj in Store.Objects(typeof(T)))
             {
                 yield return (T)obj;
             }

@@ -35,17 +35,16 @@ namespace Realms.Sync
         public event Action Committed;
 
         /// <summary>
-        /// The store of <paramref name="path"/>; a new one leaves an empty file at the path, as the
-        /// callers look for the database file.
+        /// The store of <paramref name="path"/>; a new one starts at <paramref name="schemaVersion"/>
+        /// and leaves an empty file at the path, as the callers look for the database file.
         /// </summary>
-        public static RealmStore Open(string path, out bool created)
+        public static RealmStore Open(string path, ulong schemaVersion)
         {
             lock (_stores)
             {
-                created = !_stores.TryGetValue(path, out var store);
-                if (created)
+                if (!_stores.TryGetValue(path, out var store))
                 {
-                    _stores[path] = store = new RealmStore();
+                    _stores[path] = store = new RealmStore { SchemaVersion = schemaVersion };
                     var directory = Path.GetDirectoryName(Path.GetFullPath(path));
                     Directory.CreateDirectory(directory);
                     if (!File.Exists(path))

@@ -34,12 +34,10 @@ namespace Realms.Sync
             }
 
             _backlinks = type.GetProperties()
-                .Select(p => (Property: p, Attribute: p.GetCustomAttribute<BacklinkAttribute>()))
-                .Where(b => b.Attribute != null)
-                .Select(b => (Field: fields.FirstOrDefault(f => f.Name == $"<{b.Property.Name}>k__BackingField"),
-                              Type: b.Property.PropertyType.GetGenericArguments()[0],
-                              b.Attribute.Property))
-                .Select(b => (b.Field, b.Type, Source: b.Type.GetProperty(b.Property)))
+                .Where(p => p.IsDefined(typeof(BacklinkAttribute)))
+                .Select(p => (Field: fields.FirstOrDefault(f => f.Name == $"<{p.Name}>k__BackingField"),
+                              Type: p.PropertyType.GetGenericArguments()[0],
+                              Source: p.PropertyType.GetGenericArguments()[0].GetProperty(p.GetCustomAttribute<BacklinkAttribute>().Property)))
                 .Where(b => b.Field != null)
                 .ToArray();
             _fields = fields.Except(_backlinks.Select(b => b.Field)).ToArray();

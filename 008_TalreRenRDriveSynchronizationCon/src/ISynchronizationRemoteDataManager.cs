@@ -5,7 +5,10 @@ namespace TalreRen.RDrive.Synchronization.Contract
 
     public interface ISynchronizationRemoteDataManager
     {
-        IEnumerable<ResourceType> GetResourceTypeFilter();
+        /// <summary>
+        /// Null, the default, applies no filter.
+        /// </summary>
+        IEnumerable<ResourceType> GetResourceTypeFilter() => null;
 
         /// <summary>
         /// A false result leaves pull chunking unset.

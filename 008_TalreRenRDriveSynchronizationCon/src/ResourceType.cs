@@ -9,9 +9,9 @@ namespace TalreRen.RDrive.Synchronization.Contract
 
         DrawingImage,
 
-        FormFieldHistoryImage,
+        FormFieldValueImage,
 
-        IssueFieldHistoryImage,
+        IssueFieldValueImage,
 
         FormPageTemplateImage,
 
@@ -21,6 +21,14 @@ namespace TalreRen.RDrive.Synchronization.Contract
 
         Document,
 
-        LinkedDocument
+        LinkedDocument,
+
+        FormFieldHistory,
+
+        IssueFieldHistory,
+
+        DocumentThumbnailImage,
+
+        DocumentResource
     }
 }

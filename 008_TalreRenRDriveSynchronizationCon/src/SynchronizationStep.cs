@@ -14,23 +14,33 @@ namespace TalreRen.RDrive.Synchronization.Contract
 
         CollectLocalResources,
 
-        PushLocalResources,
+        PushResources,
 
         CollectLocalData,
 
-        PushLocalData,
+        PushData,
 
         /// <summary>
         /// Remote data is pulled and processed chunk by chunk within this one step.
         /// </summary>
-        PullAndProcessRemoteData,
+        PullData,
 
-        PullRemoteResources,
+        PullResources,
 
         ProcessRemoteResources,
 
         Completion,
 
-        Finalization
+        Finalization,
+
+        PushOpenedProjectEntities,
+
+        StagingPushData,
+
+        StagingPullResources,
+
+        PushCommit,
+
+        PullCommit
     }
 }

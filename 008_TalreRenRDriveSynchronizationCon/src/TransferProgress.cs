@@ -5,7 +5,7 @@ namespace TalreRen.RDrive.Synchronization.Contract
     /// </summary>
     public readonly struct TransferProgress
     {
-        public TransferProgress(ulong transferred, ulong? expectedTransferSize)
+        public TransferProgress(ulong transferred, ulong? expectedTransferSize = null)
         {
             Transferred = transferred;
             ExpectedTranferSize = expectedTransferSize;

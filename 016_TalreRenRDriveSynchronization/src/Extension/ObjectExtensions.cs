@@ -14,13 +14,15 @@ namespace TalreRen.RDrive.Synchronization.Extension
         /// <typeparam name="T">The type of the object.</typeparam>
         /// <param name="arg">The object to be asserted.</param>
         /// <param name="argName">The name of the parameter.</param>
-        public static void AssertNotNull<T>(this T arg, string argName) where T : class
+        public static T AssertNotNull<T>(this T arg, string argName) where T : class
         {
             // Works only for reference types, because of the class constraint.
             if (arg == null)
             {
                 throw new ArgumentNullException(argName);
             }
+
+            return arg;
         }
 
         /// <summary>

@@ -83,7 +83,7 @@ namespace TalreRen.RDrive.Synchronization.Implementation.Resource
 
             public string ResourceId { get; set; }
 
-            public Lazy<System.IO.Stream> Stream { get; set; }
+            public Lazy<global::System.IO.Stream> Stream { get; set; }
 
             public long ResourceSize { get; set; }
 
@@ -103,7 +103,7 @@ namespace TalreRen.RDrive.Synchronization.Implementation.Resource
                     ResourceType = resource.ResourceType,
                     MimeType = resource.MimeType,
                     Stream = resource.Stream,
-                    ResourceSize = resource.Length,
+                    ResourceSize = (long)resource.Length,
                     SasUri = jsonMapper.SasUri,
                     OverrideIfExist = resource.OverrideIfExist,
                     Resource = resource,
@@ -120,12 +120,12 @@ namespace TalreRen.RDrive.Synchronization.Implementation.Resource
             public static StorageResultAdapter From(IStorageResult storageResult)
             {
                 // Any status other than Stored or Error, including ones added later, is reported
-                // as Skipped.
+                // as Unknown.
                 var uploadStatus = storageResult.Status switch
                 {
-                    StorageStatus.Stored => UploadStatus.Stored,
+                    StorageStatus.Stored => UploadStatus.Uploaded,
                     StorageStatus.Error => UploadStatus.Error,
-                    _ => UploadStatus.Skipped,
+                    _ => UploadStatus.Unknown,
                 };
                 return new StorageResultAdapter
                 {

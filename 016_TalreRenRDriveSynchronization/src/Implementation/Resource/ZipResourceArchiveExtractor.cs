@@ -30,7 +30,7 @@ namespace TalreRen.RDrive.Synchronization.Implementation.Resource
             _temporaryFileStorageService = temporaryFileStorageService;
         }
 
-        public Task<System.Collections.Generic.IEnumerable<IResource>> ExtractResourcesAsync(
+        public Task<global::System.Collections.Generic.IEnumerable<IResource>> ExtractResourcesAsync(
             IProject project,
             ISynchronizationSession synchronizationSession,
             Stream archiveStream,

@@ -41,7 +41,7 @@ namespace TalreRen.RDrive.Synchronization.Implementation.Steps
             _pullDataService = pullDataService;
         }
 
-        public override SynchronizationStep SynchronizationStep => SynchronizationStep.PULL_AND_PROCESS_REMOTE_DATA;
+        public override SynchronizationStep SynchronizationStep => SynchronizationStep.PullData;
 
         protected async override Task<Nothing> ExecuteStepAsync(ISynchronizationConfiguration configuration, IProgress<double?> stepProgress, ISynchronizationSession input, CancellationToken cancellationToken)
         {

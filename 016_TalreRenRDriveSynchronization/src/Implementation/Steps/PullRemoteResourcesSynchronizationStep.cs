@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Reactive;
 using TalreRen.RDrive.Synchronization.Contract;
+using TalreRen.RDrive.Synchronization.Contract.Exceptions.Resource;
 using TalreRen.RDrive.Synchronization.Contract.Resource;
 using TalreRen.RDrive.Synchronization.Extension;
 using TalreRen.RDrive.Synchronization.Implementation.System;
@@ -22,31 +24,23 @@ namespace TalreRen.RDrive.Synchronization.Implementation.Steps
             _resourceDownloadService = resourceDownloadService;
         }
 
-        public override SynchronizationStep SynchronizationStep => SynchronizationStep.PULL_REMOTE_RESOURCES;
+        public override SynchronizationStep SynchronizationStep => SynchronizationStep.PullResources;
 
         protected async override Task<IEnumerable<IResource>> ExecuteStepAsync(ISynchronizationConfiguration configuration, IProgress<double?> stepProgress, ISynchronizationSession input, CancellationToken cancellationToken)
         {
             var project = configuration.Project;
             var synchronizationErrorListener = configuration.SynchronizationErrorListener;
-            // Only these resource types are requested; a type missing from this list is never
-            // downloaded by this step.
-            var resourceTypes = new ResourceType[]
-            {
-                ResourceType.PICTURE,
-                ResourceType.SYS_PICTURE,
-                ResourceType.API_PICTURE,
-                ResourceType.SOUND_RECORD,
-                ResourceType.NOTE_SOUND_RECORD,
-                ResourceType.SIGNATURE,
-                ResourceType.PLAN_MARKER_PICTURE,
-                ResourceType.DOCUMENT,
-                ResourceType.PLAN_MARKER_DOCUMENT
-            };
+            var remoteDataManager = configuration.SynchronizationRemoteDataManager;
+            // Only the resource types of the filter are requested; a null filter requests every
+            // type.
+            var resourceTypes = remoteDataManager.GetResourceTypeFilter();
 
             project.AssertNotNull(nameof(project));
             synchronizationErrorListener.AssertNotNull(nameof(synchronizationErrorListener));
 
-            var downloadConfig = await configuration.SynchronizationRemoteDataManager.GetResourceDownloadConfigurationAsync(cancellationToken);
+            // Without a configuration of the host, the server's own configuration is used.
+            if (!remoteDataManager.TryGetResourceDownloadConfig(out var downloadConfig))
+                downloadConfig = await _resourceDownloadService.GetResourceDownloadConfigAsync(project, input, resourceTypes, cancellationToken);
             var synchronizationResourceTransferProgressListener = configuration.SynchronizationResourceTransferProgressListener;
 
             stepProgress.Report(null);
@@ -57,8 +51,6 @@ namespace TalreRen.RDrive.Synchronization.Implementation.Steps
                     project,
                     input,
                     downloadConfig,
-                    resourceTypes,
-
                     new LambdaProgress<ResourceDownloadTransferProgress>(p =>
                     {
                         // The guard checks ExpectedPageCount but dereferences
@@ -104,9 +96,14 @@ namespace TalreRen.RDrive.Synchronization.Implementation.Steps
 
                         synchronizationResourceTransferProgressListener.OnPullResourcesDownloadProgress(p);
                     }),
+                    // Failed page attempts are minor errors; the download fails only when a page
+                    // runs out of retries.
+                    Observer.Create<ResourceDownloadException>(synchronizationErrorListener.OnMinorError),
+                    resourceTypes,
                     cancellationToken
                 );
 
+            synchronizationResourceTransferProgressListener.OnPullResourcesDownloadStopped();
             return resources;
         }
     }

@@ -24,7 +24,7 @@ namespace TalreRen.RDrive.Synchronization.Implementation.Steps
             _pushDataService = pushDataService;
         }
 
-        public override SynchronizationStep SynchronizationStep => SynchronizationStep.PUSH_LOCAL_DATA;
+        public override SynchronizationStep SynchronizationStep => SynchronizationStep.PushData;
 
         protected async override Task<Nothing> ExecuteStepAsync(ISynchronizationConfiguration configuration, IProgress<double?> stepProgress, (ISynchronizationSession, SyncPushDTO) input, CancellationToken cancellationToken)
         {

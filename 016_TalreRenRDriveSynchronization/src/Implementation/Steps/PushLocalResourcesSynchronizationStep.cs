@@ -29,7 +29,7 @@ namespace TalreRen.RDrive.Synchronization.Implementation.Steps
         }
 
 
-        public override SynchronizationStep SynchronizationStep => SynchronizationStep.PUSH_LOCAL_RESOURCES;
+        public override SynchronizationStep SynchronizationStep => SynchronizationStep.PushResources;
 
         protected async override Task<Nothing> ExecuteStepAsync(ISynchronizationConfiguration configuration, IProgress<double?> stepProgress, (ISynchronizationSession, IEnumerable<IUploadableResource>) input, CancellationToken cancellationToken)
         {

@@ -46,6 +46,6 @@ namespace TalreRen.RDrive.Synchronization.Implementation.Steps.Utils
         /// The factory is given this executor so the progress manager can weight progress by its
         /// StepWeight; the weights of a chain should add up to 1.
         /// </summary>
-        Task ExecuteStepAndNextStepAsync(ISynchronizationConfiguration configuration, System.Func<IStepExecutor, IStepProgressManager> stepProgressManagerFactory, TValue input, CancellationToken cancellationToken);
+        Task ExecuteStepAndNextStepAsync(ISynchronizationConfiguration configuration, global::System.Func<IStepExecutor, IStepProgressManager> stepProgressManagerFactory, TValue input, CancellationToken cancellationToken);
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -99,6 +101,51 @@ namespace Program.Tests.RDrive
             await Assert.ThrowsAnyAsync<Exception>(RunAsync);
 
             Assert.Equal("push stopped", _host.Log.Last());
+        }
+
+        [Fact]
+        public async Task LocalResourcesAreUploadedWithTheirProgressAndResults()
+        {
+            using var blobs = new BlobStore();
+            blobs.Existing.Add("r2");
+            _host.LocalResources.Add(new LocalResource("r1", 3000, true));
+            _host.LocalResources.Add(new LocalResource("r2", 1000, false));
+            string request = null;
+            _server.Routes["POST resource-upload-storage"] = r =>
+            {
+                request = r.Content.ReadAsStringAsync().Result;
+                return SyncServer.Json("{\"storages\":[{\"provider\":\"azureBlobStorage\",\"uploadConfigurations\":["
+                    + string.Join(",", new[] { "r1", "r2" }.Select(id => $"{{\"sasUri\":\"{blobs.Root}c/{id}?sig=s\",\"resourceId\":\"{id}\"}}")) + "]}]}");
+            };
+
+            await RunAsync();
+
+            Assert.Contains("\"resourceType\":\"FormFieldHistoryImage\"", request);
+            Assert.Equal(3000, blobs.Stored["r1"]);
+            Assert.Equal(new[] { ("r1", UploadStatus.Uploaded, "v-r1"), ("r2", UploadStatus.Uploaded, null) },
+                _host.UploadResults.Select(r => (r.Resource.Id, r.UploadStatus, r.StorageId)).OrderBy(r => r.Id));
+            Assert.True(SpinWait.SpinUntil(() => { lock (_host.Uploads) return _host.Uploads.Any(u => u.Transferred == 4000); }, 5000));
+            lock (_host.Uploads)
+                Assert.All(_host.Uploads, u => Assert.Equal(4000ul, u.ExpectedTranferSize));
+        }
+
+        private class LocalResource : IUploadableResource
+        {
+            public LocalResource(string id, int length, bool overrideIfExist)
+            {
+                Id = id;
+                Length = (ulong)length;
+                OverrideIfExist = overrideIfExist;
+                Stream = new Lazy<Stream>(() => new MemoryStream(new byte[length]));
+            }
+
+            public string Id { get; }
+            public ResourceType ResourceType => ResourceType.FormFieldValueImage;
+            public string MimeType => "image/png";
+            public Lazy<Stream> Stream { get; }
+            public ulong Length { get; }
+            public bool OverrideIfExist { get; }
+            public IDictionary<string, object> MetaData { get; } = new Dictionary<string, object>();
         }
 
         private class SessionStub : ISynchronizationSession

@@ -150,4 +150,54 @@ namespace Program.Tests.RDrive
             return MessagePackSerializer.Serialize(chunk, options);
         }
     }
+
+    /// <summary>
+    /// Stands in for blob storage on the loopback address: stores each PUT blob and answers with a
+    /// version id, or BlobAlreadyExists when the blob name is in Existing and the client asked not to
+    /// override it.
+    /// </summary>
+    internal class BlobStore : IDisposable
+    {
+        private readonly HttpListener _listener = new HttpListener();
+        public readonly string Root;
+        public readonly List<string> Existing = new List<string>();
+        public readonly Dictionary<string, long> Stored = new Dictionary<string, long>();
+
+        public BlobStore()
+        {
+            var tcp = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            tcp.Start();
+            Root = $"http://127.0.0.1:{((IPEndPoint)tcp.LocalEndpoint).Port}/";
+            tcp.Stop();
+            _listener.Prefixes.Add(Root);
+            _listener.Start();
+            _ = Task.Run(ServeAsync);
+        }
+
+        private async Task ServeAsync()
+        {
+            while (_listener.IsListening)
+            {
+                var context = await _listener.GetContextAsync();
+                var name = context.Request.Url.AbsolutePath.Split('/').Last();
+                var body = new MemoryStream();
+                await context.Request.InputStream.CopyToAsync(body);
+                if (Existing.Contains(name) && context.Request.Headers["If-None-Match"] == "*")
+                {
+                    context.Response.StatusCode = 409;
+                    context.Response.Headers["x-ms-error-code"] = "BlobAlreadyExists";
+                }
+                else
+                {
+                    lock (Stored) Stored[name] = body.Length;
+                    context.Response.StatusCode = 201;
+                    context.Response.Headers["ETag"] = "\"e\"";
+                    context.Response.Headers["x-ms-version-id"] = "v-" + name;
+                }
+                context.Response.Close();
+            }
+        }
+
+        public void Dispose() => _listener.Close();
+    }
 }

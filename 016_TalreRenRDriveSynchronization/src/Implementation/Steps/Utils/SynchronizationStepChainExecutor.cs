@@ -140,7 +140,7 @@ namespace TalreRen.RDrive.Synchronization.Implementation.Steps.Utils
             {
                 Value.CurrentSynchronizationStepPercentageComplete = stepPercentage;
                 Value.TotalPercentageComplete = CompletedWeight * 100 + stepWeight * stepPercentage.GetValueOrDefault();
-                Progress?.Report(Value.Clone());
+                Progress.Report(Value.Clone());
             }
         }
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Net.Http.Headers;
 
-namespace TalreRen.RDrive.Synchronization.Extension
+namespace TalreRen.RDrive.Synchronization.Extension.System.Net.Http
 {
     /// <summary>
     /// The <see cref="HttpResponseMessageExtensions"/> class.

@@ -6,6 +6,7 @@ using TalreRen.RDrive.Synchronization.Contract.Exceptions.Resource;
 using TalreRen.RDrive.Synchronization.Contract.Resource;
 using TalreRen.RDrive.Synchronization.Contract.Storage;
 using TalreRen.RDrive.Synchronization.Extension;
+using TalreRen.RDrive.Synchronization.Extension.System.Net.Http;
 using TalreRen.RDrive.Synchronization.Implementation.System;
 using System;
 using System.Collections.Generic;

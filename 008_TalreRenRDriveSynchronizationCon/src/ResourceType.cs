@@ -23,12 +23,15 @@ namespace TalreRen.RDrive.Synchronization.Contract
 
         LinkedDocument,
 
-        FormFieldHistory,
-
-        IssueFieldHistory,
-
         DocumentThumbnailImage,
 
-        DocumentResource
+        DocumentResource,
+
+        /// <summary>
+        /// The name Business gives the field value images it uploads.
+        /// </summary>
+        FormFieldHistory = FormFieldValueImage,
+
+        IssueFieldHistory = IssueFieldValueImage
     }
 }

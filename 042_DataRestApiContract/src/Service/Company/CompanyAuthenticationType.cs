@@ -1,0 +1,13 @@
+namespace Data.RestApi.Contract.Service.Company
+{
+	/// <summary>
+	/// The kind of login the company uses, as the server names it.
+	/// </summary>
+	public enum CompanyAuthenticationType
+	{
+		STANDARD,
+		ACTIVE_DIRECTORY,
+		LDAP,
+		API_TOKEN
+	}
+}

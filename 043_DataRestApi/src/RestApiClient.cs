@@ -1,0 +1,30 @@
+using Common.Http.Contract;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Serialization;
+using Refit;
+
+namespace Data.RestApi
+{
+	/// <summary>
+	/// Builds the Refit clients of the REST API services over the authenticated HttpClient. A new
+	/// client is built for each call, so it always targets the server address set at that time.
+	/// Only requests marked "Authorization: Bearer" get the access token.
+	/// </summary>
+	internal static class RestApiClient
+	{
+		/// <summary>
+		/// camelCase JSON with enums by name; dictionary keys are sent as they are.
+		/// </summary>
+		private static readonly RefitSettings _refitSettings = new RefitSettings(new NewtonsoftJsonContentSerializer(new JsonSerializerSettings
+		{
+			ContractResolver = new DefaultContractResolver { NamingStrategy = new CamelCaseNamingStrategy() },
+			Converters = { new StringEnumConverter() }
+		}));
+
+		public static TApi For<TApi>(IAuthenticatedHttpClientFactory httpClientFactory)
+		{
+			return RestService.For<TApi>(httpClientFactory.Create(), _refitSettings);
+		}
+	}
+}

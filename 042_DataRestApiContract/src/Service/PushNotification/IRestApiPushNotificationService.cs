@@ -4,7 +4,8 @@ using System.Threading.Tasks;
 namespace Data.RestApi.Contract.Service.PushNotification
 {
 	/// <summary>
-	/// Subscribes this installation to pushes; the answer holds the installation id and projects the server kept.
+	/// Subscribes this installation to pushes; the answer holds the
+	/// installation id and projects the server kept.
 	/// </summary>
 	public interface IRestApiPushNotificationService
 	{

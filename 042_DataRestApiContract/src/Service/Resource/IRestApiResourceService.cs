@@ -5,7 +5,8 @@ using System.Threading.Tasks;
 namespace Data.RestApi.Contract.Service.Resource
 {
 	/// <summary>
-	/// Gives a project's download address templates by resource type; "{{resource}}" stands for the resource key.
+	/// Gives a project's download address templates by resource type; "{{resource}}"
+	/// stands for the resource key.
 	/// </summary>
 	public interface IRestApiResourceService
 	{

@@ -10,7 +10,8 @@ namespace TalreRen.Spreadsheet.Contract
     {
         AddOrReplaceWorksheet,
         AddWorksheetOrOverrideCellContent,
-        AddWorksheetOrPreserveCellContent
+        AddWorksheetOrPreserveCellContent,
+        SkipWhenWorksheetAlreadyExists
     }
 
     public interface IWorkbook : IDisposable

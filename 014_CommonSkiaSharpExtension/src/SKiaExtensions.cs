@@ -56,7 +56,7 @@ namespace Common.SkiaSharp.Extension
                     {
                         // Mirrors about the vertical centre line; for width 100, x=10 lands near
                         // x=90.
-                        canvas.Scale(-1, 1, bitmap.Width / 2, 0);
+                        canvas.Scale(-1, 1, bitmap.Width / 2f, 0);
                         canvas.DrawBitmap(bitmap, 0, 0);
                         canvas.Flush();
                     }
@@ -69,7 +69,7 @@ namespace Common.SkiaSharp.Extension
                     resultBitmap = new SKBitmap(imageInfo);
                     using (SKCanvas canvas = new SKCanvas(resultBitmap))
                     {
-                        canvas.RotateDegrees(180, bitmap.Width / 2, bitmap.Height / 2);
+                        canvas.RotateDegrees(180, bitmap.Width / 2f, bitmap.Height / 2f);
                         canvas.DrawBitmap(bitmap, 0, 0);
                         canvas.Flush();
                     }
@@ -82,7 +82,7 @@ namespace Common.SkiaSharp.Extension
                     resultBitmap = new SKBitmap(imageInfo);
                     using (SKCanvas canvas = new SKCanvas(resultBitmap))
                     {
-                        canvas.Scale(1, -1, 0, bitmap.Height / 2);
+                        canvas.Scale(1, -1, 0, bitmap.Height / 2f);
                         canvas.DrawBitmap(bitmap, 0, 0);
                         canvas.Flush();
                     }
@@ -99,7 +99,7 @@ namespace Common.SkiaSharp.Extension
                     {
                         // Canvas transforms apply to drawn content in reverse order: the rotation
                         // runs first, then the translate, then the vertical flip.
-                        canvas.Scale(1, -1, 0, bitmap.Height / 2);
+                        canvas.Scale(1, -1, 0, bitmap.Height / 2f);
                         canvas.Translate(0, bitmap.Height);
                         canvas.RotateDegrees(-90);
                         canvas.DrawBitmap(bitmap, 0, 0);
@@ -132,7 +132,7 @@ namespace Common.SkiaSharp.Extension
                     {
                         using (SKCanvas canvas = new SKCanvas(bottomBitmap))
                         {
-                            canvas.Scale(1, -1, 0, bitmap.Height / 2);
+                            canvas.Scale(1, -1, 0, bitmap.Height / 2f);
                             canvas.DrawBitmap(bitmap, 0, 0);
                             canvas.Flush();
                         }

@@ -92,6 +92,8 @@ public class NPOIWorkbookAdapter : IWorkbook
                 _npoiWorkbook.RemoveSheetAt(_npoiWorkbook.GetSheetIndex(targetSheet));
                 targetSheet = null;
                 break;
+            case MergingStrategy.SkipWhenWorksheetAlreadyExists when targetSheet is not null:
+                return;
         }
 
         // Recalculation flags are switched off during the copy and restored afterwards, keyed by

@@ -9,7 +9,7 @@ namespace Business.Contract.Model.ComputedField
     /// </summary>
     public interface IComputationTemplate : IEntity
     {
-        global::Business.Contract.Model.ComputedField.ItemType ItemType { get; }
+        global::Business.Contract.Model.ItemType ItemType { get; }
         String ItemTemplateId { get; }
         /// <summary>
         /// Stream of the spreadsheet workbook; the consumer reads it.

@@ -4,6 +4,13 @@ using System;
 namespace Business.Contract.Model.Permission
 {
     /// <summary>
+    /// Describes a condition of a permission rule, whatever the <see cref="IPermissionContext"/> it is evaluated in.
+    /// </summary>
+    public interface IPermissionRuleCondition
+    {
+    }
+
+    /// <summary>
     /// Describes an action that evaluates the conditions of a specific permission rule in regard to a <see cref="IPermissionContext"/>.
     /// </summary>
     /// <typeparam name="TContext"><see cref="IPermissionContext"/> in which the conditions will be evaluated.</typeparam>

@@ -1,4 +1,3 @@
-using Business.Contract.Model.AppUser;
 using Business.Contract.Model.Issue;
 
 using Model = Business.Contract.Model;

@@ -1,6 +1,13 @@
 namespace Business.Contract.Service.ItemHistory
 {
     /// <summary>
+    /// A change of an item's state, whatever the kind of state.
+    /// </summary>
+    public interface IStateChange
+    {
+    }
+
+    /// <summary>
     ///     Show a change in state of an item.
     /// </summary>
     /// <typeparam name="TState">State type.</typeparam>

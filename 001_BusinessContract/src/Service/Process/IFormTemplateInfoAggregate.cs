@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using Business.Contract.Math;
-using Business.Contract.Model.Common.Field.Tabular;
 using Business.Contract.Model.Drawing;
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Form.FormStatus;
-using Business.Contract.Model.Json;
 using Business.Contract.Model.Location;
 using Business.Contract.Model.Resource;
 using Business.Contract.Model.Subscriber;
@@ -12,9 +9,6 @@ using Business.Contract.Model.Team;
 using Business.Contract.Model.User;
 using Business.Contract.Model.Viewer;
 using EntitySynchronizer.Contract.Entity;
-using Business.Contract.Model.FormAuthenticationContext;
-using Business.Contract.Model.FormPageTemplate;
-using Business.Contract.Model.Form.FormPropertyHistory;
 
 namespace Business.Contract.Service.Process
 {

@@ -1,8 +1,6 @@
-using Business.Contract.Math;
 using Business.Contract.Model.Drawing;
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Issue;
-using Business.Contract.Model.Json;
 using Business.Contract.Model.Location;
 using Business.Contract.Model.Process;
 using Business.Contract.Model.Resource;
@@ -13,10 +11,7 @@ using Business.Contract.Model.Viewer;
 using EntitySynchronizer.Contract.Entity;
 using Business.Contract.Model.Category;
 using Business.Contract.Model.Common.Field;
-using Business.Contract.Model.Process.Position;
 using Business.Contract.Model.Document;
-using Business.Contract.Model.Link.Document;
-using Business.Contract.Model.Tag;
 
 namespace Business.Contract.Service.Process
 {

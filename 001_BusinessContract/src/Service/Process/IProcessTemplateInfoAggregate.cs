@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Business.Contract.Math;
 using Business.Contract.Model.Common.Field;
 using Business.Contract.Model.Form;
-using Business.Contract.Model.Json;
 using Business.Contract.Model.Process;
 using Business.Contract.Model.Resource;
 using Business.Contract.Model.Subscriber;
@@ -10,7 +8,6 @@ using Business.Contract.Model.Team;
 using Business.Contract.Model.User;
 using Business.Contract.Model.Viewer;
 using EntitySynchronizer.Contract.Entity;
-using Business.Contract.Model.FormAuthenticationContext;
 
 namespace Business.Contract.Service.Process
 {

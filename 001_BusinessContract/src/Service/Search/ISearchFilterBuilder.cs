@@ -1,5 +1,4 @@
 using System.Linq.Expressions;
-using Business.Contract.Model.Common.History;
 
 namespace Business.Contract.Service.Search
 {

@@ -8,8 +8,6 @@ namespace Business.Contract.Factory.Issue.Field.History.MetaData
     using Common.Contract;
     using Model.Common;
     using Model.Common.Field.History.MetaData;
-    using Model.Common.Field.History.MetaData.Base.ReadOnly;
-    using Model.Common.Field.History.MetaData.Base.Shared;
     using Model.Team;
     using Model.User;
 

@@ -1,0 +1,11 @@
+using Business.Contract.Model.Common.Field.History.MetaData;
+
+namespace Business.Contract.Model.Form.Field.MetaData
+{
+    /// <summary>
+    /// Metadata of a date and time value.
+    /// </summary>
+    public interface IDateTimeFormFieldHistoryMetaData : IComputableFormFieldHistoryMetaData, IDateTimeFieldHistoryMetaData
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Business.Contract.Model.Form.Field.MetaData
+{
+    /// <summary>
+    /// Metadata of an external reference value.
+    /// </summary>
+    public interface IExternalReferenceFormFieldHistoryMetaData : IFormFieldHistoryMetaData
+    {
+    }
+}

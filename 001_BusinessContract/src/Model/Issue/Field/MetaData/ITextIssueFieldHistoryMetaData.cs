@@ -1,0 +1,9 @@
+namespace Business.Contract.Model.Issue.Field.MetaData
+{
+    /// <summary>
+    /// Metadata of a text value.
+    /// </summary>
+    public interface ITextIssueFieldHistoryMetaData : IComputableIssueFieldHistoryMetaData
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Business.Contract.Model.Form.Field
+{
+    /// <summary>
+    /// Template metadata of the created-by-team field.
+    /// </summary>
+    public interface ICreatedByTeamFieldTemplateMetaData : IFormFieldTemplateMetaData
+    {
+    }
+}

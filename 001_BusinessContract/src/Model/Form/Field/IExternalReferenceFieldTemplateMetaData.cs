@@ -1,0 +1,9 @@
+namespace Business.Contract.Model.Form.Field
+{
+    /// <summary>
+    /// Template metadata of an external reference field.
+    /// </summary>
+    public interface IExternalReferenceFieldTemplateMetaData : IFormFieldTemplateMetaData
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Business.Contract.Model.Form.Field
+{
+    /// <summary>
+    /// Template metadata of an image field.
+    /// </summary>
+    public interface IImageFieldTemplateMetaData : IFormFieldTemplateMetaData
+    {
+    }
+}

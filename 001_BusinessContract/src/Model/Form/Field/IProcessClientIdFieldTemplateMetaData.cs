@@ -1,0 +1,9 @@
+namespace Business.Contract.Model.Form.Field
+{
+    /// <summary>
+    /// Template metadata of the process client id field.
+    /// </summary>
+    public interface IProcessClientIdFieldTemplateMetaData : IFormFieldTemplateMetaData
+    {
+    }
+}

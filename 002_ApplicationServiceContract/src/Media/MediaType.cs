@@ -4,6 +4,8 @@ namespace ApplicationService.Contract.Media
     {
         Photo = 0,
 
+        Image = Photo,
+
         Video = 1
     }
 }

@@ -9,6 +9,22 @@ namespace ApplicationService.Contract.Navigation
 
         ViewModelPushed = 1,
 
-        ViewModelPopped = 2
+        ViewModelPopped = 2,
+
+        Push = ViewModelPushed,
+
+        Pushed = ViewModelPushed,
+
+        Navigated = ViewModelPushed,
+
+        Pop = ViewModelPopped,
+
+        Popped = ViewModelPopped,
+
+        NavigatedBack = ViewModelPopped,
+
+        Removed = ViewModelPopped,
+
+        Dismissed = ViewModelPopped
     }
 }

@@ -44,7 +44,7 @@ namespace ApplicationService.DataInput
             }
             // An Ok result without bytes becomes Set(null), so no temp file is created for an
             // empty signature.
-            if (result.Action == DataInputResultAction.Ok
+            if (result.Action == DataInputResultAction.Set
                 && result.Value == null)
             {
                 return DataInputResult<ITempFileSignatureResult>.Set(null);
@@ -58,7 +58,7 @@ namespace ApplicationService.DataInput
             // format; the Guid keeps repeated signatures from colliding.
             var tempFile = await _fileService.CreateTempFileFromStreamAsync(signatureStream,
                                                                             () => Path.ChangeExtension($"signature_{Guid.NewGuid()}", format.ToExtension()),
-                                                                            disposeStreamAfterCreation: true);
+                                                                            deleteWhenDisposed: true);
 
             return DataInputResult<ITempFileSignatureResult>.Set(new TempFileSignatureResult(format, tempFile));
         }

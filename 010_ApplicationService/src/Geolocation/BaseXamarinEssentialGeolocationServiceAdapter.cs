@@ -40,7 +40,7 @@ namespace ApplicationService.Geolocation {
 			// Below the highest accuracy, the last known location fills in until a fresh capture
 			// arrives; a null current point falls back to the last known one, and points that are
 			// still null are filtered out.
-			if (locationCaptureConfiguration.Accuracy != GeolocationCaptureAccuracy.Highest) {
+			if (locationCaptureConfiguration.Accuracy != GeolocationCaptureAccuracy.Best) {
 				return result
 					.CombineLatest(
 						this.GetLastKnownLocationDataPointAsync().ToObservable().StartWith((ILocationDataPoint) null),
@@ -95,7 +95,7 @@ namespace ApplicationService.Geolocation {
 					return GeolocationAccuracy.Medium;
 				case GeolocationCaptureAccuracy.High:
 					return GeolocationAccuracy.High;
-				case GeolocationCaptureAccuracy.Highest:
+				case GeolocationCaptureAccuracy.Best:
 					return GeolocationAccuracy.Best;
 				// Any unmapped value falls back to the platform default accuracy.
 				default:

@@ -65,7 +65,7 @@ namespace ApplicationService.Media
             // parallel copies get distinct names.
             return _fileService.CreateTempFileFromStreamAsync(
                 mediaResult.GetStream(),
-                name: () =>
+                fileNameFactory: () =>
                     Path.ChangeExtension($"media_{Guid.NewGuid()}", FileFormatTypeConverter.ToExtension(mediaResult.FileFormatType)));
         }
 
@@ -111,7 +111,7 @@ namespace ApplicationService.Media
             }
         }
         
-        private class TempFilePickingVideoResult : TempPickingMediaResult<IPickingVideoResult>, ITempFilePickingPhotoResult
+        private class TempFilePickingVideoResult : TempPickingMediaResult<IPickingVideoResult>, ITempFilePickingVideoResult
         {
             public TempFilePickingVideoResult(IPickingVideoResult mediaResult, ITempFile tempFile) : base(mediaResult, tempFile)
             {

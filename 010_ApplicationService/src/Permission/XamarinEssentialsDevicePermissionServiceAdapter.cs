@@ -34,13 +34,13 @@ namespace ApplicationService.Permission
                     Task<Xamarin.Essentials.PermissionStatus> task;
                     switch (permission)
                     {
-                        case Contract.Permission.Permission.CalendarRead:
+                        case Contract.Permission.Permission.Calendar:
                             task = Xamarin.Essentials.Permissions.CheckStatusAsync<Permissions.CalendarRead>();
                             break;
                         case Contract.Permission.Permission.Camera:
                             task = Xamarin.Essentials.Permissions.CheckStatusAsync<Permissions.Camera>();
                             break;
-                        case Contract.Permission.Permission.ContactsRead:
+                        case Contract.Permission.Permission.Contacts:
                             task = Xamarin.Essentials.Permissions.CheckStatusAsync<Permissions.ContactsRead>();
                             break;
                         // The generic Location value is mapped to LocationWhenInUse, so Location
@@ -66,7 +66,7 @@ namespace ApplicationService.Permission
                         case Contract.Permission.Permission.Sms:
                             task = Xamarin.Essentials.Permissions.CheckStatusAsync<Permissions.Sms>();
                             break;
-                        case Contract.Permission.Permission.StorageRead:
+                        case Contract.Permission.Permission.Storage:
                             task = Xamarin.Essentials.Permissions.CheckStatusAsync<Permissions.StorageRead>();
                             break;
                         case Contract.Permission.Permission.Speech:
@@ -78,7 +78,7 @@ namespace ApplicationService.Permission
                         case Contract.Permission.Permission.LocationWhenInUse:
                             task = Xamarin.Essentials.Permissions.CheckStatusAsync<Permissions.LocationWhenInUse>();
                             break;
-                        case Contract.Permission.Permission.Media:
+                        case Contract.Permission.Permission.MediaLibrary:
                             task = Xamarin.Essentials.Permissions.CheckStatusAsync<Permissions.Media>();
                             break;
                         // A contract value with no case here ends up as a faulted task, not a
@@ -139,13 +139,13 @@ namespace ApplicationService.Permission
                     Task<Xamarin.Essentials.PermissionStatus> task;
                     switch (permission)
                     {
-                        case Contract.Permission.Permission.CalendarRead:
+                        case Contract.Permission.Permission.Calendar:
                             task = Xamarin.Essentials.Permissions.RequestAsync<Permissions.CalendarRead>();
                             break;
                         case Contract.Permission.Permission.Camera:
                             task = Xamarin.Essentials.Permissions.RequestAsync<Permissions.Camera>();
                             break;
-                        case Contract.Permission.Permission.ContactsRead:
+                        case Contract.Permission.Permission.Contacts:
                             task = Xamarin.Essentials.Permissions.RequestAsync<Permissions.ContactsRead>();
                             break;
                         // Location is requested as LocationWhenInUse, the same mapping used for
@@ -171,7 +171,7 @@ namespace ApplicationService.Permission
                         case Contract.Permission.Permission.Sms:
                             task = Xamarin.Essentials.Permissions.RequestAsync<Permissions.Sms>();
                             break;
-                        case Contract.Permission.Permission.StorageRead:
+                        case Contract.Permission.Permission.Storage:
                             task = Xamarin.Essentials.Permissions.RequestAsync<Permissions.StorageRead>();
                             break;
                         case Contract.Permission.Permission.Speech:
@@ -183,7 +183,7 @@ namespace ApplicationService.Permission
                         case Contract.Permission.Permission.LocationWhenInUse:
                             task = Xamarin.Essentials.Permissions.RequestAsync<Permissions.LocationWhenInUse>();
                             break;
-                        case Contract.Permission.Permission.Media:
+                        case Contract.Permission.Permission.MediaLibrary:
                             task = Xamarin.Essentials.Permissions.RequestAsync<Permissions.Media>();
                             break;
                         default:
@@ -225,13 +225,13 @@ namespace ApplicationService.Permission
                     bool hasRationale;
                     switch (permission)
                     {
-                        case Contract.Permission.Permission.CalendarRead:
+                        case Contract.Permission.Permission.Calendar:
                             hasRationale = Xamarin.Essentials.Permissions.ShouldShowRationale<Permissions.CalendarRead>();
                             break;
                         case Contract.Permission.Permission.Camera:
                             hasRationale = Xamarin.Essentials.Permissions.ShouldShowRationale<Permissions.Camera>();
                             break;
-                        case Contract.Permission.Permission.ContactsRead:
+                        case Contract.Permission.Permission.Contacts:
                             hasRationale = Xamarin.Essentials.Permissions.ShouldShowRationale<Permissions.ContactsRead>();
                             break;
                         // Location again maps to LocationWhenInUse, matching the check and request
@@ -257,7 +257,7 @@ namespace ApplicationService.Permission
                         case Contract.Permission.Permission.Sms:
                             hasRationale = Xamarin.Essentials.Permissions.ShouldShowRationale<Permissions.Sms>();
                             break;
-                        case Contract.Permission.Permission.StorageRead:
+                        case Contract.Permission.Permission.Storage:
                             hasRationale = Xamarin.Essentials.Permissions.ShouldShowRationale<Permissions.StorageRead>();
                             break;
                         case Contract.Permission.Permission.Speech:
@@ -269,7 +269,7 @@ namespace ApplicationService.Permission
                         case Contract.Permission.Permission.LocationWhenInUse:
                             hasRationale = Xamarin.Essentials.Permissions.ShouldShowRationale<Permissions.LocationWhenInUse>();
                             break;
-                        case Contract.Permission.Permission.Media:
+                        case Contract.Permission.Permission.MediaLibrary:
                             hasRationale = Xamarin.Essentials.Permissions.ShouldShowRationale<Permissions.Media>();
                             break;
                         default:
@@ -289,16 +289,16 @@ namespace ApplicationService.Permission
 
         /// <summary>
         /// Only Denied, Disabled and Granted have contract counterparts. Every other library status
-        /// becomes Unsupported, so callers cannot tell those other states apart.
+        /// becomes Unknown, so callers cannot tell those other states apart.
         /// </summary>
         private static PermissionStatus Convert(Xamarin.Essentials.PermissionStatus status)
         {
             return status switch
             {
-                Xamarin.Essentials.PermissionStatus.Denied => PermissionStatus.Declined,
+                Xamarin.Essentials.PermissionStatus.Denied => PermissionStatus.Denied,
                 Xamarin.Essentials.PermissionStatus.Disabled => PermissionStatus.Disabled,
                 Xamarin.Essentials.PermissionStatus.Granted => PermissionStatus.Granted,
-                _ => PermissionStatus.Unsupported
+                _ => PermissionStatus.Unknown
             };
         }
     }

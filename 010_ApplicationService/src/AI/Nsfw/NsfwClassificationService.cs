@@ -35,8 +35,8 @@ namespace ApplicationService.AI.Nsfw
 			TimeSpan? inferenceSessionCachingSlidingTimeSpan = null,
 			SessionOptions sessionOptions = null)
 		{
-			_ = onnxModelStreamProvider.AssertNotNull(nameof(onnxModelStreamProvider));
-			_ = inferenceSessionCache.AssertNotNull(nameof(inferenceSessionCache));
+			onnxModelStreamProvider.AssertNotNull(nameof(onnxModelStreamProvider));
+			inferenceSessionCache.AssertNotNull(nameof(inferenceSessionCache));
 
 			_onnxModelStreamProvider = onnxModelStreamProvider;
 			_inferenceSessionCache = inferenceSessionCache;
@@ -127,9 +127,9 @@ namespace ApplicationService.AI.Nsfw
 				// later, counts as Unsafe.
 				var l = p.Label switch
 				{
-					Label.Drawings => NsfwLabel.Safe,
-					Label.Neutral => NsfwLabel.Safe,
-					_ => NsfwLabel.Unsafe,
+					Label.Drawings => NsfwLabel.SafeForWork,
+					Label.Neutral => NsfwLabel.SafeForWork,
+					_ => NsfwLabel.NotSafeForWork,
 				};
 				// Scores are summed, e.g. Drawings 0.1 + Neutral 0.6 gives Safe 0.7, and Hentai
 				// 0.05 + Porn 0.1 + Sexy 0.15 gives Unsafe 0.3.

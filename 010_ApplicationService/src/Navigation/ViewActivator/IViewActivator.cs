@@ -14,7 +14,19 @@ namespace ApplicationService.Navigation.ViewActivator
 		/// To be used when you still don't know when the async initialization will be
 		/// returning, so it just shows any navigable
 		/// </summary>
-		Immediate
+		Immediate,
+
+		ReuseInstances = OnMainThread,
+
+		EagerInitWithInitialNavigationStack = OnMainThread,
+
+		Singleton = OnMainThread,
+
+		AsyncRun = Immediate,
+
+		NewInstancePerActivation = Immediate,
+
+		LazyInitAndReplaceNavigationStack = Immediate
 	}
 
 	public interface IViewActivator

@@ -1,7 +1,7 @@
 namespace ApplicationService.Media.ExternalCamera.OSC
 {
     using System;
-    using OSCRestApiController;
+    using static OSCRestApiController;
     using Refit;
 
     public abstract class BaseOSCEndpointService

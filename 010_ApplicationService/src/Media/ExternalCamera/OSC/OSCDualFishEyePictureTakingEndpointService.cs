@@ -68,7 +68,7 @@ namespace ApplicationService.Media.ExternalCamera.OSC
                                     // the result. Only the first outcome counts.
                                     taskCompletionSource.TrySetResult(new OSCMediaResult(photoResultCommandStatus.FileUri)
                                     {
-                                        MediaType = MediaType.Picture
+                                        MediaType = MediaType.Photo
                                     });
                                     break;
                             }

@@ -68,7 +68,7 @@ namespace ApplicationService.Media.ExternalCamera.OSC
                                     // result and only the first one must win.
                                     taskCompletionSource.TrySetResult(new OSCMediaResult(photoResultCommandStatus.FileUri)
                                     {
-                                        MediaType = MediaType.Picture
+                                        MediaType = MediaType.Photo
                                     });
                                     break;
                             }

@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using ApplicationService.Contract.File;
 using ApplicationService.Contract.Media;
 using ApplicationService.Xamarin.Forms.View;
 using Common.Extension;

@@ -22,7 +22,7 @@ namespace ApplicationService.Xamarin.Forms.Navigation
 	/// </summary>
 	public class RGPopupXamarinFormsMasterDetailNavigationService : XamarinFormsMasterDetailNavigationService
 	{
-		public RGPopupXamarinFormsMasterDetailNavigationService(ILogger logger, IViewActivatorResolver viewResolver, IMenuResolver menuResolver, Application application) : base(logger, viewResolver, menuResolver, application)
+		public RGPopupXamarinFormsMasterDetailNavigationService(ILogger logger, IViewActivatorResolver viewResolver, IMenuResolver menuResolver, global::Xamarin.Forms.Application application) : base(logger, viewResolver, menuResolver, application)
 		{
 		}
 

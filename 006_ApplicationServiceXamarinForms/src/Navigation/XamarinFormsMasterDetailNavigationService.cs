@@ -19,13 +19,13 @@ namespace ApplicationService.Xamarin.Forms.Navigation
 	/// </summary>
 	public class XamarinFormsMasterDetailNavigationService : AbstractMasterDetailNavigationService
 	{
-		private readonly Application _application;
+		private readonly global::Xamarin.Forms.Application _application;
 
 		public XamarinFormsMasterDetailNavigationService(
 			ILogger logger,
 			IViewActivatorResolver viewResolver,
 			IMenuResolver menuResolver,
-			Application application)
+			global::Xamarin.Forms.Application application)
 			: base(logger,
 				viewResolver,
 				menuResolver,

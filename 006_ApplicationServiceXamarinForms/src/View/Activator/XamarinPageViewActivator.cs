@@ -93,7 +93,7 @@ namespace ApplicationService.Xamarin.Forms.View.Activator
 			}
 			else
 			{
-				Device.BeginInvokeOnMainThread((() =>
+				global::Xamarin.Forms.Device.BeginInvokeOnMainThread((() =>
 				{
 					if (Page is TContentPage page)
 					{

@@ -9,9 +9,9 @@ namespace TalreRen.RDrive.Synchronization.Contract
 
         DrawingImage,
 
-        FormFieldHistoryImage,
+        FormFieldValueImage,
 
-        IssueFieldHistoryImage,
+        IssueFieldValueImage,
 
         FormPageTemplateImage,
 
@@ -21,6 +21,17 @@ namespace TalreRen.RDrive.Synchronization.Contract
 
         Document,
 
-        LinkedDocument
+        LinkedDocument,
+
+        DocumentThumbnailImage,
+
+        DocumentResource,
+
+        /// <summary>
+        /// The name Business gives the field value images it uploads.
+        /// </summary>
+        FormFieldHistory = FormFieldValueImage,
+
+        IssueFieldHistory = IssueFieldValueImage
     }
 }

@@ -23,8 +23,8 @@ namespace Presentation.Contract.Service.Resource
         /// <summary>
         /// Same as From() with no arguments: no size, JPEG.
         /// </summary>
-        public static ThumbnailOptions Default() => From(thumbnailFormatType: FileFormatType.JPEG);
+        public static ThumbnailOptions Default() => From(thumbnailFormatType: FileFormatType.Jpeg);
 
-        public static ThumbnailOptions From(Size? size = null, FileFormatType thumbnailFormatType = FileFormatType.JPEG) => new ThumbnailOptions(size, thumbnailFormatType);
+        public static ThumbnailOptions From(Size? size = null, FileFormatType thumbnailFormatType = FileFormatType.Jpeg) => new ThumbnailOptions(size, thumbnailFormatType);
     }
 }

@@ -85,6 +85,16 @@ namespace ApplicationService.DataInput {
 			AboveMax,
 			InvalidInput,
 			None,
+			SystemLimit = OutOfSystemLimitation,
+			SystemLimitExceed = OutOfSystemLimitation,
+			MinLimit = BelowMin,
+			MinLimitExceed = BelowMin,
+			MaxLimit = AboveMax,
+			MaxLimitExceed = AboveMax,
+			SystemLimitsExceeded = OutOfSystemLimitation,
+			ValueNotLargerThanMin = BelowMin,
+			ValueNotSmallThanMax = AboveMax,
+			NotAValidExpression = InvalidInput,
 		}
 	}
 }

@@ -76,6 +76,16 @@ namespace ApplicationService.DataInput {
 			AboveMax,
 			InvalidInput,
 			None,
+			SystemLimit = OutOfSystemLimitation,
+			SystemLimitExceed = OutOfSystemLimitation,
+			MinLimit = BelowMin,
+			MinLimitExceed = BelowMin,
+			MaxLimit = AboveMax,
+			MaxLimitExceed = AboveMax,
+			IvalidNumber = OutOfSystemLimitation,
+			LessThanMinValue = BelowMin,
+			GreaterThanMaxValue = AboveMax,
+			InvalidSyntax = InvalidInput,
 		}
 	}
 }

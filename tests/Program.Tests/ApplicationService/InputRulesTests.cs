@@ -74,6 +74,7 @@ namespace Program.Tests.ApplicationService
             Assert.Equal(150, DistanceUnit.Centimeter.ConvertFromMeter(1.5), 6);
             Assert.Equal(78.74, DistanceUnit.Inch.ConvertFromMeter(2), 2);
             Assert.Equal(2, DistanceUnit.Meter.ConvertToMeter(2));
+            Assert.Equal("150 cm", DistanceUnit.Centimeter.FormatFromMeter(1.5));
         }
     }
 }

@@ -27,6 +27,8 @@ namespace Common.Collection
 
         public bool IsLeaf => _children.Count == 0;
 
+        public bool IsRoot => Parent == null;
+
         public TreeNode<T> AddChild(T data)
         {
             var child = new TreeNode<T>(this)

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Realms.Dynamic;
 using Realms.Exceptions;
 using Realms.Schema;
@@ -16,6 +17,9 @@ namespace Realms
     /// </summary>
     public sealed class Realm : IDisposable
     {
+        private static readonly ConditionalWeakTable<object, Realm> _managers = new ConditionalWeakTable<object, Realm>();
+        private static readonly ConditionalWeakTable<object, IRealmObjectBase> _parents = new ConditionalWeakTable<object, IRealmObjectBase>();
+
         private Transaction _transaction;
 
         private Realm(RealmConfigurationBase config, RealmStore store)
@@ -222,7 +226,31 @@ namespace Realms
             }
 
             shape.Relink(managed, o => Manage(o, update));
+            _managers.AddOrUpdate(managed, this);
+            AdoptEmbedded((IRealmObjectBase)managed);
             return managed;
+        }
+
+        internal static Realm ManagerOf(object obj) => RealmStore.OwnerOf(obj) != null && _managers.TryGetValue(obj, out var realm) ? realm : null;
+
+        internal static IRealmObjectBase ParentOf(object obj) => _parents.TryGetValue(obj, out var parent) ? parent : null;
+
+        /// <summary>
+        /// Records <paramref name="parent"/> as the parent of the embedded objects its properties hold.
+        /// </summary>
+        private static void AdoptEmbedded(IRealmObjectBase parent)
+        {
+            foreach (var property in parent.GetType().GetProperties()
+                .Where(p => p.DeclaringType != typeof(RealmObject) && p.DeclaringType != typeof(EmbeddedObject) && p.GetIndexParameters().Length == 0))
+            {
+                var value = property.GetValue(parent);
+                var children = value is IEmbeddedObject one ? new[] { one } : (value as System.Collections.IList)?.OfType<IEmbeddedObject>() ?? Enumerable.Empty<IEmbeddedObject>();
+                foreach (var child in children.ToList())
+                {
+                    _parents.AddOrUpdate(child, parent);
+                    AdoptEmbedded(child);
+                }
+            }
         }
 
         private IEnumerable<T> Live<T>()

@@ -36,6 +36,11 @@ namespace Realms
         {
             ObjectShape.Of(GetType()).Initialize(this);
         }
+
+        /// <summary>
+        /// The realm that added the object, or null while it is not held.
+        /// </summary>
+        public Realm Realm => Realm.ManagerOf(this);
     }
 
     /// <summary>
@@ -47,6 +52,16 @@ namespace Realms
         {
             ObjectShape.Of(GetType()).Initialize(this);
         }
+
+        /// <summary>
+        /// The realm of the object that holds this one, or null.
+        /// </summary>
+        public Realm Realm => (Parent as RealmObject)?.Realm ?? (Parent as EmbeddedObject)?.Realm;
+
+        /// <summary>
+        /// The held object whose property (or list) holds this one, or null.
+        /// </summary>
+        public IRealmObjectBase Parent => Realm.ParentOf(this);
     }
 
     /// <summary>

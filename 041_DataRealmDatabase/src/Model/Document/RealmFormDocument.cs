@@ -1,0 +1,8 @@
+using Realms;
+
+namespace Data.RealmDatabase.Model.Document
+{
+    public class RealmFormDocument : RealmObject
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Realms;
+
+namespace Data.RealmDatabase.Model.ExternalDataCapture
+{
+    public class RealmIssueTemplateQRCodeMappingDefinition : RealmObject
+    {
+    }
+}

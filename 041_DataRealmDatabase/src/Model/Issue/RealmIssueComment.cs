@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using Data.RealmDatabase.Model.Team;
+using Data.RealmDatabase.Model.User;
+using Realms;
+
+namespace Data.RealmDatabase.Model.Issue
+{
+    public class RealmIssueComment : RealmObject, IRealmEntity, ISynchronizable, ICreatedByUserRealmEntity, ICreatedByTeamRealmEntity
+    {
+        [PrimaryKey]
+        public string Id { get; set; }
+
+        public RealmTeam CreatedByTeam { get; set; }
+
+        public string CreatedByTeamId { get; set; }
+
+        public RealmUser CreatedByUser { get; set; }
+
+        public string CreatedByUserId { get; set; }
+
+        public DateTimeOffset CreatedDate { get; set; }
+
+        public RealmIssue Issue { get; set; }
+
+        public string IssueId { get; set; }
+
+        public IList<string> MentionedUserIds { get; }
+
+        public bool NeedSync { get; set; }
+
+        public DateTimeOffset? ReceivedDate { get; set; }
+
+        public RealmIssueComment RepliedComment { get; set; }
+
+        public string RepliedCommentId { get; set; }
+
+        public DateTimeOffset? SyncedDate { get; set; }
+
+        public string Value { get; set; }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using Data.RealmDatabase.Model.Team;
+using Data.RealmDatabase.Model.User;
+using Realms;
+
+namespace Data.RealmDatabase.Model.Issue
+{
+    public class RealmIssueTeamParticipant : RealmObject, IRealmEntity, ISynchronizable, ICreatedByUserRealmEntity, ICreatedByTeamRealmEntity
+    {
+        [PrimaryKey]
+        public string Id { get; set; }
+
+        public RealmTeam CreatedByTeam { get; set; }
+
+        public string CreatedByTeamId { get; set; }
+
+        public RealmUser CreatedByUser { get; set; }
+
+        public string CreatedByUserId { get; set; }
+
+        public DateTimeOffset CreatedDate { get; set; }
+
+        public RealmIssue Issue { get; set; }
+
+        public string IssueId { get; set; }
+
+        public bool NeedSync { get; set; }
+
+        public DateTimeOffset? ReceivedDate { get; set; }
+
+        public DateTimeOffset? SyncedDate { get; set; }
+
+        public RealmTeam Team { get; set; }
+
+        public string TeamId { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using Realms;
+
+namespace Data.RealmDatabase.Model.Project
+{
+    public class RealmDownloadedProject : RealmObject
+    {
+        public bool IsCurrent { get; set; }
+
+        public DateTimeOffset LastSynchronizationEndingDate { get; set; }
+
+        public DateTimeOffset LastSynchronizationStartingDate { get; set; }
+
+        public string ProjectId { get; set; }
+    }
+}

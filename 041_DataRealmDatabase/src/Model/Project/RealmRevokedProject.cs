@@ -1,0 +1,9 @@
+using Realms;
+
+namespace Data.RealmDatabase.Model.Project
+{
+    public class RealmRevokedProject : RealmObject
+    {
+        public string ProjectId { get; set; }
+    }
+}

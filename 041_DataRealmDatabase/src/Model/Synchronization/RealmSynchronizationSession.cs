@@ -1,0 +1,8 @@
+using Realms;
+
+namespace Data.RealmDatabase.Model.Synchronization
+{
+    public class RealmSynchronizationSession : RealmObject
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using Realms;
+
+namespace Data.RealmDatabase.Model.Synchronization
+{
+    public class RealmSynchronizationSessionAttempt : RealmObject, IRealmEntity
+    {
+        [PrimaryKey]
+        public string Id { get; set; }
+
+        public string MetaData { get; set; }
+
+        public string SessionId { get; set; }
+
+        public DateTimeOffset StartDate { get; set; }
+    }
+}

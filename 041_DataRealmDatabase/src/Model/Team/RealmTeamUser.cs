@@ -1,0 +1,26 @@
+using System;
+using Data.RealmDatabase.Model.User;
+using Realms;
+
+namespace Data.RealmDatabase.Model.Team
+{
+    public class RealmTeamUser : RealmObject, IRealmEntity
+    {
+        [PrimaryKey]
+        public string Id { get; set; }
+
+        public DateTimeOffset CreatedDate { get; set; }
+
+        public DateTimeOffset? ReceivedDate { get; set; }
+
+        public DateTimeOffset? SyncedDate { get; set; }
+
+        public RealmTeam Team { get; set; }
+
+        public string TeamId { get; set; }
+
+        public RealmUser User { get; set; }
+
+        public string UserId { get; set; }
+    }
+}

@@ -20,12 +20,12 @@ namespace Realms.Dynamic
         }
 
         /// <summary>
-        /// Every object of the class stored under <paramref name="className"/>.
+        /// Every object of the class stored under <paramref name="className"/>, read as <c>dynamic</c>.
         /// </summary>
-        public IQueryable<IRealmObject> All(string className)
+        public IQueryable<dynamic> All(string className)
         {
             return _realm.Store.Objects(Type(className).Type)
-                .Select(o => (IRealmObject)new DynamicRealmObject(o))
+                .Select(o => (dynamic)new DynamicRealmObject(o))
                 .AsQueryable();
         }
 

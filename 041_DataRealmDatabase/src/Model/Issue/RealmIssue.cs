@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Data.RealmDatabase.Model.Drawing;
 using Data.RealmDatabase.Model.Location;
+using Data.RealmDatabase.Model.Process;
 using Data.RealmDatabase.Model.Team;
 using Data.RealmDatabase.Model.User;
 using Realms;
@@ -46,6 +47,8 @@ namespace Data.RealmDatabase.Model.Issue
         public bool NeedSync { get; set; }
 
         public int Number { get; set; }
+
+        public RealmProcess Process { get; set; }
 
         public string ProcessId { get; set; }
 

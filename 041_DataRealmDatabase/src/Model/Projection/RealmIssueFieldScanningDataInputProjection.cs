@@ -8,6 +8,8 @@ namespace Data.RealmDatabase.Model.Projection
         [PrimaryKey]
         public string Id { get; set; }
 
+        public DateTimeOffset CreatedDate { get; set; }
+
         public string DataInputInfoJson { get; set; }
 
         public string DataInputTypes { get; set; }

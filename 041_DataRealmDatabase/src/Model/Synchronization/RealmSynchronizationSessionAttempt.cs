@@ -13,5 +13,9 @@ namespace Data.RealmDatabase.Model.Synchronization
         public string SessionId { get; set; }
 
         public DateTimeOffset StartDate { get; set; }
+
+        public bool Succeeded { get; set; }
+
+        public DateTimeOffset SynchronizationEndDate { get; set; }
     }
 }

@@ -1,0 +1,11 @@
+using Data.RealmDatabase.Model.Document;
+
+namespace Data.RealmDatabase.Remover.Document
+{
+    /// <summary>
+    /// Removes a <see cref="RealmFormDocument"/>.
+    /// </summary>
+    public class RealmFormDocumentRemover : RealmObjectRemover<RealmFormDocument>
+    {
+    }
+}

@@ -12,7 +12,7 @@ namespace Data.RealmDatabase.Model.Bundle
 
         public DateTimeOffset CreatedDate { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
 

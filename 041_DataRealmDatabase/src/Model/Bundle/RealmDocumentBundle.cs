@@ -19,7 +19,7 @@ namespace Data.RealmDatabase.Model.Bundle
 
         public string DocumentId { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
     }

@@ -12,7 +12,7 @@ namespace Data.RealmDatabase.Model.Category
 
         public string Icon { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public int Sort { get; set; }
 

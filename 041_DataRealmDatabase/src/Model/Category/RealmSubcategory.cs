@@ -16,7 +16,7 @@ namespace Data.RealmDatabase.Model.Category
 
         public DateTimeOffset CreatedDate { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public int Sort { get; set; }
 

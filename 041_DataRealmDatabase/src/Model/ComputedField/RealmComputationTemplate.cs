@@ -19,7 +19,7 @@ namespace Data.RealmDatabase.Model.ComputedField
 
         public string ItemType { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public IList<string> SpreadSheetPresetIds { get; }
 

@@ -27,7 +27,7 @@ namespace Data.RealmDatabase.Model.Dashboard
 
         public string ExternalReference { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public int Sort { get; set; }
 

@@ -35,7 +35,7 @@ namespace Data.RealmDatabase.Model.Document
 
         public string ParentFolderId { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
     }

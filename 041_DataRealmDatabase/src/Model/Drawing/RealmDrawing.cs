@@ -40,7 +40,7 @@ namespace Data.RealmDatabase.Model.Drawing
         [Backlink(nameof(RealmProcess.Drawing))]
         public IQueryable<RealmProcess> Processes { get; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public int Sort { get; set; }
 

@@ -20,7 +20,7 @@ namespace Data.RealmDatabase.Model.Drawing
 
         public DateTimeOffset CreatedDate { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public int Sort { get; set; }
 

@@ -14,7 +14,7 @@ namespace Data.RealmDatabase.Model.Drawing
 
         public string DrawingId { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
 

@@ -29,7 +29,7 @@ namespace Data.RealmDatabase.Model.DrillDown
 
         public string LinkedDrawingId { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
 

@@ -17,7 +17,7 @@ namespace Data.RealmDatabase.Model.ExternalDataCapture
 
         public string IssueTemplateId { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public string SourceType { get; set; }
 

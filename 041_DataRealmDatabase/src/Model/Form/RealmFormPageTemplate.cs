@@ -27,7 +27,7 @@ namespace Data.RealmDatabase.Model.Form
 
         public int PaperWidth { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
 

@@ -24,7 +24,7 @@ namespace Data.RealmDatabase.Model.Form
 
         public string ProcessProfileId { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
 

@@ -33,7 +33,7 @@ namespace Data.RealmDatabase.Model.Form
 
         public string ProcessTemplateId { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public int Sort { get; set; }
 

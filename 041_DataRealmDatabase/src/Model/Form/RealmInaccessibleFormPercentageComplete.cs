@@ -21,7 +21,7 @@ namespace Data.RealmDatabase.Model.Form
 
         public string ProcessId { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
     }

@@ -24,7 +24,7 @@ namespace Data.RealmDatabase.Model.Issue
 
         public string Property { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public int Sort { get; set; }
 

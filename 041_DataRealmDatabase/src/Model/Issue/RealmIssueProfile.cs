@@ -29,7 +29,7 @@ namespace Data.RealmDatabase.Model.Issue
 
         public string IssueTemplateCode { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
 

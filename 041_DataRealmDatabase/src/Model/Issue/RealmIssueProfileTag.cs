@@ -14,7 +14,7 @@ namespace Data.RealmDatabase.Model.Issue
 
         public string IssueProfileId { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
 

@@ -29,7 +29,7 @@ namespace Data.RealmDatabase.Model.Issue
 
         public string IssueTemplateId { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public int Sort { get; set; }
 

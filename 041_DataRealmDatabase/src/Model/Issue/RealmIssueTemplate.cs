@@ -28,7 +28,7 @@ namespace Data.RealmDatabase.Model.Issue
 
         public string PublishMessage { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public RealmSubcategory Subcategory { get; set; }
 

@@ -19,7 +19,7 @@ namespace Data.RealmDatabase.Model.Preset
 
         public string ProjectCode { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
 

@@ -29,7 +29,7 @@ namespace Data.RealmDatabase.Model.Process
 
         public string ProcessTemplateCode { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
 

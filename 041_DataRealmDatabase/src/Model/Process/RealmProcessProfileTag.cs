@@ -14,7 +14,7 @@ namespace Data.RealmDatabase.Model.Process
 
         public string ProcessProfileId { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
 

@@ -29,7 +29,7 @@ namespace Data.RealmDatabase.Model.Process
 
         public string PublishMessage { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public RealmSubcategory Subcategory { get; set; }
 

@@ -3,12 +3,14 @@ using Realms;
 
 namespace Data.RealmDatabase.Model.Synchronization
 {
-    public class RealmSynchronizationSessionAttempt : RealmObject, IRealmEntity
+    public class RealmSynchronizationSessionAttempt : RealmObject
     {
         [PrimaryKey]
-        public string Id { get; set; }
+        public int Id { get; set; }
 
         public string MetaData { get; set; }
+
+        public RealmSynchronizationSession Session { get; set; }
 
         public string SessionId { get; set; }
 
@@ -16,6 +18,8 @@ namespace Data.RealmDatabase.Model.Synchronization
 
         public bool Succeeded { get; set; }
 
-        public DateTimeOffset SynchronizationEndDate { get; set; }
+        public DateTimeOffset? SynchronizationEndDate { get; set; }
+
+        public DateTimeOffset SynchronizationStartDate { get; set; }
     }
 }

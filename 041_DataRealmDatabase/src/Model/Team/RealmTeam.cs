@@ -19,7 +19,7 @@ namespace Data.RealmDatabase.Model.Team
 
         public string Name { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
 

@@ -12,7 +12,7 @@ namespace Data.RealmDatabase.Model.Team
 
         public bool Current { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
 

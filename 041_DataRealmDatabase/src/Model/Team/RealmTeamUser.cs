@@ -11,7 +11,7 @@ namespace Data.RealmDatabase.Model.Team
 
         public DateTimeOffset CreatedDate { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
 

@@ -22,7 +22,7 @@ namespace Data.RealmDatabase.Model.User
 
         public string Locale { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
     }

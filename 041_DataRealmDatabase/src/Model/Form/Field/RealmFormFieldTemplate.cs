@@ -26,7 +26,7 @@ namespace Data.RealmDatabase.Model.Form.Field
 
         public string Property { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public DateTimeOffset? SyncedDate { get; set; }
 

@@ -29,7 +29,7 @@ namespace Data.RealmDatabase.Model.Form.FormStatus
 
         public bool IsTerminal { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public int Sort { get; set; }
 

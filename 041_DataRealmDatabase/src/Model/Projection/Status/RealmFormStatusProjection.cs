@@ -6,9 +6,9 @@ namespace Data.RealmDatabase.Model.Projection.Status
     public class RealmFormStatusProjection : RealmObject, IRealmEntity, IRealmSearchableFormStatus
     {
         [PrimaryKey]
-        public string Id { get; set; }
-
         public string FormId { get; set; }
+
+        public string Id { get; set; }
 
         public string FormStatusHistoryId { get; set; }
 
@@ -24,7 +24,7 @@ namespace Data.RealmDatabase.Model.Projection.Status
 
         public string ProcessId { get; set; }
 
-        public DateTimeOffset? ReceivedDate { get; set; }
+        public DateTimeOffset ReceivedDate { get; set; }
 
         public string Title { get; set; }
     }

@@ -5,6 +5,8 @@ namespace Data.RealmDatabase.Model.Projection.Status
     public class RealmIssueStatusProjection : RealmObject, IRealmEntity, IRealmSearchableIssueStatus
     {
         [PrimaryKey]
+        public string IssueId { get; set; }
+
         public string Id { get; set; }
 
         public bool IsDraft { get; set; }
@@ -14,8 +16,6 @@ namespace Data.RealmDatabase.Model.Projection.Status
         public bool IsPassed { get; set; }
 
         public bool IsTerminal { get; set; }
-
-        public string IssueId { get; set; }
 
         public string IssueStatusHistoryId { get; set; }
 

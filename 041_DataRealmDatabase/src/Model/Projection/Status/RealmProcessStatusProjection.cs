@@ -5,6 +5,8 @@ namespace Data.RealmDatabase.Model.Projection.Status
     public class RealmProcessStatusProjection : RealmObject, IRealmEntity, IRealmSearchableFormStatus
     {
         [PrimaryKey]
+        public string ProcessId { get; set; }
+
         public string Id { get; set; }
 
         public string FormStatusHistoryId { get; set; }
@@ -16,8 +18,6 @@ namespace Data.RealmDatabase.Model.Projection.Status
         public bool IsPassed { get; set; }
 
         public bool IsTerminal { get; set; }
-
-        public string ProcessId { get; set; }
 
         public string SignificantFormId { get; set; }
 

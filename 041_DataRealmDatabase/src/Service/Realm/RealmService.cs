@@ -16,6 +16,7 @@ namespace Data.RealmDatabase.Service.Realm
         private readonly RealmConfigurationBase _realmConfiguration;
         private readonly Thread _thread;
         private Realms.Realm _realm;
+        private Exception _openException;
 
         public RealmService(RealmConfigurationBase realmConfiguration)
         {
@@ -66,6 +67,11 @@ namespace Data.RealmDatabase.Service.Realm
             {
                 try
                 {
+                    if (_openException != null)
+                    {
+                        throw _openException;
+                    }
+
                     completion.SetResult(await func(_realm));
                 }
                 catch (Exception e)
@@ -116,7 +122,17 @@ namespace Data.RealmDatabase.Service.Realm
         private void Run()
         {
             SynchronizationContext.SetSynchronizationContext(new RealmThreadSynchronizationContext(this));
-            using (_realm = Realms.Realm.GetInstance(_realmConfiguration))
+            try
+            {
+                _realm = Realms.Realm.GetInstance(_realmConfiguration);
+            }
+            catch (Exception e)
+            {
+                // Each callback then fails with the reason the Realm could not be opened.
+                _openException = e;
+            }
+
+            using (_realm)
             {
                 foreach (var action in _queue.GetConsumingEnumerable())
                 {

@@ -1,7 +1,11 @@
 // Stands in for the Realm .NET SDK, which is not served here; written from the callers in the
 // parts: reading a database by class name, as the migrations do.
+using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Dynamic;
 using System.Linq;
+using System.Linq.Expressions;
 using Realms.Exceptions;
 
 namespace Realms.Dynamic
@@ -20,13 +24,14 @@ namespace Realms.Dynamic
         }
 
         /// <summary>
-        /// Every object of the class stored under <paramref name="className"/>, read as <c>dynamic</c>.
+        /// Every object of the class stored under <paramref name="className"/>; a foreach reads them
+        /// as <c>dynamic</c>.
         /// </summary>
-        public IQueryable<dynamic> All(string className)
+        public DynamicRealmResults All(string className)
         {
-            return _realm.Store.Objects(Type(className).Type)
-                .Select(o => (dynamic)new DynamicRealmObject(o))
-                .AsQueryable();
+            return new DynamicRealmResults(_realm.Store.Objects(Type(className).Type)
+                .Select(o => (IRealmObject)new DynamicRealmObject(o))
+                .AsQueryable());
         }
 
         /// <summary>
@@ -44,6 +49,31 @@ namespace Realms.Dynamic
             return _realm.Schema.TryFindObjectSchema(className, out var schema)
                 ? schema
                 : throw new RealmException($"The schema has no class {className}.");
+        }
+
+        /// <summary>
+        /// The results of <see cref="All"/>.
+        /// </summary>
+        public sealed class DynamicRealmResults : IQueryable<IRealmObject>
+        {
+            private readonly IQueryable<IRealmObject> _objects;
+
+            internal DynamicRealmResults(IQueryable<IRealmObject> objects)
+            {
+                _objects = objects;
+            }
+
+            public Type ElementType => _objects.ElementType;
+
+            public Expression Expression => _objects.Expression;
+
+            public IQueryProvider Provider => _objects.Provider;
+
+            public IEnumerator<dynamic> GetEnumerator() => _objects.GetEnumerator();
+
+            IEnumerator<IRealmObject> IEnumerable<IRealmObject>.GetEnumerator() => _objects.GetEnumerator();
+
+            IEnumerator IEnumerable.GetEnumerator() => _objects.GetEnumerator();
         }
 
         /// <summary>

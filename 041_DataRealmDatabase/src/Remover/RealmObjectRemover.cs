@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Data.RealmDatabase.Model;
 using Realms;
 
 namespace Data.RealmDatabase.Remover

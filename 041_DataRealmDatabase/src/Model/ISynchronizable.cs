@@ -1,6 +1,6 @@
 using System;
 
-namespace Data.RealmDatabase
+namespace Data.RealmDatabase.Model
 {
     /// <summary>
     /// A stored object that is exchanged with the server.

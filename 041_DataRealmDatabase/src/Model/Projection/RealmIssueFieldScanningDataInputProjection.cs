@@ -24,7 +24,7 @@ namespace Data.RealmDatabase.Model.Projection
 
         public string MetaDataDataInputInfoJson { get; set; }
 
-        public DateTimeOffset ReceivedDate { get; set; }
+        public DateTimeOffset? ReceivedDate { get; set; }
 
         public string ScanningContentHash { get; set; }
 

@@ -24,7 +24,7 @@ namespace Data.RealmDatabase.Model.Projection.Status
 
         public string ProcessId { get; set; }
 
-        public DateTimeOffset ReceivedDate { get; set; }
+        public DateTimeOffset? ReceivedDate { get; set; }
 
         public string Title { get; set; }
     }

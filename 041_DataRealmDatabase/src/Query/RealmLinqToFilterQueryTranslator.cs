@@ -10,8 +10,8 @@ namespace Data.RealmDatabase.Query
     /// <summary>
     /// Writes a predicate over a Realm model as a Realm query string, as Filter reads it: member
     /// paths from the parameter, comparisons, AND, OR, NOT, the string tests Contains, StartsWith
-    /// and EndsWith (case-insensitive when given an ignore-case comparison) and Contains on a list
-    /// of values (IN). Parts that do not read the parameter are evaluated into literals; a stored
+    /// and EndsWith and Equals (case-insensitive when given an ignore-case comparison), Contains on a
+    /// list of values (IN) and on a list property (ANY). Parts that do not read the parameter are evaluated into literals; a stored
     /// object is compared by its Id.
     /// </summary>
     public class RealmLinqToFilterQueryTranslator
@@ -69,6 +69,12 @@ namespace Data.RealmDatabase.Query
                 op = op == "<" ? ">" : op == "<=" ? ">=" : op == ">" ? "<" : op == ">=" ? "<=" : op;
             }
 
+            if (IsList(Strip(left).Type) && Evaluate(right) == null && (op == "==" || op == "!="))
+            {
+                // A list is never null.
+                return op == "!=" ? "TRUEPREDICATE" : "FALSEPREDICATE";
+            }
+
             return Operand(left, right, out var value) + " " + op + " " + value;
         }
 
@@ -83,12 +89,23 @@ namespace Data.RealmDatabase.Query
                 return Path(call.Object) + " " + op + (ignoreCase ? "[c] " : " ") + Literal(Evaluate(call.Arguments[0]));
             }
 
+            if (name == "Contains" && call.Arguments.Count == (call.Object == null ? 2 : 1) && IsPath(call.Object ?? call.Arguments[0]))
+            {
+                return "ANY " + Operand(call.Object ?? call.Arguments[0], call.Arguments.Last(), out var item) + " == " + item;
+            }
+
             if (name == "Contains" && call.Arguments.Count == (call.Object == null ? 2 : 1))
             {
                 var values = (IEnumerable)Evaluate(call.Object ?? call.Arguments[0]);
                 var item = call.Arguments.Last();
                 var literals = values.Cast<object>().Select(v => Literal(v is IRealmEntity entity ? entity.Id : v)).ToList();
                 return literals.Count == 0 ? "FALSEPREDICATE" : Operand(item, null, out _) + " IN {" + string.Join(", ", literals) + "}";
+            }
+
+            if (name == "Equals" && call.Object != null && call.Object.Type == typeof(string) && call.Arguments.Count == 2)
+            {
+                var ignoreCase = Evaluate(call.Arguments[1]).ToString().EndsWith("IgnoreCase", StringComparison.Ordinal);
+                return Path(call.Object) + (ignoreCase ? " ==[c] " : " == ") + Literal(Evaluate(call.Arguments[0]));
             }
 
             if (name == "Equals" && call.Object != null && call.Arguments.Count == 1)
@@ -142,6 +159,11 @@ namespace Data.RealmDatabase.Query
             }
 
             return node is ParameterExpression;
+        }
+
+        private static bool IsList(Type type)
+        {
+            return type != typeof(string) && typeof(IEnumerable).IsAssignableFrom(type);
         }
 
         private static Expression Strip(Expression node)

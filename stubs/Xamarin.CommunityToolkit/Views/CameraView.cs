@@ -1,0 +1,102 @@
+// Stands in for Xamarin.CommunityToolkit's CameraView and its options and event args. There is no
+// camera here: a shutter press reports that capture failed.
+using System;
+using Xamarin.Forms;
+
+namespace Xamarin.CommunityToolkit.UI.Views
+{
+    public enum CameraOptions
+    {
+        Default,
+        Front,
+        Back,
+        External
+    }
+
+    public enum CameraFlashMode
+    {
+        Off,
+        On,
+        Auto,
+        Torch
+    }
+
+    public enum CameraCaptureMode
+    {
+        Default,
+        Photo,
+        Video
+    }
+
+    /// <summary>
+    /// A recorded file.
+    /// </summary>
+    public class FileMediaSource
+    {
+        public string File { get; set; }
+    }
+
+    /// <summary>
+    /// A captured photo (its bytes and rotation in degrees) or a recorded video.
+    /// </summary>
+    public class MediaCapturedEventArgs : EventArgs
+    {
+        public MediaCapturedEventArgs(string path = null, byte[] imageData = null, double rotation = 0)
+        {
+            ImageData = imageData;
+            Rotation = rotation;
+            Video = path == null ? null : new FileMediaSource { File = path };
+        }
+
+        public byte[] ImageData { get; }
+
+        public double Rotation { get; }
+
+        public FileMediaSource Video { get; }
+    }
+
+    public class CameraView : View
+    {
+        public static readonly BindableProperty CameraOptionsProperty =
+            BindableProperty.Create(nameof(CameraOptions), typeof(CameraOptions), typeof(CameraView), CameraOptions.Default);
+
+        public static readonly BindableProperty FlashModeProperty =
+            BindableProperty.Create(nameof(FlashMode), typeof(CameraFlashMode), typeof(CameraView), CameraFlashMode.Off);
+
+        public static readonly BindableProperty CaptureModeProperty =
+            BindableProperty.Create(nameof(CaptureMode), typeof(CameraCaptureMode), typeof(CameraView), CameraCaptureMode.Default);
+
+        public static readonly BindableProperty IsBusyProperty =
+            BindableProperty.Create(nameof(IsBusy), typeof(bool), typeof(CameraView), false);
+
+        public event EventHandler<MediaCapturedEventArgs> MediaCaptured;
+
+        public event EventHandler<string> MediaCaptureFailed;
+
+        public CameraOptions CameraOptions
+        {
+            get => (CameraOptions)GetValue(CameraOptionsProperty);
+            set => SetValue(CameraOptionsProperty, value);
+        }
+
+        public CameraFlashMode FlashMode
+        {
+            get => (CameraFlashMode)GetValue(FlashModeProperty);
+            set => SetValue(FlashModeProperty, value);
+        }
+
+        public CameraCaptureMode CaptureMode
+        {
+            get => (CameraCaptureMode)GetValue(CaptureModeProperty);
+            set => SetValue(CaptureModeProperty, value);
+        }
+
+        public bool IsBusy
+        {
+            get => (bool)GetValue(IsBusyProperty);
+            set => SetValue(IsBusyProperty, value);
+        }
+
+        public void Shutter() => MediaCaptureFailed?.Invoke(this, "No camera is available.");
+    }
+}

@@ -1,0 +1,109 @@
+// Stands in for a Xamarin.Forms platform's services (what Forms.Init sets on a device): the main
+// thread is the calling thread, timers run on the thread pool, and nothing is drawn.
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Xamarin.Forms.Internals;
+
+namespace Xamarin.Forms.Headless
+{
+    public class HeadlessPlatformServices : IPlatformServices
+    {
+        private static readonly HttpClient HttpClient = new HttpClient();
+
+        public bool IsInvokeRequired => false;
+
+        /// <summary>
+        /// The app's platform is Android, so platform-specific values resolve as they do there.
+        /// </summary>
+        public string RuntimePlatform => Device.Android;
+
+        public OSAppTheme RequestedTheme => OSAppTheme.Unspecified;
+
+        /// <summary>
+        /// Runs the action at once, on the calling thread.
+        /// </summary>
+        public void BeginInvokeOnMainThread(Action action) => action();
+
+        public Ticker CreateTicker() => new HeadlessTicker();
+
+        public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
+
+        public string GetHash(string input) => GetMD5Hash(input);
+
+        public string GetMD5Hash(string input)
+        {
+            using var md5 = MD5.Create();
+            return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(input))).Replace("-", string.Empty).ToLowerInvariant();
+        }
+
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) =>
+            size switch
+            {
+                NamedSize.Micro => 10,
+                NamedSize.Small or NamedSize.Caption => 12,
+                NamedSize.Medium or NamedSize.Body or NamedSize.Subtitle => 16,
+                NamedSize.Large => 20,
+                NamedSize.Title => 24,
+                _ => 14
+            };
+
+        public Color GetNamedColor(string name) => Color.Default;
+
+        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => HttpClient.GetStreamAsync(uri, cancellationToken);
+
+        public IIsolatedStorageFile GetUserStoreForApplication() => new HeadlessIsolatedStorageFile();
+
+        /// <summary>
+        /// There is no browser here.
+        /// </summary>
+        public void OpenUriAction(Uri uri)
+        {
+        }
+
+        /// <summary>
+        /// Calls back after each interval for as long as the callback answers true.
+        /// </summary>
+        public void StartTimer(TimeSpan interval, Func<bool> callback)
+        {
+            Timer timer = null;
+            timer = new Timer(_ =>
+            {
+                if (!callback())
+                {
+                    timer.Dispose();
+                }
+            }, null, interval, interval);
+        }
+
+        public void QuitApplication()
+        {
+        }
+
+        /// <summary>
+        /// Views have no native size here; their requested sizes still apply.
+        /// </summary>
+        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(Size.Zero);
+
+        /// <summary>
+        /// Signals animations about sixty times a second while enabled.
+        /// </summary>
+        private sealed class HeadlessTicker : Ticker
+        {
+            private Timer _timer;
+
+            protected override void EnableTimer() => _timer = new Timer(_ => SendSignals(), null, 16, 16);
+
+            protected override void DisableTimer()
+            {
+                _timer?.Dispose();
+                _timer = null;
+            }
+        }
+    }
+}

@@ -5,7 +5,7 @@ using System.Globalization;
 namespace Xamarin.CommunityToolkit.Converters
 {
     /// <summary>
-    /// Gives TrueObject for true and FalseObject for anything else; back, true when the value equals TrueObject.
+    /// Gives TrueObject for true and FalseObject for anything else.
     /// </summary>
     public class BoolToObjectConverter : BaseConverterOneWay
     {
@@ -15,8 +15,5 @@ namespace Xamarin.CommunityToolkit.Converters
 
         public override object Convert(object value, Type targetType, object parameter, CultureInfo culture) =>
             value is bool b && b ? TrueObject : FalseObject;
-
-        public override object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) =>
-            Equals(value, TrueObject);
     }
 }

@@ -5,7 +5,7 @@ using System.Globalization;
 namespace Xamarin.CommunityToolkit.Converters
 {
     /// <summary>
-    /// The item of the parameter array at the index given as value; back, the index of the item.
+    /// The item of the parameter array at the index given as value.
     /// </summary>
     public class IndexToArrayItemConverter : BaseConverterOneWay
     {
@@ -23,8 +23,5 @@ namespace Xamarin.CommunityToolkit.Converters
 
             return array.GetValue(index);
         }
-
-        public override object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) =>
-            parameter is Array array ? Array.IndexOf(array, value) : throw new ArgumentException("Parameter is not an array", nameof(parameter));
     }
 }

@@ -19,22 +19,25 @@ namespace Xamarin.CommunityToolkit.ObjectModel
     public class AsyncCommand : IAsyncCommand
     {
         private readonly Func<Task> _execute;
-        private readonly Func<object, bool> _canExecute;
 
-        public AsyncCommand(Func<Task> execute, Func<object, bool> canExecute = null)
+        public AsyncCommand(Func<Task> execute)
         {
             _execute = execute ?? throw new ArgumentNullException(nameof(execute));
-            _canExecute = canExecute;
         }
 
-        public event EventHandler CanExecuteChanged;
+        /// <summary>
+        /// The command can always run, so this is never raised.
+        /// </summary>
+        public event EventHandler CanExecuteChanged
+        {
+            add { }
+            remove { }
+        }
 
-        public bool CanExecute(object parameter) => _canExecute?.Invoke(parameter) ?? true;
+        public bool CanExecute(object parameter) => true;
 
         public Task ExecuteAsync() => _execute();
 
         public async void Execute(object parameter) => await ExecuteAsync();
-
-        public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 }

@@ -13,7 +13,7 @@ namespace TalreRen.Toolkit.XF.Behaviors
     /// <summary>
     /// A behavior for auto cycling the visible page in the  <see cref="CarouselView"/>.
     /// </summary>
-    public class CarouselViewAutoCyclingBehavior : BaseBehavior<CarouselView>
+    public class CarouselViewAutoCyclingBehavior : BaseBehavior<Xamarin.Forms.CarouselView>
     {
         /// <summary>
         /// Defines the <see cref="Period"/> bindable property.
@@ -33,7 +33,7 @@ namespace TalreRen.Toolkit.XF.Behaviors
         }
 
         /// <inheritdoc />
-        protected override void OnAttachedTo(CarouselView view)
+        protected override void OnAttachedTo(Xamarin.Forms.CarouselView view)
         {
             base.OnAttachedTo(view);
 

@@ -117,7 +117,7 @@ namespace TalreRen.Toolkit.XF.Behaviors
                 OnScrollingTriggerChanged();
         }
 
-        private void OnViewPropertyChanging(object sender, PropertyChangingEventArgs args)
+        private void OnViewPropertyChanging(object sender, Xamarin.Forms.PropertyChangingEventArgs args)
         {
             if (args.PropertyName == ScrollingTriggerProperty.PropertyName)
                 OnScrollingTriggerChanging();

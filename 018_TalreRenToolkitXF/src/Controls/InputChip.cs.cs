@@ -20,7 +20,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Toolkit.XF.Controls;
 
-[XamlFilePath("Controls/Chip/InputChip.xaml")]
 public partial class InputChip : ContentView, IAutocompleteSelectionProcessor, IAutocompleteSuggestionToSkipManager, IKeyboardKeyPressedListener, IDoneButtonListener
 {
     private bool _scheduleScrollToTheEnd;

@@ -151,28 +151,31 @@ namespace TalreRen.Toolkit.XF.Controls
         }
 
         /// <summary>
-        /// The interface's write-only colour members forward to the inherited Editor properties.
-        /// Setting them through the interface changes the same values a page sets directly, and
-        /// they add no separate storage.
+        /// The interface's colour members forward to the inherited Editor properties. Setting them
+        /// through the interface changes the same values a page sets directly, and they add no
+        /// separate storage.
         /// </summary>
         Color IMaterialTextInputControl.TextColor
         {
+            get => base.TextColor;
             set => base.TextColor = value;
         }
 
         Color IMaterialTextInputControl.PlaceholderColor
         {
+            get => base.PlaceholderColor;
             set => base.PlaceholderColor = value;
         }
 
         Color IMaterialTextInputControl.BackgroundColor
         {
+            get => base.BackgroundColor;
             set => base.BackgroundColor = value;
         }
 
         /// <summary>
-        /// Text is the only interface member with both get and set. Both forward to Editor.Text, so
-        /// reads and writes through the interface stay in step with normal text binding.
+        /// Both forward to Editor.Text, so reads and writes through the interface stay in step with
+        /// normal text binding.
         /// </summary>
         string IMaterialTextInputControl.Text
         {

@@ -330,19 +330,18 @@ namespace TalreRen.Toolkit.XF.Controls
 		}
 
 		/// <summary>
-		/// Explicit interface members send interface writes to the inherited Entry properties. This
-		/// lets shared code style an Entry through IMaterialTextInputControl without a second
-		/// backing store. Through the interface these colours can only be set.
+		/// Explicit interface members send interface reads and writes to the inherited Entry
+		/// properties. This lets shared code style an Entry through IMaterialTextInputControl
+		/// without a second backing store.
 		/// </summary>
-		Color IMaterialTextInputControl.TextColor { set => TextColor = value; }
+		Color IMaterialTextInputControl.TextColor { get => TextColor; set => TextColor = value; }
 
-		Color IMaterialTextInputControl.PlaceholderColor { set => PlaceholderColor = value; }
+		Color IMaterialTextInputControl.PlaceholderColor { get => PlaceholderColor; set => PlaceholderColor = value; }
 
-		Color IMaterialTextInputControl.BackgroundColor { set => BackgroundColor = value; }
+		Color IMaterialTextInputControl.BackgroundColor { get => BackgroundColor; set => BackgroundColor = value; }
 
 		/// <summary>
-		/// Text is the only interface member that reads and writes. Its value comes from
-		/// Entry.Text.
+		/// Its value comes from Entry.Text.
 		/// </summary>
 		string IMaterialTextInputControl.Text { get => Text; set => Text = value; }
 	}

@@ -7,7 +7,6 @@ using System.Collections;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 
-using TalreRen.Binding.Android.Balloon.Extensions;
 using TalreRen.Toolkit.XF.Behaviors;
 using TalreRen.Toolkit.XF.Effects;
 

@@ -7,7 +7,7 @@ namespace TalreRen.Toolkit.XF.Extensions.Views
 {
     public static class SideMenuViewExtensions
     {
-        public static IObservable<SideMenuState> ObserveState(this SideMenuView sideMenuView)
+        public static IObservable<SideMenuState> ObserveState(this Controls.SideMenuView sideMenuView)
         {
             // Each subscription attaches its own handler to StateChanged, and disposing it
             // detaches that handler.

@@ -1,0 +1,17 @@
+namespace TalreRen.Toolkit.XF.Controls
+{
+    /// <summary>
+    /// State of one step of a step progress bar.
+    /// </summary>
+    public enum StepStatus
+    {
+        Unchecked,
+        NotChecked,
+        InProgress,
+        Checked,
+        /// <summary>
+        /// The name the synchronisation converter gives the in-progress state.
+        /// </summary>
+        Processing = InProgress
+    }
+}

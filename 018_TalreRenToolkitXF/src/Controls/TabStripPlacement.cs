@@ -1,0 +1,10 @@
+namespace TalreRen.Toolkit.XF.Controls
+{
+    /// <summary>
+    /// Where the tab strip of a tab view sits.
+    /// </summary>
+    public enum TabStripPlacement
+    {
+        Top
+    }
+}

@@ -1,0 +1,11 @@
+namespace TalreRen.Toolkit.XF.Effects
+{
+    /// <summary>
+    /// What caused a scroll.
+    /// </summary>
+    public enum ScrollSource
+    {
+        Unknown,
+        UserInteraction
+    }
+}

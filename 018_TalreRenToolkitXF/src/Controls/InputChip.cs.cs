@@ -89,7 +89,7 @@ public partial class InputChip : ContentView, IAutocompleteSelectionProcessor, I
             nameof(SelectionMode),
             typeof(SelectionMode),
             typeof(InputChip),
-            SelectionMode.Multi,
+            SelectionMode.Multiple,
             BindingMode.TwoWay);
 
     public static readonly BindableProperty RejectAlreadySelectedItemProperty =

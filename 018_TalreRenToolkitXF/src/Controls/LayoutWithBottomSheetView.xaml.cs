@@ -224,7 +224,7 @@ namespace TalreRen.Toolkit.XF.Controls
                 Constraint heightConstraint = null;
 
                 // When the height follows the lock states, the height is constrained to the highest lock state
-                if (newBottomSheet.DraggableHeightCalculationStrategy == DraggableHeightCalculationStrategy.BottomSheetLockState)
+                if (newBottomSheet.DraggableHeightCalculationStrategy == DraggableHeightCalculationStrategy.LockState)
                 {
                     // The last entry in LockStates is taken as the highest fraction of the parent
                     // height. A parent of 800 and a last state of 0.9 gives a sheet 720 high.

@@ -46,7 +46,7 @@ namespace TalreRen.Toolkit.XF.Controls
             // disabled on an empty stack.
             _popNavigationStackCommand = ReactiveCommand.Create(
                 () => { PopItem(); },
-                Observable.FromEventPattern(
+                Observable.FromEventPattern<System.Collections.Specialized.NotifyCollectionChangedEventHandler, System.Collections.Specialized.NotifyCollectionChangedEventArgs>(
                     h => _navigationItemStack.CollectionChanged += h,
                     h => _navigationItemStack.CollectionChanged -= h
                 )

@@ -637,7 +637,7 @@ namespace TalreRen.Toolkit.XF.Controls
                     }
 
                     ScrollView
-                        .ScrollToAsync(element, ScrollToPosition.Center, animate: animate)
+                        .ScrollToAsync(element, ScrollToPosition.Center, animated: animate)
                         .ContinueWith(x => _scrollingAnimationSemaphore.Release());
                 });
             });

@@ -59,7 +59,7 @@ namespace TalreRen.Toolkit.XF.Core
                 return observableElement.Select(
                         e => Observable.Create<bool>(o =>
                         {
-                            var effect = e.Register();
+                            var effect = ViewLifecycleEffect.Register(e);
 
                             EventHandler<EventArgs> loadedHandler = (s, a) => o.OnNext(true);
                             effect.Loaded += loadedHandler;

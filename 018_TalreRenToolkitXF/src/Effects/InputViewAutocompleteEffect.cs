@@ -16,7 +16,7 @@ namespace TalreRen.Toolkit.XF.Effects
         /// Attached bindable property used to set the autocompleted entry item source.
         /// </summary>
         public static readonly BindableProperty SuggestionsProperty =
-            BindableProperty.CreateAttached("Suggestions", typeof(IEnumerable), typeof(InputViewAutocompleteEffect), propertyChanged: OnPropertyChanged);
+            BindableProperty.CreateAttached("Suggestions", typeof(IEnumerable), typeof(InputViewAutocompleteEffect), null, propertyChanged: OnPropertyChanged);
 
         /// <summary>
         /// Attached bindable property used to set the minimum number of charactes that need to be entered before

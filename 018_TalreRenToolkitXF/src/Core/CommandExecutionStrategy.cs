@@ -1,7 +1,8 @@
 namespace TalreRen.Toolkit.XF.Core
 {
     /// <summary>
-    /// Which of a composite command's commands run: every executable one, or the first executable one.
+    /// How a composite command's CanExecute combines its commands: Any needs one that can run,
+    /// FirstEnabled needs all of them.
     /// </summary>
     public enum CommandExecutionStrategy
     {

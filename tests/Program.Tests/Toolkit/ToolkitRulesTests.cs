@@ -1,0 +1,109 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using TalreRen.Toolkit.XF.Controls;
+using TalreRen.Toolkit.XF.Converters;
+using TalreRen.Toolkit.XF.Core;
+using TalreRen.Toolkit.XF.Effects;
+using TalreRen.Toolkit.XF.Enums;
+using TalreRen.Toolkit.XF.Extensions.Views;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Program.Tests.Toolkit
+{
+    /// <summary>
+    /// The toolkit's rules: range and selector converters, composite commands, autocomplete
+    /// filtering and the colour snapshot of material text inputs.
+    /// </summary>
+    public class ToolkitRulesTests
+    {
+        private class SuggestionView : IAutocompleteSuggestionView
+        {
+            public event EventHandler ShouldHideSuggestions;
+            public event EventHandler<object> ItemSelected;
+            public View View => null;
+            public List<object> Shown { get; private set; }
+            public void UpdateSuggestions(IEnumerable suggestions) => Shown = suggestions.Cast<object>().ToList();
+        }
+
+        private class Place
+        {
+            public string Name { get; set; }
+        }
+
+        [Theory]
+        [InlineData(0, ComaprisonMode.Lose, ComaprisonMode.Lose, true)]
+        [InlineData(0, ComaprisonMode.Ween, ComaprisonMode.Lose, false)]
+        [InlineData(10, ComaprisonMode.Lose, ComaprisonMode.Ween, false)]
+        [InlineData(11, ComaprisonMode.Lose, ComaprisonMode.Lose, false)]
+        public void NumberInRangeIncludesBoundsUnlessWeen(int value, ComaprisonMode minOperator, ComaprisonMode maxOperator, bool expected)
+        {
+            var converter = new NumberInRangeConverter { Min = 0, Max = 10, MinOperator = minOperator, MaxOperator = maxOperator };
+            Assert.Equal(expected, converter.Convert(value, typeof(bool), null, null));
+        }
+
+        [Fact]
+        public void BindingSelectorPicksTheIndexedCandidateAndHandlesOutOfRange()
+        {
+            var converter = new BindingSelectorConverter();
+            Assert.Equal("b", converter.Convert(new object[] { 1, "a", "b" }, typeof(object), null, null));
+            Assert.Null(converter.Convert(new object[] { 2, "a", "b" }, typeof(object), null, null));
+
+            converter.HandlingStrategy = OutOfBoundHanldingStrategy.ReturnFirstOrDefault;
+            Assert.Equal("a", converter.Convert(new object[] { -1, "a", "b" }, typeof(object), null, null));
+
+            converter.HandlingStrategy = OutOfBoundHanldingStrategy.ThrowException;
+            Assert.Throws<ArgumentOutOfRangeException>(() => converter.Convert(new object[] { 2, "a" }, typeof(object), null, null));
+            Assert.ThrowsAny<Exception>(() => converter.Convert(new object[] { "x", "a" }, typeof(object), null, null));
+        }
+
+        [Fact]
+        public void CompositeCommandNeedsOneRunnableChildUnderAnyAndAllOtherwise()
+        {
+            var ran = new List<string>();
+            var command = new CompositeCommand
+            {
+                new Command(() => ran.Add("first")),
+                new Command(() => ran.Add("blocked"), () => false)
+            };
+
+            command.ExecutionStrategy = CommandExecutionStrategy.FirstEnabled;
+            Assert.False(command.CanExecute(null));
+            command.ExecutionStrategy = CommandExecutionStrategy.Any;
+            Assert.True(command.CanExecute(null));
+
+            command.Execute(null);
+            Assert.Equal(new[] { "first" }, ran);
+        }
+
+        [Fact]
+        public void AutocompleteShowsMatchingSuggestionsThatAreNotSkipped()
+        {
+            var lisbon = new Place { Name = "Lisbon" };
+            var london = new Place { Name = "London" };
+            var dublin = new Place { Name = "Dublin" };
+            var processor = new SynchronousAutocompleteFilteringProcessor { SuggestionType = typeof(Place), SuggestionTextPath = nameof(Place.Name) };
+            var view = new SuggestionView();
+
+            processor.ProcessTextInput("l", new[] { lisbon, london, dublin, null }, view, new HashSet<object> { london });
+
+            Assert.Equal(new object[] { lisbon, dublin }, view.Shown);
+        }
+
+        [Fact]
+        public void MaterialInputColoursComeBackAfterARestyle()
+        {
+            IMaterialTextInputControl entry = new MaterialEntry { TextColor = Color.Black, BackgroundColor = Color.White };
+            var colours = entry.SnapshotColors();
+
+            entry.TextColor = Color.Red;
+            entry.BackgroundColor = Color.Pink;
+            entry.RestoreColors(colours);
+
+            Assert.Equal(Color.Black, ((Entry)entry).TextColor);
+            Assert.Equal(Color.White, ((Entry)entry).BackgroundColor);
+        }
+    }
+}

@@ -24,7 +24,7 @@ namespace TalreRen.Toolkit.XF.Controls.Field
             BindableProperty.Create(nameof(ReadOnlyText), typeof(string), typeof(BaseTextBasedFieldEditorContentView), propertyChanged: (b, o, n) => ((BaseTextBasedFieldEditorContentView)b).Text = (string)n);
 
         public static readonly BindableProperty TextProperty =
-            BindableProperty.Create(nameof(Text), typeof(string), typeof(BaseTextBasedFieldEditorContentView), BindingMode.TwoWay);
+            BindableProperty.Create(nameof(Text), typeof(string), typeof(BaseTextBasedFieldEditorContentView), null, BindingMode.TwoWay);
 
         public static readonly BindableProperty AssistiveTextProperty =
             BindableProperty.Create(nameof(AssistiveText), typeof(string), typeof(BaseTextBasedFieldEditorContentView));

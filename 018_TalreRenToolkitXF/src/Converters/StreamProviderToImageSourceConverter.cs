@@ -1,0 +1,34 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading.Tasks;
+using Xamarin.CommunityToolkit.Extensions.Internals;
+using Xamarin.Forms;
+
+namespace TalreRen.Toolkit.XF.Converters
+{
+    /// <summary>
+    /// Turns a stream provider (Func&lt;Stream&gt;, or Func&lt;Task&lt;Stream&gt;&gt; for one
+    /// loaded asynchronously) into an ImageSource that opens it; anything else gives null.
+    /// </summary>
+    public class StreamProviderToImageSourceConverter : ValueConverterExtension, IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            switch (value)
+            {
+                case Func<Stream> streamProvider:
+                    return ImageSource.FromStream(streamProvider);
+                case Func<Task<Stream>> asyncStreamProvider:
+                    return ImageSource.FromStream(_ => asyncStreamProvider());
+                default:
+                    return null;
+            }
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -33,6 +33,12 @@ namespace Program.Tests.Toolkit
         [InlineData(typeof(LocalNavigationContentView))]
         [InlineData(typeof(LayoutWithBottomSheetView))]
         [InlineData(typeof(PassFailNACheckboxView))]
+        [InlineData(typeof(BannerContentView))]
+        [InlineData(typeof(CheckboxView))]
+        [InlineData(typeof(BottomSheetView))]
+        [InlineData(typeof(HorizontalProgressBarWithLabel))]
+        [InlineData(typeof(RoundActionButtonBottomAppBarContainer))]
+        [InlineData(typeof(TalreRen.Toolkit.XF.Controls.Overlay.LoadingOverlay))]
         public void ViewsBuildTheirContent(Type viewType)
         {
             // Forms reads XAML schemas from the loaded assemblies only, so the toolkit stand-in is loaded first.

@@ -7,6 +7,10 @@ namespace ApplicationService.Contract.UI
     {
         Unknown = 0,
 
+        Unspecified = Unknown,
+
+        NoPreference = Unknown,
+
         Light = 1,
 
         Dark = 2

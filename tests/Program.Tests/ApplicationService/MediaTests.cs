@@ -43,6 +43,20 @@ namespace Program.Tests.ApplicationService
         {
         }
 
+        private class Page : Media, IDocumentScanMediaResult
+        {
+        }
+
+        private class Scan : IDocumentScanResult, IDocumentScanningService
+        {
+            public string DocumentTitle => "Delivery note";
+            public IEnumerable<IDocumentScanMediaResult> Pages { get; set; }
+            public bool Disposed { get; private set; }
+            public bool IsSupported => true;
+            public Task<IDocumentScanResult> ScanDocumentAsync(DocumentScanningConfiguration configuration) => Task.FromResult<IDocumentScanResult>(this);
+            public void Dispose() => Disposed = true;
+        }
+
         private class Devices : ICameraService, IMediaLibraryService, ISignatureInputService
         {
             public IPhotoCameraResult Photo { get; set; }
@@ -106,6 +120,25 @@ namespace Program.Tests.ApplicationService
             Assert.Equal(new[] { "a.jpg", "b.mp4" }, results.Select(r => r.Name));
             Assert.Equal(video.Data, File.ReadAllBytes(results[1].FilePath));
             Assert.True(photo.Disposed && video.Disposed);
+        }
+
+        [Fact]
+        public async Task ScannedPagesBecomeTempFilesInScanOrder()
+        {
+            var scan = new Scan { Pages = new[] { new Page { Data = new byte[] { 1 } }, new Page { Data = new byte[] { 2 }, FileFormatType = FileFormatType.Png } } };
+
+            var result = await new TempFileDocumentScanningService(scan, _fileService).ScanDocumentAsync(null);
+            var files = result.Pages.Select(p => p.FilePath).ToList();
+            var contents = files.SelectMany(File.ReadAllBytes).ToArray();
+            var extensions = files.Select(Path.GetExtension).ToList();
+            result.Dispose();
+
+            Assert.Equal("Delivery note", result.DocumentTitle);
+            Assert.Equal(new byte[] { 1, 2 }, contents);
+            Assert.Equal(new[] { ".jpg", ".png" }, extensions);
+            Assert.True(scan.Disposed);
+            Assert.Empty(result.Pages);
+            Assert.DoesNotContain(files, File.Exists);
         }
 
         [Fact]

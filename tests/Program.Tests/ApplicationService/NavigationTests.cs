@@ -6,9 +6,11 @@ using ApplicationService.Contract.Navigation;
 using ApplicationService.Navigation;
 using ApplicationService.Navigation.Resolver;
 using ApplicationService.Navigation.ViewActivator;
+using ApplicationService.Xamarin.Forms.View.Activator;
 using Autofac;
 using Common.IoC.AutoFAC;
 using Program.Tests.Common;
+using ReactiveUI;
 using Xunit;
 
 namespace Program.Tests.ApplicationService
@@ -23,6 +25,19 @@ namespace Program.Tests.ApplicationService
         {
             public bool Disposed { get; private set; }
             public void Dispose() => Disposed = true;
+        }
+
+        private class OtherPage : INavigableViewModel
+        {
+            public void Dispose()
+            {
+            }
+        }
+
+        private class PageView : Xamarin.Forms.ContentPage, IViewFor<Page>
+        {
+            public Page ViewModel { get; set; }
+            object IViewFor.ViewModel { get => ViewModel; set => ViewModel = (Page)value; }
         }
 
         private class PageActivator : IViewActivator<Page>
@@ -112,6 +127,22 @@ namespace Program.Tests.ApplicationService
             Assert.True(deferred.Disposed);
             Assert.False(kept.Disposed);
             Assert.Equal(2, service.Popped);
+        }
+
+        [Fact]
+        public void ReusedPageViewGetsItsOwnViewModelKindOnly()
+        {
+            var created = 0;
+            var activator = new XamarinPageViewActivator<Page, PageView>(() => new PageView { Title = $"{++created}" }, ActivationStrategy.ReuseInstances);
+            var viewModel = new Page();
+
+            var view = (PageView)activator.Page;
+            ((IViewActivator)activator).Activate(viewModel);
+            ((IViewActivator)activator).Activate(new OtherPage());
+
+            Assert.Same(viewModel, view.ViewModel);
+            Assert.Same(view, activator.Page);
+            Assert.Equal(1, created);
         }
     }
 }

@@ -54,12 +54,14 @@ namespace Program.Tests.ApplicationService
             });
             using var _ = server;
 
-            // Wired as the application module wires it, with the stand-in's address.
-            var service = new ExternalCameraService(new IExternalCameraDiscoveryService[]
-            {
+            // Wired as the application module wires it, with the stand-in's address; a second
+            // source whose camera does not answer is skipped.
+            var silent = new LocalHttpServer((path, body) => (200, Json("{}")));
+            var silentUri = silent.BaseUri;
+            silent.Dispose();
+            var service = new ExternalCameraService(new[] { silentUri, server.BaseUri }.Select(uri =>
                 new FactoryExternalCameraDiscoveryServiceAdapter(() => new SingleExternalCameraDiscoveryServiceAdapter(
-                    new OSCSingleExternalCameraDiscoveryService(server.BaseUri, CreateController)))
-            });
+                    new OSCSingleExternalCameraDiscoveryService(uri, CreateController)))).ToList());
             var camera = (await service.GetExternalCameras().FirstAsync().Timeout(TimeSpan.FromSeconds(10))).Single();
 
             Assert.Equal("Cam 360", camera.Name);

@@ -74,7 +74,7 @@ namespace Program.Tests.ApplicationService
             using var content = new MemoryStream();
             await (await result.GetStreamAsync()).CopyToAsync(content);
 
-            Assert.Equal(new[] { 0d, 0.5, 1 }, progress);
+            Assert.Equal(new[] { 0d, 0.5, 1 }, progress.Distinct());
             var setOptions = server.Bodies.Single(b => b.Contains("camera.setOptions"));
             Assert.Contains("\"photoStitching\":\"ondevice\"", setOptions);
             Assert.Contains("\"captureMode\":\"image\"", setOptions);

@@ -43,13 +43,13 @@ namespace Business.Model
 			_logger.Trace($"Entity [{typeof(T)}, id:{entity.Id}] has been created");
 			// The Subject pushes synchronously on the calling thread. Subscribers that attach
 			// later do not receive earlier events.
-			_entityObservable.OnNext(new EntityDependency<T>(DependencyAction.ADD, entity));
+			_entityObservable.OnNext(new EntityDependency<T>(DependencyAction.Added, entity));
 		}
 
 		public void EntityDeleted(T entity)
 		{
 			_logger.Trace($"Entity [{typeof(T)}, id:{entity.Id}] has been deleted");
-			_entityObservable.OnNext(new EntityDependency<T>(DependencyAction.DELETE, entity));
+			_entityObservable.OnNext(new EntityDependency<T>(DependencyAction.Removed, entity));
 		}
 
 		public IObservable<IEntityChild<T>> EntityObservable => _entityObservable;

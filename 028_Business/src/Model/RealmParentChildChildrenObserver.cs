@@ -236,7 +236,7 @@ namespace Business.Model
                     {
                         // Deleted children pass without a parent check, so every subscriber
                         // receives every deletion, whichever parent it belongs to.
-                        if (child.Action == DependencyAction.Deleted)
+                        if (child.Action == DependencyAction.Removed)
                         {
                             return true;
                         }

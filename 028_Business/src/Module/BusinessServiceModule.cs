@@ -279,7 +279,7 @@ namespace Business.Module
                     // If the Where is removed, deleted forms would reach FormService through the
                     // same stream as new ones.
                     return c.Resolve<EntityCreatedDeletedListener<IForm>>().EntityObservable
-                        .Where(x => x.Action == DependencyAction.Addition)
+                        .Where(x => x.Action == DependencyAction.Added)
                         .Select(x => x.Entity);
                 }).As<IFormService>().As<IFormServiceInternal>().AsSelf().SingleInstance();
             builder.RegisterType<FormPercentageCompleteService>()
@@ -323,7 +323,7 @@ namespace Business.Module
                     // Only Addition events pass, so IssueService never sees deletions through this
                     // parameter.
                     return c.Resolve<EntityCreatedDeletedListener<IIssue>>().EntityObservable
-                        .Where(x => x.Action == DependencyAction.Addition)
+                        .Where(x => x.Action == DependencyAction.Added)
                         .Select(x => x.Entity);
                 }).As<IIssueService>().SingleInstance();
             builder.RegisterType<IssueStatusService>().As<IIssueStatusService>().As<IIssueStatusServiceInternal>().SingleInstance();

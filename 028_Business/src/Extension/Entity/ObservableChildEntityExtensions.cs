@@ -41,12 +41,12 @@ namespace Business.Extension.Entity
                     // notice.
                     switch (d.Action)
                     {
-                        case DependencyAction.Insert:
+                        case DependencyAction.Added:
                             // Inserts are not checked against existing IDs, so a repeated Insert
                             // for the same entity adds a duplicate.
                             sourceList.Edit(list => list.Add(d.Entity));
                             break;
-                        case DependencyAction.Delete:
+                        case DependencyAction.Removed:
                             // The lookup runs inside Edit, so finding and removing happen as one
                             // change set. Only the first element with a matching Id is removed,
                             // and a missing Id does nothing.
@@ -78,7 +78,7 @@ namespace Business.Extension.Entity
         /// <param name="observable">Observable instance</param>
         /// <param name="sourceList">Source List instance that will be manipulated by entity child instances given by the observable given</param>
         /// <param name="conversionMethod">Conversion method that will be used to create a V type object out of the given entity of type T</param>
-        /// <param name="idSelector">Optional property selector on type V (objects in the list being manipulated) to use as the identifier in the <see cref="DependencyAction.Delete"/> case</param>
+        /// <param name="idSelector">Optional property selector on type V (objects in the list being manipulated) to use as the identifier in the <see cref="DependencyAction.Removed"/> case</param>
         /// <returns>The new subscription instance that manages the binding relationship</returns>
         public static IDisposable Bind<T, V>(this IObservable<IEntityChild<T>> observable, ISourceList<V> sourceList, Func<T, V> conversionMethod, Func<V, string> idSelector = null) where T : class, IEntity where V : class, IEntity
         {
@@ -104,12 +104,12 @@ namespace Business.Extension.Entity
                 {
                     switch (d.Action)
                     {
-                        case DependencyAction.Insert:
+                        case DependencyAction.Added:
                             // Each insert calls conversionMethod once; its result is added as is,
                             // even when null, and duplicates are not checked.
                             sourceList.Edit(list => list.Add(conversionMethod(d.Entity)));
                             break;
-                        case DependencyAction.Delete:
+                        case DependencyAction.Removed:
                             string itemId;
                             try
                             {

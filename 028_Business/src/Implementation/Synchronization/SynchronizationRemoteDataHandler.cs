@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading.Tasks;
 using CoreWebApi.Sync;
-using Data.RestApi.Contract.ErrorHandling.Exception.NoConnectivity;
 using Common.Contract.Logger;
 using TalreRen.RDrive.Synchronization.Contract;
 using Newtonsoft.Json;

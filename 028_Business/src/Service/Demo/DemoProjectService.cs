@@ -3,6 +3,10 @@ using System.Threading.Tasks;
 using Business.Contract.Service.Demo;
 using Common.Extension;
 using Data.RestApi.Contract.Service.Demo;
+using DemoRequest = Business.Contract.Service.Demo.DemoRequest;
+using IDemoRequestResult = Business.Contract.Service.Demo.IDemoRequestResult;
+using IDemoUser = Business.Contract.Service.Demo.IDemoUser;
+using IDemoProject = Business.Contract.Service.Demo.IDemoProject;
 
 namespace Business.Service.Demo
 {

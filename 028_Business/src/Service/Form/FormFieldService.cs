@@ -35,7 +35,6 @@ using Data.RealmDatabase.Model.Resource;
 using Data.RealmDatabase.Model.Team;
 using Data.RealmDatabase.Model.User;
 using Data.RealmDatabase.Query;
-using Data.RestApi.Contract.Model.Error;
 using EntitySynchronizer.Contract.Entity;
 using EntitySynchronizer.Contract.Listener;
 using EntitySynchronizer.Contract.Observer;

@@ -169,7 +169,7 @@ namespace Business.Service.Form {
                         });
                     })
                 .ToObservable()
-                .Merge(_formStatusHistoryChildrenObserver.ObserveChildrenOf(form).Where(x => x.Action == DependencyAction.Created)
+                .Merge(_formStatusHistoryChildrenObserver.ObserveChildrenOf(form).Where(x => x.Action == DependencyAction.Added)
                     .Select(x => x.Entity)));
         }
 

@@ -112,9 +112,9 @@ namespace Business.Service.LinkField
 			{
 				var key = x.Entity.IssueFieldTemplate.Id;
 
-				if (x.Action == DependencyAction.Delete)
+				if (x.Action == DependencyAction.Removed)
 					fieldHistories.RemoveKey(key);
-				else if (x.Action == DependencyAction.AddOrModify)
+				else if (x.Action == DependencyAction.Added)
 					fieldHistories.AddOrUpdate(x.Entity);
 			})
 			.DisposeWith(disposables);
@@ -270,9 +270,9 @@ namespace Business.Service.LinkField
 			{
 				var key = x.Entity.FormFieldTemplate.Id;
 
-				if (x.Action == DependencyAction.Delete)
+				if (x.Action == DependencyAction.Removed)
 					fieldHistories.RemoveKey(key);
-				else if (x.Action == DependencyAction.AddOrModify)
+				else if (x.Action == DependencyAction.Added)
 					fieldHistories.AddOrUpdate(x.Entity);
 			})
 			.DisposeWith(disposables);

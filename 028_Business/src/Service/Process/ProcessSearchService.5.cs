@@ -16,7 +16,6 @@ using Data.RealmDatabase.Query;
 using Data.RealmDatabase.Service.Realm;
 using Data.RealmDatabase.Service.Realm.Query;
 using Data.RealmDatabase.Utility;
-using Data.RestApi.Client.Interface;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;

@@ -102,7 +102,7 @@ namespace Business.Model.Entity.Assignee
         {
         }
 
-        protected override IEnumerable<(string Name, string AdditionalInfo)> PropertiesToPrint
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint
         {
             get
             {

@@ -89,7 +89,7 @@ namespace Business.Model.Entity.Bundle
             Title = entity.Title;
         }
 
-        protected override IEnumerable<(string Name, string AdditionalInfo)> PropertiesToPrint 
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint 
 		{
 			get
 			{

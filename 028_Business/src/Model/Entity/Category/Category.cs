@@ -104,7 +104,7 @@ namespace Business.Model.Entity.Category
             ReceivedDate = entity.ReceivedDate;
         }
 
-        protected override IEnumerable<(string Name, string AdditionalInfo)> PropertiesToPrint
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint
         {
             get
             {

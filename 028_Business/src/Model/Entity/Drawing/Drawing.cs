@@ -278,7 +278,7 @@ namespace Business.Model.Entity.Drawing
         }
 
         /// <inheritdoc />
-        protected override IEnumerable<(string Name, string Value)> PropertiesToPrint => new[]
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[]
         {
             (nameof(this.Title), this.Title),
         };

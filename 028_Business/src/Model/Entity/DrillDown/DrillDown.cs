@@ -183,7 +183,7 @@ namespace Business.Model.Entity.DrillDown
         }
 
         /// <inheritdoc />
-        protected override IEnumerable<(string Name, string Value)> PropertiesToPrint => new[]
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[]
         {
             (nameof(this.Coordinates), this.Coordinates.ToString()),
             (nameof(this.LinkedDrawing), this.LinkedDrawing?.ToString()),

@@ -159,7 +159,7 @@ namespace Business.Model.Entity.Form
 
         #endregion
 
-        protected override IEnumerable<(string title, string value)> PropertiesToPrint => new[] { (nameof(FormTemplate), FormTemplate?.ToString()) };
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[] { (nameof(FormTemplate), FormTemplate?.ToString()) };
 
 
     }

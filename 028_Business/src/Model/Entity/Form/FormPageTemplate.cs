@@ -230,7 +230,7 @@ namespace Business.Model.Entity.Form
         /// <summary>
         /// Printed as the page number alone, e.g. "3".
         /// </summary>
-        protected override IEnumerable<(string title, string value)> PropertiesToPrint => new[] { (nameof(Page), Page.ToString()) };
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[] { (nameof(Page), Page.ToString()) };
 
 
     }

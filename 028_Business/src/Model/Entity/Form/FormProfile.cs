@@ -184,7 +184,7 @@ namespace Business.Model.Entity.Form
         /// <summary>
         /// Printed as title then code; either may be null and is passed on as is.
         /// </summary>
-        protected override IEnumerable<(string title, string value)> PropertiesToPrint => new[] { (nameof(Title), Title), (nameof(FormTemplateCode), FormTemplateCode) };
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[] { (nameof(Title), Title), (nameof(FormTemplateCode), FormTemplateCode) };
 
 
     }

@@ -136,7 +136,7 @@ namespace Business.Model.Entity.Form
         }
 
         /// <inheritdoc />
-        protected override IEnumerable<(string Key, string Value)> PropertiesToPrint => new[]
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[]
         {
             ("Code", Code),
             ("Title", Title)

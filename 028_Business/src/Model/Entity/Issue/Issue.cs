@@ -122,7 +122,7 @@ namespace Business.Model.Entity.Issue
     /// <summary>
     /// The null-conditional yields a null value when no template is set.
     /// </summary>
-    protected override IEnumerable<(string name, string value)> PropertiesToPrint => new[]
+    protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[]
     {
       (nameof(IssueTemplate),IssueTemplate?.ToString()),
     };

@@ -246,7 +246,7 @@ namespace Business.Model.Entity.Issue
             return other != null && Id == other.Id;
         }
 
-        protected override IEnumerable<(string propertyName, string value)> PropertiesToPrint
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint
         {
             get
             {

@@ -83,7 +83,7 @@ namespace Business.Model.Entity.Issue
       Note = entity.Note;
     }
 
-    protected override IEnumerable<(string name, string value)> PropertiesToPrint => new[]
+    protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[]
     {
       (nameof(IssueStatus),IssueStatus?.ToString()),     
     };

@@ -190,7 +190,7 @@ namespace Business.Model.Entity.Issue
             Tags = entity.Tags;
         }
 
-        protected override IEnumerable<(string propertyName, string value)> PropertiesToPrint
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint
         {
             get
             {

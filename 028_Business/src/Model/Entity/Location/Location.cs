@@ -137,7 +137,7 @@ namespace Business.Model.Entity.Location
     /// A fresh array on each read, so printed values always reflect the current Title and
     /// Coordinates.
     /// </summary>
-    protected override IEnumerable<(string name, string value)> PropertiesToPrint => new[]
+    protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[]
     {
       (nameof(Title),Title),     
       (nameof(Coordinates),Coordinates.ToString()),     

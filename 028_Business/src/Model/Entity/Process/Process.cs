@@ -169,7 +169,7 @@ namespace Business.Model.Entity.Process
 		/// <summary>
 		/// A missing template prints as null instead of throwing.
 		/// </summary>
-		protected override IEnumerable<(String Prefix, String Value)> PropertiesToPrint =>
+		protected override IEnumerable<(String key, String value)> PropertiesToPrint =>
 			new[]
 			{
 				(nameof(ProcessTemplate), ProcessTemplate?.ToString()),

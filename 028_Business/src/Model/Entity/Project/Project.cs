@@ -185,7 +185,7 @@ namespace Business.Model.Entity.Project
 		/// Only code and display name are printed. Either one may be null and is passed through as
 		/// it is.
 		/// </summary>
-		protected override IEnumerable<(String Prefix, String Value)> PropertiesToPrint =>
+		protected override IEnumerable<(String key, String value)> PropertiesToPrint =>
 			new[]
 			{
 				(nameof(Code), Code),

@@ -19,7 +19,6 @@ using Data.RealmDatabase.Model.Issue;
 using Data.RealmDatabase.Model.Preset;
 using Data.RealmDatabase.Model.Resource;
 using Data.RealmDatabase.Model.Storage;
-using Data.RestApi.Contract.Model.ServiceRequest.Project;
 using System;
 using System.Dynamic;
 using System.IO;

@@ -157,7 +157,7 @@ namespace Business.Model.Entity.Form.Field
         }
 
         /// <inheritdoc />
-        protected override IEnumerable<(string Name, string Value)> PropertiesToPrint => new[]
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[]
         {
             (nameof(this.FormFieldTemplate), this.FormFieldTemplate?.ToString()),
         };

@@ -298,7 +298,7 @@ namespace Business.Model.Entity.Form.Field
         }
 
         /// <inheritdoc />
-        protected override IEnumerable<(string Name, string Value)> PropertiesToPrint => new[]
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[]
         {
             (nameof(this.ContentType), this.ContentType.ToString()),
             (nameof(this.Property), this.Property),

@@ -188,7 +188,7 @@ namespace Business.Model.Entity.Form.FormStatus
             Title = entity.Title;
         }
         /// <inheritdoc />
-        protected override IEnumerable<(string Key, string Value)> PropertiesToPrint => new[]
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[]
         {
             ("Title", Title),
             ("IsInitial", IsInitial.ToString()),

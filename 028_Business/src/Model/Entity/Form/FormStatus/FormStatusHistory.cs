@@ -83,7 +83,7 @@ namespace Business.Model.Entity.Form.FormStatus
         }
 
         /// <inheritdoc />
-        protected override IEnumerable<(string Key, string Value)> PropertiesToPrint => new[]
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[]
         {
             ("FormStatus", FormStatus?.ToString())
         };

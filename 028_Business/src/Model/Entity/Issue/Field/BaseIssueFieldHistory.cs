@@ -165,7 +165,7 @@ namespace Business.Model.Entity.Issue.Field
         /// Only the template appears in the printed description, so it is the only setter that also
         /// raises PropertiesToPrint.
         /// </summary>
-        protected override IEnumerable<(string title, string value)> PropertiesToPrint => new[] { (nameof(IssueFieldTemplate), IssueFieldTemplate?.ToString()) };
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[] { (nameof(IssueFieldTemplate), IssueFieldTemplate?.ToString()) };
 
 
     }

@@ -29,13 +29,11 @@ using Data.RestApi.Contract.Service.Permission;
 using Business.Model.Permission;
 using Business.Contract.Model.Permission.Criteria;
 using Data.RestApi.Contract.Service;
-using Data.RestApi.Contract.Service.Tag;
 using Business.Contract.Service.Tag;
 using Common.Reactive.Extension;
 using Business.Contract.Service;
 using Common.Reactive.Util;
 using EntitySynchronizer.Contract.Entity;
-using Data.RestApi.Contract.Service.Area;
 using ITeam = Business.Contract.Model.Team.ITeam;
 
 namespace Business.Model.Converter.EntityConverter.Permission.Condition

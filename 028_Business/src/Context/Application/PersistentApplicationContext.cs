@@ -67,7 +67,7 @@ namespace Business.Context.Application
         public async Task ArchiveProjectComponentsAsync(
             IProjectContext projectContext,
             ZipOutputStream zipOutputStream,
-            ResourceArchiveType resourceArchiveType = ResourceArchiveType.ReferencedResourcesOnly,
+            ResourceArchiveType resourceArchiveType = ResourceArchiveType.NotSynchronized,
             System.Threading.CancellationToken? cancellationToken = null)
         {
             var realmConfig = _applicationContextRealmConfigurationProvider.GetRealmConfiguration();

@@ -49,7 +49,7 @@ namespace Business.Context.Application
         public Task ArchiveProjectComponentsAsync(
             IProjectContext projectContext,
             ZipOutputStream zipOutputStream,
-            ResourceArchiveType resourceArchiveType = ResourceArchiveType.ReferencedResourcesOnly,
+            ResourceArchiveType resourceArchiveType = ResourceArchiveType.NotSynchronized,
             CancellationToken? cancellationToken = null)
         {
             var applicationContext = GetApplicationContext();

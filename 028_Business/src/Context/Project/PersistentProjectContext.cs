@@ -256,7 +256,7 @@ namespace Business.Context.Project
 
         public async Task ArchiveProjectComponentsAsync(   IProjectContext projectContext,
                                                     ZipOutputStream zipOutputStream,
-                                                    ResourceArchiveType resourceArchiveType = ResourceArchiveType.Local,
+                                                    ResourceArchiveType resourceArchiveType = ResourceArchiveType.NotSynchronized,
                                                     CancellationToken? cancellationToken = null)
         {
             CheckDisposed();
@@ -313,9 +313,9 @@ namespace Business.Context.Project
 
         private async Task ArchiveFileResourcesAsync(ZipOutputStream zipOutputStream, IProjectContext projectContext, ResourceArchiveType resourceArchiveType)
         {
-            // None throws here, and the thrown exception propagates out of the export. Any other
+            // Full throws here, and the thrown exception propagates out of the export. Any other
             // value archives the unsynced resources.
-            if (resourceArchiveType == ResourceArchiveType.None)
+            if (resourceArchiveType == ResourceArchiveType.Full)
             {
                 throw new Exception($"Archive type not yet supported {resourceArchiveType}");
             }

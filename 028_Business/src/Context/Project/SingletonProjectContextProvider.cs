@@ -163,7 +163,7 @@ namespace Business.Context.Project
         public Task ArchiveProjectComponentsAsync(
             IProjectContext projectContext,
             ZipOutputStream zipOutputStream,
-            ResourceArchiveType resourceArchiveType = ResourceArchiveType.ReferencedResourcesOnly,
+            ResourceArchiveType resourceArchiveType = ResourceArchiveType.NotSynchronized,
             CancellationToken? cancellationToken = null)
         {
             var managedProjectContext = GetProjectContext(projectContext.User, projectContext.Project);

@@ -52,7 +52,7 @@ namespace Business.Context.User
 
         public async Task ArchiveProjectComponentsAsync(   IProjectContext projectContext,
                                                     ZipOutputStream zipOutputStream,
-                                                    ResourceArchiveType resourceArchiveType = ResourceArchiveType.Local,
+                                                    ResourceArchiveType resourceArchiveType = ResourceArchiveType.NotSynchronized,
                                                     CancellationToken? cancellationToken = null)
         {
             var realmConfigPath = _userContextRealmConfigurationProvider.GetRealmConfiguration(User).DatabasePath;

@@ -70,7 +70,7 @@ namespace Business.Context.User
 
         public Task ArchiveProjectComponentsAsync(  IProjectContext projectContext,
                                                     ZipOutputStream zipOutputStream,
-                                                    ResourceArchiveType resourceArchiveType = ResourceArchiveType.Local,
+                                                    ResourceArchiveType resourceArchiveType = ResourceArchiveType.NotSynchronized,
                                                     CancellationToken? cancellationToken = null)
         {
             // Archiving goes through the cached context, so the same realm service instance is

@@ -45,7 +45,7 @@ namespace Business.Service.AutomationRule
         /// file exists.
         /// </summary>
         public async Task ArchiveProjectComponentsAsync(IProjectContext projectContext, ZipOutputStream zipOutputStream,
-            ResourceArchiveType resourceArchiveType = ResourceArchiveType.Namespace, CancellationToken? cancellationToken = null)
+            ResourceArchiveType resourceArchiveType = ResourceArchiveType.NotSynchronized, CancellationToken? cancellationToken = null)
         {
             // The path is resolved from the context's current user and project at the moment of
             // the call.

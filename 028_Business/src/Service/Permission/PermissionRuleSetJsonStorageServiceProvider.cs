@@ -44,7 +44,7 @@ namespace Business.Service.Permission
         /// FileMode.Open.
         /// </summary>
         public async Task ArchiveProjectComponentsAsync(IProjectContext projectContext, ZipOutputStream zipOutputStream,
-            ResourceArchiveType resourceArchiveType = ResourceArchiveType.JustTheProjectComponentAndItsSubComponents,
+            ResourceArchiveType resourceArchiveType = ResourceArchiveType.NotSynchronized,
             System.Nullable<System.Threading.CancellationToken> cancellationToken = default
         )
         {

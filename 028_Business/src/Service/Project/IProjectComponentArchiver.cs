@@ -12,12 +12,12 @@ namespace Business.Service.Project
     internal interface IProjectComponentArchiver
     {
         /// <summary>
-        /// The archive type defaults to an export package.
+        /// The archive type defaults to the unsynchronized resources only.
         /// </summary>
         Task ArchiveProjectComponentsAsync(
             IProjectContext projectContext,
             ZipOutputStream zipOutputStream,
-            ResourceArchiveType resourceArchiveType = ResourceArchiveType.ExportPackage,
+            ResourceArchiveType resourceArchiveType = ResourceArchiveType.NotSynchronized,
             CancellationToken? cancellationToken = default
         );
     }

@@ -55,7 +55,7 @@ namespace Business.Service.Project
         /// <param name="outputStream"></param>
         /// <param name="resourceArchiveType"></param>
         /// <returns></returns>
-        public Task ArchiveProject(IProject project, Stream outputStream, ResourceArchiveType resourceArchiveType = ResourceArchiveType.ProjectRoot, CancellationToken? cancellationToken = null)
+        public Task ArchiveProject(IProject project, Stream outputStream, ResourceArchiveType resourceArchiveType = ResourceArchiveType.NotSynchronized, CancellationToken? cancellationToken = null)
         {
             // Runs on the thread pool so the synchronous zip writing does not block the caller.
             return Task.Run(async () =>

@@ -14,17 +14,17 @@ namespace Business.Model.EnumConverter.AutomationRule
             // FormDataExpressionOperator.
             switch (value)
             {
-                case "nonEmpty": return FormDataExpressionOperator.NON_EMPTY;
-                case "empty": return FormDataExpressionOperator.EMPTY;
-                case "contain": return FormDataExpressionOperator.CONTAIN;
-                case "lessThan": return FormDataExpressionOperator.LESS_THAN;
-                case "lessThanOrEqual": return FormDataExpressionOperator.LESS_THAN_OR_EQUAL;
-                case "equal": return FormDataExpressionOperator.EQUAL;
-                case "greaterThanOrEqual": return FormDataExpressionOperator.GREATER_THAN_OR_EQUAL;
-                case "greaterThan": return FormDataExpressionOperator.GREATER_THAN;
+                case "nonEmpty": return FormDataExpressionOperator.IsNotEmpty;
+                case "empty": return FormDataExpressionOperator.IsEmpty;
+                case "contain": return FormDataExpressionOperator.Contains;
+                case "lessThan": return FormDataExpressionOperator.IsLessThan;
+                case "lessThanOrEqual": return FormDataExpressionOperator.IsLessThanOrEquals;
+                case "equal": return FormDataExpressionOperator.Equals;
+                case "greaterThanOrEqual": return FormDataExpressionOperator.IsGreaterThanOrEquals;
+                case "greaterThan": return FormDataExpressionOperator.IsGreaterThan;
             }
             // Codes that are not listed, such as "notEqual", give UNKNOWN.
-            return FormDataExpressionOperator.UNKNOWN;
+            return FormDataExpressionOperator.Unknown;
         }
     }
 }

@@ -14,17 +14,17 @@ namespace Business.Model.EnumConverter.AutomationRule
             // across both.
             switch (value)
             {
-                case "nonEmpty": return IssueDataExpressionOperator.NON_EMPTY;
-                case "empty": return IssueDataExpressionOperator.EMPTY;
-                case "contain": return IssueDataExpressionOperator.CONTAIN;
-                case "lessThan": return IssueDataExpressionOperator.LESS_THAN;
-                case "lessThanOrEqual": return IssueDataExpressionOperator.LESS_THAN_OR_EQUAL;
-                case "equal": return IssueDataExpressionOperator.EQUAL;
-                case "greaterThanOrEqual": return IssueDataExpressionOperator.GREATER_THAN_OR_EQUAL;
-                case "greaterThan": return IssueDataExpressionOperator.GREATER_THAN;
+                case "nonEmpty": return IssueDataExpressionOperator.IsNotEmpty;
+                case "empty": return IssueDataExpressionOperator.IsEmpty;
+                case "contain": return IssueDataExpressionOperator.Contains;
+                case "lessThan": return IssueDataExpressionOperator.IsLessThan;
+                case "lessThanOrEqual": return IssueDataExpressionOperator.IsLessThanOrEquals;
+                case "equal": return IssueDataExpressionOperator.Equals;
+                case "greaterThanOrEqual": return IssueDataExpressionOperator.IsGreaterThanOrEquals;
+                case "greaterThan": return IssueDataExpressionOperator.IsGreaterThan;
             }
             // An unmatched operator code gives UNKNOWN.
-            return IssueDataExpressionOperator.UNKNOWN;
+            return IssueDataExpressionOperator.Unknown;
         }
     }
 }

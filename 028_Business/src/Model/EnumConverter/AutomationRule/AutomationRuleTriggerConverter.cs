@@ -12,13 +12,13 @@ namespace Business.Model.EnumConverter.AutomationRule
         {
             switch (value)
             {
-                case "formCreate": return AutomationRuleTrigger.FORM_CREATE;
-                case "issueChangeStatus": return AutomationRuleTrigger.ISSUE_CHANGE_STATUS;
-                case "issueCreate": return AutomationRuleTrigger.ISSUE_CREATE;
-                case "formChangeStatus": return AutomationRuleTrigger.FORM_CHANGE_STATUS;
+                case "formCreate": return AutomationRuleTrigger.FormCreated;
+                case "issueChangeStatus": return AutomationRuleTrigger.IssueStatusChanged;
+                case "issueCreate": return AutomationRuleTrigger.IssueCreated;
+                case "formChangeStatus": return AutomationRuleTrigger.FormStatusChanged;
             }
             // Any trigger code not listed gives UNKNOWN.
-            return AutomationRuleTrigger.UNKNOWN;
+            return AutomationRuleTrigger.Unknown;
         }
     }
 }

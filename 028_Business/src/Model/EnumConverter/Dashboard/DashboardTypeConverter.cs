@@ -13,11 +13,11 @@ namespace Business.Model.EnumConverter.Dashboard
         {
             switch (value)
             {
-                case "powerBIDashboard": return DashboardType.POWER_BI_DASHBOARD;
-                case "powerBIReport": return DashboardType.POWER_BI_REPORT;
-                case "iframe": return DashboardType.IFRAME;
+                case "powerBIDashboard": return DashboardType.PowerBIDashboard;
+                case "powerBIReport": return DashboardType.PowerBIReport;
+                case "iframe": return DashboardType.IFrame;
                 // An unmatched code gives NONE, not an unknown member.
-                default: return DashboardType.NONE;
+                default: return DashboardType.Unknown;
             }
         }
     }

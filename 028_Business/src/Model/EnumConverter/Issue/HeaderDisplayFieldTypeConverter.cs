@@ -18,9 +18,9 @@ namespace Business.Model.EnumConverter.Issue
         public HeaderDisplayFieldTypeConverter() : base(
             new Dictionary<string, HeaderDisplayFieldType>()
             {
-                {"Attribute", HeaderDisplayFieldType.ATTRIBUTE },
-                {"Field", HeaderDisplayFieldType.FIELD},
-                {"Text", HeaderDisplayFieldType.TEXT}
+                {"Attribute", HeaderDisplayFieldType.Attribute },
+                {"Field", HeaderDisplayFieldType.Field},
+                {"Text", HeaderDisplayFieldType.Text}
             }
             )
         { }

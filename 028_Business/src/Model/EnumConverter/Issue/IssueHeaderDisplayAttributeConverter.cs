@@ -9,16 +9,12 @@ namespace Business.Model.EnumConverter.Issue
     /// </summary>
     class IssueHeaderDisplayAttributeConverter : KeyValuePairEnumConverter<IssueHeaderDisplayAttribute>
     {
-        /// <summary>
-        /// The server sends "profileTitle", and here it maps to FIELD_FORM_TITLE, not to a profile
-        /// member.
-        /// </summary>
         public IssueHeaderDisplayAttributeConverter() : base(
             new Dictionary<string, IssueHeaderDisplayAttribute>()
             {
-                {"clientId", IssueHeaderDisplayAttribute.CLIENT_ID },
-                {"profileTitle", IssueHeaderDisplayAttribute.FIELD_FORM_TITLE },
-                {"templateTitle", IssueHeaderDisplayAttribute.TEMPLATE_TITLE }
+                {"clientId", IssueHeaderDisplayAttribute.ClientId },
+                {"profileTitle", IssueHeaderDisplayAttribute.ProfileTitle },
+                {"templateTitle", IssueHeaderDisplayAttribute.TemplateTitle }
             }
             )
         { }

@@ -14,12 +14,12 @@ namespace Business.Model.EnumConverter.Preset
             // here.
             switch (value.ToLowerInvariant())
             {
-                case "image": return PresetContentType.IMAGE;
-                case "list": return PresetContentType.LIST;
-                case "text": return PresetContentType.TEXT;
-                case "spreadsheet": return PresetContentType.SPREADSHEET;
+                case "image": return PresetContentType.Image;
+                case "list": return PresetContentType.List;
+                case "text": return PresetContentType.Text;
+                case "spreadsheet": return PresetContentType.Spreadsheet;
             }
-            return PresetContentType.UNKNOWN;
+            return PresetContentType.Unknown;
         }
     }
 }

@@ -10,18 +10,14 @@ namespace Business.Model.EnumConverter.Process
     /// </summary>
     class ProcessHeaderDisplayAttributeConverter : KeyValuePairEnumConverter<ProcessHeaderDisplayAttribute>
     {
-        /// <summary>
-        /// "pageImage" and "profileTitle" map to PROCESS_IMAGE and PROCESS_TITLE, so the key names
-        /// differ from the member names.
-        /// </summary>
         public ProcessHeaderDisplayAttributeConverter() : base(
             new Dictionary<string, ProcessHeaderDisplayAttribute>()
             {
-                {"clientId", ProcessHeaderDisplayAttribute.CLIENT_ID },
-                {"externalReference", ProcessHeaderDisplayAttribute.EXTERNAL_REFERENCE },
-                {"pageImage", ProcessHeaderDisplayAttribute.PROCESS_IMAGE },
-                {"profileTitle", ProcessHeaderDisplayAttribute.PROCESS_TITLE },
-                {"templateTitle", ProcessHeaderDisplayAttribute.TEMPLATE_TITLE }
+                {"clientId", ProcessHeaderDisplayAttribute.ClientId },
+                {"externalReference", ProcessHeaderDisplayAttribute.ExternalReference },
+                {"pageImage", ProcessHeaderDisplayAttribute.PageImage },
+                {"profileTitle", ProcessHeaderDisplayAttribute.ProfileTitle },
+                {"templateTitle", ProcessHeaderDisplayAttribute.TemplateTitle }
             }
             )
         { }

@@ -14,7 +14,7 @@ namespace Business.Model.Converter.EnumConverter.Common
         {
             { "pass", PassFailNa.Pass},
             { "fail", PassFailNa.Fail},
-            { "na", PassFailNa.Na},
+            { "na", PassFailNa.NA},
             { "", PassFailNa.None }
         }, PassFailNa.Unknown)
         { }

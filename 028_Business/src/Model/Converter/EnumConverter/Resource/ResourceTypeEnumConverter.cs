@@ -8,10 +8,6 @@ using System.Collections.Generic;
 namespace Business.Model.Converter.EnumConverter.Resource
 {
     #region ResourceType
-    /// <summary>
-    /// The "FieldHistoryImage" keys map to the "FieldValueImage" members, so the key text and enum
-    /// names differ on purpose.
-    /// </summary>
     internal class ResourceTypeEnumConverter : KeyValuePairEnumConverter<Business.Contract.Service.Resource.ResourceType>
     {
         /// <summary>
@@ -22,9 +18,9 @@ namespace Business.Model.Converter.EnumConverter.Resource
             {  "Document",  Contract.Service.Resource.ResourceType.Document  },
             {  "LinkedDocument",  Contract.Service.Resource.ResourceType.LinkedDocument },
             {  "DrawingImage",  Contract.Service.Resource.ResourceType.DrawingImage  },
-            {  "FormFieldHistoryImage",  Contract.Service.Resource.ResourceType.FormFieldValueImage  },
+            {  "FormFieldHistoryImage",  Contract.Service.Resource.ResourceType.FormFieldHistoryImage  },
             {  "FormPageTemplateImage",  Contract.Service.Resource.ResourceType.FormPageTemplateImage  },
-            {  "IssueFieldHistoryImage",  Contract.Service.Resource.ResourceType.IssueFieldValueImage  },
+            {  "IssueFieldHistoryImage",  Contract.Service.Resource.ResourceType.IssueFieldHistoryImage  },
             {  "PresetImage",  Contract.Service.Resource.ResourceType.PresetImage  },
             {  "PresetSpreadsheet",  Contract.Service.Resource.ResourceType.PresetSpreadsheet  },
             {  "UserAvatar",  Contract.Service.Resource.ResourceType.UserAvatar  }
@@ -45,9 +41,9 @@ namespace Business.Model.Converter.EnumConverter.Resource
         {
             {  "document",  Contract.Service.Resource.ResourceType.Document  },
             {  "drawingImage",  Contract.Service.Resource.ResourceType.DrawingImage  },
-            {  "formFieldHistoryImage",  Contract.Service.Resource.ResourceType.FormFieldValueImage  },
+            {  "formFieldHistoryImage",  Contract.Service.Resource.ResourceType.FormFieldHistoryImage  },
             {  "formPageTemplateImage",  Contract.Service.Resource.ResourceType.FormPageTemplateImage  },
-            {  "issueFieldHistoryImage",  Contract.Service.Resource.ResourceType.IssueFieldValueImage  },
+            {  "issueFieldHistoryImage",  Contract.Service.Resource.ResourceType.IssueFieldHistoryImage  },
             {  "presetImage",  Contract.Service.Resource.ResourceType.PresetImage  },
             {  "presetSpreadsheet",  Contract.Service.Resource.ResourceType.PresetSpreadsheet  },
         })
@@ -68,9 +64,9 @@ namespace Business.Model.Converter.EnumConverter.Resource
             {  "Document",  CoreWebApi.Sync.ResourceType.Document  },
             {  "LinkedDocument",  CoreWebApi.Sync.ResourceType.LinkedDocument  },
             {  "DrawingImage",  CoreWebApi.Sync.ResourceType.DrawingImage  },
-            {  "FormFieldHistoryImage",  CoreWebApi.Sync.ResourceType.FormFieldValueImage  },
+            {  "FormFieldHistoryImage",  CoreWebApi.Sync.ResourceType.FormFieldHistoryImage  },
             {  "FormPageTemplateImage",  CoreWebApi.Sync.ResourceType.FormPageTemplateImage  },
-            {  "IssueFieldHistoryImage",  CoreWebApi.Sync.ResourceType.IssueFieldValueImage  },
+            {  "IssueFieldHistoryImage",  CoreWebApi.Sync.ResourceType.IssueFieldHistoryImage  },
             {  "PresetImage",  CoreWebApi.Sync.ResourceType.PresetImage  },
             {  "PresetSpreadsheet",  CoreWebApi.Sync.ResourceType.PresetSpreadsheet  }
         })
@@ -92,11 +88,11 @@ namespace Business.Model.Converter.EnumConverter.Resource
                 case TalreRen.RDrive.Synchronization.Contract.ResourceType.DrawingImage:
                     return Business.Contract.Service.Resource.ResourceType.DrawingImage;
 
-                case TalreRen.RDrive.Synchronization.Contract.ResourceType.FormFieldValueImage:
-                    return Business.Contract.Service.Resource.ResourceType.FormFieldValueImage;
+                case TalreRen.RDrive.Synchronization.Contract.ResourceType.FormFieldHistoryImage:
+                    return Business.Contract.Service.Resource.ResourceType.FormFieldHistoryImage;
 
-                case TalreRen.RDrive.Synchronization.Contract.ResourceType.IssueFieldValueImage:
-                    return Business.Contract.Service.Resource.ResourceType.IssueFieldValueImage;
+                case TalreRen.RDrive.Synchronization.Contract.ResourceType.IssueFieldHistoryImage:
+                    return Business.Contract.Service.Resource.ResourceType.IssueFieldHistoryImage;
 
                 case TalreRen.RDrive.Synchronization.Contract.ResourceType.FormPageTemplateImage:
                     return Business.Contract.Service.Resource.ResourceType.FormPageTemplateImage;
@@ -114,9 +110,9 @@ namespace Business.Model.Converter.EnumConverter.Resource
                     return Business.Contract.Service.Resource.ResourceType.Document;
 
                 // Any sync type without a case, such as a user avatar if that exists, becomes
-                // Default instead of throwing.
+                // Unknown instead of throwing.
                 default:
-                    return Business.Contract.Service.Resource.ResourceType.Default;
+                    return Business.Contract.Service.Resource.ResourceType.Unknown;
             }
         }
     }

@@ -15,40 +15,36 @@ namespace Business.Model.EnumConverter.Form.Field
             // throws.
             switch (value)
             {
-                case "Checkbox": return FormFieldTemplateContentType.CHECKBOX;
-                // Created-by codes map to the assignment members USER_ASSIGN and TEAM_ASSIGN.
-                case "CreatedByUser": return FormFieldTemplateContentType.USER_ASSIGN;
-                case "CreatedByTeam": return FormFieldTemplateContentType.TEAM_ASSIGN;
-                case "CreatedDate": return FormFieldTemplateContentType.CREATED_DATE;
-                case "Date": return FormFieldTemplateContentType.DATE;
-                case "DateTime": return FormFieldTemplateContentType.DATE_TIME;
-                case "Decimal": return FormFieldTemplateContentType.DECIMAL;
+                case "Checkbox": return FormFieldTemplateContentType.Checkbox;
+                case "CreatedByUser": return FormFieldTemplateContentType.CreatedByUser;
+                case "CreatedByTeam": return FormFieldTemplateContentType.CreatedByTeam;
+                case "CreatedDate": return FormFieldTemplateContentType.CreatedDate;
+                case "Date": return FormFieldTemplateContentType.Date;
+                case "DateTime": return FormFieldTemplateContentType.DateTime;
+                case "Decimal": return FormFieldTemplateContentType.Decimal;
                 // Drawing, ExternalReference, Location and ProcessClientId are accepted only for
                 // forms.
-                case "Drawing": return FormFieldTemplateContentType.DRAWING;
-                case "ExternalReference": return FormFieldTemplateContentType.EXTERNAL_REFERENCE;
-                case "Image": return FormFieldTemplateContentType.IMAGE;
-                case "Integer": return FormFieldTemplateContentType.INTEGER;
-                case "Link": return FormFieldTemplateContentType.LINK;
-                case "List": return FormFieldTemplateContentType.LIST;
-                case "Location": return FormFieldTemplateContentType.LOCATION;
-                case "PassFailNa": return FormFieldTemplateContentType.PASS_FAIL_NA;
-                // "ProcessClientId" maps to CLIENT_ID, so the name on the wire differs from the
-                // member name.
-                case "ProcessClientId": return FormFieldTemplateContentType.CLIENT_ID;
-                case "ReadOnlyDate": return FormFieldTemplateContentType.READ_ONLY_DATE;
-                case "ReadOnlyDateTime": return FormFieldTemplateContentType.READ_ONLY_DATE_TIME;
-                case "ReadOnlyDecimal": return FormFieldTemplateContentType.READ_ONLY_DECIMAL;
-                case "ReadOnlyImage": return FormFieldTemplateContentType.READ_ONLY_IMAGE;
-                // The member name READ_ONLY_INTEGRER must match its declared spelling.
-                case "ReadOnlyInteger": return FormFieldTemplateContentType.READ_ONLY_INTEGRER;
-                case "ReadOnlyText": return FormFieldTemplateContentType.READ_ONLY_TEXT;
-                case "ReadOnlyTime": return FormFieldTemplateContentType.READ_ONLY_TIME;
-                case "Signature": return FormFieldTemplateContentType.SIGNATURE;
-                case "TeamList": return FormFieldTemplateContentType.TEAM_LIST;
-                case "Text": return FormFieldTemplateContentType.TEXT;
-                case "Time": return FormFieldTemplateContentType.TIME;
-                case "UserList": return FormFieldTemplateContentType.USER_LIST;
+                case "Drawing": return FormFieldTemplateContentType.Drawing;
+                case "ExternalReference": return FormFieldTemplateContentType.ExternalReference;
+                case "Image": return FormFieldTemplateContentType.Image;
+                case "Integer": return FormFieldTemplateContentType.Integer;
+                case "Link": return FormFieldTemplateContentType.Link;
+                case "List": return FormFieldTemplateContentType.List;
+                case "Location": return FormFieldTemplateContentType.Location;
+                case "PassFailNa": return FormFieldTemplateContentType.PassFailNa;
+                case "ProcessClientId": return FormFieldTemplateContentType.ProcessClientId;
+                case "ReadOnlyDate": return FormFieldTemplateContentType.ReadOnlyDate;
+                case "ReadOnlyDateTime": return FormFieldTemplateContentType.ReadOnlyDateTime;
+                case "ReadOnlyDecimal": return FormFieldTemplateContentType.ReadOnlyDecimal;
+                case "ReadOnlyImage": return FormFieldTemplateContentType.ReadOnlyImage;
+                case "ReadOnlyInteger": return FormFieldTemplateContentType.ReadOnlyInteger;
+                case "ReadOnlyText": return FormFieldTemplateContentType.ReadOnlyText;
+                case "ReadOnlyTime": return FormFieldTemplateContentType.ReadOnlyTime;
+                case "Signature": return FormFieldTemplateContentType.Signature;
+                case "TeamList": return FormFieldTemplateContentType.TeamList;
+                case "Text": return FormFieldTemplateContentType.Text;
+                case "Time": return FormFieldTemplateContentType.Time;
+                case "UserList": return FormFieldTemplateContentType.UserList;
                 default: return FormFieldTemplateContentType.Unknown;
             }
         }

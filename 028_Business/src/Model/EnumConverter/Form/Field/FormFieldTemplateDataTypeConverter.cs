@@ -13,11 +13,11 @@ namespace Business.Model.EnumConverter.Form.Field
         {
             switch (value)
             {
-                case "DateTime": return FormFieldTemplateDataType.DATE_TIME;
-                case "Decimal": return FormFieldTemplateDataType.DECIMAL;
-                case "Image": return FormFieldTemplateDataType.IMAGE;
-                case "Number": return FormFieldTemplateDataType.NUMBER;
-                case "String": return FormFieldTemplateDataType.STRING;
+                case "DateTime": return FormFieldTemplateDataType.DateTime;
+                case "Decimal": return FormFieldTemplateDataType.Decimal;
+                case "Image": return FormFieldTemplateDataType.Image;
+                case "Number": return FormFieldTemplateDataType.Number;
+                case "String": return FormFieldTemplateDataType.String;
                 // Anything other than the five codes, including a differently cased code, gives
                 // Unknown.
                 default: return FormFieldTemplateDataType.Unknown;

@@ -12,9 +12,9 @@ namespace Business.Model.EnumConverter.Issue.Field
         public IssueDisplayAttributeConverter() : base(
             new Dictionary<string, IssueDisplayAttribute>()
             {
-                {"creation", IssueDisplayAttribute.CREATION},
-                {"drawing", IssueDisplayAttribute.DRAWING},
-                {"location", IssueDisplayAttribute.LOCATION}
+                {"creation", IssueDisplayAttribute.Creation},
+                {"drawing", IssueDisplayAttribute.Drawing},
+                {"location", IssueDisplayAttribute.Location}
             }
             )
         { }

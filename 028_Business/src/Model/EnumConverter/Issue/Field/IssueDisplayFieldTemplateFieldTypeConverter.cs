@@ -14,9 +14,9 @@ namespace Business.Model.EnumConverter.Issue.Field
         public IssueDisplayFieldTemplateFieldTypeConverter() : base(
             new Dictionary<string, IssueDisplayFieldType>()
             {
-                {"Attribute", IssueDisplayFieldType.ATTRIBUTE },
-                {"Field", IssueDisplayFieldType.FIELD},
-                {"Text", IssueDisplayFieldType.TEXT}
+                {"Attribute", IssueDisplayFieldType.Attribute },
+                {"Field", IssueDisplayFieldType.Field},
+                {"Text", IssueDisplayFieldType.Text}
             }
             )
         { }

@@ -14,34 +14,30 @@ namespace Business.Model.EnumConverter.Issue.Field
             // A null value throws rather than falling to the default case.
             switch (value)
             {
-                case "Checkbox": return IssueFieldTemplateContentType.CHECKBOX;
-                // "CreatedByTeam" and "CreatedByUser" map to the assignment members TEAM_ASSIGN
-                // and USER_ASSIGN, not to separate created-by members.
-                case "CreatedByTeam": return IssueFieldTemplateContentType.TEAM_ASSIGN;
-                case "CreatedByUser": return IssueFieldTemplateContentType.USER_ASSIGN;
-                case "CreatedDate": return IssueFieldTemplateContentType.CREATED_DATE;
-                case "Date": return IssueFieldTemplateContentType.DATE;
-                case "DateTime": return IssueFieldTemplateContentType.DATE_TIME;
-                case "Decimal": return IssueFieldTemplateContentType.DECIMAL;
-                case "Image": return IssueFieldTemplateContentType.IMAGE;
-                case "Integer": return IssueFieldTemplateContentType.INTEGER;
-                case "Link": return IssueFieldTemplateContentType.LINK;
-                case "List": return IssueFieldTemplateContentType.LIST;
-                case "PassFailNa": return IssueFieldTemplateContentType.PASS_FAIL_NA;
-                case "ReadOnlyDate": return IssueFieldTemplateContentType.READ_ONLY_DATE;
-                case "ReadOnlyDateTime": return IssueFieldTemplateContentType.READ_ONLY_DATE_TIME;
-                case "ReadOnlyDecimal": return IssueFieldTemplateContentType.READ_ONLY_DECIMAL;
-                case "ReadOnlyImage": return IssueFieldTemplateContentType.READ_ONLY_IMAGE;
-                // The member name is spelled READ_ONLY_INTEGRER. It has to be kept exactly as it
-                // is declared.
-                case "ReadOnlyInteger": return IssueFieldTemplateContentType.READ_ONLY_INTEGRER;
-                case "ReadOnlyText": return IssueFieldTemplateContentType.READ_ONLY_TEXT;
-                case "ReadOnlyTime": return IssueFieldTemplateContentType.READ_ONLY_TIME;
-                case "Signature": return IssueFieldTemplateContentType.SIGNATURE;
-                case "TeamList": return IssueFieldTemplateContentType.TEAM_LIST;
-                case "Text": return IssueFieldTemplateContentType.TEXT;
-                case "Time": return IssueFieldTemplateContentType.TIME;
-                case "UserList": return IssueFieldTemplateContentType.USER_LIST;
+                case "Checkbox": return IssueFieldTemplateContentType.Checkbox;
+                case "CreatedByTeam": return IssueFieldTemplateContentType.CreatedByTeam;
+                case "CreatedByUser": return IssueFieldTemplateContentType.CreatedByUser;
+                case "CreatedDate": return IssueFieldTemplateContentType.CreatedDate;
+                case "Date": return IssueFieldTemplateContentType.Date;
+                case "DateTime": return IssueFieldTemplateContentType.DateTime;
+                case "Decimal": return IssueFieldTemplateContentType.Decimal;
+                case "Image": return IssueFieldTemplateContentType.Image;
+                case "Integer": return IssueFieldTemplateContentType.Integer;
+                case "Link": return IssueFieldTemplateContentType.Link;
+                case "List": return IssueFieldTemplateContentType.List;
+                case "PassFailNa": return IssueFieldTemplateContentType.PassFailNa;
+                case "ReadOnlyDate": return IssueFieldTemplateContentType.ReadOnlyDate;
+                case "ReadOnlyDateTime": return IssueFieldTemplateContentType.ReadOnlyDateTime;
+                case "ReadOnlyDecimal": return IssueFieldTemplateContentType.ReadOnlyDecimal;
+                case "ReadOnlyImage": return IssueFieldTemplateContentType.ReadOnlyImage;
+                case "ReadOnlyInteger": return IssueFieldTemplateContentType.ReadOnlyInteger;
+                case "ReadOnlyText": return IssueFieldTemplateContentType.ReadOnlyText;
+                case "ReadOnlyTime": return IssueFieldTemplateContentType.ReadOnlyTime;
+                case "Signature": return IssueFieldTemplateContentType.Signature;
+                case "TeamList": return IssueFieldTemplateContentType.TeamList;
+                case "Text": return IssueFieldTemplateContentType.Text;
+                case "Time": return IssueFieldTemplateContentType.Time;
+                case "UserList": return IssueFieldTemplateContentType.UserList;
                 // The issue list leaves out Drawing, ExternalReference, Location and
                 // ProcessClientId, which the form converter does accept. Those codes give Unknown
                 // here.

@@ -12,11 +12,11 @@ namespace Business.Model.EnumConverter.Issue.Field
         {
             switch (value)
             {
-                case "DateTime": return IssueFieldTemplateDataType.DATE_TIME;
-                case "Decimal": return IssueFieldTemplateDataType.DECIMAL;
-                case "Image": return IssueFieldTemplateDataType.IMAGE;
-                case "Number": return IssueFieldTemplateDataType.NUMBER;
-                case "String": return IssueFieldTemplateDataType.STRING;
+                case "DateTime": return IssueFieldTemplateDataType.DateTime;
+                case "Decimal": return IssueFieldTemplateDataType.Decimal;
+                case "Image": return IssueFieldTemplateDataType.Image;
+                case "Number": return IssueFieldTemplateDataType.Number;
+                case "String": return IssueFieldTemplateDataType.String;
                 // Codes such as "Date" or "Integer" are content types, not data types, so they
                 // give Unknown here.
                 default: return IssueFieldTemplateDataType.Unknown;

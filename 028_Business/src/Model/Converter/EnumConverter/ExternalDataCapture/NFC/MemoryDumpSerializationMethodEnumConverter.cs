@@ -13,10 +13,10 @@ namespace Business.Model.Converter.EnumConverter.ExternalDataCapture.NFC
         /// </summary>
         public MemoryDumpSerializationMethodEnumConverter() : base(new Dictionary<string, MemoryDumpSerializationMethod>()
         {
-            {  "ascii",  MemoryDumpSerializationMethod.Ascii  },
+            {  "ascii",  MemoryDumpSerializationMethod.ASCII  },
             {  "base64",  MemoryDumpSerializationMethod.Base64  },
-            {  "hexadecimal",  MemoryDumpSerializationMethod.HexaDecimal  },
-            {  "utf8",  MemoryDumpSerializationMethod.UTF8String  }
+            {  "hexadecimal",  MemoryDumpSerializationMethod.Hexadecimal  },
+            {  "utf8",  MemoryDumpSerializationMethod.UTF8  }
         })
         {
         }

@@ -13,8 +13,8 @@ namespace Business.Model.Converter.EnumConverter.ExternalDataCapture.QRCode
         public QRCodeContentExtractionMethodEnumConverter() : base(new Dictionary<string, QRCodeContentExtractionMethod>()
         {
             {  "array",  QRCodeContentExtractionMethod.Array  },
-            {  "query",  QRCodeContentExtractionMethod.Query  },
-            {  "object",  QRCodeContentExtractionMethod.Object  }
+            {  "query",  QRCodeContentExtractionMethod.QueryString  },
+            {  "object",  QRCodeContentExtractionMethod.JsonObject  }
         })
         {
         }

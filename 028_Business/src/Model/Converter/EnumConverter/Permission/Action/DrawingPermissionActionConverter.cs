@@ -13,7 +13,7 @@ namespace Business.Model.Converter.EnumConverter.Permission.Action
         /// </summary>
         public DrawingPermissionActionConverter() : base(new Dictionary<string, DrawingPermissionAction>()
         {
-            {  "locationCreate",  DrawingPermissionAction.LocationCreate  },
+            {  "locationCreate",  DrawingPermissionAction.CreateLocation  },
         })
         {
         }

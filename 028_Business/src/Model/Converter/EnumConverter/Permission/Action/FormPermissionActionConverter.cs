@@ -15,7 +15,7 @@ namespace Business.Model.Converter.EnumConverter.Permission.Action
             {  "formEdit",  FormPermissionAction.Edit  },
             {  "formReopen",  FormPermissionAction.Reopen  },
             {  "formAssign",  FormPermissionAction.Assign  },
-            {  "formChangeStatus",  FormPermissionAction.ChangeStatus  },
+            {  "formChangeStatus",  FormPermissionAction.ChangeFormStatus  },
             {  "formClose",  FormPermissionAction.Close  },
             {  "formShare",  FormPermissionAction.Share  }
         })

@@ -13,8 +13,8 @@ namespace Business.Model.Converter.EnumConverter.Permission.Action
         /// </summary>
         public LocationPermissionActionConverter() : base(new Dictionary<string, LocationPermissionAction>()
         {
-            {  "issueCreate",  LocationPermissionAction.IssueCreate  },
-            {  "processCreate",  LocationPermissionAction.ProcessCreate  }
+            {  "issueCreate",  LocationPermissionAction.CreateIssue  },
+            {  "processCreate",  LocationPermissionAction.CreateProcess  }
         })
         {
         }

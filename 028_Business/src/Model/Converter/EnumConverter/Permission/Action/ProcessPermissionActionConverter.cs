@@ -13,7 +13,7 @@ namespace Business.Model.Converter.EnumConverter.Permission.Action
         /// </summary>
         public ProcessPermissionActionConverter() : base(new Dictionary<string, ProcessPermissionAction>()
         {
-            {  "formCreate",  ProcessPermissionAction.FormCreate  },
+            {  "formCreate",  ProcessPermissionAction.CreateForm  },
             {  "processChangeController",  ProcessPermissionAction.ChangeController  },
             {  "processShare",  ProcessPermissionAction.Share  }
         })

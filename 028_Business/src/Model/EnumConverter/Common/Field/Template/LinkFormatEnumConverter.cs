@@ -12,9 +12,9 @@ namespace Business.Model.EnumConverter.Common.Field.Template
         public LinkFormatEnumConverter() : base(
             new Dictionary<string, LinkFormat>
             {
-                {"combined", LinkFormat.COMBINED},
-                {"separate", LinkFormat.SEPARATE},
-                {"blank", LinkFormat.BLANK}
+                {"combined", LinkFormat.Combined},
+                {"separate", LinkFormat.Separate},
+                {"blank", LinkFormat.Blank}
             }
             )
         { }

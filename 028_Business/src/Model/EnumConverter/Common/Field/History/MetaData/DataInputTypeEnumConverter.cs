@@ -12,8 +12,8 @@ namespace Business.Model.EnumConverter.Common.Field.History.MetaData
         public DataInputTypeEnumConverter() : base(
             new Dictionary<string, DataInputType>()
             {
-                {"scan", DataInputType.SCAN },
-                {"unknown", DataInputType.UNKNOWN }
+                {"scan", DataInputType.Scan },
+                {"unknown", DataInputType.Unknown }
             }
             )
         { }

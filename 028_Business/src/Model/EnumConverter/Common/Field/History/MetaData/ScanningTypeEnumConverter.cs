@@ -12,9 +12,9 @@ namespace Business.Model.EnumConverter.Common.Field.History.MetaData
         public ScanningTypeEnumConverter() : base(
             new Dictionary<string, ScanningType>()
             {
-                {"qrcode", ScanningType.QRCODE },
+                {"qrcode", ScanningType.QRCode },
                 {"nfc", ScanningType.NFC },
-                {"unknown", ScanningType.UNKNOWN }
+                {"unknown", ScanningType.Unknown }
             }
             )
         { }

@@ -13,14 +13,14 @@ namespace Business.Model.JsonConverter.Common.Field.History.MetaData
             JsonSerializer serializer)
         {
             // Accepts the strings "add"/"remove" or an int; anything else, including another
-            // string, becomes None.
+            // string, becomes Unknown.
             var value = reader.Value;
             return value switch
             {
                 "add" => LinkAction.Add,
                 "remove" => LinkAction.Remove,
                 int x => (Business.Contract.Model.Common.Field.History.MetaData.LinkAction)x,
-                _ => LinkAction.None
+                _ => LinkAction.Unknown
             };
         }
 

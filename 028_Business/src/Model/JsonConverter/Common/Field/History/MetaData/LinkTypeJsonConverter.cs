@@ -21,9 +21,9 @@ namespace Business.Model.JsonConverter.Common.Field.History.MetaData
                 // UNSPECIFIED.
                 switch (s)
                 {
-                    case "issue": return LinkType.ISSUE;
-                    case "process": return LinkType.PROCESS;
-                    case "document": return LinkType.DOCUMENT;
+                    case "issue": return LinkType.Issue;
+                    case "process": return LinkType.Process;
+                    case "document": return LinkType.Document;
                 }
             }
             // Numeric Types
@@ -41,7 +41,7 @@ namespace Business.Model.JsonConverter.Common.Field.History.MetaData
             }
 
             // Unknown text, null and any other token type all end up here.
-            return LinkType.UNSPECIFIED;
+            return LinkType.Unknown;
         }
 
         public override void WriteJson(JsonWriter writer, LinkType value, Newtonsoft.Json.JsonSerializer serializer)
@@ -51,9 +51,9 @@ namespace Business.Model.JsonConverter.Common.Field.History.MetaData
             string outputString = string.Empty;
             switch (value)
             {
-                case LinkType.ISSUE: outputString = "issue"; break;
-                case LinkType.PROCESS: outputString = "process"; break;
-                case LinkType.DOCUMENT: outputString = "document"; break;
+                case LinkType.Issue: outputString = "issue"; break;
+                case LinkType.Process: outputString = "process"; break;
+                case LinkType.Document: outputString = "document"; break;
             }
             writer.WriteValue(outputString);
         }

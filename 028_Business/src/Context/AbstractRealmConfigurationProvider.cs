@@ -57,7 +57,7 @@ namespace Business.Context
                 bool shouldCompact = (totalBytes > maxSize) && (usedPercentage < 0.8);
                 // A positive decision is logged at Warning so that compactions stand out in the
                 // logs.
-                _logger.Log(shouldCompact ? LogLevel.Warning : LogLevel.Info,
+                _logger.Log(shouldCompact ? LogLevel.Warn : LogLevel.Info,
                     $"DB at [{dbPath}] should compact -> {shouldCompact} [totalBytes: {totalBytes}, bytesUsed: {usedBytes}]");
                 return shouldCompact;
             }};

@@ -7,7 +7,7 @@ using Common.Extension;
 namespace Business.Daemon
 {
     /// <summary>
-    /// Base lifecycle for background services: Instantiated, then Started and Stopped (which may
+    /// Base lifecycle for background services: Ready, then Running and Stopped (which may
     /// repeat), then finally Disposed. Subclasses supply only the Internal steps.
     /// </summary>
     public abstract class AbstractDaemon : IDaemon
@@ -36,9 +36,9 @@ namespace Business.Daemon
         {
             logger.AssertNotNull(nameof(logger));
             Logger = logger;
-            // This runs before any subscriber can attach, so nobody ever receives the Instantiated
+            // This runs before any subscriber can attach, so nobody ever receives the Ready
             // event.
-            CurrentState = DaemonState.Instantiated;
+            CurrentState = DaemonState.Ready;
         }
 
         public void Dispose()
@@ -47,11 +47,11 @@ namespace Business.Daemon
             {
                 case DaemonState.Disposed: 
                     return;
-                case DaemonState.Started: 
+                case DaemonState.Running: 
                     // A running daemon must be stopped first, so its internal work is not torn
                     // down while still in progress.
                     throw new DaemonStateConflictException("Daemon must be stopped before disposing it.");
-                case DaemonState.Instantiated:
+                case DaemonState.Ready:
                 case DaemonState.Stopped:
                     Logger.Debug($"Disposing daemon {GetType().Name}");
                     // If DisposeInternal throws, the state stays unchanged and Dispose may be
@@ -66,18 +66,18 @@ namespace Business.Daemon
         {
             switch (CurrentState)
             {
-                case DaemonState.Started: 
+                case DaemonState.Running: 
                     return;
                 case DaemonState.Disposed: 
                     throw new DaemonStateConflictException("Disposed daemon cannot be started.");
-                case DaemonState.Instantiated:
+                case DaemonState.Ready:
                 case DaemonState.Stopped:
                     Logger.Debug($"Starting daemon {GetType().Name}");
                     // The state changes only after the internal start finishes; if it throws, the
                     // state is left as it was. Calls that overlap during the await are not guarded
                     // and may start the daemon twice.
                     await StartAsyncInternal();
-                    CurrentState = DaemonState.Started;
+                    CurrentState = DaemonState.Running;
                     break;
             }
         }
@@ -90,13 +90,13 @@ namespace Business.Daemon
                     return;
                 case DaemonState.Disposed: 
                     throw new DaemonStateConflictException("Disposed daemon cannot be stopped.");
-                case DaemonState.Instantiated: 
+                case DaemonState.Ready: 
                     // Only a started daemon can be stopped; stopping before the first start is
                     // rejected rather than ignored.
                     throw new DaemonStateConflictException("Cannot stop a daemon that has not been started.");
-                case DaemonState.Started:
+                case DaemonState.Running:
                     Logger.Debug($"Stopping daemon {GetType().Name}");
-                    // If StopAsyncInternal throws, the daemon stays Started and so cannot be
+                    // If StopAsyncInternal throws, the daemon stays Running and so cannot be
                     // disposed.
                     await StopAsyncInternal();
                     CurrentState = DaemonState.Stopped;

@@ -1,10 +1,6 @@
 using System;
 using Common.Extension;
 using CoreWebApi.Sync;
-using Data.Control.ExchangeObject.Filter;
-using Data.RealmDatabase.Model.Action;
-using Data.RealmDatabase.Model.Action.EvalResult;
-using Data.RealmDatabase.Model.Action.History;
 using Data.RealmDatabase.Model.DrillDown;
 using Data.RealmDatabase.Model.Form;
 using Data.RealmDatabase.Model.Form.Field;

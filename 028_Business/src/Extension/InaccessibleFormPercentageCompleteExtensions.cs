@@ -1,7 +1,5 @@
 using System;
 using CoreWebApi.Sync;
-using Data.RealmDatabase.Model.Action;
-using Data.RealmDatabase.Model.Action.EvalResult;
 using Data.RealmDatabase.Model.Form;
 using Data.RealmDatabase.Model.Process;
 using Data.RealmDatabase.Model.Resource;

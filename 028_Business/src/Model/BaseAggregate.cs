@@ -1,8 +1,6 @@
 using Business.Contract.Model;
 using Business.Contract.Service;
-using Common.Contract.Extension;
 using Common.Contract.Logger;
-using Common.Contract.Mapping;
 using EntitySynchronizer.Contract.Entity;
 using PropertyChanged;
 using Realms;
@@ -30,6 +28,11 @@ namespace Business.Model
 		}
 
 		public T RootEntity { get; }
+
+		/// <summary>
+		/// An aggregate is known by the id of its root entity.
+		/// </summary>
+		public string Id => RootEntity.Id;
 
 		protected CompositeDisposable Disposables => _disposables;
 

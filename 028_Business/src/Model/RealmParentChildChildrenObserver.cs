@@ -103,7 +103,7 @@ namespace Business.Model
             =>
             _parentChildChildrenObserver
                 .ObserveChildrenOf(parent)
-                .Do(c => _logger.LazyLog(LogLevel.Verbose, () => $"[{parent.GetType().Name}, id: {parent.Id}] has one of its dependency [{c.Entity.GetType().Name}, id: {c.Entity.Id}] {c.Action.ToString().ToLowerInvariant()}"));
+                .Do(c => _logger.LazyLog(LogLevel.Trace, () => $"[{parent.GetType().Name}, id: {parent.Id}] has one of its dependency [{c.Entity.GetType().Name}, id: {c.Entity.Id}] {c.Action.ToString().ToLowerInvariant()}"));
 
         /// <summary>
         /// Resolves the parent identifier asynchronous.
@@ -135,7 +135,7 @@ namespace Business.Model
                             // The resolver receives a Realm instance, so the work is passed to the
                             // project's Realm thread instead of running on the caller's thread.
                             var id = await realmService.ExecuteInRealmThreadAsync(realm => _parentIdResolverTask(realm, parentType, child));
-                            _logger.LazyLog(LogLevel.Verbose, () => $"[{typeof(TChild).Name}: id: {child.Id}] has as parent -> [{parentType.Name}, id: {id}]");
+                            _logger.LazyLog(LogLevel.Trace, () => $"[{typeof(TChild).Name}: id: {child.Id}] has as parent -> [{parentType.Name}, id: {id}]");
                             return id;
                         }
                         catch (Exception exception)

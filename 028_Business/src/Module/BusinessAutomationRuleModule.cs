@@ -5,7 +5,6 @@ using Business.Model.EnumConverter.AutomationRule;
 using Business.Service.AutomationRule;
 using Business.Service.Project;
 using Common.Contract.Converter;
-using Common.Contract.Converter.Provider;
 using Common.Contract.Storage;
 using Data.RestApi.Contract.Service.AutomationRule;
 

@@ -10,7 +10,6 @@ using Business.Contract.Service.ContentEncryption;
 using Business.Implementation.Data.Remover;
 using Business.Resource;
 using Business.Service.Project;
-using Common.Contract.Extension;
 using Common.Contract.Logger;
 using Data.RealmDatabase.Model.Bundle;
 using Data.RealmDatabase.Model.Dashboard;

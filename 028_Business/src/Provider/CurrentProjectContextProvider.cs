@@ -4,7 +4,6 @@ using Business.Context.Project;
 using Business.Contract.Manager;
 using Business.Extension;
 using Business.Extension.Context;
-using Common.Reactive.Extension;
 using Business.Provider;
 
 namespace Business.Provider

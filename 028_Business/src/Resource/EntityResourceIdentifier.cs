@@ -122,7 +122,7 @@ namespace Business.Resource
                 case Contract.Model.User.IUser userEntity:
                 {
                     var id = ((EntitySynchronizer.Contract.Entity.IEntity) userEntity).Id;
-                    return _resourceDescriptionProvider.GetResourceDescription(ResourceType.User, id,
+                    return _resourceDescriptionProvider.GetResourceDescription(ResourceType.UserAvatar, id,
                         FileFormatType.Jpg, user, project);
 
                 }
@@ -202,7 +202,7 @@ namespace Business.Resource
                 // User images are always described as JPEG, keyed by the user's id.
                 case Data.RealmDatabase.Model.User.RealmUser realmUser:
                 {
-                    return _resourceDescriptionProvider.GetResourceDescription(ResourceType.User, realmUser.Id, FileFormatType.Jpg, user, project);
+                    return _resourceDescriptionProvider.GetResourceDescription(ResourceType.UserAvatar, realmUser.Id, FileFormatType.Jpg, user, project);
                 }
             }
 

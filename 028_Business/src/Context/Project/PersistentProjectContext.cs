@@ -6,7 +6,6 @@ using Business.Contract.Service.Project;
 using Business.Contract.Service.Resource;
 using Business.Context.User;
 using Business.Delegate;
-using Business.Expansion;
 using Business.Extension.Installation;
 using Business.Resource;
 using Business.Service.Project;

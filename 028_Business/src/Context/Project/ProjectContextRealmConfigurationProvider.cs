@@ -224,7 +224,7 @@ namespace Business.Context.Project
                 // must return before the realm finishes opening, and the rebuild itself needs that
                 // open realm. Readers may see an empty projection store until the rebuild
                 // completes.
-                System.Threading.Tasks.Task.Run(() => _projectionService.RegenerateProjectProjectionsAsync(user, project, ProjectionInitiator.SchemaMigration));
+                System.Threading.Tasks.Task.Run(() => _projectionService.RegenerateProjectProjectionsAsync(user, project, ProjectionInitiator.StorageMigration));
                 return;
             };
             realmConfiguration.EncryptionKey = encryptionKey;

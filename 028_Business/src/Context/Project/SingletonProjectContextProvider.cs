@@ -20,7 +20,6 @@ using Business.Contract.Model.User;
 using Business.Contract.Service.Project;
 using Business.Contract.Service.Resource;
 using Business.Service.Project;
-using Business.Service.RealTimeNotification;
 using Common.Contract.Logger;
 using Common.Extension;
 using Data.RealmDatabase.Service.Realm;

@@ -1,5 +1,4 @@
 using Business.Contract.Model.User;
-using Business.Expansion;
 using Realms;
 using System;
 using Common.Extension;

@@ -2,7 +2,6 @@ using Common.Contract.Logger;
 using Business.Contract.Manager;
 using Business.Contract.Model.User;
 using Common.Extension;
-using Business.Expansion;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;

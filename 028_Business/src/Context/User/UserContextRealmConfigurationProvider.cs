@@ -1,7 +1,6 @@
 using Common.Contract.Logger;
 using Business.Contract.Model.User;
 using Common.Extension;
-using Business.Expansion;
 using System;
 using System.IO;
 using Realms;

@@ -39,7 +39,7 @@ namespace Business.Implementation.Synchronization
         /// </summary>
         public async Task<IEnumerable<SynchronizationMinorErrorException>> HandleAsync(IRealmSynchronizationContext context, SyncPushResultDTO data)
         {
-            using (_logger.Time($"Handling {nameof(SyncPushResultDTO)}", LogLevel.DEBUG))
+            using (_logger.Time($"Handling {nameof(SyncPushResultDTO)}", LogLevel.Debug))
             {
                 var exceptions = new List<SynchronizationMinorErrorException>();
 

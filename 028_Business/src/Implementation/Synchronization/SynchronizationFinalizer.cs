@@ -1,8 +1,5 @@
-using Business.Contract.Service.Project.Resource;
-using Business.Contract.Service.Project.Resource.ResourceManager;
 using Business.Contract.Service.Project.Synchronization;
 using Business.Contract.Service.User;
-using Business.Implementation.Resource;
 using Business.Implementation.Synchronization.Context;
 using Common.Contract.Logger;
 using Common.Extension;

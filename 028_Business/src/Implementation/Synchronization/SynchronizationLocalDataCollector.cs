@@ -1,5 +1,4 @@
 using System;
-using TalreRen.RDrive.Extension;
 using TalreRen.RDrive.Synchronization.Contract;
 using System.Collections.Generic;
 using System.IO;

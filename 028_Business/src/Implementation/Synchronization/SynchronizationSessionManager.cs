@@ -6,8 +6,6 @@ namespace Business.Implementation.Synchronization
     using Business.Implementation.Synchronization.Context;
     using Common.Contract.Logger;
     using Common.Extension;
-    using Data.RealmDatabase.Extension;
-    using Data.RealmDatabase.Model.Synchronization;
     using Newtonsoft.Json;
     using TalreRen.RDrive.Synchronization.Contract;
     using System;

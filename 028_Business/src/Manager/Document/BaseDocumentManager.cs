@@ -70,7 +70,7 @@ namespace Business.Manager.Document
 				_documentStatusSubject.OnNext(new StatusWrapper
 				{
                     Document = document,
-					Status = DocumentStatus.Downloading
+					Status = DocumentStatus.DownloadInProgress
 				});
 
 				IDisposable handle = null;
@@ -190,7 +190,7 @@ namespace Business.Manager.Document
 			}
 
 			if (this.DocumentDownloadRegistry.ContainsKey(document.Id))
-				return DocumentStatus.Downloading;
+				return DocumentStatus.DownloadInProgress;
 
 			return DocumentStatus.DownloadAvailable;
 		}

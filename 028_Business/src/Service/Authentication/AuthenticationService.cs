@@ -137,7 +137,7 @@ namespace Business.Service.Authentication
                 var loginInfo = await _restApiAuthenticationService.ClassicAuthenticateWithPasswordAsync(userName, password, clientId, cancellationToken);
                 // A 4xx raised anywhere in ProcessLoginInfoAsync outside the avatar block is also
                 // reported as an incorrect user name or password.
-                await ProcessLoginInfoAsync(loginInfo, Business.Contract.Service.Authentication.AuthenticationMethod.Password);
+                await ProcessLoginInfoAsync(loginInfo, Business.Contract.Service.Authentication.AuthenticationMethod.UsernamePassword);
             }
             catch (Exception e) when (IsAuthenticationFailedException(e))
             {
@@ -210,7 +210,7 @@ namespace Business.Service.Authentication
 
                 // The device is registered before the user is set, so it happens only after a
                 // passcode or push approval succeeds, never on password, token or JWT sign-in.
-                await ProcessLoginInfoAsync(loginInfo, Business.Contract.Service.Authentication.AuthenticationMethod.EmailPin);
+                await ProcessLoginInfoAsync(loginInfo, Business.Contract.Service.Authentication.AuthenticationMethod.Passcode);
             }
             catch (Exception e) when (IsAuthenticationFailedException(e))
             {
@@ -242,7 +242,7 @@ namespace Business.Service.Authentication
             // Register device only here
             await _deviceRegistrationService.RegisterDeviceAsync();
 
-            await ProcessLoginInfoAsync(loginInfo, Business.Contract.Service.Authentication.AuthenticationMethod.MobilePush);
+            await ProcessLoginInfoAsync(loginInfo, Business.Contract.Service.Authentication.AuthenticationMethod.PushApproval);
         }
 
         public async Task RequestEmailOtpAsync(CancellationToken? cancellationToken = null)

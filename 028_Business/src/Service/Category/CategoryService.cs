@@ -7,6 +7,7 @@ using Business.Contract.Service.Category;
 using Business.Model.EntityConverter;
 using Business.Provider;
 using Business.Service.ErrorTracking;
+using JetBrains.Annotations;
 using Common.Collection;
 using Common.Extension;
 using Data.RealmDatabase.Model.Category;

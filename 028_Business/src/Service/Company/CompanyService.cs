@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Business.Contract.Model.Company;
 using Business.Contract.Service.Company;
+using JetBrains.Annotations;
 using Common.Contract.Converter;
 using Common.Contract.Logger;
 using Common.Contract.Storage;

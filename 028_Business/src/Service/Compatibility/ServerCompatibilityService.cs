@@ -1,5 +1,6 @@
 using System;
 using Business.Contract.Service.Compatibility;
+using JetBrains.Annotations;
 using Common.Extension;
 using Data.RestApi.Contract.Service.Compatibility;
 

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Business.Contract.Service.ContentEncryption;
 using Business.Delegate;
 using Common.Extension;
-using RDrive.Crypto.Realm;
 
 namespace Business.Service.ContentEncryption
 {

@@ -9,7 +9,6 @@ using Business.Model.EntityConverter;
 using Business.Model.EntityConverter.Document;
 using Business.Provider;
 using Business.Service.ErrorTracking;
-using Business.Service.Service;
 using Common.Extension;
 using Data.RealmDatabase.Model.Document;
 using Data.RealmDatabase.Query;

@@ -18,7 +18,6 @@ using Business.Model.EntityConverter;
 using Business.Service.Search;
 using Business.Service.Search.Query;
 using Common.Contract.Logger;
-using Common.Contract.Query;
 using Common.Extension;
 using Common.Query;
 using Data.RealmDatabase;

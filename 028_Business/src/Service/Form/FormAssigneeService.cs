@@ -1,5 +1,4 @@
 using Business.Contract.Manager;
-using Business.Contract.Model.Entity;
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Team;
 using Business.Contract.Model.User;

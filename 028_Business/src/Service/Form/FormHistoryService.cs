@@ -171,6 +171,10 @@ namespace Business.Service.Form
             {
                 _fieldTemplateAttributes = fieldTemplateAttributes;
             }
+
+            public bool IsEditable => _fieldTemplateAttributes.IsEditable;
+
+            public bool IsComputable => _fieldTemplateAttributes.IsComputable;
         }
 
         /// <summary>

@@ -12,7 +12,6 @@ using Business.Contract.Manager;
 using Business.Contract.Model.Common.Field.History.MetaData;
 using Business.Contract.Model.Issue;
 using Business.Contract.Model.Issue.Field;
-using Business.Contract.Model.Issue.Field.History.MetaData;
 using Business.Contract.Model.Issue.Field.MetaData;
 using Business.Contract.Model.Preset;
 using Business.Contract.Model.Resource;

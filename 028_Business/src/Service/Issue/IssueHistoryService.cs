@@ -149,12 +149,16 @@ namespace Business.Service.Issue
 
         private class FieldTemplateIntrinsicAttributesAdapter : IFieldTemplateFunctionalAttributes
         {
-            private readonly IssueFieldTemplateExtensions.FieldTemplateFunctionalAttributes _fieldTemplateAttributes;
+            private readonly Contract.Extension.Model.Issue.IssueFieldTemplateExtensions.FieldTemplateFunctionalAttributes _fieldTemplateAttributes;
 
-            public FieldTemplateIntrinsicAttributesAdapter(IssueFieldTemplateExtensions.FieldTemplateFunctionalAttributes fieldTemplateAttributes)
+            public FieldTemplateIntrinsicAttributesAdapter(Contract.Extension.Model.Issue.IssueFieldTemplateExtensions.FieldTemplateFunctionalAttributes fieldTemplateAttributes)
             {
                 _fieldTemplateAttributes = fieldTemplateAttributes;
             }
+
+            public bool IsEditable => _fieldTemplateAttributes.IsEditable;
+
+            public bool IsComputable => _fieldTemplateAttributes.IsComputable;
         }
 
         /// <summary>

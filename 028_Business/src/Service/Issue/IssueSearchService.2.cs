@@ -1,17 +1,14 @@
 using Common.Extension;
-using Business.Contract.Exception;
 using Business.Contract.Model.Issue;
 using Business.Contract.Model.Issue.Status;
 using Business.Contract.Service.Issue;
 using Business.Contract.Service.Search;
 using Business.Service.Search;
-using Data.RealmDatabase.Model.Filter;
 using Data.RealmDatabase.Model.Issue;
 using Data.RealmDatabase.Model.Projection;
 using Data.RealmDatabase.Model.User;
 using Data.RealmDatabase.Query;
 using Data.RealmDatabase.Service.Realm;
-using Common.Services;
 using Newtonsoft.Json.Linq;
 using Realms;
 using System;

@@ -4,7 +4,6 @@ using Business.Contract.Model.Location;
 using Business.Contract.Model.User;
 using Business.Contract.Service.Issue;
 using Business.Contract.Service.Search;
-using Business.Core.Model.Issue.Event;
 using Business.Model;
 using Business.Service.Search;
 using Data.RealmDatabase.Model.Drawing;

@@ -4,7 +4,6 @@ using Business.Service.Search;
 using Common.Extension;
 using Data.RealmDatabase.Model.Issue;
 using Data.RealmDatabase.Query;
-using Data.RealmDatabase.Realm;
 using Newtonsoft.Json.Linq;
 using Realms;
 using System;

@@ -4,6 +4,8 @@ using Realms;
 
 namespace Business.Service.ItemStatus
 {
+    using Data.RealmDatabase.Model.Form;
+    using Data.RealmDatabase.Model.Issue;
     using Data.RealmDatabase.Model.Process;
 
     /// <summary>
@@ -30,5 +32,19 @@ namespace Business.Service.ItemStatus
             RealmProcess         item,
             IDictionary<string, RealmFormStatusHistory> formStatusHistories
         );
+    }
+
+    /// <summary>
+    /// Gives an issue's latest status history.
+    /// </summary>
+    internal interface IRealmIssueStatusEvaluator : IRealmItemStatusEvaluator<RealmIssue, RealmIssueStatusHistory>
+    {
+    }
+
+    /// <summary>
+    /// Gives a form's latest status history.
+    /// </summary>
+    internal interface IRealmFormStatusEvaluator : IRealmItemStatusEvaluator<RealmForm, RealmFormStatusHistory>
+    {
     }
 }

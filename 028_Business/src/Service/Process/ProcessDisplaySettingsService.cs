@@ -6,7 +6,6 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using Business.Extension.Context;
 using System.Linq;
-using Business.Contract.Layout;
 using Data.RealmDatabase.Model.UserInterface;
 using System.Reactive.Threading.Tasks;
 

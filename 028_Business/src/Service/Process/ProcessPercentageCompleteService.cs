@@ -1,5 +1,4 @@
 using Business.Context.Project;
-using Business.Contract.Layout;
 using Business.Contract.Manager;
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Process;

@@ -1,5 +1,4 @@
 using Autofac;
-using Business.Common.Service.User;
 using Business.Contract.Model.Drawing;
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Form.Field;
@@ -8,17 +7,10 @@ using Business.Contract.Model.Location;
 using Business.Contract.Model.Process;
 using Business.Contract.Model.Team;
 using Business.Contract.Model.User;
-using Business.Contract.Sync;
 using Business.Contract.Service.Process;
 using Business.Service.Drawing;
-using Business.Service.Form.FormStatus;
-using Business.Service.Process.Sync.SyncGuard;
-using Business.Service.Process.Sync.SyncPull;
-using Business.Service.Process.Sync.SyncPush;
 using Business.Service.Search;
-using Common.Business.Service;
 using Data.RealmDatabase;
-using Data.RealmDatabase.File.RealmDrawing;
 using Data.RealmDatabase.Model.Drawing;
 using Data.RealmDatabase.Model.Form;
 using Data.RealmDatabase.Model.Location;
@@ -37,14 +29,10 @@ using DrawingSetRealmObject = Data.RealmDatabase.Model.Drawing.RealmDrawingSet;
 using LocationRealmObject = Data.RealmDatabase.Model.Location.RealmLocation;
 using ProcessProfileRealmObject = Data.RealmDatabase.Model.Process.RealmProcessProfile;
 using TeamRealmObject = Data.RealmDatabase.Model.Team.RealmTeam;
-using Data.RealmDatabase.Model.FieldData.ScanningData;
 using Data.RealmDatabase.Model.Projection;
 using Data.RealmDatabase.Model.Projection.Status;
-using Data.RealmDatabase.Model.Form.FormStatus.FormStatus;
-using EntitySynchronizer.Guide;
 using Data.RealmDatabase.Model;
 using EntitySynchronizer.Contract.Entity;
-using Common.Exception;
 
 namespace Business.Service.Process
 {

@@ -1,27 +1,12 @@
 #region Using Directives
 
-using Business.Contract.Query.Query.Base;
 using Business.Contract.Service.Search;
 using Business.Contract.Service.Process;
 using Business.Contract.Model.Process;
-using Business.Mapping.Process;
-using Business.Service.Entity;
-using Business.Service.Form.FormStatus;
 using Common;
-using Common.Contract.Model.Validation;
-using Common.Contract.Service.Json;
-using Business.Contract.Query.Visitor;
-using Business.Query.Visitor;
 using Data.RealmDatabase.Model.Form.FormStatus;
 using Data.RealmDatabase.Model.Process;
-using Data.RealmDatabase.Service.Query;
 using Data.RealmDatabase.Service.Realm;
-using Data.RealmDatabase.Service.Realm.File;
-using Data.RealmDatabase.Service.Realm.Thread;
-using Data.RealmDatabase.Service.Realm.Transaction;
-using Data.Shared.Service.Projection;
-using EntitySynchronizer.Service.Synchronizer;
-using EntitySynchronizer.Service.Synchronizer.Thread.Realm;
 using Newtonsoft.Json.Linq;
 using Realms;
 using ReactiveUI;
@@ -32,24 +17,12 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
-using Data.Shared.Constant;
-using Common.Contract.Service.File;
-using Common.Contract.Model.File;
 using Common.Query;
-using Business.Mapping.Form;
 using Data.RealmDatabase.Model.Form;
-using Business.Contract.Service.Form.FormStatus.Action.Crud;
-using Business.Contract.Service.Form.FormStatus.Action.Query;
-using Business.Contract.Query.Query;
-using Common.Contract.Service.Reactive;
 using Business.Service.Search;
-using Business.Contract.Service.Search.Query;
 using Business.Contract.Model.Form.FormStatus;
 using Business.Contract.Model.Form;
-using Business.Service.Query;
 using DynamicData;
-using RDrive_Synchronization.Service.Projection;
-using RDrive_Synchronization.Contract.Model.Projection;
 
 #endregion
 

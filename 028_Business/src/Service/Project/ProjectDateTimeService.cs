@@ -1,7 +1,6 @@
 using System;
 using Business.Contract.Manager;
 using Business.Contract.Model.Device;
-using Business.Contract.Service.Interfaces;
 
 namespace Business.Service.Project
 {

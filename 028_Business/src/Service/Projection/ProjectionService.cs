@@ -58,7 +58,7 @@ namespace Business.Service.Projection
         public Task RegenerateProjectProjectionsAsync(IUser user, IProject project)
         {
             // Regenerations that don't name an initiator are reported as started by the user.
-            return RegenerateProjectProjectionsAsync(user, project, ProjectionInitiator.User);
+            return RegenerateProjectProjectionsAsync(user, project, ProjectionInitiator.ExplicitRequest);
         }
 
         /// <summary>

@@ -81,9 +81,9 @@ namespace Business.Service.Resource
 
 		/// <summary>
 		/// Gets a value indicating whether resource can be lazy loaded.
-		/// Lazy loading is applicable for any project synchronization mode other than <see cref="ProjectSynchronizationMode.None"/>.
+		/// Lazy loading is applicable for any project synchronization mode other than <see cref="ProjectSynchronizationMode.OfflineMode"/>.
 		/// </summary>
-		/// <returns><c>true</c>, if the project has a synchronization mode other than <see cref="ProjectSynchronizationMode.None"/>, <c>false</c> otherwise.</returns>
+		/// <returns><c>true</c>, if the project has a synchronization mode other than <see cref="ProjectSynchronizationMode.OfflineMode"/>, <c>false</c> otherwise.</returns>
 		/// <param name="resourceDescription">Resource description.</param>
 		public async Task<bool> CanLazyLoadAsync(IResourceDescription resourceDescription)
 		{
@@ -102,9 +102,9 @@ namespace Business.Service.Resource
 				return options?.SynchronizationMode;
 			});
 
-			// Both a null mode and None mean the resource is not downloaded on demand.
+			// Both a null mode and OfflineMode mean the resource is not downloaded on demand.
 			return projectSynchronizationMode != null
-				&& projectSynchronizationMode != ProjectSynchronizationMode.None;
+				&& projectSynchronizationMode != ProjectSynchronizationMode.OfflineMode;
 		}
 
 		/// <summary>

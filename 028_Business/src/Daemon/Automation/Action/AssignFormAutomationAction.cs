@@ -135,7 +135,7 @@ namespace Business.Daemon.Automation.Action
                 // This branch is taken only when both a team option and a user option are present.
                 // If either is missing, control falls through to the other branches and may end in
                 // UnsupportedActionOptionException.
-                if (rule.Action == AutomationRuleAction.AssignFormToTeamUsers &&
+                if (rule.Action == AutomationRuleAction.AssignForm &&
                     rule.Options.FirstOrDefault(x => x is ITeamTypeAutomationRuleOption) is ITeamTypeAutomationRuleOption teamTypeOption &&
                     rule.Options.FirstOrDefault(x => x is IUserTypeAutomationRuleOption) is IUserTypeAutomationRuleOption userTypeOption)
                 {
@@ -171,7 +171,7 @@ namespace Business.Daemon.Automation.Action
                         $"UserIds: {string.Join(", ", userTypeOption.UserIds)}"
                     );
                 }
-                else if (rule.Action == AutomationRuleAction.AssignAllTeamUsersToForm &&
+                else if (rule.Action == AutomationRuleAction.AssignFormByFormField &&
                     rule.Options.FirstOrDefault(x => x is IFormFieldTypeAutomationRuleOption) is IFormFieldTypeAutomationRuleOption formFieldTypeOption)
                 {
                     await _projectContextProvider.GetProjectContext(_businessContextManager).ProjectRealmService.ExecuteInRealmThreadAsync(realm =>
@@ -241,7 +241,7 @@ namespace Business.Daemon.Automation.Action
                         }
                     });
                 }
-                else if (rule.Action == AutomationRuleAction.AssignFormToProcessControllerTeam)
+                else if (rule.Action == AutomationRuleAction.AssignFormToController)
                 {
                     // users stays null in this branch, so only the team is passed to
                     // SetAssigneeAsync.

@@ -117,7 +117,7 @@ namespace Business.Daemon.Automation.Action
 				// Each rule action needs its own option types. A rule whose action matches but
 				// lacks the needed options falls through to the final else and is rejected as
 				// unsupported.
-				if (rule.Action == AutomationRuleAction.AssignIssue_AssignByTeamAndUser
+				if (rule.Action == AutomationRuleAction.AssignIssue
 					&& rule.Options.FirstOrDefault((IAutomationRuleOption x) => x is ITeamTypeAutomationRuleOption) is ITeamTypeAutomationRuleOption teamTypeOption
 					&& rule.Options.FirstOrDefault((IAutomationRuleOption x) => x is IUserTypeAutomationRuleOption) is IUserTypeAutomationRuleOption userTypeOption)
 				{
@@ -151,7 +151,7 @@ namespace Business.Daemon.Automation.Action
 						throw new InvalidActionOptionException("Could not find team or user.\nTeamIds: " + string.Join(", ", teamTypeOption.TeamIds) + "\nUserIds: " + string.Join(", ", userTypeOption.UserIds));
 					}
 				}
-				else if (rule.Action == AutomationRuleAction.AssignIssue_AssignByIssueFieldValue
+				else if (rule.Action == AutomationRuleAction.AssignIssueByIssueField
 					&& rule.Options.FirstOrDefault((IAutomationRuleOption x) => x is IIssueFieldTypeAutomationRuleOption) is IIssueFieldTypeAutomationRuleOption issueFieldTypeOption)
 				{
 					await _projectContextProvider.GetProjectContext(_businessContextManager).ProjectRealmService.ExecuteInRealmThreadAsync(delegate(Realm realm)
@@ -232,7 +232,7 @@ namespace Business.Daemon.Automation.Action
 						}
 					});
 				}
-				else if (rule.Action == AutomationRuleAction.AssignIssue_AssignByIssueRawTeam)
+				else if (rule.Action == AutomationRuleAction.AssignIssueToController)
 				{
 					// The issue's current controller decides the team. With no controller, the
 					// team is null and no users are set.

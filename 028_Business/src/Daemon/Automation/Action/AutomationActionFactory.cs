@@ -48,29 +48,29 @@ namespace Business.Daemon.Automation.Action
         public IAutomationAction FromAutomationRuleAction(AutomationRuleAction action, SemaphoreSlim semaphore)
         {
             // Several actions share one handler factory, and the original action value is passed
-            // through. This lets the handler tell apart, for example, Add from Remove, or which
-            // kind of assignee to use.
+            // through. This lets the handler tell apart, for example, which kind of assignee to
+            // use.
             switch (action)
             {
-                case AutomationRuleAction.AssignFormToDeploymentWorker:
-                case AutomationRuleAction.AssignFormToGeoOpsUser:
+                case AutomationRuleAction.AssignForm:
+                case AutomationRuleAction.AssignFormByFormField:
                 case AutomationRuleAction.AssignFormToController:
                     // The semaphore is handed over, never created or disposed here. Every handler
                     // built from the same call shares the caller's lock.
                     return _assignFormAutomationActionFactory(action, semaphore);
-                case AutomationRuleAction.ChangeFormControllerAdd:
-                case AutomationRuleAction.ChangeFormControllerRemove:
+                case AutomationRuleAction.ChangeFormController:
+                case AutomationRuleAction.ChangeFormControllerByFormField:
                     return _changeFormControllerAutomationActionFactory(action, semaphore);
                 case AutomationRuleAction.EditForm:
                     return _editFormAutomationActionFactory(action, semaphore);
-                case AutomationRuleAction.AssignIssueToDeploymentWorker:
+                case AutomationRuleAction.AssignIssue:
                 case AutomationRuleAction.AssignIssueToController:
-                case AutomationRuleAction.AssignIssueToGeoOpsUser:
+                case AutomationRuleAction.AssignIssueByIssueField:
                     return _assignIssueAutomationActionFactory(action, semaphore);
                 case AutomationRuleAction.EditIssue:
                     return _editIssueAutomationActionFactory(action, semaphore);
-                case AutomationRuleAction.ChangeIssueControllerAdd:
-                case AutomationRuleAction.ChangeIssueControllerRemove:
+                case AutomationRuleAction.ChangeIssueController:
+                case AutomationRuleAction.ChangeIssueControllerByIssueField:
                     return _changeIssueControllerAutomationActionFactory(action, semaphore);
                 // Any AutomationRuleAction value not listed above lands here, including values
                 // added to the enum later. A new action therefore throws until it gets its own

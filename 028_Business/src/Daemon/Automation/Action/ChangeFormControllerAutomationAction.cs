@@ -100,7 +100,7 @@ namespace Business.Daemon.Automation.Action
                 // The rule's action selects where the team comes from. An action that is neither
                 // team-based nor field-based is rejected after the process is loaded, with nothing
                 // changed.
-                if (rule.Action == AutomationRuleAction.ChangeFormControllerWithTeam)
+                if (rule.Action == AutomationRuleAction.ChangeFormController)
                 {
                     // Only the first team-type option is used; any further options of that type
                     // are ignored.
@@ -145,7 +145,7 @@ namespace Business.Daemon.Automation.Action
                         throw new UnsupportedActionOptionException();
                     }
                 }
-                else if (rule.Action == AutomationRuleAction.ChangeFormControllerWithFormField)
+                else if (rule.Action == AutomationRuleAction.ChangeFormControllerByFormField)
                 {
                     // Only the first form-field option is used; its version references are scanned
                     // in order.

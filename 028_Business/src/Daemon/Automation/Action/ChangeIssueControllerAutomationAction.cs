@@ -22,10 +22,8 @@ using Business.Model.EntityConverter;
 using Business.Model.EntityConverter.Issue.Field.MetaData;
 using Business.Service.Permission.PermissionContext;
 using Common.Contract.Converter;
-using Common.Contract.Extension;
 using Common.Contract.Logger;
 using Common.Extension;
-using Data.RealmDatabase.Factory;
 using Data.RealmDatabase.Model.Issue;
 using Data.RealmDatabase.Model.Team;
 using Realms;
@@ -116,7 +114,7 @@ namespace Business.Daemon.Automation.Action
 
             using (var conversionContext = ConversionContext.CreateNew())
             {
-                if (rule.Action is AutomationRuleAction.ChangeIssueControllerTeamType
+                if (rule.Action is AutomationRuleAction.ChangeIssueController
                     && rule.Options.FirstOrDefault(x => x is ITeamTypeAutomationRuleOption) is ITeamTypeAutomationRuleOption teamTypeOption)
                 {
                     // Exactly one team id is required. Zero ids also fail this check, even though
@@ -152,7 +150,7 @@ namespace Business.Daemon.Automation.Action
                         throw new InvalidActionOptionException($"Could not find team.\nTeamId: {string.Join(", ", teamTypeOption.TeamIds)}\n");
                     }
                 }
-                else if (rule.Action is AutomationRuleAction.ChangeIssueControllerIssueFieldTypeValue
+                else if (rule.Action is AutomationRuleAction.ChangeIssueControllerByIssueField
                     && rule.Options.FirstOrDefault(x => x is IIssueFieldTypeAutomationRuleOption) is IIssueFieldTypeAutomationRuleOption issueFieldTypeOption)
                 {
                     await _projectContextProvider.GetProjectContext(_businessContextManager).ProjectRealmService.ExecuteInRealmThreadAsync(realm =>

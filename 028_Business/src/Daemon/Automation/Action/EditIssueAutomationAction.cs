@@ -84,7 +84,7 @@ namespace Business.Daemon.Automation.Action {
                         using (var conversionContext = ConversionContext.CreateNew()) {
                             // Action.
                             switch (rule.Action) {
-                                case AutomationRuleAction.AutomationRuleActionEditIssueField: {
+                                case AutomationRuleAction.EditIssue: {
                                         // Only the first option of this type is used. Without one,
                                         // the rule cannot be applied and an
                                         // UnsupportedActionOptionException is thrown.

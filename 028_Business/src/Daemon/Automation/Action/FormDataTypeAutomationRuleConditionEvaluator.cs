@@ -15,7 +15,6 @@ using Common.Contract.Converter;
 using Common.Contract.Logger;
 using Common.Extension;
 using Data.RealmDatabase.Query;
-using Data.RealmDatabase.Query.QueryConfiguration;
 using Newtonsoft.Json.Bson;
 using Realms;
 using ExtendedRealmQuery = Data.RealmDatabase.Query.ExtendedRealmQuery<Data.RealmDatabase.Model.Form.Field.RealmFormFieldHistory>;

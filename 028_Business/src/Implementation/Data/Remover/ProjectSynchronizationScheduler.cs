@@ -58,12 +58,12 @@ namespace Business.Implementation.Data.Remover
                         .Subscribe(s =>
                         {
                             // Still in progress; tasks stay queued.
-                            if (s == SynchronizationStatus.Running || s == SynchronizationStatus.Waiting)
+                            if (s == SynchronizationStatus.Running || s == SynchronizationStatus.NotStarted)
                                 return;
 
                             // Queued tasks run after both failure and success. Any other final
                             // status drops them without running.
-                            if (s == SynchronizationStatus.Failed || s == SynchronizationStatus.Success)
+                            if (s == SynchronizationStatus.Faulted || s == SynchronizationStatus.SucceededPerfectly || s == SynchronizationStatus.SucceededWithNonCriticalErrors)
                             {
                                 var taskFactoris = _projectTaskList[syncHandle];
 

@@ -1,7 +1,5 @@
 using System;
-using Business.Contract.Entity;
 using Business.Contract.Helper.Field;
-using Business.Contract.Manager.Field;
 using Business.Contract.Model;
 using Business.Contract.Model.Common.Field;
 using Business.Contract.Model.Common.Field.History;

@@ -1,14 +1,10 @@
-using Business.Contract.Manager.Field;
 using Business.Contract.Model;
 using Business.Contract.Model.Common;
 using Business.Contract.Model.Common.Field.History;
 using Business.Contract.Model.Common.Field.History.MetaData;
 using Business.Contract.Model.Common.Field.Template;
 using Business.Contract.Model.Common.Field.Template.MetaData;
-using Business.Contract.Service.Item;
 using Business.Contract.Service.Process;
-using Business.Extension.Field;
-using Business.Implementation.Context;
 using Common.Extension;
 using System;
 using System.Linq;

@@ -1,15 +1,10 @@
 using Business.Contract.Helper.Field;
-using Business.Contract.Manager.Field;
 using Business.Contract.Model;
 using Business.Contract.Model.Common;
 using Business.Contract.Model.Common.Field.History;
 using Business.Contract.Model.Common.Field.Template;
-using Business.Contract.Service.Account;
 using Business.Contract.Service.ContentEncryption;
-using Business.Implementation.Model.Field.Data.MetaValidator;
-using Business.Model.Content;
 using Common.Contract.Converter;
-using Common.Contract.Serializer;
 using Common.Extension;
 using System;
 

@@ -4,7 +4,6 @@ namespace Business.Implementation.Synchronization.FinalizerAction
     using Business.Implementation.Synchronization.Context;
     using Common.Contract.Logger;
     using Common.Extension;
-    using Data.RealmDatabase.Model.UserInterface;
     using Realms;
     using System.Collections.Generic;
     using System.Linq;

@@ -3,7 +3,6 @@ namespace Business.Implementation.Synchronization.FinalizerAction
     using Business.Implementation.Synchronization.Context;
     using Common.Contract.Logger;
     using Common.Extension;
-    using Data.RealmDatabase.Model.Projection.PercentageComplete;
     using System.Threading.Tasks;
 
     /// <summary>

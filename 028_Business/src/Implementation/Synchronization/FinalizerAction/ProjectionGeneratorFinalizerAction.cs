@@ -35,7 +35,7 @@ namespace Business.Implementation.Synchronization.FinalizerAction
             return _projectionService.RegenerateProjectProjectionsAsync(
                 user,
                 project,
-                ProjectionInitiator.Synchronization);
+                ProjectionInitiator.ProjectSynchronization);
         }
     }
 }

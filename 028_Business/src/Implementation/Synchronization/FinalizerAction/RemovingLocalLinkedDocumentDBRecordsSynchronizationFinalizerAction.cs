@@ -7,8 +7,6 @@ namespace Business.Implementation.Synchronization.FinalizerAction
     using Common.Contract.Converter;
     using Common.Contract.Logger;
     using Common.Extension;
-    using Data.RealmDatabase.Model.Document;
-    using Data.RealmDatabase.Remover;
     using Realms;
     using System;
     using System.Threading.Tasks;

@@ -1,4 +1,3 @@
-using Business.Implementation.Component.Synchronizer.Base;
 using Business.Implementation.Synchronization.Context;
 using Business.Resource;
 using Common.Http.Contract;

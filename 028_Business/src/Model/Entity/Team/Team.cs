@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Business.Contract.Model.Organization;
 using Business.Contract.Model.Team;
 using ReactiveUI;
 using Realms;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Business.Contract.Model.Organization;
 using Business.Contract.Model.Team;
 using EntitySynchronizer.Contract.Entity;
 using ReactiveUI;

@@ -2,7 +2,6 @@ using Business.Contract.Model.Dashboard;
 using Business.Model.Entity.Dashboard;
 using Common.Contract.Converter;
 using Common.Extension;
-using Common.Logging;
 using Data.RealmDatabase.Model.Dashboard;
 using EntitySynchronizer.Contract.Synchronizer;
 using EntitySynchronizer.Extensions;

@@ -32,7 +32,7 @@ namespace Business.Model.EntityConverter.MetaData
             }
             catch (Exception exception)
             {
-                throw new InvalidDynamicDataException(DynamicDataType.FormFieldTemplateMetaData, json, exception);
+                throw new InvalidDynamicDataException(DynamicDataType.Json, json, exception);
             }
         }
 

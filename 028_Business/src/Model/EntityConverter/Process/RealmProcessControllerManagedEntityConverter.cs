@@ -3,7 +3,6 @@ using Business.Contract.Model.Process;
 using Business.Contract.Model.Team;
 using Business.Contract.Model.User;
 using Business.Model.Entity.Process;
-using Business.Model.Exception;
 using Common.Extension;
 using Data.RealmDatabase.Model.Process;
 using Data.RealmDatabase.Model.Team;

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Business.Contract.Model.Process;
 using Business.Model.Entity.Process;
-using Business.Model.Exception;
 using Common.Extension;
 using Data.RealmDatabase.Model.Process;
 using EntitySynchronizer.Contract.Synchronizer;

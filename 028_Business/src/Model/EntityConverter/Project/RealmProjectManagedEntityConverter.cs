@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Business.Contract.Model.Project;
 using Business.Model.Entity.Project;
-using Business.Model.Exception;
 using Common.Extension;
 using Data.RealmDatabase.Model.Project;
 using EntitySynchronizer.Contract.Synchronizer;

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Business.Contract.Model.Resource;
 using Business.Contract.Service.Resource;
 using Business.Model.Entity.Resource;
-using Business.Model.Exception;
 using Business.Resource;
 using Business.Service.Resource;
 using Common.Extension;

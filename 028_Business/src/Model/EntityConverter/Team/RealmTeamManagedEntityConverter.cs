@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Business.Contract.Model.Team;
 using Business.Model.Entity.Team;
-using Business.Model.Exception;
 using Data.RealmDatabase.Model.Team;
 using EntitySynchronizer.Contract.Synchronizer;
 using EntitySynchronizer.Extensions;

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Business.Contract.Model.Team;
 using Business.Model.Entity.Team;
-using Business.Model.Exception;
 using Common.Extension;
 using Data.RealmDatabase.Model.Team;
 using EntitySynchronizer.Contract.Synchronizer;

@@ -4,13 +4,8 @@ using EntitySynchronizer.Extensions;
 using System;
 using Business.Contract.Model.User;
 using EntitySynchronizer.Contract.Synchronizer;
-using Business.Contract.Service.Http.Extension;
-using Business.Contract.Service.Http;
 using System.Threading.Tasks;
-using Business.Contract.Service.Resource.Extension;
 using Business.Contract.Service.Resource;
-using Business.Contract.Model.Common.File;
-using Business.Resource.Extension;
 using Business.Resource;
 
 namespace Business.Model.EntityConverter.User

@@ -30,7 +30,7 @@ namespace Business.Service.Permission.Form
 
         public override IObservable<bool> IsActionAllowed(FormPermissionAction action, IGlobalPermissionContext context)
         {
-            if (action == FormPermissionAction.CompleteValidation)
+            if (action == FormPermissionAction.Close)
             {
                 // The check is re-evaluated on every property change of the context. StartWith
                 // gives an answer immediately, and Switch drops the result of the previous
@@ -42,7 +42,7 @@ namespace Business.Service.Permission.Form
                         .StartWith(Unit.Default)
                         .Select(_ =>
                         {
-                            // Validation cannot complete once the form is in a final status. A
+                            // A form cannot be closed once it is in a final status. A
                             // missing history or status falls through to the rules.
                             if (context.FormLatestFormStatusHistory?.FormStatus?.IsTerminal == true) 
                                 return Observable.Return(false);

@@ -33,7 +33,7 @@ namespace Business.Service.Permission.Issue
         {
             switch (action)
             {
-                case IssuePermissionAction.Update:
+                case IssuePermissionAction.Edit:
                     // The check re-runs on every property change of the context. StartWith gives a
                     // first value at once, and Switch drops the answer for the previous state.
                     return context.FromPropertyChangedPattern()

@@ -2,6 +2,7 @@ using Business.Contract.Model.Project;
 using Business.Contract.Model.User;
 using Business.Contract.Service.Project.Synchronization;
 using TalreRen.RDrive.Synchronization.Contract;
+using IProject = Business.Contract.Model.Project.IProject;
 
 namespace Business.Service.Project.Synchronization
 {

@@ -5,9 +5,6 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
     using Business.Delegate;
     using Common.Contract.Logger;
     using Common.Extension;
-    using Data.RealmDatabase.Model.Installation;
-    using Data.RealmDatabase.Model.Storage;
-    using Data.RealmDatabase.Model.Synchronization;
     using Newtonsoft.Json;
     using Realms;
     using System;

@@ -4,18 +4,7 @@ using System.Linq;
 using Business.Context.Project;
 using Business.Delegate;
 using Common.Contract.Logger;
-using Data.RealmDatabase.Requirements.RequirementsRejectedReason;
-using Data.RealmDatabase.Model.Mutation;
-using Data.RealmDatabase.Model.AppContext;
-using Data.RealmDatabase.Model.DeviceUser;
-using Data.RealmDatabase.Model.ProjectContext;
-using Data.RealmDatabase.Model.ProjectContextProjection;
-using Data.RealmDatabase.Model.ProjectContextMetaData;
 using Data.RealmDatabase.Model.Location;
-using Data.RealmDatabase.Requirements.RequirementsInitialInformation;
-using Data.RealmDatabase.Requirements.RequirementsPostLicenseTreament;
-using Data.RealmDatabase.Requirements.RequirementsPreLicenseTreament;
-using Data.RealmDatabase.Requirements.RequirementsSampling;
 using Newtonsoft.Json;
 using Realms;
 

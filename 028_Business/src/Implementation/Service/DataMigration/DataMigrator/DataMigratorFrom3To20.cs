@@ -1,8 +1,6 @@
 using Business.Contract.Service.ContentEncryption;
-using Business.Contract.Service.DataMigration.DataMigrator;
 using Business.Contract.Service.Project.Synchronization;
 using Business.Context.Project;
-using Business.Context.Project.Realm;
 using Business.Delegate;
 using Business.Model.Converter.EnumConverter.Storage;
 using Business.Service.Project;
@@ -10,7 +8,6 @@ using Business.Service.Project.Synchronization;
 using Common.Contract.Logger;
 using Common.EnumConverter;
 using Common.Extension;
-using Data.RealmDatabase.Migration.ProjectDatabase;
 using Data.RealmDatabase.Model.Document;
 using Data.RealmDatabase.Model.Drawing;
 using Data.RealmDatabase.Model.Form;

@@ -7,11 +7,6 @@ using Realms;
 using Realms.Dynamic;
 using Realms.Exceptions;
 using Realms.Schema;
-using Business.Context.Project.Projection.RealmConfiguration;
-using Business.Context.Project.Projection.RealmConfiguration.Memory;
-using Business.Context.Project.RealmConfiguration;
-using Business.Context.Project.RealmConfiguration.Memory;
-using Business.Contract.Service.DataMigrator;
 using Common.Contract.Logger;
 using Common.Extension;
 

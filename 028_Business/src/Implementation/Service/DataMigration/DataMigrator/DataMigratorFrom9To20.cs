@@ -7,7 +7,6 @@ using Business.Delegate;
 using Common.Extension;
 using Business.Extension.UserInterface;
 using Business.Model;
-using Core.Sync.Helper;
 using Business.Helper;
 using Data.RealmDatabase.Model.UserInterface;
 using Newtonsoft.Json;

@@ -77,7 +77,7 @@ namespace Business.Implementation.Service.Project.Consistency
                 .Select(r => new MissingLocalResourceInconsistency
                 {
                     Group = group,
-                    Severity = Severity.Serious,
+                    Severity = Severity.Major,
                     ResourceId = r.RealmResource.Id,
                     ResourceType = r.ResourceDescription.ResourceType,
                     Metadata = new Dictionary<string, string>

@@ -11,7 +11,6 @@ using Business.Model.JsonConverter.Common.Field.History.MetaData;
 using Common.Contract.Converter;
 using Common.Contract.Logger;
 using Common.Extension;
-using Data.RealmDatabase.Model.Feedback;
 using Data.RealmDatabase.Model.Form.Field;
 using Data.RealmDatabase.Model.Issue;
 using Data.RealmDatabase.Model.Projection;

@@ -3,7 +3,6 @@ using System.Linq;
 using Business.Context.Project;
 using Business.Model.Entity.Issue;
 using Common.Contract.Converter;
-using Common.Contract.Dto;
 using Common.Extension;
 using Data.RealmDatabase.Model.Issue;
 using CoreWebApi.Sync;

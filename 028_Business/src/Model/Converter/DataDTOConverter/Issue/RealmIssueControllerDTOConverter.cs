@@ -1,7 +1,6 @@
 using System;
 using Business.Context.Project;
 using Business.Model.Entity.Issue;
-using Common.Contract.Dto;
 using Common.Extension;
 using Data.RealmDatabase.Model.Issue;
 using CoreWebApi.Sync;

@@ -2,7 +2,6 @@ using Business.Model.Entity.Issue;
 using Data.RealmDatabase.Model.Issue;
 using Common.Extension;
 using System;
-using Common.Contract.Dto;
 using Business.Context.Project;
 using CoreWebApi.Sync;
 

@@ -2,7 +2,6 @@ using System;
 using Business.Context.Project;
 using Business.Model.Entity.Location;
 using Common.Contract.Converter;
-using Common.Contract.Dto;
 using Common.Extension;
 using Data.RealmDatabase.Model.Location;
 using Data.RealmDatabase.Model.Process;

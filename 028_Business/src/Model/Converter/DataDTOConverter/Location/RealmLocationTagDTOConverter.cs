@@ -1,6 +1,5 @@
 using System;
 using Business.Context.Project;
-using Common.Contract.Dto;
 using Common.Extension;
 using Data.RealmDatabase.Model.Location;
 using Data.RealmDatabase.Model.Process;

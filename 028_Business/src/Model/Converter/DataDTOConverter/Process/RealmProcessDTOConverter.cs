@@ -2,7 +2,6 @@ using Business.Model.Entity.Process;
 using Data.RealmDatabase.Model.Process;
 using Common.Extension;
 using System;
-using Common.Contract.Dto;
 using Business.Context.Project;
 using CoreWebApi.Sync;
 

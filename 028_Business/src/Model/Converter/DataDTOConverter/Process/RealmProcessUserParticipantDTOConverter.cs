@@ -1,7 +1,6 @@
 using System;
 using Business.Context.Project;
 using Business.Model.Entity.Process;
-using Common.Contract.Dto;
 using Common.Extension;
 using Data.RealmDatabase.Model.Process;
 using CoreWebApi.Sync;

@@ -12,12 +12,12 @@ namespace Business.Model.Converter.VirtualEntityConverter.Process
     /// </summary>
     internal class ProcessViewerVirtualEntityConverter : AbstractVirtualEntityConverter<RealmProcess, IProcessViewer>
     {
-        private readonly EntityConverter.IEntityConverter<Data.RealmDatabase.Model.User.RealmUser, Contract.Model.User.IUser> _userEntityConverter;
-        private readonly EntityConverter.IEntityConverter<Data.RealmDatabase.Model.Team.RealmTeam, Contract.Model.Team.ITeam> _teamEntityConverter;
+        private readonly Model.EntityConverter.IEntityConverter<Data.RealmDatabase.Model.User.RealmUser, Contract.Model.User.IUser> _userEntityConverter;
+        private readonly Model.EntityConverter.IEntityConverter<Data.RealmDatabase.Model.Team.RealmTeam, Contract.Model.Team.ITeam> _teamEntityConverter;
 
         public ProcessViewerVirtualEntityConverter(
-            EntityConverter.IEntityConverter<Data.RealmDatabase.Model.User.RealmUser, Contract.Model.User.IUser> userEntityConverter,
-            EntityConverter.IEntityConverter<Data.RealmDatabase.Model.Team.RealmTeam, Contract.Model.Team.ITeam> teamEntityConverter
+            Model.EntityConverter.IEntityConverter<Data.RealmDatabase.Model.User.RealmUser, Contract.Model.User.IUser> userEntityConverter,
+            Model.EntityConverter.IEntityConverter<Data.RealmDatabase.Model.Team.RealmTeam, Contract.Model.Team.ITeam> teamEntityConverter
             )
         {
             // Assert Arguments.

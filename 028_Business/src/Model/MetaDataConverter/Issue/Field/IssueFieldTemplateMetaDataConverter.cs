@@ -6,7 +6,6 @@ using Business.Context.Project;
 using Business.Extension.Context;
 using Business.Model.EntityConverter;
 using Business.Model.EntityConverter.Issue.Field;
-using Business.Resource.Extension;
 using Common.Contract.Converter;
 using Common.Extension;
 using Data.RealmDatabase.Model.Issue;

@@ -1,4 +1,3 @@
-using Business.Contract.Entity;
 using Business.Contract.Model.Common.Field.History;
 using Business.Contract.Model.Common.Field.Template;
 using Business.Model.MetaDataConverter;
@@ -7,13 +6,9 @@ using Common.Extension;
 using Newtonsoft.Json;
 using System;
 using System.Linq;
-using Common.Key;
 using Newtonsoft.Json.Linq;
 using Business.Model.EntityConverter;
 using System.Collections.Generic;
-using Business.Model.BulletContent;
-using Business.Model.Content;
-using Business.Converter.BulletContent;
 
 namespace Business.Implementation.Model.Field.History.MetaData
 {

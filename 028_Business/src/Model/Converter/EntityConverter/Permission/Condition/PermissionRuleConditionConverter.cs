@@ -22,17 +22,11 @@ using Common.Contract.Logger;
 using Common.Query;
 using ReactiveUI;
 using Business.Contract.Model.Permission;
-using Common.Contract.Service;
 using System;
 using System.Collections.Generic;
 using Data.RestApi.Contract.Service.Permission;
-using Business.Model.Permission;
-using Business.Contract.Model.Permission.Criteria;
 using Data.RestApi.Contract.Service;
-using Business.Contract.Service.Tag;
-using Common.Reactive.Extension;
 using Business.Contract.Service;
-using Common.Reactive.Util;
 using EntitySynchronizer.Contract.Entity;
 using ITeam = Business.Contract.Model.Team.ITeam;
 

@@ -11,6 +11,7 @@ using Business.Contract.Service.Permission.PermissionContext;
 using Common.Contract.Logger;
 using Common.Extension;
 using Data.RestApi.Contract.Service.Permission;
+using ITeam = Business.Contract.Model.Team.ITeam;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ using Business.Contract.Model.Common.Field.Template.MetaData;
 using Business.Contract.Model.Form.Field;
 using Business.Contract.Model.Preset;
 using Business.Model.MetaDataConverter;
-using Business.Model.MetaDataConverter.Intermediates.Form.Field;
 using Common.Contract.Converter;
 using Common.Extension;
 using Data.RealmDatabase.Model.Form.Field;
@@ -67,7 +66,7 @@ namespace Business.Model.EntityConverter.Form.Field.MetaData
             }
             catch (Exception ex)
             {
-                throw new InvalidDynamicDataException(DynamicDataType.FormFieldTemplateMetaData, json, ex);
+                throw new InvalidDynamicDataException(DynamicDataType.Json, json, ex);
             }
         }
 

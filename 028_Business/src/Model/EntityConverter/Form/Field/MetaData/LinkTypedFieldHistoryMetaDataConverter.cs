@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Business.Contract.Model.Common.Field.History.MetaData;
 using Business.Contract.Model.Form.Field.MetaData;
-using Business.Model.Form.Field;
-using Business.Model.Form.Field.MetaData;
 using Newtonsoft.Json;
 
 namespace Business.Model.EntityConverter.Form.Field.MetaData

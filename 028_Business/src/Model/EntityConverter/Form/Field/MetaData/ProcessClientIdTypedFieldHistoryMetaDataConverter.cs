@@ -1,6 +1,4 @@
 using Business.Contract.Model.Form.Field.MetaData;
-using Business.Model.Form.Field;
-using Business.Model.Form.Field.MetaData;
 using Newtonsoft.Json;
 
 namespace Business.Model.EntityConverter.Form.Field.MetaData

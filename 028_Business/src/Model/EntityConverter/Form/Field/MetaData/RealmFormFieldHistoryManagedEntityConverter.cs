@@ -1,4 +1,3 @@
-using Business.Contract.Model.Common.MetaData;
 using Business.Contract.Model.Form.Field;
 using Business.Contract.Model.Form.Field.MetaData;
 using Business.Model.Entity.Form.Field;

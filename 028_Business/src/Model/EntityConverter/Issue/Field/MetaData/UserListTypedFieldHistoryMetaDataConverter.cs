@@ -1,7 +1,6 @@
 using Business.Contract.Model.Common.Field;
 using Business.Contract.Model.Issue.Field;
 using Business.Contract.Model.Issue.Field.MetaData;
-using Business.Model.Entity.Issue.Field.MetaData;
 using Newtonsoft.Json;
 
 namespace Business.Model.EntityConverter.Issue.Field.MetaData

@@ -1,0 +1,6 @@
+namespace Business.Daemon.Automation.Action.Contract
+{
+    internal interface IChangeFormControllerAutomationAction : IAutomationAction
+    {
+    }
+}

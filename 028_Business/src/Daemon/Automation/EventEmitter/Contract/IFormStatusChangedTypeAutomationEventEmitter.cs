@@ -1,0 +1,6 @@
+namespace Business.Daemon.Automation.EventEmitter.Contract
+{
+    internal interface IFormStatusChangedTypeAutomationEventEmitter : IAutomationEventEmitter
+    {
+    }
+}

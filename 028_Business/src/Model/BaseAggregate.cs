@@ -38,6 +38,11 @@ namespace Business.Model
 
 		public event PropertyChangedEventHandler PropertyChanged;
 
+		protected void OnPropertyChanged(string propertyName)
+		{
+			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+		}
+
 		protected virtual void Dispose(bool disposing)
 		{
 			// The guard makes repeated Dispose calls and the finalizer path safe to overlap. The

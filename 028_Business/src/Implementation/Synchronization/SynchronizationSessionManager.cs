@@ -6,6 +6,8 @@ namespace Business.Implementation.Synchronization
     using Business.Implementation.Synchronization.Context;
     using Common.Contract.Logger;
     using Common.Extension;
+    using global::Data.RealmDatabase.Model.Synchronization;
+    using global::Data.RealmDatabase.Extension;
     using Newtonsoft.Json;
     using TalreRen.RDrive.Synchronization.Contract;
     using System;

@@ -53,13 +53,13 @@ namespace Business.Service.Issue
 		{
 			// Every dependency is checked before any field is assigned, so a null argument fails
 			// construction without leaving a partly built service.
-			_ = issueRealmHelper.AssertNotNull(nameof(issueRealmHelper));
-			_ = realmIssueStatusEvaluator.AssertNotNull(nameof(realmIssueStatusEvaluator));
-			_ = issueStatusHistoryEntityConverter.AssertNotNull(nameof(issueStatusHistoryEntityConverter));
-			_ = issueStatusEntityConverter.AssertNotNull(nameof(issueStatusEntityConverter));
-			_ = issueStatusHistoryEntityCreatedListener.AssertNotNull(nameof(issueStatusHistoryEntityCreatedListener));
-			_ = issueStatusHistoryChildrenObserver.AssertNotNull(nameof(issueStatusHistoryChildrenObserver));
-			_ = issueStatusHistoryIdGenerator.AssertNotNull(nameof(issueStatusHistoryIdGenerator));
+			issueRealmHelper.AssertNotNull(nameof(issueRealmHelper));
+			realmIssueStatusEvaluator.AssertNotNull(nameof(realmIssueStatusEvaluator));
+			issueStatusHistoryEntityConverter.AssertNotNull(nameof(issueStatusHistoryEntityConverter));
+			issueStatusEntityConverter.AssertNotNull(nameof(issueStatusEntityConverter));
+			issueStatusHistoryEntityCreatedListener.AssertNotNull(nameof(issueStatusHistoryEntityCreatedListener));
+			issueStatusHistoryChildrenObserver.AssertNotNull(nameof(issueStatusHistoryChildrenObserver));
+			issueStatusHistoryIdGenerator.AssertNotNull(nameof(issueStatusHistoryIdGenerator));
 
 			_issueRealmHelper = issueRealmHelper;
 			_realmIssueStatusEvaluator = realmIssueStatusEvaluator;
@@ -155,7 +155,7 @@ namespace Business.Service.Issue
 		{
 			// Only the overload taking a subcategory rejects null. The parameterless overload
 			// passes null internally to mean every subcategory.
-			_ = subcategory.AssertNotNull(nameof(subcategory));
+			subcategory.AssertNotNull(nameof(subcategory));
 			return GetUsableIssueStatusesInProjectWithOptionalSubcategoryAsync(subcategory);
 		}
 

@@ -26,6 +26,7 @@ using Common.Collection;
 using Common.Contract.Converter;
 using Business.Contract.Model.Common.Field.History.MetaData;
 using Business.Context.Project;
+using Business.Contract.Service.LinkField;
 
 namespace Business.Service.LinkField
 {

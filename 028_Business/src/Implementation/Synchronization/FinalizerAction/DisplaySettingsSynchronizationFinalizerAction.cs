@@ -4,6 +4,7 @@ namespace Business.Implementation.Synchronization.FinalizerAction
     using Business.Implementation.Synchronization.Context;
     using Common.Contract.Logger;
     using Common.Extension;
+    using global::Data.RealmDatabase.Model.UserInterface;
     using Realms;
     using System.Collections.Generic;
     using System.Linq;

@@ -3,6 +3,7 @@ namespace Business.Implementation.Synchronization.FinalizerAction
     using Business.Implementation.Synchronization.Context;
     using Common.Contract.Logger;
     using Common.Extension;
+    using global::Data.RealmDatabase.Model.Projection.PercentageComplete;
     using System.Threading.Tasks;
 
     /// <summary>

@@ -7,6 +7,8 @@ namespace Business.Implementation.Synchronization.FinalizerAction
     using Common.Contract.Converter;
     using Common.Contract.Logger;
     using Common.Extension;
+    using global::Data.RealmDatabase.Remover;
+    using global::Data.RealmDatabase.Model.Document;
     using Realms;
     using System;
     using System.Threading.Tasks;

@@ -13,7 +13,7 @@ namespace Business.Model.Entity.Assignee
     /// Base for assignees; each setter raises a change notification only when the stored value
     /// actually changes.
     /// </summary>
-    internal abstract class Assignee : BaseSynchronizableEntity, IAssignee
+    internal abstract class Assignee : BaseSynchronizableEntity, IAssignee, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IAssignee>
     {
         private IUser createdByUser;
         public IUser CreatedByUser

@@ -8,7 +8,7 @@ namespace Business.Model.Entity.Category
     /// <summary>
     /// Category entity; setters skip unchanged values so listeners only see real changes.
     /// </summary>
-    internal class Category : BaseEntity, ICategory
+    internal class Category : BaseEntity, ICategory, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<ICategory>
     {
         public Category(string id) : base(id)
         {

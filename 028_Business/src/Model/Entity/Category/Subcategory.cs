@@ -9,7 +9,7 @@ namespace Business.Model.Entity.Category
     /// <summary>
     /// Subcategory entity; setters skip unchanged values so listeners only see real changes.
     /// </summary>
-    internal class Subcategory : BaseEntity, ISubcategory
+    internal class Subcategory : BaseEntity, ISubcategory, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<ISubcategory>
     {
         public Subcategory(string id) : base(id)
         {

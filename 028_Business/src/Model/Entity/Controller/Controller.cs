@@ -10,7 +10,7 @@ namespace Business.Model.Entity.Controller
     /// Base for team-scoped entities that take part in synchronization. CreatedDate, ReceivedDate
     /// and IsSynchronized are declared on BaseSynchronizableEntity.
     /// </summary>
-    internal abstract class Controller : BaseSynchronizableEntity, IController
+    internal abstract class Controller : BaseSynchronizableEntity, IController, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IController>
     {
         private IUser _createdByUser;
         private ITeam _createdByTeam;

@@ -11,7 +11,7 @@ namespace Business.Model.Entity.Dashboard
     /// <summary>
     ///     App Dashboard Implementation
     /// </summary>
-    internal class Dashboard : BaseEntity, IDashboard
+    internal class Dashboard : BaseEntity, IDashboard, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IDashboard>
     {
         /// <summary>
         /// The fields mirror IDashboard; the JSON-bearing strings are kept as raw text.

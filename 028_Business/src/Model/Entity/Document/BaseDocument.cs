@@ -12,7 +12,7 @@ namespace Business.Model.Entity.Document
     /// Shared model for stored and linked documents. It holds file metadata, creator and the
     /// received and synced timestamps that derived classes use for their server state.
     /// </summary>
-    internal abstract class BaseDocument : BaseEntity, IDocument
+    internal abstract class BaseDocument : BaseEntity, IDocument, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IDocument>
     {
         private string _name;
         private int _fileSize;

@@ -8,7 +8,7 @@ namespace Business.Model.Entity.Document
     /// A document entry from a repository listing. It can also represent a folder, as signalled by
     /// IsFolder.
     /// </summary>
-    internal class DocumentFromRepository : BaseDocument, IDocumentFromRepository
+    internal class DocumentFromRepository : BaseDocument, IDocumentFromRepository, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IDocumentFromRepository>
     {
         private bool _isFolder;
         private string _path;

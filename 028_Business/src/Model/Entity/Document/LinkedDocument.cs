@@ -7,7 +7,7 @@ namespace Business.Model.Entity.Document
     /// A document linked to the server, whose server state is derived from its received and synced
     /// dates.
     /// </summary>
-    internal class LinkedDocument : BaseDocument, ILinkedDocument
+    internal class LinkedDocument : BaseDocument, ILinkedDocument, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<ILinkedDocument>
     {
         private bool _isSynchronized;
 

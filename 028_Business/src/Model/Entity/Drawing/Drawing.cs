@@ -13,7 +13,7 @@ namespace Business.Model.Entity.Drawing
     /// <summary>
     /// An entity that represents a drawing within a drawing set.
     /// </summary>
-    internal class Drawing : BaseEntity, IDrawing
+    internal class Drawing : BaseEntity, IDrawing, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IDrawing>
     {
         /// <summary>
         /// Gets or sets a value indicating whether this instance is default.

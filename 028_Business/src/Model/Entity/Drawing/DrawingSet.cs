@@ -11,7 +11,7 @@ namespace Business.Model.Entity.Drawing
     /// actually differs, so UpdateFrom can be called repeatedly without producing spurious
     /// notifications.
     /// </summary>
-    internal class DrawingSet : BaseEntity, IDrawingSet
+    internal class DrawingSet : BaseEntity, IDrawingSet, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IDrawingSet>
     {
         private DateTimeOffset _createdDate;
         private DateTimeOffset _receivedDate;

@@ -16,7 +16,7 @@ namespace Business.Model.Entity.DrillDown
     /// A pin placed at Coordinates on a drawing, recording who created it and which drawing it
     /// links to.
     /// </summary>
-    internal class DrillDown : BaseEntity, IDrillDown
+    internal class DrillDown : BaseEntity, IDrillDown, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IDrillDown>
     {
         /// <summary>
         /// The created date of the underlying database record.

@@ -8,7 +8,7 @@ namespace Business.Model.Entity.Form
     /// <summary>
     /// Form entity synchronized with the server, tied to a profile and a template.
     /// </summary>
-    internal class Form : BaseSynchronizableEntity, IForm
+    internal class Form : BaseSynchronizableEntity, IForm, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IForm>
     {
         private IFormProfile formProfile;
 

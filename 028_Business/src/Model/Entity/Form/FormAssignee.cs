@@ -5,7 +5,7 @@ namespace Business.Model.Entity.Form
     /// <summary>
     /// Assignee of a form; all state lives in the Assignee base.
     /// </summary>
-    internal class FormAssignee : Assignee.Assignee, IFormAssignee
+    internal class FormAssignee : Assignee.Assignee, IFormAssignee, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormAssignee>
     {
         public FormAssignee(string id)
             : base(id)

@@ -9,7 +9,7 @@ namespace Business.Model.Entity.Form
     /// <summary>
     /// Comment on a form, optionally replying to another comment and mentioning users.
     /// </summary>
-    internal class FormComment : BaseSynchronizableEntity, IFormComment
+    internal class FormComment : BaseSynchronizableEntity, IFormComment, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormComment>
     {
         private IFormComment replyToComment;
 

@@ -8,7 +8,7 @@ namespace Business.Model.Entity.Form
     /// <summary>
     /// Layout of one form page: display size, paper size and the background image resource.
     /// </summary>
-    internal class FormPageTemplate : BaseEntity, IFormPageTemplate
+    internal class FormPageTemplate : BaseEntity, IFormPageTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormPageTemplate>
     {
         /// <summary>
         /// Dates are kept here because this entity derives from BaseEntity rather than the

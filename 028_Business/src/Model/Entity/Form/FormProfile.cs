@@ -9,7 +9,7 @@ namespace Business.Model.Entity.Form
     /// <summary>
     /// Profile naming a form template by code, with its own creation dates and author.
     /// </summary>
-    internal class FormProfile : BaseEntity, IFormProfile
+    internal class FormProfile : BaseEntity, IFormProfile, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormProfile>
     {
         /// <summary>
         /// Dates live here because this entity derives from BaseEntity, not the synchronizable

@@ -5,7 +5,7 @@ namespace Business.Model.Entity.Form
     /// <summary>
     /// Subscriber of a form; all state lives in the Subscriber base.
     /// </summary>
-    internal class FormSubscriber : Subscriber.Subscriber, IFormSubscriber
+    internal class FormSubscriber : Subscriber.Subscriber, IFormSubscriber, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormSubscriber>
     {
         public FormSubscriber(string id)
             : base(id)

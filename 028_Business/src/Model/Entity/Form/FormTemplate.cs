@@ -8,7 +8,7 @@ namespace Business.Model.Entity.Form
     /// Template entity whose setters raise a change notice only when the stored value actually
     /// changes, so copying an identical template stays silent.
     /// </summary>
-    internal class FormTemplate : BaseEntity, IFormTemplate
+    internal class FormTemplate : BaseEntity, IFormTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormTemplate>
     {
         private DateTimeOffset createdDate;
         private DateTimeOffset receivedDate;
@@ -32,7 +32,7 @@ namespace Business.Model.Entity.Form
                 // different offset counts as unchanged and raises nothing.
                 if (DateTimeOffset.Equals(createdDate, value)) return;
                 createdDate = value;
-                RaisePropertyChanged(PropertiesKeys.CreatedDate);
+                RaisePropertyChanged(nameof(CreatedDate));
             }
         }
         /// <inheritdoc />
@@ -43,7 +43,7 @@ namespace Business.Model.Entity.Form
             {
                 if (DateTimeOffset.Equals(receivedDate, value)) return;
                 receivedDate = value;
-                RaisePropertyChanged(PropertiesKeys.ReceivedDate);
+                RaisePropertyChanged(nameof(ReceivedDate));
             }
         }
         /// <inheritdoc />
@@ -54,7 +54,7 @@ namespace Business.Model.Entity.Form
             {
                 if (sort == value) return;
                 sort = value;
-                RaisePropertyChanged(PropertiesKeys.Sort);
+                RaisePropertyChanged(nameof(Sort));
             }
         }
         /// <inheritdoc />
@@ -69,8 +69,8 @@ namespace Business.Model.Entity.Form
                 code = value;
                 // Code is part of the printed summary, so the summary notice is raised as well as
                 // the property's own.
-                RaisePropertyChanged(PropertiesKeys.PropertiesToPrint);
-                RaisePropertyChanged(PropertiesKeys.Code);
+                RaisePropertyChanged(nameof(PropertiesToPrint));
+                RaisePropertyChanged(nameof(Code));
             }
         }
         /// <inheritdoc />
@@ -81,7 +81,7 @@ namespace Business.Model.Entity.Form
             {
                 if (string.Equals(description, value, StringComparison.Ordinal)) return;
                 description = value;
-                RaisePropertyChanged(PropertiesKeys.Description);
+                RaisePropertyChanged(nameof(Description));
             }
         }
         /// <inheritdoc />
@@ -93,8 +93,8 @@ namespace Business.Model.Entity.Form
                 if (string.Equals(title, value, StringComparison.Ordinal)) return;
                 title = value;
                 // Title is also part of the printed summary, so it raises both notices, like Code.
-                RaisePropertyChanged(PropertiesKeys.PropertiesToPrint);
-                RaisePropertyChanged(PropertiesKeys.Title);
+                RaisePropertyChanged(nameof(PropertiesToPrint));
+                RaisePropertyChanged(nameof(Title));
             }
         }
         /// <inheritdoc />
@@ -105,7 +105,7 @@ namespace Business.Model.Entity.Form
             {
                 if (optional == value) return;
                 optional = value;
-                RaisePropertyChanged(PropertiesKeys.Optional);
+                RaisePropertyChanged(nameof(Optional));
             }
         }
         /// <inheritdoc />
@@ -118,7 +118,7 @@ namespace Business.Model.Entity.Form
                 // tags still counts as a change and raises a notice.
                 if (Equals(tags, value)) return;
                 tags = value;
-                RaisePropertyChanged(PropertiesKeys.Tags);
+                RaisePropertyChanged(nameof(Tags));
             }
         }
 

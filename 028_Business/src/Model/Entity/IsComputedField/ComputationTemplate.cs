@@ -13,7 +13,7 @@ namespace Business.Model.Entity.IsComputedField
     /// A calculation template that pairs a spreadsheet with the cells it reads and writes. The
     /// spreadsheet is loaded lazily.
     /// </summary>
-    internal class ComputationTemplate : BaseEntity, IComputationTemplate
+    internal class ComputationTemplate : BaseEntity, IComputationTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IComputationTemplate>
     {
         private DateTimeOffset _createdDate;
         private DateTimeOffset _receivedDate;

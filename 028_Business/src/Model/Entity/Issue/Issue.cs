@@ -12,7 +12,7 @@ namespace Business.Model.Entity.Issue
   /// <summary>
   /// Issue entity with change-notifying setters; only the template is printed.
   /// </summary>
-  internal class Issue:BaseSynchronizableEntity,IIssue
+  internal class Issue:BaseSynchronizableEntity,IIssue, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssue>
   {
     private PointD _coordinates;
 

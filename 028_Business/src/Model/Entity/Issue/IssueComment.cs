@@ -13,7 +13,7 @@ namespace Business.Model.Entity.Issue
   /// Issue comment; the mentioned users are held in a private list, exposed read-only through
   /// MentionedUsers.
   /// </summary>
-  internal class IssueComment:BaseSynchronizableEntity,IIssueComment
+  internal class IssueComment:BaseSynchronizableEntity,IIssueComment, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueComment>
   {
     private IIssueComment _repliedComment;
     private IUser _createdByUser;

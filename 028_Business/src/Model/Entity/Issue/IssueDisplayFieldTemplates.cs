@@ -10,7 +10,7 @@ namespace Business.Model.Entity.Issue
    /// Shared base for display fields: type, icon and sort order. Subclasses call this UpdateFrom
    /// before copying their own values.
    /// </summary>
-   internal abstract class BaseIssueDisplayFieldTemplate : BaseEntity, IIssueDisplayFieldTemplate
+   internal abstract class BaseIssueDisplayFieldTemplate : BaseEntity, IIssueDisplayFieldTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueDisplayFieldTemplate>
    {
       #region Constructors
 

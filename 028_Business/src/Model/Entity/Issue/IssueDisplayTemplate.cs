@@ -10,7 +10,7 @@ namespace Business.Model.Entity.Issue
    /// Layout of an issue card: icon, positioning flags and four header slots. Each slot may hold
    /// any header field kind, including the unsupported one.
    /// </summary>
-   internal class IssueDisplayTemplate : BaseEntity, IIssueDisplayTemplate
+   internal class IssueDisplayTemplate : BaseEntity, IIssueDisplayTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueDisplayTemplate>
    {
       #region Constructors
 

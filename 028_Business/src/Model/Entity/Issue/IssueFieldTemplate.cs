@@ -16,7 +16,7 @@ namespace Business.Model.Entity.Issue
    /// Template for one issue field. Only ContentType and Property feed the printed summary, so only
    /// their setters also announce PropertiesToPrint.
    /// </summary>
-   internal class IssueFieldTemplate : BaseEntity, IIssueFieldTemplate
+   internal class IssueFieldTemplate : BaseEntity, IIssueFieldTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueFieldTemplate>
    {
       #region Constructors
 

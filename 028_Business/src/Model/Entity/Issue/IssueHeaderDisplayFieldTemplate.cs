@@ -8,7 +8,7 @@ namespace Business.Model.Entity.Issue
   /// <summary>
   /// Base for issue header display fields; holds the field type shared by all variants.
   /// </summary>
-  internal abstract class BaseIssueHeaderDisplayFieldTemplate:BaseEntity,IIssueHeaderDisplayFieldTemplate
+  internal abstract class BaseIssueHeaderDisplayFieldTemplate:BaseEntity,IIssueHeaderDisplayFieldTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueHeaderDisplayFieldTemplate>
   {
     private HeaderDisplayFieldType _fieldType;
 

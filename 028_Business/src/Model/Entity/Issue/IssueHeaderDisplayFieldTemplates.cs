@@ -12,7 +12,7 @@ namespace Business.Model.Entity.Issue
    /// Text header field; the layout content is the literal text. UpdateFrom copies the base header
    /// fields first, then the text.
    /// </summary>
-   internal class IssueTextHeaderDisplayFieldTemplate : BaseIssueHeaderDisplayFieldTemplate, IIssueTextHeaderDisplayFieldTemplate
+   internal class IssueTextHeaderDisplayFieldTemplate : BaseIssueHeaderDisplayFieldTemplate, IIssueTextHeaderDisplayFieldTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueTextHeaderDisplayFieldTemplate>
    {
       #region Constructors
 

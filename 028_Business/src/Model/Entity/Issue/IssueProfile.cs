@@ -11,7 +11,7 @@ namespace Business.Model.Entity.Issue
    /// Issue profile. Title and IssueTemplateCode drive the printed summary, so their setters also
    /// announce PropertiesToPrint.
    /// </summary>
-   internal class IssueProfile : BaseEntity, IIssueProfile
+   internal class IssueProfile : BaseEntity, IIssueProfile, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueProfile>
    {
       #region Constructors
 

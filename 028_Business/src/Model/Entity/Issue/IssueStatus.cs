@@ -8,7 +8,7 @@ namespace Business.Model.Entity.Issue
     /// <summary>
     /// Issue status entity with the same change-only notification pattern as the template.
     /// </summary>
-    internal class IssueStatus : BaseEntity, Business.Contract.Model.IEntity
+    internal class IssueStatus : BaseEntity, Business.Contract.Model.IEntity, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueStatus>
     {
         private string _title;
         private bool _conditionalEditing;
@@ -39,8 +39,8 @@ namespace Business.Model.Entity.Issue
 
                 _title = value;
                 // Title is printed, so PropertiesToPrint is raised before the Title notification.
-                RaisePropertyChanged(metadata.PropertyNames.PropertiesToPrint);
-                RaisePropertyChanged(metadata.PropertyNames.Title);
+                RaisePropertyChanged(nameof(PropertiesToPrint));
+                RaisePropertyChanged(nameof(Title));
             }
         }
 
@@ -55,7 +55,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _conditionalEditing = value;
-                RaisePropertyChanged(metadata.PropertyNames.ConditionalEditing);
+                RaisePropertyChanged(nameof(ConditionalEditing));
             }
         }
 
@@ -70,7 +70,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _sort = value;
-                RaisePropertyChanged(metadata.PropertyNames.Sort);
+                RaisePropertyChanged(nameof(Sort));
             }
         }
 
@@ -87,7 +87,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _color = value;
-                RaisePropertyChanged(metadata.PropertyNames.Color);
+                RaisePropertyChanged(nameof(Color));
             }
         }
 
@@ -102,7 +102,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _createdDate = value;
-                RaisePropertyChanged(metadata.PropertyNames.CreatedDate);
+                RaisePropertyChanged(nameof(CreatedDate));
             }
         }
 
@@ -117,7 +117,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _receivedDate = value;
-                RaisePropertyChanged(metadata.PropertyNames.ReceivedDate);
+                RaisePropertyChanged(nameof(ReceivedDate));
             }
         }
 
@@ -132,7 +132,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _isDraft = value;
-                RaisePropertyChanged(metadata.PropertyNames.IsDraft);
+                RaisePropertyChanged(nameof(IsDraft));
             }
         }
 
@@ -148,8 +148,8 @@ namespace Business.Model.Entity.Issue
 
                 _isInitial = value;
                 // IsInitial is printed, so its change also raises PropertiesToPrint.
-                RaisePropertyChanged(metadata.PropertyNames.PropertiesToPrint);
-                RaisePropertyChanged(metadata.PropertyNames.IsInitial);
+                RaisePropertyChanged(nameof(PropertiesToPrint));
+                RaisePropertyChanged(nameof(IsInitial));
             }
         }
 
@@ -165,8 +165,8 @@ namespace Business.Model.Entity.Issue
 
                 _isTerminal = value;
                 // IsTerminal is printed, so its change also raises PropertiesToPrint.
-                RaisePropertyChanged(metadata.PropertyNames.PropertiesToPrint);
-                RaisePropertyChanged(metadata.PropertyNames.IsTerminal);
+                RaisePropertyChanged(nameof(PropertiesToPrint));
+                RaisePropertyChanged(nameof(IsTerminal));
             }
         }
 
@@ -181,7 +181,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _isPassed = value;
-                RaisePropertyChanged(metadata.PropertyNames.IsPassed);
+                RaisePropertyChanged(nameof(IsPassed));
             }
         }
 
@@ -198,7 +198,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _editableIssueFieldTags = value;
-                RaisePropertyChanged(metadata.PropertyNames.EditableIssueFieldTags);
+                RaisePropertyChanged(nameof(EditableIssueFieldTags));
             }
         }
 
@@ -213,7 +213,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _tags = value;
-                RaisePropertyChanged(metadata.PropertyNames.Tags);
+                RaisePropertyChanged(nameof(Tags));
             }
         }
 

@@ -11,7 +11,7 @@ namespace Business.Model.Entity.Issue
   /// <summary>
   /// A single status change on an issue, with its author, team, status and note.
   /// </summary>
-  internal class IssueStatusHistory:BaseSynchronizableEntity,IIssueStatusHistory
+  internal class IssueStatusHistory:BaseSynchronizableEntity,IIssueStatusHistory, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueStatusHistory>
   {
     private IUser _createdByUser;
     private ITeam _createdByTeam;

@@ -9,7 +9,7 @@ namespace Business.Model.Entity.Issue
     /// Issue template entity whose setters raise change notifications only when the value actually
     /// differs, so a sync pass that reapplies equal values stays silent.
     /// </summary>
-    internal class IssueTemplate : BaseEntity, IIssueTemplate
+    internal class IssueTemplate : BaseEntity, IIssueTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueTemplate>
     {
         private string _code;
         private string _title;
@@ -40,8 +40,8 @@ namespace Business.Model.Entity.Issue
                 _code = value;
                 // Code appears in PropertiesToPrint, so the printed form is reported as changed as
                 // well as Code itself.
-                RaisePropertyChanged(metadata.PropertyNames.PropertiesToPrint);
-                RaisePropertyChanged(metadata.PropertyNames.Code);
+                RaisePropertyChanged(nameof(PropertiesToPrint));
+                RaisePropertyChanged(nameof(Code));
             }
         }
 
@@ -58,8 +58,8 @@ namespace Business.Model.Entity.Issue
                 _title = value;
                 // Title is part of PropertiesToPrint, so both notifications are needed when it
                 // changes.
-                RaisePropertyChanged(metadata.PropertyNames.PropertiesToPrint);
-                RaisePropertyChanged(metadata.PropertyNames.Title);
+                RaisePropertyChanged(nameof(PropertiesToPrint));
+                RaisePropertyChanged(nameof(Title));
             }
         }
 
@@ -74,7 +74,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _isPublished = value;
-                RaisePropertyChanged(metadata.PropertyNames.IsPublished);
+                RaisePropertyChanged(nameof(IsPublished));
             }
         }
 
@@ -89,7 +89,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _publishMessage = value;
-                RaisePropertyChanged(metadata.PropertyNames.PublishMessage);
+                RaisePropertyChanged(nameof(PublishMessage));
             }
         }
 
@@ -104,7 +104,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _createdDate = value;
-                RaisePropertyChanged(metadata.PropertyNames.CreatedDate);
+                RaisePropertyChanged(nameof(CreatedDate));
             }
         }
 
@@ -119,7 +119,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _receivedDate = value;
-                RaisePropertyChanged(metadata.PropertyNames.ReceivedDate);
+                RaisePropertyChanged(nameof(ReceivedDate));
             }
         }
 
@@ -136,7 +136,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _issueDisplayTemplate = value;
-                RaisePropertyChanged(metadata.PropertyNames.IssueDisplayTemplate);
+                RaisePropertyChanged(nameof(IssueDisplayTemplate));
             }
         }
 
@@ -151,7 +151,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _subcategory = value;
-                RaisePropertyChanged(metadata.PropertyNames.Subcategory);
+                RaisePropertyChanged(nameof(Subcategory));
             }
         }
 
@@ -169,7 +169,7 @@ namespace Business.Model.Entity.Issue
                 }
 
                 _tags = value;
-                RaisePropertyChanged(metadata.PropertyNames.Tags);
+                RaisePropertyChanged(nameof(Tags));
             }
         }
 

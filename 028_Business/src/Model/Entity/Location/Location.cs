@@ -12,7 +12,7 @@ namespace Business.Model.Entity.Location
   /// <summary>
   /// Location entity whose setters raise change notifications only when the value actually differs.
   /// </summary>
-  internal class Location:BaseSynchronizableEntity,ILocation
+  internal class Location:BaseSynchronizableEntity,ILocation, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<ILocation>
   {
     private IUser _createdByUser;
     private ITeam _createdByTeam;

@@ -9,7 +9,7 @@ namespace Business.Model.Entity.Preset
     /// Base class for preset values. ContentType tells the subclasses apart, and RawValue is kept
     /// beside any typed value.
     /// </summary>
-    internal abstract class BasePreset : BaseEntity, IPreset
+    internal abstract class BasePreset : BaseEntity, IPreset, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IPreset>
     {
         private DateTimeOffset _createdDate;
         private DateTimeOffset _receivedDate;

@@ -8,7 +8,7 @@ namespace Business.Model.Entity.Preset
     /// A preset that also holds a typed value next to its RawValue. The two are stored
     /// independently, and setting one does not update the other.
     /// </summary>
-    internal abstract class BaseValuePreset<TValue> : BasePreset, IValuePreset<TValue>
+    internal abstract class BaseValuePreset<TValue> : BasePreset, IValuePreset<TValue>, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IValuePreset<TValue>>
     {
         private TValue _value;
 

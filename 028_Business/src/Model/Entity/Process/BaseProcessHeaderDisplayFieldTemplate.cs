@@ -6,7 +6,7 @@ namespace Business.Model.Entity.Process
 	/// <summary>
 	/// The base implementation of a process header display field template
 	/// </summary>
-	internal abstract class BaseProcessHeaderDisplayFieldTemplate : BaseEntity, IProcessHeaderDisplayFieldTemplate
+	internal abstract class BaseProcessHeaderDisplayFieldTemplate : BaseEntity, IProcessHeaderDisplayFieldTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IProcessHeaderDisplayFieldTemplate>
 	{
 		private HeaderDisplayFieldType _fieldType;
 

@@ -8,7 +8,7 @@ namespace Business.Model.Entity.Process
 	/// <summary>
 	/// The base implementation of a process
 	/// </summary>
-	internal class Process : BaseSynchronizableEntity, IProcess
+	internal class Process : BaseSynchronizableEntity, IProcess, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IProcess>
 	{
 		private int? _number;
 		private IProcessProfile _processProfile;

@@ -5,7 +5,7 @@ namespace Business.Model.Entity.Process
 	/// <summary>
 	/// The base implementation of a process header display field template that represents a process attribute
 	/// </summary>
-	internal class ProcessAttributeHeaderDisplayFieldTemplate : BaseProcessHeaderDisplayFieldTemplate, IProcessAttributeHeaderDisplayFieldTemplate
+	internal class ProcessAttributeHeaderDisplayFieldTemplate : BaseProcessHeaderDisplayFieldTemplate, IProcessAttributeHeaderDisplayFieldTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IProcessAttributeHeaderDisplayFieldTemplate>
 	{
 		private ProcessHeaderDisplayAttribute _attribute;
 

@@ -7,7 +7,7 @@ namespace Business.Model.Entity.Process
 	/// <summary>
 	/// The base implementation of a process controller
 	/// </summary>
-	internal class ProcessController : Controller.Controller, IProcessController
+	internal class ProcessController : Controller.Controller, IProcessController, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IProcessController>
 	{
 		public ProcessController(string id) : base(id)
 		{

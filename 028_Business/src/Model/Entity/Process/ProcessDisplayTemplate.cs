@@ -9,7 +9,7 @@ namespace Business.Model.Entity.Process
     /// Display settings for a process template. Every setter raises a change notification only when
     /// the value actually differs, so assigning the same value again is silent.
     /// </summary>
-    internal class ProcessDisplayTemplate : BaseEntity, IProcessDisplayTemplate
+    internal class ProcessDisplayTemplate : BaseEntity, IProcessDisplayTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IProcessDisplayTemplate>
     {
         private string _icon;
         private bool _customPositioning;

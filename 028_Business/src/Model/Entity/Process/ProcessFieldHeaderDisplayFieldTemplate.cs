@@ -7,7 +7,7 @@ namespace Business.Model.Entity.Process
 	/// <summary>
 	/// The base implementation of a process header display field template that represents form item
 	/// </summary>
-	internal class ProcessFieldHeaderDisplayFieldTemplate : BaseProcessHeaderDisplayFieldTemplate, IProcessFieldHeaderDisplayFieldTemplate
+	internal class ProcessFieldHeaderDisplayFieldTemplate : BaseProcessHeaderDisplayFieldTemplate, IProcessFieldHeaderDisplayFieldTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IProcessFieldHeaderDisplayFieldTemplate>
 	{
 		private IFormFieldTemplate _fieldTemplate;
 		private string _formTemplateCode;

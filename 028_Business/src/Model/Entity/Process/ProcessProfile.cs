@@ -11,7 +11,7 @@ namespace Business.Model.Entity.Process
     /// A process instance as seen by the app. Title and ProcessTemplateCode also feed the printed
     /// summary of the entity.
     /// </summary>
-    internal class ProcessProfile : BaseEntity, IProcessProfile
+    internal class ProcessProfile : BaseEntity, IProcessProfile, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IProcessProfile>
     {
         private bool _isCurrent;
         private DateTimeOffset _createdDate;

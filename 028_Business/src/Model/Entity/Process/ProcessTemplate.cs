@@ -9,7 +9,7 @@ namespace Business.Model.Entity.Process
     /// <summary>
     /// Template that a process is created from. Code and Title also drive the printed summary.
     /// </summary>
-    internal class ProcessTemplate : BaseEntity, IProcessTemplate
+    internal class ProcessTemplate : BaseEntity, IProcessTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IProcessTemplate>
     {
         private DateTimeOffset _createdDate;
         private DateTimeOffset _receivedDate;

@@ -6,7 +6,7 @@ namespace Business.Model.Entity.Process
 	/// <summary>
 	/// The base implementation of a process header display field template that represents a text
 	/// </summary>
-	internal class ProcessTextHeaderDisplayFieldTemplate : BaseProcessHeaderDisplayFieldTemplate, IProcessTextHeaderDisplayFieldTemplate
+	internal class ProcessTextHeaderDisplayFieldTemplate : BaseProcessHeaderDisplayFieldTemplate, IProcessTextHeaderDisplayFieldTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IProcessTextHeaderDisplayFieldTemplate>
 	{
 		private string _text;
 

@@ -7,7 +7,7 @@ namespace Business.Model.Entity.Project
 	/// <summary>
 	/// The base implementation of a project
 	/// </summary>
-	internal class Project : BaseEntity, IProject
+	internal class Project : BaseEntity, IProject, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IProject>
 	{
 		private string _code;
 		private string _displayName;

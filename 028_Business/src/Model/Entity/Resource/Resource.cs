@@ -9,7 +9,7 @@ namespace Business.Model.Entity.Resource
 	/// <summary>
 	/// The base implementation of a resource
 	/// </summary>
-	internal class Resource : BaseEntity, IResource
+	internal class Resource : BaseEntity, IResource, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IResource>
 	{
 		private ulong? _fileSize;
 		private FileFormatType _fileFormatType;

@@ -14,7 +14,7 @@ namespace Business.Model.Entity.Subscriber
     /// </summary>
     /// <seealso cref="Business.Model.Entity.BaseSynchronizableEntity" />
     /// <seealso cref="Business.Contract.Model.Subscriber.ISubscriber" />
-    internal abstract class Subscriber : BaseSynchronizableEntity, ISubscriber
+    internal abstract class Subscriber : BaseSynchronizableEntity, ISubscriber, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<ISubscriber>
     {
         /// <summary>
         /// The created by user

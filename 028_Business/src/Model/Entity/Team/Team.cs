@@ -13,7 +13,7 @@ namespace Business.Model.Entity.Team
     /// </summary>
     /// <seealso cref="Business.Model.Entity.BaseEntity" />
     /// <seealso cref="Business.Contract.Model.Team.ITeam" />
-    internal class Team : BaseEntity, ITeam
+    internal class Team : BaseEntity, ITeam, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<ITeam>
     {
         /// <summary>
         /// The current

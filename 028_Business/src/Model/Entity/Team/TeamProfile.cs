@@ -12,7 +12,7 @@ namespace Business.Model.Entity.Team
     /// </summary>
     /// <seealso cref="Business.Model.Entity.BaseEntity" />
     /// <seealso cref="Business.Contract.Model.Team.ITeamProfile" />
-    internal class TeamProfile : BaseEntity, ITeamProfile
+    internal class TeamProfile : BaseEntity, ITeamProfile, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<ITeamProfile>
     {
         /// <summary>
         /// The created date

@@ -14,7 +14,7 @@ namespace Business.Model.Entity.User
     /// </summary>
     /// <seealso cref="Business.Model.Entity.BaseEntity" />
     /// <seealso cref="Business.Contract.Model.User.IUser" />
-    internal class User : BaseEntity, IUser
+    internal class User : BaseEntity, IUser, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IUser>
     {
         /// <summary>
         /// The locale

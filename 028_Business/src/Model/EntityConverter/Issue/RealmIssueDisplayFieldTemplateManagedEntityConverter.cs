@@ -28,9 +28,9 @@ namespace Business.Model.EntityConverter.Issue
 		public RealmIssueDisplayFieldTemplateManagedEntityConverter(IEnumConverter<IssueDisplayFieldType> fieldTypeConverter, IEnumConverter<IssueDisplayAttribute> attributeConverter, IEntityConverter<RealmIssueFieldTemplate, IIssueFieldTemplate> issueFieldTemplateConverter, 
 			IEntitySynchronizer<IIssueDisplayFieldTemplate> entitySynchronizer) : base(entitySynchronizer)
 		{
-			_ = fieldTypeConverter.AssertNotNull(nameof(fieldTypeConverter));
-			_ = attributeConverter.AssertNotNull(nameof(attributeConverter));
-			_ = issueFieldTemplateConverter.AssertNotNull(nameof(issueFieldTemplateConverter));
+			fieldTypeConverter.AssertNotNull(nameof(fieldTypeConverter));
+			attributeConverter.AssertNotNull(nameof(attributeConverter));
+			issueFieldTemplateConverter.AssertNotNull(nameof(issueFieldTemplateConverter));
 			
 			_fieldTypeConverter = fieldTypeConverter;
 			_attributeConverter = attributeConverter;
@@ -39,7 +39,7 @@ namespace Business.Model.EntityConverter.Issue
 
 		protected override IUnresolvedEntity<IIssueDisplayFieldTemplate> DoConversion(RealmEmbeddedIssueDisplayFieldTemplate data, IConversionContext conversionContext, Func<IIssueDisplayFieldTemplate, Func<Func<Task>, IUnresolvedEntity<IIssueDisplayFieldTemplate>>> unresolvedEntityFactory)
 		{
-			_ = data.AssertNotNull(nameof(data));
+			data.AssertNotNull(nameof(data));
 
 			BaseIssueDisplayFieldTemplate entity;
 			// The field type string picks the concrete subclass below, and each subclass reads its

@@ -29,10 +29,10 @@ namespace Business.Model.EntityConverter.Issue
 		public RealmIssueFieldTemplateManagedEntityConverter(IEnumConverter<IssueFieldTemplateContentType> contentTypeConverter, IEnumConverter<IssueFieldTemplateDataType> dataTypeConverter, IMetaDataConverter<IIssueFieldTemplate, IIssueFieldTemplateMetaData> metaDataConverter,
 			IMetaDataConverter<IIssueFieldTemplate, IssueFieldTemplateFieldBox> issueFieldTemplateFieldBoxConverter, IEntitySynchronizer<IIssueFieldTemplate> entitySynchronizer) : base(entitySynchronizer)
 		{
-			_ = metaDataConverter.AssertNotNull(nameof(metaDataConverter));
-			_ = contentTypeConverter.AssertNotNull(nameof(contentTypeConverter));
-			_ = dataTypeConverter.AssertNotNull(nameof(dataTypeConverter));
-			_ = issueFieldTemplateFieldBoxConverter.AssertNotNull(nameof(issueFieldTemplateFieldBoxConverter));
+			metaDataConverter.AssertNotNull(nameof(metaDataConverter));
+			contentTypeConverter.AssertNotNull(nameof(contentTypeConverter));
+			dataTypeConverter.AssertNotNull(nameof(dataTypeConverter));
+			issueFieldTemplateFieldBoxConverter.AssertNotNull(nameof(issueFieldTemplateFieldBoxConverter));
 
 			_contentTypeConverter = contentTypeConverter;
 			_dataTypeConverter = dataTypeConverter;
@@ -42,7 +42,7 @@ namespace Business.Model.EntityConverter.Issue
 
 		protected override IUnresolvedEntity<IIssueFieldTemplate> DoConversion(RealmIssueFieldTemplate data, IConversionContext conversionContext, Func<IIssueFieldTemplate, Func<Func<Task>, IUnresolvedEntity<IIssueFieldTemplate>>> unresolvedEntityFactory)
 		{
-			_ = data.AssertNotNull(nameof(data));
+			data.AssertNotNull(nameof(data));
 
 			IssueFieldTemplate entity = Create(data);
 			// The factory receives the entity first because both metadata converters are given

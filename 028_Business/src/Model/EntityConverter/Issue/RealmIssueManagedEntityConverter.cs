@@ -28,10 +28,10 @@ namespace Business.Model.EntityConverter.Issue
 		public RealmIssueManagedEntityConverter(IEntityConverter<RealmIssueTemplate, IIssueTemplate> issueTemplateEntityConverter, IEntityConverter<RealmIssueProfile, IIssueProfile> issueProfileEntityConverter, IEntityConverter<Data.RealmDatabase.Model.User.RealmUser, IUser> userEntityConverter,
 			IEntityConverter<Data.RealmDatabase.Model.Team.RealmTeam, ITeam> teamEntityConverter, IEntitySynchronizer<IIssue> entitySynchronizer) : base(entitySynchronizer)
 		{
-			_ = issueTemplateEntityConverter.AssertNotNull(nameof(issueTemplateEntityConverter));
-			_ = issueProfileEntityConverter.AssertNotNull(nameof(issueProfileEntityConverter));
-			_ = userEntityConverter.AssertNotNull(nameof(userEntityConverter));
-			_ = teamEntityConverter.AssertNotNull(nameof(teamEntityConverter));
+			issueTemplateEntityConverter.AssertNotNull(nameof(issueTemplateEntityConverter));
+			issueProfileEntityConverter.AssertNotNull(nameof(issueProfileEntityConverter));
+			userEntityConverter.AssertNotNull(nameof(userEntityConverter));
+			teamEntityConverter.AssertNotNull(nameof(teamEntityConverter));
 
 			_issueTemplateEntityConverter = issueTemplateEntityConverter;
 			_issueProfileEntityConverter = issueProfileEntityConverter;
@@ -41,7 +41,7 @@ namespace Business.Model.EntityConverter.Issue
 
 		protected override IUnresolvedEntity<IIssue> DoConversion(RealmIssue data, IConversionContext conversionContext, Func<IIssue, Func<Func<Task>, IUnresolvedEntity<IIssue>>> unresolvedEntityFactory)
 		{
-			_ = data.AssertNotNull(nameof(data));
+			data.AssertNotNull(nameof(data));
 
 			Entity.Issue.Issue entity = Create(data);
 			// The factory receives the entity before any linked record is converted, so the linked

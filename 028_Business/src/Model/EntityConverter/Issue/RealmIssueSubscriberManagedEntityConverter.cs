@@ -24,8 +24,8 @@ namespace Business.Model.EntityConverter.Issue
 
 		public RealmIssueSubscriberManagedEntityConverter(IEntitySynchronizer<IIssueSubscriber> issueSubscriberSynchronizer, IEntityConverter<Data.RealmDatabase.Model.User.RealmUser, IUser> userEntityConverter, IEntityConverter<Data.RealmDatabase.Model.Team.RealmTeam, ITeam> teamEntityConverter) : base(issueSubscriberSynchronizer)
 		{
-			_ = userEntityConverter.AssertNotNull(nameof(userEntityConverter));
-			_ = teamEntityConverter.AssertNotNull(nameof(teamEntityConverter));
+			userEntityConverter.AssertNotNull(nameof(userEntityConverter));
+			teamEntityConverter.AssertNotNull(nameof(teamEntityConverter));
 			
 			_userEntityConverter = userEntityConverter;
 			_teamEntityConverter = teamEntityConverter;
@@ -33,7 +33,7 @@ namespace Business.Model.EntityConverter.Issue
 
 		protected override IUnresolvedEntity<IIssueSubscriber> DoConversion(RealmIssueSubscriber data, IConversionContext conversionContext, Func<IIssueSubscriber, Func<Func<Task>, IUnresolvedEntity<IIssueSubscriber>>> unresolvedEntityFactory)
 		{
-			_ = data.AssertNotNull(nameof(data));
+			data.AssertNotNull(nameof(data));
 
 			IssueSubscriber entity = Create(data);
 			// The factory receives the entity before its links are converted, so the same

@@ -5,6 +5,9 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
     using Business.Delegate;
     using Common.Contract.Logger;
     using Common.Extension;
+    using global::Data.RealmDatabase.Model.Synchronization;
+    using global::Data.RealmDatabase.Model.Storage;
+    using global::Data.RealmDatabase.Model.Installation;
     using Newtonsoft.Json;
     using Realms;
     using System;

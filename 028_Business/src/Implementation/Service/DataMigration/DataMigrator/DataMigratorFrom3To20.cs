@@ -54,7 +54,7 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
         {
             // Throws at construction if the encryption service is missing, because resource file
             // names on disk cannot be found without it.
-            _ = contentEncryptionService.AssertNotNull(nameof(contentEncryptionService));
+            contentEncryptionService.AssertNotNull(nameof(contentEncryptionService));
 
             _contentEncryptionService = contentEncryptionService;
 

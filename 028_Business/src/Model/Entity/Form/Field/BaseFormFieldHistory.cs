@@ -12,7 +12,7 @@ namespace Business.Model.Entity.Form.Field
     /// <summary>
     /// An abstract entity that represents the history of a form field. This is used to track changes to the field's value.
     /// </summary>
-    internal abstract class BaseFormFieldHistory : BaseSynchronizableEntity, IFormFieldHistory
+    internal abstract class BaseFormFieldHistory : BaseSynchronizableEntity, IFormFieldHistory, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormFieldHistory>
     {
         /// <summary>
         /// The <see cref="IFormFieldTemplate"/>.

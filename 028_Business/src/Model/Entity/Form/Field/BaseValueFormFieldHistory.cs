@@ -11,7 +11,7 @@ namespace Business.Model.Entity.Form.Field
     /// An entity that represents the history of a typed form field. This is used to track changes to the field's value.
     /// </summary>
     /// <typeparam name="TValue">The type of the value.</typeparam>
-    internal class BaseValueFormFieldHistory<TValue> : BaseFormFieldHistory, IValueFormFieldHistory<TValue>
+    internal class BaseValueFormFieldHistory<TValue> : BaseFormFieldHistory, IValueFormFieldHistory<TValue>, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormFieldHistory>
     {
         /// <summary>
         /// The value.

@@ -10,7 +10,7 @@ namespace Business.Model.Entity.Form.Field
     /// <summary>
     /// An entity that represents the definition of a <see cref="IFormFieldHistory"/>.
     /// </summary>
-    internal class FormFieldTemplate : BaseEntity, IFormFieldTemplate
+    internal class FormFieldTemplate : BaseEntity, IFormFieldTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormFieldTemplate>
     {
         /// <summary>
         /// Value indicating whether or not this field need to have a value assigned.

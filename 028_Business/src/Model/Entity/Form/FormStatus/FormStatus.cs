@@ -8,7 +8,7 @@ namespace Business.Model.Entity.Form.FormStatus
     /// <summary>
     /// A status a form can be in. Its flags and title feed the printed summary.
     /// </summary>
-    internal class FormStatus : BaseEntity, Business.Contract.Model.IEntity
+    internal class FormStatus : BaseEntity, Business.Contract.Model.IEntity, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormStatus>
     {
         private bool conditionalEditing;
         private bool isDraft;
@@ -35,7 +35,7 @@ namespace Business.Model.Entity.Form.FormStatus
             {
                 if (conditionalEditing == value) return;
                 conditionalEditing = value;
-                RaisePropertyChanged(PropertiesKeys.ConditionalEditing);
+                RaisePropertyChanged(nameof(ConditionalEditing));
             }
         }
         /// <inheritdoc />
@@ -46,7 +46,7 @@ namespace Business.Model.Entity.Form.FormStatus
             {
                 if (isDraft == value) return;
                 isDraft = value;
-                RaisePropertyChanged(PropertiesKeys.IsDraft);
+                RaisePropertyChanged(nameof(IsDraft));
             }
         }
         /// <inheritdoc />
@@ -59,8 +59,8 @@ namespace Business.Model.Entity.Form.FormStatus
                 isInitial = value;
                 // IsInitial, IsPassed, IsTerminal and Title each raise the summary notice, because
                 // PropertiesToPrint reads them.
-                RaisePropertyChanged(PropertiesKeys.PropertiesToPrint);
-                RaisePropertyChanged(PropertiesKeys.IsInitial);
+                RaisePropertyChanged(nameof(PropertiesToPrint));
+                RaisePropertyChanged(nameof(IsInitial));
             }
         }
         /// <inheritdoc />
@@ -71,8 +71,8 @@ namespace Business.Model.Entity.Form.FormStatus
             {
                 if (isPassed == value) return;
                 isPassed = value;
-                RaisePropertyChanged(PropertiesKeys.PropertiesToPrint);
-                RaisePropertyChanged(PropertiesKeys.IsPassed);
+                RaisePropertyChanged(nameof(PropertiesToPrint));
+                RaisePropertyChanged(nameof(IsPassed));
             }
         }
         /// <inheritdoc />
@@ -83,8 +83,8 @@ namespace Business.Model.Entity.Form.FormStatus
             {
                 if (isTerminal == value) return;
                 isTerminal = value;
-                RaisePropertyChanged(PropertiesKeys.PropertiesToPrint);
-                RaisePropertyChanged(PropertiesKeys.IsTerminal);
+                RaisePropertyChanged(nameof(PropertiesToPrint));
+                RaisePropertyChanged(nameof(IsTerminal));
             }
         }
         /// <inheritdoc />
@@ -97,7 +97,7 @@ namespace Business.Model.Entity.Form.FormStatus
                 // the same ARGB value but different origins count as a change.
                 if (color == value) return;
                 color = value;
-                RaisePropertyChanged(PropertiesKeys.Color);
+                RaisePropertyChanged(nameof(Color));
             }
         }
         /// <inheritdoc />
@@ -108,7 +108,7 @@ namespace Business.Model.Entity.Form.FormStatus
             {
                 if (DateTimeOffset.Equals(createdDate, value)) return;
                 createdDate = value;
-                RaisePropertyChanged(PropertiesKeys.CreatedDate);
+                RaisePropertyChanged(nameof(CreatedDate));
             }
         }
         /// <inheritdoc />
@@ -119,7 +119,7 @@ namespace Business.Model.Entity.Form.FormStatus
             {
                 if (DateTimeOffset.Equals(receivedDate, value)) return;
                 receivedDate = value;
-                RaisePropertyChanged(PropertiesKeys.ReceivedDate);
+                RaisePropertyChanged(nameof(ReceivedDate));
             }
         }
         /// <inheritdoc />
@@ -130,7 +130,7 @@ namespace Business.Model.Entity.Form.FormStatus
             {
                 if (sort == value) return;
                 sort = value;
-                RaisePropertyChanged(PropertiesKeys.Sort);
+                RaisePropertyChanged(nameof(Sort));
             }
         }
         /// <inheritdoc />
@@ -143,7 +143,7 @@ namespace Business.Model.Entity.Form.FormStatus
                 // notice.
                 if (Equals(editableFormFieldTags, value)) return;
                 editableFormFieldTags = value;
-                RaisePropertyChanged(PropertiesKeys.EditableFormFieldTags);
+                RaisePropertyChanged(nameof(EditableFormFieldTags));
             }
         }
         /// <inheritdoc />
@@ -154,7 +154,7 @@ namespace Business.Model.Entity.Form.FormStatus
             {
                 if (Equals(tags, value)) return;
                 tags = value;
-                RaisePropertyChanged(PropertiesKeys.Tags);
+                RaisePropertyChanged(nameof(Tags));
             }
         }
         /// <inheritdoc />
@@ -165,8 +165,8 @@ namespace Business.Model.Entity.Form.FormStatus
             {
                 if (string.Equals(title, value, StringComparison.Ordinal)) return;
                 title = value;
-                RaisePropertyChanged(PropertiesKeys.PropertiesToPrint);
-                RaisePropertyChanged(PropertiesKeys.Title);
+                RaisePropertyChanged(nameof(PropertiesToPrint));
+                RaisePropertyChanged(nameof(Title));
             }
         }
         /// <inheritdoc />

@@ -5,7 +5,7 @@ using Business.Contract.Model.User;
 
 namespace Business.Model.Entity.Form.FormStatus
 {
-    internal partial class FormStatusHistory : BaseSynchronizableEntity, IFormStatusHistory
+    internal partial class FormStatusHistory : BaseSynchronizableEntity, IFormStatusHistory, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormStatusHistory>
     {
         /// <summary>
         /// The creating user and team are compared with Equals, so how they match depends on their
@@ -28,7 +28,7 @@ namespace Business.Model.Entity.Form.FormStatus
             {
                 if (Equals(createdByUser, value)) return;
                 createdByUser = value;
-                RaisePropertyChanged(PropertiesKeys.CreatedByUser);
+                RaisePropertyChanged(nameof(CreatedByUser));
             }
         }
 
@@ -40,7 +40,7 @@ namespace Business.Model.Entity.Form.FormStatus
             {
                 if (Equals(createdByTeam, value)) return;
                 createdByTeam = value;
-                RaisePropertyChanged(PropertiesKeys.CreatedByTeam);
+                RaisePropertyChanged(nameof(CreatedByTeam));
             }
         }
 
@@ -54,8 +54,8 @@ namespace Business.Model.Entity.Form.FormStatus
                 formStatus = value;
                 // The status appears in the printed summary, so a new status raises the summary
                 // notice before its own.
-                RaisePropertyChanged(PropertiesKeys.PropertiesToPrint);
-                RaisePropertyChanged(PropertiesKeys.FormStatus);
+                RaisePropertyChanged(nameof(PropertiesToPrint));
+                RaisePropertyChanged(nameof(FormStatus));
             }
         }
 
@@ -67,7 +67,7 @@ namespace Business.Model.Entity.Form.FormStatus
             {
                 if (string.Equals(note, value, System.StringComparison.Ordinal)) return;
                 note = value;
-                RaisePropertyChanged(PropertiesKeys.Note);
+                RaisePropertyChanged(nameof(Note));
             }
         }
 

@@ -11,7 +11,7 @@ namespace Business.Model.Entity.Issue.Field
     /// Base for one recorded value change of an issue field; subclasses add the typed Value, while
     /// RawValue keeps the untyped form.
     /// </summary>
-    internal abstract class BaseIssueFieldHistory : BaseSynchronizableEntity, IIssueFieldHistory
+    internal abstract class BaseIssueFieldHistory : BaseSynchronizableEntity, IIssueFieldHistory, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueFieldHistory>
     {
         private IIssueFieldTemplate issueFieldTemplate;
 

@@ -5,7 +5,7 @@ namespace Business.Model.Entity.Issue.Field
     /// <summary>
     /// Adds a typed Value on top of the base history; TValue decides what the field holds.
     /// </summary>
-    internal class BaseValueIssueFieldHistory<TValue> : BaseIssueFieldHistory, IValueIssueFieldHistory<TValue>
+    internal class BaseValueIssueFieldHistory<TValue> : BaseIssueFieldHistory, IValueIssueFieldHistory<TValue>, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueFieldHistory>
     {
         private TValue value;
 

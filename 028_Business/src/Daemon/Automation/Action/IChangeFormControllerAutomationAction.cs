@@ -1,4 +1,6 @@
-namespace Business.Daemon.Automation.Action.Contract
+using Business.Daemon.Automation.Action.Contract;
+
+namespace Business.Daemon.Automation.Action
 {
     internal interface IChangeFormControllerAutomationAction : IAutomationAction
     {

@@ -1,6 +1,0 @@
-namespace Business.Daemon.Automation.Action.Contract
-{
-    internal interface IAssignFormAutomationAction : IAutomationAction
-    {
-    }
-}

@@ -1,0 +1,8 @@
+using Business.Daemon.Automation.Action.Contract;
+
+namespace Business.Daemon.Automation.Action
+{
+    internal interface IAssignIssueAutomationAction : IAutomationAction
+    {
+    }
+}

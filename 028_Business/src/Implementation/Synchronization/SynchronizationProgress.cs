@@ -16,6 +16,8 @@ namespace Business.Implementation.Synchronization
     [AddINotifyPropertyChangedInterface]
     internal class SynchronizationProgress : ISynchronizationProgress
     {
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
         private readonly ObservableCollection<SynchronizationStepType> _completedSynchronizationStepsObservableCollection;
         private readonly ObservableCollection<SynchronizationStepType> _remainingSynchronizationStepsObservableCollection;
 

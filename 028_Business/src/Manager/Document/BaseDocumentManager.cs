@@ -85,14 +85,14 @@ namespace Business.Manager.Document
 						.Subscribe(r =>
 						{
 							// Removed before the status is computed so that a failed download is
-							// not reported as Downloading by GetDocumentCurrentStatus.
+							// not reported as DownloadInProgress by GetDocumentCurrentStatus.
 							_documentDownloadRegistry.Remove(document.Id);
 
                             _documentStatusSubject.OnNext(new StatusWrapper
 							{
                                 Document = document,
 								Status = r.Success
-									? DocumentStatus.DownloadedUpToDate
+									? DocumentStatus.Downloaded
 									: GetDocumentCurrentStatus(document)
 							});
 
@@ -152,7 +152,7 @@ namespace Business.Manager.Document
             var result = await _documentPersister.DeletePersistedDocument(document);
             if (result)
             {
-                _documentStatusSubject.OnNext(new StatusWrapper { Document = document, Status = DocumentStatus.DownloadAvailable });
+                _documentStatusSubject.OnNext(new StatusWrapper { Document = document, Status = DocumentStatus.NotDownloaded });
             }
 
             return result;
@@ -184,15 +184,15 @@ namespace Business.Manager.Document
 				// stored info it is treated as up to date.
 				if (persistedInfo != null &&
 						persistedInfo.DocumentSyncedDate < document.SyncedDate)
-					return DocumentStatus.OutOfDate;
+					return DocumentStatus.Outdated;
 
-				return DocumentStatus.DownloadedUpToDate;
+				return DocumentStatus.Downloaded;
 			}
 
 			if (this.DocumentDownloadRegistry.ContainsKey(document.Id))
 				return DocumentStatus.DownloadInProgress;
 
-			return DocumentStatus.DownloadAvailable;
+			return DocumentStatus.NotDownloaded;
 		}
     }
 }

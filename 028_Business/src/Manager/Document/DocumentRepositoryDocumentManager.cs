@@ -32,7 +32,7 @@ namespace Business.Manager.Document
         {
             if (document.IsFolder)
             {
-                return DocumentStatus.NotRelevant;
+                return DocumentStatus.Unknown;
             }
 
             return base.GetDocumentCurrentStatus(document);

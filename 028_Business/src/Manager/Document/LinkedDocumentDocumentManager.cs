@@ -78,7 +78,7 @@ namespace Business.Manager.Document
             {
                 if (projectContext.ResourceService.Exists(resourceDescription))
                 {
-                    return DocumentStatus.NotRelevant;
+                    return DocumentStatus.Unknown;
                 }
             }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Business.Contract.Manager;
+using Common.Extension;
 using Business.Context.Project;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;

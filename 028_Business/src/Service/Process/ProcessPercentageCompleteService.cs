@@ -1,5 +1,6 @@
 using Business.Context.Project;
 using Business.Contract.Manager;
+using Common.Extension;
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Process;
 using Business.Contract.Service.Form;

@@ -34,7 +34,7 @@ namespace Business.Model.EntityConverter.ExternalDataCapture
         /// </summary>
         private static JsonSerializerSettings _jsonSerializerSettings = new JsonSerializerSettings
         {
-            Converters = new List<JsonConverter>
+            Converters = new List<global::Newtonsoft.Json.JsonConverter>
             {
                 new QRCodeExtractionConfigurationJsonConverter(),
                 new QRCodeExtractionTypeEnumConverter().ToJsonConverter(),

@@ -31,7 +31,7 @@ namespace Business.Model.EntityConverter.Preset
         /// Decodes list presets whose JSON holds an array wrapped around a dictionary, unwrapping
         /// it to a read-only dictionary of string keys.
         /// </summary>
-        private readonly JsonConverter _decoratedJsonToReadOnlyDictionaryConverter = new JsonArrayToEnumerableConverterDecorator<string>(new JsonToReadOnlyDictionaryConverter());
+        private readonly global::Newtonsoft.Json.JsonConverter _decoratedJsonToReadOnlyDictionaryConverter = new JsonArrayToEnumerableConverterDecorator<string>(new JsonToReadOnlyDictionaryConverter());
 
         public RealmPresetManagedEntityConverter(
             IEntitySynchronizer<IPreset> presetSynchronizer,

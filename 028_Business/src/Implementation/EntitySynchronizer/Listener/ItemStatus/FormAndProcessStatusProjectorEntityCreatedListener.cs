@@ -1,5 +1,6 @@
 using Business.Context.Project;
 using Business.Contract.Manager;
+using Business.Extension.Context;
 using Business.Contract.Model.Form.FormStatus;
 using Business.Service.ItemStatus;
 using Common.Extension;

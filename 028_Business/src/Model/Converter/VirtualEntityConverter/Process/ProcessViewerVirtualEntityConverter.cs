@@ -43,7 +43,7 @@ namespace Business.Model.Converter.VirtualEntityConverter.Process
 
             // One context is shared by every team and user conversion here and is disposed when
             // the method returns, before the returned entity is resolved.
-            using (var conversionContext = EntityConverter.ConversionContext.CreateNew())
+            using (var conversionContext = Model.EntityConverter.ConversionContext.CreateNew())
             {
                 // Convert all teams and users.
                 var unresolvedTeams = teamParticipants

@@ -1,8 +1,6 @@
 using Business.Contract.Model;
 using Business.Contract.Service;
-using Common.Contract.Extension;
 using Common.Contract.Logger;
-using Common.Contract.Mapping;
 using EntitySynchronizer.Contract.Entity;
 using PropertyChanged;
 using Realms;
@@ -31,9 +29,19 @@ namespace Business.Model
 
 		public T RootEntity { get; }
 
+		/// <summary>
+		/// An aggregate is known by the id of its root entity.
+		/// </summary>
+		public string Id => RootEntity.Id;
+
 		protected CompositeDisposable Disposables => _disposables;
 
 		public event PropertyChangedEventHandler PropertyChanged;
+
+		protected void OnPropertyChanged(string propertyName)
+		{
+			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+		}
 
 		protected virtual void Dispose(bool disposing)
 		{

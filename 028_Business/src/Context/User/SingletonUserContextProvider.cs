@@ -2,7 +2,6 @@ using Common.Contract.Logger;
 using Business.Contract.Manager;
 using Business.Contract.Model.User;
 using Common.Extension;
-using Business.Expansion;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
@@ -70,7 +69,7 @@ namespace Business.Context.User
 
         public Task ArchiveProjectComponentsAsync(  IProjectContext projectContext,
                                                     ZipOutputStream zipOutputStream,
-                                                    ResourceArchiveType resourceArchiveType = ResourceArchiveType.Local,
+                                                    ResourceArchiveType resourceArchiveType = ResourceArchiveType.NotSynchronized,
                                                     CancellationToken? cancellationToken = null)
         {
             // Archiving goes through the cached context, so the same realm service instance is

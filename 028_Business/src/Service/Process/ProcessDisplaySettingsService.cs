@@ -1,12 +1,12 @@
 using System;
 using System.Threading.Tasks;
 using Business.Contract.Manager;
+using Common.Extension;
 using Business.Context.Project;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using Business.Extension.Context;
 using System.Linq;
-using Business.Contract.Layout;
 using Data.RealmDatabase.Model.UserInterface;
 using System.Reactive.Threading.Tasks;
 

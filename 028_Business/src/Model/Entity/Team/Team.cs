@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Business.Contract.Model.Organization;
 using Business.Contract.Model.Team;
 using ReactiveUI;
 using Realms;
@@ -14,7 +13,7 @@ namespace Business.Model.Entity.Team
     /// </summary>
     /// <seealso cref="Business.Model.Entity.BaseEntity" />
     /// <seealso cref="Business.Contract.Model.Team.ITeam" />
-    internal class Team : BaseEntity, ITeam
+    internal class Team : BaseEntity, ITeam, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<ITeam>
     {
         /// <summary>
         /// The current

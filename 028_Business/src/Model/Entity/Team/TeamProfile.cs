@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Business.Contract.Model.Organization;
 using Business.Contract.Model.Team;
 using EntitySynchronizer.Contract.Entity;
 using ReactiveUI;
@@ -13,7 +12,7 @@ namespace Business.Model.Entity.Team
     /// </summary>
     /// <seealso cref="Business.Model.Entity.BaseEntity" />
     /// <seealso cref="Business.Contract.Model.Team.ITeamProfile" />
-    internal class TeamProfile : BaseEntity, ITeamProfile
+    internal class TeamProfile : BaseEntity, ITeamProfile, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<ITeamProfile>
     {
         /// <summary>
         /// The created date

@@ -10,7 +10,7 @@ namespace Business.Model.Entity.Form.Field
     /// <summary>
     /// An entity that represents the definition of a <see cref="IFormFieldHistory"/>.
     /// </summary>
-    internal class FormFieldTemplate : BaseEntity, IFormFieldTemplate
+    internal class FormFieldTemplate : BaseEntity, IFormFieldTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormFieldTemplate>
     {
         /// <summary>
         /// Value indicating whether or not this field need to have a value assigned.
@@ -298,7 +298,7 @@ namespace Business.Model.Entity.Form.Field
         }
 
         /// <inheritdoc />
-        protected override IEnumerable<(string Name, string Value)> PropertiesToPrint => new[]
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[]
         {
             (nameof(this.ContentType), this.ContentType.ToString()),
             (nameof(this.Property), this.Property),

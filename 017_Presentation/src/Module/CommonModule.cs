@@ -7,7 +7,6 @@ using Common.Helper;
 using Common.Reactive;
 using Common.Reactive.Concurrency;
 using Common.Reactive.Contract.Provider;
-using Presentation.Implementation.Common.Helper.i18n;
 using Presentation.Implementation.Common.Reactive.Provider;
 using ReactiveUI;
 

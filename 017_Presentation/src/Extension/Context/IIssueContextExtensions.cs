@@ -1,6 +1,5 @@
 namespace Presentation.Extension.Context
 {
-    using Business.Contract.Model.Issue.Template;
 
     using Common.Drawing;
 

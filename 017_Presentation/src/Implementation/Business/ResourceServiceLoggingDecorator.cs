@@ -88,7 +88,7 @@ namespace Presentation.Implementation.Business
         ///     <cref>IResourceService.GetResourceStreamAsync</cref>
         /// </inheritdoc>
         public async Task<System.IO.Stream> GetResourceStreamAsync(IResourceDescription resourceDescription,
-                                                                    AccessMode accessMode = AccessMode.ReadOnly)
+                                                                    AccessMode accessMode = AccessMode.Read)
         {
             // Read-only opens are frequent, so they log at Trace; any other access mode logs at
             // Info.

@@ -32,3 +32,14 @@ namespace Presentation.Contract.Service.AuthenticatedOperation
         Task<TAuthenticationResult> AuthenticateAsync(TOperationContext context);
     }
 }
+
+namespace Presentation.Contract.Service.AuthenticatedOperation
+{
+    /// <summary>
+    /// Authenticated operation whose authentication yields no data.
+    /// </summary>
+    public interface IAuthenticatedOperationService<TOperationContext> : IAuthenticatedOperationService<TOperationContext, EmptyAuthenticationResult>
+        where TOperationContext : IOperationContext
+    {
+    }
+}

@@ -26,6 +26,11 @@ namespace Presentation.Contract.Service.Diagnostic
         High,
 
         /// <summary>
+        /// Error severity
+        /// </summary>
+        Error,
+
+        /// <summary>
         /// Critical severity
         /// </summary>
         Critical

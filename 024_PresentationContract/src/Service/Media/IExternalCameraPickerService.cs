@@ -24,6 +24,6 @@ namespace Presentation.Contract.Service.Media
         /// <param name="cameraFilter">Optional <see cref="IExternalCamera"/> filter</param>
         /// <param name="endpointFilter">Optional <see cref="ICameraEndpointService"/> filter</param>
         /// <returns>camera and correspondant endpoint service</returns>
-        Task<ValueTuple> PickCameraAndEnpointAsync(Func<IExternalCamera, bool> cameraFilter = null, Func<ICameraEndpointService, bool> endpointFilter = null);
+        Task<(IExternalCamera camera, ICameraEndpointService endpointService)> PickCameraAndEnpointAsync(Func<IExternalCamera, bool> cameraFilter = null, Func<ICameraEndpointService, bool> endpointFilter = null);
     }
 }

@@ -9,7 +9,6 @@ using Common.Contract.Logger;
 using Common.Extension;
 using Presentation.Contract.Factory.Dialog;
 using Presentation.Contract.Provider;
-using Presentation.Implementation.Presentation.Toast.Dialog;
 using ApplicationService.Contract.Dialog;
 
 namespace Presentation.Implementation.ApplicationService.Geolocation

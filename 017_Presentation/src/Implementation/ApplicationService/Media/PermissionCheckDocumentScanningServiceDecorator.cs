@@ -5,7 +5,6 @@ using ApplicationService.Contract.Media;
 using ApplicationService.Contract.Permission;
 using Common.Contract.Logger;
 using Presentation.Contract.Factory.Dialog;
-using Presentation.Implementation.Presentation.Toast.Dialog;
 
 namespace Presentation.Implementation.ApplicationService.Media
 {

@@ -7,11 +7,11 @@ namespace Presentation.Implementation.Presentation.Initializer
     using System.Reactive.Linq;
     using System.Reactive.Subjects;
     using System.Reactive.Threading.Tasks;
-    using Business.Contract.Model.Issue;
-    using Business.Contract.Model.Permission.Issue;
-    using Business.Contract.Service.ComputedField;
-    using Business.Contract.Service.Issue;
-    using Business.Contract.Service.Permission.Issue;
+    using global::Business.Contract.Model.Issue;
+    using global::Business.Contract.Model.Permission.Issue;
+    using global::Business.Contract.Service.ComputedField;
+    using global::Business.Contract.Service.Issue;
+    using global::Business.Contract.Service.Permission.Issue;
     using global::Common.Contract.Logger;
     using global::Common.Extension;
     using global::Common.Reactive.Contract.Provider;
@@ -26,7 +26,7 @@ namespace Presentation.Implementation.Presentation.Initializer
     using global::Presentation.Resources.i18n;
     using global::Presentation.ViewModel.Issue;
     using global::Presentation.ViewModel.Issue.AddEdit.Field;
-    using ApplicationService.Contract.Message;
+    using global::ApplicationService.Contract.Message;
     using ReactiveUI;
 
 

@@ -201,7 +201,7 @@ namespace Presentation.Implementation.Presentation.Initializer
         /// Lists the logged-in user's projects that have at least one unsynchronised change.
         /// Returns an empty sequence, never null, when there is no user or an error occurs.
         /// </summary>
-        private async Task<IEnumerable<Business.Contract.Model.Project.IProject>> GetUnsyncedProjectsAsync()
+        private async Task<IEnumerable<global::Business.Contract.Model.Project.IProject>> GetUnsyncedProjectsAsync()
         {
             try
             {

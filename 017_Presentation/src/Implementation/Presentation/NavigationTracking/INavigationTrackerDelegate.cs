@@ -13,8 +13,8 @@ namespace Presentation.Implementation.Presentation.NavigationTracking
 
         bool ShouldTrack(string pageName);
 
-        (string pageName, IDictionary<string, string> properties) Extract(NavigationEvent navigationEvent);
+        (string eventName, IDictionary<string, string> metaData) Extract(NavigationEvent navigationEvent);
 
-        (string pageName, IDictionary<string, string> properties) Extract(string pageName);
+        (string eventName, IDictionary<string, string> metaData) Extract(string pageName);
     }
 }

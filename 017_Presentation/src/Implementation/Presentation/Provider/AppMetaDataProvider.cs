@@ -31,7 +31,7 @@ namespace Presentation.Implementation.Presentation.Provider
         /// Collectors run in parallel on the thread pool, and the results come back in collector
         /// order.
         /// </summary>
-        public Task<IEnumerable<MetaData>> CollectMetaDataAsync()
+        public Task<IEnumerable<global::Presentation.Contract.Provider.MetaData>> CollectMetaDataAsync()
         {
             return Task
                 .WhenAll(_metaDataCollectors.Select(c => Task.Run(async () =>

@@ -6,6 +6,6 @@ namespace Presentation.Implementation.Presentation.Provider
 
     internal interface IMetaDataCollector
     {
-        Task<MetaData> CollectMetaDataAsync();
+        Task<global::Presentation.Contract.Provider.MetaData> CollectMetaDataAsync();
     }
 }

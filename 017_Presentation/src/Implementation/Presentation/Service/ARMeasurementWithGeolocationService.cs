@@ -61,7 +61,7 @@ namespace Presentation.Implementation.Presentation.Service
       public GeolocationCaptureStatus GeolocationCaptureStatus { get; set; }
 
       /// <inheritdoc />
-      public ApplicationService.Contract.Geolocation.ILocation Geolocation { get; set; }
+      public global::ApplicationService.Contract.Geolocation.ILocation Geolocation { get; set; }
     }
   }
 }

@@ -4,7 +4,6 @@ using ApplicationService.Contract.Media.NFC;
 using Common.Contract.Logger;
 using Common.Extension;
 using Presentation.Contract.Factory.Dialog;
-using Presentation.Implementation.Presentation.Toast.Dialog;
 using Presentation.Resources.i18n;
 using ApplicationService.Contract.Dialog;
 

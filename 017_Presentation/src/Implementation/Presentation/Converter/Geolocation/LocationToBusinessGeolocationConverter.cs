@@ -8,9 +8,9 @@ namespace Presentation.Implementation.Presentation.Converter.Geolocation
     /// Maps a device position to the stored geolocation, keeping horizontal accuracy as the
     /// accuracy value.
     /// </summary>
-    public class LocationToBusinessGeolocationConverter : IConverter<ILocation, Business.Contract.Model.Common.Geolocation?>
+    public class LocationToBusinessGeolocationConverter : IConverter<ILocation, global::Business.Contract.Model.Common.Geolocation?>
     {
-        public Business.Contract.Model.Common.Geolocation? Convert(ILocation location)
+        public global::Business.Contract.Model.Common.Geolocation? Convert(ILocation location)
         {
             // A missing position gives null rather than a zero coordinate.
             if (location == null)

@@ -12,10 +12,10 @@ namespace Presentation.Implementation.Presentation.Converter.Geolocation
     /// </summary>
     public class ResultWithGeolocationToGeolocationCaptureConverter : IConverter<IResultWithGeolocation, GeolocationCapture>
     {
-        private readonly IConverter<ILocation, Business.Contract.Model.Common.Geolocation?> _locationConverter;
+        private readonly IConverter<ILocation, global::Business.Contract.Model.Common.Geolocation?> _locationConverter;
 
         public ResultWithGeolocationToGeolocationCaptureConverter(
-            IConverter<ILocation, Business.Contract.Model.Common.Geolocation?> locationConverter)
+            IConverter<ILocation, global::Business.Contract.Model.Common.Geolocation?> locationConverter)
         {
             locationConverter.AssertNotNull(nameof(locationConverter));
             _locationConverter = locationConverter;

@@ -22,7 +22,7 @@ namespace Presentation.Implementation.Presentation.Extractor.DeepLink
     /// Maps the view model of the screen currently shown to a deep link context that carries the
     /// current project plus the item or subcategory that screen displays.
     /// </summary>
-    public class ViewModelDeepLinkContextDataExtractor : IDataExtractor<ApplicationService.Contract.Navigation.INavigableViewModel, IDeepLinkContext>
+    public class ViewModelDeepLinkContextDataExtractor : IDataExtractor<global::ApplicationService.Contract.Navigation.INavigableViewModel, IDeepLinkContext>
     {
         private readonly IProjectManager _projectManager;
 
@@ -38,7 +38,7 @@ namespace Presentation.Implementation.Presentation.Extractor.DeepLink
         /// </summary>
         /// <param name="viewModel">The view model used as the basis for extracting a deep link context.</param>
         /// <returns>True is a context can be extracted for the given ViewModel; otherwise false.</returns>
-        public bool CanExtract(ApplicationService.Contract.Navigation.INavigableViewModel viewModel)
+        public bool CanExtract(global::ApplicationService.Contract.Navigation.INavigableViewModel viewModel)
         {
             return viewModel switch
             {
@@ -59,7 +59,7 @@ namespace Presentation.Implementation.Presentation.Extractor.DeepLink
         /// <param name="viewModel">The view model that will act as the source for context data.</param>
         /// <exception cref="Exception">Thrown when no context can be extracted for the type of the given ViewModel.</exception>
         /// <returns>The extracted deep link context reflecting the current state of the given ViewModel.</returns>
-        public IDeepLinkContext Extract(ApplicationService.Contract.Navigation.INavigableViewModel viewModel)
+        public IDeepLinkContext Extract(global::ApplicationService.Contract.Navigation.INavigableViewModel viewModel)
         {
             // Read once so every context built below uses the same project; when no project is
             // loaded, ProjectCode and ProjectId are null rather than an error.
@@ -147,7 +147,7 @@ namespace Presentation.Implementation.Presentation.Extractor.DeepLink
         /// </summary>
         /// <param name="rawData">The view model used as the basie for extracting a deep link context.</param>
         /// <returns>True if the deep link instance is considered to be an exact match for the associated view model; otherwise, false.</returns>
-        public bool IsPerfectMatch(ApplicationService.Contract.Navigation.INavigableViewModel rawData)
+        public bool IsPerfectMatch(global::ApplicationService.Contract.Navigation.INavigableViewModel rawData)
         {
             // Every extractable type is treated as an exact match, so adding a type to CanExtract
             // also makes it a perfect match.

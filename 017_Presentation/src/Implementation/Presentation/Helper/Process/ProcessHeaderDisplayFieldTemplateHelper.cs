@@ -31,13 +31,13 @@ namespace Presentation.Implementation.Presentation.Helper.Process
 
         private readonly IFormService _formService;
         private readonly IFormFieldService _formFieldService;
-        private readonly Func<Business.Contract.Model.Resource.IResource, ResourceViewModel> _resourceViewModelFactory;
+        private readonly Func<global::Business.Contract.Model.Resource.IResource, ResourceViewModel> _resourceViewModelFactory;
 
         public ProcessHeaderDisplayFieldTemplateHelper(
             ILogger logger,
             IFormService formService,
             IFormFieldService formFieldService,
-            Func<Business.Contract.Model.Resource.IResource, ResourceViewModel> resourceViewModelFactory)
+            Func<global::Business.Contract.Model.Resource.IResource, ResourceViewModel> resourceViewModelFactory)
         {
 
             logger.AssertNotNull(nameof(logger));

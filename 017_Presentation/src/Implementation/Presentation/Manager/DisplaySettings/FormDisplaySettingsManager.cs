@@ -40,6 +40,24 @@ namespace Presentation.Implementation.Presentation.Manager.DisplaySettings
             {
                 _formDisplaySettings = formDisplaySettings;
             }
+
+            public bool ShowFormCreatedBy => _formDisplaySettings.ShowFormCreatedBy;
+
+            public bool ShowFormCreatedDate => _formDisplaySettings.ShowFormCreatedDate;
+
+            public bool ShowFormReceivedDate => _formDisplaySettings.ShowFormReceivedDate;
+
+            public bool ShowFormDocumentCount => _formDisplaySettings.ShowFormDocumentCount;
+
+            public bool ShowFormItemCount => _formDisplaySettings.ShowFormItemCount;
+
+            public bool ShowFormPercentage => _formDisplaySettings.ShowFormPercentage;
+
+            public bool ShowFormStatus => _formDisplaySettings.ShowFormStatus;
+
+            public bool ShowFormTemplateTitle => _formDisplaySettings.ShowFormTemplateTitle;
+
+            public bool ShowFormThumbnail => _formDisplaySettings.ShowFormThumbnail;
         }
     }
 }

@@ -23,9 +23,9 @@ namespace Presentation.Implementation.Presentation.Service.Debug
             _storageService = storageService;
         }
 
-        public async Task<Settings> GetSettingsAsync()
+        public async Task<global::Presentation.Contract.Service.Debug.Settings> GetSettingsAsync()
         {
-            var settings = new Settings();
+            var settings = new global::Presentation.Contract.Service.Debug.Settings();
 
             // Each flag is read independently, so one unreadable entry falls back to false without
             // affecting the other.
@@ -35,7 +35,7 @@ namespace Presentation.Implementation.Presentation.Service.Debug
             return settings;
         }
 
-        public async Task SaveAsync(Settings settings)
+        public async Task SaveAsync(global::Presentation.Contract.Service.Debug.Settings settings)
         {
             await SaveAsync(_showCPUUsageInHeadUpDisplayStorageKey, settings.ShowCPUUsageInHeadUpDisplay);
             await SaveAsync(_showMemoryUsageInHeadUpDisplayStorageKey, settings.ShowMemoryUsageInHeadUpDisplay);

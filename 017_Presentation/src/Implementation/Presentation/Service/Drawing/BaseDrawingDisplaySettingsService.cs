@@ -43,7 +43,7 @@ namespace Presentation.Implementation.Presentation.Service.Drawing
 
         #region IDrawingDisplaySettingsService methods
 
-        public async Task<Settings> GetSettingsAsync()
+        public async Task<global::Presentation.Contract.Service.Drawing.Settings> GetSettingsAsync()
         {
             // All four checks must pass; a missing or unparsable value for either key makes both
             // settings fall back to the defaults, not only the bad one.
@@ -53,7 +53,7 @@ namespace Presentation.Implementation.Presentation.Service.Drawing
                 await _storageService.ContainsAsync(_drawingDownsampleImageTargetSizeStorageKey) &&
                 uint.TryParse(await _storageService.RestoreAsync(_drawingDownsampleImageTargetSizeStorageKey), out var drawingDownsampleImageTargetSize))
             {
-                return new Settings
+                return new global::Presentation.Contract.Service.Drawing.Settings
                 {
                     DownsampleDrawingImage = downsampleDrawingImage,
                     DrawingDownsampleImageTargetSize = drawingDownsampleImageTargetSize,
@@ -69,7 +69,7 @@ namespace Presentation.Implementation.Presentation.Service.Drawing
             return settings;
         }
 
-        public async Task SaveAsync(Settings settings)
+        public async Task SaveAsync(global::Presentation.Contract.Service.Drawing.Settings settings)
         {
             // Each key is removed before it is saved, so a new value replaces any old one whether
             // or not the storage overwrites.
@@ -88,7 +88,7 @@ namespace Presentation.Implementation.Presentation.Service.Drawing
             await _storageService.SaveAsync(_drawingDownsampleImageTargetSizeStorageKey, settings.DrawingDownsampleImageTargetSize.ToString());
         }
 
-        protected abstract Settings GetSettingsDefaultValue();
+        protected abstract global::Presentation.Contract.Service.Drawing.Settings GetSettingsDefaultValue();
 
         #endregion
     }

@@ -28,9 +28,9 @@ namespace Presentation.Implementation.Presentation.Service.Media
             _storageService = storageService;
         }
 
-        public async Task<Settings> GetSettingsAsync()
+        public async Task<global::Presentation.Contract.Service.Media.Settings> GetSettingsAsync()
         {
-            var settings = new Settings()
+            var settings = new global::Presentation.Contract.Service.Media.Settings()
             {
                 UseInAppCameraService = await GetValueFromStorageServiceAsync(_useInAppCameraServiceStorageKey),
                 SavePhotoToAlbum = await GetValueFromStorageServiceAsync(_saveImageToAlbumStorageKey),
@@ -44,7 +44,7 @@ namespace Presentation.Implementation.Presentation.Service.Media
         /// Writes the flags one after another; if a write throws, the earlier flags stay saved and
         /// the later ones keep their old values.
         /// </summary>
-        public async Task SaveAsync(Settings settings)
+        public async Task SaveAsync(global::Presentation.Contract.Service.Media.Settings settings)
         {
             await SaveAsync(_useInAppCameraServiceStorageKey, settings.UseInAppCameraService);
             await SaveAsync(_saveImageToAlbumStorageKey, settings.SavePhotoToAlbum);

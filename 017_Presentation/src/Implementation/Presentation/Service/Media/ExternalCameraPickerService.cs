@@ -55,7 +55,7 @@ namespace Presentation.Implementation.Presentation.Service.Media
         /// Shows one row per camera endpoint that passes both filters; a camera with no matching
         /// endpoint shows no row. A null filter accepts everything.
         /// </summary>
-        public async Task<(IExternalCamera Camera, ICameraEndpointService Endpoint)> PickCameraAndEnpointAsync(Func<IExternalCamera, bool> cameraFilter = null, Func<ICameraEndpointService, bool> endpointFilter = null)
+        public async Task<(IExternalCamera camera, ICameraEndpointService endpointService)> PickCameraAndEnpointAsync(Func<IExternalCamera, bool> cameraFilter = null, Func<ICameraEndpointService, bool> endpointFilter = null)
         {
             // Starts as true and is handed to the picker options, which govern how the modal is
             // dismissed.

@@ -22,7 +22,7 @@ namespace Presentation.Implementation.Presentation.Service.Media
             lazyInnerService.AssertNotNull(nameof(lazyInnerService));
             _lazyInnerService = lazyInnerService;
         }
-        public Task<(IExternalCamera Camera, ICameraEndpointService Endpoint)> PickCameraAndEnpointAsync(Func<IExternalCamera, bool> cameraFilter = null, Func<ICameraEndpointService, bool> endpointFilter = null)
+        public Task<(IExternalCamera camera, ICameraEndpointService endpointService)> PickCameraAndEnpointAsync(Func<IExternalCamera, bool> cameraFilter = null, Func<ICameraEndpointService, bool> endpointFilter = null)
         {
             // Lazy.Value creates the inner service once and then reuses that instance for every
             // later call.

@@ -45,7 +45,7 @@ namespace Presentation.Implementation.Presentation.Service.Project
         }
 
         public void OnProjectSynchronizationStarted(
-            Business.Contract.Model.Project.IProject project,
+            global::Business.Contract.Model.Project.IProject project,
             ISynchronizationHandle synchronizationHandle,
             IDictionary<string, object>? attachments = null)
         {
@@ -59,7 +59,7 @@ namespace Presentation.Implementation.Presentation.Service.Project
         }
 
         public void OnProjectSynchronizationCompleted(
-            Business.Contract.Model.Project.IProject project,
+            global::Business.Contract.Model.Project.IProject project,
             ISynchronizationHandle synchronizationHandle,
             IDictionary<string, object>? attachments = null)
         {

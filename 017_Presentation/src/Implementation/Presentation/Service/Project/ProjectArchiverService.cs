@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using ApplicationService.Contract.Dialog;
 using Business.Contract.Model.Project;
 using Business.Contract.Service.Project;
-using Business.Contract.Service.Project.Extension;
 using Common.Contract.Logger;
 using Common.Extension;
 using Presentation.Contract.Factory.Dialog;

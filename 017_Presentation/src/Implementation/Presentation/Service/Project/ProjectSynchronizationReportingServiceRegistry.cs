@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Business.Contract.Model.Project;
 using Business.Contract.Service.Project.Synchronization;
 using Common.Contract.Logger;

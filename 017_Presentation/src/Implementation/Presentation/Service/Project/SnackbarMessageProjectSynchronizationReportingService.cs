@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ApplicationService.Contract.Connectivity;
 using ApplicationService.Contract.Message;
 using Business.Contract.Model.Project;

@@ -1,6 +1,6 @@
 namespace Presentation.Implementation.Presentation.Service.PushAuthentication
 {
-    using Business.Contract.Service.Authentication;
+    using global::Business.Contract.Service.Authentication;
     using Common;
     using global::Common.Extension;
     using System.Threading.Tasks;

@@ -1,6 +1,6 @@
 namespace Presentation.Implementation.Presentation.Service.Resource
 {
-    using Business.Contract.Model.Resource;
+    using global::Business.Contract.Model.Resource;
     using global::Common.Caching.Contract;
     using global::Common.Contract.Logger;
     using System;
@@ -13,8 +13,8 @@ namespace Presentation.Implementation.Presentation.Service.Resource
     using Common;
     using global::Common.Contract;
     using System.Threading;
-    using ApplicationService.Contract.File;
-    using ApplicationService.Contract.Media;
+    using global::ApplicationService.Contract.File;
+    using global::ApplicationService.Contract.Media;
     using EntitySynchronizer.Contract.Entity;
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Business.Contract.Model;
 using Presentation.Contract.Context;
-using Presentation.Contract.Model;
 using Presentation.Contract.Sorter;
 
 namespace Presentation.Implementation.Presentation.Sorter.Issue

@@ -30,7 +30,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Demo {
         private readonly IProjectService _projectService;
         private readonly IProjectSynchronizationService _projectSynchronizationService;
         private readonly IProjectManager _projectManager;
-        private readonly Func<System.Collections.Generic.IEnumerable<Business.Contract.Model.Project.IProject>, ProjectListViewModel> _projectListViewModelFactory;
+        private readonly Func<System.Collections.Generic.IEnumerable<global::Business.Contract.Model.Project.IProject>, ProjectListViewModel> _projectListViewModelFactory;
         public RequestForDemoDelegate(ILogger logger,
                                       INavigationService navigationService,
                                       IConfigurationManager configurationManager,
@@ -38,7 +38,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Demo {
                                       IProjectService projectService,
                                       IProjectSynchronizationService projectSynchronizationService,
                                       IProjectManager projectManager,
-                                      Func<System.Collections.Generic.IEnumerable<Business.Contract.Model.Project.IProject>, ProjectListViewModel> projectListViewModelFactory) {
+                                      Func<System.Collections.Generic.IEnumerable<global::Business.Contract.Model.Project.IProject>, ProjectListViewModel> projectListViewModelFactory) {
 
             logger.AssertNotNull(nameof(logger));
             navigationService.AssertNotNull(nameof(navigationService));

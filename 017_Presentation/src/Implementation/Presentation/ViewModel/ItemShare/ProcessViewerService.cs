@@ -5,11 +5,11 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemShare
     using System.Reactive.Disposables;
     using System.Reactive.Linq;
     using System.Threading.Tasks;
-    using Business.Contract.Model.Team;
-    using Business.Contract.Model.Viewer;
-    using Business.Contract.Service.Permission.Process;
-    using Business.Contract.Service.Process;
-    using Business.Contract.Service.Viewer;
+    using global::Business.Contract.Model.Team;
+    using global::Business.Contract.Model.Viewer;
+    using global::Business.Contract.Service.Permission.Process;
+    using global::Business.Contract.Service.Process;
+    using global::Business.Contract.Service.Viewer;
     using global::Common.Extension;
     using global::Presentation.Contract.Context;
     using global::Presentation.Contract.Helper.Permission;
@@ -72,7 +72,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemShare
             });
 
         /// <inheritdoc />
-        public async Task<IViewer> AddViewersAsync(IEnumerable<ITeam> teams, IEnumerable<Business.Contract.Model.User.IUser> users)
+        public async Task<IViewer> AddViewersAsync(IEnumerable<ITeam> teams, IEnumerable<global::Business.Contract.Model.User.IUser> users)
         {
             // The process is read from the context at call time, so it follows whichever process
             // the context holds at that moment. Teams and users are handed on as given, without

@@ -50,7 +50,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer
                 });
         }
 
-        public void NavigateTo(IDrawing drawing, ILocation location, Action action = Action.Open)
+        public void NavigateTo(IDrawing drawing, ILocation location, Action action = Action.Center)
         {
             drawing.AssertNotNull(nameof(drawing));
             location.AssertNotNull(nameof(location));
@@ -70,7 +70,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer
         /// <summary>
         /// Every argument is required and checked before anything is logged or published.
         /// </summary>
-        public void NavigateTo(IDrawing drawing, ILocation location, IIssue issue, Action action = Action.Open)
+        public void NavigateTo(IDrawing drawing, ILocation location, IIssue issue, Action action = Action.Center)
         {
             drawing.AssertNotNull(nameof(drawing));
             location.AssertNotNull(nameof(location));
@@ -91,7 +91,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer
         /// <summary>
         /// Same as the issue overload, but the process is set instead of an issue.
         /// </summary>
-        public void NavigateTo(IDrawing drawing, ILocation location, IProcess process, Action action = Action.Open)
+        public void NavigateTo(IDrawing drawing, ILocation location, IProcess process, Action action = Action.Center)
         {
             drawing.AssertNotNull(nameof(drawing));
             location.AssertNotNull(nameof(location));

@@ -27,19 +27,19 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer
 
         private readonly ILocationSearchService _locationSearchService;
 
-        private readonly Func<ISearchWithFieldFilterBuilder<Business.Contract.Model.Drawing.IDrawing>> _drawingSearchFilterBuilderFactory;
+        private readonly Func<ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Drawing.IDrawing>> _drawingSearchFilterBuilderFactory;
 
-        private readonly Func<ISearchWithFieldFilterBuilder<Business.Contract.Model.Location.ILocation>> _locationSearchFilterBuilderFactory;
+        private readonly Func<ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Location.ILocation>> _locationSearchFilterBuilderFactory;
 
-        private readonly Func<ISearchWithFieldFilterBuilder<Business.Contract.Model.Issue.IIssue>> _issueSearchFilterBuilderFactory;
+        private readonly Func<ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Issue.IIssue>> _issueSearchFilterBuilderFactory;
 
-        private readonly Func<ISearchWithFieldFilterBuilder<Business.Contract.Model.Process.IProcess>> _processSearchFilterBuilderFactory;
+        private readonly Func<ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Process.IProcess>> _processSearchFilterBuilderFactory;
 
-        private readonly Func<Business.Contract.Model.Resource.IResource, ResourceViewModel> _resourceViewModelFactory;
+        private readonly Func<global::Business.Contract.Model.Resource.IResource, ResourceViewModel> _resourceViewModelFactory;
 
-        private readonly Func<Business.Contract.Model.Drawing.IDrawing, IResourceViewModel, int, DrawingSearchResultItemViewModel> _drawingSearchResultItemViewModelFactory;
+        private readonly Func<global::Business.Contract.Model.Drawing.IDrawing, IResourceViewModel, int, DrawingSearchResultItemViewModel> _drawingSearchResultItemViewModelFactory;
 
-        private readonly Func<Business.Contract.Model.Drawing.IDrawing, Business.Contract.Model.Location.ILocation, int, LocationSearchResultItemViewModel> _locationSearchResultItemViewModelFactory;
+        private readonly Func<global::Business.Contract.Model.Drawing.IDrawing, global::Business.Contract.Model.Location.ILocation, int, LocationSearchResultItemViewModel> _locationSearchResultItemViewModelFactory;
         #endregion
 
         #region Constructors
@@ -47,15 +47,15 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer
         public PlanViewerSearchViewModelDelegate(
             IProjectPreferenceStorageService projectPreferenceStorageService,
             IDrawingSearchService drawingSearchService,
-            Func<ISearchWithFieldFilterBuilder<Business.Contract.Model.Drawing.IDrawing>> drawingSearchFilterBuilderFactory,
+            Func<ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Drawing.IDrawing>> drawingSearchFilterBuilderFactory,
             ILocationSearchService locationSearchService,
-            Func<ISearchWithFieldFilterBuilder<Business.Contract.Model.Location.ILocation>> locationSearchFilterBuilderFactory,
-            Func<ISearchWithFieldFilterBuilder<Business.Contract.Model.Issue.IIssue>> issueSearchFilterBuilderFactory,
-            Func<ISearchWithFieldFilterBuilder<Business.Contract.Model.Process.IProcess>> processSearchFilterBuilderFactory,
-            Func<Business.Contract.Model.Resource.IResource, ResourceViewModel> resourceViewModelFactory,
-            Func<Business.Contract.Model.Drawing.IDrawing, IResourceViewModel, int, DrawingSearchResultItemViewModel>
+            Func<ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Location.ILocation>> locationSearchFilterBuilderFactory,
+            Func<ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Issue.IIssue>> issueSearchFilterBuilderFactory,
+            Func<ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Process.IProcess>> processSearchFilterBuilderFactory,
+            Func<global::Business.Contract.Model.Resource.IResource, ResourceViewModel> resourceViewModelFactory,
+            Func<global::Business.Contract.Model.Drawing.IDrawing, IResourceViewModel, int, DrawingSearchResultItemViewModel>
                 drawingSearchResultItemViewModelFactory,
-            Func<Business.Contract.Model.Drawing.IDrawing, Business.Contract.Model.Location.ILocation, int, LocationSearchResultItemViewModel>
+            Func<global::Business.Contract.Model.Drawing.IDrawing, global::Business.Contract.Model.Location.ILocation, int, LocationSearchResultItemViewModel>
                 locationSearchResultItemViewModelFactory)
         {
             projectPreferenceStorageService.AssertNotNull(nameof(projectPreferenceStorageService));

@@ -47,33 +47,33 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer
 
         public IObservable<NavigationInfo> NavigationObservable => _replayNavigationObservable;
 
-        public void NavigateTo(Business.Contract.Model.Drawing.IDrawing drawing)
+        public void NavigateTo(global::Business.Contract.Model.Drawing.IDrawing drawing)
         {
             _innerPlanViewerNavigationService.NavigateTo(drawing);
         }
 
         public void NavigateTo(
-            Business.Contract.Model.Drawing.IDrawing drawing,
-            Business.Contract.Model.Location.ILocation location,
-            Action action = Action.Open)
+            global::Business.Contract.Model.Drawing.IDrawing drawing,
+            global::Business.Contract.Model.Location.ILocation location,
+            Action action = Action.Center)
         {
             _innerPlanViewerNavigationService.NavigateTo(drawing, location, action);
         }
 
         public void NavigateTo(
-            Business.Contract.Model.Drawing.IDrawing drawing,
-            Business.Contract.Model.Location.ILocation location,
-            Business.Contract.Model.Issue.IIssue issue,
-            Action action = Action.Open)
+            global::Business.Contract.Model.Drawing.IDrawing drawing,
+            global::Business.Contract.Model.Location.ILocation location,
+            global::Business.Contract.Model.Issue.IIssue issue,
+            Action action = Action.Center)
         {
             _innerPlanViewerNavigationService.NavigateTo(drawing, location, issue, action);
         }
 
         public void NavigateTo(
-            Business.Contract.Model.Drawing.IDrawing drawing,
-            Business.Contract.Model.Location.ILocation location,
-            Business.Contract.Model.Process.IProcess process,
-            Action action = Action.Open)
+            global::Business.Contract.Model.Drawing.IDrawing drawing,
+            global::Business.Contract.Model.Location.ILocation location,
+            global::Business.Contract.Model.Process.IProcess process,
+            Action action = Action.Center)
         {
             _innerPlanViewerNavigationService.NavigateTo(drawing, location, process, action);
         }

@@ -1,10 +1,10 @@
 namespace Presentation.Implementation.Presentation.ViewModel.Process
 {
     using System;
-    using Business.Contract.Model.Category;
-    using Business.Contract.Service.Process;
+    using global::Business.Contract.Model.Category;
+    using global::Business.Contract.Service.Process;
     using global::Common.Drawing;
-    using Business.Contract.Model.Process;
+    using global::Business.Contract.Model.Process;
     using global::Common.Extension;
     using global::Presentation.Resources.i18n;
     using System.Collections.Generic;

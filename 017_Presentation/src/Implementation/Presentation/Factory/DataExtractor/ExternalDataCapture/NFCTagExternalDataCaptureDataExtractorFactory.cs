@@ -43,7 +43,7 @@ namespace Presentation.Implementation.Presentation.Factory.DataExtractor.Externa
             _nfcTagMemoryDumpContentDataExtractor = nfcTagMemoryDumpContentDataExtractor;
         }
 
-        public IDataExtractor<ApplicationService.Contract.Media.NFC.INFCTag, IDictionary<string, string>> CreateDataExtractorFromNFCTagExternalDataCapture(IExternalDataCaptureTemplate template)
+        public IDataExtractor<global::ApplicationService.Contract.Media.NFC.INFCTag, IDictionary<string, string>> CreateDataExtractorFromNFCTagExternalDataCapture(IExternalDataCaptureTemplate template)
         {
             template.AssertNotNull(nameof(template));
 

@@ -11,6 +11,7 @@ using Presentation.Contract.Service.Diagnostic;
 using Presentation.Extension.Entity.Project;
 using Presentation.Icon;
 using Presentation.Resources.i18n;
+using Severity = Presentation.Contract.Service.Diagnostic.Severity;
 
 namespace Presentation.Implementation.Presentation.Service.Diagnostic.Scenario
 {

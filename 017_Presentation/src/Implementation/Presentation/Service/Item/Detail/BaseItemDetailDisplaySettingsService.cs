@@ -24,7 +24,7 @@ namespace Presentation.Implementation.Presentation.Service.Item.Detail
             _storageService = storageService;
         }
 
-        public async Task<Settings> GetSettingsAsync()
+        public async Task<global::Presentation.Contract.Service.Item.Detail.Settings> GetSettingsAsync()
         {
             bool autoLoadPlanViewerControl;
             // A missing key or a value that does not parse as a boolean both fall back to the
@@ -42,13 +42,13 @@ namespace Presentation.Implementation.Presentation.Service.Item.Detail
                 await _storageService.SaveAsync(_autoLoadPlanViewerControlStorageKey, autoLoadPlanViewerControl.ToString());
             }
 
-            return new Settings
+            return new global::Presentation.Contract.Service.Item.Detail.Settings
             {
                 AutoLoadPlanViewerControl = autoLoadPlanViewerControl
             };
         }
 
-        public async Task SaveAsync(Settings settings)
+        public async Task SaveAsync(global::Presentation.Contract.Service.Item.Detail.Settings settings)
         {
             // The old entry is removed before saving, so only one value is ever held under the
             // key.

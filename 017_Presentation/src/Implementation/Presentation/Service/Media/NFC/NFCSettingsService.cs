@@ -21,7 +21,7 @@ namespace Presentation.Implementation.Presentation.Service.Media.NFC
             _nfcScanningService = nfcScanningService;
         }
 
-        public async Task<Settings> GetSettingsAsync()
+        public async Task<global::Presentation.Contract.Service.Media.NFC.Settings> GetSettingsAsync()
         {
             Encoding? nfcRawTagPayloadSerializationEncoding = null;
 
@@ -41,14 +41,14 @@ namespace Presentation.Implementation.Presentation.Service.Media.NFC
                 await _storageService.SaveAsync(_nfcRawTagPayloadSerializationEncoding, nfcRawTagPayloadSerializationEncoding.ToString());
             }
 
-            return new Settings()
+            return new global::Presentation.Contract.Service.Media.NFC.Settings()
             {
                 NFCRawTagPayloadSerializationEncoding = nfcRawTagPayloadSerializationEncoding.Value,
                 IsNFCSupported = _nfcScanningService.IsSupported
             };
         }
 
-        public async Task SaveAsync(Settings settings)
+        public async Task SaveAsync(global::Presentation.Contract.Service.Media.NFC.Settings settings)
         {
             // Any existing entry is removed before saving, so the write never depends on how the
             // storage handles an existing key.

@@ -30,7 +30,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Common.InputMethod
             IErrorTracker errorTracker,
             IBarcodeScanningService barcodeScanningService,
             IDataExtractor<string, TData> barcodeDataExtractor,
-            BarcodeFormat barcodeFormat = BarcodeFormat.EAN13 | BarcodeFormat.UpcE,
+            BarcodeFormat barcodeFormat = BarcodeFormat.OneDimension,
             IObservable<bool> canExecuteObservable = null,
             string inputName = null) : base(inputName ?? nameof(BarcodeScannerInputMethod<TData>))
         {

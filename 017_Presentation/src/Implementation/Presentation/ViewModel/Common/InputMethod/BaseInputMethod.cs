@@ -34,7 +34,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Common.InputMethod
             _inputName = inputName ?? GetType().Name;
         }
 
-        public IObservable<(IInputMethod<TData> InputMethod, TData Data)> Data =>
+        public IObservable<(IInputMethod<TData> inputMethod, TData data)> Data =>
             _dataSubject.Select(x => (this as IInputMethod<TData>, x));
 
         public string InputName => _inputName;

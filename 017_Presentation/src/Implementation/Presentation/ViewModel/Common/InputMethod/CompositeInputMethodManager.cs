@@ -39,7 +39,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Common.InputMethod
         /// Each subscription subscribes to every inner method anew; disposing it releases all of
         /// those inner subscriptions together.
         /// </summary>
-        public IObservable<(IInputMethod<TData> InputMethod, TData Data)> Data =>
+        public IObservable<(IInputMethod<TData> inputMethod, TData data)> Data =>
             Observable.Create<(IInputMethod<TData>, TData)>(observer =>
             {
                 var disposable = new CompositeDisposable();

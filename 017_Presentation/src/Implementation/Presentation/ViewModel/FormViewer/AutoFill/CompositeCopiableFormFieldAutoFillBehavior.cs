@@ -5,7 +5,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.AutoFill
     using System.Linq;
     using System.Reactive;
     using System.Threading.Tasks;
-    using Business.Contract.Model.Form.Field;
+    using global::Business.Contract.Model.Form.Field;
     using global::Common.Extension;
     using global::Presentation.Contract.ErrorTracking;
     using global::Presentation.ViewModel.FormViewer.AutoFill.Field;

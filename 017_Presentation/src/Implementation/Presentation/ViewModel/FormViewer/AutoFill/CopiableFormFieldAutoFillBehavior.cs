@@ -2,7 +2,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.AutoFill
 {
     using System;
     using System.Threading.Tasks;
-    using Business.Contract.Model.Form.Field;
+    using global::Business.Contract.Model.Form.Field;
     using global::Presentation.Contract.ErrorTracking;
     using global::Presentation.ViewModel.FormViewer.AutoFill.Field;
     using global::Presentation.Extension;

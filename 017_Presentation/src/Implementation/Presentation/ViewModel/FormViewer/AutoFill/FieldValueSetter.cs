@@ -6,9 +6,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.AutoFill
     using global::Presentation.ViewModel.FormViewer;
     using global::Presentation.ViewModel.FormViewer.FormFieldValueSetter;
     using global::Presentation.ViewModel.FormViewer.AutoFill.Field;
-    using Business.Contract.Model.Common.Field.History.MetaData;
-    using Business.Contract.Model.Form.Field;
-    using Business.Contract.Model.Form.Field.MetaData;
+    using global::Business.Contract.Model.Common.Field.History.MetaData;
+    using global::Business.Contract.Model.Form.Field;
+    using global::Business.Contract.Model.Form.Field.MetaData;
 
     /// <summary>
     /// Writes a recorded answer into one form field through the form's resolved value setter, so

@@ -37,7 +37,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.History
     {
         private readonly IEventTracker _eventTracker;
         private readonly IErrorTracker _errorTracker;
-        private readonly ApplicationService.Contract.Navigation.INavigationService _navigationService;
+        private readonly global::ApplicationService.Contract.Navigation.INavigationService _navigationService;
         private readonly IFormFieldService _formFieldService;
         private readonly ICreatedByFormatter _createdByFormatter;
         private readonly IDateTimeConverter _dateTimeConverter;
@@ -50,7 +50,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.History
         public FormAggregatedHistoryViewModelDelegate(
             IEventTracker eventTracker,
             IErrorTracker errorTracker,
-            ApplicationService.Contract.Navigation.INavigationService navigationService,
+            global::ApplicationService.Contract.Navigation.INavigationService navigationService,
             IFormFieldService formFieldService,
             ICreatedByFormatter createdByFormatter,
             IDateTimeConverter dateTimeConverter,

@@ -2,10 +2,10 @@
 
 namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
 {
-    using Business.Contract.Model.Common.Field.History.MetaData;
-    using Business.Contract.Model.ExternalDataCapture;
-    using Business.Contract.Model.Issue;
-    using Business.Contract.Service.ExternalDataCapture;
+    using global::Business.Contract.Model.Common.Field.History.MetaData;
+    using global::Business.Contract.Model.ExternalDataCapture;
+    using global::Business.Contract.Model.Issue;
+    using global::Business.Contract.Service.ExternalDataCapture;
     using global::Common.Contract.Logger;
     using global::Common.Extension;
     using global::Presentation.Contract.Extractor;
@@ -21,9 +21,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
     using System.Threading.Tasks;
     using global::Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter;
     using Newtonsoft.Json;
-    using ApplicationService.Contract.DataInput;
-    using ApplicationService.Contract.Message;
-    using ApplicationService.Contract.Navigation;
+    using global::ApplicationService.Contract.DataInput;
+    using global::ApplicationService.Contract.Message;
+    using global::ApplicationService.Contract.Navigation;
 
     /// <summary>
     /// Base for delegates that capture one raw value, pick a data extractor for it and write the

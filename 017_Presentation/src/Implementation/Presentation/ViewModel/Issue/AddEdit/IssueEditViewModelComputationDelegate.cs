@@ -58,8 +58,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
         private readonly IErrorTracker _errorTracker;
         private readonly IConstantProvider _constantProvider;
         private readonly IFileService _fileService;
-        private readonly Business.Contract.Service.Issue.IIssueFieldService _issueFieldService;
-        private readonly Business.Contract.Service.ComputedField.IComputedFieldService _computedFieldService;
+        private readonly global::Business.Contract.Service.Issue.IIssueFieldService _issueFieldService;
+        private readonly global::Business.Contract.Service.ComputedField.IComputedFieldService _computedFieldService;
         private readonly IWorkbookFactory _workbookFactory;
         private readonly IIssueFieldValueSetterResolver _issueFieldValueSetterResolver;
         private readonly IEnumConverter<PassFailNa> _passFailNaEnumConverter;
@@ -68,8 +68,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
                                                      IErrorTracker errorTracker,
                                                      IConstantProvider constantProvider,
                                                      IFileService fileService,
-                                                     Business.Contract.Service.Issue.IIssueFieldService issueFieldService,
-                                                     Business.Contract.Service.ComputedField.IComputedFieldService computedFieldService,
+                                                     global::Business.Contract.Service.Issue.IIssueFieldService issueFieldService,
+                                                     global::Business.Contract.Service.ComputedField.IComputedFieldService computedFieldService,
                                                      IWorkbookFactory workbookFactory,
                                                      IIssueFieldValueSetterResolver issueFieldValueSetterResolver,
                                                      IEnumConverter<PassFailNa> passFailNaEnumConverter)

@@ -1,9 +1,9 @@
 namespace Presentation.Implementation.Presentation.ViewModel.Item.Profile
 {
-    using Business.Contract.Model;
-    using Business.Contract.Model.Category;
-    using Business.Contract.Model.Issue;
-    using Business.Contract.Service.Issue;
+    using global::Business.Contract.Model;
+    using global::Business.Contract.Model.Category;
+    using global::Business.Contract.Model.Issue;
+    using global::Business.Contract.Service.Issue;
     using global::Common.Extension;
     using global::Presentation.Contract.Icon;
     using global::Presentation.ViewModel.Item.Profile;

@@ -1,9 +1,9 @@
 namespace Presentation.Implementation.Presentation.ViewModel.Item.Profile
 {
-    using Business.Contract.Model;
-    using Business.Contract.Model.Category;
-    using Business.Contract.Model.Process;
-    using Business.Contract.Service.Process;
+    using global::Business.Contract.Model;
+    using global::Business.Contract.Model.Category;
+    using global::Business.Contract.Model.Process;
+    using global::Business.Contract.Service.Process;
     using global::Common.Extension;
     using global::Presentation.Contract.Icon;
     using global::Presentation.ViewModel.Item.Profile;

@@ -18,5 +18,15 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add
 
             _eventTracker = eventTracker;
         }
+
+        public void OnItemSelected(TItem item)
+        {
+            _eventTracker.UserEvent($"Selected {typeof(TItem).Name} {item.Id}.");
+        }
+
+        public void OnItemDeselected(TItem item)
+        {
+            _eventTracker.UserEvent($"Deselected {typeof(TItem).Name} {item.Id}.");
+        }
     }
 }

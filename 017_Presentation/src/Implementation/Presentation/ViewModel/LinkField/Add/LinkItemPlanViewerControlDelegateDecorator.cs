@@ -52,7 +52,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add
         private readonly SerialDisposable _creationDeletionHookSerialDisposable;
         private readonly ILinkItemPlanViewerEventListener _linkItemPlanViewerEventListener;
         private readonly IProcessSearchService _processSearchService;
-        private readonly Func<Business.Contract.Service.Search.ISearchWithFieldFilterBuilder<Business.Contract.Model.Process.IProcess>> _filterBuilderFactory;
+        private readonly Func<global::Business.Contract.Service.Search.ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Process.IProcess>> _filterBuilderFactory;
         private readonly Func<IProcessContext, ProcessSummaryViewModel> _processSummaryViewModelFactory;
         private readonly Func<INavigationService, ReadOnlyObservableCollection<ProcessSummaryViewModel>, IObserver<ProcessSummaryViewModel>, ProcessSummaryListViewModel> _processSummaryListViewModelFactory;
         private readonly ISorter<IProcessContext> _processContextSorter;
@@ -75,7 +75,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add
             IDrawingService drawingService,
             ILinkItemPlanViewerEventListener linkItemPlanViewerEventListener,
             IProcessSearchService processSearchService,
-            Func<Business.Contract.Service.Search.ISearchWithFieldFilterBuilder<Business.Contract.Model.Process.IProcess>> filterBuilderFactory,
+            Func<global::Business.Contract.Service.Search.ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Process.IProcess>> filterBuilderFactory,
             Func<IProcessContext, ProcessSummaryViewModel> processSummaryViewModelFactory,
             Func<INavigationService, ReadOnlyObservableCollection<ProcessSummaryViewModel>, IObserver<ProcessSummaryViewModel>, ProcessSummaryListViewModel> processSummaryListViewModelFactory,
             ISorter<IProcessContext> processContextSorter,

@@ -259,7 +259,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Issue
         /// Events come out grouped by type in the order issues, processes, documents, with links
         /// before unlinks inside each group.
         /// </summary>
-        private List<Business.Contract.Model.Common.Field.History.MetaData.LinkEvent> GenerateEventSet(
+        private List<global::Business.Contract.Model.Common.Field.History.MetaData.LinkEvent> GenerateEventSet(
             IReadOnlyList<string> issueIds,
             IReadOnlyList<string> processIds,
             IReadOnlyList<string> documentIds,
@@ -275,7 +275,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Issue
         /// Example: reference {a,b}, new {b,c} gives Link c, then Unlink a. Except also drops
         /// duplicates, so an id repeated in a list yields one event.
         /// </summary>
-        private IEnumerable<Business.Contract.Model.Common.Field.History.MetaData.LinkEvent> EventDifference(Business.Contract.Model.Common.Field.History.MetaData.LinkType linkType, IEnumerable<string> referenceEnumerable, IEnumerable<string> newEnumerable)
+        private IEnumerable<global::Business.Contract.Model.Common.Field.History.MetaData.LinkEvent> EventDifference(global::Business.Contract.Model.Common.Field.History.MetaData.LinkType linkType, IEnumerable<string> referenceEnumerable, IEnumerable<string> newEnumerable)
         {
             // A null reference means nothing was linked before, so every new id becomes a link
             // event.

@@ -40,12 +40,12 @@ namespace Presentation.Implementation.Presentation.ViewModel.Picker.Location
         /// Pairs each drawing with its IsDefault flag so the picker can tell which drawing is the
         /// default.
         /// </summary>
-        public IObservable<IEnumerable<(Business.Contract.Service.Drawing.IDrawingAggregate, bool)>> ObserveDrawings()
+        public IObservable<IEnumerable<(global::Business.Contract.Service.Drawing.IDrawingAggregate, bool)>> ObserveDrawings()
             => _drawingService.GetAllDrawingsAsync()
                 .ToObservable()
                 .Select(aggs => aggs.Select(agg => (agg, agg.Drawing.IsDefault)).ToList());
 
-        public IObservable<IEnumerable<LocationOptionViewModel>> ObserveLocations(Business.Contract.Model.Drawing.IDrawing drawing)
+        public IObservable<IEnumerable<LocationOptionViewModel>> ObserveLocations(global::Business.Contract.Model.Drawing.IDrawing drawing)
         {
             // Filtering runs inside Select, so the whole permission check is repeated each time
             // the location stream emits.

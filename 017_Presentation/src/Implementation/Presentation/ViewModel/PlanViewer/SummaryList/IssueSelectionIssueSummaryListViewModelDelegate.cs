@@ -54,7 +54,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.SummaryL
             this._selectionObserver.OnNext(summary);
         }
 
-        protected override Business.Contract.Model.Category.ISubcategory GetSubcategoryForIssueDisplaySettingsOptions()
+        protected override global::Business.Contract.Model.Category.ISubcategory GetSubcategoryForIssueDisplaySettingsOptions()
         {
             // Takes the subcategory from the first summary only. An empty list or a null Context
             // gives null and no dialog, while a null Issue or IssueTemplate would throw.

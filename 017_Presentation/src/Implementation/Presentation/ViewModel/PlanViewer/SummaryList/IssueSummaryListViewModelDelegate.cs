@@ -63,7 +63,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.SummaryL
                 IssueDetailViewModel.IssueDetailOptions.From(true, false)), true);
         }
 
-        protected override Business.Contract.Model.Category.ISubcategory GetSubcategoryForIssueDisplaySettingsOptions()
+        protected override global::Business.Contract.Model.Category.ISubcategory GetSubcategoryForIssueDisplaySettingsOptions()
         {
             // Only the first summary is used, so every item is taken to share one subcategory. The
             // null checks stop at Issue: an empty list or a null Context yields null, but a null

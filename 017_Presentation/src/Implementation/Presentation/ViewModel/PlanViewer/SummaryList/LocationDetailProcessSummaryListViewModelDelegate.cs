@@ -37,11 +37,11 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.SummaryL
         private readonly IPermissionContextHelper _permissionContextHelper;
         private readonly ILocationPermissionService _locationPermissionService;
         private readonly ILocationContext _locationContext;
-        private readonly Business.Contract.Model.Category.ISubcategory _subcategory;
+        private readonly global::Business.Contract.Model.Category.ISubcategory _subcategory;
         /// <summary>
         /// Optional. When null, CanAddItem is always false, and AddItemAsync must not be called.
         /// </summary>
-        private readonly IObserver<(ILocationContext locationContext, Business.Contract.Model.Category.ISubcategory subcategory)>? _addItemObserver;
+        private readonly IObserver<(ILocationContext locationContext, global::Business.Contract.Model.Category.ISubcategory subcategory)>? _addItemObserver;
 
         #endregion
 
@@ -58,8 +58,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.SummaryL
             Func<IProcessContext, ProcessSummaryViewModel> processSummaryViewModelFactory,
             ISorter<IProcessContext> processContextSorter,
             ILocationContext locationContext,
-            Business.Contract.Model.Category.ISubcategory subcategory,
-            IObserver<(ILocationContext locationContext, Business.Contract.Model.Category.ISubcategory subcategory)>? addItemObserver = null)
+            global::Business.Contract.Model.Category.ISubcategory subcategory,
+            IObserver<(ILocationContext locationContext, global::Business.Contract.Model.Category.ISubcategory subcategory)>? addItemObserver = null)
 			: base(navigationService, editProcessDisplaySettingsViewModelFactory)
         {
             processService.AssertNotNull(nameof(processService));
@@ -187,7 +187,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.SummaryL
             NavigationService.PushToNavigationStackAsync(() => _processDetailViewModelFactory(NavigationService, summary.Context, ProcessDetailViewModel.ProcessDetailOptions.From(true, false)));
         }
 
-        protected override Business.Contract.Model.Category.ISubcategory? GetSubcategoryForProcessDisplaySettingsOptions()
+        protected override global::Business.Contract.Model.Category.ISubcategory? GetSubcategoryForProcessDisplaySettingsOptions()
         {
             return _subcategory;
         }

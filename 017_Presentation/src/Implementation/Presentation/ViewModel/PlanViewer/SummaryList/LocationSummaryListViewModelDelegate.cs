@@ -107,17 +107,17 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.SummaryL
                 _innerController.StartAddingLocation();
             }
 
-            public void StartMovingIssue(Business.Contract.Model.Issue.IIssue issue)
+            public void StartMovingIssue(global::Business.Contract.Model.Issue.IIssue issue)
             {
                 _innerController.StartMovingIssue(issue);
             }
 
-            public void StartMovingLocation(Business.Contract.Model.Location.ILocation location)
+            public void StartMovingLocation(global::Business.Contract.Model.Location.ILocation location)
             {
                 _innerController.StartMovingLocation(location);
             }
 
-            public void StartMovingProcess(Business.Contract.Model.Process.IProcess process)
+            public void StartMovingProcess(global::Business.Contract.Model.Process.IProcess process)
             {
                 _innerController.StartMovingProcess(process);
             }

@@ -55,7 +55,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.SummaryL
         /// The display-settings subcategory comes from the first item. This assumes all items share
         /// one subcategory.
         /// </summary>
-        protected override Business.Contract.Model.Category.ISubcategory? GetSubcategoryForProcessDisplaySettingsOptions()
+        protected override global::Business.Contract.Model.Category.ISubcategory? GetSubcategoryForProcessDisplaySettingsOptions()
         {
             // An empty list, or a first item with no context, gives null.
             return _processSummaryViewModels.FirstOrDefault()?.Context?.Process.ProcessTemplate.Subcategory;

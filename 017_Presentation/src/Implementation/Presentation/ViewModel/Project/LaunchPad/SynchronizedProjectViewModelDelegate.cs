@@ -55,7 +55,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad
             return _projectService.ObserveUnsynchronizedChanges(project).Select(c => c > 0);
         }
 
-        public IObservable<(string dateTitle, InformativeMessage message)> ObserveLastSynchronizationDate(
+        public IObservable<(string lastModifiedDate, InformativeMessage syncMessage)> ObserveLastSynchronizationDate(
             IProject project)
         {
             // Each project emission replaces the previous inner stream through the outer Switch,

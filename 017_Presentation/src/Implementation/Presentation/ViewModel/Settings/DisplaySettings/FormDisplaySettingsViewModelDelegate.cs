@@ -26,13 +26,13 @@ namespace Presentation.Implementation.Presentation.ViewModel.Settings.DisplaySet
     {
         readonly IProcessSearchService _processSearchService;
         readonly IFormService _formService;
-        readonly Func<ISearchWithFieldFilterBuilder<Business.Contract.Model.Process.IProcess>> _searchWithFieldFilterBuilderFactory;
+        readonly Func<ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Process.IProcess>> _searchWithFieldFilterBuilderFactory;
         readonly Func<IFormContext, IDisplaySettingsManager<IFormDisplaySettings>, FormSummaryViewModel> _formSearchViewModelFactory;
 
         public FormDisplaySettingsViewModelDelegate(
             IProcessSearchService processSearchService,
             IFormService formService,
-            Func<ISearchWithFieldFilterBuilder<Business.Contract.Model.Process.IProcess>> searchWithFieldFilterBuilderFactory,
+            Func<ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Process.IProcess>> searchWithFieldFilterBuilderFactory,
             Func<IFormContext, IDisplaySettingsManager<IFormDisplaySettings>, FormSummaryViewModel> formSearchViewModelFactory)
         {
             processSearchService.AssertNotNull(nameof(processSearchService));

@@ -40,12 +40,12 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
         private readonly IEventTracker _eventTracker;
         private readonly ISchedulerProvider _schedulerProvider;
         private readonly IConstantProvider _constantProvider;
-        private readonly ApplicationService.Contract.Navigation.INavigationService _navigationService;
+        private readonly global::ApplicationService.Contract.Navigation.INavigationService _navigationService;
         private readonly global::ApplicationService.Contract.File.IFileService _fileService;
-        private readonly ApplicationService.Contract.Dialog.IDialogService _dialogService;
-        private readonly ApplicationService.Contract.Media.ICameraService _cameraService;
-        private readonly ApplicationService.Contract.Media.IMediaLibraryService _mediaLibraryService;
-        private readonly ApplicationService.Contract.File.IFilePickerService _filePickerService;
+        private readonly global::ApplicationService.Contract.Dialog.IDialogService _dialogService;
+        private readonly global::ApplicationService.Contract.Media.ICameraService _cameraService;
+        private readonly global::ApplicationService.Contract.Media.IMediaLibraryService _mediaLibraryService;
+        private readonly global::ApplicationService.Contract.File.IFilePickerService _filePickerService;
         private readonly Contract.Service.Document.IDocumentInboxService _documentInboxService;
         private readonly IDocumentScanningService _documentScanningService;
         private readonly IDocumentRepositoryDocumentPickerService _documentRepositoryDocumentPickerService;
@@ -62,14 +62,14 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
         public DocumentLinkFieldService(IEventTracker eventTracker,
             ISchedulerProvider schedulerProvider,
             IConstantProvider constantProvider,
-            ApplicationService.Contract.Navigation.INavigationService navigationService,
+            global::ApplicationService.Contract.Navigation.INavigationService navigationService,
             global::ApplicationService.Contract.File.IFileService fileService,
-            ApplicationService.Contract.File.IFileThumbnailService fileThumbnailService,
-            ApplicationService.Contract.Dialog.IDialogService dialogService,
-            ApplicationService.Contract.Media.ICameraService cameraService,
-            ApplicationService.Contract.Media.IMediaLibraryService mediaLibraryService,
-            ApplicationService.Contract.Media.IImageService imageService,
-            ApplicationService.Contract.File.IFilePickerService filePickerService,
+            global::ApplicationService.Contract.File.IFileThumbnailService fileThumbnailService,
+            global::ApplicationService.Contract.Dialog.IDialogService dialogService,
+            global::ApplicationService.Contract.Media.ICameraService cameraService,
+            global::ApplicationService.Contract.Media.IMediaLibraryService mediaLibraryService,
+            global::ApplicationService.Contract.Media.IImageService imageService,
+            global::ApplicationService.Contract.File.IFilePickerService filePickerService,
             Contract.Service.Document.IDocumentInboxService documentInboxService,
             IDocumentScanningService documentScanningService,
             IDocumentRepositoryDocumentPickerService documentRepositoryDocumentPickerService,

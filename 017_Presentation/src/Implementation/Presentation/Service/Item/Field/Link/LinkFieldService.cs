@@ -27,9 +27,9 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
     public class LinkFieldService
         : ILinkFieldService<LinkFieldWrapper>
     {
-        private readonly Common.Contract.Logger.ILogger _logger;
+        private readonly global::Common.Contract.Logger.ILogger _logger;
         private readonly IDocumentLinkFieldService<LinkFieldWrapper> _documentLinkFieldService;
-        private readonly ApplicationService.Contract.Navigation.INavigationService _navigationService;
+        private readonly global::ApplicationService.Contract.Navigation.INavigationService _navigationService;
         private readonly Func<LinkFieldWrapper, ViewEditAllTypeLinkViewModel.LinkViewerOptions?, ViewEditAllTypeLinkViewModel> _viewEditAllTypeLinkViewModelFactory;
         private readonly Func<LinkFieldWrapper, ViewEditDocumentLinkViewModel> _viewEditDocumentLinkViewModelFactory;
         private readonly Func<LinkFieldWrapper, LinkExistingIssueViewModel.LinkingOptions?, LinkExistingIssueViewModel> _linkExistingIssueViewModelFactory;
@@ -39,9 +39,9 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
         private readonly Func<ReadOnlyObservableCollection<SubcategoryPickerViewModel.SubcategoryWrapper>, SubcategoryPickerViewModel.SubcategoryPickerOptions?, SubcategoryPickerViewModel> _subcategoryPickerViewModelFactory;
 
         public LinkFieldService(
-            Common.Contract.Logger.ILogger logger,
+            global::Common.Contract.Logger.ILogger logger,
             IDocumentLinkFieldService<LinkFieldWrapper> documentLinkFieldService,
-            ApplicationService.Contract.Navigation.INavigationService navigationService,
+            global::ApplicationService.Contract.Navigation.INavigationService navigationService,
             Func<LinkFieldWrapper, ViewEditAllTypeLinkViewModel.LinkViewerOptions?, ViewEditAllTypeLinkViewModel> viewEditAllTypeLinkViewModelFactory,
             Func<LinkFieldWrapper, ViewEditDocumentLinkViewModel> viewEditDocumentLinkViewModelFactory,
             Func<LinkFieldWrapper, LinkExistingIssueViewModel.LinkingOptions?, LinkExistingIssueViewModel> linkExistingIssueViewModelFactory,

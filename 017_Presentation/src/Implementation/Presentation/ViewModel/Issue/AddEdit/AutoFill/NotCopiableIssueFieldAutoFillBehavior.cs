@@ -12,7 +12,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit.AutoF
     /// </summary>
     internal class NotCopiableIssueFieldAutoFillBehavior : BaseIssueFieldAutoFillBehavior, INotCopiableIssueFieldAutoFillBehavior
     {
-        public NotCopiableIssueFieldAutoFillBehavior(IErrorTracker errorTracker, ApplicationService.Contract.Message.ISnackbarMessageService snackbarMessageService, ISnackbarMessageConfigurationFactory snackbarMessageConfigurationFactory, string reason)
+        public NotCopiableIssueFieldAutoFillBehavior(IErrorTracker errorTracker, global::ApplicationService.Contract.Message.ISnackbarMessageService snackbarMessageService, ISnackbarMessageConfigurationFactory snackbarMessageConfigurationFactory, string reason)
         {
             // Dependencies are checked here because the command lambda uses them later, away from
             // construction.
@@ -40,7 +40,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit.AutoF
         public ReactiveCommand<System.Reactive.Unit, System.Reactive.Unit> ShowNotCopiableReasonCommand { get; }
 
         private readonly IErrorTracker _errorTracker;
-        private readonly ApplicationService.Contract.Message.ISnackbarMessageService _snackbarMessageService;
+        private readonly global::ApplicationService.Contract.Message.ISnackbarMessageService _snackbarMessageService;
         private readonly ISnackbarMessageConfigurationFactory _snackbarMessageConfigurationFactory;
     }
 }

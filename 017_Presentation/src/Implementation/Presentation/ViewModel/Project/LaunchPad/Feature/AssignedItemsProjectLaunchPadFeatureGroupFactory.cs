@@ -45,10 +45,10 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.F
         #region Declarations
 
         private readonly global::Presentation.Contract.Manager.IUserManager _userManager;
-        private readonly Business.Contract.Service.Issue.IIssueSearchService _issueSearchService;
-        private readonly Func<ISearchWithFieldFilterBuilder<Business.Contract.Model.Issue.IIssue>> _issueFilterBuilderFactory;
-        private readonly Business.Contract.Service.Process.IProcessSearchService _processSearchService;
-        private readonly Func<ISearchWithFieldFilterBuilder<Business.Contract.Model.Process.IProcess>> _processFilterBuilderFactory;
+        private readonly global::Business.Contract.Service.Issue.IIssueSearchService _issueSearchService;
+        private readonly Func<ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Issue.IIssue>> _issueFilterBuilderFactory;
+        private readonly global::Business.Contract.Service.Process.IProcessSearchService _processSearchService;
+        private readonly Func<ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Process.IProcess>> _processFilterBuilderFactory;
         private readonly Func<ReadOnlyObservableCollection<SubcategoryPickerViewModel.SubcategoryWrapper>, SubcategoryPickerViewModel.SubcategoryPickerOptions?, SubcategoryPickerViewModel> _subcategoryPickerViewModelFactory;
         private readonly Func<FinderOptions?, Action<IEnumerable<FilterViewModel>>, IssueFinderViewModel> _issueFinderViewModelFactory;
         private readonly Func<FinderOptions?, Action<IEnumerable<FilterViewModel>>, ProcessFinderViewModel> _processFinderViewModelFactory;
@@ -57,7 +57,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.F
 
         #region Constructors
 
-        public AssignedItemsProjectLaunchPadFeatureGroupFactory(Common.Contract.Logger.ILogger logger, Common.Reactive.Contract.Provider.ISchedulerProvider schedulerProvider, global::Presentation.Contract.EventTracking.IEventTracker eventTracker, ApplicationService.Contract.Navigation.INavigationService navigationService, Func<string, global::Presentation.Contract.Icon.IFontBasedIcon, ReadOnlyObservableCollection<BaseFeatureItemViewModel>, FeatureGroupDisplayType?, FeatureGroupViewModel> featureGroupViewModelFactory, Func<string, global::Presentation.Contract.Icon.IFontBasedIcon, IObservable<int?>, int?, ReactiveCommand<Unit, Unit>, ReadOnlyObservableCollection<BaseFeatureItemViewModel>, FeatureItemViewModel> featureItemViewModelFactory, global::Presentation.Contract.Manager.IUserManager userManager, Business.Contract.Service.Issue.IIssueSearchService issueSearchService, Func<ISearchWithFieldFilterBuilder<Business.Contract.Model.Issue.IIssue>> issueFilterBuilderFactory, Business.Contract.Service.Process.IProcessSearchService processSearchService, Func<ISearchWithFieldFilterBuilder<Business.Contract.Model.Process.IProcess>> processFilterBuilderFactory, Func<ReadOnlyObservableCollection<SubcategoryPickerViewModel.SubcategoryWrapper>, SubcategoryPickerViewModel.SubcategoryPickerOptions?, SubcategoryPickerViewModel> subcategoryPickerViewModelFactory, Func<FinderOptions?, Action<IEnumerable<FilterViewModel>>, IssueFinderViewModel> issueFinderViewModelFactory, Func<FinderOptions?, Action<IEnumerable<FilterViewModel>>, ProcessFinderViewModel> processFinderViewModelFactory) : base(logger, schedulerProvider, eventTracker, navigationService, featureGroupViewModelFactory, featureItemViewModelFactory)
+        public AssignedItemsProjectLaunchPadFeatureGroupFactory(global::Common.Contract.Logger.ILogger logger, global::Common.Reactive.Contract.Provider.ISchedulerProvider schedulerProvider, global::Presentation.Contract.EventTracking.IEventTracker eventTracker, global::ApplicationService.Contract.Navigation.INavigationService navigationService, Func<string, global::Presentation.Contract.Icon.IFontBasedIcon, ReadOnlyObservableCollection<BaseFeatureItemViewModel>, FeatureGroupDisplayType?, FeatureGroupViewModel> featureGroupViewModelFactory, Func<string, global::Presentation.Contract.Icon.IFontBasedIcon, IObservable<int?>, int?, ReactiveCommand<Unit, Unit>, ReadOnlyObservableCollection<BaseFeatureItemViewModel>, FeatureItemViewModel> featureItemViewModelFactory, global::Presentation.Contract.Manager.IUserManager userManager, global::Business.Contract.Service.Issue.IIssueSearchService issueSearchService, Func<ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Issue.IIssue>> issueFilterBuilderFactory, global::Business.Contract.Service.Process.IProcessSearchService processSearchService, Func<ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Process.IProcess>> processFilterBuilderFactory, Func<ReadOnlyObservableCollection<SubcategoryPickerViewModel.SubcategoryWrapper>, SubcategoryPickerViewModel.SubcategoryPickerOptions?, SubcategoryPickerViewModel> subcategoryPickerViewModelFactory, Func<FinderOptions?, Action<IEnumerable<FilterViewModel>>, IssueFinderViewModel> issueFinderViewModelFactory, Func<FinderOptions?, Action<IEnumerable<FilterViewModel>>, ProcessFinderViewModel> processFinderViewModelFactory) : base(logger, schedulerProvider, eventTracker, navigationService, featureGroupViewModelFactory, featureItemViewModelFactory)
         {
             userManager.AssertNotNull(nameof(userManager));
             issueSearchService.AssertNotNull(nameof(issueSearchService));
@@ -88,7 +88,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.F
         /// <summary>
         /// See <see cref="BaseProjectLaunchPadFeatureGroupFactory.CreateObservableFeatureGroups"/>.
         /// </summary>
-        public override IObservable<IEnumerable<FeatureGroupViewModel>> CreateObservableFeatureGroups(Business.Contract.Model.User.IUser user, Business.Contract.Model.Project.IProject project, IObservable<bool>? observationCanBeSuspended = null)
+        public override IObservable<IEnumerable<FeatureGroupViewModel>> CreateObservableFeatureGroups(global::Business.Contract.Model.User.IUser user, global::Business.Contract.Model.Project.IProject project, IObservable<bool>? observationCanBeSuspended = null)
         {
             observationCanBeSuspended ??= Observable.Return(false);
 
@@ -505,7 +505,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.F
                 .ToList();
         }
 
-        private async Task ShowFinderAsync(Business.Contract.Model.Category.ISubcategory subcategory, Action<IEnumerable<FilterViewModel>> initFilters)
+        private async Task ShowFinderAsync(global::Business.Contract.Model.Category.ISubcategory subcategory, Action<IEnumerable<FilterViewModel>> initFilters)
         {
             Logger.Debug($"Showing results for {subcategory.ToLogString()}");
 

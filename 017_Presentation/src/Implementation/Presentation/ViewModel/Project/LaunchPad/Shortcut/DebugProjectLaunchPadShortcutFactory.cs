@@ -36,7 +36,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.S
         }
 
         /// <inheritdoc />
-        public override IObservable<System.Collections.Generic.IEnumerable<ShortcutItemViewModel>> CreateObservableShortcuts(Business.Contract.Model.User.IUser user, Business.Contract.Model.Project.IProject project, IObservable<bool> observationCanBeSuspended = null)
+        public override IObservable<System.Collections.Generic.IEnumerable<ShortcutItemViewModel>> CreateObservableShortcuts(global::Business.Contract.Model.User.IUser user, global::Business.Contract.Model.Project.IProject project, IObservable<bool> observationCanBeSuspended = null)
         {
             // The flag is read once when the observable is created; a later flag change has no
             // effect on this stream.

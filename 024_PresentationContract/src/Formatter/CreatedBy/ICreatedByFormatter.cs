@@ -11,14 +11,3 @@ namespace Presentation.Contract.Formatter.CreatedBy
         string Format(IUser user, ITeam team);
     }
 }
-
-namespace Presentation.Contract.Formatter.CreatedBy
-{
-    public interface ICreatedByFormatter<TEntity>
-    {
-        /// <summary>
-        /// Gives the creator label of an entity.
-        /// </summary>
-        string Format(TEntity entity);
-    }
-}

@@ -20,7 +20,7 @@ namespace Presentation.ViewModel
             // previous one, and the holder itself goes with the view model's Disposables.
             var serialDisposable = new SerialDisposable().DisposeWith(Disposables);
             this.WhenActivated(
-                activationDisposable =>
+                (CompositeDisposable activationDisposable) =>
                 {
                     // A disposed view model can still be activated by its view; it then registers
                     // nothing.
@@ -29,6 +29,7 @@ namespace Presentation.ViewModel
 
                     var disposables = new CompositeDisposable();
                     serialDisposable.Disposable = disposables;
+                    disposables.DisposeWith(activationDisposable);
 
                     IsActivated = true;
                     // IsActivated returns to false when this activation's disposables are released

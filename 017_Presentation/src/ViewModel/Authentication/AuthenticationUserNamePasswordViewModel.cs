@@ -5,8 +5,6 @@ using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using Business.Contract.Exceptions.Authentication;
-using Business.Contract.Exceptions.Context;
-using Business.Contract.Exceptions.Server;
 using Business.Contract.Model.Company;
 using Business.Contract.Service.Authentication;
 using Common.Contract.Logger;

@@ -35,8 +35,6 @@ namespace Presentation.ViewModel.DashboardViewer
     using EntitySynchronizer.Contract.Entity;
     using ReactiveUI;
     using ReactiveUI.Fody.Helpers;
-    using ApplicationService.Contract.Navigation.Extension;
-    using Presentation.ViewModel.Extension;
 
     public class DashboardViewerViewModel : ActivableBaseViewModel
     {

@@ -21,8 +21,6 @@ using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.Provider;
 using Presentation.ViewModel.Picker;
-using Presentation.ViewModel.Share;
-using Presentation.ViewModel.Photo;
 using ApplicationService.Contract.Navigation;
 using ApplicationService.Contract.Dialog;
 using ApplicationService.Contract.Clipboard;

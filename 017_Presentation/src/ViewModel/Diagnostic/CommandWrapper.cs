@@ -1,6 +1,4 @@
-using ApplicationService.Contract.Crash;
 using Common.Contract.Logger;
-using Common.Reactive.Extension;
 using Presentation.Contract.Icon;
 using ReactiveUI;
 using System;

@@ -2,7 +2,6 @@ using ApplicationService.Contract.Navigation;
 using Common.Contract.Logger;
 using Common.Extension;
 using Common.Reactive.Contract.Provider;
-using Common.Reactive.Extension;
 using Common.Reactive.Extensions;
 using DynamicData;
 using DynamicData.Binding;

@@ -24,7 +24,6 @@ using Presentation.Contract.Factory.Dialog;
 using Presentation.Contract.Formatter.DateTime;
 using Presentation.Contract.Formatter.File;
 using Presentation.Extension;
-using Presentation.ViewModel.Base;
 using Presentation.ViewModel.Document;
 using Presentation.Resources.i18n;
 using ReactiveUI;

@@ -5,7 +5,6 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using ApplicationService.Contract.Dialog;
 using ApplicationService.Contract.Message;
-using Business.Contract.Exception;
 using Business.Contract.Model.Bundle;
 using Business.Contract.Model.Document;
 using Business.Contract.Service.Bundle;

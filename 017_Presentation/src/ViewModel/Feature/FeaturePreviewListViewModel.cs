@@ -6,35 +6,23 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
-using Business.Contract.Constant;
 using Business.Contract.Manager.Document;
 using Business.Contract.Model.Document;
-using Business.Contract.Model.Construction;
 using Common.Contract.Logger;
 using Common.Contract;
 using Common.Reactive.Contract;
 using Common.Reactive.Contract.Provider;
-using Common.Reactive.Contract.Props;
 using Common.Extension;
 using Common.Reactive.Extensions;
 using Common.Caching.Contract;
-using Common.Query.Key;
-using Common.Query.Key.Search.Prop;
-using Common.Query.Contract.Search;
-using Common.Query.Extension.Search;
-using Common.Query.Extension.Search.Prop;
 using Presentation.Resources.i18n;
-using Presentation.ViewModel.DocumentRepository.Key;
-using Presentation.ViewModel.Dialog.Key;
 using Presentation.ViewModel.Common;
 using Presentation.Extension;
-using Presentation.Extension.Navigation;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.ErrorTracking;
 using ApplicationService.Contract.Navigation;
 using DynamicData;
 using ApplicationService.Support.Contract.Traceability.Key;
-using ApplicationService.Contract.Analytics;
 
 namespace Presentation.ViewModel.Feature
 {

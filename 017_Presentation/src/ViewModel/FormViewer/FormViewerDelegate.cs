@@ -7,7 +7,6 @@ using Common.Extension;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Presentation.Contract.Context;
-using Presentation.Contract.Control.FormControl;
 using System.Reactive.Subjects;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Business.Contract.Fields.Computation;
 using Presentation.ViewModel.Issue.AddEdit.Field;
 
 namespace Presentation.ViewModel.Issue

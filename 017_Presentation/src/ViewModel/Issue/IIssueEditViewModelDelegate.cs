@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Business.Contract.Model.Common;
 using Business.Contract.Model.Issue;
-using Business.Contract.Service.Issue.ItemTemplate;
 using Presentation.ViewModel.Issue.AddEdit;
 using Presentation.ViewModel.Issue.AddEdit.AutoFill;
 using Presentation.ViewModel.Issue.AddEdit.Field;

@@ -14,8 +14,6 @@ using ApplicationService.Contract.Dialog;
 using ApplicationService.Contract.Navigation;
 using Business.Contract.Model.Issue.Field;
 using Business.Contract.Model.Issue.Status;
-using Business.Contract.Model.Template.Issue.Field;
-using Common.Contract.Extension;
 using Common.Contract.Logger;
 using Common.Extension;
 using Common.Reactive.Contract.Provider;
@@ -28,7 +26,6 @@ using Presentation.Contract.Factory.Dialog;
 using Presentation.Extension;
 using Presentation.ViewModel.Common;
 using Presentation.ViewModel.Issue.AddEdit.Field;
-using Presentation.ViewModel.Issue.AddEdit.Field.Factory;
 using ReactiveUI;
 using PresentationResources = Presentation.Resources.i18n.Strings;
 

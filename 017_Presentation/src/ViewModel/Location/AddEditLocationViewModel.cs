@@ -9,7 +9,6 @@ using Business.Contract.Service.Permission.Drawing;
 using Common.Collection;
 using Common.Contract.Logger;
 using Common.Drawing;
-using Common.Exception;
 using Common.Extension;
 using Common.Reactive;
 using Common.Reactive.Contract.Provider;

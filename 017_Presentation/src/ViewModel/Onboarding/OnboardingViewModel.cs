@@ -20,7 +20,6 @@ using ReactiveUI.Fody.Helpers;
 using ApplicationService.Contract.Navigation;
 using Contract.Provider;
 using Extension;
-using ViewModel.Tutorial;
 using ViewModel.Demo;
 using ViewModel.Authentication;
 

@@ -10,7 +10,6 @@ using Common.Reactive.Extensions;
 using Common.Extension;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.ErrorTracking;
-using Presentation.Contract.Filter;
 using Presentation.Contract.Provider;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Common.Contract.Logger;
 using Common.Reactive.Contract.Provider;
-using Presentation.Contract.Color;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.Icon;

@@ -1,4 +1,3 @@
-using Business.Contract.Model.File;
 using Business.Contract.Model.Resource;
 using Common.Contract;
 using Common.Contract.Logger;

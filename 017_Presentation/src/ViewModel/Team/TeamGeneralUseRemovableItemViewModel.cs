@@ -9,7 +9,6 @@ using Common.Reactive.Contract.Provider;
 using EntitySynchronizer.Contract.Entity;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
-using Presentation.Contract.Navigation;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 

@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using ApplicationService.Contract.DataInput;
 using ApplicationService.Contract.Navigation;
 using Business.Contract.Extension.Model.Form;
-using Business.Contract.Extension.Preset;
 using Business.Contract.Model.Common.Field.History.MetaData;
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Form.Field;

@@ -1,14 +1,5 @@
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Form.Field;
-using Business.Contract.Model.Form.Field.History.MetaData;
-using Business.Contract.Model.Issue.AttachPDF;
-using Business.Contract.Model.Issue.AttachResource;
-using Business.Contract.Model.Issue.AttachTextMarker;
-using Business.Contract.Model.Issue.CapturePhoto;
-using Business.Contract.Model.Issue.MarkupBack;
-using Business.Contract.Model.Issue.SelectResource;
-using Business.Contract.Model.Notification;
-using Business.Contract.Model.Property;
 using Business.Contract.Model.Resource;
 using Business.Contract.Service;
 using Business.Contract.Service.Form;

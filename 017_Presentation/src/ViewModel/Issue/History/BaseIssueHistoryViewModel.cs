@@ -15,7 +15,6 @@ using Presentation.Contract.EventTracking;
 using Presentation.Contract.Provider;
 using System.Reactive.Concurrency;
 using ApplicationService.Contract.Navigation;
-using Presentation.ErrorTracking;
 using ReactiveUI;
 using Business.Contract.Service.ItemHistory;
 using static Common.Extension.ArgumentHelperExtensions;

@@ -29,10 +29,8 @@ using ReactiveUI;
 using ApplicationService.Contract.Navigation;
 using Common.Collection;
 using Common.Contract.Logger;
-using Common.Contract.Types;
 using Common.Query;
 using EntitySynchronizer.Contract.Entity;
-using Presentation.Events.Tracking;
 using ReactiveUI.Fody.Helpers;
 
 namespace Presentation.ViewModel.LinkField.Add

@@ -3,7 +3,6 @@ using Common.Extension;
 using Common.Reactive.Contract.Provider;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
-using Presentation.ViewModel.Base;
 using System.Reactive.Disposables;
 
 namespace Presentation.ViewModel.LinkField.Reference

@@ -15,7 +15,6 @@ using Presentation.Contract.EventTracking;
 using Presentation.Contract.Factory.Dialog;
 using Presentation.Contract.Formatter.DateTime;
 using Presentation.Contract.Formatter.File;
-using Presentation.Ext;
 using Presentation.ViewModel.Document;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;

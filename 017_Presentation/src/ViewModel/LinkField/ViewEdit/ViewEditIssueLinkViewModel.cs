@@ -11,7 +11,6 @@ using Common.Contract.Logger;
 using Common.Extension;
 using Common.Query;
 using Common.Reactive.Contract.Provider;
-using Common.Reactive.Extension;
 using Business.Contract.Model.Category;
 using Business.Contract.Model.Issue;
 using Business.Contract.Model.Issue.Status;

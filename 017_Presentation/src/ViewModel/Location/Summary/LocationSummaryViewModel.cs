@@ -14,7 +14,6 @@ using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Xamarin.Essentials;
 using ApplicationService.Contract.Navigation;
-using Business.Contract.Repository.QueryOptions;
 using Business.Contract.Service.Document;
 using Business.Contract.Service.Location;
 using Business.Contract.Service.Permission;

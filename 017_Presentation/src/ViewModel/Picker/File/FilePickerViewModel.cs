@@ -5,7 +5,6 @@ using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using Common.Extension;
-using Common.Query.Filter;
 using Common.Reactive.Contract.Provider;
 using DynamicData;
 using DynamicData.Binding;

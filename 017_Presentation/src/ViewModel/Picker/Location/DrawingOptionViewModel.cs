@@ -3,7 +3,6 @@ using Business.Contract.Model.Drawing;
 using ReactiveUI.Fody.Helpers;
 using Common.Extension;
 using EntitySynchronizer.Contract.Entity;
-using Presentation.ListModel;
 using Business.Contract.Model.Category;
 using Business.Contract.Service.Drawing;
 using Presentation.Contract.Service.PlanViewer;

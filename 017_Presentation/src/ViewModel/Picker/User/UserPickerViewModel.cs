@@ -12,7 +12,6 @@ using System.Linq;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
-using Presentation.ViewModel.Base;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Common.Contract.Logger;
@@ -29,7 +28,6 @@ using Presentation.Extension.Entity.Team;
 using Presentation.Extension.Entity.User;
 using Presentation.Resources.i18n;
 using Common.Http.Contract;
-using Presentation.Contract.Action;
 
 namespace Presentation.ViewModel.Picker.User
 {

@@ -2,19 +2,15 @@ using System.Collections.ObjectModel;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using ApplicationService.Contract.Bus;
 using Business.Contract.Model.Category;
 using Common.Contract.Logger;
 using Common.Reactive.Contract.Provider;
 using Common.Reactive.Extensions;
 using Common.Extension;
-using Business.Contract.Interactor.Spreadsheet;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.Icon;
-using Presentation.ViewModel.Spreadsheet;
 using ReactiveUI;
-using Common.Query.Contract.Model;
 
 #nullable enable
 namespace Presentation.ViewModel.PlanViewer.Add

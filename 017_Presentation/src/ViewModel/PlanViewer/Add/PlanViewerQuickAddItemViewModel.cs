@@ -13,7 +13,6 @@ using Presentation.Contract.EventTracking;
 using Presentation.Extension;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.Item.Profile;
-using Presentation.ViewModel.Profile;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 

@@ -3,13 +3,11 @@ using System.Reactive;
 using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using ApplicationService.Contract.Bus;
 using ApplicationService.Contract.DataInput;
 using ApplicationService.Contract.Navigation;
 using Business.Contract.Model.Category;
 using Business.Contract.Model.Location;
 using Common.Contract.Logger;
-using Common.Contract.Task;
 using Common.Reactive.Contract.Provider;
 using Common.Reactive.Extensions;
 using Common.Extension;
@@ -19,7 +17,6 @@ using Presentation.Contract.Icon;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Unit = System.Reactive.Unit;
-using Common.Query.Contract.Model;
 
 #nullable enable
 namespace Presentation.ViewModel.PlanViewer.Add

@@ -2,7 +2,6 @@ using Business.Contract.Model.Category;
 using Business.Contract.Model.Drawing;
 using Business.Contract.Model.Location;
 using Common.Extension;
-using Common.Middleware;
 using Presentation.ViewModel.Item.Profile;
 using System;
 using System.Collections.Generic;

@@ -20,9 +20,7 @@ using Business.Contract.Model.Team;
 using Presentation.Contract.Manager;
 using System.Reactive.Disposables;
 using Business.Contract.Model.Process;
-using Presentation.Contract.Common.Barcode;
 using SendBarcodeResult = Presentation.Contract.Common.Barcode.SendBarcodeResult;
-using Common.Reactive.Extensions.Interface;
 using ApplicationService.Contract.Navigation;
 
 namespace Presentation.ViewModel.Process.AddEdit

@@ -38,7 +38,6 @@ using Presentation.ViewModel.ItemController;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.Factory.ToastMessage;
-using ApplicationService.Contract.Message.ToastMessage;
 using Presentation.Contract.Service.Item.Detail;
 using Presentation.Contract.Service.PlanViewer;
 using Business.Contract.Model.Permission.Process;

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Common.Contract.Logger;
 using Common.Extension;
 using Presentation.Contract.Context;
-using Presentation.ViewModel.Form.Field;
 using Presentation.ViewModel.FormViewer.FormFieldValueSetter;
 
 namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter

@@ -7,7 +7,6 @@ using Business.Contract.Model.Form.Field;
 using Common.Contract.Logger;
 using Common.Extension;
 using Presentation.Contract.Context;
-using Presentation.ViewModel.Form.Field;
 using Presentation.ViewModel.FormViewer.FormFieldValueSetter;
 
 namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter

@@ -24,14 +24,9 @@ using Business.Contract.Model.Issue.Field;
 using Business.Contract.Model.Common.Field;
 using Business.Contract.Model.Common.Field.History;
 using Business.Contract.Model.Common.Field.History.MetaData;
-using Business.Contract.Model.Common.Field.MetaData;
-using Business.Contract.Model.Common.Field.Field;
-using Business.Contract.Model.Common.Field.Field.MetaData;
 using Business.Contract.Model.Resource;
-using Business.Contract.Model.Common.Field.Attributes;
 using Common.Contract.Logger;
 using Common.Extension;
-using Common.Reactive.Extension;
 using Common.Reactive.Contract.Provider;
 
 namespace Presentation.ViewModel.Issue.AddEdit.Field

@@ -17,7 +17,6 @@ using Business.Contract.Model.Issue.Field.MetaData;
 using Business.Contract.Model.Resource;
 using Business.Contract.Service.Issue;
 using Common.Contract.Converter;
-using Common.Contract.Extension;
 using Common.Contract.Logger;
 using Common.Extension;
 using Common.Reactive.Contract.Provider;

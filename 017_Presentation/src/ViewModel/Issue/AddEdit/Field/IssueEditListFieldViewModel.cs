@@ -18,7 +18,6 @@ using Business.Contract.Helper.Field.Issue;
 using Business.Contract.Model.Common.Field.History.MetaData;
 using Business.Contract.Model.Common.Field.Template.MetaData;
 using Business.Contract.Model.Issue.Field;
-using Business.Contract.Model.Issue.Field.History;
 using Business.Contract.Model.Issue.Field.MetaData;
 using Business.Contract.Model.Preset;
 using Business.Contract.Service.Issue;

@@ -8,8 +8,6 @@ using ApplicationService.Contract.Navigation;
 using Business.Contract.Factory.Issue.Field.History.MetaData;
 using Business.Contract.Helper.Field.Issue;
 using Business.Contract.Model.Issue.Field;
-using Business.Contract.Model.Issue.Field.History;
-using Business.Contract.Model.Issue.Field.Template;
 using Business.Contract.Model.Preset;
 using Business.Contract.Model.Resource;
 using Business.Contract.Service.Issue;

@@ -9,7 +9,6 @@ using Business.Contract.Model.Issue.Field;
 using Business.Contract.Model.Issue.Field.MetaData;
 using Business.Contract.Service.Issue;
 using Common.Contract.Logger;
-using Common.Contract.Query;
 using Common.Reactive.Contract.Provider;
 using Common.Reactive.Extensions;
 using Presentation.Contract.EventTracking;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Business.Contract.Model.Common.Field.History.MetaData;
 using Presentation.ViewModel.Issue.AddEdit.Field;
-using Presentation.ViewModel.IssueIsolation.Container;
 using Presentation.Extension;
 
 namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter

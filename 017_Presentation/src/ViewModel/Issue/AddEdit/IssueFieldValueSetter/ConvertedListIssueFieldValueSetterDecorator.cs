@@ -17,7 +17,6 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
-using Presentation.Contract.Extension.ViewModel;
 
 namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
 {

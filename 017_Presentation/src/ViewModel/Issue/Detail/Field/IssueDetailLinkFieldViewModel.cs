@@ -5,7 +5,6 @@ using Business.Contract.Model.Issue;
 using Business.Contract.Model.Issue.Field;
 using Business.Contract.Service.Issue;
 using Common.Contract.Logger;
-using Common.Contract.Util;
 using Common.Extension;
 using Presentation.Contract.Context;
 using Presentation.Contract.EventTracking;

@@ -3,7 +3,6 @@ using System.Reactive;
 using Business.Contract.Model.Common.Field.Template.MetaData;
 using Business.Contract.Model.Issue.Field;
 using Common.Contract.Logger;
-using Common.Contract.Util;
 using Presentation.Contract.Context;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.Icon;

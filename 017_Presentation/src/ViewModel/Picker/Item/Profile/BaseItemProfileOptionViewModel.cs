@@ -1,4 +1,3 @@
-using Business.Contract.Service.Measurement;
 using Presentation.ViewModel.Item.Profile;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;

@@ -12,7 +12,6 @@ using Common.Extension;
 using Common.Reactive.Contract.Provider;
 using Common.Reactive.Extensions;
 using DynamicData;
-using Presentation.Constant;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.Provider;

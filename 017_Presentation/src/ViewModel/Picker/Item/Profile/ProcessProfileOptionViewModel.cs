@@ -1,5 +1,4 @@
 using Business.Contract.Service.Process;
-using Business.Contract.Service.Reference;
 using Common.Extension;
 using EntitySynchronizer.Contract.Entity;
 using Presentation.Extension;

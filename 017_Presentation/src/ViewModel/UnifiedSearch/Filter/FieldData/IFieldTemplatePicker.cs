@@ -1,4 +1,3 @@
-using Presentation.Contract.UnifiedSearch.FieldTemplate;
 using System.Threading.Tasks;
 
 namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData

@@ -1,7 +1,3 @@
-using Business.Contract.EntityPropertyAccessor;
-using Business.Contract.EntityPropertyAccessor.Field.FormFieldTemplate;
-using Business.Contract.EntityPropertyAccessor.FormStatus;
-using Business.Contract.Model.Form.ConditionalEditing;
 using Business.Contract.Model.Form.FormStatus;
 using Common.Contract.Logger;
 using Common.Reactive.Contract.Provider;

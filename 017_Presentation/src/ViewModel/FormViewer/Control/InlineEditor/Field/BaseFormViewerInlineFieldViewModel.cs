@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
-using Business.Contract.Model.Common.Field.Attachment;
 using Business.Contract.Model.Common.Field.History;
 using Business.Contract.Model.Common.Field.History.MetaData;
 using Business.Contract.Model.Form.Field;

@@ -3,7 +3,6 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using Business.Contract.Model.Common.Field.History;
 using Business.Contract.Model.Form.Field;
-using Common.Contract.Checker;
 using Common.Contract.Logger;
 using Common.Extension;
 using Common.Reactive.Contract.Provider;

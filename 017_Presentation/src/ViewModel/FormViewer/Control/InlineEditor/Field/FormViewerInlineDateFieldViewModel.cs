@@ -4,8 +4,6 @@ using System.Linq;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using Business.Contract.Core.Models.Field.PickerSetter.Date;
-using Business.Contract.Core.Models.Field.Setter;
 using Business.Contract.Model.Common.Field.History;
 using Business.Contract.Model.Form.Field;
 using Common.Contract.Logger;

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive;
-using Business.Contract.Core.Models.Field.PickerSetter.DateTime;
 using Business.Contract.Model.Common.Field.History;
 using Business.Contract.Model.Form.Field;
-using Common.Contract.Checker;
 using Common.Contract.Logger;
 using Common.Extension;
 using Common.Reactive.Contract.Provider;
@@ -18,7 +16,6 @@ using Presentation.ViewModel.FormViewer.FormFieldValueSetter;
 using Presentation.ViewModel.FormViewer.Control.FieldPickerSetter;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
-using Business.Contract.Core.Models.Field.Setter;
 
 namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
 {

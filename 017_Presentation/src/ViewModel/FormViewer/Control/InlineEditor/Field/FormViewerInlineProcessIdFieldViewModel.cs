@@ -11,7 +11,6 @@ using Presentation.Contract.Context;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
 using Presentation.ViewModel.FormViewer.FormFieldValueSetter;
-using Presentation.ViewModel.FormViewer.FormFieldValueSetter.ValueSetter;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Business.Contract.Model.Form.Field;

@@ -8,7 +8,6 @@ using Presentation.Contract.EventTracking;
 using ReactiveUI;
 using Business.Contract.Model.Issue.Field;
 using System.Reactive;
-using Common.Contract.Caching;
 using System.Reactive.Concurrency;
 
 namespace Presentation.ViewModel.Issue.AddEdit.AutoFill.Field

@@ -4,7 +4,6 @@ using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
 using ReactiveUI;
 using Business.Contract.Model.Issue.Field;
-using TalreRen.Spreadsheet.Contract.Model;
 
 namespace Presentation.ViewModel.Issue.AddEdit.AutoFill.Field
 {

@@ -5,8 +5,6 @@ using Presentation.Contract.EventTracking;
 using ReactiveUI;
 using Business.Contract.Model.Issue.Field;
 using Business.Contract.Model.User;
-using Business.Contract.Model.Issue.Field.MetaData.Handler;
-using TalreRen.Spreadsheet.Contract.Model;
 
 namespace Presentation.ViewModel.Issue.AddEdit.AutoFill.Field
 {

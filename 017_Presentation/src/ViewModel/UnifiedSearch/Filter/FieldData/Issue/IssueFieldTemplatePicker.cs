@@ -4,7 +4,6 @@ using Common.Contract.Converter;
 using Common.Contract.Logger;
 using Common.Extension;
 using Presentation.Contract.EventTracking;
-using Presentation.ViewModel.Issue.Field.Template;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,11 +1,8 @@
 using ApplicationService.Contract.Navigation;
-using ApplicationService.Resource;
 using Business.Contract.Model.User;
 using Common.Contract.Logger;
 using Common.Extension;
 using Common.Reactive.Contract.Provider;
-using Presentation.ViewModel.Button;
-using Presentation.ViewModel.FieldEditor;
 using Presentation.ViewModel.Picker.User;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;

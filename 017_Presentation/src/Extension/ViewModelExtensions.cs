@@ -34,6 +34,19 @@ namespace Presentation.Extension
 		}
 
 		/// <summary>
+		/// Registers the command's thrown exceptions to the error tracking mechanism of the base view model
+		/// </summary>
+		/// <returns>The command instance</returns>
+		public static ReactiveUI.ReactiveCommand<TParam, TResult> HandleException<TParam, TResult>(this ReactiveUI.ReactiveCommand<TParam, TResult> command, BaseViewModel viewModel, bool displayErrorMessage = true, Func<Exception, string> errorMessageProvider = null)
+		{
+			var handler = GetExceptionHandlingAction(viewModel.ErrorTracker, displayErrorMessage, errorMessageProvider);
+
+			command.ThrownExceptions.Subscribe(handler).DisposeWith(viewModel.Disposables);
+
+			return command;
+		}
+
+		/// <summary>
 		/// Subscribes to the observable and with registering the error tracking mechanism of the base view model
 		/// </summary>
 		/// <typeparam name="T">The result type of the observable instance</typeparam>

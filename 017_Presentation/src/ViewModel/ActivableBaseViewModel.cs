@@ -1,9 +1,11 @@
 using System;
+using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using Common.Contract.Logger;
 using Common.Reactive.Contract.Provider;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
+using Presentation.Extension;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 
@@ -63,6 +65,13 @@ namespace Presentation.ViewModel
                 _hasBeenActivated = true;
             }
         }
+
+        /// <summary>
+        ///     See <see cref="ActivableBaseViewModelExtensions.DeferObservableSubscriptionToFirstActivation{TValue}"/>.
+        /// </summary>
+        protected IObservable<TValue> DeferObservableSubscriptionToFirstActivation<TValue>(Func<IObservable<TValue>> sourceFactory,
+            TValue initialValue, IScheduler scheduler = null, bool useViewModelLifeCycle = true) =>
+            ActivableBaseViewModelExtensions.DeferObservableSubscriptionToFirstActivation(this, sourceFactory, initialValue, scheduler, useViewModelLifeCycle);
 
         /// <summary>
         ///     Execute only when first activated.

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.ObjectModel;
 using System.Reactive.Disposables;
 using Common.Contract.Logger;
 using Common.Extension;
@@ -5,6 +7,7 @@ using Common.Reactive;
 using Common.Reactive.Contract.Provider;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
+using Presentation.Extension;
 
 namespace Presentation.ViewModel
 {
@@ -43,6 +46,16 @@ namespace Presentation.ViewModel
         /// Resources added here live until the view model is disposed, not just until deactivation.
         /// </summary>
         protected internal CompositeDisposable Disposables => base.Disposables;
+
+        /// <summary>
+        /// See <see cref="BaseViewModelExtensions"/>.
+        /// </summary>
+        protected Lazy<ReadOnlyObservableCollection<TValue>> CreateLazyReadOnlyObservableCollection<TValue>(Func<ReadOnlyObservableCollection<TValue>> factory) =>
+            BaseViewModelExtensions.CreateLazyReadOnlyObservableCollection(this, factory);
+
+        protected (Lazy<ReadOnlyObservableCollection<TValue>> Lazy, IObservable<bool> Loading) CreateLazyReadOnlyObservableCollection<TValue>(
+            Func<IObserver<bool>, ReadOnlyObservableCollection<TValue>> factory) =>
+            BaseViewModelExtensions.CreateLazyReadOnlyObservableCollection(this, factory);
 
         /// <summary>
         /// Exposes the injected scheduler provider so subclasses can marshal updates onto the main

@@ -57,10 +57,6 @@ namespace Presentation.Module
 
             builder.RegisterType<CultureInfoHelper>()
                 .As<ICultureInfoHelper>().SingleInstance();
-            
-            // Not a singleton, so each resolve gets a new localizer.
-            builder.RegisterType<ThaiCultureInfoLocalizer>()
-                .As<ICultureInfoLocalizer>();
  
         }
     }

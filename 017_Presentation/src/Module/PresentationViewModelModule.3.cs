@@ -23,7 +23,7 @@ using Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit;
 using Presentation.Implementation.Presentation.ViewModel.UnifiedSearch;
 using Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.FieldData;
 using Presentation.ViewModel.Common.InputMethod;
-using Presentation.ViewModel.Demo.RequestForDemoViewModel;
+using static Presentation.ViewModel.Demo.RequestForDemoViewModel;
 using Presentation.ViewModel.Document;
 using Presentation.ViewModel.DocumentRepository;
 using Presentation.ViewModel.Finder;
@@ -40,7 +40,7 @@ using System.Reactive;
 
 namespace Presentation.Module {
     public partial class PresentationViewModelModule : Autofac.Module {
-        protected override void Load(ContainerBuilder builder) {
+        private void Load3(ContainerBuilder builder) {
             // Consumers receive the company domain list directly. The provider is asked for it
             // each time the list is resolved.
             builder.Register(c => c.Resolve<ICompanyDomainProvider>().CompanyDomains);

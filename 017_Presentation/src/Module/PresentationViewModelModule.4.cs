@@ -15,7 +15,6 @@ using Presentation.Implementation.Presentation.Extractor;
 using Presentation.Implementation.Presentation.Extractor.InputMethod;
 using Presentation.Implementation.Presentation.Formatter.NFC;
 using Presentation.Implementation.Presentation.ViewModel.Common.InputMethod;
-using Presentation.Implementation.Presentation.ViewModel.CustomerCredit.Filter;
 using Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit;
 using Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit.AutoFill;
 using Presentation.Implementation.Presentation.ViewModel.LinkField.Reference;

@@ -10,102 +10,30 @@ using Business.Contract.Model.Form;
 using Business.Contract.Model.Form.Field;
 using Business.Contract.Model.Issue;
 using Business.Contract.Model.Issue.Field;
-using Business.Contract.Model.Issue.Layout;
 using Business.Contract.Model.Process;
-using Business.Contract.Model.View;
 using Business.Contract.Model.User;
-using Business.Contract.Query;
 using DynamicData;
 using Common.Contract.Converter;
 using Presentation.Contract.Context;
-using Presentation.Contract.Context.Enum;
-using Presentation.Contract.Context.Query;
-using Presentation.Contract.Navigation;
-using Presentation.Contract.Resource;
-using Presentation.Implementation.Business.Connection;
-using Presentation.Implementation.Conversion;
-using Presentation.Implementation.Conversion.ViewModel;
-using Presentation.Implementation.Navigation;
-using Presentation.Implementation.Presentation.Resource.Issue;
-using Presentation.Implementation.Presentation.ViewModel.AssetHome;
 using Presentation.Implementation.Presentation.ViewModel.Common;
-using Presentation.Contract.Resource.Helper;
-using Presentation.Implementation.Presentation.ViewModel.FormContent;
-using Presentation.Implementation.Presentation.ViewModel.FormContent.Core;
-using Presentation.Implementation.Presentation.ViewModel.FormContent.Core.Composite;
-using Presentation.Implementation.Presentation.ViewModel.FormContent.Factory;
-using Presentation.Implementation.Presentation.ViewModel.FormContent.Factory.Provider;
-using Presentation.Implementation.Presentation.ViewModel.FormContent.Field.Selection;
-using Presentation.Implementation.Presentation.ViewModel.FormContent.Field.Text;
-using Presentation.Implementation.Presentation.ViewModel.FormContent.Field.Text.Filter;
-using Presentation.Implementation.Presentation.ViewModel.FormContent.Field.Text.Filter.Factory;
-using Presentation.Implementation.Presentation.ViewModel.FormContent.Page.Tab;
-using Presentation.Implementation.Presentation.ViewModel.FormContent.Page.Tab.Page;
-using Presentation.Implementation.Presentation.ViewModel.FormContent.Section;
-using Presentation.Implementation.Presentation.ViewModel.FormFieldSetting;
-using Presentation.Implementation.Presentation.ViewModel.FormRelationship;
 using Presentation.Implementation.Presentation.ViewModel.ItemAssignee;
 using Presentation.Implementation.Presentation.ViewModel.ItemController;
 using Presentation.Implementation.Presentation.ViewModel.ItemSubscribe;
-using Presentation.Implementation.Presentation.ViewModel.ItemOwner;
 using Presentation.Implementation.Presentation.ViewModel.ItemShare;
-using Presentation.Implementation.Presentation.ViewModel.IssueContent;
-using Presentation.Implementation.Presentation.ViewModel.IssueHome;
-using Presentation.Implementation.Presentation.ViewModel.IssueRelationship;
 using Presentation.Implementation.Presentation.ViewModel.LinkField;
 using Presentation.Implementation.Presentation.ViewModel.LinkField.Form;
 using Presentation.Implementation.Presentation.ViewModel.LinkField.Issue;
 using Presentation.Implementation.Presentation.ViewModel.LinkField.Reference;
-using Presentation.Implementation.Presentation.ViewModel.LinkReference;
-using Presentation.Implementation.Presentation.ViewModel.LocationSettingHome;
-using Presentation.Implementation.Presentation.ViewModel.LocationSettingHome.Dashboard;
-using Presentation.Implementation.Presentation.ViewModel.LocationSettingHome.View;
-using Presentation.Implementation.Presentation.ViewModel.LocationSettingView;
-using Presentation.Implementation.Presentation.ViewModel.LocationSettingView.Content;
-using Presentation.Implementation.Presentation.ViewModel.LocationSettingView.RightSidebar;
-using Presentation.Implementation.Presentation.ViewModel.LocationSettingView.RightSidebar.ConnectivityTree;
-using Presentation.Implementation.Presentation.ViewModel.LocationSettingView.RightSidebar.ConnectivityTree.DragAndDrop;
-using Presentation.Implementation.Presentation.ViewModel.LocationSettingView.RightSidebar.IoP;
-using Presentation.Implementation.Presentation.ViewModel.LocationSettingView.TagItem;
-using Presentation.Implementation.Presentation.ViewModel.LocationSettingView.TagItem.Tab;
-using Presentation.Implementation.Presentation.ViewModel.LocationSettingView.TemplateAssignment;
-using Presentation.Implementation.Presentation.ViewModel.LocationSettingView.TepmplateAssignment.CheckedList;
-using Presentation.Implementation.Presentation.ViewModel.LocationSettingView.Toolbar;
-using Presentation.Implementation.Presentation.ViewModel.Login;
-using Presentation.Implementation.Presentation.ViewModel.MarkupPage;
-using Presentation.Implementation.Presentation.ViewModel.NotificationTrigger;
-using Presentation.Implementation.Presentation.ViewModel.PermissionProfile;
-using Presentation.Implementation.Presentation.ViewModel.Process.AddEdit;
-using Presentation.Implementation.Presentation.ViewModel.Process.Home;
-using Presentation.Implementation.Presentation.ViewModel.Process.State;
-using Presentation.Implementation.Presentation.ViewModel.Process.View;
-using Presentation.Implementation.Presentation.ViewModel.ProjectImport;
-using Presentation.Implementation.Presentation.ViewModel.ProjectImport.Template;
-using Presentation.Implementation.Presentation.ViewModel.ReportSetting;
-using Presentation.Implementation.Presentation.ViewModel.SearchPageContent;
 using Presentation.Implementation.Presentation.ViewModel.Settings;
-using Presentation.Implementation.Presentation.ViewModel.Util;
-using Presentation.Implementation.Presentation.ViewModel.ViewerHome;
-using Presentation.Implementation.ViewModel.Select.Item;
-using Presentation.Resource;
-using Presentation.Resource.Factory;
-using Presentation.Resource.Factory.FormulaField.Issue;
-using Presentation.Resource.ModuleRegistration;
 using Presentation.ViewModel.FormViewer;
 using Presentation.ViewModel.Issue.AddEdit.Field;
 using Presentation.ViewModel.ItemAssign;
 using Presentation.ViewModel.ItemController;
 using Presentation.ViewModel.ItemShare;
 using Presentation.ViewModel.ItemSubscribe;
-using Presentation.ViewModel.ItemOwner;
 using Presentation.ViewModel.LinkField;
-using Presentation.ViewModel.LinkField.Field;
 using Presentation.ViewModel.LinkField.Reference;
-using Presentation.ViewModel.Query;
-using Presentation.ViewModel.Query.AggregationFee;
-using Presentation.ViewModel.Query.AggregationTime;
 using Presentation.ViewModel.Settings;
-using Presentation.ViewModel.UrlProtcolLaunch;
 
 namespace Presentation.Module
 {
@@ -113,124 +41,20 @@ namespace Presentation.Module
     /// This module registers the presentation layer's view models, navigation and resource
     /// services, and the factories that bind shared view models to a form, issue or process.
     /// </summary>
-    public class PresentationViewModelModule : Autofac.Module
+    public partial class PresentationViewModelModule : Autofac.Module
     {
         /// <summary>
         /// Lifetimes decide sharing. SingleInstance types live as long as the root container and
         /// keep their state across screens. InstancePerLifetimeScope types are shared within one
         /// scope only. InstancePerDependency types are new on every resolve.
         /// </summary>
-        protected override void Load(ContainerBuilder builder)
+        private void Load5(ContainerBuilder builder)
         {
-            // Home screens are singletons, so returning to a screen reuses the same view model and
-            // its state.
-            builder.RegisterType<AssetHomeViewModel>().AsSelf().SingleInstance();
-            // The tree picker is created fresh on each resolve, so separate pickers don't share a
-            // selection.
-            builder.RegisterType<LocationTreePickerViewModel>().AsSelf().InstancePerDependency();
-
-            builder.RegisterType<ViewerHomeViewModel>().AsSelf().SingleInstance();
-            builder.RegisterType<ViewerCalenderExportViewModel>().AsSelf().InstancePerLifetimeScope();
-
-            builder.RegisterType<SelectLocationViewModel>().AsSelf().SingleInstance();
-            builder.RegisterType<SelectLocationItemViewModel>().AsSelf().SingleInstance();
 
             // A new login view model is created each time, so earlier input is not carried over.
             builder.RegisterType<LoginViewModel>().AsSelf().InstancePerDependency();
-
-            builder.RegisterType<LocationSettingHomeViewModel>().AsSelf().SingleInstance();
-            builder.RegisterType<TagItemContentViewModel>().AsSelf().SingleInstance();
             builder.RegisterType<DashboardViewModel>().AsSelf().InstancePerLifetimeScope();
-
-            // The location setting view and its content, toolbar and sidebar share one lifetime
-            // scope. Resolving them in the same scope gives one set of instances that belong
-            // together.
-            builder.RegisterType<LocationSettingViewViewModel>().AsSelf().InstancePerLifetimeScope();
-            builder.RegisterType<LocationSettingViewContentViewModel>().AsSelf().InstancePerLifetimeScope();
-            builder.RegisterType<LocationSettingViewToolbarViewModel>().AsSelf().InstancePerLifetimeScope();
-            builder.RegisterType<LocationSettingViewRightSidebarViewModel>().AsSelf().InstancePerLifetimeScope();
-
-            builder.RegisterType<FormFieldSettingViewModel>().AsSelf().SingleInstance();
-
-            builder.RegisterType<FormFormFormViewModel>().AsSelf().SingleInstance();
-
-            builder.RegisterType<TagItemTabContentViewModel>().AsSelf().SingleInstance();
-            builder.RegisterType<ConnectivityTreeViewModel>().AsSelf().InstancePerLifetimeScope();
-            builder.RegisterType<DragAndDropViewModel>().AsSelf().InstancePerLifetimeScope();
-            builder.RegisterType<IopViewModel>().AsSelf().InstancePerLifetimeScope();
-            builder.RegisterType<CheckedListContentViewModel>().AsSelf().SingleInstance();
-
-            builder.RegisterType<DeletedAssetContentViewModel>().AsSelf().SingleInstance();
-            builder.RegisterType<TrashBinViewModel>().AsSelf().InstancePerLifetimeScope();
-
-            builder.RegisterType<SearchPageContentViewModel>().AsSelf().SingleInstance();
-
-            builder.RegisterType<IssueHomeViewModel>().AsSelf().SingleInstance();
-            // Without AsSelf or As, Autofac still exposes the type as itself, so this is
-            // resolvable by its concrete type.
-            builder.RegisterType<AggregationFeeMenuContent>().SingleInstance();
-
-            // No lifetime is given, so Autofac's default applies and every resolve builds a new
-            // factory.
-            builder.RegisterType<DefaultFormViewerFactory>().As<IFormViewerFactory>();
-            builder.RegisterType<DefaultFormViewerScreenFactory>().As<IFormViewerScreenFactory>();
-            builder.RegisterType<ChannelFormViewerFactory>().SingleInstance();
-            builder.RegisterType<FormLayoutFactory>().SingleInstance();
-
-            // The resource manager and navigation services are singletons, so every view model
-            // resolves the same instance.
-            builder.RegisterType<ResourceManager>().As<IResourceManager>().SingleInstance();
-            builder.RegisterType<DefaultLinkTypeIconResourceProvider>().As<ILinkTypeIconPathProvider>().SingleInstance();
-
-            builder.RegisterType<ApplicationViewService>().As<IApplicationViewService>().SingleInstance();
-            builder.RegisterType<ApplicationScreenService>().As<IApplicationScreenService>().SingleInstance();
             builder.RegisterType<NavigationService>().As<INavigationService>().SingleInstance();
-            // A new native factory is built for each dependency that asks for one.
-            builder.RegisterType<NativeFactory>().As<INativeFactory>().InstancePerDependency();
-
-            // The assignee, controller, viewer and subscriber list and detail view models are
-            // singletons. Their converters are registered AsSelf, so only the concrete types can
-            // be resolved.
-            builder.RegisterType<ItemAssigneeWithItemListViewModel>().SingleInstance();
-            builder.RegisterType<ItemAssigneeWithItemDetailViewModel>().SingleInstance();
-            builder.RegisterType<DefaultItemAssigneeConverter>().AsSelf().SingleInstance();
-
-            builder.RegisterType<ItemControllerWithItemListViewModel>().SingleInstance();
-            builder.RegisterType<ItemControllerWithItemDetailViewModel>().SingleInstance();
-            builder.RegisterType<DefaultItemControllerConverter>().AsSelf().SingleInstance();
-
-            builder.RegisterType<ItemListViewerViewModel>().SingleInstance();
-            builder.RegisterType<ItemDetailViewerViewModel>().SingleInstance();
-            builder.RegisterType<DefaultItemViewerConverter>().AsSelf().SingleInstance();
-
-            builder.RegisterType<ItemListSubscriberViewModel>().SingleInstance();
-            builder.RegisterType<ItemDetailSubscriberViewModel>().SingleInstance();
-            builder.RegisterType<DefaultItemSubscriberConverter>().AsSelf().SingleInstance();
-
-            builder.RegisterType<ProjectImportViewModel>().InstancePerLifetimeScope();
-            builder.RegisterType<PuidTemplateViewModel>().InstancePerLifetimeScope();
-            builder.RegisterType<ZipTemplateViewModel>().InstancePerLifetimeScope();
-
-            builder.RegisterType<RelationshipsViewModel>().SingleInstance();
-            builder.RegisterType<IssueRelationshipViewModel>().SingleInstance();
-            builder.RegisterType<IssueRelationshipsViewModel>().SingleInstance();
-            builder.RegisterType<OutputPathBarViewModel>().SingleInstance();
-
-            builder.RegisterType<SharedViewSettingsViewModel>().AsSelf().InstancePerLifetimeScope();
-
-            builder.RegisterType<IssueContentViewModel>().InstancePerLifetimeScope();
-
-            builder.RegisterType<ProcessHomeViewModel>().AsSelf().SingleInstance();
-            builder.RegisterType<ProcessViewViewModel>().InstancePerLifetimeScope();
-            builder.RegisterType<ProcessContentViewModel>().InstancePerLifetimeScope();
-            builder.RegisterType<StateContentViewModel>().InstancePerLifetimeScope();
-
-            builder.RegisterType<PermissionProfileContentViewModel>().InstancePerLifetimeScope();
-
-            builder.RegisterType<UrlProtocolLaunchProcessor>().SingleInstance();
-
-            builder.RegisterType<MarkupPageContentViewModel>().AsSelf().SingleInstance();
-            builder.RegisterType<NotificationTriggerViewModel>().AsSelf().SingleInstance();
 
             builder.Register<Func<IIssueContext, ItemAssigneeHistoryViewModel>>(c =>
             {
@@ -335,44 +159,10 @@ namespace Presentation.Module
                 };
             });
 
-            // Registered without a lifetime, so each resolve yields a new instance.
-            // OptionElementContent is exposed only through its interfaces and cannot be resolved
-            // by its concrete type.
-            builder.RegisterType<CommentOptionContent>();
-            builder.RegisterType<OptionElementContent>().AsImplementedInterfaces();
-
             // Nested Factory types are registered as themselves with the default per-dependency
             // lifetime.
             builder.RegisterType<ServerIdUniqueAssetSetView.Factory>();
             builder.RegisterType<ServerIdUniqueIssueSetView.Factory>();
-            // Forms use a single, unkeyed sorting provider. Unlike link fields, no comparer is
-            // chosen here, so the constructor's dependencies are resolved in the usual way.
-            builder.RegisterType<GeneralSortingProvider<Form>>().As<ISortingProvider<Form>>();
-
-            // The same generic type is registered twice, keyed by LinkFieldType, so Form and Issue
-            // each get their own provider with a different comparer. Resolving
-            // ISortingProvider<ILinkFieldTemplate> without a key finds no unkeyed registration
-            // here. The named comparer is looked up only when the provider is built, so a missing
-            // "FormLinkFieldTemplateComparer" surfaces at resolve time, not when the container is
-            // built.
-            builder.RegisterType<GeneralSortingProvider<ILinkFieldTemplate>>()
-                .Keyed<ISortingProvider<ILinkFieldTemplate>>(LinkFieldType.Form)
-                .WithParameter((p, c) => p.ParameterType == typeof(IComparer<ILinkFieldTemplate>),
-                    (p, c) => c.ResolveNamed<IComparer<ILinkFieldTemplate>>("FormLinkFieldTemplateComparer"));
-            builder.RegisterType<GeneralSortingProvider<ILinkFieldTemplate>>()
-                .Keyed<ISortingProvider<ILinkFieldTemplate>>(LinkFieldType.Issue)
-                .WithParameter((p, c) => p.ParameterType == typeof(IComparer<ILinkFieldTemplate>),
-                    (p, c) => c.ResolveNamed<IComparer<ILinkFieldTemplate>>("IssueLinkFieldTemplateComparer"));
-            // This block mirrors the template providers above but for LinkFieldWrapper. The
-            // comparer names must match the names used where those comparers are registered.
-            builder.RegisterType<GeneralSortingProvider<LinkFieldWrapper>>()
-                .Keyed<ISortingProvider<LinkFieldWrapper>>(LinkFieldType.Form)
-                .WithParameter((p, c) => p.ParameterType == typeof(IComparer<LinkFieldWrapper>),
-                    (p, c) => c.ResolveNamed<IComparer<LinkFieldWrapper>>("FormLinkFieldWrapperComparer"));
-            builder.RegisterType<GeneralSortingProvider<LinkFieldWrapper>>()
-                .Keyed<ISortingProvider<LinkFieldWrapper>>(LinkFieldType.Issue)
-                .WithParameter((p, c) => p.ParameterType == typeof(IComparer<LinkFieldWrapper>),
-                    (p, c) => c.ResolveNamed<IComparer<LinkFieldWrapper>>("IssueLinkFieldWrapperComparer"));
 
             // Each call resolves an IssueLinkReferenceProvider for the given issue and passes it
             // to the list view model, typed as ILinkReferenceProvider so it matches the

@@ -42,9 +42,9 @@ namespace Presentation.Module
     /// Registers the presentation view models and the delegate factories that are built from
     /// runtime arguments.
     /// </summary>
-    public class PresentationViewModelModule : Autofac.Module
+    public partial class PresentationViewModelModule : Autofac.Module
     {
-        protected override void Load(ContainerBuilder builder)
+        private void Load6(ContainerBuilder builder)
         {
             // A single factory instance serves every resolution of the document action Func
             // registered below.

@@ -16,17 +16,10 @@ using Common.Drawing;
 using Presentation.Implementation.Presentation.Formatter.DateTime;
 using DynamicData;
 using Presentation.Contract.Formatter.DateTime;
-using Presentation.Contract.Home;
-using Presentation.Contract.Navigator.Project;
-using Presentation.Contract.ScreenFactory;
-using Presentation.Contract.ScreenFactory.Project;
 using Presentation.Contract.Service.PlanViewer;
-using Presentation.Contract.Presentation;
 using Presentation.Contract.Context;
 using Presentation.Contract.Provider;
 using Presentation.Implementation.Business;
-using Presentation.Implementation.Presentation.Business;
-using Presentation.Implementation.Presentation.NFCTags;
 using Presentation.Implementation.Presentation.Provider;
 using Presentation.Implementation.Presentation.ViewModel.Menu;
 using Presentation.Implementation.Presentation.ViewModel.PlanViewer;
@@ -40,15 +33,14 @@ using Business.Contract.Service.Drawing;
 using EntitySynchronizer.Contract.Entity;
 using Presentation.Extension.Entity.Drawing;
 using Presentation.ViewModel.PlanViewer.Filter;
-using Presentation.ViewModel.PlanViewer.Group;
 using Presentation.ViewModel.PlanViewer.ItemViewModel;
 using NavigationAction = Presentation.Contract.Service.PlanViewer.Action;
 
 namespace Presentation.Module
 {
-    public class PresentationViewModelModule : Autofac.Module
+    public partial class PresentationViewModelModule : Autofac.Module
     {
-        protected override void Load(ContainerBuilder builder)
+        private void Load7(ContainerBuilder builder)
         {
             // Lifetime tags used in this file: App outlives User, and User outlives Project.
             // Resolving a tagged registration fails when no scope with that tag is active.
@@ -63,41 +55,8 @@ namespace Presentation.Module
 
             
 
-            builder.RegisterType<DrawingDetailViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            
-
             builder.RegisterType<PlanViewerControlViewModel>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-            builder.RegisterType<PlanViewerFilterPanelViewModel>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-            builder.RegisterType<GroupedListPlanViewerFilterViewModel>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-            builder.RegisterType<GroupedListPlanViewerFilterGroupViewModelFactory>().As<IFactory<GroupedListPlanViewerFilterGroupViewModel>>().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
             builder.RegisterType<PlanViewerNavigationService>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder.RegisterType<QRCodeSearchViewModelFactory>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder.RegisterType<ProfileViewModel>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder.RegisterType<DrawingSelectionHistoryViewModel>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-            builder.RegisterType<RecentDrawingSearchResultComponentFactory>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-            builder.RegisterType<DrawingSelectionHistoryItemViewModelReusabilityCache>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            // Each shortcut factory sits behind a Lazy, so a factory is only resolved when the
-            // launch pad first uses it. The array order is the order in which the factories are
-            // handed to the view model.
-            builder.RegisterType<ShortcutLaunchPadViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project)
-                .WithParameter((p, c) => p.ParameterType == typeof(IItemFactory<ShortcutItemViewModel>[]), (_, c) => new IItemFactory<ShortcutItemViewModel>[] {
-                    new LazyItemFactoryDecorator<ShortcutItemViewModel>(new Lazy<IItemFactory<ShortcutItemViewModel>>(c.Resolve<Func<DocumentRepositoryProjectLaunchPadShortcutFactory>>())),
-                    new LazyItemFactoryDecorator<ShortcutItemViewModel>(new Lazy<IItemFactory<ShortcutItemViewModel>>(c.Resolve<Func<HelpAndSupportProjectLaunchPadShortcutFactory>>())),
-                    new LazyItemFactoryDecorator<ShortcutItemViewModel>(new Lazy<IItemFactory<ShortcutItemViewModel>>(c.Resolve<Func<QRCodeSearchProjectLaunchPadShortcutFactory>>())),
-                    new LazyItemFactoryDecorator<ShortcutItemViewModel>(new Lazy<IItemFactory<ShortcutItemViewModel>>(c.Resolve<Func<NFCTagSearchProjectLaunchPadShortcutFactory>>())),
-                    new LazyItemFactoryDecorator<ShortcutItemViewModel>(new Lazy<IItemFactory<ShortcutItemViewModel>>(c.Resolve<Func<ProjectSettingsProjectLaunchPadShortcutFactory>>())),
-                    new LazyItemFactoryDecorator<ShortcutItemViewModel>(new Lazy<IItemFactory<ShortcutItemViewModel>>(c.Resolve<Func<DebugProjectLaunchPadShortcutFactory>>())),
-                    new LazyItemFactoryDecorator<ShortcutItemViewModel>(new Lazy<IItemFactory<ShortcutItemViewModel>>(c.Resolve<Func<ExternalCameraProjectLaunchPadShortcutFactory>>()))
-                });
 
             // Gets the same lazy app-version Func as the about menu.
             builder
@@ -111,41 +70,11 @@ namespace Presentation.Module
                 .AsSelf()
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
 
-            builder
-                .RegisterType<ProjectLaunchPadViewModelDelegateProjectLaunchPadViewModelDelegateFactory>()
-                .As<IFactory<ProjectLaunchPadViewModelDelegateProjectLaunchPadViewModelDelegate>>()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
             // The delegate is wrapped lazily, so the real delegate is only created on first use
             // within the project scope.
             builder
                 .RegisterLazyDecorator<IProjectLaunchPadViewModelDelegate, LazyProjectLaunchPadViewModelDelegateDecorator>(lazyInstance => new LazyProjectLaunchPadViewModelDelegateDecorator(lazyInstance))
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-
-            builder
-                .RegisterType<HelpAndSupportItemViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<QRCodeSearchResultViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<NFCTagSearchResultViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<QRCodeScanViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<QRCodeScannerViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
 
             // The string "M" is passed as the format for every string constructor parameter. The
             // single DateFormatter instance is shared app-wide, both as itself and as
@@ -156,27 +85,6 @@ namespace Presentation.Module
                 .As<IDateFormatter>()
                 .WithParameter((p, c) => p.ParameterType == typeof(string), (_, c) => "M")
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.App);
-
-            // This view model gets a DateFormatter resolved with "M" passed explicitly. Because
-            // DateFormatter is scoped to the app, the same shared instance comes back.
-            builder
-                .RegisterType<LocationStatusViewModel>()
-                .AsSelf()
-                .WithParameter((p, c) => p.ParameterType == typeof(IDateFormatter), (p, c) => c.Resolve<DateFormatter>(TypedParameter.From("M")))
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            // Two registrations exist for the same interface. Autofac's default is the one
-            // registered last, so the no-op customizer wins, and the customizer above is only
-            // reached through a collection resolve.
-            builder
-                .RegisterType<PlanViewerControlViewModelCustomizer>()
-                .As<IPlanViewerControlViewModelCustomizer>()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-            //don't customize the plan viewer by default:
-            builder
-                .RegisterType<NoOpPlanViewerControlViewModelCustomizer>()
-                .As<IPlanViewerControlViewModelCustomizer>()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
             
             // Menu item providers are wrapped lazily. This decorator lives for the whole app,
             // while the ListItemProviderMenuItemProvider below is registered at Project scope.
@@ -188,46 +96,6 @@ namespace Presentation.Module
                 .RegisterType<PasscodeGeneratorMenuItemsProvider>()
                 .AsSelf()
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-
-            builder
-                .RegisterType<PlanViewerDrawingSelectionItemGenerator>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-
-            builder
-                .RegisterType<ListItemProviderMenuItemProvider<DrawingSelectionHistoryItemViewModel>>()
-                .As<IMenuItemProvider>()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-
-            builder
-                .RegisterType<PendingAttachmentSyncStatusViewModel>()
-                .As<IPendingAttachmentSyncStatusViewModel>()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-
-            builder
-                .RegisterType<ExternalCameraScanViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<ConfigureExternalCameraMenuItemProvider>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<LaunchLanIpCamMenuItemProvider>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<ReportProjectMenuItemProvider>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<DrawingHistoryMenuItemProvider>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
 
             // The Func<Task> handed to RefreshAccessToken resolves another RefreshAccessToken
             // lazily, at call time rather than at construction, so that building the instance does
@@ -243,133 +111,6 @@ namespace Presentation.Module
                         return new Func<Task>(() => componentContext.Resolve<RefreshAccessToken>().RefreshAccessTokenTaskFactory(new Uri("file://dummy-rui")));
                     })
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<AccessTokenHealthChecker>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-            
-
-            builder
-                .RegisterType<HomeViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            // A new instance is created on every resolve; each one is expected to come from the
-            // factory registered below.
-            builder
-                .RegisterType<HomeAccessTokenHealthCheckViewModel>()
-                .AsSelf()
-                .InstancePerDependency();
-
-            builder
-                .RegisterType<HomeLocationStatusViewModelDelegate>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<HomeViewModelDelegateLocationStatusViewModelDelegate>()
-                .As<IFactory<HomeViewModelDelegateLocationStatusViewModelDelegate>>()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            // The array order here is the order in which the menu providers are passed to the
-            // layout. Providers in Project scope, such as passcode and support, can only resolve
-            // when a Project scope is active above this one.
-            builder
-                .RegisterType<LayoutViewModel>()
-                .AsSelf()
-                .WithParameter((p, c) => p.ParameterType == typeof(IEnumerable<IMenuItemsProvider>), (p, c) => new IMenuItemsProvider[] {
-                    c.Resolve<PasscodeGeneratorMenuItemsProvider>(),
-                    c.Resolve<SupportMenuItemsProvider>(),
-                    c.Resolve<ToolsMenuItemsProvider>(),
-                    c.Resolve<AboutMenuItemsProvider>(),
-                    c.Resolve<SignoutMenuItemsProvider>()
-                })
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<HomeAccessTokenHealthCheckViewModelFactory>()
-                .As<IFactory<HomeAccessTokenHealthCheckViewModel>>()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<ResourceCategorizationViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<ResourceCategorizationItemViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<ProjectLaunchPadLocationViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<HomeLocationViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<ProjectLaunchPadDrawingNavigatorViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder
-                .RegisterType<HomeViewDrawingNavigatorViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-            
-            builder
-                .RegisterType<LocationPlanViewerPickerViewModelFactory>()
-                .As<ILocationPickerViewModelFactory>()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-            
-            builder
-                .RegisterType<LocationAndCoordinatesPlanViewerPickerViewModelFactory>()
-                .As<ILocationAndCoordinatesPickerViewModelFactory>()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-            
-            builder
-                .RegisterType<IssueCreateViewModelFromContextFactory>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-            
-            
-            builder
-                .RegisterType<DebugProjectLaunchPadShortcutContainerViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-
-            builder.RegisterType<DebugViewModel>()
-                .As<IDebugViewModel>()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-            
-            builder.RegisterType<DebugMenuBasedViewModel>()
-                .As<IDebugMenuBasedViewModel>()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-
-            builder.RegisterType<ProcessSyncStatusViewModelDelegateResolver>()
-                .As<IProcessSyncStatusViewModelDelegateResolver>()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-            
-            builder.RegisterType<ProcessIssueSyncStatusViewModelDelegateResolver>()
-                .As<IProcessIssueSyncStatusViewModelDelegateResolver>()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-
-            // Both schedulers are kept per project, and consumers ask for the one they need by its
-            // concrete type.
-            builder.RegisterType<MainThreadExtendedScheduler>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-            builder.RegisterType<DefaultThreadExtendedScheduler>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-            
-            // The reusability cache and its decorator are separate app-wide singletons.
-            builder.RegisterType<ObjectListContainerReusabilityCache>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.App);
-            
-            builder.RegisterType<ObjectListContainerReusabilityCacheDecorator>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.App);
-            
-            builder.RegisterType<PlanViewerLocationNavigationService>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
             
             // Wraps any plan-viewer delegate with a filter view model. Each call produces a new
             // decorator, and nothing is cached.
@@ -378,39 +119,6 @@ namespace Presentation.Module
                     return new FilteringPlanViewerControlDelegateDecorator(d, filterVM);
                 }))
                 .As<Func<IPlanViewerControlDelegate, PlanViewerFilterViewModel, IPlanViewerControlDelegate>>()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-            
-            
-            builder.RegisterType<IssueViewModelFactory>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-
-            builder.RegisterType<ProcessViewModelFactory>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-
-            builder.RegisterType<ItemViewModelFactory>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-
-            builder.RegisterType<PlanViewerControlViewModelContainerFactory>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-
-            builder.RegisterType<PlanViewerLocationGroupViewModelFactory>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-            
-            builder.RegisterType<PlanViewerLocationFilterViewModelFactory>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-
-            builder.RegisterType<PlanViewerItemViewModelFactory>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-            
-            builder.RegisterType<FilteredPlanViewerControlFilterPanelViewModelRenderingDelegate>()
-                .As<IPlanViewerControlFilterPanelViewModelRenderingDelegate>()
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
             
             builder
@@ -539,66 +247,12 @@ namespace Presentation.Module
                     });
                 })
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-                
-            builder.RegisterType<DrawingContextItemViewModelFactory>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-            
-            builder.RegisterType<StaticPlanViewerControlDocumentFilterDelegate>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
 
             // This keyed manager answers true for every query. It is only reachable by asking for
             // the "fm-no-drag" key and is not registered as the default IPlanViewerFeatureManager.
             builder.Register(c => new LambdaPlanViewerFeatureManager(_ => true))
                 .Keyed<IPlanViewerFeatureManager>("fm-no-drag")
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-
-            builder.RegisterType<FeatureFlagPlanViewerFeatureManager>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-            
-            builder.RegisterType<ProjectSettingsPlanViewerFeatureManager>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-            
-            builder.RegisterType<DefaultPlanViewerFeatureManager>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-            
-            // The placement mode is read from the feature flag once, at the moment the manager is
-            // resolved, and is wrapped in a single-value observable. Changing the flag later has
-            // no effect on an existing Project scope; the change only applies in a new one.
-            builder
-                .RegisterType<CompositePlanViewerFeatureManager>()
-                .WithParameter((p, c) => p.ParameterType == typeof(IObservable<PlanViewerControlViewModel.PlacementMode>), (_, c) => Observable.Return(c.Resolve<IFeatureFlagProvider>().PlanViewerTapPlacementEnabled ? PlanViewerControlViewModel.PlacementMode.Tap : PlanViewerControlViewModel.PlacementMode.DragAndDrop))
-                .AsSelf()
-                .As<IPlanViewerFeatureManager>()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
-
-            builder.RegisterType<AppVersionOutOfDateViewModel>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder.RegisterType<AccessTokenUserSession>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder.RegisterType<LegalAgreementUserSession>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder.RegisterType<SyncedUserSession>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder.RegisterType<ActivationSequenceBootstrap>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
-
-            builder.RegisterType<AppVersionHealthCheckUserSession>()
-                .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
         }
     }
 }

@@ -21,7 +21,6 @@ using Presentation.Implementation.Presentation.ViewModel.Common.InputMethod;
 using Presentation.Implementation.Presentation.ViewModel.PlanViewer;
 using Presentation.Implementation.Presentation.ViewModel.PlanViewer.Add;
 using Presentation.Implementation.Presentation.ViewModel.PlanViewer.ItemViewModel;
-using Presentation.Implementation.Presentation.ViewModel.PlanViewer.Search;
 using Presentation.Implementation.Presentation.ViewModel.PlanViewer.SummaryList;
 using Presentation.ViewModel.Common.InputMethod;
 using Presentation.ViewModel.Common.LocalNavigation;
@@ -40,7 +39,7 @@ namespace Presentation.Module
 {
     public partial class PresentationViewModelModule : Autofac.Module
     {
-        protected override void Load(ContainerBuilder builder)
+        private void Load8(ContainerBuilder builder)
         {
             builder.RegisterType<PlanViewerDrawingViewModel>();
             builder.RegisterType<PlanViewerViewModel>()

@@ -33,7 +33,7 @@ namespace Presentation.Module
 {
     public partial class PresentationViewModelModule : Autofac.Module
     {
-        protected override void Load(ContainerBuilder builder)
+        private void Load9(ContainerBuilder builder)
         {
             #region createIssueWithNewLocationDelegate
             // Registers a four-argument factory that builds an issue summary list for a location

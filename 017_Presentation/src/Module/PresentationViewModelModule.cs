@@ -26,6 +26,17 @@ namespace Presentation.Module {
         public PresentationViewModelModule() {
         }
 
+        protected override void Load(ContainerBuilder builder) {
+            Load3(builder);
+            Load5(builder);
+            Load6(builder);
+            Load7(builder);
+            Load8(builder);
+            Load9(builder);
+            Load11(builder);
+            Load12(builder);
+        }
+
 		/// <summary>
 		/// Builds an Autofac parameter value: a factory that makes an issue search screen for a
 		/// subcategory and delegate. Every screen gets a fresh filter provider, so the preset

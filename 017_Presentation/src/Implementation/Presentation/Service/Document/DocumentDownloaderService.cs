@@ -159,7 +159,7 @@ namespace Presentation.Implementation.Presentation.Service.Document
         /// rethrown.
         /// </summary>
         public async Task DownloadDocumentsAsync<TDocument>(IList<TDocument> documents, IDocumentManager<TDocument> documentManager)
-            where TDocument : IDocument
+            where TDocument : global::Business.Contract.Model.Document.IDocument
         {
             if (!documents.Any())
             {
@@ -294,7 +294,7 @@ namespace Presentation.Implementation.Presentation.Service.Document
         /// </summary>
         private class
             DocumentDownloadDialogProgressViewModelDelegate<TDocument> : IDialogProgressViewModelDelegate
-            where TDocument : IDocument
+            where TDocument : global::Business.Contract.Model.Document.IDocument
         {
             private readonly IDocumentManager<TDocument> _documentManager;
             private readonly IList<TDocument> _documents;

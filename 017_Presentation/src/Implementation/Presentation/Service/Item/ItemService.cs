@@ -27,7 +27,6 @@ using Presentation.Contract.Context;
 using Presentation.Contract.Factory.ToastMessage;
 using Presentation.Contract.Helper.Permission;
 using Presentation.Contract.Service.Item;
-using Presentation.Contract.Service.Location;
 using Presentation.Extension.Entity.Location;
 using Presentation.Extension.Helper.Permission;
 using Presentation.Implementation.Context;

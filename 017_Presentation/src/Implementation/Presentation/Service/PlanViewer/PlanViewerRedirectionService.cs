@@ -2,11 +2,9 @@ using ApplicationService.Contract.Navigation;
 using Common.Extension;
 using Presentation.Contract.Service;
 using Presentation.Contract.Service.PlanViewer;
-using Presentation.Implementation.ViewModel;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using Presentation.ViewModel.PlanViewer;
-using Presentation.ViewModel.Popin.Contextual.Theme;
 using Presentation.Extension.Service.PlanViewer;
 
 namespace Presentation.Implementation.Presentation.Service.PlanViewer;

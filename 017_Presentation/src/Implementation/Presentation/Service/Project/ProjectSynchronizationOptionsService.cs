@@ -3,7 +3,6 @@ using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Reactive.Disposables;
 using Common.Contract.Logger;
-using Common.Contract.Reactive.Subject;
 using Common.Extension;
 using ApplicationService.Contract.DataInput;
 using ApplicationService.Contract.Navigation;

@@ -42,7 +42,7 @@ namespace Presentation.Implementation.Presentation.Service.Search
                                    Func<ISearchWithFieldFilterBuilder<IIssue>> issueSearchFilterBuilderFactory,
                                    IProcessSearchService processSearchService,
                                    Func<ISearchWithFieldFilterBuilder<IProcess>> processSearchFilterBuilderFactory,
-                                   Func<ReadOnlyObservableCollection<ViewModel.Picker.Category.SubcategoryPickerViewModel.SubcategoryWrapper>, ViewModel.Picker.Category.SubcategoryPickerViewModel.SubcategoryPickerOptions?, ViewModel.Picker.Category.SubcategoryPickerViewModel> subcategoryPickerViewModelFactory,
+                                   Func<ReadOnlyObservableCollection<global::Presentation.ViewModel.Picker.Category.SubcategoryPickerViewModel.SubcategoryWrapper>, global::Presentation.ViewModel.Picker.Category.SubcategoryPickerViewModel.SubcategoryPickerOptions?, global::Presentation.ViewModel.Picker.Category.SubcategoryPickerViewModel> subcategoryPickerViewModelFactory,
                                    Func<FinderOptions?, Action<IEnumerable<FilterViewModel>>, IssueFinderViewModel> issueFinderViewModelFactory,
                                    Func<FinderOptions?, Action<IEnumerable<FilterViewModel>>, ProcessFinderViewModel> processFinderViewModelFactory,
                                    INFCScanningService nfcScanningService)

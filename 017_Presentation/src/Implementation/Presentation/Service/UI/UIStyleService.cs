@@ -82,6 +82,9 @@ namespace Presentation.Implementation.Presentation.Service.UI
       }
 
       /// <inheritdoc />
+      public override string Id => _applicationUIStyle.ToString();
+
+      /// <inheritdoc />
       public override string Text { get; }
 
       /// <summary>

@@ -11,7 +11,6 @@ using Common.Contract.Logger;
 using Common.Extension;
 using System;
 using Humanizer;
-using ApplicationService.Contract.TaskManager;
 using System.Reactive;
 using DynamicData;
 using ReactiveUI;
@@ -32,7 +31,6 @@ using static Presentation.Implementation.Presentation.Provider.FeaturePreviewCon
 using ApplicationService.Contract.Geolocation;
 using Presentation.Contract.Service.Geolocation;
 using System.Reactive.Subjects;
-using Common.Contract.Caching;
 
 namespace Presentation.Implementation.Presentation.ViewModel.Feature
 {

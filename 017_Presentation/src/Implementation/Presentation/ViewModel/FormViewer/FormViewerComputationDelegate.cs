@@ -25,7 +25,6 @@ using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.Provider;
 using Presentation.Extension.Context;
 using Presentation.Extension.Entity.Form;
-using Presentation.Extension.File;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.FormViewer;
 using Presentation.ViewModel.FormViewer.FormFieldValueSetter;

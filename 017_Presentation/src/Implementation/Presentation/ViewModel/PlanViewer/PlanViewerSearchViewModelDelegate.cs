@@ -7,7 +7,6 @@ using Common.Contract.Storage;
 using Common.Extension;
 using Presentation.ViewModel.PlanViewer;
 using Presentation.ViewModel.Resource;
-using Presentation.ViewModel.Search;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -12,7 +12,7 @@ namespace Presentation.Implementation.Presentation.Converter.Geolocation.RecordD
     /// Builds a record's date label from the received date when present, otherwise the created
     /// date.
     /// </summary>
-    public class RecordDateLabelConverter : IRecordDateLabelConverter<ViewModel.Common.RecordDateLabel>
+    public class RecordDateLabelConverter : IRecordDateLabelConverter<global::Presentation.ViewModel.Common.RecordDateLabel>
     {
         private readonly IDateTimeConverter _dateTimeConverter;
         private readonly IDateTimeFormatter _dateTimeFormatter;
@@ -29,7 +29,7 @@ namespace Presentation.Implementation.Presentation.Converter.Geolocation.RecordD
             _tooltipDateTimeFormatter = tooltipDateTimeFormatter;
         }
         
-        public ViewModel.Common.RecordDateLabel Convert(DateTimeOffset createdDate, DateTimeOffset? receivedDate, bool isSynchronized)
+        public global::Presentation.ViewModel.Common.RecordDateLabel Convert(DateTimeOffset createdDate, DateTimeOffset? receivedDate, bool isSynchronized)
         {
             var date = receivedDate ?? createdDate;
             // Dates are shown in device local time.

@@ -288,6 +288,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
             }
         }
         public abstract IObservable<bool> ObserveCanEdit();
+        public abstract IObservable<IIssueStatus> ObserveCurrentStatus();
         public abstract IObservable<IEnumerable<BaseIssueEditFieldViewModel>> ObserveIssueEditFieldViewModels(
             IObservable<bool> disableField);
         public abstract IObservable<string> ObserveTitle(IssueEditViewModel.Mode mode);

@@ -26,7 +26,6 @@ using Presentation.Extension.Entity.Common;
 using Presentation.Extension.Entity.Issue;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Resources.i18n;
-using Common.Contract.Disposable;
 using Presentation.Contract.Provider;
 using Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter;
 using ApplicationService.Contract.File;

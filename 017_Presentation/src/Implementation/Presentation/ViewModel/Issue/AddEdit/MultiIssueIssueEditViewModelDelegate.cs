@@ -30,7 +30,6 @@ using EntitySynchronizer.Contract.Entity;
 using Presentation.Contract.Helper.Permission;
 using Presentation.Extension.Helper.Permission;
 using Presentation.ViewModel.Issue;
-using Business.Contract.Service.Issue.Field;
 using Business.Contract.Service.Permission.Issue;
 
 namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit

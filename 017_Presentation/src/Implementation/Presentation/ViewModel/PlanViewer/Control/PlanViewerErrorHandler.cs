@@ -6,7 +6,6 @@ using Common.Contract.Logger;
 using Common.Extension;
 using Common.Reactive;
 using Common.Reactive.Contract.Provider;
-using Presentation.Contract.CoreApi;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.Provider;
 using Presentation.Exceptions;

@@ -9,7 +9,6 @@ using Presentation.Contract.Context;
 using Presentation.ViewModel.Process.Detail;
 using Presentation.ViewModel.Process.Summary;
 using Presentation.ViewModel.Settings.DisplaySettings;
-using Presentation.ViewModel.Subcategory;
 
 namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.SummaryList {
     /// <summary>

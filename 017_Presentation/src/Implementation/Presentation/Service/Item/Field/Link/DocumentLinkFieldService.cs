@@ -442,6 +442,11 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
             /// </summary>
             public string CreatedDateString => _dateTimeFormatter.Format(CreatedDate);
 
+            /// <summary>
+            /// An inbox document carries no thumbnail source, so none is offered.
+            /// </summary>
+            public Func<Task<System.IO.Stream>> AsyncFileThumbnailProvider => null;
+
             internal Contract.Service.Document.IDocument Document => _document;
         }
     }

@@ -54,7 +54,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.F
             _dashboardViewModelFactory = dashboardViewModelFactory;
         }
         
-        public override IObservable<IEnumerable<FeatureGroupViewModel>> CreateObservableFeatureGroups(IUser user, IProject project,
+        public override IObservable<IEnumerable<FeatureGroupViewModel>> CreateObservableFeatureGroups(global::Business.Contract.Model.User.IUser user, global::Business.Contract.Model.Project.IProject project,
             IObservable<bool> observationCanBeSuspended = null)
         {
             // Defer runs GetDashboardsAsync once per subscription rather than once at

@@ -9,7 +9,6 @@ using Business.Contract.Service.Drawing;
 using Common.Extension;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.Common;
-using Presentation.ViewModel.Project.LaunchPad.Message;
 
 namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.Message
 {

@@ -2,7 +2,6 @@ using Business.Contract.Model.Project;
 using Business.Contract.Model.User;
 using Presentation.Contract.ErrorTracking;
 using Presentation.ViewModel.Common;
-using Presentation.ViewModel.Project.LaunchPad.Message;
 using System;
 using System.Collections.Generic;
 

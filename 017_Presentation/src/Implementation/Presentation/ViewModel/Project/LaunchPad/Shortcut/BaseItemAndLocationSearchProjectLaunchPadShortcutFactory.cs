@@ -15,8 +15,6 @@ using Presentation.Contract.Service.PlanViewer;
 using Presentation.ViewModel.PlanViewer;
 using Presentation.ViewModel.Project.LaunchPad;
 using Presentation.ViewModel.Project.LaunchPad.Shortcut;
-using Presentation.ViewModel.Project.LaunchPad.Shortcut.ItemAndLocationSearch;
-using Presentation.ViewModel.Search;
 using ReactiveUI;
 
 namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.Shortcut

@@ -325,6 +325,10 @@ namespace Presentation.ViewModel.Debug
             /// option.
             /// </summary>
             internal LogLevel LogLevel => _logLevel;
+
+            public string Id => _logLevel.ToString();
+
+            public string Text => _logLevel.ToString();
         }
         
         /// <summary>

@@ -13,7 +13,7 @@ using ApplicationService.Contract.Navigation;
 using Common.Contract.Logger;
 using Common.Extension;
 using Common.Reactive.Contract.Provider;
-using DebugViewModel;
+using static Presentation.ViewModel.Debug.DebugViewModel;
 using DynamicData;
 using DynamicData.Binding;
 using Newtonsoft.Json;

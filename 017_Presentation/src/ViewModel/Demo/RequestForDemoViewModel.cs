@@ -19,6 +19,7 @@ using DynamicData;
 using DynamicData.Binding;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.ErrorTracking;
+using Presentation.Contract.Formatter.Exception;
 using Presentation.ViewModel.Common;
 using Presentation.ViewModel.Picker;
 using ReactiveUI;

@@ -25,7 +25,6 @@ using Presentation.Contract.Service.Document;
 using Presentation.Extension;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
-using Splat;
 
 namespace Presentation.ViewModel.DocumentRepository
 {

@@ -22,7 +22,6 @@ using Presentation.Contract.EventTracking;
 using Presentation.Contract.ErrorTracking;
 using ApplicationService.Contract.Navigation;
 using DynamicData;
-using ApplicationService.Support.Contract.Traceability.Key;
 
 namespace Presentation.ViewModel.Feature
 {

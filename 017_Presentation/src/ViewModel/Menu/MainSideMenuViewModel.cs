@@ -9,7 +9,6 @@ using System.Reactive.Linq;
 using System.Reactive.Disposables;
 using System.Collections.ObjectModel;
 using DynamicData;
-using Main;
 using ViewModel.Account;
 using Contract.EventTracking;
 using Contract.ErrorTracking;

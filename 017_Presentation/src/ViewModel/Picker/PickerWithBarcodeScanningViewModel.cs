@@ -150,7 +150,7 @@ namespace Presentation.ViewModel.Picker
                 bool allowClearAction = false,
                 bool setWhenValueSelected = true,
                 bool clearFilteringWhenDismiss = true,
-                BarcodeFormat barcodeFormat = BarcodeFormat.Qr)
+                BarcodeFormat barcodeFormat = BarcodeFormat.TwoDimensions)
 
                 => new PickerWithBarcodeScanningOptions(
                     title,

@@ -16,6 +16,7 @@ using Business.Contract.Model.Permission.Issue;
 using Business.Contract.Service.Issue;
 using Business.Contract.Service.ItemPercentageComplete;
 using Business.Contract.Service.Permission;
+using Business.Contract.Service.Permission.Issue;
 using Business.Contract.Service.Permission.PermissionContext;
 using Business.Contract.Service.Subscriber;
 using Common.Contract.Logger;

@@ -34,7 +34,6 @@ using Presentation.ViewModel.Process.Detail;
 using Presentation.ViewModel.Process.Summary;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
-using Splat;
 
 namespace Presentation.ViewModel.LinkField.Reference
 {

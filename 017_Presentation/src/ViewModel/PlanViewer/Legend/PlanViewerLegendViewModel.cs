@@ -10,6 +10,8 @@ using Business.Contract.Model.Category;
 using Business.Contract.Model.Common.Item.Template;
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Issue;
+using Business.Contract.Model.Issue.Status;
+using Business.Contract.Model.Form.FormStatus;
 using Business.Contract.Model.Process;
 using Business.Contract.Service.Issue;
 using Business.Contract.Service.Process;
@@ -307,6 +309,7 @@ namespace Presentation.ViewModel.PlanViewer.Legend
         private partial class IssueTemplateInfo : IIssueTemplateInfo
         {
             public IIssueTemplate ItemTemplate { get; set; }
+            public IEnumerable<IIssueStatus> ItemStatuses { get; set; }
         }
 
         private class ProcessTemplateInfo : IProcessTemplateInfo
@@ -318,6 +321,7 @@ namespace Presentation.ViewModel.PlanViewer.Legend
         {
             public string ProcessTemplateId { get; set; }
             public IFormTemplate ItemTemplate { get; set; }
+            public IEnumerable<IFormStatus> ItemStatuses { get; set; }
         }
     }
 }

@@ -8,7 +8,6 @@ using ReactiveUI.Validation.Helpers;
 using ReactiveUI.Validation.Abstractions;
 using Presentation.ViewModel.Common.InputMethod;
 using System.Linq.Expressions;
-using MediaOptions = Presentation.Contract.Common.Media.MediaOptions;
 using ApplicationService.Contract.Dialog;
 using Presentation.Contract.Factory.Dialog;
 using System.Reactive.Threading.Tasks;
@@ -20,7 +19,6 @@ using Business.Contract.Model.Team;
 using Presentation.Contract.Manager;
 using System.Reactive.Disposables;
 using Business.Contract.Model.Process;
-using SendBarcodeResult = Presentation.Contract.Common.Barcode.SendBarcodeResult;
 using ApplicationService.Contract.Navigation;
 
 namespace Presentation.ViewModel.Process.AddEdit

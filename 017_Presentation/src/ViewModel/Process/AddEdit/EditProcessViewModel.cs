@@ -7,7 +7,6 @@ using ReactiveUI.Validation.Helpers;
 using ReactiveUI.Validation.Abstractions;
 using Presentation.ViewModel.Common.InputMethod;
 using System.Linq.Expressions;
-using MediaOptions = Presentation.Contract.Common.Media.MediaOptions;
 using ApplicationService.Contract.Dialog;
 using Presentation.Contract.Factory.Dialog;
 using Humanizer;

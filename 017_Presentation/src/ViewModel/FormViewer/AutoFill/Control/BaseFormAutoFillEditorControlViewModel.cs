@@ -10,7 +10,6 @@ using DynamicData;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
 using Presentation.ViewModel.FormViewer.AutoFill.Field;
-using Splat;
 
 namespace Presentation.ViewModel.FormViewer.AutoFill.Control
 {

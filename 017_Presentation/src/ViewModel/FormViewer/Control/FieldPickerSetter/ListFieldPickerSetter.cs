@@ -105,7 +105,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
                             dataContainsBarcodeRawValue: true,
                             showFilter: true,
                             showNoItemsView: true,
-                            barcodeFormat: ApplicationService.Contract.Media.BarcodeFormat.Code39),
+                            barcodeFormat: ApplicationService.Contract.Media.BarcodeFormat.OneDimension),
                         optionsForList)
                 .DisposeWith(this.Disposables);
         }

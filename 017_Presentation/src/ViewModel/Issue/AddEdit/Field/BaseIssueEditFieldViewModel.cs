@@ -290,9 +290,52 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
 
             return sameValue;
         }
+        /// <summary>
+        /// Two null metadata objects are equal; a missing input type counts as Manual, and
+        /// computation info is compared by its computed flag and error.
+        /// </summary>
+        protected virtual bool AreSameFieldHistoryMetaData(IIssueFieldHistoryMetaData currentIssueFieldHistoryMetaData,
+            IIssueFieldHistoryMetaData newIssueFieldHistoryMetaData)
+        {
+            if (currentIssueFieldHistoryMetaData == null && newIssueFieldHistoryMetaData == null)
+            {
+                return true;
+            }
+
+            var currentDataInputInfo = currentIssueFieldHistoryMetaData?.DataInputInfo;
+            var newDataInputInfo = newIssueFieldHistoryMetaData?.DataInputInfo;
+
+            if ((currentDataInputInfo?.DataInputType ?? DataInputType.Manual) != (newDataInputInfo?.DataInputType ?? DataInputType.Manual)
+                || currentDataInputInfo?.Extra != newDataInputInfo?.Extra)
+            {
+                return false;
+            }
+
+            var currentComputationInfo = (currentIssueFieldHistoryMetaData as IComputableIssueFieldHistoryMetaData)?.ComputationInfo;
+            var newComputationInfo = (newIssueFieldHistoryMetaData as IComputableIssueFieldHistoryMetaData)?.ComputationInfo;
+
+            return currentComputationInfo?.IsComputed == newComputationInfo?.IsComputed
+                && currentComputationInfo?.ComputationError == newComputationInfo?.ComputationError;
+        }
         #endregion protected methods
 
         #region internal methods
+
+        /// <summary>
+        /// Takes the history as the field's latest and restores its value and input metadata
+        /// without counting the restore as a user change.
+        /// </summary>
+        public void UpdateFrom(IIssueFieldHistory issueFieldHistory)
+        {
+            IsolationContainer.LatestFieldHistory = issueFieldHistory;
+
+            using (SuspendValueChangedResetObservers())
+            {
+                IsolationContainer.LatestFieldHistoryValueRestored = SetValueFromHistory(issueFieldHistory);
+                IsolationContainer.DataInputInfo = issueFieldHistory?.MetaData?.DataInputInfo ?? DataInputInfo.Manual;
+                IsolationContainer.ComputationInfo = (issueFieldHistory?.MetaData as IComputableIssueFieldHistoryMetaData)?.ComputationInfo;
+            }
+        }
 
         /// <summary>
         /// Dispose the returned handle to turn the resets back on; the flag is a single bool, so

@@ -127,7 +127,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             /// Wraps an image stored in a temp file that this wrapper owns. The file lives until
             /// the wrapper is disposed.
             /// </summary>
-            public TempFileImageWrapper(ITempFile tempFile, Common.Contract.FileFormatType fileFormatType, ImageSource imageSource, GeolocationCapture? geolocationCapture = null)
+            public TempFileImageWrapper(ITempFile tempFile, global::Common.Contract.FileFormatType fileFormatType, ImageSource imageSource, GeolocationCapture? geolocationCapture = null)
             {
                 _tempFile = tempFile;
                 FileFormatType = fileFormatType;
@@ -739,7 +739,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
         /// format. For example, a JPEG becomes issueImageField_&lt;guid&gt; with the JPEG
         /// extension.
         /// </summary>
-        private Task<ITempFile> ConvertToTempFileAsync(Stream imageStream, Common.Contract.FileFormatType fileFormatType) => _fileService.CreateTempFileFromStreamAsync(imageStream, () => Path.ChangeExtension($"issueImageField_{Guid.NewGuid()}", Common.EnumConverter.FileFormatTypeConverter.ToExtension(fileFormatType)));
+        private Task<ITempFile> ConvertToTempFileAsync(Stream imageStream, global::Common.Contract.FileFormatType fileFormatType) => _fileService.CreateTempFileFromStreamAsync(imageStream, () => Path.ChangeExtension($"issueImageField_{Guid.NewGuid()}", global::Common.EnumConverter.FileFormatTypeConverter.ToExtension(fileFormatType)));
 
         #endregion
 

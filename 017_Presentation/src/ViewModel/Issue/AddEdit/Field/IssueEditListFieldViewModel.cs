@@ -195,7 +195,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                             obfuscateViewBarcode: true,
                             singleSelect: true,
                             setValue: true,
-                            barcodeFormat: BarcodeFormat.QRCode), optionList);
+                            barcodeFormat: BarcodeFormat.TwoDimensions), optionList);
                             
                         // A scanned code is passed to the value setter together with all related
                         // list fields, and the picker is then closed. Failures are only logged,

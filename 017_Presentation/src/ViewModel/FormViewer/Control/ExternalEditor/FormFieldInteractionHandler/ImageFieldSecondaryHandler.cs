@@ -40,7 +40,7 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
         #region Constructors
 
         public ImageFieldSecondaryHandler(
-            Common.Contract.Logger.ILogger logger,
+            global::Common.Contract.Logger.ILogger logger,
             IFormFieldTemplateHelper fieldTemplateHelper,
             IFormFieldValueSetterResolver formFieldValueSetterResolver,
             IDialogService dialogService,

@@ -37,7 +37,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor
                 if (!decimal.TryParse(
                     await _barcodeScanningService.ScanBarcodeAsync(new BarcodeScanningConfiguration.Builder
                     {
-                        BarcodeFormat = BarcodeFormat.Ean13
+                        BarcodeFormat = BarcodeFormat.OneDimension
                     }.Build()), NumberStyles.Float, CultureInfo.InvariantCulture, out var code))
                 {
                     Logger.Info("Incorrect code");

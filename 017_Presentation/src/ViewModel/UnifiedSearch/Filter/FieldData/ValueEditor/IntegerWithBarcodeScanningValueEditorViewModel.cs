@@ -38,7 +38,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor
                 if (!long.TryParse(
                     await _barcodeScanningService.ScanBarcodeAsync(new BarcodeScanningConfiguration.Builder
                     {
-                        BarcodeFormat = BarcodeFormat.Ean13
+                        BarcodeFormat = BarcodeFormat.OneDimension
                     }.Build()), NumberStyles.Integer, CultureInfo.InvariantCulture, out var code))
                 {
                     Logger.Info("Incorrect code");

@@ -26,7 +26,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor
             {
                 var barcode = await _barcodeScanningService.ScanBarcodeAsync(new BarcodeScanningConfiguration.Builder
                 {
-                    BarcodeFormat = BarcodeFormat.Code39
+                    BarcodeFormat = BarcodeFormat.OneDimension
                 }.Build());
 
                 // A null or empty scan result, such as an aborted scan, leaves the current text

@@ -1,0 +1,9 @@
+namespace Presentation.ViewModel.FormViewer
+{
+    /// <summary>
+    /// Asks for every computation of the form to run.
+    /// </summary>
+    public interface IComputeAllComputationTrigger : IComputationTrigger
+    {
+    }
+}

@@ -1,12 +1,10 @@
-using System;
-
 namespace Presentation.Contract.Formatter.Exception
 {
     public interface IServiceErrorExceptionFormatter
     {
         /// <summary>
-        /// The message to show the user for a server's error answer.
+        /// Gives the text shown to the user for a failed server call.
         /// </summary>
-        string Format(ServiceErrorException serviceErrorException);
+        string Format(System.ServiceErrorException serviceErrorException);
     }
 }

@@ -1,7 +1,7 @@
 namespace Presentation.Contract.Service.AuthenticatedOperation
 {
     /// <summary>
-    /// The result of an authentication that carries no data: success is returning without throwing.
+    /// Result of an authentication that yields no data; success is the absence of an exception.
     /// </summary>
     public struct EmptyAuthenticationResult
     {

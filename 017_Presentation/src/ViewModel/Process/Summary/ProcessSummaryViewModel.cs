@@ -7,14 +7,11 @@ using System.Reactive.Disposables;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Business.Contract.Model;
-using Business.Contract.Model.Link;
 using Business.Contract.Model.Drawing;
 using Business.Contract.Model.Process;
 using Business.Contract.Service.Drawing;
 using Business.Contract.Service.Location;
 using Business.Contract.Service.Process;
-using Presentation.Handler.Route;
-using Presentation.Contract.Helper.Resource;
 using Presentation.Contract.Helper.Process;
 using Presentation.Contract.Context;
 using Presentation.Contract.Formatter.DateTime;
@@ -22,18 +19,14 @@ using Presentation.Contract.Formatter.CreatedBy;
 using Presentation.Contract.Manager;
 using Presentation.Contract.Converter.DateTime;
 using Presentation.ViewModel.Resource;
-using Business.Contract.Model.Stakeholder;
 using Presentation.ViewModel.Common;
-using Business.Contract.Model.LinkField;
 using Business.Contract.Service.LinkField;
 using Business.Contract.Service.ItemPercentageComplete;
-using Business.Contract.Model.ItemPercentageComplete;
 using Business.Contract.Model.Form.FormStatus;
 using Presentation.Resources.i18n;
 
 namespace Presentation.ViewModel.Process.Summary
 {
-    using static global::Common.Reactive.Extensions.INotifyPropertyChangedExtensions;
 
     /// <summary>
     /// A summary view model for a Process.

@@ -1,9 +1,11 @@
 using System;
+using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using Common.Contract.Logger;
 using Common.Reactive.Contract.Provider;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
+using Presentation.Extension;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 
@@ -20,7 +22,7 @@ namespace Presentation.ViewModel
             // previous one, and the holder itself goes with the view model's Disposables.
             var serialDisposable = new SerialDisposable().DisposeWith(Disposables);
             this.WhenActivated(
-                activationDisposable =>
+                (CompositeDisposable activationDisposable) =>
                 {
                     // A disposed view model can still be activated by its view; it then registers
                     // nothing.
@@ -29,6 +31,7 @@ namespace Presentation.ViewModel
 
                     var disposables = new CompositeDisposable();
                     serialDisposable.Disposable = disposables;
+                    disposables.DisposeWith(activationDisposable);
 
                     IsActivated = true;
                     // IsActivated returns to false when this activation's disposables are released
@@ -62,6 +65,13 @@ namespace Presentation.ViewModel
                 _hasBeenActivated = true;
             }
         }
+
+        /// <summary>
+        ///     See <see cref="ActivableBaseViewModelExtensions.DeferObservableSubscriptionToFirstActivation{TValue}"/>.
+        /// </summary>
+        protected IObservable<TValue> DeferObservableSubscriptionToFirstActivation<TValue>(Func<IObservable<TValue>> sourceFactory,
+            TValue initialValue, IScheduler scheduler = null, bool useViewModelLifeCycle = true) =>
+            ActivableBaseViewModelExtensions.DeferObservableSubscriptionToFirstActivation(this, sourceFactory, initialValue, scheduler, useViewModelLifeCycle);
 
         /// <summary>
         ///     Execute only when first activated.

@@ -26,6 +26,7 @@ using Common.Collection;
 using Common.Contract.Converter;
 using Business.Contract.Model.Common.Field.History.MetaData;
 using Business.Context.Project;
+using Business.Contract.Service.LinkField;
 
 namespace Business.Service.LinkField
 {
@@ -112,9 +113,9 @@ namespace Business.Service.LinkField
 			{
 				var key = x.Entity.IssueFieldTemplate.Id;
 
-				if (x.Action == DependencyAction.Delete)
+				if (x.Action == DependencyAction.Removed)
 					fieldHistories.RemoveKey(key);
-				else if (x.Action == DependencyAction.AddOrModify)
+				else if (x.Action == DependencyAction.Added)
 					fieldHistories.AddOrUpdate(x.Entity);
 			})
 			.DisposeWith(disposables);
@@ -270,9 +271,9 @@ namespace Business.Service.LinkField
 			{
 				var key = x.Entity.FormFieldTemplate.Id;
 
-				if (x.Action == DependencyAction.Delete)
+				if (x.Action == DependencyAction.Removed)
 					fieldHistories.RemoveKey(key);
-				else if (x.Action == DependencyAction.AddOrModify)
+				else if (x.Action == DependencyAction.Added)
 					fieldHistories.AddOrUpdate(x.Entity);
 			})
 			.DisposeWith(disposables);

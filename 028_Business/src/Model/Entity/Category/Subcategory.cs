@@ -9,7 +9,7 @@ namespace Business.Model.Entity.Category
     /// <summary>
     /// Subcategory entity; setters skip unchanged values so listeners only see real changes.
     /// </summary>
-    internal class Subcategory : BaseEntity, ISubcategory
+    internal class Subcategory : BaseEntity, ISubcategory, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<ISubcategory>
     {
         public Subcategory(string id) : base(id)
         {
@@ -140,7 +140,7 @@ namespace Business.Model.Entity.Category
             ReceivedDate = entity.ReceivedDate;
         }
 
-        protected override IEnumerable<(string Name, string AdditionalInfo)> PropertiesToPrint
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint
         {
             get
             {

@@ -9,7 +9,7 @@ namespace Business.Model.Entity.Form
     /// <summary>
     /// Profile naming a form template by code, with its own creation dates and author.
     /// </summary>
-    internal class FormProfile : BaseEntity, IFormProfile
+    internal class FormProfile : BaseEntity, IFormProfile, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormProfile>
     {
         /// <summary>
         /// Dates live here because this entity derives from BaseEntity, not the synchronizable
@@ -184,7 +184,7 @@ namespace Business.Model.Entity.Form
         /// <summary>
         /// Printed as title then code; either may be null and is passed on as is.
         /// </summary>
-        protected override IEnumerable<(string title, string value)> PropertiesToPrint => new[] { (nameof(Title), Title), (nameof(FormTemplateCode), FormTemplateCode) };
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[] { (nameof(Title), Title), (nameof(FormTemplateCode), FormTemplateCode) };
 
 
     }

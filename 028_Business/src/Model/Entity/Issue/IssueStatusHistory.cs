@@ -11,7 +11,7 @@ namespace Business.Model.Entity.Issue
   /// <summary>
   /// A single status change on an issue, with its author, team, status and note.
   /// </summary>
-  internal class IssueStatusHistory:BaseSynchronizableEntity,IIssueStatusHistory
+  internal class IssueStatusHistory:BaseSynchronizableEntity,IIssueStatusHistory, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueStatusHistory>
   {
     private IUser _createdByUser;
     private ITeam _createdByTeam;
@@ -83,7 +83,7 @@ namespace Business.Model.Entity.Issue
       Note = entity.Note;
     }
 
-    protected override IEnumerable<(string name, string value)> PropertiesToPrint => new[]
+    protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[]
     {
       (nameof(IssueStatus),IssueStatus?.ToString()),     
     };

@@ -9,7 +9,7 @@ namespace Business.Model.Entity.Process
     /// <summary>
     /// Template that a process is created from. Code and Title also drive the printed summary.
     /// </summary>
-    internal class ProcessTemplate : BaseEntity, IProcessTemplate
+    internal class ProcessTemplate : BaseEntity, IProcessTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IProcessTemplate>
     {
         private DateTimeOffset _createdDate;
         private DateTimeOffset _receivedDate;
@@ -153,7 +153,7 @@ namespace Business.Model.Entity.Process
         }
 
         /// <inheritdoc />
-        protected override IEnumerable<(string Name, string Value)> PropertiesToPrint
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint
         {
             get
             {

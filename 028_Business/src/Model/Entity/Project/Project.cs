@@ -7,7 +7,7 @@ namespace Business.Model.Entity.Project
 	/// <summary>
 	/// The base implementation of a project
 	/// </summary>
-	internal class Project : BaseEntity, IProject
+	internal class Project : BaseEntity, IProject, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IProject>
 	{
 		private string _code;
 		private string _displayName;
@@ -185,7 +185,7 @@ namespace Business.Model.Entity.Project
 		/// Only code and display name are printed. Either one may be null and is passed through as
 		/// it is.
 		/// </summary>
-		protected override IEnumerable<(String Prefix, String Value)> PropertiesToPrint =>
+		protected override IEnumerable<(String key, String value)> PropertiesToPrint =>
 			new[]
 			{
 				(nameof(Code), Code),

@@ -93,7 +93,7 @@ namespace Business.Module
                         // Only a project with no local data at all gets the non-transactional
                         // context; every other status, including any added later to the enum, gets
                         // the single-transaction one.
-                        if (projectStatusAggregate.LocalDataStatus == Contract.Service.Project.ProjectLocalDataStatus.NotPresent)
+                        if (projectStatusAggregate.LocalDataStatus == Contract.Service.Project.ProjectLocalDataStatus.NotDownloaded)
                             return nonTransactionalRealmSynchronizationContextFactory(user, project);
                         else
                             // Default to the transactional one

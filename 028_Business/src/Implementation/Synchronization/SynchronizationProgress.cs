@@ -30,7 +30,7 @@ namespace Business.Implementation.Synchronization
             _completedSynchronizationStepsObservableCollection = new ObservableCollection<SynchronizationStepType>();
             CompletedSynchronizationSteps = new ReadOnlyObservableCollection<SynchronizationStepType>(_completedSynchronizationStepsObservableCollection);
 
-            CurrentSynchronizationStep = SynchronizationStepType.NotStarted;
+            CurrentSynchronizationStep = SynchronizationStepType.None;
         }
 
         public ReadOnlyObservableCollection<SynchronizationStepType> CompletedSynchronizationSteps { get; }
@@ -68,7 +68,7 @@ namespace Business.Implementation.Synchronization
                 var nextStepType = _remainingSynchronizationStepsObservableCollection[0];
                 _remainingSynchronizationStepsObservableCollection.RemoveAt(0);
                 // NotStarted is only the initial placeholder and is never recorded as completed.
-                if (currentStepType != SynchronizationStepType.NotStarted)
+                if (currentStepType != SynchronizationStepType.None)
                     _completedSynchronizationStepsObservableCollection.Add(currentStepType);
                 CurrentSynchronizationStep = nextStepType;
                 CurrentSynchronizationStepPercentageComplete = null;

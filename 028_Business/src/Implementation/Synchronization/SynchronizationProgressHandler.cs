@@ -34,7 +34,7 @@ namespace Business.Implementation.Synchronization
                 var syncStepType = From(value.CurrentSynchronizationStep);
                 // Remote steps with no local mapping fall back to NotStarted and leave the local
                 // step where it is.
-                if (syncStepType != Business.Contract.Service.Project.Synchronization.SynchronizationStepType.NotStarted)
+                if (syncStepType != Business.Contract.Service.Project.Synchronization.SynchronizationStepType.None)
                 {
                     syncProgress.MoveToNextStep(syncStepType);
                 }
@@ -76,7 +76,7 @@ namespace Business.Implementation.Synchronization
                 case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.PullCommit:
                     return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.SetupLastSync;
                 default:
-                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.NotStarted;
+                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.None;
             }
         }
     }

@@ -262,7 +262,7 @@ namespace Business.Service.Project
         {
             // Only Unhealthy projects pass. Projects with no downloaded data (NotAvailable) are
             // refused as well as Healthy ones, so restore needs a local download to exist.
-            if ((await GetProjectStatusAggregateAsync(project)).LocalDataStatus != ProjectLocalDataStatus.Unhealthy)
+            if ((await GetProjectStatusAggregateAsync(project)).LocalDataStatus != ProjectLocalDataStatus.SynchronizationInterrupted)
             {
                 throw new Exception("The project is in healthy state and cannot be restored.");
             }
@@ -301,14 +301,14 @@ namespace Business.Service.Project
                         // Health is checked only when download data exists. Without a download
                         // record the project is NotAvailable whatever its backup state.
                         var localDataStatus = realmDownloadedProject == null
-                            ? ProjectLocalDataStatus.NotAvailable
+                            ? ProjectLocalDataStatus.NotDownloaded
                             : (_projectRecoveryService.IsProjectHealthy(project)
-                                ? ProjectLocalDataStatus.Healthy
-                                : ProjectLocalDataStatus.Unhealthy);
+                                ? ProjectLocalDataStatus.Downloaded
+                                : ProjectLocalDataStatus.SynchronizationInterrupted);
                         realmRevokedProjectDic.TryGetValue(realmProject.Id, out var realmRevokedProject);
                         var participationStatus = realmRevokedProject != null
                             ? ProjectParticipationStatus.Revoked
-                            : ProjectParticipationStatus.ActiveParticipant;
+                            : ProjectParticipationStatus.Participated;
                         return new ProjectStatusAggregate(project, localDataStatus, participationStatus);
                     }).ToList();
                 }
@@ -321,14 +321,14 @@ namespace Business.Service.Project
             {
                 var downloadedProject = realm.Find<RealmDownloadedProject>(project.Id);
                 var localDataStatus = downloadedProject == null
-                    ? ProjectLocalDataStatus.NotAvailable
+                    ? ProjectLocalDataStatus.NotDownloaded
                     : (_projectRecoveryService.IsProjectHealthy(project)
-                        ? ProjectLocalDataStatus.Healthy
-                        : ProjectLocalDataStatus.Unhealthy);
+                        ? ProjectLocalDataStatus.Downloaded
+                        : ProjectLocalDataStatus.SynchronizationInterrupted);
                 var revokedProject = realm.Find<RealmRevokedProject>(project.Id);
                 var participationStatus = revokedProject != null
                     ? ProjectParticipationStatus.Revoked
-                    : ProjectParticipationStatus.ActiveParticipant;
+                    : ProjectParticipationStatus.Participated;
                 return new ProjectStatusAggregate(project, localDataStatus, participationStatus);
             });
         }

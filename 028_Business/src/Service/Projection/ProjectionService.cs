@@ -71,18 +71,18 @@ namespace Business.Service.Projection
         {
             try
             {
-                _projectionStatusSubject.OnNext(new ProjectionStatusWrapper(user, project, ProjectionStatus.Starting, projectionInitiator));
+                _projectionStatusSubject.OnNext(new ProjectionStatusWrapper(user, project, ProjectionStatus.InProgress, projectionInitiator));
 
                 using (_logger.Time($"Regenerating projections for user {user.Id}, project {project.Id}"))
                     await Task.WhenAll(_projectionBuilders.Select(b => b.RegenerateProjectProjectionAsync(user, project)));
 
-                _projectionStatusSubject.OnNext(new ProjectionStatusWrapper(user, project, ProjectionStatus.Complete, projectionInitiator));
+                _projectionStatusSubject.OnNext(new ProjectionStatusWrapper(user, project, ProjectionStatus.Done, projectionInitiator));
             }
             catch (Exception ex)
             {
                 // Exception is reported before rethrowing, so observers see every start end in
                 // either Complete or Exception.
-                _projectionStatusSubject.OnNext(new ProjectionStatusWrapper(user, project, ProjectionStatus.Exception, projectionInitiator));
+                _projectionStatusSubject.OnNext(new ProjectionStatusWrapper(user, project, ProjectionStatus.Failed, projectionInitiator));
                 // Rethrowing with throw ex replaces the exception's original stack trace.
                 throw ex;
             }

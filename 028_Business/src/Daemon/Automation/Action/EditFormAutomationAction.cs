@@ -114,7 +114,7 @@ namespace Business.Daemon.Automation.Action
                             // throws, so nothing is written when the current user may not edit
                             // this form.
                             var isFormEditable = await _formPermissionService
-                                .IsActionAllowed(FormPermissionAction.EditForm,
+                                .IsActionAllowed(FormPermissionAction.Edit,
                                     new GlobalPermissionContext
                                     {
                                         Project = _businessContextManager.CurrentProject,

@@ -97,7 +97,7 @@ namespace Business.Daemon.Automation.Action {
                                             // and drawing are part of the context. A denial throws
                                             // before any field history is written.
                                             var hasPermission = await _issuePermissionService.IsActionAllowed(
-                                                Business.Contract.Model.Permission.Issue.IssuePermissionAction.AddIssueFieldHistory,
+                                                Business.Contract.Model.Permission.Issue.IssuePermissionAction.Edit,
                                                 new GlobalPermissionContext {
                                                     Project = _businessContextManager.CurrentProject,
                                                     User = _businessContextManager.CurrentUser,

@@ -131,11 +131,11 @@ namespace Business.Daemon.Automation.Action
         {
             switch (@operator)
             {
-                case FormDataExpressionOperator.Exist:
+                case FormDataExpressionOperator.IsNotEmpty:
                     return formValue != string.Empty;
-                case FormDataExpressionOperator.NotExist:
+                case FormDataExpressionOperator.IsEmpty:
                     return formValue == string.Empty;
-                case FormDataExpressionOperator.Equal:
+                case FormDataExpressionOperator.Equals:
                     if (formValue == string.Empty && expressionValue == string.Empty)
                     {
                         return true;
@@ -259,7 +259,7 @@ namespace Business.Daemon.Automation.Action
                     // String.Contains is ordinal and case-sensitive, so "Abc" does not contain
                     // "a".
                     return formValue.Contains(expressionValue);
-                case FormDataExpressionOperator.Equal:
+                case FormDataExpressionOperator.Equals:
                     return formValue == expressionValue;
                 default:
                     throw new UnspportedExpressionOperationException();
@@ -270,7 +270,7 @@ namespace Business.Daemon.Automation.Action
         {
             switch (@operator)
             {
-                case FormDataExpressionOperator.Equal:
+                case FormDataExpressionOperator.Equals:
                     return formValue == expressionValue;
                 default:
                     throw new UnspportedExpressionOperationException();
@@ -285,15 +285,15 @@ namespace Business.Daemon.Automation.Action
         {
             switch (@operator)
             {
-                case FormDataExpressionOperator.LessThan:
+                case FormDataExpressionOperator.IsLessThan:
                     return formValue.CompareTo(expressionValue) < 0;
-                case FormDataExpressionOperator.LessThanOrEqualTo:
+                case FormDataExpressionOperator.IsLessThanOrEquals:
                     return formValue.CompareTo(expressionValue) <= 0;
-                case FormDataExpressionOperator.Equal:
+                case FormDataExpressionOperator.Equals:
                     return formValue.CompareTo(expressionValue) == 0;
-                case FormDataExpressionOperator.GreaterThanOrEqualTo:
+                case FormDataExpressionOperator.IsGreaterThanOrEquals:
                     return formValue.CompareTo(expressionValue) >= 0;
-                case FormDataExpressionOperator.GreaterThan:
+                case FormDataExpressionOperator.IsGreaterThan:
                     return formValue.CompareTo(expressionValue) > 0;
                 default:
                     throw new UnspportedExpressionOperationException();

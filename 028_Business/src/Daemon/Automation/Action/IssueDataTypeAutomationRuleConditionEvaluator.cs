@@ -166,11 +166,11 @@ namespace Business.Daemon.Automation.Action
                 // IsFilled, IsEmpty and an empty-to-empty EqualTo are decided on the raw string
                 // alone, before any content-type parsing, so they also work when no template was
                 // loaded.
-                case IssueDataExpressionOperator.IsFilled:
+                case IssueDataExpressionOperator.IsNotEmpty:
                     return issueValue != string.Empty;
                 case IssueDataExpressionOperator.IsEmpty:
                     return issueValue == string.Empty;
-                case IssueDataExpressionOperator.EqualTo:
+                case IssueDataExpressionOperator.Equals:
                     if (issueValue == string.Empty && expressionValue == string.Empty)
                     {
                         return true;
@@ -358,7 +358,7 @@ namespace Business.Daemon.Automation.Action
 
         /// <summary>
         /// Compare issue text field value with expression text value based on the expression operator.
-        /// Supports <seealso cref="IssueDataExpressionOperator.Contains"/>, <seealso cref="IssueDataExpressionOperator.EqualTo"/>.
+        /// Supports <seealso cref="IssueDataExpressionOperator.Contains"/>, <seealso cref="IssueDataExpressionOperator.Equals"/>.
         /// </summary>
         /// <exception cref="UnspportedExpressionOperationException">Thrown if the expression operator is not supported.</exception>
         private static bool TextBasedOperation(
@@ -373,7 +373,7 @@ namespace Business.Daemon.Automation.Action
                     // string.Contains is ordinal and case-sensitive, and an empty expression value
                     // always matches.
                     return issueValue.Contains(expressionValue);
-                case IssueDataExpressionOperator.EqualTo:
+                case IssueDataExpressionOperator.Equals:
                     // Equality is ordinal and case-sensitive.
                     return issueValue == expressionValue;
 
@@ -383,7 +383,7 @@ namespace Business.Daemon.Automation.Action
         }
 
         /// <summary>
-        /// Same as <see cref="TextBasedOperation"/>, but only supports <seealso cref="IssueDataExpressionOperator.EqualTo"/>.
+        /// Same as <see cref="TextBasedOperation"/>, but only supports <seealso cref="IssueDataExpressionOperator.Equals"/>.
         /// </summary>
         /// <exception cref="UnspportedExpressionOperationException">Thrown if the expression operator is not supported.</exception>
         private static bool TextBasedEqualsOnlyOperation(
@@ -394,7 +394,7 @@ namespace Business.Daemon.Automation.Action
         {
             switch (@operator)
             {
-                case IssueDataExpressionOperator.EqualTo:
+                case IssueDataExpressionOperator.Equals:
                     return issueValue == expressionValue;
 
                 default:
@@ -416,17 +416,17 @@ namespace Business.Daemon.Automation.Action
             switch (@operator)
             {
                 /* ComparableTypeOperation */
-                case IssueDataExpressionOperator.LessThan:
+                case IssueDataExpressionOperator.IsLessThan:
                     // CompareTo goes through IComparable, so both values are boxed and must be the
                     // same runtime type.
                     return issueValue.CompareTo(expressionValue) < 0;
-                case IssueDataExpressionOperator.LessThanOrEqualTo:
+                case IssueDataExpressionOperator.IsLessThanOrEquals:
                     return issueValue.CompareTo(expressionValue) <= 0;
-                case IssueDataExpressionOperator.EqualTo:
+                case IssueDataExpressionOperator.Equals:
                     return issueValue.CompareTo(expressionValue) == 0;
-                case IssueDataExpressionOperator.GreaterThanOrEqualTo:
+                case IssueDataExpressionOperator.IsGreaterThanOrEquals:
                     return issueValue.CompareTo(expressionValue) >= 0;
-                case IssueDataExpressionOperator.GreaterThan:
+                case IssueDataExpressionOperator.IsGreaterThan:
                     return issueValue.CompareTo(expressionValue) > 0;
 
                 default:

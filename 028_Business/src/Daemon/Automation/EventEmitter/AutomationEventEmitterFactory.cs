@@ -37,11 +37,11 @@ namespace Business.Daemon.Automation.EventEmitter
         {
             switch (trigger)
             {
-                case AutomationRuleTrigger.CreateForm:
+                case AutomationRuleTrigger.FormCreated:
                     return _formCreatedEventEmitter;
                 case AutomationRuleTrigger.FormStatusChanged:
                     return _formStatusChangedEventEmitter;
-                case AutomationRuleTrigger.CreateIssue:
+                case AutomationRuleTrigger.IssueCreated:
                     return _issueCreatedEventEmitter;
                 case AutomationRuleTrigger.IssueStatusChanged:
                     return _issueStatusChangedEventEmitter;

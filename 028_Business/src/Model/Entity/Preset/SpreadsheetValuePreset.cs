@@ -15,6 +15,6 @@ namespace Business.Model.Entity.Preset
         }
 
         /// <inheritdoc />
-        public override PresetContentType ContentType => PresetContentType.SpreadsheetResource;
+        public override PresetContentType ContentType => PresetContentType.Spreadsheet;
     }
 }

@@ -84,10 +84,10 @@ namespace Business.Model.EntityConverter.ExternalDataCapture
             IEnumerable<IExtractionConfiguration> extractionConfigurations;
             switch (sourceType)
             {
-                case SourceType.QrCode:
+                case SourceType.QRCode:
                     extractionConfigurations = JsonConvert.DeserializeObject<IList<IQRCodeExtractionConfiguration>>(data.ExtractionConfigurations, _jsonSerializerSettings);
                     break;
-                case SourceType.NfcTag:
+                case SourceType.NFCTag:
                     extractionConfigurations = JsonConvert.DeserializeObject<IList<INFCTagExtractionConfiguration>>(data.ExtractionConfigurations, _jsonSerializerSettings);
                     break;
                 // Any other source type is given an empty configuration list instead of having its

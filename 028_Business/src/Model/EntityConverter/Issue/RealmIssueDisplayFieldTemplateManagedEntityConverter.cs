@@ -59,7 +59,7 @@ namespace Business.Model.EntityConverter.Issue
 
 				entity = attributeField;
 			}
-			else if (fieldType == IssueDisplayFieldType.IssueField)
+			else if (fieldType == IssueDisplayFieldType.Field)
 			{
 				IssueFieldDisplayFieldTemplate issueFieldField = Init(data, fieldType, new IssueFieldDisplayFieldTemplate(data.Id), out attrs);
 

@@ -97,7 +97,7 @@ namespace Business.Service.Permission.Form
                                     .CombineLatest(
                                         base.ActionOptionFilter<T>(FormPermissionAction.Close, context)
                                             .Select(f => new Func<T, bool>((T entity) => ((IFormStatus)entity).IsTerminal && f(entity))),
-                                        base.ActionOptionFilter<T>(FormPermissionAction.ChangeStatus, context)
+                                        base.ActionOptionFilter<T>(FormPermissionAction.ChangeFormStatus, context)
                                             .Select(f => new Func<T, bool>((T entity) => !((IFormStatus)entity).IsTerminal && f(entity)))
                                     )
                                     .Select(y =>
@@ -143,7 +143,7 @@ namespace Business.Service.Permission.Form
                         });
             }
 
-            if (action == FormPermissionAction.ChangeStatus && typeof(T) == typeof(IFormStatus))
+            if (action == FormPermissionAction.ChangeFormStatus && typeof(T) == typeof(IFormStatus))
             {
                 return
                     base
@@ -177,7 +177,7 @@ namespace Business.Service.Permission.Form
         /// </summary>
         public IObservable<IEnumerable<ActionStaticOption>> ObserveStaticOptions(FormPermissionAction action, IGlobalPermissionContext context, IFormOptionPermissionContext optionPermissionContext)
         {
-            if(action == FormPermissionAction.ChangeStatus
+            if(action == FormPermissionAction.ChangeFormStatus
                 || action == FormPermissionAction.Reopen
                 || action == FormPermissionAction.Close
             )
@@ -219,7 +219,7 @@ namespace Business.Service.Permission.Form
 
                             if (mandatoryRequired)
                             {
-                                staticOptions.Add(ActionStaticOption.ReasonIsMandatory);
+                                staticOptions.Add(ActionStaticOption.RequiresMandatoryFieldsFilled);
                             }
 
                             return staticOptions;

@@ -187,7 +187,7 @@ namespace Business.Service.Permission.Issue
                         {
                             var options = new List<ActionStaticOption>();
                             if(mandatoryRequired)
-                                options.Add(ActionStaticOption.MandatoryRequired);
+                                options.Add(ActionStaticOption.RequiresMandatoryFieldsFilled);
                             return options;
                         });
             }

@@ -92,7 +92,7 @@ namespace Business.Service.Project.Synchronization
 			var projectParticipationRevoked = projectLocalStatusAggregate.ParticipationStatus == ProjectParticipationStatus.Revoked;
 			// Captured before the background task starts, so the first-attempt flags reflect the
 			// state at call time rather than after this sync writes RealmDownloadedProject.
-			var projectInitialDownload = projectLocalStatusAggregate.LocalDataStatus == ProjectLocalDataStatus.Not_downloaded;
+			var projectInitialDownload = projectLocalStatusAggregate.LocalDataStatus == ProjectLocalDataStatus.NotDownloaded;
 
 			if (projectParticipationRevoked)
 				throw new Exception($"Cannot synchronize a revoked project {{ {targetProject} }}.");
@@ -219,7 +219,7 @@ namespace Business.Service.Project.Synchronization
 			var projectLocalStatusAggregate = await _projectService.GetProjectStatusAggregateAsync(project).ConfigureAwait(false);
 			// Options are never read for a project that has not been downloaded, since they are
 			// persisted only after a successful sync.
-			if (projectLocalStatusAggregate.LocalDataStatus == ProjectLocalDataStatus.Not_downloaded) return null;
+			if (projectLocalStatusAggregate.LocalDataStatus == ProjectLocalDataStatus.NotDownloaded) return null;
 			var projectContext = _projectContextProvider.GetProjectContext(targetProjectUser, project);
 			return await projectContext.ProjectMetaDataRealmService.ExecuteInRealmThreadAsync(realm =>
 			{

@@ -36,7 +36,7 @@ namespace Business.Implementation.Service.ItemPercentageComplete.Issue
 					case IssueFieldTemplateContentType.Location:
 					case IssueFieldTemplateContentType.Barcode:
 					case IssueFieldTemplateContentType.Cost:
-					case IssueFieldTemplateContentType.User:
+					case IssueFieldTemplateContentType.UserList:
 					case IssueFieldTemplateContentType.TextLookup:
 					case IssueFieldTemplateContentType.LocationLookup:
 					case IssueFieldTemplateContentType.ContactLookup:

@@ -73,7 +73,7 @@ namespace Business.Implementation.Service.Projection.ProjectionBuilder
 
                 using (_logger.Time("Issue field history: Build scanning projection"))
                 {
-                    var compatibleContentType = _issueFieldTemplateContentTypeConverter.ToString(IssueFieldTemplateContentType.Reference);
+                    var compatibleContentType = _issueFieldTemplateContentTypeConverter.ToString(IssueFieldTemplateContentType.Link);
 
                     // Only the newest history entry per issue and field template counts, because
                     // older values are superseded. Null ReceivedDate sorts as MaxValue, so an
@@ -142,7 +142,7 @@ namespace Business.Implementation.Service.Projection.ProjectionBuilder
 
                 using (_logger.Time("Form field history: Build scanning projection"))
                 {
-                    var compatibleContentType = _formFieldTemplateContentTypeConverter.ToString(FormFieldTemplateContentType.Reference);
+                    var compatibleContentType = _formFieldTemplateContentTypeConverter.ToString(FormFieldTemplateContentType.Link);
 
                     // Same selection rule as for issues: newest entry per form and field template,
                     // with an unreceived entry counted as newest.

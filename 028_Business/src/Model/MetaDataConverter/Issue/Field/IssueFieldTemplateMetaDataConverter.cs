@@ -69,7 +69,7 @@ namespace Business.Model.MetaDataConverter.Issue.Field
             // with a resolving task that does nothing.
             switch (entity.ContentType)
             {
-                case IssueFieldTemplateContentType.CheckBox:
+                case IssueFieldTemplateContentType.Checkbox:
                     // Checkbox JSON is read into an intermediate and only Options and Weighting
                     // are copied into the settings object.
                     var checkBoxConversionIntermediate = JsonConvert.DeserializeObject<CheckboxFieldTemplateMetaDataConversionIntermediate>(json);
@@ -149,19 +149,19 @@ namespace Business.Model.MetaDataConverter.Issue.Field
                                                        unresolvedPreset != null ? unresolvedPreset.ResolveAsync() : Task.CompletedTask);
                     break;
 
-                case IssueFieldTemplateContentType.PassFailNotApplicable:
+                case IssueFieldTemplateContentType.PassFailNa:
                     metaData = JsonConvert.DeserializeObject<PassFailNaFieldTemplateMetaData>(json);
                     break;
-                case IssueFieldTemplateContentType.ReadonlyDate:
+                case IssueFieldTemplateContentType.ReadOnlyDate:
                     metaData = JsonConvert.DeserializeObject<ReadOnlyDateFieldTemplateMetaData>(json);
                     break;
-                case IssueFieldTemplateContentType.ReadonlyDateTime:
+                case IssueFieldTemplateContentType.ReadOnlyDateTime:
                     metaData = JsonConvert.DeserializeObject<ReadOnlyDateTimeFieldTemplateMetaData>(json);
                     break;
-                case IssueFieldTemplateContentType.ReadonlyDecimal:
+                case IssueFieldTemplateContentType.ReadOnlyDecimal:
                     metaData = JsonConvert.DeserializeObject<ReadOnlyDecimalFieldTemplateMetaData>(json);
                     break;
-                case IssueFieldTemplateContentType.ReadonlyImage:
+                case IssueFieldTemplateContentType.ReadOnlyImage:
                     var readOnlyImageIntermediate = JsonConvert.DeserializeObject<ReadOnlyImageFieldTemplateMetaDataConversionIntermediate>(json);
                     var readonlyImageMetaData = new ReadOnlyImageFieldTemplateMetaData()
                     {
@@ -180,10 +180,10 @@ namespace Business.Model.MetaDataConverter.Issue.Field
                     }
                     metaData = readonlyImageMetaData;
                     break;
-                case IssueFieldTemplateContentType.ReadonlyInteger:
+                case IssueFieldTemplateContentType.ReadOnlyInteger:
                     metaData = JsonConvert.DeserializeObject<ReadOnlyIntegerFieldTemplateMetaData>(json);
                     break;
-                case IssueFieldTemplateContentType.ReadonlyText:
+                case IssueFieldTemplateContentType.ReadOnlyText:
                     { 
                     var readOnlyTextIntermediate = JsonConvert.DeserializeObject<ReadOnlyTextFieldTemplateMetaDataConversionIntermediate>(json);
                     var readOnlyTextMetaData = new ReadOnlyTextFieldTemplateMetaData()
@@ -203,7 +203,7 @@ namespace Business.Model.MetaDataConverter.Issue.Field
                     metaData = readOnlyTextMetaData;
                     break;
                 }
-                case IssueFieldTemplateContentType.ReadonlyTime:
+                case IssueFieldTemplateContentType.ReadOnlyTime:
                     metaData = JsonConvert.DeserializeObject<ReadOnlyTimeFieldTemplateMetaData>(json);
                     break;
                 case IssueFieldTemplateContentType.Signature:

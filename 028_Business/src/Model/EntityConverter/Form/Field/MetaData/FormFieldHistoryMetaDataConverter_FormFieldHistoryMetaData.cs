@@ -106,7 +106,7 @@ namespace Business.Model.EntityConverter.Form.Field.MetaData
         {
             // A null history gives NotSet. A history whose FormFieldTemplate is null still throws,
             // because only fieldHistory is null-checked.
-            return fieldHistory?.FormFieldTemplate.ContentType ?? FormFieldTemplateContentType.NotSet;
+            return fieldHistory?.FormFieldTemplate.ContentType ?? FormFieldTemplateContentType.Unknown;
         }
 
         /// <inheritdoc />

@@ -11,7 +11,7 @@ namespace Business.Model.EntityConverter.Issue.Field.MetaData
     /// </summary>
     internal class DateTimeTypedFieldHistoryMetaDataConverter : BaseTypedFieldHistoryMetaDataConverter<IDateTimeIssueFieldHistoryMetaData>
     {
-        public override IssueFieldTemplateContentType HandlingFieldContentType => IssueFieldTemplateContentType.DATE_TIME;
+        public override IssueFieldTemplateContentType HandlingFieldContentType => IssueFieldTemplateContentType.DateTime;
 
         protected override object ConvertToJsonMapper(IDateTimeIssueFieldHistoryMetaData issueFieldHistoryMetaData)
         {

@@ -11,7 +11,7 @@ namespace Business.Model.EntityConverter.Issue.Field.MetaData
     /// </summary>
     internal class DateTypedFieldHistoryMetaDataConverter : BaseTypedFieldHistoryMetaDataConverter<IDateIssueFieldHistoryMetaData>
     {
-        public override IssueFieldTemplateContentType HandlingFieldContentType => IssueFieldTemplateContentType.DATE;
+        public override IssueFieldTemplateContentType HandlingFieldContentType => IssueFieldTemplateContentType.Date;
 
         protected override object ConvertToJsonMapper(IDateIssueFieldHistoryMetaData issueFieldHistoryMetaData)
         {

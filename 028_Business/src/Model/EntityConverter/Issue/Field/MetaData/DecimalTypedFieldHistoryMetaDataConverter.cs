@@ -10,7 +10,7 @@ namespace Business.Model.EntityConverter.Issue.Field.MetaData
     /// </summary>
     internal class DecimalTypedFieldHistoryMetaDataConverter : BaseTypedFieldHistoryMetaDataConverter<IDecimalIssueFieldHistoryMetaData>
     {
-        public override IssueFieldTemplateContentType HandlingFieldContentType => IssueFieldTemplateContentType.DECIMAL;
+        public override IssueFieldTemplateContentType HandlingFieldContentType => IssueFieldTemplateContentType.Decimal;
 
         protected override object ConvertToJsonMapper(IDecimalIssueFieldHistoryMetaData issueFieldHistoryMetaData)
         {

@@ -12,7 +12,7 @@ namespace Business.Model.EntityConverter.Issue.Field.MetaData
     /// </summary>
     internal class ImageTypedFieldHistoryMetaDataConverter : BaseTypedFieldHistoryMetaDataConverter<IImageIssueFieldHistoryMetaData>
     {
-        public override IssueFieldTemplateContentType HandlingFieldContentType => IssueFieldTemplateContentType.IMAGE;
+        public override IssueFieldTemplateContentType HandlingFieldContentType => IssueFieldTemplateContentType.Image;
 
         protected override object ConvertToJsonMapper(IImageIssueFieldHistoryMetaData issueFieldHistoryMetaData)
         {

@@ -10,7 +10,7 @@ namespace Business.Model.EntityConverter.Issue.Field.MetaData
     /// </summary>
     internal class IntegerTypedFieldHistoryMetaDataConverter : BaseTypedFieldHistoryMetaDataConverter<IIntegerIssueFieldHistoryMetaData>
     {
-        public override IssueFieldTemplateContentType HandlingFieldContentType => IssueFieldTemplateContentType.INTEGER;
+        public override IssueFieldTemplateContentType HandlingFieldContentType => IssueFieldTemplateContentType.Integer;
 
         protected override object ConvertToJsonMapper(IIntegerIssueFieldHistoryMetaData issueFieldHistoryMetaData)
         {

@@ -32,9 +32,9 @@ namespace Business.Model.EntityConverter.Issue.Field.MetaData
                     
                     return meta.DataInputInfo.DataInputType switch
                     {
-                        DataInputType.MANUAL => false,
-                        DataInputType.SCANNING => false,
-                        DataInputType.UNKNOWN => false,
+                        DataInputType.Manual => false,
+                        DataInputType.Scan => false,
+                        DataInputType.Unknown => false,
                         _ => true
                     };
                 };

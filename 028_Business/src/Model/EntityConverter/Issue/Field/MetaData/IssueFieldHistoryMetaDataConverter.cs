@@ -49,7 +49,7 @@ namespace Business.Model.EntityConverter.Issue.Field.MetaData
         protected override IssueFieldTemplateContentType GetFieldTemplateContentType(IIssueFieldHistory fieldHistory)
         {
             // A null history gives NONE, but a history with a null template would still throw.
-            return fieldHistory?.IssueFieldTemplate.ContentType ?? IssueFieldTemplateContentType.NONE;
+            return fieldHistory?.IssueFieldTemplate.ContentType ?? IssueFieldTemplateContentType.Unknown;
         }
 
         protected override JsonSerializerSettings GetJsonSerializerSettings(IssueFieldTemplateContentType contentType)

@@ -13,7 +13,7 @@ namespace Business.Model.EntityConverter.Issue.Field.MetaData
     /// </summary>
     internal class LinkTypedFieldHistoryMetaDataConverter : BaseTypedFieldHistoryMetaDataConverter<ILinkIssueFieldHistoryMetaData>
     {
-        public override IssueFieldTemplateContentType HandlingFieldContentType => IssueFieldTemplateContentType.LINK;
+        public override IssueFieldTemplateContentType HandlingFieldContentType => IssueFieldTemplateContentType.Link;
 
         protected override object ConvertToJsonMapper(ILinkIssueFieldHistoryMetaData issueFieldHistoryMetaData)
         {

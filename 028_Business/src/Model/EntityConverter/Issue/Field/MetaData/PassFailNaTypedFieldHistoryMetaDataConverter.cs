@@ -10,7 +10,7 @@ namespace Business.Model.EntityConverter.Issue.Field.MetaData
     /// </summary>
     internal class PassFailNaTypedFieldHistoryMetaDataConverter : BaseTypedFieldHistoryMetaDataConverter<IPassFailNaIssueFieldHistoryMetaData>
     {
-        public override IssueFieldTemplateContentType HandlingFieldContentType => IssueFieldTemplateContentType.PassFail;
+        public override IssueFieldTemplateContentType HandlingFieldContentType => IssueFieldTemplateContentType.PassFailNa;
 
         protected override object ConvertToJsonMapper(IPassFailNaIssueFieldHistoryMetaData issueFieldHistoryMetaData)
         {

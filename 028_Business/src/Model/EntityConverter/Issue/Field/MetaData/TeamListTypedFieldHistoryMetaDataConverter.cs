@@ -13,7 +13,7 @@ namespace Business.Model.EntityConverter.Issue.Field.MetaData
     {
         /// <inheritdoc />
         public override IssueFieldTemplateContentType HandlingFieldContentType =>
-            IssueFieldTemplateContentType.Team;
+            IssueFieldTemplateContentType.TeamList;
 
         /// <inheritdoc />
         protected override object ConvertToJsonMapper(ITeamListIssueFieldHistoryMetaData issueFieldHistoryMetaData)

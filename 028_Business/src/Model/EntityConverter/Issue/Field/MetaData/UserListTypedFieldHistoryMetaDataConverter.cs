@@ -13,7 +13,7 @@ namespace Business.Model.EntityConverter.Issue.Field.MetaData
     {
         /// <inheritdoc />
         public override IssueFieldTemplateContentType HandlingFieldContentType =>
-            IssueFieldTemplateContentType.User;
+            IssueFieldTemplateContentType.UserList;
 
         /// <inheritdoc />
         protected override object ConvertToJsonMapper(IUserListIssueFieldHistoryMetaData issueFieldHistoryMetaData)

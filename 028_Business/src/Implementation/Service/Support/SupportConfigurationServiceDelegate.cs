@@ -39,7 +39,7 @@ namespace Business.Implementation.Service.Support
         }
 
         /// <inheritdoc />
-        public (string Id, IDictionary<string, object> Configuration) ExtractConfigurationInfo<TConfiguration>(SupportConfigurationInfo<TConfiguration> configurationInfo)
+        public (string provider, IDictionary<string, object> properties) ExtractConfigurationInfo<TConfiguration>(SupportConfigurationInfo<TConfiguration> configurationInfo)
         {
             // The matching converter must also implement ISupportConfigurationServiceDelegate. If
             // it does not, this cast throws InvalidCastException before the null check runs.

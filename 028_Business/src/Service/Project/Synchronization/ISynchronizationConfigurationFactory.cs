@@ -21,7 +21,7 @@ namespace Business.Service.Project.Synchronization
         /// <param name="synchronizationSessionOptions">Information for associating with an existing session</param>
         /// 
         /// <returns>A tuple of the synchronization configuration and the synchronization handle</returns>
-        (ISynchronizationConfiguration, SynchronizationHandle) CreateConfiguration(
+        (ISynchronizationConfiguration Configuration, SynchronizationHandle Handle) CreateConfiguration(
             IUser user,
             IProject project,
             SynchronizationOptions options,

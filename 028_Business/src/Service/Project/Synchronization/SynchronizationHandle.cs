@@ -57,9 +57,10 @@ namespace Business.Service.Project.Synchronization
             _synchronizationExceptions = new System.Collections.Generic.List<SynchronizationException>();
             // Progress is created on first access only, so a handle that is never observed
             // allocates none.
-            _lazySynchronizationProgress = new Lazy<SynchronizationProgress>(() => new SynchronizationProgress());
+            _lazySynchronizationProgress = new Lazy<SynchronizationProgress>(() => new SynchronizationProgress(
+                Enum.GetValues(typeof(SynchronizationStepType)).Cast<SynchronizationStepType>().Where(s => s != SynchronizationStepType.None)));
 
-            Status = SynchronizationStatus.Ready;
+            Status = SynchronizationStatus.NotStarted;
         }
 
         public IProject TargetProject => _project;
@@ -147,9 +148,9 @@ namespace Business.Service.Project.Synchronization
 
         internal void Starts()
         {
-            // Only moves from Ready, so calling this again or after the run ends leaves the status
+            // Only moves from NotStarted, so calling this again or after the run ends leaves the status
             // unchanged.
-            if (Status == SynchronizationStatus.Ready)
+            if (Status == SynchronizationStatus.NotStarted)
             {
                 Status = SynchronizationStatus.Running;
             }
@@ -162,7 +163,7 @@ namespace Business.Service.Project.Synchronization
 
         /// <summary>
         /// Cancellation keeps the original exception; any other exception is wrapped with project
-        /// and session info and marks the run as Error.
+        /// and session info and marks the run as Faulted.
         /// </summary>
         internal void SetException(Exception e)
         {
@@ -180,7 +181,7 @@ namespace Business.Service.Project.Synchronization
                 _synchronizationException = new SynchronizationCriticalErrorException(
                     message: $"Critical error occurred while synchronizing " +
                              $"{GetSynchronizationInfo()}", innerException: e);
-                Status = SynchronizationStatus.Error;
+                Status = SynchronizationStatus.Faulted;
             }
         }
 
@@ -193,13 +194,13 @@ namespace Business.Service.Project.Synchronization
             {
                 _synchronizationException = new SynchronizationSucceededWithErrorsException(
                     $"Minor errors occurred while synchronizing {GetSynchronizationInfo()}", _synchronizationExceptions);
-                Status = SynchronizationStatus.CompletedWithErrors;
+                Status = SynchronizationStatus.SucceededWithNonCriticalErrors;
             }
 
             // No exceptions recorded at all.
             else
             {
-                Status = SynchronizationStatus.CompletedWithNoErrors;
+                Status = SynchronizationStatus.SucceededPerfectly;
             }
         }
 

@@ -125,7 +125,7 @@ namespace Business.Module
             containerBuilder.RegisterType<SynchronizationFinalizer>().As<ISynchronizationFinalizer>();
             containerBuilder.RegisterType<SynchronizationInitializer>().As<ISynchronizationInitializer>();
             containerBuilder.RegisterType<SynchronizationLocalDataCollector>().As<ISynchronizationLocalDataCollector>();
-            containerBuilder.RegisterType<SynchronizationProgressHandler>().As<IProgress<SynchronizationProgress>>();
+            containerBuilder.RegisterType<SynchronizationProgressHandler>().As<IProgress<TalreRen.RDrive.Synchronization.Contract.SynchronizationProgress>>();
             containerBuilder.RegisterType<SynchronizationRemoteDataHandler>().As<ISynchronizationRemoteDataHandler>();
 
             // Wraps the SynchronizationRemoteDataHandler registered above, so resolving

@@ -1,4 +1,5 @@
 using System;
+using EntitySynchronizer.Extensions;
 using System.Threading.Tasks;
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Team;

@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using EntitySynchronizer.Extensions;
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Team;
 using Business.Contract.Model.User;

@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using EntitySynchronizer.Extensions;
 using System.Linq;
 using System.Threading.Tasks;
 using Business.Contract.Model.Form;

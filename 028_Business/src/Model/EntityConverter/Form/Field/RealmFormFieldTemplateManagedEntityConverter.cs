@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using EntitySynchronizer.Extensions;
 using System.Threading.Tasks;
 using Business.Contract.Model.Common.Field.Template;
 using Business.Contract.Model.Common.Field.Template.MetaData;

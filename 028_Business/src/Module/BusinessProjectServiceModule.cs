@@ -93,7 +93,7 @@ namespace Business.Module
                         // Only a project with no local data at all gets the non-transactional
                         // context; every other status, including any added later to the enum, gets
                         // the single-transaction one.
-                        if (projectStatusAggregate.LocalDataStatus == Contract.Service.Project.ProjectLocalDataStatus.NotPresent)
+                        if (projectStatusAggregate.LocalDataStatus == Contract.Service.Project.ProjectLocalDataStatus.NotDownloaded)
                             return nonTransactionalRealmSynchronizationContextFactory(user, project);
                         else
                             // Default to the transactional one
@@ -125,7 +125,7 @@ namespace Business.Module
             containerBuilder.RegisterType<SynchronizationFinalizer>().As<ISynchronizationFinalizer>();
             containerBuilder.RegisterType<SynchronizationInitializer>().As<ISynchronizationInitializer>();
             containerBuilder.RegisterType<SynchronizationLocalDataCollector>().As<ISynchronizationLocalDataCollector>();
-            containerBuilder.RegisterType<SynchronizationProgressHandler>().As<IProgress<SynchronizationProgress>>();
+            containerBuilder.RegisterType<SynchronizationProgressHandler>().As<IProgress<TalreRen.RDrive.Synchronization.Contract.SynchronizationProgress>>();
             containerBuilder.RegisterType<SynchronizationRemoteDataHandler>().As<ISynchronizationRemoteDataHandler>();
 
             // Wraps the SynchronizationRemoteDataHandler registered above, so resolving

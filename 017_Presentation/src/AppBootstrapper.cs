@@ -11,9 +11,11 @@ using Common.IoC.AutoFAC;
 using Common.IoC.Contract;
 using Common.Logger;
 using Presentation.Contract.Manager;
-using Presentation.Contract.Navigation;
+using Presentation.Contract.Initializer;
 using Presentation.Contract.Service.Announcement;
 using Presentation.Module;
+using Presentation.ViewModel.Authentication;
+using Presentation.ViewModel.Project;
 using ApplicationService.Contract.Navigation;
 using IContainer = Common.IoC.Contract.IContainer;
 
@@ -72,6 +74,16 @@ namespace Presentation
             InitApp();
         }
 
+        /// <summary>
+        /// Runs every registered app initializer; disposing the bootstrapper's initialization
+        /// handle undoes them all.
+        /// </summary>
+        private void InitApp()
+        {
+            _initializationSerialDisposable.Disposable = new CompositeDisposable(
+                Container.Resolve<IEnumerable<IAppInitializer>>().Select(i => i.Init()));
+        }
+
         public void NavigateToFirstPage()
         {
             // Runs off the caller's thread and is not awaited, so an exception inside is
@@ -99,11 +111,11 @@ namespace Presentation
                 // A cached user with a null or empty Id counts as signed out.
                 if (user == null || string.IsNullOrEmpty(user.Id))
                 {
-                    navigationService.Reset(NavigationObjectId.LoginPage, NavigationPosition.Layer);
+                    await navigationService.NavigateToAsync(Container.Resolve<Func<AuthenticationCompanyUrlViewModel>>(), true);
                 }
                 else
                 {
-                    navigationService.Reset(NavigationObjectId.HomePage, NavigationPosition.Layer);
+                    await navigationService.NavigateToAsync(Container.Resolve<Func<ProjectListViewModel>>(), true);
                 }
             });
         }

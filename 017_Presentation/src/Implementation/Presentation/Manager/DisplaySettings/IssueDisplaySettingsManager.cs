@@ -41,6 +41,34 @@ namespace Presentation.Implementation.Presentation.Manager.DisplaySettings
             {
                 _issueDisplaySettings = issueDisplaySettings;
             }
+
+            public bool ShowDrawingTitle => _issueDisplaySettings.ShowDrawingTitle;
+
+            public bool ShowLocationTitle => _issueDisplaySettings.ShowLocationTitle;
+
+            public bool ShowItemClientId => _issueDisplaySettings.ShowIssueClientId;
+
+            public bool ShowItemTitle => _issueDisplaySettings.ShowIssueTitle;
+
+            public bool ShowItemSubtitle => _issueDisplaySettings.ShowIssueSubtitle;
+
+            public bool ShowItemThumbnail => _issueDisplaySettings.ShowIssueThumbnail;
+
+            public bool ShowItemLabel => _issueDisplaySettings.ShowIssueLabel;
+
+            public bool ShowItemCreatedBy => _issueDisplaySettings.ShowIssueCreatedBy;
+
+            public bool ShowItemCreatedDate => _issueDisplaySettings.ShowIssueCreatedDate;
+
+            public bool ShowItemReceivedDate => _issueDisplaySettings.ShowIssueReceivedDate;
+
+            public bool ShowItemDocumentCount => _issueDisplaySettings.ShowIssueDocumentCount;
+
+            public bool ShowItemItemCount => _issueDisplaySettings.ShowIssueItemCount;
+
+            public bool ShowItemPercentage => _issueDisplaySettings.ShowIssuePercentage;
+
+            public bool ShowItemStatus => _issueDisplaySettings.ShowIssueStatus;
         }
     }
 }

@@ -42,6 +42,34 @@ namespace Presentation.Implementation.Presentation.Manager.DisplaySettings
             {
                 _processDisplaySettings = processDisplaySettings;
             }
+
+            public bool ShowDrawingTitle => _processDisplaySettings.ShowDrawingTitle;
+
+            public bool ShowLocationTitle => _processDisplaySettings.ShowLocationTitle;
+
+            public bool ShowItemClientId => _processDisplaySettings.ShowProcessClientId;
+
+            public bool ShowItemTitle => _processDisplaySettings.ShowProcessTitle;
+
+            public bool ShowItemSubtitle => _processDisplaySettings.ShowProcessSubtitle;
+
+            public bool ShowItemThumbnail => _processDisplaySettings.ShowProcessThumbnail;
+
+            public bool ShowItemLabel => _processDisplaySettings.ShowProcessLabel;
+
+            public bool ShowItemCreatedBy => _processDisplaySettings.ShowProcessCreatedBy;
+
+            public bool ShowItemCreatedDate => _processDisplaySettings.ShowProcessCreatedDate;
+
+            public bool ShowItemReceivedDate => _processDisplaySettings.ShowProcessReceivedDate;
+
+            public bool ShowItemDocumentCount => _processDisplaySettings.ShowProcessDocumentCount;
+
+            public bool ShowItemItemCount => _processDisplaySettings.ShowProcessItemCount;
+
+            public bool ShowItemPercentage => _processDisplaySettings.ShowProcessPercentage;
+
+            public bool ShowItemStatus => _processDisplaySettings.ShowProcessStatus;
         }
     }
 }

@@ -23,6 +23,7 @@ using Presentation.Extension.Entity.Drawing;
 using Presentation.ViewModel.Common.LocalNavigation;
 using Presentation.ViewModel.Issue.Summary;
 using Presentation.ViewModel.LinkField;
+using Presentation.ViewModel.LinkField.Add;
 using Presentation.ViewModel.PlanViewer.Add;
 using Presentation.ViewModel.PlanViewer.Control;
 using Presentation.ViewModel.PlanViewer.Control.Session;

@@ -47,6 +47,19 @@ namespace Presentation.Extension
 		}
 
 		/// <summary>
+		/// Registers the command's thrown exceptions to the given error tracker, for commands
+		/// owned by something that is not a view model; the subscription lasts as long as the
+		/// command.
+		/// </summary>
+		/// <returns>The command instance</returns>
+		public static ReactiveUI.ReactiveCommand<TParam, TResult> HandleException<TParam, TResult>(this ReactiveUI.ReactiveCommand<TParam, TResult> command, IErrorTracker errorTracker, bool displayErrorMessage = true, Func<Exception, string> errorMessageProvider = null)
+		{
+			command.ThrownExceptions.Subscribe(GetExceptionHandlingAction(errorTracker, displayErrorMessage, errorMessageProvider));
+
+			return command;
+		}
+
+		/// <summary>
 		/// Subscribes to the observable and with registering the error tracking mechanism of the base view model
 		/// </summary>
 		/// <typeparam name="T">The result type of the observable instance</typeparam>

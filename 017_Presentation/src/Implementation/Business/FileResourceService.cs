@@ -43,8 +43,8 @@ namespace Presentation.Implementation.Business
             IFileStorageHelper fileStorageHelper,
             IContentEncryptionService contentEncryptionService)
         {
-            _ = fileStorageHelper.AssertNotNull(nameof(fileStorageHelper));
-            _ = contentEncryptionService.AssertNotNull(nameof(contentEncryptionService));
+            fileStorageHelper.AssertNotNull(nameof(fileStorageHelper));
+            contentEncryptionService.AssertNotNull(nameof(contentEncryptionService));
 
             _fileStorageHelper = fileStorageHelper;
             _contentEncryptionService = contentEncryptionService;
@@ -158,7 +158,7 @@ namespace Presentation.Implementation.Business
 
         private string PathFromResourceDescription(IResourceDescription resourceDescription)
         {
-            _ = resourceDescription.AssertNotNull(nameof(resourceDescription));
+            resourceDescription.AssertNotNull(nameof(resourceDescription));
             string resourceDir;
             // Scope follows the description: user plus project gives project scope, user alone
             // gives user scope, and neither gives app scope. A project without a user is rejected.

@@ -16,7 +16,7 @@ namespace Presentation.Implementation.Business
 
         public HardwareBasedDeviceSignatureService(ASSignatureService asSignatureService)
         {
-            _ = asSignatureService.AssertNotNull(nameof(asSignatureService));
+            asSignatureService.AssertNotNull(nameof(asSignatureService));
 
             _asSignatureService = asSignatureService;
         }

@@ -29,11 +29,11 @@ namespace Presentation.Implementation.Business
             IHttpUnauthorizedHandler httpUnauthorizedHandler,
             IBusinessContextManager businessContextManager)
         {
-            _ = oauthConfigProvider.AssertNotNull(nameof(oauthConfigProvider));
-            _ = authenticationService.AssertNotNull(nameof(authenticationService));
-            _ = refreshTokenManager.AssertNotNull(nameof(refreshTokenManager));
-            _ = httpUnauthorizedHandler.AssertNotNull(nameof(httpUnauthorizedHandler));
-            _ = businessContextManager.AssertNotNull(nameof(businessContextManager));
+            oauthConfigProvider.AssertNotNull(nameof(oauthConfigProvider));
+            authenticationService.AssertNotNull(nameof(authenticationService));
+            refreshTokenManager.AssertNotNull(nameof(refreshTokenManager));
+            httpUnauthorizedHandler.AssertNotNull(nameof(httpUnauthorizedHandler));
+            businessContextManager.AssertNotNull(nameof(businessContextManager));
 
             _oauthConfigProvider = oauthConfigProvider;
             _authenticationService = authenticationService;

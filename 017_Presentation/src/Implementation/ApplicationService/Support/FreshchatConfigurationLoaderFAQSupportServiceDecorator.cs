@@ -79,7 +79,7 @@ namespace Presentation.Implementation.ApplicationService.Support
                         .FirstOrDefault(c => c.Provider == SupportProvider.Freshchat);
 
                 // A match with a different configuration type is skipped, and nothing is set.
-                if (freshchatConfigurationsToUse is ISupportConfiguration<Business.Contract.Model.Support.Configuration.FreshchatSupportConfiguration> freshchatConfiguration)
+                if (freshchatConfigurationsToUse is ISupportConfiguration<global::Business.Contract.Model.Support.Configuration.FreshchatSupportConfiguration> freshchatConfiguration)
                 {
                     SetUserExternalId(freshchatConfiguration.Configuration.RestoreId);
                 }

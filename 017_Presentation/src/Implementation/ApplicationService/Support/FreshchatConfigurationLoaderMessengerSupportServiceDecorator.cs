@@ -128,7 +128,7 @@ namespace Presentation.Implementation.ApplicationService.Support
                     configurations?.OrderByDescending(c => c.CreatedDate)
                         .FirstOrDefault(c => c.Provider == SupportProvider.Freshchat);
 
-                if (freshchatConfigurationsToUse is ISupportConfiguration<Business.Contract.Model.Support.Configuration.FreshchatSupportConfiguration> freshchatConfiguration)
+                if (freshchatConfigurationsToUse is ISupportConfiguration<global::Business.Contract.Model.Support.Configuration.FreshchatSupportConfiguration> freshchatConfiguration)
                 {
                     // Uses the external id last set by registration, update or a restore id
                     // emission.
@@ -166,16 +166,16 @@ namespace Presentation.Implementation.ApplicationService.Support
                     // Skips saving when an identical restore id is already stored, so repeated
                     // emissions add no duplicates.
                     if (configurations.Any(
-                        c => c is ISupportConfiguration<Business.Contract.Model.Support.Configuration.FreshchatSupportConfiguration> cfc &&
+                        c => c is ISupportConfiguration<global::Business.Contract.Model.Support.Configuration.FreshchatSupportConfiguration> cfc &&
                         cfc.Configuration.RestoreId == restoreId))
                     {
                         return;
                     }
 
                     await SupportConfigurationService.AddUserSupportConfigurationsAsync(
-                        new SupportConfigurationInfo<Business.Contract.Model.Support.Configuration.FreshchatSupportConfiguration>(
+                        new SupportConfigurationInfo<global::Business.Contract.Model.Support.Configuration.FreshchatSupportConfiguration>(
                             SupportProvider.Freshchat,
-                            new Business.Contract.Model.Support.Configuration.FreshchatSupportConfiguration(restoreId)));
+                            new global::Business.Contract.Model.Support.Configuration.FreshchatSupportConfiguration(restoreId)));
                 }
                 catch (Exception exception)
                 {

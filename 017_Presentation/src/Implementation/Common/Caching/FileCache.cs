@@ -20,7 +20,7 @@ namespace Presentation.Implementation.Common.Caching
         /// </summary>
         public FileCache(ICacheRetentionStrategy cacheRetentionStrategy, string cacheRootDirectory = null)
         {
-            _ = cacheRetentionStrategy.AssertNotNull(nameof(cacheRetentionStrategy));
+            cacheRetentionStrategy.AssertNotNull(nameof(cacheRetentionStrategy));
 
             _cacheRetentionStrategy = cacheRetentionStrategy;
 

@@ -17,7 +17,7 @@ namespace Presentation.Implementation.Common.Http
 
         public HttpResponseMessageInterceptor(IEnumerable<IHttpResponseMessageInterceptorHandler> handlers)
         {
-            _ = handlers.AssertNotNull(nameof(handlers));
+            handlers.AssertNotNull(nameof(handlers));
 
             _handlers = handlers.ToList();
         }

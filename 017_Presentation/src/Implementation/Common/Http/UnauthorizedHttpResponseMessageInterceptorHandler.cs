@@ -12,7 +12,7 @@ namespace Presentation.Implementation.Common.Http
 
         public UnauthorizedHttpResponseMessageInterceptorHandler(IHttpUnauthorizedHandler httpUnauthorizedHandler)
         {
-            _ = httpUnauthorizedHandler.AssertNotNull(nameof(httpUnauthorizedHandler));
+            httpUnauthorizedHandler.AssertNotNull(nameof(httpUnauthorizedHandler));
 
             _httpUnauthorizedHandler = httpUnauthorizedHandler;
         }

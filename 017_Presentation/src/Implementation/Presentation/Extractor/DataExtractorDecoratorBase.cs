@@ -17,7 +17,7 @@ namespace Presentation.Implementation.Presentation.Extractor
         {
             // A decorator with nothing to wrap is refused at construction rather than on first
             // use.
-            innerExtractor.AssertNotNull();
+            innerExtractor.AssertNotNull(nameof(innerExtractor));
 
             _innerExtractor = innerExtractor;
         }

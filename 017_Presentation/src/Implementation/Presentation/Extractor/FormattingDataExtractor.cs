@@ -14,7 +14,7 @@ namespace Presentation.Implementation.Presentation.Extractor
 
         public FormattingDataExtractor(IFormatter<TInput> formatter)
         {
-            formatter.AssertNotNull();
+            formatter.AssertNotNull(nameof(formatter));
 
             _formatter = formatter;
         }

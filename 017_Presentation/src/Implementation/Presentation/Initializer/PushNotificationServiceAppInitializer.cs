@@ -94,8 +94,8 @@ namespace Presentation.Implementation.Presentation.Initializer
             return _userManager
                 .WhenAnyValue(m => m.LoggedInUser)
                 .DistinctUntilChanged(user => user?.Id)
-                .StartWith((Business.Contract.Model.User.IUser)null)
-                .Scan(new[] { default(Business.Contract.Model.User.IUser), default(Business.Contract.Model.User.IUser) },
+                .StartWith((global::Business.Contract.Model.User.IUser)null)
+                .Scan(new[] { default(global::Business.Contract.Model.User.IUser), default(global::Business.Contract.Model.User.IUser) },
                     (acc, p) =>
                     {
                         // Copy out the previous values to another array position.
@@ -232,8 +232,8 @@ namespace Presentation.Implementation.Presentation.Initializer
                             // NotDownloaded state are kept; this array is the full set passed on,
                             // so projects left out here are not in the new subscription set.
                             var participatedAndDownloadedProjects = participatedOrNotProjects
-                                .Where(agg => agg.LocalDataStatus != Business.Contract.Service.Project.ProjectLocalDataStatus.NotDownloaded
-                                    && agg.ParticipationStatus == Business.Contract.Service.Project.ProjectParticipationStatus.Participated)
+                                .Where(agg => agg.LocalDataStatus != global::Business.Contract.Service.Project.ProjectLocalDataStatus.NotDownloaded
+                                    && agg.ParticipationStatus == global::Business.Contract.Service.Project.ProjectParticipationStatus.Participated)
                                 .Select(agg => agg.Project)
                                 .ToArray();
 

@@ -207,11 +207,11 @@ namespace Presentation.Implementation.Presentation.Initializer
             {
                 if (_userManager.LoggedInUser == null)
                 {
-                    return Enumerable.Empty<Business.Contract.Model.Project.IProject>();
+                    return Enumerable.Empty<global::Business.Contract.Model.Project.IProject>();
                 }
                 // FirstAsync takes a single snapshot rather than staying subscribed.
                 var projectStatusAggregates = await _projectService.ObserveProjects().FirstAsync();
-                var projectsWithLocalChanges = new List<Business.Contract.Model.Project.IProject>();
+                var projectsWithLocalChanges = new List<global::Business.Contract.Model.Project.IProject>();
                 // Projects whose status is None are skipped without counting their changes. A
                 // flagged project is included only if its count is above zero.
                 foreach (var projectStatusAggregate in projectStatusAggregates.Where(agg => agg.LocalDataStatus != ProjectLocalDataStatus.None))
@@ -228,7 +228,7 @@ namespace Presentation.Implementation.Presentation.Initializer
             catch(Exception e)
             {
                 _logger.Error(e);
-                return Enumerable.Empty<Business.Contract.Model.Project.IProject>();
+                return Enumerable.Empty<global::Business.Contract.Model.Project.IProject>();
             }
         }
     }

@@ -104,7 +104,7 @@ namespace Presentation.Implementation.Presentation.Manager
             // The UI culture and both resource classes are set together so strings from either
             // layer use the same language.
             CultureInfo.CurrentUICulture = cultureInfo;
-            (PresentationStrings.Culture, ApplicationService.Resources.i18n.Strings.Culture) = (cultureInfo, cultureInfo);
+            (PresentationStrings.Culture, global::ApplicationService.Resources.i18n.Strings.Culture) = (cultureInfo, cultureInfo);
         }
 
         /// <summary>

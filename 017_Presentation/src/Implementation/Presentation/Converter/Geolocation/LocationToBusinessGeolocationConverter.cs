@@ -18,7 +18,7 @@ namespace Presentation.Implementation.Presentation.Converter.Geolocation
                 return null;
             }
 
-            return new Business.Contract.Model.Common.Geolocation(location.Latitude, location.Longitude, location.Altitude, location.HorizontalAccuracy);
+            return new global::Business.Contract.Model.Common.Geolocation(location.Latitude, location.Longitude, location.Altitude, location.HorizontalAccuracy);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Presentation.Implementation.Presentation.Converter.Geolocation
             // No result at all is recorded as a user cancel with no position.
             if (resultWithGeolocation == null)
             {
-                return new GeolocationCapture(Business.Contract.Model.Common.CaptureStatus.Canceled, Business.Contract.Model.Common.CaptureSource.User);
+                return new GeolocationCapture(global::Business.Contract.Model.Common.CaptureStatus.Canceled, global::Business.Contract.Model.Common.CaptureSource.User);
             }
 
             var location = resultWithGeolocation.Geolocation;

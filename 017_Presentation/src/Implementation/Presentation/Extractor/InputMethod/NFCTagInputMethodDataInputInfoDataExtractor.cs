@@ -14,7 +14,7 @@ namespace Presentation.Implementation.Presentation.Extractor.InputMethod
 
         public NFCTagInputMethodDataInputInfoDataExtractor(IDataExtractor<INFCTag, string> nfcTagDataExtractor)
         {
-            nfcTagDataExtractor.AssertNotNull();
+            nfcTagDataExtractor.AssertNotNull(nameof(nfcTagDataExtractor));
 
             _nfcTagDataExtractor = nfcTagDataExtractor;
         }

@@ -20,6 +20,7 @@ namespace Presentation.Implementation.Presentation.Service.Document
         private readonly ILogger _logger;
         private readonly IDocumentManager<IDocumentFromRepository> _documentManager;
         private readonly INavigationService _navigationService;
+        private readonly Func<IDocumentViewModelDelegate<IDocumentFromRepository>, DocumentRepositoryViewModel> _documentRepositoryViewModel;
 
         public DocumentRepositoryDocumentPickerService(ILogger logger,
             IDocumentManager<IDocumentFromRepository> documentManager,

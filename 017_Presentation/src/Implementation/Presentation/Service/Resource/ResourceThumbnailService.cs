@@ -29,6 +29,8 @@ namespace Presentation.Implementation.Presentation.Service.Resource
         private readonly IFileService _fileService;
         private readonly Options _options;
         private readonly SemaphoreSlim _thumbnailGenerationSemaphore;
+        private readonly IFileThumbnailService _fileThumbnailService;
+        private readonly IImageService _imageService;
 
         public ResourceThumbnailService(ILogger logger, IProjectManager projectManager, IUserManager userManager, ICache<ITempFile> thumbnailCache, IFileService fileService, IFileThumbnailService fileThumbnailService, IImageService imageService, Options? options = null)
         {

@@ -104,7 +104,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Demo {
                 // Set only after the sync has stopped.
                 _projectManager.CurrentProject = demoProject;
 
-            } catch (Business.Contract.Exceptions.Authentication.AuthenticationIncorrectUserNameOrPasswordException e) {
+            } catch (global::Business.Contract.Exceptions.Authentication.AuthenticationIncorrectUserNameOrPasswordException e) {
                 throw new ServiceErrorException(Strings.LoginFormAuthenticationFailedErrorMessage, e);
             } catch (Exception e) {
                 throw new ServiceErrorException(Strings.LoginFormGenericErrorMessage, e);

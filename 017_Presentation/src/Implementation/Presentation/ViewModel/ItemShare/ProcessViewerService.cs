@@ -63,7 +63,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemShare
                 // every emitted value is passed straight to the subscriber.
                 this._processPermissionService
                     .IsActionAllowed(
-                        Business.Contract.Model.Permission.Process.ProcessPermissionAction.AddViewers,
+                        global::Business.Contract.Model.Permission.Process.ProcessPermissionAction.AddViewers,
                         permissionContext)
                     .Subscribe(obs)
                     .DisposeWith(compositeDisposable);

@@ -162,7 +162,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer
                                 true))
                         .GroupBy(
                             d => d.Drawing.DrawingSet,
-                            LambdaEqualityComparer.Create<Business.Contract.Model.Drawing.IDrawingSet, string>(ds => ds.Id, null))
+                            LambdaEqualityComparer.Create<global::Business.Contract.Model.Drawing.IDrawingSet, string>(ds => ds.Id, null))
                     orderby g.Key.Sort
                     select new Grouping<string, BaseSearchResultItemViewModel>
                            {
@@ -198,7 +198,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer
                                 true))
                         .GroupBy(
                             l => l.Drawing,
-                            LambdaEqualityComparer.Create<Business.Contract.Model.Drawing.IDrawing, string>(ds => ds.Id, null))
+                            LambdaEqualityComparer.Create<global::Business.Contract.Model.Drawing.IDrawing, string>(ds => ds.Id, null))
                     orderby g.Key.Sort
                     select new Grouping<string, BaseSearchResultItemViewModel>
                            {

@@ -48,7 +48,7 @@ namespace Presentation.Implementation.Presentation.Converter.Geolocation.RecordD
                     })
                         : string.Empty;
 
-            return new ViewModel.Common.RecordDateLabel(recordDate, tooltip, isSynchronized);
+            return new global::Presentation.ViewModel.Common.RecordDateLabel(recordDate, tooltip, isSynchronized);
         }
     }
 }

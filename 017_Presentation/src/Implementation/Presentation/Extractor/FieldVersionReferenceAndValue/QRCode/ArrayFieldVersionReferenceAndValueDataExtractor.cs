@@ -16,7 +16,7 @@ namespace Presentation.Implementation.Presentation.Extractor.FieldVersionReferen
 
         public ArrayFieldVersionReferenceAndValueDataExtractor(string separator, IDictionary<int, string[]> indexFieldVersionReferenceMapping)
         {
-            indexFieldVersionReferenceMapping.AssertNotNull();
+            indexFieldVersionReferenceMapping.AssertNotNull(nameof(indexFieldVersionReferenceMapping));
 
             _separator = separator;
             _indexFieldVersionReferenceMapping = indexFieldVersionReferenceMapping;

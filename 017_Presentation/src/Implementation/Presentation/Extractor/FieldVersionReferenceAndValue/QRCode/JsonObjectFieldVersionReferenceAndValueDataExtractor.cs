@@ -16,7 +16,7 @@ namespace Presentation.Implementation.Presentation.Extractor.FieldVersionReferen
 
         public JsonObjectFieldVersionReferenceAndValueDataExtractor(IDictionary<string, string[]> jsonKeyFieldVersionReferenceMapping)
         {
-            jsonKeyFieldVersionReferenceMapping.AssertNotNull();
+            jsonKeyFieldVersionReferenceMapping.AssertNotNull(nameof(jsonKeyFieldVersionReferenceMapping));
 
             _jsonKeyFieldVersionReferenceMapping = jsonKeyFieldVersionReferenceMapping;
         }

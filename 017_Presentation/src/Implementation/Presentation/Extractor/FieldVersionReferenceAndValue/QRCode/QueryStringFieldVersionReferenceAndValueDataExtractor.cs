@@ -15,7 +15,7 @@ namespace Presentation.Implementation.Presentation.Extractor.FieldVersionReferen
 
         public QueryStringFieldVersionReferenceAndValueDataExtractor(IDictionary<string, string[]> queryStringKeyFieldVersionReferenceMapping)
         {
-            queryStringKeyFieldVersionReferenceMapping.AssertNotNull();
+            queryStringKeyFieldVersionReferenceMapping.AssertNotNull(nameof(queryStringKeyFieldVersionReferenceMapping));
 
             _queryStringKeyFieldVersionReferenceMapping = queryStringKeyFieldVersionReferenceMapping;
         }

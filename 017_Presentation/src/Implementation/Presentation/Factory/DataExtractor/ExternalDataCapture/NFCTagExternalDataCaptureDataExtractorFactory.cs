@@ -54,7 +54,7 @@ namespace Presentation.Implementation.Presentation.Factory.DataExtractor.Externa
                 throw new Exception("The provided data capture template isn't compatible for NFC tag source");
             }
 
-            var dataExtractors = new List<IDataExtractor<ApplicationService.Contract.Media.NFC.INFCTag, IDictionary<string, string>>>();
+            var dataExtractors = new List<IDataExtractor<global::ApplicationService.Contract.Media.NFC.INFCTag, IDictionary<string, string>>>();
             // Configurations of other source kinds are skipped silently, so a template with none
             // yields a composite with no children.
             foreach (var extractionConfiguration in template
@@ -65,7 +65,7 @@ namespace Presentation.Implementation.Presentation.Factory.DataExtractor.Externa
             {
                 // Stays null when the extraction type, attribute kind and output kind do not line
                 // up, which makes the check below throw.
-                IDataExtractor<ApplicationService.Contract.Media.NFC.INFCTag, IDictionary<string, string>> extractor = null;
+                IDataExtractor<global::ApplicationService.Contract.Media.NFC.INFCTag, IDictionary<string, string>> extractor = null;
 
                 if (extractionConfiguration.ExtractionType == NFCTagExtractionType.Property)
                 {
@@ -127,7 +127,7 @@ namespace Presentation.Implementation.Presentation.Factory.DataExtractor.Externa
 
             // The composite can extract when any child can, but it is a perfect match only when
             // every child is one.
-            return new ExternalDataCaptureAggregatorCompositeDataExtractor<ApplicationService.Contract.Media.NFC.INFCTag>(dataExtractors, MatchingStrategy.Any, MatchingStrategy.All);
+            return new ExternalDataCaptureAggregatorCompositeDataExtractor<global::ApplicationService.Contract.Media.NFC.INFCTag>(dataExtractors, MatchingStrategy.Any, MatchingStrategy.All);
         }
     }
 }

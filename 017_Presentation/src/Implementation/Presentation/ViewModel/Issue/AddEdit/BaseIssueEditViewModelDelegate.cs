@@ -105,6 +105,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
 
         private readonly ISubject<IEnumerable<BaseIssueEditFieldViewModel>> _issueEditFieldViewModelsSubject;
         private readonly BehaviorSubject<bool> _issueSavingBehaviorSubject;
+        private readonly Func<IIssueFieldTemplate, IssueEditImageFieldViewModel> _issueEditImageFieldViewModelFactory;
         #endregion
 
         #region Properties

@@ -11,6 +11,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Item.Profile
     internal partial class IssueItemProfile : IIssueItemProfile
     {
         private readonly ISubcategory _subcategory;
+        private readonly IIssueProfileAggregate _issueProfileAggregate;
 
         /// <summary>
         /// Profile of an issue item for display. The icon is built once here, while titles and

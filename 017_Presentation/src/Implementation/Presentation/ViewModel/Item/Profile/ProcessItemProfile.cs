@@ -11,6 +11,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Item.Profile
     internal partial class ProcessItemProfile : IProcessItemProfile
     {
         private readonly ISubcategory _subcategory;
+        private readonly IProcessProfileAggregate _processProfileAggregate;
 
         /// <summary>
         /// Profile of a process item for display, mirroring the issue profile. The icon is fixed at

@@ -265,10 +265,10 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Issue
             IReadOnlyList<string> documentIds,
             ILinkIssueFieldHistoryMetaData previousMetaData)
         {
-            var eventSet = new List<Business.Contract.Model.Common.Field.History.MetaData.LinkEvent>();
-            eventSet.AddRange(EventDifference(Business.Contract.Model.Common.Field.History.MetaData.LinkType.Issue, previousMetaData?.IssueIds, issueIds));
-            eventSet.AddRange(EventDifference(Business.Contract.Model.Common.Field.History.MetaData.LinkType.Process, previousMetaData?.ProcessIds, processIds));
-            eventSet.AddRange(EventDifference(Business.Contract.Model.Common.Field.History.MetaData.LinkType.Document, previousMetaData?.DocumentIds, documentIds));
+            var eventSet = new List<global::Business.Contract.Model.Common.Field.History.MetaData.LinkEvent>();
+            eventSet.AddRange(EventDifference(global::Business.Contract.Model.Common.Field.History.MetaData.LinkType.Issue, previousMetaData?.IssueIds, issueIds));
+            eventSet.AddRange(EventDifference(global::Business.Contract.Model.Common.Field.History.MetaData.LinkType.Process, previousMetaData?.ProcessIds, processIds));
+            eventSet.AddRange(EventDifference(global::Business.Contract.Model.Common.Field.History.MetaData.LinkType.Document, previousMetaData?.DocumentIds, documentIds));
             return eventSet;
         }
         /// <summary>
@@ -282,18 +282,18 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Issue
             referenceEnumerable = referenceEnumerable ?? Enumerable.Empty<string>();
             foreach (var newItem in newEnumerable.Except(referenceEnumerable))
             {
-                yield return new Business.Contract.Model.Common.Field.History.MetaData.LinkEvent
+                yield return new global::Business.Contract.Model.Common.Field.History.MetaData.LinkEvent
                 {
-                    Action = Business.Contract.Model.Common.Field.History.MetaData.LinkAction.Link,
+                    Action = global::Business.Contract.Model.Common.Field.History.MetaData.LinkAction.Link,
                     Type = linkType,
                     Value = newItem
                 };
             }
             foreach (var oldItem in referenceEnumerable.Except(newEnumerable))
             {
-                yield return new Business.Contract.Model.Common.Field.History.MetaData.LinkEvent
+                yield return new global::Business.Contract.Model.Common.Field.History.MetaData.LinkEvent
                 {
-                    Action = Business.Contract.Model.Common.Field.History.MetaData.LinkAction.Unlink,
+                    Action = global::Business.Contract.Model.Common.Field.History.MetaData.LinkAction.Unlink,
                     Type = linkType,
                     Value = oldItem
                 };

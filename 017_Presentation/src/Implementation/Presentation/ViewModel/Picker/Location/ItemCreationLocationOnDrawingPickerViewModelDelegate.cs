@@ -66,15 +66,15 @@ namespace Presentation.Implementation.Presentation.ViewModel.Picker.Location
                                 // applies it to the issue profile. The check runs synchronously
                                 // inside the LINQ predicate.
                                 return _locationPermissionService
-                                    .ActionOptionFilter<Business.Contract.Model.Issue.IIssueProfile>(
-                                        Business.Contract.Model.Permission.Location
+                                    .ActionOptionFilter<global::Business.Contract.Model.Issue.IIssueProfile>(
+                                        global::Business.Contract.Model.Permission.Location
                                             .LocationPermissionAction.Issue,
                                         context)
                                     .FirstAsync().GetAwaiter().GetResult()(issueItemProfile.IssueProfile);
                             case IProcessItemProfile processItemProfile:
                                 return _locationPermissionService
-                                    .ActionOptionFilter<Business.Contract.Model.Process.IProcessProfile>(
-                                        Business.Contract.Model.Permission.Location
+                                    .ActionOptionFilter<global::Business.Contract.Model.Process.IProcessProfile>(
+                                        global::Business.Contract.Model.Permission.Location
                                             .LocationPermissionAction.Process,
                                         context)
                                     .FirstAsync().GetAwaiter().GetResult()(processItemProfile.ProcessProfile);

@@ -362,7 +362,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control 
                                 var permissionContext = CapturePermissionContext().With(l);
 
                                 return _locationPermissionService
-                                    .ActionOptionFilter<Business.Contract.Model.Issue.IIssueProfile>(
+                                    .ActionOptionFilter<global::Business.Contract.Model.Issue.IIssueProfile>(
                                         LocationPermissionAction.CreateIssueProfile, permissionContext)
                                     .Select(p => (l, p));
                             }
@@ -409,7 +409,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control 
                                 var permissionContext = CapturePermissionContext().With(l);
 
                                 return _locationPermissionService
-                                    .ActionOptionFilter<Business.Contract.Model.Process.IProcessProfile>(
+                                    .ActionOptionFilter<global::Business.Contract.Model.Process.IProcessProfile>(
                                         LocationPermissionAction.CreateProcessProfile, permissionContext)
                                     .Select(p => (l, p));
                             }
@@ -571,17 +571,17 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control 
                 bool isPermitted = false;
 
                 if (itemProfile is IIssueItemProfile issueItemProfile) {
-                    Func<Business.Contract.Model.Issue.IIssueProfile, bool> predicate =
+                    Func<global::Business.Contract.Model.Issue.IIssueProfile, bool> predicate =
                         await _locationPermissionService
-                            .ActionOptionFilter<Business.Contract.Model.Issue.IIssueProfile>(
+                            .ActionOptionFilter<global::Business.Contract.Model.Issue.IIssueProfile>(
                                 LocationPermissionAction.CreateIssueProfile, permissionContext)
                             .FirstAsync();
 
                     isPermitted = predicate(issueItemProfile.IssueProfile);
                 } else if (itemProfile is IProcessItemProfile processItemProfile) {
-                    Func<Business.Contract.Model.Process.IProcessProfile, bool> predicate =
+                    Func<global::Business.Contract.Model.Process.IProcessProfile, bool> predicate =
                         await _locationPermissionService
-                            .ActionOptionFilter<Business.Contract.Model.Process.IProcessProfile>(
+                            .ActionOptionFilter<global::Business.Contract.Model.Process.IProcessProfile>(
                                 LocationPermissionAction.CreateProcessProfile,
                                 permissionContext)
                             .FirstAsync();

@@ -72,6 +72,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.ItemView
             private readonly IErrorTracker _errorTracker;
             private readonly IDrawingResourceViewModel _resourceViewModel;
             private readonly IDrawingDisplaySettingsService _drawingDisplaySettingsService;
+            private readonly IImageService _imageService;
 
             public DrawingResourceViewModel(
                 ILogger logger,

@@ -40,6 +40,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.ItemView
             private readonly IFileService _fileService;
             private readonly ResourceViewModel _resourceViewModel;
             private readonly CompositeDisposable _disposables;
+            private readonly IImageService _imageService;
 
             public DrawingResourceViewModel(
                 IFileService fileService,

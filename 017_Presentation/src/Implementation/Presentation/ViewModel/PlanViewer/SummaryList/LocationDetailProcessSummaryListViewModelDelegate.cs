@@ -117,7 +117,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.SummaryL
                             .WithLocationContext(_locationContext)
                             .DisposeWith(compositeDisposable);
 
-                    var actionOptionFilter = _locationPermissionService.ActionOptionFilter<Business.Contract.Model.Process.IProcessProfile>(Business.Contract.Model.Permission.Location.LocationPermissionAction.CreateProcess, permissionContext);
+                    var actionOptionFilter = _locationPermissionService.ActionOptionFilter<global::Business.Contract.Model.Process.IProcessProfile>(global::Business.Contract.Model.Permission.Location.LocationPermissionAction.CreateProcess, permissionContext);
 
                     // Nothing is emitted until both the creatable profiles and the permission
                     // filter have produced a value. After that, each new filter recomputes the

@@ -48,7 +48,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Settings.DisplaySet
         public async Task<FormSummaryViewModel> GetPreviewViewModelAsync(IFormDisplaySettings formDisplaySettings, IFormTemplate formTemplate = null)
         {
             // A fresh builder per call, so filters from an earlier preview never carry over.
-            ISearchWithFieldFilterBuilder<Business.Contract.Model.Process.IProcess> searchBuilder = _searchWithFieldFilterBuilderFactory();
+            ISearchWithFieldFilterBuilder<global::Business.Contract.Model.Process.IProcess> searchBuilder = _searchWithFieldFilterBuilderFactory();
 
             if (formTemplate != null)
             {

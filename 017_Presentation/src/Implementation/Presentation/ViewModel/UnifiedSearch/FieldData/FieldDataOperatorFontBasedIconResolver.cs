@@ -92,7 +92,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Field
         /// </summary>
         public IEnumerable<IGrouping<string, FieldDataOperatorViewModel>> ResolveFieldDataOperators(FieldType fieldType)
         {
-            yield return new Common.Collection.Grouping<string, FieldDataOperatorViewModel>()
+            yield return new global::Common.Collection.Grouping<string, FieldDataOperatorViewModel>()
             {
                 Key = Strings.UnifiedSearchFieldDataOperatorCompletionGroupTitle,
                 Values = new FieldDataOperatorViewModel[]
@@ -110,7 +110,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Field
                fieldType == FieldType.List ||
                fieldType == FieldType.LinkedCheckbox)
             {
-                yield return new Common.Collection.Grouping<string, FieldDataOperatorViewModel>()
+                yield return new global::Common.Collection.Grouping<string, FieldDataOperatorViewModel>()
                 {
                     Key = Strings.UnifiedSearchFieldDataOperatorValueGroupTitle,
                     Values = new FieldDataOperatorViewModel[]
@@ -129,7 +129,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Field
                 fieldType == FieldType.Time ||
                 fieldType == FieldType.DateTime)
             {
-                yield return new Common.Collection.Grouping<string, FieldDataOperatorViewModel>()
+                yield return new global::Common.Collection.Grouping<string, FieldDataOperatorViewModel>()
                 {
                     Key = Strings.UnifiedSearchFieldDataOperatorValueGroupTitle,
                     Values = new FieldDataOperatorViewModel[]
@@ -149,7 +149,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Field
                fieldType == FieldType.UserList ||
                fieldType == FieldType.TeamList)
             {
-                yield return new Common.Collection.Grouping<string, FieldDataOperatorViewModel>()
+                yield return new global::Common.Collection.Grouping<string, FieldDataOperatorViewModel>()
                 {
                     Key = Strings.UnifiedSearchFieldDataOperatorValueGroupTitle,
                     Values = new FieldDataOperatorViewModel[]

@@ -209,7 +209,7 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.History
         /// </summary>
         private object? ExtractFieldTemplateMetaData(IFormFieldTemplateMetaData formFieldTemplateMetaData)
         {
-            return formFieldTemplateMetaData is Business.Contract.Model.Form.Field.IListFieldTemplateMetaData listFormFieldTemplateMetaData ? new
+            return formFieldTemplateMetaData is global::Business.Contract.Model.Form.Field.IListFieldTemplateMetaData listFormFieldTemplateMetaData ? new
             {
                 listFormFieldTemplateMetaData.MultiLine,
                 ParentFormFieldTemplateId = listFormFieldTemplateMetaData.ParentFormFieldTemplate?.Id,
@@ -220,7 +220,7 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.History
 
         private object? ExtractFieldTemplateMetaData(IIssueFieldTemplateMetaData issueFieldTemplateMetaData)
         {
-            return issueFieldTemplateMetaData is Business.Contract.Model.Issue.Field.IListFieldTemplateMetaData listIssueFieldTemplateMetaData ? new
+            return issueFieldTemplateMetaData is global::Business.Contract.Model.Issue.Field.IListFieldTemplateMetaData listIssueFieldTemplateMetaData ? new
             {
                 listIssueFieldTemplateMetaData.MultiLine,
                 ParentIssueFieldTemplateId = listIssueFieldTemplateMetaData.ParentIssueFieldTemplate?.Id,

@@ -424,6 +424,8 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
         {
             private readonly Contract.Service.Document.IDocument _document;
             private readonly IDateTimeFormatter _dateTimeFormatter;
+            private readonly global::ApplicationService.Contract.File.IFileThumbnailService _fileThumbnailService;
+            private readonly global::ApplicationService.Contract.Media.IImageService _imageService;
 
             public DocumentInboxFileOptionAdapter(IDateTimeFormatter dateTimeFormatter, Contract.Service.Document.IDocument document)
             {

@@ -107,7 +107,7 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
                 }
             }
 
-            ApplicationService.Contract.Navigation.INavigableViewModel viewModel = default;
+            global::ApplicationService.Contract.Navigation.INavigableViewModel viewModel = default;
             // A subcategory whose type is neither Issue nor Process leaves viewModel null and
             // falls into the misconfiguration warning below.
             if (linkItemMode == LinkItemMode.Issue)
@@ -146,7 +146,7 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
             await _navigationService
                 .NavigationEvents
                 .Where(e =>
-                    e.NavigationAction == ApplicationService.Contract.Navigation.NavigationAction.Popped &&
+                    e.NavigationAction == global::ApplicationService.Contract.Navigation.NavigationAction.Popped &&
                     e.WeakNavigableViewModel.TryGetTarget(out var vm) && ReferenceEquals(vm, viewModel))
                 .FirstAsync()
                 .ToTask();
@@ -159,7 +159,7 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
             // Direct linking is attempted only for editable fields whose format is not
             // DirectedToView; every other case falls through to the view/edit screen.
             if (await linkField.IsEditable.FirstOrDefaultAsync() &&
-                linkFieldMetaData.LinkFormat != Business.Contract.Model.Common.Field.Template.MetaData.LinkFormat.DirectedToView)
+                linkFieldMetaData.LinkFormat != global::Business.Contract.Model.Common.Field.Template.MetaData.LinkFormat.DirectedToView)
             {
                 // An items-only field with no linked issues or processes skips the viewer and
                 // opens linking at once. When both ID lists are null, the check evaluates false,
@@ -192,7 +192,7 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
             // reaching it.
             using var timer = _logger.Time("Managing link field");
 
-            ApplicationService.Contract.Navigation.INavigableViewModel viewModel = default;
+            global::ApplicationService.Contract.Navigation.INavigableViewModel viewModel = default;
             // Items take precedence over documents, so a field with both opens the all-type
             // viewer. A field with neither leaves viewModel null and is reported as misconfigured.
             if (linkFieldMetaData.HasItems)
@@ -226,7 +226,7 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
             await _navigationService
                 .NavigationEvents
                 .Where(e =>
-                    e.NavigationAction == ApplicationService.Contract.Navigation.NavigationAction.Popped &&
+                    e.NavigationAction == global::ApplicationService.Contract.Navigation.NavigationAction.Popped &&
                     e.WeakNavigableViewModel.TryGetTarget(out var vm) && ReferenceEquals(vm, viewModel))
                 .FirstAsync()
                 .ToTask();
@@ -263,7 +263,7 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
             var result = await pickingTask;
             // Any result other than Ok, such as a cancel, yields null, which the caller treats as
             // "nothing picked" and stops.
-            return result.Action == ApplicationService.Contract.DataInput.DataInputResultAction.Ok
+            return result.Action == global::ApplicationService.Contract.DataInput.DataInputResultAction.Ok
                 ? result.Value
                 : null;
         }

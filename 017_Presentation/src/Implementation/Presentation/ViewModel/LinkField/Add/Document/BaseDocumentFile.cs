@@ -10,6 +10,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add.Docum
 {
     public abstract partial class BaseDocumentFile : IDocumentFile
     {
+        private readonly IFileThumbnailService _fileThumbnailService;
+
         protected BaseDocumentFile(IFileThumbnailService fileThumbnailService)
         {
             fileThumbnailService.AssertNotNull(nameof(fileThumbnailService));

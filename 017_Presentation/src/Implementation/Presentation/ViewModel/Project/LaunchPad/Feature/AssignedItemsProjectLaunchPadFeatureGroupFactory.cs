@@ -115,7 +115,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.F
                                 )
                                 .Select(x =>
                                 {
-                                    (int assignedToMeItemCount, (Business.Contract.Model.Team.ITeam? myTeam, int assignedToMyTeamItemCount)) = x;
+                                    (int assignedToMeItemCount, (global::Business.Contract.Model.Team.ITeam? myTeam, int assignedToMyTeamItemCount)) = x;
 
                                     return BuildFeatureGroupViewModel(assignedToMeItemCount, (myTeam, assignedToMyTeamItemCount));
                                 });
@@ -455,7 +455,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.F
                         return;
                     }
 
-                    Business.Contract.Model.Category.ISubcategory subcategory = result.Value;
+                    global::Business.Contract.Model.Category.ISubcategory subcategory = result.Value;
                     await ShowFinderAsync(subcategory, initFilters);
 
                     redoQuerySubject.OnNext(Unit.Default);
@@ -498,8 +498,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.F
                 issueResult.Select(agg => agg.Issue.IssueTemplate.Subcategory)
                 .Concat(processResult.Select(agg => agg.Process.ProcessTemplate.Subcategory))
                 .GroupBy(
-                    (Business.Contract.Model.Category.ISubcategory p) => p,
-                    LambdaEqualityComparer.Create((Business.Contract.Model.Category.ISubcategory s) => s.Id)
+                    (global::Business.Contract.Model.Category.ISubcategory p) => p,
+                    LambdaEqualityComparer.Create((global::Business.Contract.Model.Category.ISubcategory s) => s.Id)
                 )
                 .Select(g => new SubcategoryPickerViewModel.SubcategoryWrapper(g.Key, g.Count()))
                 .ToList();
@@ -513,9 +513,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.F
             // type throws, which faults the command that launched this.
             INavigableViewModel finderViewModel = subcategory.SubcategoryType switch
             {
-                Business.Contract.Model.Category.SubcategoryType.Issue
+                global::Business.Contract.Model.Category.SubcategoryType.Issue
                     => _issueFinderViewModelFactory.Invoke(FinderOptions.From(subcategory, fullScreen: true), initFilters),
-                Business.Contract.Model.Category.SubcategoryType.Process
+                global::Business.Contract.Model.Category.SubcategoryType.Process
                     => _processFinderViewModelFactory.Invoke(FinderOptions.From(subcategory, fullScreen: false), initFilters),
                 _ => throw new Exception($"Unsuported Subcategory type {subcategory.SubcategoryType}")
             };

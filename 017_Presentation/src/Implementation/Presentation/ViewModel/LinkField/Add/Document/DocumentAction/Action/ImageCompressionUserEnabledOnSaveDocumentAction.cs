@@ -19,6 +19,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add.Docum
   public partial class ImageCompressionUserEnabledOnSaveDocumentAction : IOnSaveDocumentAction, IUserEnabledDocumentAction
   {
     private readonly IFileService _fileService;
+    private readonly IFileThumbnailService _fileThumbnailService;
+    private readonly IImageService _imageService;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="ImageCompressionUserEnabledOnSaveDocumentAction" /> class.

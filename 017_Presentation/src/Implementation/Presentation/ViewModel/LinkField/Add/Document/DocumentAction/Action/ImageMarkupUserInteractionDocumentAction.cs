@@ -19,6 +19,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add.Docum
   public partial class ImageMarkupUserInteractionDocumentAction : IUserInteractionDocumentAction
   {
     private readonly IImageEditorService _imageEditorService;
+    private readonly IFileThumbnailService _fileThumbnailService;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="ImageMarkupUserInteractionDocumentAction" /> class.

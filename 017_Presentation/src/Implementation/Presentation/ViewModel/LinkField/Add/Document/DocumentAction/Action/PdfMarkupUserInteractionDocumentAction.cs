@@ -15,6 +15,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add.Docum
     public partial class PdfMarkupUserInteractionDocumentAction : IUserInteractionDocumentAction
     {
         private readonly IPdfEditorService _pdfEditorService;
+        private readonly IFileThumbnailService _fileThumbnailService;
 
         /// <inheritdoc />
         public string ActionName => Strings.LinkFieldAddDocumentPdfMarkupDocumentActionName;

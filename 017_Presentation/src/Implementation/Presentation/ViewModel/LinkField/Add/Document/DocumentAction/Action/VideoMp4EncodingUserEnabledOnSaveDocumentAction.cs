@@ -16,6 +16,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add.Docum
     {
         private readonly IVideoService _videoService;
         private readonly IFileService _fileService;
+        private readonly IFileThumbnailService _fileThumbnailService;
 
         /// <inheritdoc />
         public string ActionName => Strings.LinkFieldAddDocumentVideoMp4EncodingDocumentActionName;

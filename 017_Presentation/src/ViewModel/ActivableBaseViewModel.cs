@@ -1,6 +1,7 @@
 using System;
 using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
+using System.Reactive.Linq;
 using Common.Contract.Logger;
 using Common.Reactive.Contract.Provider;
 using Presentation.Contract.ErrorTracking;
@@ -72,6 +73,12 @@ namespace Presentation.ViewModel
         protected IObservable<TValue> DeferObservableSubscriptionToFirstActivation<TValue>(Func<IObservable<TValue>> sourceFactory,
             TValue initialValue, IScheduler scheduler = null, bool useViewModelLifeCycle = true) =>
             ActivableBaseViewModelExtensions.DeferObservableSubscriptionToFirstActivation(this, sourceFactory, initialValue, scheduler, useViewModelLifeCycle);
+
+        /// <summary>
+        ///     As above, without an initial value: nothing is sent before the source's first value.
+        /// </summary>
+        protected IObservable<TValue> DeferObservableSubscriptionToFirstActivation<TValue>(Func<IObservable<TValue>> sourceFactory) =>
+            ActivableBaseViewModelExtensions.DeferObservableSubscriptionToFirstActivation(this, sourceFactory, default(TValue)).Skip(1);
 
         /// <summary>
         ///     Execute only when first activated.

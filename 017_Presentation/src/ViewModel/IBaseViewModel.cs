@@ -1,12 +1,13 @@
-using System;
+using ApplicationService.Contract.Navigation;
 using ReactiveUI;
 
 namespace Presentation.ViewModel
 {
     /// <summary>
-    /// A reactive view model whose resources are released on disposal.
+    /// A reactive view model that the navigation service can show; its resources are released on
+    /// disposal.
     /// </summary>
-    public interface IBaseViewModel : IReactiveObject, IDisposable
+    public interface IBaseViewModel : IReactiveObject, INavigableViewModel
     {
     }
 }

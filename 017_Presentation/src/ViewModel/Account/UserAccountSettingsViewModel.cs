@@ -127,7 +127,7 @@ namespace Presentation.ViewModel.Account
                     var pickerResult = await pickerResultTask;
 
                     // Any result other than Save leaves the current pick untouched.
-                    if (pickerResult.Action == DataInputResultAction.Save)
+                    if (pickerResult.Action == DataInputResultAction.Set)
                     {
                         // Only the local pick changes here; the profile is updated by the save
                         // command.

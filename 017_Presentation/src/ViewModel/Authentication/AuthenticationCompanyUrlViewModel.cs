@@ -127,7 +127,7 @@ namespace Presentation.ViewModel.Authentication
                             }
                         },
                         canExecute: canProceed,
-                        scheduler: SchedulerProvider.MainThreadScheduler);
+                        outputScheduler: SchedulerProvider.MainThreadScheduler);
 
             _backCommand =
                 ReactiveCommand

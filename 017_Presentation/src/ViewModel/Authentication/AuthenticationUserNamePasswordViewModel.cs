@@ -119,12 +119,11 @@ namespace Presentation.ViewModel.Authentication
                     // without signing in or navigating.
                     switch (authenType)
                     {
-                        case CompanyAuthenticationType.CompanyBasedUsernamePassword:
+                        case CompanyAuthenticationType.Classic:
                             await _authenticationService.AuthenticateWithPasswordAsync(UserName, Password, _oauthConfigProvider.OAuthClientId);
                             break;
 
-                        case CompanyAuthenticationType.RDriveRollbasedAuthentication:
-                        case CompanyAuthenticationType.PriveviaAuthentication:
+                        case CompanyAuthenticationType.TwoFa:
                             // The first factor runs with the typed password. The result decides
                             // which second-factor screen follows.
                             var approvalRequired = await _authenticationService.AttemptToAuthenticateAsync(UserName, Password, _oauthConfigProvider.OAuthClientId);

@@ -134,12 +134,12 @@ namespace Presentation.ViewModel.Authentication
                                     await _authenticationService.AuthenticateWithRefreshTokenAsync(authenticationInfoMapper.RefreshToken, authenticationInfoMapper.UserId, _oauthConfigProvider.OAuthClientId);
                                 }
                                 break;
-                            case AuthenticationType.RDriveTraditionalAuthentication:
+                            case AuthenticationType.RDriveNativeAuthentication:
                                 if (authenticationMethod is IRDriveAuthenticationMethod rdriveAuthenticationMethod)
                                 {
                                     // Passwordless companies skip the password screen. The first
                                     // factor is attempted with an empty password.
-                                    if (rdriveAuthenticationMethod.CompanyAuthenticationType == CompanyAuthenticationType.NoPasswordAuthentication)
+                                    if (rdriveAuthenticationMethod.CompanyAuthenticationType == CompanyAuthenticationType.Passwordless)
                                     {
                                         var approvalRequired = await _authenticationService.AttemptToAuthenticateAsync(UserName, string.Empty, _oauthConfigProvider.OAuthClientId);
                                         // This uses the same second-factor branching as the

@@ -223,7 +223,7 @@ namespace Presentation.ViewModel.Company
 
                 var pickerResult = await pickerTask;
 
-                if (pickerResult.Action == DataInputResultAction.Confirm)
+                if (pickerResult.Action == DataInputResultAction.Set)
                 {
                     var option = pickerResult.Value;
 

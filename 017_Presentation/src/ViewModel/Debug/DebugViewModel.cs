@@ -181,7 +181,7 @@ namespace Presentation.ViewModel.Debug
                 var result = await selectionTask;
                 // Only a confirmed pick with a value replaces the level; cancelling, or confirming
                 // with nothing selected, keeps the previous level.
-                if (result.Action == ApplicationService.Contract.DataInput.DataInputResultAction.CONFIRM && picker.SelectedValue != null)
+                if (result.Action == ApplicationService.Contract.DataInput.DataInputResultAction.Set && picker.SelectedValue != null)
                 {
                     _propertyIsolationContainer.SessionLogLevel = picker.SelectedValue;
                 }

@@ -159,11 +159,11 @@ namespace Presentation.ViewModel.Demo
                 // action leaves the current selection unchanged.
                 switch (pickCountryResult.Action)
                 {
-                    case DataInputResultAction.Commit:
+                    case DataInputResultAction.Set:
                         _propertyIsolationContainer.SelectedCountry = pickCountryResult.Value;
                         break;
 
-                    case DataInputResultAction.Remove:
+                    case DataInputResultAction.Clear:
                         _propertyIsolationContainer.SelectedCountry = null;
                         break;
 
@@ -210,11 +210,11 @@ namespace Presentation.ViewModel.Demo
 
                 switch (pickIndustryResult.Action)
                 {
-                    case DataInputResultAction.Commit:
+                    case DataInputResultAction.Set:
                         _propertyIsolationContainer.SelectedIndustry = pickIndustryResult.Value;
                         break;
 
-                    case DataInputResultAction.Remove:
+                    case DataInputResultAction.Clear:
                         _propertyIsolationContainer.SelectedIndustry = null;
                         break;
 
@@ -276,11 +276,11 @@ namespace Presentation.ViewModel.Demo
 
                     switch (pickUseCaseResult.Action)
                     {
-                        case DataInputResultAction.Commit:
+                        case DataInputResultAction.Set:
                             _propertyIsolationContainer.SelectedUseCases = pickUseCaseResult.Value;
                             break;
 
-                        case DataInputResultAction.Remove:
+                        case DataInputResultAction.Clear:
                             // Remove leaves an empty sequence rather than null, while a change of
                             // industry resets the use cases to null.
                             _propertyIsolationContainer.SelectedUseCases = Enumerable.Empty<UseCaseOptionViewModel>();

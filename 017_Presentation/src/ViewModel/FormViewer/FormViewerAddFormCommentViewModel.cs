@@ -261,7 +261,7 @@ namespace Presentation.ViewModel.FormViewer
                 await userPickerViewModel.WhenAnyValue(x => x.IsShown).Where(x => !x).FirstOrDefaultAsync();
 
                 // Any action other than Ok leaves the mentioned users unchanged.
-                if (result.Action == DataInputResultAction.Ok)
+                if (result.Action == DataInputResultAction.Set)
                 {
                     _mentionedUserSourceCache.Edit(l =>
                     {

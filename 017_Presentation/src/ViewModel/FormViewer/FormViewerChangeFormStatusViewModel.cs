@@ -321,7 +321,7 @@ filterText)                                                                     
 
                                   // Any action other than OK leaves the previous selection
                                   // unchanged.
-                                  if (selectDataInputResult.Action == DataInputResultAction.OkPressed)
+                                  if (selectDataInputResult.Action == DataInputResultAction.Set)
                                   {
                                     _propertyIsolationContainer.SelectedFormStatus = selectDataInputResult.Value.Option;
                                   }

@@ -177,7 +177,7 @@ namespace Presentation.ViewModel.Issue
                 // the current selection unchanged.
                 var result = await vm.ActionObservable.Take(1).FirstAsync();
 
-                if (result.Action == DataInputResultAction.Selected)
+                if (result.Action == DataInputResultAction.Set)
                 {
                     this._propertyIsolationContainer.SelectedIssueStatus = result.Value.Option;
                 }

@@ -178,7 +178,7 @@ namespace Presentation.ViewModel.ItemAssign
                         // Any other action, such as a cancel, leaves the current team unchanged.
                         switch (result.Action)
                         {
-                            case DataInputResultAction.Selected:
+                            case DataInputResultAction.Set:
                                 _propertyIsolationContainer.SelectedTeam = result.Value?.Option;
                                 break;
 
@@ -221,7 +221,7 @@ namespace Presentation.ViewModel.ItemAssign
 
                     await picker.WhenAnyValue(x => x.IsShown).Where(x => !x).FirstOrDefaultAsync();
 
-                    if (result.Action == DataInputResultAction.Selected)
+                    if (result.Action == DataInputResultAction.Set)
                     {
                         // Only the single Option in the result is added.
                         assignedUserBackingSourceList.Add(result.Value?.Option);

@@ -127,7 +127,7 @@ namespace Presentation.ViewModel.ItemController
                         case ApplicationService.Contract.DataInput.DataInputResultAction.Cancel:
                             _propertyIsolationContainer.SelectedTeam = null;
                             break;
-                        case ApplicationService.Contract.DataInput.DataInputResultAction.Value:
+                        case ApplicationService.Contract.DataInput.DataInputResultAction.Set:
                             _propertyIsolationContainer.SelectedTeam = pickResult.Value?.Option;
                             break;
                         default:

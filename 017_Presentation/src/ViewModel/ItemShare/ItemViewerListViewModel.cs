@@ -165,7 +165,7 @@ namespace Presentation.ViewModel.ItemShare
                     // Wait until the modal is fully dismissed before changing the list. Only a
                     // Valid result adds the team, flagged as new.
                     await teamPickerViewModel.WhenAnyValue(x => x.IsShown).Where(x => !x).FirstOrDefaultAsync();
-                    if (action.Action == DataInputResultAction.Valid)
+                    if (action.Action == DataInputResultAction.Set)
                     {
                         teamsBackingSourceList.Add((true, action.Value.Option));
                     }
@@ -195,7 +195,7 @@ namespace Presentation.ViewModel.ItemShare
                     await _navigationService.PresentModalAsync(userPickerViewModel, true);
                     var action = await userAction;
                     await userPickerViewModel.WhenAnyValue(x => x.IsShown).Where(x => !x).FirstOrDefaultAsync();
-                    if (action.Action == DataInputResultAction.Valid)
+                    if (action.Action == DataInputResultAction.Set)
                     {
                         usersBackingSourceList.Add((true, action.Value.Option));
                     }

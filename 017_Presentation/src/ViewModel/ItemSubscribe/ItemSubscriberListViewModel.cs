@@ -131,7 +131,7 @@ namespace Presentation.ViewModel.ItemSubscribe
 
           // Only an Ok result adds a user, flagged as new; a cancelled picker leaves the list
           // unchanged.
-          if (dataInputResult.Action == DataInputResultAction.Ok) usersBackingSourceList.Add((true, dataInputResult.Value!.Option));
+          if (dataInputResult.Action == DataInputResultAction.Set) usersBackingSourceList.Add((true, dataInputResult.Value!.Option));
         }).HandleException(this);
 
       // Save is enabled only when the service allows adding subscribers and at least one new user

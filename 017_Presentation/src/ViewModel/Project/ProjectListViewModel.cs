@@ -243,7 +243,7 @@ namespace Presentation.ViewModel.Project
                                // all" mode when no project has local data yet, so a fresh user
                                // does not see an empty list. Later updates leave the user's choice
                                // untouched.
-                               AllProjectsShown = aggs.All(agg => agg.LocalDataStatus == ProjectLocalDataStatus.None);
+                               AllProjectsShown = aggs.All(agg => agg.LocalDataStatus == ProjectLocalDataStatus.NotDownloaded);
                                _allProjectsShownPropertyHasBeenInitialized = true;
                            })
                            .DisposeWith(Disposables);
@@ -275,7 +275,7 @@ namespace Presentation.ViewModel.Project
                                                  }
 
                                                  // Display only projects which have been synchronized.
-                                                 return p => p.Aggregate.LocalDataStatus == ProjectLocalDataStatus.None ? p.LazyProjectViewModel.Value.ProjectSynchronizationViewModel != null : true;
+                                                 return p => p.Aggregate.LocalDataStatus == ProjectLocalDataStatus.NotDownloaded ? p.LazyProjectViewModel.Value.ProjectSynchronizationViewModel != null : true;
                                              });
 
             // CombineLatest emits only after both filters have produced a value. Both emit

@@ -127,14 +127,14 @@ namespace Presentation.ViewModel.Project
             var isProjectNotBeginningSynchronizationProcessObservable = this
                 .DeferObservableSubscriptionToFirstActivation(
                     () => this.WhenAnyValue(vm => vm.SynchronizationHandle, vm => vm.SynchronizationHandle.Status)
-                        .Select(x => x.Item1 == null || x.Item2 != SynchronizationStatus.InProgress),
+                        .Select(x => x.Item1 == null || x.Item2 != SynchronizationStatus.Running),
                     true
                     );
 
             var isProjectInSynchronizationProcessObservable = this
                 .DeferObservableSubscriptionToFirstActivation(
                     () => this.WhenAnyValue(vm => vm.SynchronizationHandle, vm => vm.SynchronizationHandle.Status)
-                        .Select(x => x.Item1 != null && x.Item2 == SynchronizationStatus.InProgress)
+                        .Select(x => x.Item1 != null && x.Item2 == SynchronizationStatus.Running)
                 );
 
             // Open, delete and export all need the project downloaded (even partially) and no
@@ -230,7 +230,7 @@ namespace Presentation.ViewModel.Project
             // BeginSynchronizationAsync or by AbortSynchronization.
             this
                 .WhenAnyValue(x => x.SynchronizationHandle.Status)
-                .Where(s => s == SynchronizationStatus.Succeed || s == SynchronizationStatus.Canceled || s == SynchronizationStatus.Error)
+                .Where(s => s == SynchronizationStatus.SucceededPerfectly || s == SynchronizationStatus.SucceededWithNonCriticalErrors || s == SynchronizationStatus.Cancelled || s == SynchronizationStatus.Faulted)
                 .Select<SynchronizationStatus, ProjectSynchronizationViewModel>(_ => null)
                 .ObserveOn(SchedulerProvider.MainThreadScheduler)
                 // Seems ProjectSynchronizationViewModel being switch to null so that UI stops showing the progress bar before SynchronizationHandle aren't set to null.
@@ -396,10 +396,11 @@ namespace Presentation.ViewModel.Project
                             // Therefore, here uses the FirstAsync.
                             await handle
                                 .WhenAnyValue(x => x.Status)
-                                .Where(x => x == SynchronizationStatus.Succeed ||
-                                            x == SynchronizationStatus.Error ||
-                                            x == SynchronizationStatus.Canceled ||
-                                            x == SynchronizationStatus.NotBeginning)
+                                .Where(x => x == SynchronizationStatus.SucceededPerfectly ||
+                                            x == SynchronizationStatus.SucceededWithNonCriticalErrors ||
+                                            x == SynchronizationStatus.Faulted ||
+                                            x == SynchronizationStatus.Cancelled ||
+                                            x == SynchronizationStatus.NotStarted)
                                 .FirstAsync();
                         }
                         finally
@@ -502,7 +503,7 @@ namespace Presentation.ViewModel.Project
             var dialogConfiguration = _dialogConfigurationFactory.CreateAcknowledgmentDialog(
                 title: Resources.i18n.Strings.ParticipatedProjectCannotOperateRevokedProjectDialogTitle,
                 message: Resources.i18n.Strings.ParticipatedProjectCannotOperateRevokedProjectDialogMessage,
-                confirmButtonTitleKey: "ok");
+                okButtonId: "ok");
 
             // This is deliberately not awaited. The caller returns false at once while the dialog
             // stays open.

@@ -225,7 +225,7 @@ namespace Presentation.ViewModel.UnifiedSearch
                     // Only a Success action enables a filter; a cancelled or dismissed picker
                     // leaves the filters as they were.
                     var action = await actionTask;
-                    if (action.Action == ApplicationService.Contract.DataInput.DataInputResultAction.Success)
+                    if (action.Action == ApplicationService.Contract.DataInput.DataInputResultAction.Set)
                     {
                         // Enabling goes through the main thread because changing IsEnabled drives
                         // the enabled and available lists, which are bound for the UI.

@@ -171,7 +171,7 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
             // overlap its closing.
             await valuePathPickerViewModel.WhenAnyValue(x => x.IsShown).Where(x => !x!).FirstAsync();
 
-            return result.Action == DataInputResultAction.Ok ? result.Value.Option : null;
+            return result.Action == DataInputResultAction.Set ? result.Value.Option : null;
         }
 
         /// <summary>

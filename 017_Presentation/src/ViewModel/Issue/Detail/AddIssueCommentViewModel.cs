@@ -243,7 +243,7 @@ namespace Presentation.ViewModel.Issue.Detail
                         // Only an OK result adds a mention; any other action leaves the cache
                         // unchanged. AddOrUpdate is keyed by entity Id, so picking someone already
                         // mentioned adds no duplicate.
-                        if (result.Action == DataInputResultAction.OK)
+                        if (result.Action == DataInputResultAction.Set)
                         {
                             _mentionedUserSourceCache.Edit(l => l.AddOrUpdate(result.Value.Option));
                         }

@@ -299,7 +299,7 @@ namespace Presentation.ViewModel.LinkField.Add
                 {
                     // Only a confirmed choice opens a list. Any other action leaves the picker in
                     // place.
-                    if (result.Action != DataInputResultAction.Confirm) { return; }
+                    if (result.Action != DataInputResultAction.Set) { return; }
 
                     var subcategory = result.Value;
 

@@ -146,7 +146,7 @@ namespace Presentation.ViewModel.LinkField.Reference
 			    // modal is not presented while this one is still closing.
 			    await linkReferencePickerViewModel.WhenAnyValue(x => x.IsShown).Where(x => !x).FirstAsync().ToTask();
 			    
-			    if (result.Action != DataInputResultAction.Returned)
+			    if (result.Action != DataInputResultAction.Set)
 			    {
 				    return;
 			    }

@@ -256,7 +256,7 @@ namespace Presentation.ViewModel.LinkField.Reference
             
             // Any action other than Valid is treated as a cancel and ends the flow without opening
             // a form.
-            if (result.Action != DataInputResultAction.Valid)
+            if (result.Action != DataInputResultAction.Set)
             {
                 return;
             }

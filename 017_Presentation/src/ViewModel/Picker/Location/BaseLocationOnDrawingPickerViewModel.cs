@@ -286,7 +286,7 @@ namespace Presentation.ViewModel.Picker.Location
                                                 await _navigationService.PresentModalAsync(drawingPickerViewModel, withNavigationStack: true);
                                                 var pickerResult = await pickingTask;
 
-                                                if (pickerResult.Action != DataInputResultAction.Selected)
+                                                if (pickerResult.Action != DataInputResultAction.Set)
                                                 {
                                                     return;
                                                 }
@@ -333,7 +333,7 @@ namespace Presentation.ViewModel.Picker.Location
                                                 await _navigationService.PresentModalAsync(locationPickerViewModel, withNavigationStack: true);
                                                 var pickerResult = await pickingTask;
 
-                                                if (pickerResult.Action != DataInputResultAction.Selected)
+                                                if (pickerResult.Action != DataInputResultAction.Set)
                                                 {
                                                     return;
                                                 }

@@ -262,7 +262,7 @@ namespace Presentation.ViewModel.PlanViewer.Detail
                                           .Subscribe(result =>
                                           {
                                               // A cancelled or dismissed picker does nothing.
-                                              if (result.Action != DataInputResultAction.Accept)
+                                              if (result.Action != DataInputResultAction.Set)
                                               {
                                                   return;
                                               }

@@ -234,7 +234,7 @@ namespace Presentation.ViewModel.Process.AddEdit
 
                     var forms = _formSourceList.Items.ToList();
 
-                    if (pickerResult.Action == DataInputResultAction.Add)
+                    if (pickerResult.Action == DataInputResultAction.Set)
                     {
                         var selectedFormTemplate = pickerResult.Value.Option;
                         var existingForms = forms.Select(vm => (vm as FormSummaryViewModel)?.Context.Form)

@@ -67,7 +67,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter
                     {
                         _propertyIsolationContainer.FromDate = null;
                     }
-                    if(result.Action == DataInputResultAction.Submit) 
+                    if(result.Action == DataInputResultAction.Set) 
                     {
                         // Only the date part is stored, so a from-date has a time of midnight.
                         _propertyIsolationContainer.FromDate = result.Value.Date;
@@ -88,7 +88,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter
                     {
                         _propertyIsolationContainer.ToDate = null;
                     }
-                    if(result.Action == DataInputResultAction.Submit) 
+                    if(result.Action == DataInputResultAction.Set) 
                     {
                         _propertyIsolationContainer.ToDate = result.Value.Date;
                     }

@@ -42,7 +42,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
             var fieldValueSetter = FormFieldValueSetterResolver.GetFormFieldValueSetter<System.DateTime>(currentFieldWrapper.FormFieldTemplate);
             // Ok stores the picked date and time. Any other non-cancel action clears the field.
             // Both are recorded as manual input.
-            if (result.Action == DataInputResultAction.Ok)
+            if (result.Action == DataInputResultAction.Set)
             {
                 return await fieldValueSetter.SetFieldValueAsync(currentFieldWrapper.Form, currentFieldWrapper,
                     allFieldWrappers, result.Value, DataInputInfo.Manual);

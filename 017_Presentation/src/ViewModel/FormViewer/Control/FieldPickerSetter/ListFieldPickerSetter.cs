@@ -239,7 +239,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
 
                 var isLast = tree.IsLeaf;
                 string lastPicked = null;
-                var action = DataInputResultAction.Accept;
+                var action = DataInputResultAction.Set;
 
                 // just for blocking
                 var actionTask = this._listPickerViewModel.ActionObservable
@@ -303,7 +303,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
                 // saved value is the full path rather than only the last pick.
                 var picker = this.FormFieldValueSetterResolver.GetFormFieldValueSetter<IEnumerable<string>>(currentFieldWrapper.FormFieldTemplate);
 
-                if (action == DataInputResultAction.Accept)
+                if (action == DataInputResultAction.Set)
                 {
                     return await picker
                         .SetFieldValueAsync(currentFieldWrapper.Form,

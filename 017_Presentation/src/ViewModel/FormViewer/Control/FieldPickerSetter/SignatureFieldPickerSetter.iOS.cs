@@ -113,7 +113,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
                 .Build()
             );
 
-            if (result.Action == DataInputResultAction.Canceled)
+            if (result.Action == DataInputResultAction.Cancel)
             {
                 return false;
             }
@@ -123,7 +123,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
 
             // An OK with no image counts as clearing the field, as do results other than OK or
             // Canceled.
-            if (result.Action == DataInputResultAction.OK &&
+            if (result.Action == DataInputResultAction.Set &&
                 result.Value != null)
             {
                 // The wrapper is disposed once the setter has finished, so the setter must not

@@ -85,7 +85,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
                 // Waits for the modal to be dismissed before returning, so the caller does not
                 // continue while it is still on screen.
                 await viewModel.WhenAnyValue(x => x.IsShown).Where(x => !x).FirstOrDefaultAsync();
-                if (result.Action == DataInputResultAction.Canceled)
+                if (result.Action == DataInputResultAction.Cancel)
                 {
                     return false;
                 }
@@ -93,7 +93,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
                     .GetFormFieldValueSetter<ITeam?>(currentFieldWrapper.FormFieldTemplate);
                 // Stores the selected option on OK; any other action except cancel clears the
                 // field.
-                return result.Action == DataInputResultAction.OK
+                return result.Action == DataInputResultAction.Set
                     ? (await fieldValueSetter.SetFieldValueAsync(
                         form: currentFieldWrapper.Form,
                         formFieldWrapper: currentFieldWrapper,

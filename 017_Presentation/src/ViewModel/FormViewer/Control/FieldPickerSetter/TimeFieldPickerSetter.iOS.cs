@@ -68,7 +68,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
                 }
                 .Build()
             );
-            if (result.Action == DataInputResultAction.Canceled)
+            if (result.Action == DataInputResultAction.Cancel)
             {
                 return false;
             }
@@ -77,7 +77,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
                 .GetFormFieldValueSetter<DateTime>(currentFieldWrapper.FormFieldTemplate);
 
             // Any action other than OK or Canceled clears the field.
-            if (result.Action == DataInputResultAction.OK)
+            if (result.Action == DataInputResultAction.Set)
             {
                 return await fieldValueSetter.SetFieldValueAsync(currentFieldWrapper.Form, currentFieldWrapper, allFieldWrappers, result.Value, DataInputInfo.Manual);
             }

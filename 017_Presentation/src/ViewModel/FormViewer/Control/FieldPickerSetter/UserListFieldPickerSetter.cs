@@ -86,7 +86,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
                 FormFieldValueSetterResolver
                     .GetFormFieldValueSetter<IUser>(currentFieldWrapper.FormFieldTemplate);
 
-            return actionResult.Action == DataInputResultAction.Apply
+            return actionResult.Action == DataInputResultAction.Set
                 ? await formFieldValueSetter
                     .SetFieldValueAsync(currentFieldWrapper.Form,
                         currentFieldWrapper, allFieldWrappers, actionResult.Value.Option,

@@ -78,7 +78,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                         Title = issueFieldTemplate.Property,
                         PresetValue = _propertyIsolationContainer.SelectedDate
                     }.Build());
-                if (hasChanged.Action == DataInputResultAction.ClearValue)
+                if (hasChanged.Action == DataInputResultAction.Clear)
                 {
                     _propertyIsolationContainer.SelectedDate = null;
                     
@@ -86,7 +86,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                     // scheduled binding from SelectedDate delivers its result.
                     Date = null;
                 }
-                else if (hasChanged.Action == DataInputResultAction.Input)
+                else if (hasChanged.Action == DataInputResultAction.Set)
                 {
                     _propertyIsolationContainer.SelectedDate = hasChanged.Value;
                 }

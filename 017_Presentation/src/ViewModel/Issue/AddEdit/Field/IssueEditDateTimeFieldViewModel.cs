@@ -79,7 +79,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                         PresetValue = _propertyIsolationContainer.SelectedDateTime
                     }
                     .Build());
-                if (hasChanged.Action == DataInputResultAction.ClearValue)
+                if (hasChanged.Action == DataInputResultAction.Clear)
                 {
                     _propertyIsolationContainer.SelectedDateTime = null;
                     
@@ -87,7 +87,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                     // SelectedDateTime, so the display empties at once.
                     DateTime = null;
                 }
-                else if (hasChanged.Action == DataInputResultAction.Input)
+                else if (hasChanged.Action == DataInputResultAction.Set)
                 {
                     _propertyIsolationContainer.SelectedDateTime = hasChanged.Value;
                 }

@@ -88,6 +88,49 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             #endregion
         }
 
+        /// <summary>
+        /// The field's image with where it came from; disposing it releases what holds the image.
+        /// </summary>
+        public interface IImageWrapper : IDisposable
+        {
+            /// <summary>
+            /// Each call opens a new stream that the caller disposes.
+            /// </summary>
+            Func<Task<Stream>> AsyncImageLoader { get; }
+
+            global::Common.Contract.FileFormatType FileFormatType { get; }
+
+            ImageSource ImageSource { get; }
+
+            GeolocationCapture? GeolocationCapture { get; }
+        }
+
+        public partial class ResourceImageWrapper : IImageWrapper
+        {
+            private readonly ResourceViewModel _resource;
+
+            public Func<Task<Stream>> AsyncImageLoader { get; }
+
+            public global::Common.Contract.FileFormatType FileFormatType { get; }
+
+            public ImageSource ImageSource { get; }
+
+            public GeolocationCapture? GeolocationCapture { get; }
+        }
+
+        public partial class TempFileImageWrapper : IImageWrapper
+        {
+            private readonly ITempFile _tempFile;
+
+            public Func<Task<Stream>> AsyncImageLoader { get; }
+
+            public global::Common.Contract.FileFormatType FileFormatType { get; }
+
+            public ImageSource ImageSource { get; }
+
+            public GeolocationCapture? GeolocationCapture { get; }
+        }
+
         public partial class ResourceImageWrapper : IDisposable
         {
             #region Init

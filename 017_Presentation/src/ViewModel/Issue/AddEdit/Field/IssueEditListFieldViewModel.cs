@@ -290,7 +290,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                         // path.
                         var valuePath = varyingFields.Select(x => x.Value!).ToList();
                         string? lastPicked = null;
-                        DataInputResultAction action = DataInputResultAction.None;
+                        DataInputResultAction action = DataInputResultAction.Set;
                         var isLast = templateTree.IsLeaf;
 
                         // The task completes on the first action that passes this filter. Cancel
@@ -304,7 +304,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                             .Where(x =>
                             {
                                 if (x.Action == DataInputResultAction.Cancel ||
-                                    x.Action == DataInputResultAction.Reset)
+                                    x.Action == DataInputResultAction.Clear)
                                 {
                                     action = x.Action;
                                     return true;
@@ -352,11 +352,11 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                         // None means a pick ended the selection, so the accumulated path is
                         // committed. Reset clears the field. Cancel has already returned, leaving
                         // the earlier path unchanged.
-                        if (action == DataInputResultAction.None)
+                        if (action == DataInputResultAction.Set)
                         {
                             _propertyIsolationContainer.SelectedValuePath = valuePath;
                         }
-                        else if (action == DataInputResultAction.Reset)
+                        else if (action == DataInputResultAction.Clear)
                         {
                             _propertyIsolationContainer.SelectedValuePath = null;
                         }

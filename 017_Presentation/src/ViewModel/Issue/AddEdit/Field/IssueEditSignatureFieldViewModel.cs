@@ -116,7 +116,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
 
                     // Any result other than Cancel that carries no data clears the signature and
                     // marks the field as changed.
-                    if (dataInputResult.Action == DataInputResultAction.Data &&
+                    if (dataInputResult.Action == DataInputResultAction.Set &&
                         dataInputResult.Value != null)
                     {
                         var tempFileSignatureResult = dataInputResult.Value;

@@ -85,11 +85,11 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field {
                 await viewModel.WhenAnyValue(x => x.IsShown).Where(x => !x).FirstOrDefaultAsync();
 
                 var dataInputResult = await result;
-                if (dataInputResult.Action == DataInputResultAction.Deselect) {
+                if (dataInputResult.Action == DataInputResultAction.Clear) {
                     _propertyIsolationContainer.SelectedTeam = null;
                     Team = null;
                 }
-                else if (dataInputResult.Action == DataInputResultAction.Selected) {
+                else if (dataInputResult.Action == DataInputResultAction.Set) {
                     _propertyIsolationContainer.SelectedTeam = dataInputResult.Value.Option;
                 }
             }, this.WhenAnyValue(x => x.IsEditable));

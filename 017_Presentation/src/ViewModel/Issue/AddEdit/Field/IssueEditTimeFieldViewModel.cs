@@ -97,7 +97,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                         // null selection.
                         Time = null;
                     }
-                    else if (result.Action == DataInputResultAction.Confirm)
+                    else if (result.Action == DataInputResultAction.Set)
                     {
                         _propertyIsolationContainer.SelectedTime = result.Value;
                     }

@@ -92,12 +92,12 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                     // Empty clears both the selection and the shown name, because the name binding
                     // ignores null users and would otherwise keep the old name. A cancel leaves
                     // both unchanged.
-                    if (result.Action == DataInputResultAction.Empty)
+                    if (result.Action == DataInputResultAction.Clear)
                     {
                         this._propertyIsolationContainer.SelectedUser = null;
                         this.User = null;
                     }
-                    else if (result.Action == DataInputResultAction.Confirm)
+                    else if (result.Action == DataInputResultAction.Set)
                     {
                         this._propertyIsolationContainer.SelectedUser = result.Value!.User;
                     }

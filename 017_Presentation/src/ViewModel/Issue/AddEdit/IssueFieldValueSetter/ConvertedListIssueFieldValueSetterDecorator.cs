@@ -137,7 +137,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
                 .ToTask();
 
             // Any result other than Valid gives null instead of a path.
-            return result.Action == ApplicationService.Contract.DataInput.DataInputResultAction.Valid
+            return result.Action == ApplicationService.Contract.DataInput.DataInputResultAction.Set
                 ? result.Value.Option
                 : (IEnumerable<string>)null;
         }

@@ -127,12 +127,12 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData
 
         // A cancelled pick leaves the operator unchanged; any action other than Confirmed also
         // leaves it unchanged.
-        if (fieldDataOperationResult.Action == DataInputResultAction.Cancelled)
+        if (fieldDataOperationResult.Action == DataInputResultAction.Cancel)
         {
           return;
         }
 
-        if (fieldDataOperationResult.Action == DataInputResultAction.Confirmed)
+        if (fieldDataOperationResult.Action == DataInputResultAction.Set)
         {
           // Setting the operator here triggers both the ValueChanged signal and, while active, a
           // rebuild of the value editor.

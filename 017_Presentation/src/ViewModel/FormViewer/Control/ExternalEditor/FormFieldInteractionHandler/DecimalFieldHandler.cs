@@ -66,14 +66,14 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
 			}.Build());
 
 			// Cancelling leaves the field untouched and reports the tap as not handled.
-			if (numberInputResult.Action == DataInputResultAction.Cancelled)
+			if (numberInputResult.Action == DataInputResultAction.Cancel)
 			{
 				return false;
 			}
 			
 			var formFieldValueSetter = FormFieldValueSetterResolver.GetFormFieldValueSetter<decimal>(formField.FormFieldTemplate);
 			// Any result other than success or cancel clears the field.
-			if (numberInputResult.Action == DataInputResultAction.Success)
+			if (numberInputResult.Action == DataInputResultAction.Set)
 			{
 				var result = numberInputResult.Value;
 				// The number is serialized the same way history values are stored, so a scanned

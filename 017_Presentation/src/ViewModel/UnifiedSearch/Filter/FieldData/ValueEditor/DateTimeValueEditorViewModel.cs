@@ -69,11 +69,11 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor
                     PresetValue = _propertyIsolationContainer.Value
                 }.Build());
 
-                if (result.Action == DataInputResultAction.Reset)
+                if (result.Action == DataInputResultAction.Clear)
                 {
                     _propertyIsolationContainer.Value = null;
                 }
-                else if (result.Action == DataInputResultAction.Ok)
+                else if (result.Action == DataInputResultAction.Set)
                 {
                     // Seconds and smaller parts are dropped: a pick of 14:35:42.5 is stored as
                     // 14:35:00 on the same date.

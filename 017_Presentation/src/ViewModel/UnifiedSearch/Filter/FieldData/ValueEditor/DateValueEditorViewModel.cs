@@ -66,11 +66,11 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor
                     PresetValue = _propertyIsolationContainer.Value
                 }.Build());
 
-                if (result.Action == DataInputResultAction.Reset)
+                if (result.Action == DataInputResultAction.Clear)
                 {
                     _propertyIsolationContainer.Value = null;
                 }
-                else if (result.Action == DataInputResultAction.Ok)
+                else if (result.Action == DataInputResultAction.Set)
                 {
                     // The picked value is stored as returned, with no trimming of its time part.
                     _propertyIsolationContainer.Value = result.Value;

@@ -187,7 +187,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor
 
                 string lastPicked = null;
 
-                var action = DataInputResultAction.Select;
+                var action = DataInputResultAction.Set;
 
                 // Each pick moves one level down and refills the options; returning true ends the
                 // walk and completes the task with FirstAsync.
@@ -195,9 +195,9 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor
                                         .ActionObservable
                                         .Where(x =>
                                         {
-                                            // Dismiss and Cancel end the walk at once and are
+                                            // Cancel and Clear end the walk at once and are
                                             // remembered so the switch below can act on them.
-                                            if (x.Action == DataInputResultAction.Dismiss || x.Action == DataInputResultAction.Cancel)
+                                            if (x.Action == DataInputResultAction.Cancel || x.Action == DataInputResultAction.Clear)
                                             {
                                                 action = x.Action;
 
@@ -244,11 +244,11 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor
 
                 listPickerDismissSubject.OnNext(Unit.Default);
 
-                // Select stores the path, Cancel clears the filter value, and Dismiss leaves the
+                // Set stores the path, Clear clears the filter value, and Cancel leaves the
                 // previous value as it was.
                 switch (action)
                 {
-                    case DataInputResultAction.Select:
+                    case DataInputResultAction.Set:
                         _propertyIsolationContainer.Preset = new PresetValue
                         {
                             Id = _presetId,
@@ -257,10 +257,10 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor
                         };
 
                         break;
-                    case DataInputResultAction.Cancel:
+                    case DataInputResultAction.Clear:
                         _propertyIsolationContainer.Preset = null;
                         break;
-                    case DataInputResultAction.Dismiss:
+                    case DataInputResultAction.Cancel:
                         break;
                 }
             });

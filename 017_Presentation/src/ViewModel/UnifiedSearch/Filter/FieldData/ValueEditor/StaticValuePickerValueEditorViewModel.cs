@@ -108,7 +108,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor
                     return;
                 }
 
-                if (taskPickerResult.Action == DataInputResultAction.Select)
+                if (taskPickerResult.Action == DataInputResultAction.Set)
                 {
                     Value = taskPickerResult.Value.Text;
 

@@ -72,12 +72,12 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor
 
                 // Cancelling clears the pick rather than keeping the previous one; any other
                 // action leaves the value untouched.
-                if (result.Action == DataInputResultAction.Cancelled)
+                if (result.Action == DataInputResultAction.Cancel)
                 {
                     _propertyIsolationContainer.Team = null;
                     Team = null;
                 }
-                else if (result.Action == DataInputResultAction.Success)
+                else if (result.Action == DataInputResultAction.Set)
                 {
                     var team = result.Value.Option;
                     // Only Id and Name are kept; since TeamInfo is a struct, assigning a new one

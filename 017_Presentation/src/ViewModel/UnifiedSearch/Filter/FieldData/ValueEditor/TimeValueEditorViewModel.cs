@@ -65,9 +65,9 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor
                 }.Build());
 
                 // Cancelling clears the time rather than keeping the earlier one.
-                if (result.Action == DataInputResultAction.Cancelled)
+                if (result.Action == DataInputResultAction.Cancel)
                     _propertyIsolationContainer.Value = null;
-                else if (result.Action == DataInputResultAction.Success)
+                else if (result.Action == DataInputResultAction.Set)
                 {
                     // Seconds and smaller parts are dropped, so 14:30:45.5 is stored as 14:30:00
                     // and repeated picks of the same minute compare equal.

@@ -77,14 +77,14 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor
                 await userPickerViewModel.WhenAnyValue(x => x.IsShown).Where(x => !x).FirstOrDefaultAsync();
                 // Cancel clears the current selection rather than keeping the previous one; any
                 // action other than Canceled or Done leaves the value unchanged.
-                if (result.Action == DataInputResultAction.Canceled)
+                if (result.Action == DataInputResultAction.Cancel)
                 {
                     // Setting the container to null also raises ValueChanged; User is cleared
                     // directly as well because the bound update arrives on the main thread later.
                     _propertyIsolationContainer.User = null;
                     User = null;
                 }
-                else if (result.Action == DataInputResultAction.Done)
+                else if (result.Action == DataInputResultAction.Set)
                 {
                     var user = result.Value.Option;
                     _propertyIsolationContainer.User = new UserInfo

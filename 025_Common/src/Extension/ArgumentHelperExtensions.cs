@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 
 using Common.Helper;
 
@@ -15,9 +16,13 @@ namespace Common.Extension
         /// <param name="arg">To be accessed argument</param>
         /// <param name="argName">Name of the argument</param>
         /// <exception cref="ArgumentNullException">Provided argument is null. The parameter <paramref name="argName"/> is the parameter name</exception>
-        public static void AssertNotNull<T>(this T arg, string argName)
+        /// <returns>The argument, so it can be assigned where it is checked</returns>
+        public static T AssertNotNull<T>(this T arg, [CallerArgumentExpression(nameof(arg))] string argName = null)
             where T : class
-            => ArgumentHelper.AssertNotNull(arg, argName);
+        {
+            ArgumentHelper.AssertNotNull(arg, argName);
+            return arg;
+        }
         
         /// <summary>
         ///     Asserts that a given value fulfils a specified condition

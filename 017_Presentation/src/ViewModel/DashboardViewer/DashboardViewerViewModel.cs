@@ -627,7 +627,7 @@ namespace Presentation.ViewModel.DashboardViewer
         {
             EventTracker.UserEvent("Back");
 
-            return _navigationService.PopNavigationStackAsync(animated: false);
+            return _navigationService.PopNavigationStackAsync(deferredViewModelDispose: false);
         }
 
         private void PickDashboard()

@@ -110,7 +110,7 @@ namespace Presentation.ViewModel.Finder
                     await NavigationService.PushToNavigationStackAsync(() =>
                             _issueDetailViewModelFactory(issueVm.Context,
                                 IssueDetailViewModel.IssueDetailOptions.From(true, true)),
-                        shouldAnimate: true);
+                        autoDisposeViewModel: true);
                 }
 
                 return Unit.Default;

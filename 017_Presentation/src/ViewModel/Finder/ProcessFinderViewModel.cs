@@ -111,7 +111,7 @@ namespace Presentation.ViewModel.Finder
                     await NavigationService.PushToNavigationStackAsync(() =>
                             _processDetailViewModelFactory(processVm.Context,
                                 ProcessDetailViewModel.ProcessDetailOptions.From(true, true)),
-                        shouldAnimate: true);
+                        autoDisposeViewModel: true);
                 }
 
                 return Unit.Default;

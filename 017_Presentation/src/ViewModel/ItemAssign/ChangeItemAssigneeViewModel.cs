@@ -265,7 +265,7 @@ namespace Presentation.ViewModel.ItemAssign
                     // Leaving the screen happens only after ChangeAssigneeAsync completes. If that
                     // call throws, the screen stays open and the error goes through
                     // HandleException.
-                    await _navigationService.PopNavigationStackAsync(animated: false);
+                    await _navigationService.PopNavigationStackAsync(deferredViewModelDispose: false);
                 },
                 canPressSave.ObserveOn(SchedulerProvider.MainThreadScheduler))
                 .HandleException(this, true);
@@ -275,7 +275,7 @@ namespace Presentation.ViewModel.ItemAssign
                 {
                     EventTracker.UserEvent("Back");
 
-                    return _navigationService.PopNavigationStackAsync(animated: false);
+                    return _navigationService.PopNavigationStackAsync(deferredViewModelDispose: false);
                 })
                 .HandleException(this, true);
         }

@@ -160,7 +160,7 @@ namespace Presentation.ViewModel.ItemController
 
                     await _itemControllerService.ChangeControllerAsync(_propertyIsolationContainer.SelectedTeam).ConfigureAwait(true);
 
-                    await _navigationService.PopNavigationStackAsync(animated: false).ConfigureAwait(true);
+                    await _navigationService.PopNavigationStackAsync(deferredViewModelDispose: false).ConfigureAwait(true);
                 }, canSaveAndNotSelectedCurrentItemController.ObserveOn(SchedulerProvider.MainThreadScheduler))
                 .HandleException(this);
 
@@ -169,7 +169,7 @@ namespace Presentation.ViewModel.ItemController
                 {
                     EventTracker.UserEvent("Back");
 
-                    return _navigationService.PopNavigationStackAsync(animated: false);
+                    return _navigationService.PopNavigationStackAsync(deferredViewModelDispose: false);
                 })
                 .HandleException(this);
         }

@@ -86,7 +86,7 @@ public class MainSideMenuViewModel : ActivableBaseViewModel
         _showUserAccountSettingsCommand = ReactiveCommand.CreateFromTask(() =>
         {
             EventTracker.UserEvent("Show user account settings");
-            return _masterDetailNavigationService.PresentModalAsync(_userAccountSettingsViewModelFactory, animated: true);
+            return _masterDetailNavigationService.PresentModalAsync(_userAccountSettingsViewModelFactory, autoDisposeViewModel: true);
         });
 
         _changeUIStyleCommand = ReactiveCommand.CreateFromTask(() =>

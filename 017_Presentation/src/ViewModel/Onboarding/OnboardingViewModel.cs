@@ -86,7 +86,7 @@ public class OnboardingViewModel : ActivableBaseViewModel
             // model is created.
             return _navigationService.PushToNavigationStackAsync(
                 _loginViewModelFactory,
-                animated: true);
+                autoDisposeViewModel: true);
         });
 
         _demoCommand = ReactiveCommand.CreateFromTask(() =>
@@ -94,7 +94,7 @@ public class OnboardingViewModel : ActivableBaseViewModel
             EventTracker.UserEvent("Request demo");
             return _navigationService.PushToNavigationStackAsync(
                 _requestForDemoViewModelFactory,
-                animated: true);
+                autoDisposeViewModel: true);
         }, Observable.Return(_featureFlagProvider.RequestForDemoEnabled));
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using ApplicationService.Contract.DataInput;
@@ -30,6 +31,63 @@ namespace Presentation.ViewModel.Picker
         private readonly Subject<Unit> _pickerWillDismissSubject;
         private readonly Subject<TValue> _valueSelectedSubject;
         private readonly ISubject<DataInputResult<TValue>> _actionSubject;
+
+        /// <summary>
+        /// A null pickerOptions falls back to the default single-value options. Every action
+        /// (cancel, clear or set) is emitted on ActionObservable and closes the picker.
+        /// </summary>
+        protected BasePickerViewModel(ILogger logger, ISchedulerProvider schedulerProvider, IEventTracker eventTracker,
+            IErrorTracker errorTracker, IConstantProvider constantProvider, INavigationService navigationService,
+            IPickerOptions? pickerOptions) : base(logger, schedulerProvider, eventTracker, errorTracker)
+        {
+            _constantProvider = constantProvider.AssertNotNull(nameof(constantProvider));
+            _navigationService = navigationService.AssertNotNull(nameof(navigationService));
+            _pickerOptions = pickerOptions ?? PickerOptions.Default();
+
+            _pickerWillDismissSubject = new Subject<Unit>().DisposeWith(Disposables);
+            _valueSelectedSubject = new Subject<TValue>().DisposeWith(Disposables);
+            _actionSubject = new Subject<DataInputResult<TValue>>();
+
+            Title = _pickerOptions.Title;
+            SupportsFiltering = _pickerOptions.FilteringObserver != null;
+
+            _closeCommand = ReactiveCommand.Create(HandleExitAction);
+            _clearCommand = ReactiveCommand.Create(HandleClearAction, Observable.Return(_pickerOptions.AllowClearAction));
+            _setCommandInternal = ReactiveCommand.Create<TValue>(HandleSetAction);
+            _setCommand = ReactiveCommand.Create(HandleSetCommand);
+            _selectValueCommand = ReactiveCommand.Create<TValue>(SelectValue);
+
+            // A pick confirms the value at once when the options ask for it.
+            if (_pickerOptions.SetWhenValueSelected)
+            {
+                ValueSelected.InvokeCommand(_setCommandInternal).DisposeWith(Disposables);
+            }
+
+            // Typed filter text reaches the owner of the options once typing pauses.
+            if (_pickerOptions.FilteringObserver != null)
+            {
+                this.WhenAnyValue(x => x.FilterText)
+                    .Skip(1)
+                    .Throttle(_constantProvider.TextInputFilteringThrottleTimeSpan)
+                    .Subscribe(_pickerOptions.FilteringObserver.OnNext)
+                    .DisposeWith(Disposables);
+            }
+
+            _actionSubject.Select(_ => Unit.Default).Subscribe(HandleValueSelected).DisposeWith(Disposables);
+
+            // The owner's dismiss stream announces the picker's closing, and may empty the filter.
+            _pickerOptions.DismissObservable?
+                .Subscribe(_ =>
+                {
+                    _pickerWillDismissSubject.OnNext(Unit.Default);
+
+                    if (_pickerOptions.ClearFilteringWhenDismiss)
+                    {
+                        FilterText = null;
+                    }
+                })
+                .DisposeWith(Disposables);
+        }
 
         /// <summary>
         /// SelectedValue is assigned before ValueSelected fires, so subscribers that read

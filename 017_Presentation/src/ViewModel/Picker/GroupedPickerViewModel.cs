@@ -13,6 +13,7 @@ using DynamicData.Binding;
 using Presentation.ViewModel.UnifiedSearch;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
+using Presentation.Contract.Provider;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 
@@ -27,6 +28,14 @@ namespace Presentation.ViewModel.Picker
         /// Each grouping is one section, with its key as the header text.
         /// </summary>
         private readonly ReadOnlyObservableCollection<IGrouping<string, TValue>> _readOnlyOptions;
+
+        public GroupedPickerViewModel(ILogger logger, ISchedulerProvider schedulerProvider, IEventTracker eventTracker,
+            IErrorTracker errorTracker, IConstantProvider constantProvider, INavigationService navigationService,
+            ReadOnlyObservableCollection<IGrouping<string, TValue>> options, GroupedPickerViewModel.GroupedPickerOptions? pickerOptions = null)
+            : base(logger, schedulerProvider, eventTracker, errorTracker, constantProvider, navigationService, pickerOptions)
+        {
+            _readOnlyOptions = options;
+        }
 
         public ReadOnlyObservableCollection<IGrouping<string, TValue>> Options
             => _readOnlyOptions;

@@ -7,6 +7,7 @@ using Common.Reactive.Contract.Provider;
 using Presentation.ViewModel.UnifiedSearch;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
+using Presentation.Contract.Provider;
 using ReactiveUI;
 
 namespace Presentation.ViewModel.Picker
@@ -17,6 +18,14 @@ namespace Presentation.ViewModel.Picker
     public class MultiPickerViewModel<TValue> : BaseMultiValuePickeriewModel<TValue> where TValue : IOptionViewModel
     {
         private readonly ReadOnlyObservableCollection<TValue> _readOnlyOptions;
+
+        public MultiPickerViewModel(ILogger logger, ISchedulerProvider schedulerProvider, IEventTracker eventTracker,
+            IErrorTracker errorTracker, IConstantProvider constantProvider, INavigationService navigationService,
+            ReadOnlyObservableCollection<TValue> options, MultiPickerViewModel.MultiValuePickerOptions? pickerOptions = null)
+            : base(logger, schedulerProvider, eventTracker, errorTracker, constantProvider, navigationService, pickerOptions)
+        {
+            _readOnlyOptions = options;
+        }
 
         public ReadOnlyObservableCollection<TValue> Options
             => _readOnlyOptions;

@@ -10,6 +10,7 @@ using DynamicData.Binding;
 using Presentation.ViewModel.UnifiedSearch;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
+using Presentation.Contract.Provider;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 
@@ -21,6 +22,14 @@ namespace Presentation.ViewModel.Picker
     public class PickerViewModel<TValue> : BaseSingleValuePickerViewModel<TValue> where TValue : IOptionViewModel
     {
         private readonly ReadOnlyObservableCollection<TValue> _readOnlyOptions;
+
+        public PickerViewModel(ILogger logger, ISchedulerProvider schedulerProvider, IEventTracker eventTracker,
+            IErrorTracker errorTracker, IConstantProvider constantProvider, INavigationService navigationService,
+            ReadOnlyObservableCollection<TValue> options, PickerViewModel.PickerOptions? pickerOptions = null)
+            : base(logger, schedulerProvider, eventTracker, errorTracker, constantProvider, navigationService, pickerOptions)
+        {
+            _readOnlyOptions = options;
+        }
 
         public ReadOnlyObservableCollection<TValue> Options
             => _readOnlyOptions;

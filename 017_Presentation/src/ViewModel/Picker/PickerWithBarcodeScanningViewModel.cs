@@ -1,6 +1,8 @@
 using System.Threading.Tasks;
 using System;
+using System.Collections.ObjectModel;
 using System.Reactive;
+using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using ApplicationService.Contract.Media;
 using ApplicationService.Contract.Navigation;
@@ -11,6 +13,7 @@ using Common.Reactive.Extensions;
 using Presentation.ViewModel.UnifiedSearch;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
+using Presentation.Contract.Provider;
 using ReactiveUI;
 
 namespace Presentation.ViewModel.Picker
@@ -27,6 +30,21 @@ namespace Presentation.ViewModel.Picker
         private readonly IObserver<string> _barcodeScanningObserver;
 
         private readonly ReactiveCommand<Unit, Unit> _scanBarcodeCommand;
+
+        public PickerWithBarcodeScanningViewModel(ILogger logger, ISchedulerProvider schedulerProvider, IEventTracker eventTracker,
+            IErrorTracker errorTracker, IConstantProvider constantProvider, INavigationService navigationService,
+            IBarcodeScanningService barcodeScanningService, ReadOnlyObservableCollection<TValue> options,
+            PickerWithBarcodeScanningViewModel.PickerWithBarcodeScanningOptions? pickerOptions = null)
+            : base(logger, schedulerProvider, eventTracker, errorTracker, constantProvider, navigationService, options,
+                (pickerOptions ?? PickerWithBarcodeScanningViewModel.PickerWithBarcodeScanningOptions.Default()).ToPickerOptions())
+        {
+            _barcodeScanningService = barcodeScanningService.AssertNotNull(nameof(barcodeScanningService));
+            _options = pickerOptions ?? PickerWithBarcodeScanningViewModel.PickerWithBarcodeScanningOptions.Default();
+            _barcodeScanningObserver = _options.BarcodeScanningObserver;
+
+            _scanBarcodeCommand = ReactiveCommand.CreateFromTask(OnScanBarcodeExecAsync);
+            _scanBarcodeCommand.ThrownExceptions.Subscribe(OnScanBarcodeError).DisposeWith(Disposables);
+        }
 
         public ReactiveCommand<Unit, Unit> ScanCodeCommand
             => _scanBarcodeCommand;

@@ -209,7 +209,7 @@ namespace Presentation.ViewModel.Picker.Location
                                         // The picker is popped without animation before
                                         // SetValueAsync runs, so the result is produced after this
                                         // screen has left the stack.
-                                        await NavigationService.PopNavigationStackAsync(animated: false);
+                                        await NavigationService.PopNavigationStackAsync(deferredViewModelDispose: false);
                                         await SetValueAsync();
                                     },
                                     canExecute: canSetValue);

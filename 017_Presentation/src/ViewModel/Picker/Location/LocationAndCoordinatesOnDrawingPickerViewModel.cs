@@ -115,7 +115,7 @@ namespace Presentation.ViewModel.Picker.Location
                     {
                         // Single mode closes after the first point: the screen is popped first,
                         // then the result stream is completed.
-                        await NavigationService.PopNavigationStackAsync(discard: false);
+                        await NavigationService.PopNavigationStackAsync(deferredViewModelDispose: false);
                         ActionObserver.OnCompleted();
                     }
 

@@ -57,7 +57,7 @@ namespace Presentation.ViewModel.Picker.Location
                 {
                     // In single mode, when closing is configured, the screen is popped before the
                     // result stream is completed.
-                    await NavigationService.PopNavigationStackAsync(discard: false);
+                    await NavigationService.PopNavigationStackAsync(deferredViewModelDispose: false);
                     ActionObserver.OnCompleted();
                 }
 

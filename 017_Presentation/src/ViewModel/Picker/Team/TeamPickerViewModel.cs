@@ -156,7 +156,7 @@ namespace Presentation.ViewModel.Picker.Team
                     async () =>
                     {
                         EventTracker.UserEvent("Back");
-                        await _navigationService.PopNavigationStackAsync(force: false);
+                        await _navigationService.PopNavigationStackAsync(deferredViewModelDispose: false);
 
                         // Cancel always pops the page, whatever CloseWhenValueSelected says, and
                         // the result is reported only after the pop finishes.
@@ -207,7 +207,7 @@ namespace Presentation.ViewModel.Picker.Team
                         // reports the Clear result.
                         if (_closeWhenValueSelected)
                         {
-                            await _navigationService.PopNavigationStackAsync(force: false);
+                            await _navigationService.PopNavigationStackAsync(deferredViewModelDispose: false);
                         }
 
                         _actionSubject.OnNext(DataInputResult<TeamOptionViewModel>.Clear);
@@ -224,7 +224,7 @@ namespace Presentation.ViewModel.Picker.Team
                             EventTracker.UserEvent("Select Team " + tvm.Team.ToLogString());
                             if (_closeWhenValueSelected)
                             {
-                                await _navigationService.PopNavigationStackAsync(force: false);
+                                await _navigationService.PopNavigationStackAsync(deferredViewModelDispose: false);
                             }
 
                             _actionSubject.OnNext(DataInputResult<TeamOptionViewModel>.Set(tvm));

@@ -328,13 +328,13 @@ namespace Presentation.ViewModel.PlanViewer.Detail
                                               // Summary lists go on the main navigation stack, not
                                               // the local one, so they cover this whole page.
                                               _navigationService.PushToNavigationStackAsync(summaryListViewModel,
-                                                                                            shouldAnimate: true);
+                                                                                            autoDisposeViewModel: true);
                                           })
                                           .DisposeWith(Disposables);
 
                 // Navigate to subcategory selection page by default
                 _localNavigationComponentWithNavigationService.PushToNavigationStackAsync(subcategoryPickerViewModel,
-                                                                                          shouldAnimate: true);
+                                                                                          autoDisposeViewModel: true);
             }
         }
     }

@@ -27,6 +27,7 @@ using Presentation.Resources.i18n;
 
 namespace Presentation.ViewModel.Process.Summary
 {
+    using static global::Common.Reactive.Extensions.INotifyPropertyChangedExtensions;
 
     /// <summary>
     /// A summary view model for a Process.

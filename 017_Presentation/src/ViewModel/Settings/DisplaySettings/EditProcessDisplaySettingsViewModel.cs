@@ -199,7 +199,7 @@ namespace Presentation.ViewModel.Settings.DisplaySettings
 
             // The settings screen is popped without animation before the form settings modal is
             // presented, so the modal opens over the screen beneath rather than over this one.
-            await NavigationService.PopNavigationStackAsync(animated: false);
+            await NavigationService.PopNavigationStackAsync(deferredViewModelDispose: false);
 
             // The preview view model must already be bound before saving, because its context
             // supplies the process whose forms decide which form settings to open next.

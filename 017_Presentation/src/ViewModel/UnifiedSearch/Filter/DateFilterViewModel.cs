@@ -57,7 +57,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter
 					Logger.Debug("ChangeFromDateCommand exec...");
 					var result = await _dateTimeInputService.PickDateTimeAsync(new DateTimeInputConfiguration.Builder
 					{
-                        InputMode = DateTimeInputMode.DateOnly,
+                        InputMode = DateTimeInputMode.Date,
                         Title = Strings.UnifiedSearchDateFilterFromTitle,
                         PresetValue = _propertyIsolationContainer.FromDate?.Date
 					}.Build());
@@ -79,7 +79,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter
 					Logger.Debug("ChangeToDateCommand exec...");
 					var result= await _dateTimeInputService.PickDateTimeAsync(new DateTimeInputConfiguration.Builder
 					{
-                        InputMode = DateTimeInputMode.DateOnly,
+                        InputMode = DateTimeInputMode.Date,
                         Title = Strings.UnifiedSearchDateFilterToTitle,
                         PresetValue = _propertyIsolationContainer.ToDate?.Date
 					}.Build());

@@ -30,7 +30,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
             // The picker is preset with the stored date and time when it can be read. Otherwise it
             // is preset with the current local time.
             var extractedHistoryValue = _formFieldTemplateHelper.TryExtractFieldHistoryValue(currentFieldWrapper.FormFieldTemplate, currentFieldWrapper.LatestFormFieldHistory, out System.DateTime value) ? value : System.DateTime.Now;
-            var result = await _dateTimeInputService.PickDateTimeAsync(new DateTimeInputConfiguration.Builder {Title = currentFieldWrapper.FormFieldTemplate.Property, InputMode = DateTimeInputMode.DateAndTime, PresetValue = extractedHistoryValue}.Build());
+            var result = await _dateTimeInputService.PickDateTimeAsync(new DateTimeInputConfiguration.Builder {Title = currentFieldWrapper.FormFieldTemplate.Property, InputMode = DateTimeInputMode.DateTime, PresetValue = extractedHistoryValue}.Build());
             // On cancel nothing is written and false is returned, so the stored value stays
             // unchanged.
             if (result.Action == DataInputResultAction.Cancel)

@@ -74,7 +74,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                 var hasChanged = await _dateTimeInputService.PickDateTimeAsync(
                     new DateTimeInputConfiguration.Builder
                     {
-                        InputMode = DateTimeInputMode.DateOnly,
+                        InputMode = DateTimeInputMode.Date,
                         Title = issueFieldTemplate.Property,
                         PresetValue = _propertyIsolationContainer.SelectedDate
                     }.Build());

@@ -79,7 +79,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field {
                 // raised while the modal opens is not missed.
                 var result = viewModel.ActionObservable.FirstAsync().ToTask();
                 
-                await _navigationService.PresentModalAsync(viewModel, wrapInNavigationController: true);
+                await _navigationService.PresentModalAsync(viewModel, autoDisposeViewModel: true);
                 // Waits until the picker is dismissed before reading the result, so the field only
                 // updates once the modal has closed.
                 await viewModel.WhenAnyValue(x => x.IsShown).Where(x => !x).FirstOrDefaultAsync();

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Business.Contract.Model.Common.Field.History.MetaData;
@@ -12,6 +13,21 @@ namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
 		/// Type-specific clear. The public overload wraps it with the editability check and the
 		/// observer suspension.
 		/// </summary>
+		/// <summary>
+		/// Setters are picked by the field's content type, so a field view model of another type
+		/// is a wiring fault and throws.
+		/// </summary>
+		protected static TIssueField CheckTypeAndCast<TIssueField>(BaseIssueEditFieldViewModel issueField)
+			where TIssueField : BaseIssueEditFieldViewModel
+		{
+			if (issueField is TIssueField typedIssueField)
+			{
+				return typedIssueField;
+			}
+
+			throw new ArgumentException($"{issueField?.GetType().Name} is not a {typeof(TIssueField).Name}.", nameof(issueField));
+		}
+
 		protected abstract Task<bool> ClearFieldValueAsync(BaseIssueEditFieldViewModel issueField, IEnumerable<BaseIssueEditFieldViewModel> allIssueFields, IDataInputInfo dataInputInfo);
 
 		public Task<bool> ClearFieldValueAsync(BaseIssueEditFieldViewModel issueField, IEnumerable<BaseIssueEditFieldViewModel> allIssueFields, IDataInputInfo dataInputInfo, IComputationInfo computationInfo = null)

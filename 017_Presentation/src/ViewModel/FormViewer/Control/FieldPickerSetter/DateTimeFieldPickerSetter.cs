@@ -30,7 +30,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
             // The picker is preset with the stored date and time when it can be read. Otherwise it
             // is preset with the current local time.
             var extractedHistoryValue = _formFieldTemplateHelper.TryExtractFieldHistoryValue(currentFieldWrapper.FormFieldTemplate, currentFieldWrapper.LatestFormFieldHistory, out System.DateTime value) ? value : System.DateTime.Now;
-            var result = await _dateTimeInputService.PickDateTimeAsync(new DateTimeInputConfiguration.Builder {Title = currentFieldWrapper.FormFieldTemplate.Property, InputMode = DateTimeInputMode.DateAndTime, PresetValue = extractedHistoryValue}.Build());
+            var result = await _dateTimeInputService.PickDateTimeAsync(new DateTimeInputConfiguration.Builder {Title = currentFieldWrapper.FormFieldTemplate.Property, InputMode = DateTimeInputMode.DateTime, PresetValue = extractedHistoryValue}.Build());
             // On cancel nothing is written and false is returned, so the stored value stays
             // unchanged.
             if (result.Action == DataInputResultAction.Cancel)
@@ -42,7 +42,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
             var fieldValueSetter = FormFieldValueSetterResolver.GetFormFieldValueSetter<System.DateTime>(currentFieldWrapper.FormFieldTemplate);
             // Ok stores the picked date and time. Any other non-cancel action clears the field.
             // Both are recorded as manual input.
-            if (result.Action == DataInputResultAction.Ok)
+            if (result.Action == DataInputResultAction.Set)
             {
                 return await fieldValueSetter.SetFieldValueAsync(currentFieldWrapper.Form, currentFieldWrapper,
                     allFieldWrappers, result.Value, DataInputInfo.Manual);

@@ -79,17 +79,17 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field {
                 // raised while the modal opens is not missed.
                 var result = viewModel.ActionObservable.FirstAsync().ToTask();
                 
-                await _navigationService.PresentModalAsync(viewModel, wrapInNavigationController: true);
+                await _navigationService.PresentModalAsync(viewModel, autoDisposeViewModel: true);
                 // Waits until the picker is dismissed before reading the result, so the field only
                 // updates once the modal has closed.
                 await viewModel.WhenAnyValue(x => x.IsShown).Where(x => !x).FirstOrDefaultAsync();
 
                 var dataInputResult = await result;
-                if (dataInputResult.Action == DataInputResultAction.Deselect) {
+                if (dataInputResult.Action == DataInputResultAction.Clear) {
                     _propertyIsolationContainer.SelectedTeam = null;
                     Team = null;
                 }
-                else if (dataInputResult.Action == DataInputResultAction.Selected) {
+                else if (dataInputResult.Action == DataInputResultAction.Set) {
                     _propertyIsolationContainer.SelectedTeam = dataInputResult.Value.Option;
                 }
             }, this.WhenAnyValue(x => x.IsEditable));

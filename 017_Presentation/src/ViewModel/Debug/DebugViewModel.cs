@@ -21,8 +21,6 @@ using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.Provider;
 using Presentation.ViewModel.Picker;
-using Presentation.ViewModel.Share;
-using Presentation.ViewModel.Photo;
 using ApplicationService.Contract.Navigation;
 using ApplicationService.Contract.Dialog;
 using ApplicationService.Contract.Clipboard;
@@ -327,6 +325,10 @@ namespace Presentation.ViewModel.Debug
             /// option.
             /// </summary>
             internal LogLevel LogLevel => _logLevel;
+
+            public string Id => _logLevel.ToString();
+
+            public string Text => _logLevel.ToString();
         }
         
         /// <summary>

@@ -14,7 +14,6 @@ using Business.Contract.Model.Form;
 using Business.Contract.Model.Form.Field;
 using Business.Contract.Model.Process;
 using Business.Contract.Service.LinkField;
-using Common.Aggregate;
 using Common.Collection;
 using Common.Contract.Logger;
 using Common.Extension;
@@ -22,7 +21,6 @@ using Common.Reactive.Contract.Provider;
 using DynamicData;
 using DynamicData.Alias;
 using DynamicData.Binding;
-using Presentation.Contract.Analytics;
 using Presentation.Contract.Context;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.ErrorTracking;
@@ -36,7 +34,6 @@ using Presentation.ViewModel.Process.Detail;
 using Presentation.ViewModel.Process.Summary;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
-using Splat;
 
 namespace Presentation.ViewModel.LinkField.Reference
 {

@@ -18,7 +18,6 @@ using Business.Contract.Helper.Field.Issue;
 using Business.Contract.Model.Common.Field.History.MetaData;
 using Business.Contract.Model.Common.Field.Template.MetaData;
 using Business.Contract.Model.Issue.Field;
-using Business.Contract.Model.Issue.Field.History;
 using Business.Contract.Model.Issue.Field.MetaData;
 using Business.Contract.Model.Preset;
 using Business.Contract.Service.Issue;
@@ -196,7 +195,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                             obfuscateViewBarcode: true,
                             singleSelect: true,
                             setValue: true,
-                            barcodeFormat: BarcodeFormat.QRCode), optionList);
+                            barcodeFormat: BarcodeFormat.TwoDimensions), optionList);
                             
                         // A scanned code is passed to the value setter together with all related
                         // list fields, and the picker is then closed. Failures are only logged,

@@ -6,7 +6,6 @@ using TalreRen.Toolkit.XF.Controls;
 
 namespace TalreRen.Forms.Controls.Comment
 {
-    [XamlFilePath("Controls/Comment/AddEditCommentPopupContentView.xaml")]
     public partial class AddEditCommentPopupContentView : PopupContentView
     {
         /// <summary>

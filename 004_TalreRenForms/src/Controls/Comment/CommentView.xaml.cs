@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.Controls.Comment
 {
-    [XamlFilePath("Controls/Comment/CommentView.xaml")]
     [SuppressMessage("Design", "CA1001:Types that own disposable fields should be disposable", Justification = "Control will be diestroyed when carrier object is destroyed")]
     public partial class CommentView : ContentView
     {

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.Controls.History
 {
-    [XamlFilePath("Controls/History/AggregatedHistoryContentView.xaml")]
     [ContentProperty(nameof(HistoryContentView))]
     public partial class AggregatedHistoryContentView : ContentView
     {

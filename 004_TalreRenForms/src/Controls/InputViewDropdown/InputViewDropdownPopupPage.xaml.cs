@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.Controls.InputViewDropdown
 {
-    [XamlFilePath("Controls/InputViewDropdown/InputViewDropdownPopupPage.xaml")]
     public partial class InputViewDropdownPopupPage : BasePopupPage, IInputViewDropdownPopup
     {
         public InputViewDropdownPopupPage()

@@ -16,7 +16,6 @@ using static System.Reactive.Disposables.Disposable;
 
 namespace TalreRen.Forms.View.Announcement
 {
-    [XamlFilePath("View/Announcement/AnnouncementListContentPage.xaml")]
     public partial class AnnouncementListContentPage : BaseContentPage<AnnouncementListViewModel>
     {
         private DataTemplate CreateHeaderImageTemplate()

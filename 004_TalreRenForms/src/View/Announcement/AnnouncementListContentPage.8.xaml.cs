@@ -14,7 +14,6 @@ namespace TalreRen.Forms.View.Announcement
     /// <summary>
     ///     Represent announcement list content page
     /// </summary>
-    [XamlFilePath("View/Announcement/AnnouncementListContentPage.xaml")]
     public partial class AnnouncementListContentPage : BaseContentPage<AnnouncementListViewModel>
     {
         /// <summary>

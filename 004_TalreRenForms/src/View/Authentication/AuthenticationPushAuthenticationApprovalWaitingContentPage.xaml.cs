@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Authentication
 {
-    [XamlFilePath("View/Authentication/AuthenticationPushAuthenticationApprovalWaitingContentPage.xaml")]
     public partial class AuthenticationPushAuthenticationApprovalWaitingContentPage
     {
         /// <summary>

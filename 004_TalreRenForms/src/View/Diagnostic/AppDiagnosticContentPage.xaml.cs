@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Diagnostic
 {
-    [XamlFilePath("View/Diagnostic/AppDiagnosticContentPage.xaml")]
     public partial class AppDiagnosticContentPage : BaseContentPage<AppDiagnosticViewModel>
     {
         /// <summary>

@@ -13,7 +13,6 @@ using Presentation.ViewModel.Diagnostic;
 
 namespace TalreRen.Forms.View.Diagnostic
 {
-    [XamlFilePath("View/Diagnostic/DiagnosticRunnerContentPage.xaml")]
     public partial class DiagnosticRunnerContentPage : BaseContentPage<DiagnosticRunnerViewModel>
     {
     }

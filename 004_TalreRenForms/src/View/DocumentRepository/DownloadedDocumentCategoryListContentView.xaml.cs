@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.DocumentRepository
 {
-    [XamlFilePath("View/DocumentRepository/DownloadedDocumentCategoryListContentView.xaml")]
     public partial class DownloadedDocumentCategoryListContentView : BaseContentView<DocumentRepositoryViewModel>
     {
         public DownloadedDocumentCategoryListContentView()

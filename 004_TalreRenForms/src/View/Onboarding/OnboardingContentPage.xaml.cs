@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Onboarding
 {
-    [XamlFilePath("View/Onboarding/OnboardingContentPage.xaml")]
     public partial class OnboardingContentPage : BaseContentPage<OnboardingViewModel>
     {
         public OnboardingContentPage()

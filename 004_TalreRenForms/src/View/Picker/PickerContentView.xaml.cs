@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Picker
 {
-    [XamlFilePath("View/Picker/PickerContentView.xaml")]
     public partial class PickerContentView : ContentView
     {
         /// <summary>

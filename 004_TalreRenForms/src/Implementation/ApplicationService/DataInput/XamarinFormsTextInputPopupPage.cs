@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
 {
-	[XamlFilePath("Implementation/ApplicationService/DataInput/XamarinFormsTextInputPopupPage.xaml")]
 	public partial class XamarinFormsTextInputPopupPage : BasePopupPage, ITextInputControl
 	{
 	}

@@ -16,7 +16,6 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media
 	using ReactiveUI.Fody.Helpers;
 
 
-	[XamlFilePath("Implementation/ApplicationService/Media/CameraServiceContentPage.xaml")]
 	public partial class CameraServiceContentPage :
 		BaseContentPage<CameraServiceViewModel>,
 		ICameraService,

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.About.Credit
 {
-    [XamlFilePath("View/About/Credit/CreditListContentPage.xaml")]
     public partial class CreditListContentPage : BaseContentPage<CreditListViewModel>
     {
         /// <summary>

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.DocumentRepository.CollectionItem
 {
-    [XamlFilePath("View/DocumentRepository/CollectionItem/DocumentCollectionItemContentView.xaml")]
     public partial class DocumentCollectionItemContentView : BaseContentView<DocumentViewModel>
     {
         public DocumentCollectionItemContentView()

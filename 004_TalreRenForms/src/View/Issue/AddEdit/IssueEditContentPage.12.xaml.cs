@@ -14,7 +14,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.AddEdit {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class IssueEditContentPage : BaseContentPage<IssueEditViewModel> {
 
         /// <summary>

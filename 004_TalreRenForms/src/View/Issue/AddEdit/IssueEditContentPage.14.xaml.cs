@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.AddEdit
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class IssueEditContentPage : BaseContentPage<IssueEditViewModel>
     {
         private const string IssueFieldContainerViewStyleKey = "IssueFieldContainerViewStyle";

@@ -34,7 +34,6 @@ using TalreRen.Toolkit.XF.Controls;
 
 namespace TalreRen.Forms.View.Issue.AddEdit
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class IssueEditContentPage : BaseContentPage<IssueEditViewModel>
     {
         private DataTemplate CreateReadOnlyImageFieldTemplate()

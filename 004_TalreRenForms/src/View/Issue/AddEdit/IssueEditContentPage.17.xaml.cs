@@ -18,7 +18,6 @@ using Xamarin.Forms.Xaml;
 
 // ReSharper disable once RedundantExtendsListEntry
 
-[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class IssueEditContentPage : BaseContentPage<IssueEditViewModel>
 {
     #region Constructors

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 using FontIcon = TalreRen.Toolkit.XF.Controls.FontIcon;
 
 namespace TalreRen.Forms.View.Issue.AddEdit {
-    [XamlFilePath("View/Issue/AddEdit/IssueEditContentPage.xaml")]
     public partial class IssueEditContentPage : global::TalreRen.Forms.View.Base.BaseContentPage<global::Presentation.ViewModel.Issue.IssueEditViewModel> {
         private sealed partial class SignatureFieldDataTemplate {
             /// <summary>

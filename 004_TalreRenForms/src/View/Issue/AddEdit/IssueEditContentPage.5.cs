@@ -19,7 +19,6 @@ using static TalreRen.Toolkit.XF.Core.Constant.DynamicResourceKeyConstants;
 
 namespace TalreRen.Forms.View.Issue.AddEdit
 {
-    [XamlFilePath("View/Issue/AddEdit/IssueEditContentPage.xaml")]
     public partial class IssueEditContentPage : global::TalreRen.Forms.View.Base.BaseContentPage<global::Presentation.ViewModel.Issue.IssueEditViewModel>
     {
         /// <summary>

@@ -35,7 +35,6 @@ namespace TalreRen.Forms.View.Issue.AddEdit
 {
     #region Content Page - Code-behind
 
-    [XamlFilePath("View/Issue/AddEdit/IssueEditContentPage.xaml")]
     public partial class IssueEditContentPage
         : BaseContentPage<IssueEditViewModel>
     {

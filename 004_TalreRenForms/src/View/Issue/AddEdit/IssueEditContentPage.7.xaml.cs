@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.AddEdit {
-	[XamlFilePath("View/Issue/AddEdit/IssueEditContentPage.xaml")]
 	public partial class IssueEditContentPage : BaseContentPage<IssueEditViewModel> {
 		/// <summary>
 		/// Builds a fresh editor and container each time the template is realised; bindings are

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.AddEdit
 {
-    [XamlFilePath("View/Issue/AddEdit/IssueEditContentPage.xaml")]
     public partial class IssueEditContentPage : BaseContentPage<Presentation.ViewModel.Issue.IssueEditViewModel>
     {
         private DataTemplate CreateDecimalFieldDataTemplate()

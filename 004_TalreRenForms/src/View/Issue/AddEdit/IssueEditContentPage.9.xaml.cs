@@ -17,7 +17,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.AddEdit
 {
-  [XamlCompilation(XamlCompilationOptions.Compile)]
   public partial class IssueEditContentPage : BaseContentPage<Presentation.ViewModel.Issue.IssueEditViewModel>
   {
 

@@ -27,7 +27,6 @@ using Xamarin.Forms.Internals;
 
 namespace TalreRen.Forms.View.Issue.AddEdit
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     [Preserve(AllMembers = true)]
     public partial class IssueEditContentPage : BaseContentPage<IssueEditViewModel>
     {

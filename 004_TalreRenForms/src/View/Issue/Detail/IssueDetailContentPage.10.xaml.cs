@@ -25,7 +25,6 @@ using Common.Reactive.Contract.State;
 
 namespace TalreRen.Forms.View.Issue.Detail
 {
-	[XamlFilePath("View/Issue/Detail/IssueDetailContentPage.xaml")]
 	public partial class IssueDetailContentPage : BaseWithBannerContentPage<IssueDetailViewModel>
 	{
 		private sealed partial class TemplateSelection

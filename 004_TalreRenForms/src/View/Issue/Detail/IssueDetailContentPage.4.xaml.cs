@@ -19,7 +19,6 @@ using LoadStatus = Presentation.Contract.Status.LoadStatus;
 
 namespace TalreRen.Forms.View.Issue.Detail
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class IssueDetailContentPage : BaseWithBannerContentPage<IssueDetailViewModel>
     {
         public IssueDetailContentPage()

@@ -12,7 +12,6 @@ using Button = Xamarin.Forms.Button;
 
 namespace TalreRen.Forms.View.Issue.Detail
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class IssueDetailContentPage : BaseWithBannerContentPage<IssueDetailViewModel>
     {
         public IssueDetailContentPage(IssueDetailViewModel _ViewModel) :

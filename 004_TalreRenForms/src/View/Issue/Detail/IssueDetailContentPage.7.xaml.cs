@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 namespace TalreRen.Forms.View.Issue.Detail
 {
     [SuppressMessage("ReSharper", "UnusedType.Global")]
-    [XamlFilePath("View/Issue/Detail/IssueDetailContentPage.xaml")]
     public partial class IssueDetailContentPage : BaseWithBannerContentPage<IssueDetailViewModel>
     {
     }

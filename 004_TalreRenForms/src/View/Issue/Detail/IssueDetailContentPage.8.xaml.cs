@@ -12,7 +12,6 @@ using TalreRen.Toolkit.XF.Core;
 
 namespace TalreRen.Forms.View.Issue.Detail
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class IssueDetailContentPage : BaseWithBannerContentPage<IssueDetailViewModel>
 	{
 		        public IssueDetailContentPage ()

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.History
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class IssueAggregatedHistoryContentPage : BaseContentPage<Presentation.ViewModel.Issue.History.IssueAggregatedHistoryViewModel>
     {
         public IssueAggregatedHistoryContentPage()

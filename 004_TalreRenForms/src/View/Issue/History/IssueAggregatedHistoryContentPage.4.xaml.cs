@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.History
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class IssueAggregatedHistoryContentPage : BaseContentPage<IssueAggregatedHistoryViewModel>
     {
         public IssueAggregatedHistoryContentPage()

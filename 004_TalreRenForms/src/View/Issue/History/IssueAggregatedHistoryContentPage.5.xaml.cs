@@ -11,7 +11,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.History {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class IssueAggregatedHistoryContentPage : BaseContentPage<IssueAggregatedHistoryViewModel> {
         /// <summary>
         /// Builds the item template for a text-valued history field. Bindings are by path and

@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.History
 {
-    [XamlFilePath("View/Issue/History/IssueAggregatedHistoryContentPage.xaml")]
     public partial class IssueAggregatedHistoryContentPage : BaseContentPage<IssueAggregatedHistoryViewModel>
     {
 		public IssueAggregatedHistoryContentPage()

@@ -7,7 +7,6 @@ using Presentation.ViewModel.Issue.History;
 
 namespace TalreRen.Forms.View.Issue.History
 {
-    [XamlFilePath("View/Issue/History/IssueAggregatedHistoryContentPage.xaml")]
     public partial class IssueAggregatedHistoryContentPage : BaseContentPage<IssueAggregatedHistoryViewModel> {
         /// <summary>
         /// Builds the row template for each tick-box field: the box shows the field's checked

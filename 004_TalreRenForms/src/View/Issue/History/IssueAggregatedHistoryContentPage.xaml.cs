@@ -13,7 +13,6 @@ using TalreRen.Toolkit.XF.Controls;
 
 namespace TalreRen.Forms.View.Issue.History
 {
-    [XamlFilePath("View/Issue/History/IssueAggregatedHistoryContentPage.xaml")]
     public partial class IssueAggregatedHistoryContentPage : BaseContentPage<IssueAggregatedHistoryViewModel>
     {
         public IssueAggregatedHistoryContentPage() 

@@ -10,7 +10,6 @@ using Xamarin.CommunityToolkit.Extensions;
 
 namespace TalreRen.Forms.View.Issue.History
 {
-	[XamlFilePath("View/Issue/History/IssueChronologicalHistoryContentView.xaml")]
 	public partial class IssueChronologicalHistoryContentView : BaseContentView<IssueChronologicalHistoryViewModel>
 	{
 		public IssueChronologicalHistoryContentView ()

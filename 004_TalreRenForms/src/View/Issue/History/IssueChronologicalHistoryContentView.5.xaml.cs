@@ -8,7 +8,6 @@ using TalreRen.Forms.View.Factory;
 using TalreRen.Toolkit.XF.Core;
 
 namespace TalreRen.Forms.View.Issue.History {
-    [XamlFilePath("View/Issue/History/IssueChronologicalHistoryContentView.xaml")]
     public partial class IssueChronologicalHistoryContentView : BaseContentView<IssueChronologicalHistoryViewModel> {
 
     }

@@ -23,7 +23,6 @@ namespace TalreRen.Forms.View.Issue.History
     using TranslateExtension = Toolkit.XF.Resources.i18n.TranslateExtension;
     using RecordDateLabel = Forms.Controls.RecordDateLabel;
 
-    [XamlFilePath("View/Issue/History/IssueChronologicalHistoryContentView.xaml")]
 	public partial class IssueChronologicalHistoryContentView : BaseContentView<IssueChronologicalHistoryViewModel>
 	{
         /// <summary>

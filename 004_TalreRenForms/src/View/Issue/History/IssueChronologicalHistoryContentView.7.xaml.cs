@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.History;
 
-[XamlFilePath("View/Issue/History/IssueChronologicalHistoryContentView.xaml")]
 public partial class IssueChronologicalHistoryContentView :
     Base.BaseContentView<IssueChronologicalHistoryViewModel>
 {

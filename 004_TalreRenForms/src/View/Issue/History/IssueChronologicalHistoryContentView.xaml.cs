@@ -4,7 +4,6 @@ using TalreRen.Forms.View.Base;
 
 namespace TalreRen.Forms.View.Issue.History;
 
-[XamlFilePath("View/Issue/History/IssueChronologicalHistoryContentView.xaml")]
 public partial class IssueChronologicalHistoryContentView : BaseContentView<IssueChronologicalHistoryViewModel>
 {
     /// <summary>

@@ -28,7 +28,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.LinkField.Add
 {
-    [XamlFilePath("View/LinkField/Add/LinkItemFromPlanviewerContentPage.xaml")]
     public partial class LinkItemFromPlanViewerContentPage : BaseContentPage<LinkItemFromPlanViewerViewModel>,
         INavigationPageLocalNavigationComponentManagerDelegate
     {

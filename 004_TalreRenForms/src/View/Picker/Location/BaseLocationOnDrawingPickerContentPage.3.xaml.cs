@@ -5,7 +5,6 @@ using TalreRen.Forms.View.Base;
 
 namespace TalreRen.Forms.View.Picker.Location
 {
-	[XamlFilePath("View/Picker/Location/BaseLocationOnDrawingPickerContentPage.xaml")]
 	public partial class BaseLocationOnDrawingPickerContentPage : BaseContentPage<ILocationOnDrawingPickerViewModel>
 	{ }
 }

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.PlanViewer.Legend
 {
-    [XamlFilePath(filePath: "View/PlanViewer/Legend/PlanViewerLegendContentView.xaml")]
     public partial class PlanViewerLegendContentView : Base.BaseContentView<PlanViewerLegendViewModel>
     {
     }

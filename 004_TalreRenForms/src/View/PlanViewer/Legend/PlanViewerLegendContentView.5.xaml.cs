@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.PlanViewer.Legend
 {
-    [XamlFilePath("View/PlanViewer/Legend/PlanViewerLegendContentView.xaml")]
     public partial class PlanViewerLegendContentView : BaseContentView<PlanViewerLegendViewModel>
     {
         /// <summary>

@@ -10,7 +10,6 @@ using Presentation.ViewModel.PlanViewer.Legend;
 using ToolkitImage = TalreRen.Toolkit.XF.Controls.Image;
 
 namespace TalreRen.Forms.View.PlanViewer.Legend {
-    [XamlFilePath("View/PlanViewer/Legend/PlanViewerLegendContentView.xaml")]
     public partial class PlanViewerLegendContentView : BaseContentView<PlanViewerLegendViewModel> {
 
         private DataTemplate CreateLegendGroupInfoTemplate() {

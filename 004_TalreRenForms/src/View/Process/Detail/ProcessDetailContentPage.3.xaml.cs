@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Process.Detail;
 
-[XamlFilePath("View/Process/Detail/ProcessDetailContentPage.xaml")]
 public partial class ProcessDetailContentPage : BaseWithBannerContentPage<ProcessDetailViewModel>
 {
     public ProcessDetailContentPage()

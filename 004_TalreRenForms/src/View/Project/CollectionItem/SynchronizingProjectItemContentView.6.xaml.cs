@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Project.CollectionItem
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SynchronizingProjectItemContentView : ContentView
     {
         /// <summary>

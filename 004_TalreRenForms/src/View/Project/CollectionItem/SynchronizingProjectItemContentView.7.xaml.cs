@@ -10,7 +10,6 @@ using Presentation.ViewModel.Project;
 
 namespace TalreRen.Forms.View.Project.CollectionItem
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SynchronizingProjectItemContentView : ContentView
     {
     }

@@ -13,7 +13,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Project.LaunchPad {
-    [XamlFilePath("View/Project/LaunchPad/ProjectLaunchPadContentPage.xaml")]
     public partial class ProjectLaunchPadContentPage : BaseContentPage<ProjectLaunchPadViewModel> {
         /// <summary>
         /// The view model itself serves as the appearing and disappearing hook handler for this

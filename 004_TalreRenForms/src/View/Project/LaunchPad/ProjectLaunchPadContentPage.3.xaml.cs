@@ -8,7 +8,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Project.LaunchPad {
-    [XamlFilePath("View/Project/LaunchPad/ProjectLaunchPadContentPage.xaml")]
     public partial class ProjectLaunchPadContentPage : BaseContentPage<ProjectLaunchPadViewModel> {
         /// <summary>
         /// Builds one feature group: an icon-and-title label stacked above a content area whose

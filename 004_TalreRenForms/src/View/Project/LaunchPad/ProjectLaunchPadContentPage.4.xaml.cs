@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Project.LaunchPad
 {
-    [XamlFilePath("View/Project/LaunchPad/ProjectLaunchPadContentPage.xaml")]
     public partial class ProjectLaunchPadContentPage :
         BaseContentPage<Presentation.ViewModel.Project.LaunchPad.ProjectLaunchPadViewModel>
     {

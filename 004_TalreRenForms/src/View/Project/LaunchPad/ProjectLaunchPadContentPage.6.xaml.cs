@@ -13,7 +13,6 @@ using Xamarin.CommunityToolkit.UI.Views;
 
 namespace TalreRen.Forms.View.Project.LaunchPad
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProjectLaunchPadContentPage : BaseContentPage<ProjectLaunchPadViewModel>
     {
         /// <summary>

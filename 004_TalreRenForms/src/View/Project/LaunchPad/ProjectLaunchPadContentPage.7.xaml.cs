@@ -18,7 +18,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Project.LaunchPad {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProjectLaunchPadContentPage : BaseContentPage<ProjectLaunchPadViewModel> {
         #region Constructor
 

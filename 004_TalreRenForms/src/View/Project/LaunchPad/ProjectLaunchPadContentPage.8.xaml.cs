@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Project.LaunchPad
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProjectLaunchPadContentPage : BaseContentPage<ProjectLaunchPadViewModel>
     {
         private const string ListFeatureItemHeightKey = "ListFeatureItemHeight";

@@ -16,7 +16,6 @@ using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Extensions;
 
 namespace TalreRen.Forms.View.Project.LaunchPad {
-  [XamlFilePath("View/Project/LaunchPad/ProjectLaunchPadContentPage.xaml")]
   public partial class ProjectLaunchPadContentPage
     : BaseContentPage<ProjectLaunchPadViewModel> {
 

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Team.CollectionItem
 {
-    [XamlFilePath("View/Team/CollectionItem/TeamGeneralUseRemovableItemCollectionItemContentView.xaml")]
     public partial class TeamGeneralUseRemovableItemCollectionItemContentView : BaseContentView<TeamGeneralUseRemovableItemViewModel>
     {
         /// <summary>

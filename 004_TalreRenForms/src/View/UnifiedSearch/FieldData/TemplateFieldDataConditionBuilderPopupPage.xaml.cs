@@ -4,7 +4,6 @@ using TalreRen.Forms.View.Base;
 
 
 namespace TalreRen.Forms.View.UnifiedSearch.FieldData {
-    [XamlFilePath("View/UnifiedSearch/FieldData/TemplateFieldDataConditionBuilderPopupPage.xaml")]
     public partial class TemplateFieldDataConditionBuilderPopupPage : BasePopupPage<TemplateFieldDataConditionBuilderViewModel> {
         /// <summary>
         /// Behaviour is declared in the XAML; this page only supplies the view model type for

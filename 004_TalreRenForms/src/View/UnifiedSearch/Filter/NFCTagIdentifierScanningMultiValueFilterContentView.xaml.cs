@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.UnifiedSearch.Filter
 {
-    [XamlFilePath("View/UnifiedSearch/Filter/NFCTagIdentifierScanningMultiValueFilterContentView.xaml")]
     public partial class NFCTagIdentifierScanningMultiValueFilterContentView
         : BaseContentView<NFCTagIdentifierScanningMultiValueFilterViewModel>
     {

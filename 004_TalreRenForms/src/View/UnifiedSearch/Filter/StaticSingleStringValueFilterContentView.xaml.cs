@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.UnifiedSearch.Filter
 {
-    [XamlFilePath("View/UnifiedSearch/Filter/StaticSingleStringValueFilterContentView.xaml")]
     public partial class StaticSingleStringValueFilterContentView : BaseContentView<StaticSingleStringValueFilterViewModel>
     {
         /// <summary>

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.Implementation.ApplicationService.Media.ExternalCamera
 {
-    [XamlFilePath("Implementation/ApplicationService/Media/ExternalCamera/PhotoTakingEndpointServicePopupPage.xaml")]
     [SuppressMessage("ReSharper", "AccessToStaticMemberViaDerivedType")]
     public partial class PhotoTakingEndpointServicePopupPage : BasePopupPage
     {

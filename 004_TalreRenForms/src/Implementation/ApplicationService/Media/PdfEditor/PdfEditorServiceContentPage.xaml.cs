@@ -17,7 +17,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.Implementation.ApplicationService.Media.PdfEditor
 {
-    [XamlFilePath("Implementation/ApplicationService/Media/PdfEditor/PdfEditorServiceContentPage.xaml")]
     public partial class PdfEditorServiceContentPage : BaseContentPage<PdfEditorServiceViewModel>, global::ApplicationService.Contract.Media.IPdfEditorService
     {
         public PdfEditorServiceContentPage(

@@ -17,7 +17,6 @@ using WindowSoftInputModeAdjust = Xamarin.Forms.PlatformConfiguration.AndroidSpe
 
 namespace TalreRen.Forms.View.FormViewer.Control.ExternalEditor
 {
-    [XamlFilePath("View/FormViewer/Control/ExternalEditor/ExternalEditorFormViewerControlContentView.xaml")]
     public partial class ExternalEditorFormViewerControlContentView :
         BaseContentView<ExternalEditorFormViewerControlViewModel>,
         IFormViewerControlView,

@@ -12,7 +12,6 @@ using TalreRen.Toolkit.XF.Controls.Field;
 
 namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor 
 {
-	[XamlFilePath("View/FormViewer/Control/InlineEditor/InlineEditorFormViewerControlContentView.xaml")]
 	public partial class InlineEditorFormViewerControlContentView : BaseContentView<InlineEditorFormViewerControlViewModel>, IFormViewerControlView 
 	{
 		/// <summary>

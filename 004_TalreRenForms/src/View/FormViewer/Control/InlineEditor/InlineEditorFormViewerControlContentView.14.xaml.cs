@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 {
-    [XamlFilePath("View/FormViewer/Control/InlineEditor/InlineEditorFormViewerControlContentView.xaml")]
     public partial class InlineEditorFormViewerControlContentView :
         BaseContentView<
             Presentation.ViewModel.FormViewer.Control.InlineEditor.InlineEditorFormViewerControlViewModel>,

@@ -29,7 +29,6 @@ using TalreRen.Forms.View.Base;
 using TalreRen.Toolkit.XF.Controls;
 namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 {
-	[XamlFilePath("View/FormViewer/Control/InlineEditor/InlineEditorFormViewerControlContentView.xaml")]
 	public partial class InlineEditorFormViewerControlContentView
 		: BaseContentView<InlineEditorFormViewerControlViewModel>, IFormViewerControlView
 	{

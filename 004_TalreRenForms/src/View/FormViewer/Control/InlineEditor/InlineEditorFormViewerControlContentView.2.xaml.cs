@@ -8,7 +8,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
     /// <summary>
     /// Provides a ContentView for viewing the Inline Editor.
     /// </summary>
-    [XamlFilePath("View/FormViewer/Control/InlineEditor/InlineEditorFormViewerControlContentView.xaml")]
     public partial class InlineEditorFormViewerControlContentView : TalreRen.Forms.View.Base.BaseContentView<Presentation.ViewModel.FormViewer.Control.InlineEditor.InlineEditorFormViewerControlViewModel>, IFormViewerControlView
     {
         /// <summary>

@@ -10,7 +10,6 @@ using Xamarin.Forms.Internals;
 
 namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InlineEditorFormViewerControlContentView : BaseContentView<InlineEditorFormViewerControlViewModel>, IFormViewerControlView
     {
     }

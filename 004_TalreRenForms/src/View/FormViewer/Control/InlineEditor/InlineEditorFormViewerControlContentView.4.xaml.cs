@@ -12,7 +12,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
     /// <summary>
     /// View for a <see cref="InlineEditorFormViewerControlViewModel" />
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InlineEditorFormViewerControlContentView : BaseContentView<InlineEditorFormViewerControlViewModel>, IFormViewerControlView
     {
         private const string FieldContentViewStyleKey = "FieldContentView";

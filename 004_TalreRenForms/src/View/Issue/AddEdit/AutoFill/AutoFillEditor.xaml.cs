@@ -7,7 +7,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
-	[XamlFilePath("View/Issue/AddEdit/AutoFill/IssueAutoFillEditorContentPage.xaml")]
 	public partial class IssueAutoFillEditorContentPage : BaseContentPage<IssueAutoFillEditorViewModel> {
 		/// <summary>
 		/// Builds the item template for one auto-filled text field: a read-only single-line editor

@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill
 {
     [YConstructor]
-    [XamlFilePath("View/Issue/AddEdit/AutoFill/IssueAutoFillEditorContentPage.xaml")]
     public partial class IssueAutoFillEditorContentPage : BaseContentPage<IssueAutoFillEditorViewModel>
     {
         private static DataTemplate CreateLinkFieldDataTemplate()

@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill; 
 
-[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class IssueAutoFillEditorContentPage : BaseContentPage<IssueAutoFillEditorViewModel> {
 
     /// <summary>

@@ -16,7 +16,6 @@ using TalreRen.Forms.View.Base;
 
 namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill
 {
-    [XamlFilePath("View/Issue/AddEdit/AutoFill/IssueAutoFillEditorContentPage.xaml")]
     public partial class IssueAutoFillEditorContentPage : BaseContentPage<IssueAutoFillEditorViewModel>
     {
         /// <summary>

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class IssueAutoFillEditorContentPage : BaseContentPage<IssueAutoFillEditorViewModel>
     {
         /// <summary>

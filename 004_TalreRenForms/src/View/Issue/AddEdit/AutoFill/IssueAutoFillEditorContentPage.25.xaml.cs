@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml.Internals;
 using ViewModel = Presentation.ViewModel.Issue.AddEdit.AutoFill.IssueAutoFillEditorViewModel;
 
 namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
-    [XamlFilePath("View/Issue/AddEdit/AutoFill/IssueAutoFillEditorContentPage.xaml")]
     public partial class IssueAutoFillEditorContentPage : BaseContentPage<ViewModel> {
         private sealed partial class TeamListFieldTemplate {
             /// <summary>

@@ -12,7 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill;
 
-[XamlFilePath("View/Issue/AddEdit/AutoFill/IssueAutoFillEditorContentPage.xaml")]
 public partial class IssueAutoFillEditorContentPage : BaseContentPage<IssueAutoFillEditorViewModel>
 {
     /// <summary>

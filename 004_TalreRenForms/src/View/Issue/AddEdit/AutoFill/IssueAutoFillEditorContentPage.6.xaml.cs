@@ -10,7 +10,6 @@ using TalreRen.Toolkit.XF.Controls.Field;
 
 namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class IssueAutoFillEditorContentPage : BaseContentPage<IssueAutoFillEditorViewModel>
 	{
 		/// <summary>

@@ -8,7 +8,6 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
     using Xamarin.Forms.Xaml;
     
     
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("View/Issue/AddEdit/AutoFill/IssueAutoFillEditorContentPage.xaml")]
     public partial class IssueAutoFillEditorContentPage : TalreRen.Forms.View.Base.BaseContentPage<Presentation.ViewModel.Issue.AddEdit.AutoFill.IssueAutoFillEditorViewModel> {
         
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]

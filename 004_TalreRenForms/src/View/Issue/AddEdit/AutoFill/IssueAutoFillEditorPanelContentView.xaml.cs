@@ -10,7 +10,6 @@ using TalreRen.Toolkit.XF.Controls;
 
 namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill;
 
-[XamlFilePath("View/Issue/AddEdit/AutoFill/IssueAutoFillEditorContentPage.xaml")]
 public partial class IssueAutoFillEditorContentPage : BaseContentPage<IssueAutoFillEditorViewModel>
 {
     /// <summary>

@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.LinkField.Add.Document
 {
-    [XamlFilePath("View/LinkField/Add/Document/LinkDocumentListPreviewContentPage.xaml")]
     public partial class LinkDocumentListPreviewContentPage : BaseWithBannerContentPage<LinkDocumentListPreviewViewModel>
     {
         private DataTemplate CreateIndicatorTemplate()

@@ -12,7 +12,6 @@ using CarouselViewOrientation = global::CarouselView.FormsPlugin.Abstractions.Ca
 
 namespace TalreRen.Forms.View.LinkField.Add.Document
 {
-    [XamlFilePath("View/LinkField/Add/Document/LinkDocumentListPreviewContentPage.xaml")]
     public partial class LinkDocumentListPreviewContentPage : BaseWithBannerContentPage<LinkDocumentListPreviewViewModel>
     {
         /// <summary>

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.LinkField.Add.Document;
 
-[XamlFilePath("View/LinkField/Add/Document/LinkDocumentListPreviewContentPage.xaml")]
 public partial class LinkDocumentListPreviewContentPage
     : BaseWithBannerContentPage<Presentation.ViewModel.LinkField.Add.Document.LinkDocumentListPreviewViewModel>
 {

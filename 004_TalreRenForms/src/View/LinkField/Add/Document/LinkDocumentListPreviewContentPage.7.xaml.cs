@@ -8,7 +8,6 @@ using TalreRen.Forms.View.Base;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-[XamlFilePath( "View/LinkField/Add/Document/LinkDocumentListPreviewContentPage.xaml" )]
 public partial class LinkDocumentListPreviewContentPage
 {
     /// <summary>

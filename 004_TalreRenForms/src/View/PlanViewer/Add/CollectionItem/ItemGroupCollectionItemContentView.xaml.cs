@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.PlanViewer.Add.CollectionItem
 {
-    [XamlFilePath("View/PlanViewer/Add/CollectionItem/ItemGroupCollectionItemContentView.xaml")]
     public partial class ItemGroupCollectionItemContentView : BaseContentView<Presentation.ViewModel.PlanViewer.Add.ItemGroupViewModel>
     {
         /// <summary>

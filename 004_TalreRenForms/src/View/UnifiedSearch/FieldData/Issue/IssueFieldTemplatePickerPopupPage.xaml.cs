@@ -7,7 +7,6 @@ using TalreRen.Toolkit.XF.Controls;
 using Xamarin.Forms;
 
 namespace TalreRen.Forms.View.UnifiedSearch.FieldData.Issue {
-  [XamlFilePath("View/UnifiedSearch/FieldData/Issue/IssueFieldTemplatePickerPopupPage.xaml")]
   public partial class IssueFieldTemplatePickerPopupPage : BasePopupPage<IssueFieldTemplatePickerViewModel> {
     /// <summary>
     /// Code-behind for a popup whose view model type is fixed by BasePopupPage; layout and bindings

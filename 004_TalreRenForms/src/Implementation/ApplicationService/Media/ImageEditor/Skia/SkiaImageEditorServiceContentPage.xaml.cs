@@ -17,7 +17,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.Implementation.ApplicationService.Media.ImageEditor.Skia
 {
-    [XamlFilePath("Implementation/ApplicationService/Media/ImageEditor/Skia/SkiaImageEditorServiceContentPage.xaml")]
     public partial class SkiaImageEditorServiceContentPage : BaseContentPage<SkiaImageEditorServiceViewModel>,
         IImageEditorService
     {

@@ -6,7 +6,6 @@ using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor {
-    [XamlFilePath(@"View/FormViewer/AutoFill/Control/InlineEditor/InlineFormAutoFillEditorControlContentView.xaml")]
     public partial class InlineFormAutoFillEditorControlContentView : BaseContentView<InlineFormAutoFillEditorControlViewModel> {
         /// <summary>
         /// Builds the data template for a "created by team" auto-fill field. Each call returns a

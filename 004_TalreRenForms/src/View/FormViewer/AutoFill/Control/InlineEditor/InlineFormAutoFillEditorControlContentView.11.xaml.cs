@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
 {
-	[XamlFilePath("View/FormViewer/AutoFill/Control/InlineEditor/InlineFormAutoFillEditorControlContentView.xaml")]
 	public partial class InlineFormAutoFillEditorControlContentView : BaseContentView<InlineFormAutoFillEditorControlViewModel>
 	{
 		/// <summary>

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InlineFormAutoFillEditorControlContentView
     {
     }

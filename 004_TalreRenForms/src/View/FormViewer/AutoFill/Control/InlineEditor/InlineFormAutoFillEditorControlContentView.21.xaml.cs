@@ -12,7 +12,6 @@ namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
     /// <summary>
     /// Provides an UI for the inline editor for an auto-fill subform field.
     /// </summary>
-    [XamlFilePath("View/FormViewer/AutoFill/Control/InlineEditor/InlineFormAutoFillEditorControlContentView.xaml")]
     public partial class InlineFormAutoFillEditorControlContentView : BaseContentView<InlineFormAutoFillEditorControlViewModel>
     {
         /// <summary>

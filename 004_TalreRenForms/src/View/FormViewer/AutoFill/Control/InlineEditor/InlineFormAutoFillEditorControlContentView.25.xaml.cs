@@ -17,7 +17,6 @@ namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
     /// <summary>
     /// InlineFormAutoFillEditorControlContentView
     /// </summary>
-    [XamlFilePath("View/FormViewer/AutoFill/Control/InlineEditor/InlineFormAutoFillEditorControlContentView.xaml")]
     public partial class InlineFormAutoFillEditorControlContentView : BaseContentView<InlineFormAutoFillEditorControlViewModel>
 	{
         /// <summary>

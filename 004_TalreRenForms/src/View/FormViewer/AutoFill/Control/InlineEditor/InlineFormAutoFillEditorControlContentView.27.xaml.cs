@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
 {
-    [XamlFilePath("View/FormViewer/AutoFill/Control/InlineEditor/InlineFormAutoFillEditorControlContentView.xaml")]
     public partial class InlineFormAutoFillEditorControlContentView : BaseContentView<Presentation.ViewModel.FormViewer.AutoFill.Control.InlineEditor.InlineFormAutoFillEditorControlViewModel>
     {
         /// <summary>

@@ -12,7 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
 {
-    [XamlFilePath("View/FormViewer/AutoFill/Control/InlineEditor/InlineFormAutoFillEditorControlContentView.xaml")]
     public partial class InlineFormAutoFillEditorControlContentView : Base.BaseContentView<InlineFormAutoFillEditorControlViewModel>
     {
         /// <summary>

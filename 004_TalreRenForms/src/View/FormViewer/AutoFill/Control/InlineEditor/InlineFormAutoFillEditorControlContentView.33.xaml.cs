@@ -16,7 +16,6 @@ using Presentation.ViewModel.FormViewer.AutoFill.Control.InlineEditor;
 
 namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
 {
-	[Xamarin.Forms.Xaml.XamlFilePath("View/FormViewer/AutoFill/Control/InlineEditor/InlineFormAutoFillEditorControlContentView.xaml")]
 	public partial class InlineFormAutoFillEditorControlContentView : BaseContentView<InlineFormAutoFillEditorControlViewModel>
 	{
 		public static readonly BindableProperty FieldEditorContentViewProperty =

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InlineFormAutoFillEditorControlContentView : BaseContentView<InlineFormAutoFillEditorControlViewModel>
     {
         public InlineFormAutoFillEditorControlContentView()

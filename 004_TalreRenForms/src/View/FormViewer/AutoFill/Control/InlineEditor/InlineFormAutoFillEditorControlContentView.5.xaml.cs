@@ -21,7 +21,6 @@ namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
     /// <summary>
     /// View : Represents an Inline Autofill Editor.
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InlineFormAutoFillEditorControlContentView : TalreRen.Forms.View.Base.BaseContentView<Presentation.ViewModel.FormViewer.AutoFill.Control.InlineEditor.InlineFormAutoFillEditorControlViewModel> 
     {
         /// <summary>

@@ -8,7 +8,6 @@ using Presentation.ViewModel.FormViewer.AutoFill.Field;
 
 namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InlineFormAutoFillEditorControlContentView : BaseContentView<InlineFormAutoFillEditorControlViewModel>
     {
         

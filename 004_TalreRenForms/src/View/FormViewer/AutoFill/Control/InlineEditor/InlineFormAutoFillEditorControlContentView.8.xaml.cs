@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InlineFormAutoFillEditorControlContentView
         : BaseContentView<InlineFormAutoFillEditorControlViewModel>
     {

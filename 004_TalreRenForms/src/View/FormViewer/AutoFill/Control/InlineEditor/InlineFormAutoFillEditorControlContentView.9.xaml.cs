@@ -17,7 +17,6 @@ using AutoFillFieldEditorWrapper = TalreRen.Forms.Controls.Field.AutoFillFieldEd
 
 namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InlineFormAutoFillEditorControlContentView : BaseContentView<Presentation.ViewModel.FormViewer.AutoFill.Control.InlineEditor.InlineFormAutoFillEditorControlViewModel>
     {
         public InlineFormAutoFillEditorControlContentView()

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.FormViewer.History.Control.Inline
 {
-    [XamlFilePath("View/FormViewer/History/Control/Inline/InlineFormHistoryControlContentView.xaml")]
     [SuppressMessage("ReSharper", "RedundantExtendsListEntry")]
     public partial class InlineFormHistoryControlContentView : BaseContentView<Presentation.ViewModel.FormViewer.History.Control.Inline.InlineFormHistoryControlViewModel>, IFormHistoryControlView
     {

@@ -13,7 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.FormViewer.History.Control.Inline
 {
-    [XamlFilePath("View/FormViewer/History/Control/Inline/InlineFormHistoryControlContentView.xaml")]
     public partial class InlineFormHistoryControlContentView : BaseContentView<InlineFormHistoryControlViewModel>,
         IFormHistoryControlView
     {

@@ -9,7 +9,6 @@ namespace TalreRen.Forms.View.FormViewer.History.Control.Inline
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 
-    [XamlFilePath("View/FormViewer/History/Control/Inline/InlineFormHistoryControlContentView.xaml")]
     public partial class InlineFormHistoryControlContentView : BaseContentView<InlineFormHistoryControlViewModel>,
         IFormHistoryControlView
     {

@@ -9,7 +9,6 @@ using ScrolledEventArgs = TalreRen.Toolkit.XF.Effects.ScrolledEventArgs;
 
 namespace TalreRen.Forms.View.FormViewer.History.Control.Inline
 {
-    [XamlFilePath("View/FormViewer/History/Control/Inline/InlineFormHistoryControlContentView.xaml")]
     public partial class InlineFormHistoryControlContentView : BaseContentView<InlineFormHistoryControlViewModel>, IFormHistoryControlView
     {
         public InlineFormHistoryControlContentView()

@@ -6,7 +6,6 @@ using Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor;
 
 namespace TalreRen.Forms.View.UnifiedSearch.FieldData.CollectionItem.ValueEditor
 {
-    [XamlFilePath("View/UnifiedSearch/FieldData/CollectionItem/ValueEditor/IntegerValueEditorContentView.xaml")]
     public partial class IntegerValueEditorContentView : BaseContentView<IntegerValueEditorViewModel>, IDoneButtonListener
     {
         public IntegerValueEditorContentView()

@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.UnifiedSearch.FieldData.CollectionItem.ValueEditor
 {
-    [XamlFilePath("View/UnifiedSearch/FieldData/CollectionItem/ValueEditor/TimeValueEditorContentView.xaml")]
     public partial class TimeValueEditorContentView : BaseContentView<TimeValueEditorViewModel>
     {
         /// <summary>

@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.UnifiedSearch.FieldData.CollectionItem.ValueEditor
 {
-    [XamlFilePath("View/UnifiedSearch/FieldData/CollectionItem/ValueEditor/UserListValueEditorContentView.xaml")]
     public partial class UserListValueEditorContentView : BaseContentView<UserListValueEditorViewModel>
     {
         /// <summary>

@@ -11,12 +11,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
         IFormViewerControlView
     {
         /// <summary>
-        /// Resource key looked up first in this view's resources, then in the application's, so
-        /// both field templates share the field style.
-        /// </summary>
-        private const string FieldContentViewStyleKey = "FieldContentView";
-
-        /// <summary>
         /// The binding has no source of its own, so it resolves against the BindingContext of the
         /// element it is applied to.
         /// </summary>
@@ -65,21 +59,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 
             fieldView.Content = fieldEditor;
             return fieldView;
-        }
-
-        private Style GetFieldContentViewStyle ()
-        {
-            // Local resources win over application resources. A value under the key that is not a
-            // Style yields null here, and the application resources are not consulted.
-            if (Resources != null && Resources.TryGetValue (FieldContentViewStyleKey, out var style))
-                return style as Style;
-
-            var applicationResources = Application.Current?.Resources;
-            if (applicationResources != null && applicationResources.TryGetValue (FieldContentViewStyleKey, out style))
-                return style as Style;
-
-            // A null Style leaves the field view with its default look rather than throwing.
-            return null;
         }
     }
 }

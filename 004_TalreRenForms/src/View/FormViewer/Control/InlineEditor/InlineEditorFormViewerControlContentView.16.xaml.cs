@@ -55,7 +55,7 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
                 editor.SetBinding(LinkedCheckboxesEditorContentView.IsMandatoryProperty, "IsMandatory");
                 editor.SetBinding(LinkedCheckboxesEditorContentView.ItemsSourceProperty, "LinkedCheckboxes");
                 // Set once, not bound, so each created field gets its own item template instance.
-                editor.SetValue(LinkedCheckboxesEditorContentView.ItemDataTemplateProperty, CreateLinkedCheckboxItemTemplate());
+                editor.SetValue(LinkedCheckboxesEditorContentView.ItemDataTemplateProperty, CreateLinkedCheckboxItemTemplate(fieldContentView));
 
                 fieldContentView.Content = editor;
                 return fieldContentView;

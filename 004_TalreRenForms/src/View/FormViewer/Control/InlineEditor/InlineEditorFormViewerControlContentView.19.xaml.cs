@@ -17,8 +17,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 {
     public partial class InlineEditorFormViewerControlContentView : BaseContentView<InlineEditorFormViewerControlViewModel>, IFormViewerControlView
     {
-        private const string FieldContentViewStyleKey = "FieldContentView";
-
         private DataTemplate CreateLocationFieldTemplate()
         {
             // The factory runs once per item the template is applied to, so each item gets its own
@@ -52,24 +50,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
                 fieldView.Content = editor;
                 return fieldView;
             });
-        }
-
-        private Style FindFieldContentViewStyle()
-        {
-            // A key found in this view's own resources wins even when its value is not a Style;
-            // the cast then yields null and the application resources are not consulted.
-            if (Resources != null && Resources.TryGetValue(FieldContentViewStyleKey, out var localStyle))
-            {
-                return localStyle as Style;
-            }
-
-            if (Application.Current?.Resources != null
-                && Application.Current.Resources.TryGetValue(FieldContentViewStyleKey, out var appStyle))
-            {
-                return appStyle as Style;
-            }
-
-            return null;
         }
     }
 }

@@ -13,8 +13,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
         InlineEditorFormViewerControlContentView : BaseContentView<InlineEditorFormViewerControlViewModel>,
             IFormViewerControlView
     {
-        private const string FieldContentViewStyleKey = "FieldContentView";
-
         public InlineEditorFormViewerControlContentView()
         {
             InitializeComponent();
@@ -88,20 +86,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
                 fieldView.Content = editor;
                 return fieldView;
             });
-        }
-
-        private Style GetFieldContentViewStyle()
-        {
-            // Local resources are checked first so this view can override the app-wide style; if
-            // neither dictionary has the key, the application indexer throws rather than returning
-            // null.
-            if (Resources != null && Resources.TryGetValue(FieldContentViewStyleKey, out var localStyle))
-            {
-                return (Style)localStyle;
-            }
-
-            // The cast assumes the resource under this key is a Style; any other type fails here.
-            return (Style)Application.Current.Resources[FieldContentViewStyleKey];
         }
     }
 }

@@ -38,24 +38,5 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 
                 return contentView;
             });
-
-        private Style FindStyle(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                // The "as" cast yields null when the resource under this key is not a Style, and
-                // the application resources are then not searched.
-                return value as Style;
-            }
-
-            // Falls back to application-wide resources when the view's own dictionary lacks the
-            // key; returns null if neither has it.
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value as Style;
-            }
-
-            return null;
-        }
     }
 }

@@ -8,8 +8,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 {
     public partial class InlineEditorFormViewerControlContentView : BaseContentView<InlineEditorFormViewerControlViewModel>, IFormViewerControlView
     {
-        private const string FieldContentViewStyleKey = "FieldContentView";
-
         private DataTemplate teamListFieldTemplate;
 
         /// <summary>
@@ -39,27 +37,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
                 Content = editor
             };
             return view;
-        }
-
-        /// <summary>
-        /// The view's own resources win over the application's. If the key is missing from both, or
-        /// holds something that is not a Style, this returns null and the view keeps its default
-        /// style.
-        /// </summary>
-        private Style FindStyle(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value as Style;
-            }
-
-            var applicationResources = Application.Current?.Resources;
-            if (applicationResources != null && applicationResources.TryGetValue(key, out value))
-            {
-                return value as Style;
-            }
-
-            return null;
         }
     }
 }

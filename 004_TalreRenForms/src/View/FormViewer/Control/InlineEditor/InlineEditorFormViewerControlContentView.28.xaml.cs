@@ -44,22 +44,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
             });
         }
 
-        private Style FindStyle(string key)
-        {
-            // The view's own resources are checked before the application's, so a local
-            // "FieldContentView" style overrides the app-wide one.
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value as Style;
-
-            var applicationResources = Application.Current?.Resources;
-            if (applicationResources != null && applicationResources.TryGetValue(key, out value))
-                return value as Style;
-
-            // Null when neither dictionary has the key or the value is not a Style, leaving the
-            // view unstyled.
-            return null;
-        }
-
         #endregion
     }
 }

@@ -15,7 +15,7 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
         /// Builds the template for a list field: a multi-line editor that is always read-only, so
         /// the value is changed only through the tap command, never by typing.
         /// </summary>
-        private DataTemplate CreateInlineListFieldTemplate()
+        private DataTemplate CreateMultiLineListFieldTemplate()
         {
             // The factory runs once per created item, so each field gets its own editor and
             // container.

@@ -14,8 +14,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
     /// </summary>
     public partial class InlineEditorFormViewerControlContentView : BaseContentView<InlineEditorFormViewerControlViewModel>, IFormViewerControlView
     {
-        private const string FieldContentViewStyleKey = "FieldContentView";
-
         /// <summary>
         /// Template showing a read-only text field on a single line.
         /// </summary>
@@ -51,27 +49,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 
             fieldContentView.Content = fieldEditor;
             return fieldContentView;
-        }
-
-        private Style FindStyle(string key)
-        {
-            // Looks in this view's own resources first, so a local style with the same key
-            // overrides the application-wide one.
-            if (Resources != null && Resources.TryGetValue(key, out object localValue))
-            {
-                // A resource under this key that is not a Style yields null rather than falling
-                // through to the application lookup.
-                return localValue as Style;
-            }
-
-            // Falls back to the application resources; Application.Current can be null outside a
-            // running app, hence the null check.
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out object applicationValue))
-            {
-                return applicationValue as Style;
-            }
-
-            return null;
         }
     }
 }

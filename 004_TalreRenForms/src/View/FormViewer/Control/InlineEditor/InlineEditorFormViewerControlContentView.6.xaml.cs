@@ -47,16 +47,5 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
                 return holder;
             });
         }
-
-        private object FindStaticResource(string key)
-        {
-            // The control's own resources win over application resources; a missing key yields
-            // null, so the "as Style" cast leaves the default style in place.
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out var appValue))
-                return appValue;
-            return null;
-        }
     }
 }

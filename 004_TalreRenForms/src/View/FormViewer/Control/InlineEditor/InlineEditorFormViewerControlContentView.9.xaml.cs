@@ -10,11 +10,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 {
     public partial class InlineEditorFormViewerControlContentView : BaseContentView<InlineEditorFormViewerControlViewModel>, IFormViewerControlView
     {
-        /// <summary>
-        /// Key shared by both templates and by the local and application style lookups.
-        /// </summary>
-        private const string FieldContentViewStyleKey = "FieldContentView";
-
         private DataTemplate CreateCreatedByTeamFieldTemplate()
         {
             // The factory runs once per templated item, so every item gets its own view and editor
@@ -53,29 +48,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
                 fieldView.Content = editor;
                 return fieldView;
             });
-        }
-
-        private Style FindFieldContentViewStyle()
-        {
-            // Lookup order is this view's own resources first, then the application's, so a local
-            // "FieldContentView" style overrides the app-wide one. Only the view's own dictionary
-            // is checked, not those of parent elements.
-            if (Resources != null && Resources.TryGetValue(FieldContentViewStyleKey, out var localResource))
-            {
-                // A resource under this key that is not a Style yields null here; the application
-                // resources are then not consulted.
-                return localResource as Style;
-            }
-
-            var applicationResources = Application.Current?.Resources;
-            if (applicationResources != null && applicationResources.TryGetValue(FieldContentViewStyleKey, out var applicationResource))
-            {
-                return applicationResource as Style;
-            }
-
-            // With no style found, the template's field view gets a null Style and keeps its
-            // default appearance.
-            return null;
         }
     }
 }

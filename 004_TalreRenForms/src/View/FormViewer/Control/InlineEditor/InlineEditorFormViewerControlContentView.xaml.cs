@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -10,6 +11,7 @@ using Presentation.ViewModel.FormViewer.Control.InlineEditor;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
 using ReactiveUI;
 using TalreRen.Forms.View.Base;
+using TalreRen.Toolkit.XF.Core;
 using TalreRen.Toolkit.XF.Effects;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -25,6 +27,58 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor {
 
 		public InlineEditorFormViewerControlContentView() {
 			InitializeComponent();
+
+			// Pages are the groups and their fields the items; each field gets the template of its view model type.
+			var fieldTemplateSelector = CreateFieldTemplateSelector();
+			ListView.GroupHeaderTemplate = new ViewCellWrapperDataTemplateDecorator { InnerDataTemplate = CreateFormPageTemplate() };
+			ListView.ItemTemplate = new ViewCellWrapperDataTemplateDecorator { InnerDataTemplate = fieldTemplateSelector };
+			CollectionView.GroupHeaderTemplate = CreateFormPageTemplate();
+			CollectionView.ItemTemplate = fieldTemplateSelector;
+		}
+
+		private DataTemplateSelector CreateFieldTemplateSelector() {
+			var selector = new TypedDataTemplateSelector();
+			void Add(Type fieldType, DataTemplate template) => selector.TypedDataTemplates.Add(new DictionaryEntry(fieldType, template));
+
+			Add(typeof(FormViewerInlineCheckboxFieldViewModel), CreateCheckboxFieldTemplate());
+			Add(typeof(FormViewerInlineCreatedByTeamFieldViewModel), CreateCreatedByTeamFieldTemplate());
+			Add(typeof(FormViewerInlineCreatedByUserFieldViewModel), CreateCreatedByUserFieldTemplate());
+			Add(typeof(FormViewerInlineCreatedDateFieldViewModel), CreateCreatedDateFieldTemplate());
+			Add(typeof(FormViewerInlineDateFieldViewModel), CreateDateFieldTemplate());
+			Add(typeof(FormViewerInlineDateTimeFieldViewModel), (DataTemplate)Resources["DateTimeFieldDataTemplate"]);
+			Add(typeof(FormViewerInlineDecimalFieldViewModel), CreateFormViewerInlineDecimalFieldTemplate());
+			Add(typeof(FormViewerInlineDrawingFieldViewModel), new DataTemplate(LoadDrawingFieldTemplate));
+			Add(typeof(FormViewerInlineExternalReferenceFieldViewModel), new DataTemplate(LoadExternalReferenceFieldTemplate));
+			Add(typeof(FormViewerInlineImageFieldViewModel), new DataTemplate(new nm().LoadDataTemplate));
+			Add(typeof(FormViewerInlineIntegerFieldViewModel), new DataTemplate(new nn().LoadDataTemplate));
+			Add(typeof(FormViewerInlineLinkedCheckboxesFieldViewModel), CreateLinkedCheckboxesFieldTemplate());
+			Add(typeof(FormViewerInlineLinkFieldViewModel), CreateInlineLinkFieldTemplate());
+			Add(typeof(FormViewerInlineListFieldViewModel), new MultiLineTextFieldDataTemplateSelector {
+				SingleLineTextFieldDataTemplate = CreateInlineListFieldTemplate(),
+				MultiLineTextFieldDataTemplate = CreateMultiLineListFieldTemplate()
+			});
+			Add(typeof(FormViewerInlineLocationFieldViewModel), CreateLocationFieldTemplate());
+			Add(typeof(FormViewerInlinePassFailNaFieldViewModel), CreatePassFailNaFieldTemplate());
+			Add(typeof(FormViewerInlineProcessIdFieldViewModel), new DataTemplate(LoadProcessIdFieldTemplate));
+			Add(typeof(FormViewerInlineReadOnlyDateFieldViewModel), new DataTemplate(LoadReadOnlyDateFieldTemplate));
+			Add(typeof(FormViewerInlineReadOnlyDateTimeFieldViewModel), CreateReadOnlyDateTimeFieldTemplate());
+			Add(typeof(FormViewerInlineReadOnlyDecimalFieldViewModel), CreateReadOnlyDecimalFieldTemplate());
+			Add(typeof(FormViewerInlineReadOnlyImageFieldViewModel), new DataTemplate(CreateReadOnlyImageFieldView));
+			Add(typeof(FormViewerInlineReadOnlyIntegerFieldViewModel), CreateReadOnlyIntegerFieldTemplate());
+			Add(typeof(FormViewerInlineReadOnlyTextFieldViewModel), new MultiLineTextFieldDataTemplateSelector {
+				SingleLineTextFieldDataTemplate = CreateReadOnlyTextFieldDataTemplate(),
+				MultiLineTextFieldDataTemplate = CreateReadOnlyNotesFieldDataTemplate()
+			});
+			Add(typeof(FormViewerInlineReadOnlyTimeFieldViewModel), CreateReadOnlyTimeFieldTemplate());
+			Add(typeof(FormViewerInlineSignatureFieldViewModel), new DataTemplate(LoadSignatureFieldTemplate));
+			Add(typeof(FormViewerInlineTeamListFieldViewModel), TeamListFieldTemplate);
+			Add(typeof(FormViewerInlineTextFieldViewModel), new MultiLineTextFieldDataTemplateSelector {
+				SingleLineTextFieldDataTemplate = new DataTemplate(LoadInlineTextFieldDataTemplate),
+				MultiLineTextFieldDataTemplate = CreateInlineTextFieldDataTemplate()
+			});
+			Add(typeof(FormViewerInlineTimeFieldViewModel), CreateTimeFieldDataTemplate());
+			Add(typeof(FormViewerInlineUserListFieldViewModel), (DataTemplate)Resources["UserListFieldDataTemplate"]);
+			return selector;
 		}
 
 		protected override void InitUi(CompositeDisposable disposables) {

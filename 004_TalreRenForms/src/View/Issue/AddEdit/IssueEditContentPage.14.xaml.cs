@@ -51,26 +51,5 @@ namespace TalreRen.Forms.View.Issue.AddEdit
             editor.SetBinding(BaseTextBasedFieldEditorContentView.IsMandatoryProperty, nameof(BaseIssueEditFieldViewModel.IsMandatory));
             return editor;
         }
-
-        /// <summary>
-        /// The page's own resources are checked before application resources, so a page-level style
-        /// with this key wins. Returns null when neither holds it, or when the value found is not a
-        /// Style.
-        /// </summary>
-        private Style FindFieldContainerStyle()
-        {
-            if (Resources != null && Resources.TryGetValue(IssueFieldContainerViewStyleKey, out var value))
-            {
-                return value as Style;
-            }
-
-            var applicationResources = Application.Current?.Resources;
-            if (applicationResources != null && applicationResources.TryGetValue(IssueFieldContainerViewStyleKey, out value))
-            {
-                return value as Style;
-            }
-
-            return null;
-        }
     }
 }

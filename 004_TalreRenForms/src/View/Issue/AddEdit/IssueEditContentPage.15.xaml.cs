@@ -32,17 +32,5 @@ namespace TalreRen.Forms.View.Issue.AddEdit {
                 return container;
             });
         }
-
-        private Style FindStaticStyle(string key) {
-            // The page's own resources win over application-wide ones. A missing key, or a
-            // resource that is not a Style, yields null.
-            if (Resources != null && Resources.TryGetValue(key, out var value)) {
-                return value as Style;
-            }
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value)) {
-                return value as Style;
-            }
-            return null;
-        }
     }
 }

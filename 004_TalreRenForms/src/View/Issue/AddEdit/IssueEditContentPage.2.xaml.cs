@@ -31,19 +31,5 @@ namespace TalreRen.Forms.View.Issue.AddEdit {
                 return container;
             });
         }
-
-        /// <summary>
-        /// A page-level style wins over an application-wide one with the same key. Returns null
-        /// when neither holds the key or the entry is not a Style.
-        /// </summary>
-        private Style FindStyle(string key) {
-            if (Resources != null && Resources.TryGetValue(key, out var value)) {
-                return value as Style;
-            }
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value)) {
-                return value as Style;
-            }
-            return null;
-        }
     }
 }

@@ -46,18 +46,6 @@ namespace TalreRen.Forms.View.Issue.AddEdit
                 return label;
             });
         }
-
-        private Style? FindStyle(string key)
-        {
-            // The page's own resources are searched first, then the application's; a missing key
-            // or a non-Style value yields null.
-            if (Resources.TryGetValue(key, out var value) || Application.Current?.Resources.TryGetValue(key, out value) == true)
-            {
-                return value as Style;
-            }
-
-            return null;
-        }
     }
     
     public class MultiLineTextFieldDataTemplateSelector: DataTemplateSelector

@@ -11,7 +11,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit
 		/// Builds the template for a list-type field: a read-only text editor whose value changes
 		/// only through the tap command, never by typing.
 		/// </summary>
-		private DataTemplate CreateListFieldTemplate()
+		private DataTemplate CreateMultiLineListFieldTemplate()
 		{
 			// The factory runs once per realized item, so each field gets its own container and
 			// editor with bindings resolved against that item's view model.
@@ -36,25 +36,6 @@ namespace TalreRen.Forms.View.Issue.AddEdit
 				container.Content = editor;
 				return container;
 			});
-		}
-
-		/// <summary>
-		/// Page resources win over application resources; returns null when neither has the key or
-		/// the entry is not a Style.
-		/// </summary>
-		private Style FindStyle(string key)
-		{
-			if (Resources != null && Resources.TryGetValue(key, out var value))
-			{
-				return value as Style;
-			}
-
-			if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-			{
-				return value as Style;
-			}
-
-			return null;
 		}
 	}
 }

@@ -50,18 +50,4 @@ public partial class IssueEditContentPage : BaseContentPage<IssueEditViewModel>
             return container;
         });
     }
-
-    /// <summary>
-    /// Page resources take precedence; otherwise the application resources indexer is used, which
-    /// throws when the key is absent.
-    /// </summary>
-    private object FindResource(string key)
-    {
-        if (Resources != null && Resources.TryGetValue(key, out var value))
-        {
-            return value;
-        }
-
-        return Application.Current.Resources[key];
-    }
 }

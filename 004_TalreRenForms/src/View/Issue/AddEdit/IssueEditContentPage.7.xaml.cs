@@ -30,18 +30,5 @@ namespace TalreRen.Forms.View.Issue.AddEdit {
 				return container;
 			});
 		}
-
-		private Style FindStyle(string key) {
-			// Page resources take precedence over application resources for the same key.
-			if (Resources != null && Resources.TryGetValue(key, out var pageValue)) {
-				return pageValue as Style;
-			}
-			if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out var appValue)) {
-				return appValue as Style;
-			}
-			// Null when neither dictionary has the key or the value is not a Style, leaving the
-			// container unstyled.
-			return null;
-		}
 	}
 }

@@ -1,15 +1,18 @@
 using System;
+using System.Collections;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using DynamicData.Binding;
 using Presentation.ViewModel.Issue;
+using Presentation.ViewModel.Issue.AddEdit.Field;
 using ReactiveUI;
 using ReactiveUI.XamForms;
 using TalreRen.Forms.Control.ImagePicker;
 using TalreRen.Forms.View.BrickBreak;
 using TalreRen.Forms.View.Comment.Popup;
+using TalreRen.Toolkit.XF.Core;
 using TalreRen.Toolkit.XF.Extension;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -20,6 +23,50 @@ namespace TalreRen.Forms.View.Issue.AddEdit {
     public partial class IssueEditContentPage {
         public IssueEditContentPage() {
             InitializeComponent();
+            BindableLayout.SetItemTemplateSelector(FieldsLayout, CreateFieldTemplateSelector());
+        }
+
+        /// <summary>
+        /// Each issue field gets the template of its view model type; the list, text and read-only
+        /// text fields choose between their single-line and multi-line forms.
+        /// </summary>
+        private DataTemplateSelector CreateFieldTemplateSelector() {
+            var selector = new TypedDataTemplateSelector();
+            void Add(Type fieldType, DataTemplate template) => selector.TypedDataTemplates.Add(new DictionaryEntry(fieldType, template));
+
+            Add(typeof(IssueEditCheckboxFieldViewModel), CreateCheckboxFieldTemplate());
+            Add(typeof(IssueEditCreatedByTeamFieldViewModel), CreateCreatedByTeamFieldTemplate());
+            Add(typeof(IssueEditCreatedByUserFieldViewModel), CreateCreatedByUserFieldTemplate());
+            Add(typeof(IssueEditCreatedDateFieldViewModel), new DataTemplate(LoadCreatedDateFieldTemplate));
+            Add(typeof(IssueEditDateFieldViewModel), new DataTemplate(LoadDateFieldTemplate));
+            Add(typeof(IssueEditDateTimeFieldViewModel), CreateDateTimeFieldTemplate());
+            Add(typeof(IssueEditDecimalFieldViewModel), CreateDecimalFieldDataTemplate());
+            Add(typeof(IssueEditImageFieldViewModel), (DataTemplate)Resources["ImageFieldDataTemplate"]);
+            Add(typeof(IssueEditIntegerFieldViewModel), CreateIntegerFieldTemplate());
+            Add(typeof(IssueEditLinkFieldViewModel), CreateLinkFieldTemplate());
+            Add(typeof(IssueEditListFieldViewModel), new MultiLineTextFieldDataTemplateSelector {
+                SingleLineTextFieldDataTemplate = CreateListFieldTemplate(),
+                MultiLineTextFieldDataTemplate = CreateMultiLineListFieldTemplate()
+            });
+            Add(typeof(IssueEditPassFailNaFieldViewModel), CreatePassFailNaFieldTemplate());
+            Add(typeof(IssueEditReadOnlyDateFieldViewModel), CreateReadOnlyDateFieldTemplate());
+            Add(typeof(IssueEditReadOnlyDateTimeFieldViewModel), CreateReadOnlyDateTimeFieldTemplate());
+            Add(typeof(IssueEditReadOnlyDecimalFieldViewModel), CreateReadOnlyDecimalFieldTemplate());
+            Add(typeof(IssueEditReadOnlyImageFieldViewModel), CreateReadOnlyImageFieldTemplate());
+            Add(typeof(IssueEditReadOnlyIntegerFieldViewModel), CreateReadOnlyIntegerFieldTemplate());
+            Add(typeof(IssueEditReadOnlyTextFieldViewModel), new MultiLineTextFieldDataTemplateSelector {
+                SingleLineTextFieldDataTemplate = CreateReadOnlySingleLineFieldTemplate(),
+                MultiLineTextFieldDataTemplate = CreateReadOnlyMultiLineFieldTemplate()
+            });
+            Add(typeof(IssueEditSignatureFieldViewModel), new DataTemplate(new SignatureFieldDataTemplate().LoadDataTemplate));
+            Add(typeof(IssueEditTeamListFieldViewModel), (DataTemplate)Resources["IssueEditTeamListFieldTemplate"]);
+            Add(typeof(IssueEditTextFieldViewModel), new MultiLineTextFieldDataTemplateSelector {
+                SingleLineTextFieldDataTemplate = CreateTextFieldTemplate(),
+                MultiLineTextFieldDataTemplate = CreateIssueEditTextFieldDataTemplate()
+            });
+            Add(typeof(IssueEditTimeFieldViewModel), CreateTimeFieldTemplate());
+            Add(typeof(IssueEditUserListFieldViewModel), CreateUserListFieldDataTemplate());
+            return selector;
         }
 
         protected override void InitUi(CompositeDisposable disposables) {

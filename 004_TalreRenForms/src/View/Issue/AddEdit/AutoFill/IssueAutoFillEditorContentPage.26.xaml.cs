@@ -15,7 +15,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
         /// the item type must expose FieldLabel, IsMandatory, Value and IsEditable. A ViewCell root
         /// means it suits a ListView.
         /// </summary>
-        public DataTemplate TeamListFieldTemplate { get; } = new DataTemplate(() => {
+        public DataTemplate TeamListFieldCellTemplate { get; } = new DataTemplate(() => {
             var label = new Label();
             label.SetBinding(Label.TextProperty, "FieldLabel");
 

@@ -13,7 +13,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill
         /// Builds the row template for an auto-filled field shown as read-only multi-line text;
         /// each list item gets a fresh editor, wrapper and host view.
         /// </summary>
-        private static DataTemplate CreateReadOnlyTextFieldTemplate()
+        private static DataTemplate CreateMultiLineReadOnlyTextFieldTemplate()
         {
             return new DataTemplate(() =>
             {

@@ -2,8 +2,11 @@ using System.Collections;
 using System.Collections.Generic;
 using Presentation.ViewModel.Issue.AddEdit.AutoFill;
 using Presentation.ViewModel.Issue.AddEdit.AutoFill.Field;
+using TalreRen.Forms.Controls.Field;
+using TalreRen.Forms.View.Base;
 using TalreRen.Toolkit.XF.Behaviors;
 using TalreRen.Toolkit.XF.Controls;
+using TalreRen.Toolkit.XF.Controls.Field;
 using TalreRen.Toolkit.XF.Core;
 using TalreRen.Toolkit.XF.Effects;
 using TalreRen.Toolkit.XF.Resources.FontIcon;
@@ -46,11 +49,11 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
             }
 
             AddResourceTemplate("SingleLineListFieldDataTemplate", parents => new ks { parentValues = parents, root = this }.LoadDataTemplate);
-            AddResourceTemplate("MultiLineListFieldDataTemplate", parents => new kt { parentValues = parents, root = this }.LoadDataTemplate);
-            AddResourceTemplate("SingleLineReadOnlyTextFieldDataTemplate", parents => new ku { parentValues = parents, root = this }.LoadDataTemplate);
-            AddResourceTemplate("MultiLineReadOnlyTextFieldDataTemplate", parents => new kv { parentValues = parents, root = this }.LoadDataTemplate);
-            AddResourceTemplate("SingleLineTextFieldDataTemplate", parents => new kw { parentValues = parents, root = this }.LoadDataTemplate);
-            AddResourceTemplate("MultiLineTextFieldDataTemplate", parents => new kx { parentValues = parents, root = this }.LoadDataTemplate);
+            AddResourceTemplate("MultiLineListFieldDataTemplate", parents => LoadDataTemplate);
+            AddResourceTemplate("SingleLineReadOnlyTextFieldDataTemplate", parents => CreateReadOnlyTextFieldTemplate().LoadTemplate);
+            AddResourceTemplate("MultiLineReadOnlyTextFieldDataTemplate", parents => CreateMultiLineReadOnlyTextFieldTemplate().LoadTemplate);
+            AddResourceTemplate("SingleLineTextFieldDataTemplate", parents => CreateSingleLineFieldView<IssueAutoFillTextFieldViewModel>);
+            AddResourceTemplate("MultiLineTextFieldDataTemplate", parents => CreateTextFieldTemplate().LoadTemplate);
 
             SetValue(SafeAreaInsetEffect.InsetsProperty, SafeAreaInsets.Left | SafeAreaInsets.Right | SafeAreaInsets.Bottom);
             SetValue(KeyboardResizingEffect.KeyboardResizingEffectProperty, true);
@@ -108,30 +111,28 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
                 fieldSelector.TypedDataTemplates.Add(entry);
             }
 
-            AddTypedTemplate(typeof(IssueAutoFillCheckboxFieldViewModel), parents => new ky { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillCreatedDateFieldViewModel), parents => new kz { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillCreatedByTeamFieldViewModel), parents => new la { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillCreatedByUserFieldViewModel), parents => new lb { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillDateFieldViewModel), parents => new lc { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillDateTimeFieldViewModel), parents => new ld { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillDecimalFieldViewModel), parents => new le { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillImageFieldViewModel), parents => new lf { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillIntegerFieldViewModel), parents => new lg { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillLinkFieldViewModel), parents => new lh { parentValues = parents, root = this }.LoadDataTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillCreatedDateFieldViewModel), parents => CreateCreatedDateFieldTemplate().LoadTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillCreatedByTeamFieldViewModel), parents => LoadCreatedByTeamFieldTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillCreatedByUserFieldViewModel), parents => CreateCreatedByUserFieldTemplate().LoadTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillDateFieldViewModel), parents => CreateDateFieldDataTemplate().LoadTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillDateTimeFieldViewModel), parents => CreateDateTimeFieldTemplate().LoadTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillDecimalFieldViewModel), parents => new le().LoadDataTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillImageFieldViewModel), parents => new ImageFieldEditorTemplate().LoadDataTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillIntegerFieldViewModel), parents => CreateIntegerFieldTemplate().LoadTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillLinkFieldViewModel), parents => CreateLinkFieldDataTemplate().LoadTemplate);
             AddMultiLineTemplate(typeof(IssueAutoFillListFieldViewModel), "SingleLineListFieldDataTemplate", "MultiLineListFieldDataTemplate");
-            AddTypedTemplate(typeof(IssueAutoFillPassFailNaFieldViewModel), parents => new li { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillReadOnlyDateFieldViewModel), parents => new lj { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillReadOnlyDateTimeFieldViewModel), parents => new lk { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillReadOnlyDecimalFieldViewModel), parents => new ll { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillReadOnlyImageFieldViewModel), parents => new lm { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillReadOnlyIntegerFieldViewModel), parents => new ln { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillReadOnlyTimeFieldViewModel), parents => new lo { parentValues = parents, root = this }.LoadDataTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillPassFailNaFieldViewModel), parents => new li().LoadDataTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillReadOnlyDateFieldViewModel), parents => CreateReadOnlyDateFieldTemplate().LoadTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillReadOnlyDecimalFieldViewModel), parents => CreateReadOnlyDecimalFieldTemplate().LoadTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillReadOnlyImageFieldViewModel), parents => new ReadOnlyImageFieldTemplate().LoadDataTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillReadOnlyIntegerFieldViewModel), parents => CreateReadOnlyIntegerFieldTemplate().LoadTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillReadOnlyTimeFieldViewModel), parents => CreateReadOnlyTimeFieldTemplate().LoadTemplate);
             AddMultiLineTemplate(typeof(IssueAutoFillReadOnlyTextFieldViewModel), "SingleLineReadOnlyTextFieldDataTemplate", "MultiLineReadOnlyTextFieldDataTemplate");
-            AddTypedTemplate(typeof(IssueAutoFillSignatureFieldViewModel), parents => new lp { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillTeamListFieldViewModel), parents => new lq { parentValues = parents, root = this }.LoadDataTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillSignatureFieldViewModel), parents => CreateSignatureFieldTemplate().LoadTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillTeamListFieldViewModel), parents => new TeamListFieldTemplate().LoadDataTemplate);
             AddMultiLineTemplate(typeof(IssueAutoFillTextFieldViewModel), "SingleLineTextFieldDataTemplate", "MultiLineTextFieldDataTemplate");
-            AddTypedTemplate(typeof(IssueAutoFillTimeFieldViewModel), parents => new lr { parentValues = parents, root = this }.LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillUserListFieldViewModel), parents => new ls { parentValues = parents, root = this }.LoadDataTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillTimeFieldViewModel), parents => new lr().LoadDataTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillUserListFieldViewModel), parents => CreateUserListFieldTemplate().LoadTemplate);
 
             BindableLayout.SetItemTemplateSelector(fieldsLayout, fieldSelector);
             scrollView.Content = fieldsLayout;
@@ -194,6 +195,31 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
             this.FooterButtonsContainer = footerButtonsContainer;
 
             Content = grid;
+        }
+
+        /// <summary>
+        /// The single-line form of a list or text field: the field editor inside the auto-fill wrapper, which
+        /// switches between the original and the auto-filled value.
+        /// </summary>
+        private object CreateSingleLineFieldView<TField>() where TField : class {
+            var wrapper = new AutoFillFieldEditorWrapperContentView();
+            wrapper.SetBinding(AutoFillBehaviorKeepOriginalValueBehavior.AutoFillBehaviorProperty, "Behavior");
+            wrapper.SetBinding(AutoFillFieldEditorWrapperContentView.SwitchValueCommandProperty, new Binding("Behavior", converter: new AutoFillBehaviorSwitchValueCommandConverter()));
+            wrapper.SetBinding(AutoFillFieldEditorWrapperContentView.CheckFieldEditabilityCommandProperty, new Binding("Behavior", converter: new AutoFillBehaviorCheckFieldEditabilityCommandConverter()));
+            wrapper.SetBinding(IsEnabledProperty, "IsEditable");
+
+            var fieldEditor = new SingleLineTextBasedFieldEditorContentView { IsReadOnly = true };
+            fieldEditor.SetBinding(BindingContextProperty, new Binding("BindingContext", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(AutoFillFieldEditorWrapperContentView))));
+            fieldEditor.SetBinding(BaseTextBasedFieldEditorContentView.ReadOnlyTextProperty, "Value");
+            fieldEditor.SetBinding(BaseTextBasedFieldEditorContentView.FieldLabelProperty, "FieldLabel");
+            fieldEditor.SetBinding(BaseTextBasedFieldEditorContentView.IsMandatoryProperty, "IsMandatory");
+            wrapper.FieldContentView = fieldEditor;
+
+            return new BaseContentView<TField> { Content = wrapper };
+        }
+
+        private sealed partial class ks {
+            internal object LoadDataTemplate() => root.CreateSingleLineFieldView<IssueAutoFillListFieldViewModel>();
         }
 
         private object FindStaticResource(string key) {

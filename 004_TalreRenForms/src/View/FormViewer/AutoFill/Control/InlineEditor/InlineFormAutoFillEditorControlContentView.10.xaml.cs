@@ -12,7 +12,7 @@ namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor {
         /// new view tree, so the template can be used for several fields without them sharing
         /// controls.
         /// </summary>
-        object LoadDataTemplate() {
+        object LoadCreatedByTeamFieldTemplate() {
             BaseContentView<global::Presentation.ViewModel.FormViewer.AutoFill.Field.FormAutoFillCreatedByTeamFieldViewModel> cvc =
                 new BaseContentView<global::Presentation.ViewModel.FormViewer.AutoFill.Field.FormAutoFillCreatedByTeamFieldViewModel>();
             // The fresh name scope keeps names inside this template from clashing with names in

@@ -57,8 +57,8 @@ namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
                 checkboxesEditor.SetBinding(LinkedCheckboxesEditorContentView.IsMandatoryProperty, new Binding("IsMandatory"));
                 checkboxesEditor.SetBinding(LinkedCheckboxesEditorContentView.ItemsSourceProperty, new Binding("Value"));
                 // Every generated checkbox editor gets its own item template instance, built from
-                // CreateLinkedCheckboxItemView, rather than one bound from the view model.
-                checkboxesEditor.SetValue(LinkedCheckboxesEditorContentView.ItemDataTemplateProperty, new DataTemplate(CreateLinkedCheckboxItemView));
+                // CreateLinkedCheckboxItemTemplate, rather than one bound from the view model.
+                checkboxesEditor.SetValue(LinkedCheckboxesEditorContentView.ItemDataTemplateProperty, CreateLinkedCheckboxItemTemplate());
 
                 editorWrapper.SetValue(AutoFillFieldEditorWrapperContentView.FieldContentViewProperty, checkboxesEditor);
                 fieldView.SetValue(ContentView.ContentProperty, editorWrapper);

@@ -63,7 +63,7 @@ namespace TalreRen.Forms.Controls
         /// Lets the owner place this panel in its layout through the IAutocompleteSuggestionView
         /// interface.
         /// </summary>
-        public View View => this;
+        public Xamarin.Forms.View View => this;
 
         public AutocompleteDropdownView()
         {

@@ -17,7 +17,7 @@ public class PopupWithBannerContentView : PopupContentView
     public static readonly BindableProperty InnerContentProperty =
             BindableProperty.Create(
                     nameof(InnerContent),
-                    typeof(View),
+                    typeof(Xamarin.Forms.View),
                     typeof(PopupWithBannerContentView),
                     null);
 
@@ -27,7 +27,7 @@ public class PopupWithBannerContentView : PopupContentView
                     nameof(InnerContentVerticalOptions),
                     typeof(LayoutOptions),
                     typeof(PopupWithBannerContentView),
-                    View.VerticalOptionsProperty.DefaultValue);
+                    Xamarin.Forms.View.VerticalOptionsProperty.DefaultValue);
 
 
     public static readonly BindableProperty BannerInformativeMessageProperty =
@@ -48,9 +48,9 @@ public class PopupWithBannerContentView : PopupContentView
     }
 
 
-    public View? InnerContent
+    public Xamarin.Forms.View? InnerContent
     {
-        get => (View?)GetValue(InnerContentProperty);
+        get => (Xamarin.Forms.View?)GetValue(InnerContentProperty);
         set => SetValue(InnerContentProperty, value);
     }
 
@@ -89,7 +89,7 @@ public class PopupWithBannerContentView : PopupContentView
         StackLayout stackLayout = new() { Orientation = StackOrientation.Vertical, Spacing = 0 };
         // The whole stack follows InnerContentVerticalOptions, so banner and content move together
         // as one block.
-        stackLayout.SetBinding(View.VerticalOptionsProperty, new Binding(nameof(InnerContentVerticalOptions), source: this));
+        stackLayout.SetBinding(Xamarin.Forms.View.VerticalOptionsProperty, new Binding(nameof(InnerContentVerticalOptions), source: this));
 
         _bannerContentView = new BannerContentView();
         _bannerBehavior = new Behaviors.InformativeMessageToBannerBehavior

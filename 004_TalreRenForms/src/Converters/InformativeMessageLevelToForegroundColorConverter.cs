@@ -29,7 +29,7 @@ namespace TalreRen.Forms.Converters {
 			// Each level reads its colour from application resources by key, so those keys must
 			// exist. A level not listed here falls back to Color.Default.
 			switch (messageLevel) {
-			case MessageLevel.Information:
+			case MessageLevel.Info:
 				return app.FromResources<Color>("BannerInfoForegroundColor");
 			case MessageLevel.Warning:
 				return app.FromResources<Color>("BannerWarningForegroundColor");

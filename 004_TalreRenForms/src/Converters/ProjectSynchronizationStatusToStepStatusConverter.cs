@@ -16,13 +16,13 @@ namespace TalreRen.Forms.Converters {
 			if (value is SynchronizationStepStatus) {
 				SynchronizationStepStatus status = (SynchronizationStepStatus)value;
 				switch (status) {
-				case SynchronizationStepStatus.Unchecked:
+				case SynchronizationStepStatus.NotStarted:
 					return TalreRen.Toolkit.XF.Controls.StepStatus.Unchecked;
-				case SynchronizationStepStatus.Processing:
+				case SynchronizationStepStatus.InProgress:
 					return TalreRen.Toolkit.XF.Controls.StepStatus.Processing;
-				case SynchronizationStepStatus.Checked:
+				case SynchronizationStepStatus.Completed:
 					return TalreRen.Toolkit.XF.Controls.StepStatus.Checked;
-				case SynchronizationStepStatus.NotChecked:
+				case SynchronizationStepStatus.Failed:
 				default:
 					return TalreRen.Toolkit.XF.Controls.StepStatus.NotChecked;
 				}

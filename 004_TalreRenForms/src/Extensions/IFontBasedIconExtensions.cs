@@ -21,16 +21,16 @@ namespace TalreRen.Forms.Extensions
 		{
 			switch (fontBasedIconType)
 			{
-				case FontBasedIconFontType.Normal:
-					// Normal uses the platform default family instead of a named icon font.
+				case FontBasedIconFontType.Unknown:
+					// Unknown uses the platform default family instead of a named icon font.
 					return Font.Default.FontFamily;
-				case FontBasedIconFontType.FontAwesome5Brands:
+				case FontBasedIconFontType.FontAwesomeBrandsRegular:
 					return "FontAwesomeBrands";
-				case FontBasedIconFontType.FontAwesome5FreeRegular:
+				case FontBasedIconFontType.FontAwesomeFreeRegular:
 					return "FontAwesomeFreeRegular";
-				case FontBasedIconFontType.FontAwesome5FreeSolid:
+				case FontBasedIconFontType.FontAwesomeFreeSolid:
 					return "FontAwesomeFreeSolid";
-				case FontBasedIconFontType.GoogleMaterialIconsRegular:
+				case FontBasedIconFontType.MaterialIconsRegular:
 					return "MaterialIconsRegular";
 				case FontBasedIconFontType.MaterialDesignIcons:
 					return "MaterialDesignIcons";

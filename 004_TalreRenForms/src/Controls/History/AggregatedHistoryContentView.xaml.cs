@@ -29,7 +29,7 @@ namespace TalreRen.Forms.Controls.History
         /// The content property, so a view written as the child of this control in XAML becomes the
         /// main area shown behind the bottom sheet.
         /// </summary>
-        public static readonly BindableProperty HistoryContentViewProperty = BindableProperty.Create(nameof(HistoryContentView), typeof(View), typeof(AggregatedHistoryContentView));
+        public static readonly BindableProperty HistoryContentViewProperty = BindableProperty.Create(nameof(HistoryContentView), typeof(Xamarin.Forms.View), typeof(AggregatedHistoryContentView));
 
         public AggregatedHistoryContentView()
         {
@@ -72,9 +72,9 @@ namespace TalreRen.Forms.Controls.History
             set { SetValue(CurrentItemColorBindingPathProperty, value); }
         }
         
-        public View HistoryContentView
+        public Xamarin.Forms.View HistoryContentView
         { 
-            get { return (View) GetValue(HistoryContentViewProperty); }
+            get { return (Xamarin.Forms.View) GetValue(HistoryContentViewProperty); }
             set { SetValue(HistoryContentViewProperty, value); }
         }
 

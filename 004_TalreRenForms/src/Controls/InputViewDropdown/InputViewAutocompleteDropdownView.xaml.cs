@@ -72,7 +72,7 @@ namespace TalreRen.Forms.Controls.InputViewDropdown
         public event EventHandler ShouldHideSuggestions;
         public event EventHandler<object> ItemSelected;
 
-        public View View => this;
+        public Xamarin.Forms.View View => this;
 
         /// <summary>
         /// Only one of the two views exists at run time, because OnPlatform builds just the current

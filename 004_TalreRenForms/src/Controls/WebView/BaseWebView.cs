@@ -1,4 +1,3 @@
-using TalreRen.Forms.Controls.PinchAndPan;
 using Xamarin.Forms;
 
 namespace TalreRen.Forms.Controls.WebView

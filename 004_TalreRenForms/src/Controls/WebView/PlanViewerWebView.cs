@@ -1,4 +1,3 @@
-using TalreRen.Forms.Controls.PinchAndPan;
 
 namespace TalreRen.Forms.Controls.WebView
 {

@@ -55,7 +55,7 @@ namespace TalreRen.Forms.View.Announcement
             CarouselView.SetValue(CarouselViewControl.InfiniteScrollingProperty, false);
 
             var itemTemplate = new DataTemplate();
-            var itemTemplateLoader = new rm
+            var itemTemplateLoader = new AnnouncementItemTemplateLoader
             {
                 parentValues = new object[] { itemTemplate, CarouselView, contentGrid, this },
                 root = this,

@@ -52,10 +52,10 @@ namespace TalreRen.Forms.View.Announcement
 
                 var templateSelector = new AnnouncementTypeDataTemplateSelector
                 {
-                    NewFeatureItemTemplate = new DataTemplate(new NewFeatureItemTemplateLoader { root = root }.LoadDataTemplate),
-                    InformationItemTemplate = new DataTemplate(new InformationItemTemplateLoader { root = root }.LoadDataTemplate),
-                    WarningItemTemplate = new DataTemplate(new WarningItemTemplateLoader { root = root }.LoadDataTemplate),
-                    CriticalItemTemplate = new DataTemplate(new CriticalItemTemplateLoader { root = root }.LoadDataTemplate)
+                    NewFeatureItemTemplate = root.CreateConfettiTemplate(),
+                    InformationItemTemplate = root.CreateHeaderImageTemplate(),
+                    WarningItemTemplate = root.CreateWarningBannerTemplate(),
+                    CriticalItemTemplate = new DataTemplate(root.LoadDataTemplate)
                 };
                 BindableLayout.SetItemTemplateSelector(headerContainer, templateSelector);
                 cardGrid.Children.Add(headerContainer);

@@ -7,20 +7,9 @@ using Xamarin.Forms.Xaml;
 using Xamanimation;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
-using Presentation.UI.Generic.Toolkit;
 using Common;
-using Presentation.ViewModel.Announcement.Model.Item;
-using Presentation.ViewModel.Announcement.Model.Category;
-using LVM = Presentation.ViewModel.Announcement.Model.Item.ItemListViewModel;
-using CVM = Presentation.ViewModel.Announcement.Model.Category.CategoryListViewModel;
-using AudioManager;
-using ApplicationService.Generic;
 using Newtonsoft.Json;
-using ApplicationService.Generic.Constants;
-using TalreRen.Forms.Model;
-using ApplicationService.Generic.Contract;
 using Common.Reactive;
-using static Common.Constant;
 
 namespace TalreRen.Forms.View.Announcement
 {
@@ -35,6 +24,19 @@ namespace TalreRen.Forms.View.Announcement
             // Must run first in the constructor, since named elements from the XAML are null until
             // it has loaded the layout.
             InitializeComponent();
+        }
+
+        private TalreRen.Forms.Controls.CarouselView CarouselView;
+
+        private IndicatorView Indicatorview;
+
+        /// <summary>
+        /// Loads the announcement card; the page builds it with the card's parents and itself as root.
+        /// </summary>
+        private sealed partial class AnnouncementItemTemplateLoader
+        {
+            internal object[] parentValues;
+            internal AnnouncementListContentPage root;
         }
     }
 }

@@ -16,11 +16,6 @@ namespace TalreRen.Forms.View.DashboardViewer
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DashboardViewerContentPage : BaseWithBannerContentPage<Presentation.ViewModel.DashboardViewer.DashboardViewerViewModel>
     {
-        public DashboardViewerContentPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the page in code; the page-level Resources must be assigned before any lookup of
         /// page-local keys, so the dictionary is set up first.

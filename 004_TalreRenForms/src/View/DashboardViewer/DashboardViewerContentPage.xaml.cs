@@ -23,6 +23,11 @@ namespace TalreRen.Forms.View.DashboardViewer
         private TalreRen.Forms.Controls.WebView.DashboardViewerWebView _dashboardViewerWebView;
         private bool _isSetup;
 
+        // The elements InitializeComponent builds and names.
+        private DashboardViewerContentPage This_DashboardViewerContentPage;
+        private ImageButton ZoomNavigationBarImageButton;
+        private AbsoluteLayout WebViewContainer;
+
         public DashboardViewerContentPage()
         {
             InitializeComponent();

@@ -69,7 +69,7 @@ public partial class DiagnosticRunnerContentPage : BaseContentPage<DiagnosticRun
 
         var scenarios = new CollectionView();
         scenarios.SetBinding(ItemsView.ItemsSourceProperty, new Binding(nameof(DiagnosticRunnerViewModel.Scenarios)));
-        scenarios.ItemTemplate = new DataTemplate(LoadDataTemplate);
+        scenarios.ItemTemplate = new DataTemplate(CreateScenarioItemView);
 
         this.Content = scenarios;
     }

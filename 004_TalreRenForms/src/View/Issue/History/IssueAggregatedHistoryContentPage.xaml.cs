@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reactive.Linq;
 using System.Reactive.Disposables;
 using ReactiveUI;
@@ -10,6 +11,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TalreRen.Forms.Controls.History;
 using TalreRen.Toolkit.XF.Controls;
+using TalreRen.Toolkit.XF.Core;
 
 namespace TalreRen.Forms.View.Issue.History
 {
@@ -18,6 +20,12 @@ namespace TalreRen.Forms.View.Issue.History
         public IssueAggregatedHistoryContentPage() 
         {
             InitializeComponent();
+
+            // The field kinds whose cells are built in code join the ones the XAML maps.
+            var fieldTemplates = ((TypedDataTemplateSelector)HistoryListView.ItemTemplate).TypedDataTemplates;
+            fieldTemplates.Add(new DictionaryEntry(typeof(ICheckboxValueFieldViewModel), new DataTemplate(CreateCheckboxValueFieldCell)));
+            fieldTemplates.Add(new DictionaryEntry(typeof(IPassFailNaValueFieldViewModel), PassFailNaValueFieldTemplate));
+            fieldTemplates.Add(new DictionaryEntry(typeof(INoValueFieldViewModel), CreateNoValueFieldTemplate()));
         }
 
         protected override void InitUi(System.Reactive.Disposables.CompositeDisposable disposables)

@@ -30,7 +30,7 @@ namespace TalreRen.Forms.View.Issue.History
 		/// Each entry is one tappable stack whose label and thumbnail bind to the change's own view
 		/// model, so a tap runs that change's ActionCommand.
 		/// </summary>
-		private View CreateResourceValueFieldChangeView()
+		private Xamarin.Forms.View CreateResourceValueFieldChangeView()
 		{
 			var layout = new StackLayout();
 

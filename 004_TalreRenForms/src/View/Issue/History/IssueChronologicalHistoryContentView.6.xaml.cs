@@ -113,9 +113,9 @@ namespace TalreRen.Forms.View.Issue.History
             // an interface it implements. An item that matches none of the four interfaces gets no
             // template from these entries.
             var fieldChangeTemplateSelector = new TypedDataTemplateSelector { ItemInterfacedBasedSelection = true };
-            fieldChangeTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(ITextValueFieldChangeViewModel), new DataTemplate(CreateTextValueFieldChangeView)));
-            fieldChangeTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(ICheckboxValueFieldChangeViewModel), new DataTemplate(CreateCheckboxValueFieldChangeView)));
-            fieldChangeTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(IPassFailNaValueFieldChangeViewModel), new DataTemplate(CreatePassFailNaValueFieldChangeView)));
+            fieldChangeTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(ITextValueFieldChangeViewModel), CreateTextValueFieldChangeTemplate()));
+            fieldChangeTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(ICheckboxValueFieldChangeViewModel), CreateCheckboxValueFieldChangeTemplate()));
+            fieldChangeTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(IPassFailNaValueFieldChangeViewModel), CreatePassFailNaValueFieldChangeTemplate()));
             fieldChangeTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(IResourceValueFieldChangeViewModel), new DataTemplate(CreateResourceValueFieldChangeView)));
             BindableLayout.SetItemTemplateSelector(fieldChangesLayout, fieldChangeTemplateSelector);
 

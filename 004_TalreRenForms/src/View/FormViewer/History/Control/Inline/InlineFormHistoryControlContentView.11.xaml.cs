@@ -75,25 +75,5 @@ namespace TalreRen.Forms.View.FormViewer.History.Control.Inline
                 return editor;
             });
         }
-
-        /// <summary>
-        /// Looks in this view's resources first, then the application's; returns null when neither
-        /// has the key, so the casts above then yield null.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-
-            var applicationResources = Application.Current?.Resources;
-            if (applicationResources != null && applicationResources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-
-            return null;
-        }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using TalreRen.Forms.View.Base;
+using TalreRen.Toolkit.XF.Core;
 using TalreRen.Toolkit.XF.Effects;
 
 using Presentation.ViewModel.FormViewer.History.Control.Inline;
@@ -14,6 +16,27 @@ namespace TalreRen.Forms.View.FormViewer.History.Control.Inline
         public InlineFormHistoryControlContentView()
         {
             InitializeComponent();
+
+            // Pages are the groups and their field histories the items, each with the template of the
+            // history kind its view model implements.
+            var fieldTemplateSelector = CreateFieldHistoryTemplateSelector();
+            ListView.GroupHeaderTemplate = new ViewCellWrapperDataTemplateDecorator { InnerDataTemplate = CreateFormPageTemplate() };
+            ListView.ItemTemplate = new ViewCellWrapperDataTemplateDecorator { InnerDataTemplate = fieldTemplateSelector };
+            CollectionView.GroupHeaderTemplate = CreateFormPageTemplate();
+            CollectionView.ItemTemplate = fieldTemplateSelector;
+        }
+
+        private DataTemplateSelector CreateFieldHistoryTemplateSelector()
+        {
+            var selector = new TypedDataTemplateSelector { ItemInterfacedBasedSelection = true };
+            void Add(Type fieldType, DataTemplate template) => selector.TypedDataTemplates.Add(new DictionaryEntry(fieldType, template));
+
+            Add(typeof(ICheckboxValueFormFieldHistoryViewModel), CreateCheckboxValueFieldTemplate());
+            Add(typeof(ILinkedCheckboxValueFormFieldHistoryViewModel), CreateLinkedCheckboxFieldTemplate());
+            Add(typeof(IPassFailNaValueFormFieldHistoryViewModel), CreatePassFailNaFieldTemplate());
+            Add(typeof(IResourceValueFormFieldHistoryViewModel), (DataTemplate)Resources["ResourceValueFieldHistoryTemplate"]);
+            Add(typeof(ITextValueFormFieldHistoryViewModel), CreateTextValueHistoryTemplate());
+            return selector;
         }
 
         public event EventHandler IsInteractedWith;

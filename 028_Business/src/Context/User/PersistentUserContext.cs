@@ -1,5 +1,4 @@
 using Business.Contract.Model.User;
-using Business.Expansion;
 using Realms;
 using System;
 using Common.Extension;
@@ -52,7 +51,7 @@ namespace Business.Context.User
 
         public async Task ArchiveProjectComponentsAsync(   IProjectContext projectContext,
                                                     ZipOutputStream zipOutputStream,
-                                                    ResourceArchiveType resourceArchiveType = ResourceArchiveType.Local,
+                                                    ResourceArchiveType resourceArchiveType = ResourceArchiveType.NotSynchronized,
                                                     CancellationToken? cancellationToken = null)
         {
             var realmConfigPath = _userContextRealmConfigurationProvider.GetRealmConfiguration(User).DatabasePath;

@@ -9,7 +9,7 @@ namespace Business.Model.Entity.Bundle
     /// <summary>
     /// Bundle entity; setters skip unchanged values so listeners only see real changes.
     /// </summary>
-    internal class Bundle : BaseEntity, Business.Contract.Model.IEntity
+    internal class Bundle : BaseEntity, Business.Contract.Model.IEntity, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IBundle>
     {
         public Bundle(string id) : base(id)
         {
@@ -89,7 +89,7 @@ namespace Business.Model.Entity.Bundle
             Title = entity.Title;
         }
 
-        protected override IEnumerable<(string Name, string AdditionalInfo)> PropertiesToPrint 
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint 
 		{
 			get
 			{

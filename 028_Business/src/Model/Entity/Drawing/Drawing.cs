@@ -13,7 +13,7 @@ namespace Business.Model.Entity.Drawing
     /// <summary>
     /// An entity that represents a drawing within a drawing set.
     /// </summary>
-    internal class Drawing : BaseEntity, IDrawing
+    internal class Drawing : BaseEntity, IDrawing, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IDrawing>
     {
         /// <summary>
         /// Gets or sets a value indicating whether this instance is default.
@@ -278,7 +278,7 @@ namespace Business.Model.Entity.Drawing
         }
 
         /// <inheritdoc />
-        protected override IEnumerable<(string Name, string Value)> PropertiesToPrint => new[]
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[]
         {
             (nameof(this.Title), this.Title),
         };

@@ -8,7 +8,7 @@ namespace Business.Model.Entity.Form
     /// <summary>
     /// Layout of one form page: display size, paper size and the background image resource.
     /// </summary>
-    internal class FormPageTemplate : BaseEntity, IFormPageTemplate
+    internal class FormPageTemplate : BaseEntity, IFormPageTemplate, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormPageTemplate>
     {
         /// <summary>
         /// Dates are kept here because this entity derives from BaseEntity rather than the
@@ -230,7 +230,7 @@ namespace Business.Model.Entity.Form
         /// <summary>
         /// Printed as the page number alone, e.g. "3".
         /// </summary>
-        protected override IEnumerable<(string title, string value)> PropertiesToPrint => new[] { (nameof(Page), Page.ToString()) };
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[] { (nameof(Page), Page.ToString()) };
 
 
     }

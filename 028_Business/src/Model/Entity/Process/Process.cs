@@ -8,7 +8,7 @@ namespace Business.Model.Entity.Process
 	/// <summary>
 	/// The base implementation of a process
 	/// </summary>
-	internal class Process : BaseSynchronizableEntity, IProcess
+	internal class Process : BaseSynchronizableEntity, IProcess, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IProcess>
 	{
 		private int? _number;
 		private IProcessProfile _processProfile;
@@ -169,7 +169,7 @@ namespace Business.Model.Entity.Process
 		/// <summary>
 		/// A missing template prints as null instead of throwing.
 		/// </summary>
-		protected override IEnumerable<(String Prefix, String Value)> PropertiesToPrint =>
+		protected override IEnumerable<(String key, String value)> PropertiesToPrint =>
 			new[]
 			{
 				(nameof(ProcessTemplate), ProcessTemplate?.ToString()),

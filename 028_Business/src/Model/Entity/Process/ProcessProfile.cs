@@ -11,7 +11,7 @@ namespace Business.Model.Entity.Process
     /// A process instance as seen by the app. Title and ProcessTemplateCode also feed the printed
     /// summary of the entity.
     /// </summary>
-    internal class ProcessProfile : BaseEntity, IProcessProfile
+    internal class ProcessProfile : BaseEntity, IProcessProfile, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IProcessProfile>
     {
         private bool _isCurrent;
         private DateTimeOffset _createdDate;
@@ -211,7 +211,7 @@ namespace Business.Model.Entity.Process
         }
 
         /// <inheritdoc />
-        protected override IEnumerable<(string Name, string Value)> PropertiesToPrint
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint
         {
             get
             {

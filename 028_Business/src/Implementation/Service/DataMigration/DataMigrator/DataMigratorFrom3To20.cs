@@ -1,8 +1,6 @@
 using Business.Contract.Service.ContentEncryption;
-using Business.Contract.Service.DataMigration.DataMigrator;
 using Business.Contract.Service.Project.Synchronization;
 using Business.Context.Project;
-using Business.Context.Project.Realm;
 using Business.Delegate;
 using Business.Model.Converter.EnumConverter.Storage;
 using Business.Service.Project;
@@ -10,7 +8,6 @@ using Business.Service.Project.Synchronization;
 using Common.Contract.Logger;
 using Common.EnumConverter;
 using Common.Extension;
-using Data.RealmDatabase.Migration.ProjectDatabase;
 using Data.RealmDatabase.Model.Document;
 using Data.RealmDatabase.Model.Drawing;
 using Data.RealmDatabase.Model.Form;
@@ -19,7 +16,6 @@ using Data.RealmDatabase.Model.Issue;
 using Data.RealmDatabase.Model.Preset;
 using Data.RealmDatabase.Model.Resource;
 using Data.RealmDatabase.Model.Storage;
-using Data.RestApi.Contract.Model.ServiceRequest.Project;
 using System;
 using System.Dynamic;
 using System.IO;
@@ -58,7 +54,7 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
         {
             // Throws at construction if the encryption service is missing, because resource file
             // names on disk cannot be found without it.
-            _ = contentEncryptionService.AssertNotNull(nameof(contentEncryptionService));
+            contentEncryptionService.AssertNotNull(nameof(contentEncryptionService));
 
             _contentEncryptionService = contentEncryptionService;
 

@@ -12,12 +12,12 @@ namespace Business.Model.Converter.VirtualEntityConverter.Form
     /// </summary>
     internal class FormViewerVirtualEntityConverter : AbstractVirtualEntityConverter<RealmForm, IFormViewer>
     {
-        private readonly EntityConverter.IEntityConverter<Data.RealmDatabase.Model.User.RealmUser, Contract.Model.User.IUser> _userEntityConverter;
-        private readonly EntityConverter.IEntityConverter<Data.RealmDatabase.Model.Team.RealmTeam, Contract.Model.Team.ITeam> _teamEntityConverter;
+        private readonly Model.EntityConverter.IEntityConverter<Data.RealmDatabase.Model.User.RealmUser, Contract.Model.User.IUser> _userEntityConverter;
+        private readonly Model.EntityConverter.IEntityConverter<Data.RealmDatabase.Model.Team.RealmTeam, Contract.Model.Team.ITeam> _teamEntityConverter;
 
         public FormViewerVirtualEntityConverter(
-            EntityConverter.IEntityConverter<Data.RealmDatabase.Model.User.RealmUser, Contract.Model.User.IUser> userEntityConverter,
-            EntityConverter.IEntityConverter<Data.RealmDatabase.Model.Team.RealmTeam, Contract.Model.Team.ITeam> teamEntityConverter
+            Model.EntityConverter.IEntityConverter<Data.RealmDatabase.Model.User.RealmUser, Contract.Model.User.IUser> userEntityConverter,
+            Model.EntityConverter.IEntityConverter<Data.RealmDatabase.Model.Team.RealmTeam, Contract.Model.Team.ITeam> teamEntityConverter
             )
         {
             // Assert Arguments.
@@ -43,7 +43,7 @@ namespace Business.Model.Converter.VirtualEntityConverter.Form
 
             // One context is shared by every team and user conversion here and is disposed when
             // the method returns, before the returned entity is resolved.
-            using (var conversionContext = EntityConverter.ConversionContext.CreateNew())
+            using (var conversionContext = Model.EntityConverter.ConversionContext.CreateNew())
             {
                 // Convert all teams and users.
                 var unresolvedTeams = teamParticipants

@@ -11,7 +11,7 @@ namespace Business.Model.Entity.Issue.Field
     /// Base for one recorded value change of an issue field; subclasses add the typed Value, while
     /// RawValue keeps the untyped form.
     /// </summary>
-    internal abstract class BaseIssueFieldHistory : BaseSynchronizableEntity, IIssueFieldHistory
+    internal abstract class BaseIssueFieldHistory : BaseSynchronizableEntity, IIssueFieldHistory, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueFieldHistory>
     {
         private IIssueFieldTemplate issueFieldTemplate;
 
@@ -165,7 +165,7 @@ namespace Business.Model.Entity.Issue.Field
         /// Only the template appears in the printed description, so it is the only setter that also
         /// raises PropertiesToPrint.
         /// </summary>
-        protected override IEnumerable<(string title, string value)> PropertiesToPrint => new[] { (nameof(IssueFieldTemplate), IssueFieldTemplate?.ToString()) };
+        protected override IEnumerable<(string key, string value)> PropertiesToPrint => new[] { (nameof(IssueFieldTemplate), IssueFieldTemplate?.ToString()) };
 
 
     }

@@ -2,7 +2,7 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.UnifiedSearch;
 
-[XamlCompilation(XamlCompilationOptions.Compile), XamlFilePath("View/UnifiedSearch/IssueUnifiedSearchContentView.xaml")]
+[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class IssueUnifiedSearchContentView
 {
     /// <summary>

@@ -2,7 +2,7 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.UnifiedSearch;
 
-[XamlCompilation(XamlCompilationOptions.Compile), XamlFilePath("View/UnifiedSearch/ProcessUnifiedSearchContentView.xaml")]
+[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class ProcessUnifiedSearchContentView
 {
     /// <summary>

@@ -368,7 +368,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
                     ScanNFCTagAsync,
                     Observable.Return(
                         _nfcScanningService.IsSupported && 
-                        configuration.AllowedSources.Contains(NumberSource.NFCTag)));
+                        configuration.AllowedSources.Contains(NumberSource.NFC)));
         }
         
         public void SetConfiguration(IntegerInputConfiguration configuration)
@@ -440,7 +440,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
                     ScanNFCTagAsync,
                     Observable.Return(
                         _nfcScanningService.IsSupported && 
-                        configuration.AllowedSources.Contains(NumberSource.NFCTag)));
+                        configuration.AllowedSources.Contains(NumberSource.NFC)));
         }
 
         /// <summary>
@@ -530,20 +530,20 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
         /// </summary>
         private void UpdateTextSource()
         {
-            if (_numberSource == NumberSource.Manual)
+            if (_numberSource == NumberSource.Keyboard)
                 return;
                 
             if (_numberSource == NumberSource.Barcode &&
                 Text != _textFromBarCode)
             {
-                _numberSource = NumberSource.Manual;
+                _numberSource = NumberSource.Keyboard;
                 return;
             }
 
-            if (_numberSource == NumberSource.NFCTag &&
+            if (_numberSource == NumberSource.NFC &&
                 Text != _textFromNFCTag)
             {
-                _numberSource = NumberSource.Manual;
+                _numberSource = NumberSource.Keyboard;
             }
         }
 
@@ -615,7 +615,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
                     // NFC input yields the subtype that also carries the scanned tag. Barcode and
                     // manual input carry only the number and its source.
                     INumberInputResult<decimal> numberInputResult =
-                        _numberSource == NumberSource.NFCTag
+                        _numberSource == NumberSource.NFC
                             ? new NFCDecimalNumberInputResult
                             {
                                 Number = number,
@@ -643,7 +643,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
                 {
                     var number = _integerEvaluationResult.Value.Number;
                     INumberInputResult<int> numberInputResult = 
-                        _numberSource == NumberSource.NFCTag
+                        _numberSource == NumberSource.NFC
                             ? new NFCIntegerNumberInputResult
                             {
                                 Number = number,
@@ -728,7 +728,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
                 {
                     // Cache these values for evaluation cross check when final
                     // result is being evaluated.
-                    _numberSource = NumberSource.NFCTag;
+                    _numberSource = NumberSource.NFC;
                     _nfcTag = tag;
                     _textFromNFCTag = _nfcTagDataExtractor.Extract(tag);
                     

@@ -228,7 +228,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media
                         {
                             Stream = stream,
                             Length = (long?) stream.Length,
-                            FileFormatType = FileFormatType.JPEG70
+                            FileFormatType = FileFormatType.Jpeg
                         };
 
                         var photoConfiguration =

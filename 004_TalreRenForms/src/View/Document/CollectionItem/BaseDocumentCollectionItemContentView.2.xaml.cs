@@ -19,11 +19,6 @@ namespace TalreRen.Forms.View.Document.CollectionItem
     {
         private TapGestureRecognizer TapGestureRecognizer;
 
-        public BaseDocumentCollectionItemContentView()
-        {
-            this.InitializeComponent();
-        }
-
         private static T GetApplicationResource<T>(string key)
         {
             var value = Application.Current.Resources[key];

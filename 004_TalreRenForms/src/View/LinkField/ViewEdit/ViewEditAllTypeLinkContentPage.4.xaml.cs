@@ -36,17 +36,5 @@ namespace TalreRen.Forms.View.LinkField.ViewEdit
                 return container;
             });
         }
-
-        private Style FindStyle(string key)
-        {
-            // Page resources take precedence; application resources are the fallback. A missing
-            // key there throws rather than returning null.
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return (Style)value;
-            }
-
-            return (Style)Application.Current.Resources[key];
-        }
     }
 }

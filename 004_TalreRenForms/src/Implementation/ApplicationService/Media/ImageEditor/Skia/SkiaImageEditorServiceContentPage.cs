@@ -14,8 +14,6 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.ImageEditor.Ski
 {
     public partial class SkiaImageEditorServiceContentPage : BaseContentPage<SkiaImageEditorServiceViewModel>, IImageEditorService
     {
-        public State State { get; set; }
-
         /// <summary>
         /// Bindings see State.Unknown until a value is set, and the two-way default lets a bound
         /// source receive changes made on the page.

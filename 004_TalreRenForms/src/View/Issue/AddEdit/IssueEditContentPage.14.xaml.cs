@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.AddEdit
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class IssueEditContentPage : BaseContentPage<IssueEditViewModel>
     {
         private const string IssueFieldContainerViewStyleKey = "IssueFieldContainerViewStyle";
@@ -51,27 +50,6 @@ namespace TalreRen.Forms.View.Issue.AddEdit
             editor.SetBinding(BaseTextBasedFieldEditorContentView.FieldLabelProperty, nameof(BaseIssueEditFieldViewModel.FieldLabel));
             editor.SetBinding(BaseTextBasedFieldEditorContentView.IsMandatoryProperty, nameof(BaseIssueEditFieldViewModel.IsMandatory));
             return editor;
-        }
-
-        /// <summary>
-        /// The page's own resources are checked before application resources, so a page-level style
-        /// with this key wins. Returns null when neither holds it, or when the value found is not a
-        /// Style.
-        /// </summary>
-        private Style FindFieldContainerStyle()
-        {
-            if (Resources != null && Resources.TryGetValue(IssueFieldContainerViewStyleKey, out var value))
-            {
-                return value as Style;
-            }
-
-            var applicationResources = Application.Current?.Resources;
-            if (applicationResources != null && applicationResources.TryGetValue(IssueFieldContainerViewStyleKey, out value))
-            {
-                return value as Style;
-            }
-
-            return null;
         }
     }
 }

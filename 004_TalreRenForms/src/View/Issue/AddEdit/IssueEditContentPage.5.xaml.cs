@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.AddEdit;
 
-[XamlFilePath("View/Issue/AddEdit/IssueEditContentPage.xaml")]
 public partial class IssueEditContentPage : BaseContentPage<IssueEditViewModel>
 {
     /// <summary>
@@ -50,19 +49,5 @@ public partial class IssueEditContentPage : BaseContentPage<IssueEditViewModel>
             container.Content = checkbox;
             return container;
         });
-    }
-
-    /// <summary>
-    /// Page resources take precedence; otherwise the application resources indexer is used, which
-    /// throws when the key is absent.
-    /// </summary>
-    private object FindResource(string key)
-    {
-        if (Resources != null && Resources.TryGetValue(key, out var value))
-        {
-            return value;
-        }
-
-        return Application.Current.Resources[key];
     }
 }

@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.AddEdit {
-	[XamlFilePath("View/Issue/AddEdit/IssueEditContentPage.xaml")]
 	public partial class IssueEditContentPage : BaseContentPage<IssueEditViewModel> {
 		/// <summary>
 		/// Builds a fresh editor and container each time the template is realised; bindings are
@@ -30,19 +29,6 @@ namespace TalreRen.Forms.View.Issue.AddEdit {
 				container.SetValue(ContentView.ContentProperty, editor);
 				return container;
 			});
-		}
-
-		private Style FindStyle(string key) {
-			// Page resources take precedence over application resources for the same key.
-			if (Resources != null && Resources.TryGetValue(key, out var pageValue)) {
-				return pageValue as Style;
-			}
-			if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out var appValue)) {
-				return appValue as Style;
-			}
-			// Null when neither dictionary has the key or the value is not a Style, leaving the
-			// container unstyled.
-			return null;
 		}
 	}
 }

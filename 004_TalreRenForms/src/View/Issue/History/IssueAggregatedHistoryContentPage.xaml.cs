@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reactive.Linq;
 using System.Reactive.Disposables;
 using ReactiveUI;
@@ -10,15 +11,21 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TalreRen.Forms.Controls.History;
 using TalreRen.Toolkit.XF.Controls;
+using TalreRen.Toolkit.XF.Core;
 
 namespace TalreRen.Forms.View.Issue.History
 {
-    [XamlFilePath("View/Issue/History/IssueAggregatedHistoryContentPage.xaml")]
     public partial class IssueAggregatedHistoryContentPage : BaseContentPage<IssueAggregatedHistoryViewModel>
     {
         public IssueAggregatedHistoryContentPage() 
         {
             InitializeComponent();
+
+            // The field kinds whose cells are built in code join the ones the XAML maps.
+            var fieldTemplates = ((TypedDataTemplateSelector)HistoryListView.ItemTemplate).TypedDataTemplates;
+            fieldTemplates.Add(new DictionaryEntry(typeof(ICheckboxValueFieldViewModel), new DataTemplate(CreateCheckboxValueFieldCell)));
+            fieldTemplates.Add(new DictionaryEntry(typeof(IPassFailNaValueFieldViewModel), PassFailNaValueFieldTemplate));
+            fieldTemplates.Add(new DictionaryEntry(typeof(INoValueFieldViewModel), CreateNoValueFieldTemplate()));
         }
 
         protected override void InitUi(System.Reactive.Disposables.CompositeDisposable disposables)

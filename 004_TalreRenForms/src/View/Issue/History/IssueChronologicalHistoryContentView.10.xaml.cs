@@ -10,7 +10,6 @@ using Xamarin.CommunityToolkit.Extensions;
 
 namespace TalreRen.Forms.View.Issue.History
 {
-	[XamlFilePath("View/Issue/History/IssueChronologicalHistoryContentView.xaml")]
 	public partial class IssueChronologicalHistoryContentView : BaseContentView<IssueChronologicalHistoryViewModel>
 	{
 		public IssueChronologicalHistoryContentView ()
@@ -31,7 +30,7 @@ namespace TalreRen.Forms.View.Issue.History
 		/// Each entry is one tappable stack whose label and thumbnail bind to the change's own view
 		/// model, so a tap runs that change's ActionCommand.
 		/// </summary>
-		private View CreateResourceValueFieldChangeView()
+		private Xamarin.Forms.View CreateResourceValueFieldChangeView()
 		{
 			var layout = new StackLayout();
 

@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 {
-    [XamlFilePath("View/FormViewer/Control/InlineEditor/InlineEditorFormViewerControlContentView.xaml")]
     public partial class InlineEditorFormViewerControlContentView : BaseContentView<InlineEditorFormViewerControlViewModel>, IFormViewerControlView
     {
         #region Data Templates
@@ -43,22 +42,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
                 view.Content = fieldEditor;
                 return view;
             });
-        }
-
-        private Style FindStyle(string key)
-        {
-            // The view's own resources are checked before the application's, so a local
-            // "FieldContentView" style overrides the app-wide one.
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value as Style;
-
-            var applicationResources = Application.Current?.Resources;
-            if (applicationResources != null && applicationResources.TryGetValue(key, out value))
-                return value as Style;
-
-            // Null when neither dictionary has the key or the value is not a Style, leaving the
-            // view unstyled.
-            return null;
         }
 
         #endregion

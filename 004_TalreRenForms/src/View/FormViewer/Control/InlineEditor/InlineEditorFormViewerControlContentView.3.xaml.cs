@@ -9,14 +9,13 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InlineEditorFormViewerControlContentView : BaseContentView<InlineEditorFormViewerControlViewModel>, IFormViewerControlView
     {
         /// <summary>
         /// Builds the template for a list field: a multi-line editor that is always read-only, so
         /// the value is changed only through the tap command, never by typing.
         /// </summary>
-        private DataTemplate CreateInlineListFieldTemplate()
+        private DataTemplate CreateMultiLineListFieldTemplate()
         {
             // The factory runs once per created item, so each field gets its own editor and
             // container.

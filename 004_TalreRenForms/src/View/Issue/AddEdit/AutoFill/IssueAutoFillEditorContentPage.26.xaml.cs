@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
-    [XamlFilePath("View/Issue/AddEdit/AutoFill/IssueAutoFillEditorContentPage.xaml")]
     public partial class IssueAutoFillEditorContentPage : BaseContentPage<
         IssueAutoFillEditorViewModel> {
         public IssueAutoFillEditorContentPage() {
@@ -16,7 +15,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
         /// the item type must expose FieldLabel, IsMandatory, Value and IsEditable. A ViewCell root
         /// means it suits a ListView.
         /// </summary>
-        public DataTemplate TeamListFieldTemplate { get; } = new DataTemplate(() => {
+        public DataTemplate TeamListFieldCellTemplate { get; } = new DataTemplate(() => {
             var label = new Label();
             label.SetBinding(Label.TextProperty, "FieldLabel");
 

@@ -6,14 +6,13 @@ using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor {
-    [XamlFilePath(@"View/FormViewer/AutoFill/Control/InlineEditor/InlineFormAutoFillEditorControlContentView.xaml")]
     public partial class InlineFormAutoFillEditorControlContentView : BaseContentView<InlineFormAutoFillEditorControlViewModel> {
         /// <summary>
         /// Builds the data template for a "created by team" auto-fill field. Each call returns a
         /// new view tree, so the template can be used for several fields without them sharing
         /// controls.
         /// </summary>
-        object LoadDataTemplate() {
+        object LoadCreatedByTeamFieldTemplate() {
             BaseContentView<global::Presentation.ViewModel.FormViewer.AutoFill.Field.FormAutoFillCreatedByTeamFieldViewModel> cvc =
                 new BaseContentView<global::Presentation.ViewModel.FormViewer.AutoFill.Field.FormAutoFillCreatedByTeamFieldViewModel>();
             // The fresh name scope keeps names inside this template from clashing with names in

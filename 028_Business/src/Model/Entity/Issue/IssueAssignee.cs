@@ -6,7 +6,7 @@ namespace Business.Model.Entity.Issue
   /// <summary>
   /// Issue-specific assignee; synchronization is delegated entirely to the base assignee.
   /// </summary>
-  internal class IssueAssignee:Assignee.Assignee,IIssueAssignee
+  internal class IssueAssignee:Assignee.Assignee,IIssueAssignee, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueAssignee>
   {
     public IssueAssignee(string id) : base(id) { }
 

@@ -7,7 +7,7 @@ namespace Business.Model.Entity.Issue
   /// <summary>
   /// Issue-specific controller; synchronization is delegated to the base controller.
   /// </summary>
-  internal class IssueController:Controller.Controller,IIssueController
+  internal class IssueController:Controller.Controller,IIssueController, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueController>
   {
     public IssueController(string id) : base(id) { }
 

@@ -7,7 +7,7 @@ namespace Business.Model.Entity.Issue
   /// <summary>
   /// Issue-specific subscriber; synchronization is delegated to the base subscriber.
   /// </summary>
-  internal class IssueSubscriber:Subscriber.Subscriber,IIssueSubscriber
+  internal class IssueSubscriber:Subscriber.Subscriber,IIssueSubscriber, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueSubscriber>
   {
     public IssueSubscriber(string id) : base(id) { }
 

@@ -79,6 +79,11 @@ namespace Presentation.UI.Generic
 			);
 		}
 
+		public void Dispose()
+		{
+			ExecuteCatchingObjectDisposedException(() => _innerWebViewDelegate.Dispose());
+		}
+
 		protected void ExecuteCatchingObjectDisposedException(Action action)
 		{
 			try

@@ -12,7 +12,7 @@ using Common.Extension;
 using Common.Reactive;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using Common.Reactive.Extension;
+using Common.Reactive.Extensions;
 using EntitySynchronizer.Contract.Entity;
 using Presentation.Contract.Manager;
 using Presentation.ViewModel.FormTemplateViewer;

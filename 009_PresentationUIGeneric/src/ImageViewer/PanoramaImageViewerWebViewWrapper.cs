@@ -9,10 +9,8 @@ namespace Presentation.UI.Generic.ImageViewer
 	using Common.EnumConverter;
 	using Common.Extension;
 	using Common.Reactive;
-	using Contract.Constants;
 	using Contract.ImageViewer;
 	using Contract.WebView;
-	using Presentation.Contract.Constants;
 	using Presentation.ViewModel.DocumentPreview;
 	using ReactiveUI;
 	using ReactiveUI.Fody.Helpers;

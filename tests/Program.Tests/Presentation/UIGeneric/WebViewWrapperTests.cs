@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Reactive;
+using System.IO;
+using System.Threading.Tasks;
+using Presentation.UI.Generic;
+using Presentation.UI.Generic.Contract.WebView;
+using Presentation.UI.Generic.Extension;
+using ReactiveUI;
+using Xunit;
+
+namespace Program.Tests.Presentation.UIGeneric
+{
+    public class WebViewWrapperTests
+    {
+        private class FailingWebView : IWebViewDelegate
+        {
+            public Exception Failure { get; set; }
+            public IObservable<Exception> Exceptions => throw Failure;
+            public IObservable<IJsMessage> JsMessages(string eventName) => throw Failure;
+            public Task NavigateToAsync(Uri uri) => Task.FromException(Failure);
+            public void EvaluateJavaScript(string jsScript, Action<object, ICallbackError> callback = null) => throw Failure;
+            public Task<object> EvaluateJavaScriptAsync(string jsScript) => Task.FromException<object>(Failure);
+            public Task<ILocalTempFile> CreateLocalTempFileFromStreamAsync(Stream stream, Func<string> fileNameFactory = null) => throw Failure;
+            public void Dispose() => throw Failure;
+        }
+
+        [Theory]
+        [InlineData("gone", true)]
+        [InlineData("Error: WKWebView was invalidated", false)]
+        [InlineData("System.ObjectDisposedException: Cannot access a disposed object", false)]
+        public async Task ADisposedWebViewIsReportedAndItsCallsGiveDefaults(string message, bool asObjectDisposed)
+        {
+            var webView = new FailingWebView { Failure = asObjectDisposed ? new ObjectDisposedException(message) : new InvalidOperationException(message) };
+            var reported = new List<WebViewDisposedException>();
+            var decorator = new WebViewDelegateWebViewDisposedExceptionCatcherDecorator<FailingWebView>(webView, Observer.Create<WebViewDisposedException>(reported.Add));
+
+            Assert.Null(await decorator.EvaluateJavaScriptAsync("initAll()"));
+            Assert.Null(await decorator.CreateLocalTempFileFromStreamAsync(Stream.Null));
+            await decorator.NavigateToAsync(new Uri("file:///plan.html"));
+            decorator.EvaluateJavaScript("confirmMove()");
+            decorator.Dispose();
+
+            Assert.Equal(5, reported.Count);
+            Assert.All(reported, e => Assert.Same(webView.Failure, e.InnerException));
+        }
+
+        [Fact]
+        public async Task OtherWebViewFailuresReachTheCaller()
+        {
+            var webView = new FailingWebView { Failure = new InvalidOperationException("script error") };
+            var decorator = new WebViewDelegateWebViewDisposedExceptionCatcherDecorator<FailingWebView>(webView);
+
+            await Assert.ThrowsAsync<InvalidOperationException>(() => decorator.EvaluateJavaScriptAsync("initAll()"));
+            Assert.Throws<InvalidOperationException>(() => decorator.JsMessages("PlanViewerReady"));
+        }
+
+        private class Model : ReactiveObject
+        {
+            private string _title;
+            public string Title { get => _title; set => this.RaiseAndSetIfChanged(ref _title, value); }
+        }
+
+        private class View : ReactiveObject, IViewFor<Model>
+        {
+            private Model _viewModel;
+            public Model ViewModel { get => _viewModel; set => this.RaiseAndSetIfChanged(ref _viewModel, value); }
+            object IViewFor.ViewModel { get => ViewModel; set => ViewModel = (Model) value; }
+        }
+
+        [Fact]
+        public void ViewModelChangesFollowTheViewsCurrentViewModel()
+        {
+            var first = new Model();
+            var second = new Model();
+            var view = new View { ViewModel = first };
+            var seen = new List<Model>();
+
+            using (view.ViewModelPropertyChanged<View, Model>().Subscribe(seen.Add))
+            {
+                first.Title = "a";
+                view.ViewModel = second;
+                first.Title = "b";
+                second.Title = "c";
+            }
+
+            Assert.Equal(new[] { first, first, second, second }, seen);
+        }
+    }
+}

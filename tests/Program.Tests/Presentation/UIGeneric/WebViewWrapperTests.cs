@@ -2,8 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Reactive;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
+using ApplicationService.Contract.Navigation;
+using Presentation.Contract.ErrorTracking;
+using Presentation.Contract.EventTracking;
 using Presentation.UI.Generic;
+using Presentation.UI.Generic.Contract.ImageViewer;
+using Presentation.UI.Generic.ImageViewer;
+using Presentation.ViewModel.DocumentPreview;
+using Program.Tests.Common;
+using Program.Tests.Presentation.ViewModel;
 using Presentation.UI.Generic.Contract.WebView;
 using Presentation.UI.Generic.Extension;
 using ReactiveUI;
@@ -85,6 +94,22 @@ namespace Program.Tests.Presentation.UIGeneric
             }
 
             Assert.Equal(new[] { first, first, second, second }, seen);
+        }
+
+        [Fact]
+        public async Task PanoramaControlModeIsSentToThePageScript()
+        {
+            var webView = Stub<IPanoramaImageViewerWebViewDelegate>.Create();
+            var viewModel = new DocumentPreviewViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(), Stub<IEventTracker>.Create().Object,
+                Stub<IErrorTracker>.Create().Object, Stub<INavigationService>.Create().Object, Stub<IDocumentPreviewErrorHandler>.Create().Object);
+            var wrapper = new PanoramaImageViewerWebViewWrapper(new RecordingLogger(), viewModel, webView.Object);
+
+            await wrapper.SetControlModeAsync(PanoramaImageViewerWebViewWrapper.ControlMode.Touch);
+            await wrapper.SetControlModeAsync(PanoramaImageViewerWebViewWrapper.ControlMode.Sensor);
+
+            Assert.Equal(new[] { "window.panoramaHelper.setOrbitControl({controlMode : \"orbit\"})", "window.panoramaHelper.setOrbitControl({controlMode : \"sensor\"})" },
+                webView.Calls.Where(c => c.Name == nameof(IWebViewDelegate.EvaluateJavaScriptAsync)).Select(c => (string) c.Args[0]));
+            Assert.Equal(PanoramaImageViewerWebViewWrapper.ControlMode.Sensor, wrapper.Mode);
         }
     }
 }

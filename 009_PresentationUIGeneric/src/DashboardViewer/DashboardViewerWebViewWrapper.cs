@@ -400,7 +400,7 @@ namespace Presentation.UI.Generic.DashboardViewer
         {
             switch (dashboardType)
             {
-                case DashboardType.EmbedDashboard: return "iframe";
+                case DashboardType.IFrame: return "iframe";
                 case DashboardType.PowerBIDashboard: return "powerBIDashboard";
                 case DashboardType.PowerBIReport: return "powerBIReport";
                 // Any other type is sent as an empty string, which the page gets as is.

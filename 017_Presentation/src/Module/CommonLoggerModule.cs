@@ -90,5 +90,18 @@ namespace Presentation.Module
                 pipeline.Use(PipelinePhase.ParameterSelection, InjectLoggerParameter);
             };
         }
+
+        /// <summary>
+        /// Gives an ILogger constructor parameter a logger named after the class being built.
+        /// </summary>
+        private static void InjectLoggerParameter(ResolveRequestContext context, Action<ResolveRequestContext> next)
+        {
+            var loggerName = context.Registration.Activator.LimitType.Name;
+            context.ChangeParameters(context.Parameters.Append(new ResolvedParameter(
+                (p, _) => p.ParameterType == typeof(ILogger),
+                (_, c) => c.Resolve<ILoggerService>().GetLogger(loggerName))));
+
+            next(context);
+        }
     }
 }

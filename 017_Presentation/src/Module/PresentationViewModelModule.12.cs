@@ -25,6 +25,7 @@ using Presentation.Implementation.Presentation.Formatter.DateTime;
 using Presentation.Implementation.Presentation.Provider.Resource;
 using Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.FieldData;
 using Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Persistence;
+using Presentation.ViewModel.Issue.History;
 using Presentation.ViewModel.Resource;
 using Presentation.ViewModel.UnifiedSearch.Filter;
 using Presentation.ViewModel.UnifiedSearch.Filter.FieldData;

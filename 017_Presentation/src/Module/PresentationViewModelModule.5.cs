@@ -25,6 +25,7 @@ using Presentation.Implementation.Presentation.ViewModel.LinkField.Form;
 using Presentation.Implementation.Presentation.ViewModel.LinkField.Issue;
 using Presentation.Implementation.Presentation.ViewModel.LinkField.Reference;
 using Presentation.Implementation.Presentation.ViewModel.Settings;
+using Presentation.ViewModel.DashboardViewer;
 using Presentation.ViewModel.FormViewer;
 using Presentation.ViewModel.Issue.AddEdit.Field;
 using Presentation.ViewModel.ItemAssign;
@@ -51,10 +52,7 @@ namespace Presentation.Module
         private void Load5(ContainerBuilder builder)
         {
 
-            // A new login view model is created each time, so earlier input is not carried over.
-            builder.RegisterType<LoginViewModel>().AsSelf().InstancePerDependency();
             builder.RegisterType<DashboardViewModel>().AsSelf().InstancePerLifetimeScope();
-            builder.RegisterType<NavigationService>().As<INavigationService>().SingleInstance();
 
             builder.Register<Func<IIssueContext, ItemAssigneeHistoryViewModel>>(c =>
             {
@@ -159,10 +157,6 @@ namespace Presentation.Module
                 };
             });
 
-            // Nested Factory types are registered as themselves with the default per-dependency
-            // lifetime.
-            builder.RegisterType<ServerIdUniqueAssetSetView.Factory>();
-            builder.RegisterType<ServerIdUniqueIssueSetView.Factory>();
 
             // Each call resolves an IssueLinkReferenceProvider for the given issue and passes it
             // to the list view model, typed as ILinkReferenceProvider so it matches the

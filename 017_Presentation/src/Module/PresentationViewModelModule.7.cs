@@ -44,8 +44,6 @@ namespace Presentation.Module
         {
             // Lifetime tags used in this file: App outlives User, and User outlives Project.
             // Resolving a tagged registration fails when no scope with that tag is active.
-            builder.RegisterType<AppContext>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.App);
-            
             builder.RegisterType<SupportMenuItemsProvider>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
             builder.RegisterType<ToolsMenuItemsProvider>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
             // The app version is supplied as a Func, so the version text is read each time it is

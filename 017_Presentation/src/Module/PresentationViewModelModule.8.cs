@@ -25,6 +25,7 @@ using Presentation.Implementation.Presentation.ViewModel.PlanViewer.SummaryList;
 using Presentation.ViewModel.Common.InputMethod;
 using Presentation.ViewModel.Common.LocalNavigation;
 using Presentation.ViewModel.Issue.Summary;
+using Presentation.ViewModel.PlanViewer;
 using Presentation.ViewModel.PlanViewer.Add;
 using Presentation.ViewModel.PlanViewer.Control;
 using Presentation.ViewModel.PlanViewer.Filter;

@@ -29,12 +29,12 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project
                 (projectSynchronizationStepViewModel, synchronizationStepState ?? new SynchronizationStepState()));
         }
 
-        public bool TryGetStepState(string stepId, out (ProjectSynchronizationStepViewModel, SynchronizationStepState) state)
+        public bool TryGetStepState(string stepId, out (ProjectSynchronizationStepViewModel ProjectSynchronizationStepViewModel, SynchronizationStepState StepState) state)
         {
             return _stepStates.TryGetValue(stepId, out state);
         }
 
-        public IEnumerable<(ProjectSynchronizationStepViewModel, SynchronizationStepState)> GetAllStepStates()
+        public IEnumerable<(ProjectSynchronizationStepViewModel ProjectSynchronizationStepViewModel, SynchronizationStepState StepState)> GetAllStepStates()
         {
             return _stepStates.Values;
         }

@@ -54,6 +54,8 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
         private readonly IExternalCameraManager _externalCameraManager;
         private readonly Func<ReadOnlyObservableCollection<IFileOptionViewModel>, FilePickerViewModel.FilePickerOptions?, FilePickerViewModel> _filePickerViewModelFactory;
         private readonly Func<LinkFieldWrapper, IEnumerable<IDocumentFile>, LinkDocumentListPreviewViewModel> _linkDocumentListPreviewViewModelFactory;
+        private readonly global::ApplicationService.Contract.File.IFileThumbnailService _fileThumbnailService;
+        private readonly global::ApplicationService.Contract.Media.IImageService _imageService;
 
         /// <summary>
         /// Every dependency is checked for null before any field is assigned, so a missing
@@ -424,8 +426,6 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
         {
             private readonly Contract.Service.Document.IDocument _document;
             private readonly IDateTimeFormatter _dateTimeFormatter;
-            private readonly global::ApplicationService.Contract.File.IFileThumbnailService _fileThumbnailService;
-            private readonly global::ApplicationService.Contract.Media.IImageService _imageService;
 
             public DocumentInboxFileOptionAdapter(IDateTimeFormatter dateTimeFormatter, Contract.Service.Document.IDocument document)
             {

@@ -209,7 +209,7 @@ namespace Presentation.ViewModel.Picker.Location
                                         // The picker is popped without animation before
                                         // SetValueAsync runs, so the result is produced after this
                                         // screen has left the stack.
-                                        await NavigationService.PopNavigationStackAsync(animated: false);
+                                        await NavigationService.PopNavigationStackAsync(deferredViewModelDispose: false);
                                         await SetValueAsync();
                                     },
                                     canExecute: canSetValue);
@@ -286,7 +286,7 @@ namespace Presentation.ViewModel.Picker.Location
                                                 await _navigationService.PresentModalAsync(drawingPickerViewModel, withNavigationStack: true);
                                                 var pickerResult = await pickingTask;
 
-                                                if (pickerResult.Action != DataInputResultAction.Selected)
+                                                if (pickerResult.Action != DataInputResultAction.Set)
                                                 {
                                                     return;
                                                 }
@@ -333,7 +333,7 @@ namespace Presentation.ViewModel.Picker.Location
                                                 await _navigationService.PresentModalAsync(locationPickerViewModel, withNavigationStack: true);
                                                 var pickerResult = await pickingTask;
 
-                                                if (pickerResult.Action != DataInputResultAction.Selected)
+                                                if (pickerResult.Action != DataInputResultAction.Set)
                                                 {
                                                     return;
                                                 }

@@ -57,7 +57,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter
 					Logger.Debug("ChangeFromDateCommand exec...");
 					var result = await _dateTimeInputService.PickDateTimeAsync(new DateTimeInputConfiguration.Builder
 					{
-                        InputMode = DateTimeInputMode.DateOnly,
+                        InputMode = DateTimeInputMode.Date,
                         Title = Strings.UnifiedSearchDateFilterFromTitle,
                         PresetValue = _propertyIsolationContainer.FromDate?.Date
 					}.Build());
@@ -67,7 +67,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter
                     {
                         _propertyIsolationContainer.FromDate = null;
                     }
-                    if(result.Action == DataInputResultAction.Submit) 
+                    if(result.Action == DataInputResultAction.Set) 
                     {
                         // Only the date part is stored, so a from-date has a time of midnight.
                         _propertyIsolationContainer.FromDate = result.Value.Date;
@@ -79,7 +79,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter
 					Logger.Debug("ChangeToDateCommand exec...");
 					var result= await _dateTimeInputService.PickDateTimeAsync(new DateTimeInputConfiguration.Builder
 					{
-                        InputMode = DateTimeInputMode.DateOnly,
+                        InputMode = DateTimeInputMode.Date,
                         Title = Strings.UnifiedSearchDateFilterToTitle,
                         PresetValue = _propertyIsolationContainer.ToDate?.Date
 					}.Build());
@@ -88,7 +88,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter
                     {
                         _propertyIsolationContainer.ToDate = null;
                     }
-                    if(result.Action == DataInputResultAction.Submit) 
+                    if(result.Action == DataInputResultAction.Set) 
                     {
                         _propertyIsolationContainer.ToDate = result.Value.Date;
                     }

@@ -74,11 +74,11 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                 var hasChanged = await _dateTimeInputService.PickDateTimeAsync(
                     new DateTimeInputConfiguration.Builder
                     {
-                        InputMode = DateTimeInputMode.DateOnly,
+                        InputMode = DateTimeInputMode.Date,
                         Title = issueFieldTemplate.Property,
                         PresetValue = _propertyIsolationContainer.SelectedDate
                     }.Build());
-                if (hasChanged.Action == DataInputResultAction.ClearValue)
+                if (hasChanged.Action == DataInputResultAction.Clear)
                 {
                     _propertyIsolationContainer.SelectedDate = null;
                     
@@ -86,7 +86,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                     // scheduled binding from SelectedDate delivers its result.
                     Date = null;
                 }
-                else if (hasChanged.Action == DataInputResultAction.Input)
+                else if (hasChanged.Action == DataInputResultAction.Set)
                 {
                     _propertyIsolationContainer.SelectedDate = hasChanged.Value;
                 }

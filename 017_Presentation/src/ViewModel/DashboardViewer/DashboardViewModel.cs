@@ -62,9 +62,9 @@ namespace Presentation.ViewModel.DashboardViewer
         #region Helper Properties
 
         /// <summary>
-        /// Convenience flag for views; equivalent to comparing Type against DashboardType.Report.
+        /// Convenience flag for views; equivalent to comparing Type against DashboardType.PowerBIReport.
         /// </summary>
-        public bool IsReport => _dashboard.Type == DashboardType.Report;
+        public bool IsReport => _dashboard.Type == DashboardType.PowerBIReport;
 
         internal IDashboard Dashboard => _dashboard;
 

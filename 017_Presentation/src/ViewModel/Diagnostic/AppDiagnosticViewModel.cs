@@ -405,7 +405,7 @@ namespace Presentation.ViewModel.Diagnostic
                     Title = title,
                     Message = message,
                     IsDismissable = false,
-                    Type = DialogConfiguration.DialogType.Info,
+                    Type = DialogConfiguration.DialogType.RequireAcknowledgement,
                     Buttons = new List<DialogButton>
                     {
                         new DialogButton("ok")

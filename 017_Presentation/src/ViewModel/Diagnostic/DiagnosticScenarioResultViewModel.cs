@@ -53,7 +53,7 @@ namespace Presentation.ViewModel.Diagnostic
                 .HandleException(this);
         }
 
-        public Boolean IsSuccess => _diagnosticScenarioResult.Result == ScenarioResult.Success;
+        public Boolean IsSuccess => _diagnosticScenarioResult.Result == ScenarioResult.Passed;
 
         public Severity Severity => _diagnosticScenarioResult.Severity;
 

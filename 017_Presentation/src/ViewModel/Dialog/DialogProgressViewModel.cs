@@ -48,7 +48,7 @@ namespace Presentation.ViewModel.Dialog
             // on the main thread, because the command's enabled state drives the UI.
             var whenCanCancelObservable = this.DeferObservableSubscriptionToFirstActivation(
                 () => _dialogProgressViewModelDelegate.ObserveCanCancel(),
-                observeOn: this.SchedulerProvider.MainThreadScheduler
+                scheduler: this.SchedulerProvider.MainThreadScheduler
             );
             // Cancel runs only while the delegate reports it can be cancelled; the command stays
             // disabled until that stream first emits.

@@ -78,7 +78,7 @@ namespace Presentation.ViewModel.ItemSubscribe
       // A row marked for removal is dropped from the backing list by matching user Id;
       // notifyInitial also catches rows already marked when they appear.
       _userSubscribers.ToObservableChangeSet()
-      .WhenPropertyChanged(x => x.IsMarkedRemoved, notifyInitial: true)
+      .WhenPropertyChanged(x => x.IsMarkedRemoved, notifyOnInitialValue: true)
       .Where(x => x.Value)
       .Select(x => x.Sender)
       .Subscribe(user => { usersBackingSourceList.Remove(usersBackingSourceList.Items.FirstOrDefault(x => x.user?.Id == user.User?.Id)); })

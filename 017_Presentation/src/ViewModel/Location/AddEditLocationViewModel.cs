@@ -121,7 +121,7 @@ namespace Presentation.ViewModel.Location
                 this.WhenAnyValue(x => x.LocationTitle).Select(t => !string.IsNullOrEmpty(t)),
                 this.WhenAnyValue(x => x._dataContainer.EditionMode) .Select(m => m switch
                 {
-                    Mode.Add => _drawingPermissionService.IsActionAllowed(DrawingPermissionAction.AddLocation, permissionContext),
+                    Mode.Add => _drawingPermissionService.IsActionAllowed(DrawingPermissionAction.CreateLocation, permissionContext),
                     _ => this.WhenAnyValue(x => x._dataContainer.LocationContext.Location.ExistsOnServer).Select(e => !e)
                 }).Switch(), (hasTitle, permission) => hasTitle && permission).ObserveOn(SchedulerProvider.MainThreadScheduler);
 

@@ -172,7 +172,7 @@ namespace Presentation.ViewModel.PlanViewer
             {
                 SchedulerProvider.ExecuteOnMainThreadImmediatly(() =>
                 {
-                    var text = x.inputData;
+                    var text = x.data;
                     SearchFilterText = text;
                 });
             }).DisposeWith(Disposables);

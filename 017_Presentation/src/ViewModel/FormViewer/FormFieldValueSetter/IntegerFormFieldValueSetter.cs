@@ -36,7 +36,7 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
             IFormFieldValueSetterSession formFieldValueSetterSession,
             IComputationInfo computationInfo = null)
         {
-            CheckContentType(formField, FormFieldTemplateContentType.INTEGER);
+            CheckContentType(formField, FormFieldTemplateContentType.Integer);
 
             var formFieldTemplate = formField.FormFieldTemplate;
 

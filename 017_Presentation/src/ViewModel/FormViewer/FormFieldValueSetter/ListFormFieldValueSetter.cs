@@ -82,7 +82,7 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
             IFormFieldValueSetterSession formFieldValueSetterSession,
             IComputationInfo computationInfo = null)
         {
-            CheckContentType(formField, FormFieldTemplateContentType.STRING_LIST);
+            CheckContentType(formField, FormFieldTemplateContentType.List);
 
             var formFieldTemplate = formField.FormFieldTemplate;
             valuePath.AssertNotNull(nameof(valuePath));

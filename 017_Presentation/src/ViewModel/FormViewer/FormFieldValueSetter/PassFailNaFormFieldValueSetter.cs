@@ -40,7 +40,7 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
             IFormFieldValueSetterSession formFieldValueSetterSession,
             IComputationInfo computationInfo = null)
         {
-            CheckContentType(formField, FormFieldTemplateContentType.PASS_FAIL_NA);
+            CheckContentType(formField, FormFieldTemplateContentType.PassFailNa);
 
             var formFieldTemplate = formField.FormFieldTemplate;
 

@@ -36,7 +36,7 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
             IFormFieldValueSetterSession formFieldValueSetterSession,
             IComputationInfo computationInfo = null)
         {
-            CheckContentType(formField, FormFieldTemplateContentType.DATE_READ_ONLY);
+            CheckContentType(formField, FormFieldTemplateContentType.ReadOnlyDate);
 
             var formFieldTemplate = formField.FormFieldTemplate;
 

@@ -36,7 +36,7 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
             IFormFieldValueSetterSession formFieldValueSetterSession,
             IComputationInfo computationInfo = null)
         {
-            CheckContentType(formField, FormFieldTemplateContentType.DATETIME_READ_ONLY);
+            CheckContentType(formField, FormFieldTemplateContentType.ReadOnlyDateTime);
 
             var formFieldTemplate = formField.FormFieldTemplate;
 

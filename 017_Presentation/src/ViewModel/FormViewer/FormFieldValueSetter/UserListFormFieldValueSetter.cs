@@ -32,7 +32,7 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
 		public override Task<bool> SetFieldValueAsync(IForm form, FormFieldWrapper formField, IEnumerable<FormFieldWrapper> allFormFields, IUser user, IDataInputInfo dataInputInfo,
 			IFormFieldValueSetterSession formFieldValueSetterSession, IComputationInfo computationInfo = null)
 		{
-			CheckContentType(formField, FormFieldTemplateContentType.USER_LIST);
+			CheckContentType(formField, FormFieldTemplateContentType.UserList);
 			var formFieldTemplate = formField.FormFieldTemplate;
 
 			user.AssertNotNull("user");

@@ -154,7 +154,7 @@ namespace Presentation.ViewModel.FormViewer.History
             var controlSerialDisposable = new SerialDisposable().DisposeWith(Disposables);
 
             this.WhenAnyValue(x => x.FormViewerControlMode)
-                .Where(x => x != FormViewerControlMode.Undefined)
+                .Where(x => x != FormViewerControlMode.None)
                 .Subscribe(controlMode =>
                 {
                     try

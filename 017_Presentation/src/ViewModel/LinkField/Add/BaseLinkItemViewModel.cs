@@ -102,7 +102,7 @@ namespace Presentation.ViewModel.LinkField.Add
                 () => _selectedItemsSourceCache
                     .CountChanged
                     .Select(c => c > 0),
-                defaultValue: false,
+                initialValue: false,
                 SchedulerProvider.MainThreadScheduler);
 
             _doneCommand = ReactiveCommand

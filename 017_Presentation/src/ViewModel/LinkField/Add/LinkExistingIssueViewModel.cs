@@ -164,7 +164,7 @@ namespace Presentation.ViewModel.LinkField.Add
                     EventTracker.UserEvent("Add issue from plan viewer");
                     // Pop self, to prevent ending up at an empty LinkFieldView screen.
                     await NavigationService.PopNavigationStackAsync(false);
-                    await _linkFieldService.LinkItemToFieldAsync(LinkFieldWrapper, LinkFieldItemLinkingOptions.From(_options.Subcategory, LinkItemMode.Create));
+                    await _linkFieldService.LinkItemToFieldAsync(LinkFieldWrapper, LinkFieldItemLinkingOptions.From(_options.Subcategory, LinkItemMode.NewItems));
                 }, Observable.Return(_options.AllowLinkingNewItems))
                 .HandleException(this);
         }

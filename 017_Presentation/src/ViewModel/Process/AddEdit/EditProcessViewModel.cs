@@ -71,7 +71,7 @@ namespace Presentation.ViewModel.Process.AddEdit
             {
                 SchedulerProvider.ExecuteOnMainThreadImmediatly(() =>
                 {
-                    ExternalReference = x.Text;
+                    ExternalReference = x.data;
                 });
             }).DisposeWith(Disposables);
         }

@@ -114,8 +114,8 @@ namespace Presentation.ViewModel.Project.LaunchPad
                 .ObserveOn(SchedulerProvider.MainThreadScheduler)
                 .Subscribe(x =>
                 {
-                    LastSynchronizationDate = x.lastSynchronizationDate;
-                    LastSynchronizationRelativeDateInformativeMessage = x.lastSynchronizationRelativeDateInformativeMessage;
+                    LastSynchronizationDate = x.lastModifiedDate;
+                    LastSynchronizationRelativeDateInformativeMessage = x.syncMessage;
                 })
                 .DisposeWith(disposables);
 

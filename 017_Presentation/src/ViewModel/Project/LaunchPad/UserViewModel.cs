@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using Business.Contract.Model.User;
 using Business.Contract.Service.User;
 using Common.Contract.Logger;
@@ -124,7 +125,7 @@ namespace Presentation.ViewModel.Project.LaunchPad
                                         IsDismissable = true,
                                         Message = Strings.UserProfilePickATeamDialogMessage,
                                         Buttons = buttons,
-                                        Type = DialogConfiguration.DialogType.Select
+                                        Type = DialogConfiguration.DialogType.OptionPicker
                                     }.Build());
 
                                     // A dismissed dialog can give a null result or no clicked

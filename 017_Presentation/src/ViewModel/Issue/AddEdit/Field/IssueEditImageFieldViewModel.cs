@@ -308,7 +308,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                             .WhenAnyValue(x => x._propertyIsolationContainer.ImageWrapper)
                             .Select(x => x == null),
                         (isEditable, hasNoValue) => isEditable && hasNoValue),
-                forceExecuteBeforeLoaded: false, SchedulerProvider.MainThreadScheduler, true);
+                initialValue: false, SchedulerProvider.MainThreadScheduler, true);
             
             // - Take photo
             async Task TakePhotoCommandAsync()
@@ -340,7 +340,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                             .WhenAnyValue(x => x._propertyIsolationContainer.ImageWrapper)
                             .Select(x => x == null),
                         (isEditable, hasNoValue) => isEditable && hasNoValue),
-                forceExecuteBeforeLoaded: false, SchedulerProvider.MainThreadScheduler, true);
+                initialValue: false, SchedulerProvider.MainThreadScheduler, true);
             
             async Task PickImageFromLibraryCommandAsync()
             {
@@ -370,7 +370,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                                 .Select(x => x == null),
                             Observable.Return(_measurementService.IsAvailable),
                             (isEditable, hasNoValue, canMeasure) => isEditable && hasNoValue && canMeasure),
-                forceExecuteBeforeLoaded: false, SchedulerProvider.MainThreadScheduler, true);
+                initialValue: false, SchedulerProvider.MainThreadScheduler, true);
 
             async Task CaptureImageWithDistanceFromArCommand()
             {
@@ -421,7 +421,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                             if (latestResource != null && !valueHasChanged) return islatestResourceDownloaded;
                             return true;
                         }),
-                forceExecuteBeforeLoaded: false, SchedulerProvider.MainThreadScheduler, true);
+                initialValue: false, SchedulerProvider.MainThreadScheduler, true);
 
             // - View image in full screen
             _viewImageInFullScreenCommand = ReactiveCommand
@@ -437,7 +437,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                     .CombineLatest(
                         imageIsSetAndAvailableObs,
                         (isEditable, hasValue) => isEditable && hasValue),
-                forceExecuteBeforeLoaded: false, SchedulerProvider.MainThreadScheduler, true);
+                initialValue: false, SchedulerProvider.MainThreadScheduler, true);
 
             // - Mark up image
             async Task MarkUpImageCommandAsync()
@@ -467,7 +467,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                                 .WhenAnyValue(x => x._propertyIsolationContainer.ImageWrapper)
                                 .Select(x => x != null),
                             (isEditable, hasValue) => isEditable && hasValue),
-                forceExecuteBeforeLoaded: false, SchedulerProvider.MainThreadScheduler, true);
+                initialValue: false, SchedulerProvider.MainThreadScheduler, true);
             
             _clearFieldCommand = ReactiveCommand
                 .Create(() =>

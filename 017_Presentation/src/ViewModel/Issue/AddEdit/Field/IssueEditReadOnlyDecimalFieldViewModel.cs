@@ -108,11 +108,11 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                     {
                         case ErrorReason.SystemLimit:
                             return ApplicationService.Resources.i18n.Strings.DataInputDecimalDialogErrorMessageSystemLimit;
-                        case ErrorReason.MinValueLimit:
+                        case ErrorReason.MinLimit:
                             return string.Format(
                                 ApplicationService.Resources.i18n.Strings.DataInputDecimalDialogErrorMessageMinLimit,
                                 _decimalResultExpressionEvaluator.MinValue);
-                        case ErrorReason.MaxValueLimit:
+                        case ErrorReason.MaxLimit:
                             return string.Format(
                                 ApplicationService.Resources.i18n.Strings.DataInputDecimalDialogErrorMessageMaxLimit,
                                 _decimalResultExpressionEvaluator.MaxValue);

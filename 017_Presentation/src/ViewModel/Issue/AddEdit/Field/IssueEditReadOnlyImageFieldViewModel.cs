@@ -111,7 +111,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
 
             // An image is only shown when the preset holds a value-type resource that is not null.
             // Every other case clears the image.
-            if (typedMetaData?.Preset is {ContentType: PresetContentType.Value} imagePreset &&
+            if (typedMetaData?.Preset is {ContentType: PresetContentType.Image} imagePreset &&
                 imagePreset.Value != null)
             {
                 // The resource view model is tied to the field's disposables, so it is released

@@ -130,7 +130,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             // filtered out, so clearing the number never blanks text the user is still editing.
             this.WhenAnyValue(x => x._propertyIsolationContainer.Value).Select(v => v?.ToString())
             .Where(s => !string.IsNullOrEmpty(s))
-            .BindTo(this, t => t.Value, mainScheduler: SchedulerProvider.MainThreadScheduler)
+            .BindTo(this, t => t.Value, scheduler: SchedulerProvider.MainThreadScheduler)
             .DisposeWith(disposables);
 
             this.WhenAnyValue(
@@ -156,7 +156,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                     ? string.Format(Strings.FieldEditNumberWithMinRangeMessage, x.FieldProperty, x.IntegerMetadata?.Min)
                     : string.Format(Strings.FieldEditNumberWithMaxRangeMessage, x.FieldProperty, x.IntegerMetadata?.Max);
             })
-            .BindTo(this, t => t.FieldLabel, mainScheduler: SchedulerProvider.MainThreadScheduler)
+            .BindTo(this, t => t.FieldLabel, scheduler: SchedulerProvider.MainThreadScheduler)
             .DisposeWith(disposables);
         }
         /// <summary>

@@ -73,7 +73,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                 if (metaData.Preset is ITextPreset textPreset)
                 {
                     //テキストフィールドでは入力形式プレセットのみ復元対応
-                    if (textPreset.ContentType != PresetContentType.TextFormat)
+                    if (textPreset.ContentType != PresetContentType.Text)
                     {
                         return false;
                     }

@@ -102,7 +102,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
 
         private IEnumerable<IEnumerable<string>> FindMatchingValuePaths(IListPreset preset, string terminalValue, int maxDepth)
         {
-            if (preset.ContentType != PresetContentType.ValueHierarchy)
+            if (preset.ContentType != PresetContentType.List)
             {
                 throw new Exception($"Incorrect preset content type. [Id : {preset.Id}, ContentType: {preset.ContentType}]");
             }

@@ -25,7 +25,7 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
 		
 		public override async Task<bool> HandleAsync(FormViewerFormFieldViewModel formField, FormViewerFieldBoxViewModel fieldBox, IReadOnlyDictionary<string, FormViewerFormFieldViewModel> formFields)
 		{
-			if (formField.ContentType != FormFieldTemplateContentType.ListMultiSelection)
+			if (formField.ContentType != FormFieldTemplateContentType.Checkbox)
 			{
 				throw new System.Exception("Wrong form field content type.");
 			}

@@ -82,8 +82,8 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
 				
 				var dataInfo = result.NumberSource switch
 				{
-					NumberSource.QRCode => DataInputInfo.FromQRCodeScanning(serializedNumber),
-					NumberSource.NFCTag when result is INFCNumberInputResult<decimal> nfcResult => DataInputInfo.FromNFCTagScanning(nfcResult.Tag.Identifier, serializedNumber),
+					NumberSource.Barcode => DataInputInfo.FromQRCodeScanning(serializedNumber),
+					NumberSource.NFC when result is INFCNumberInputResult<decimal> nfcResult => DataInputInfo.FromNFCTagScanning(nfcResult.Tag.Identifier, serializedNumber),
 					_ => DataInputInfo.Manual
 				};
 				

@@ -115,7 +115,7 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
                     var preset = m?.Preset;
                     // Only a preset with content type Value and a non-null value produces an
                     // image. Any other metadata gives null, which disables full screen.
-                    if (preset == null || preset.ContentType != Business.Contract.Model.Preset.PresetContentType.Value || preset.Value == null)
+                    if (preset == null || preset.ContentType != Business.Contract.Model.Preset.PresetContentType.Image || preset.Value == null)
                     {
                         return null;
                     }

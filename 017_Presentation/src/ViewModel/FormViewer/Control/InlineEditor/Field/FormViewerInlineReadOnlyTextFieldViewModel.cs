@@ -68,7 +68,7 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
 
           // A preset whose content type is not a preset value shows nothing, even if history holds
           // a value.
-          return preset?.ContentType == PresetContentType.PresetValue ? preset?.Value : null;
+          return preset?.ContentType == PresetContentType.Text ? preset?.Value : null;
         })
         .BindTo(this, t => t.Text, this.SchedulerProvider.MainThreadScheduler)
         .DisposeWith(disposables);

@@ -58,7 +58,7 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
         // depend on this one can be updated too.
         await this.FormFieldValueSetterResolver
         .GetFormFieldValueSetter<IImageWrapper>(this.FormFieldTemplate)
-        .ClearFieldValueAsync(this.Context.Form, this.ToFormFieldWrapper(), this.AllInlineFields.Select(x => x.ToFormFieldWrapper()), new DataInputInfo(DataInputType.Unspecified));
+        .ClearFieldValueAsync(this.Context.Form, this.ToFormFieldWrapper(), this.AllInlineFields.Select(x => x.ToFormFieldWrapper()), new DataInputInfo(DataInputType.Unknown));
       }, canClearField)
         .HandleException(this, true);
     }

@@ -23,6 +23,7 @@ using Presentation.Extension.Entity.Drawing;
 using Presentation.ViewModel.Common.LocalNavigation;
 using Presentation.ViewModel.Issue.Summary;
 using Presentation.ViewModel.LinkField;
+using Presentation.ViewModel.LinkField.Add;
 using Presentation.ViewModel.PlanViewer.Add;
 using Presentation.ViewModel.PlanViewer.Control;
 using Presentation.ViewModel.PlanViewer.Control.Session;
@@ -454,7 +455,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add
                 {
                     // Any result other than OK, such as a cancel, leaves the selection without
                     // opening a list.
-                    if (result.Action != ApplicationService.Contract.DataInput.DataInputResultAction.OK)
+                    if (result.Action != global::ApplicationService.Contract.DataInput.DataInputResultAction.OK)
                     {
                         return;
                     }

@@ -16,6 +16,26 @@ namespace Presentation.Contract.Service
         /// <summary>
         /// Indicates that there was an error with geolocation capture.
         /// </summary>
-        Error
+        Error,
+        /// <summary>
+        /// Indicates that no capture was attempted.
+        /// </summary>
+        None,
+        /// <summary>
+        /// Indicates that the capture was left out on purpose.
+        /// </summary>
+        Skipped,
+        /// <summary>
+        /// Indicates that the device gave no position.
+        /// </summary>
+        Unavailable,
+        /// <summary>
+        /// Indicates that location services are on.
+        /// </summary>
+        Enabled,
+        /// <summary>
+        /// Indicates that location services are off.
+        /// </summary>
+        Disabled
     }
 }

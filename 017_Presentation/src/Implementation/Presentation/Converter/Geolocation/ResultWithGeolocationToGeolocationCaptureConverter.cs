@@ -38,7 +38,7 @@ namespace Presentation.Implementation.Presentation.Converter.Geolocation
                     : CaptureStatus.Acquired
                 : resultWithGeolocation.GeolocationCaptureStatus == GeolocationCaptureStatus.Unavailable
                     ? CaptureStatus.Unavailable
-                    : resultWithGeolocation.GeolocationCaptureStatus == GeolocationCaptureStatus.Fail
+                    : resultWithGeolocation.GeolocationCaptureStatus == GeolocationCaptureStatus.Error
                         ? CaptureStatus.Canceled
                         : CaptureStatus.Undefined;
 

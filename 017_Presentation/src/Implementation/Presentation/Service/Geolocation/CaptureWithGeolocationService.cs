@@ -76,7 +76,7 @@ namespace Presentation.Implementation.Presentation.Service.Geolocation
 
             // With NoCapture, no permission is checked and no tracking is started; the task gets
             // an uncancellable token and the status is always Disabled.
-            if (geolocationStrategy == GeolocationCaptureStrategy.NoCapture)
+            if (geolocationStrategy == GeolocationCaptureStrategy.NoLocation)
             {
                 var capturingResult = await capturingTaskFactory(CancellationToken.None);
                 return (capturingResult, new ResultWithGeolocation
@@ -95,7 +95,7 @@ namespace Presentation.Implementation.Presentation.Service.Geolocation
                 // The permission is requested when no rationale needs showing, or always when
                 // capture is required; with an optional capture and a pending rationale, the
                 // request is skipped and the capture goes on without it.
-                if (!(await _devicePermissionService.ShouldShowRequestPermissionRationaleAsync(_locationPermission)) || geolocationStrategy == GeolocationCaptureStrategy.CaptureRequired)
+                if (!(await _devicePermissionService.ShouldShowRequestPermissionRationaleAsync(_locationPermission)) || geolocationStrategy == GeolocationCaptureStrategy.Required)
                 {
                     await _devicePermissionService.RequestPermissionAsync(_locationPermission);
                 }
@@ -104,7 +104,7 @@ namespace Presentation.Implementation.Presentation.Service.Geolocation
             // A required capture fails before the task starts when location is off or the
             // permission is still not granted after the request, so the task never runs without a
             // location source.
-            if (geolocationStrategy == GeolocationCaptureStrategy.CaptureRequired)
+            if (geolocationStrategy == GeolocationCaptureStrategy.Required)
             {
                 // Check if location is enable
                 if (!await _geolocationService.IsLocationEnabledAsync())
@@ -146,7 +146,7 @@ namespace Presentation.Implementation.Presentation.Service.Geolocation
                                 // A tracking error is ignored for an optional capture; for a
                                 // required one it cancels the capture task and fails the result at
                                 // once, and the later TrySet calls then do nothing.
-                                if (geolocationStrategy == GeolocationCaptureStrategy.CaptureRequired)
+                                if (geolocationStrategy == GeolocationCaptureStrategy.Required)
                                 {
                                     capturingTaskCancellationSource.Cancel();
                                     tcs.TrySetException(ex);
@@ -170,7 +170,7 @@ namespace Presentation.Implementation.Presentation.Service.Geolocation
                         // When the task ends before any fix in a required capture, the user is
                         // shown a cancellable message while this waits for the first non-null
                         // location.
-                        if (geolocationStrategy == GeolocationCaptureStrategy.CaptureRequired && capturedLastLocation == null)
+                        if (geolocationStrategy == GeolocationCaptureStrategy.Required && capturedLastLocation == null)
                         {
                             _logger.Info("Geolocation capture required, but no location has been captured yet, waiting a bit more...");
 
@@ -234,7 +234,7 @@ namespace Presentation.Implementation.Presentation.Service.Geolocation
                         if (await _devicePermissionService.CheckPermissionStatusAsync(_locationPermission) != PermissionStatus.Granted)
                         {
                             _logger.Debug("Location permission is denied");
-                            locationStatus = GeolocationCaptureStatus.Denied;
+                            locationStatus = GeolocationCaptureStatus.PermissionNotGranted;
                         }
                         else
                         {

@@ -28,19 +28,19 @@ namespace Presentation.Implementation.Presentation.Service.Diagnostic.Scenario
         {
             ScenarioResult result;
 
-            // Count is never negative, so any empty failure list means Success, and None is never
-            // reached. Two empty lists also count as Success.
+            // Count is never negative, so any empty failure list means Passed, and Unknown is never
+            // reached. Two empty lists also count as Passed.
             if (successLogs.Count() >= 0 && failureLogs.Count() == 0)
             {
-                result = ScenarioResult.Success;
+                result = ScenarioResult.Passed;
             }
             else if (failureLogs.Count() > 0)
             {
-                result = ScenarioResult.Failure;
+                result = ScenarioResult.Failed;
             }
             else
             {
-                result = ScenarioResult.None;
+                result = ScenarioResult.Unknown;
             }
 
             // The given severity applies only to a failure. A success always carries severity
@@ -48,7 +48,7 @@ namespace Presentation.Implementation.Presentation.Service.Diagnostic.Scenario
             return new DiagnosticScenarioResult
                    {
                        Result = result,
-                       Severity = result == ScenarioResult.Success ? Severity.None : severity,
+                       Severity = result == ScenarioResult.Passed ? Severity.None : severity,
                        SuccessLogs = successLogs,
                        FailureLogs = failureLogs
                    };

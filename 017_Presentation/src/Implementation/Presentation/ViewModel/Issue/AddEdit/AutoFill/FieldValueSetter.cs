@@ -43,17 +43,17 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit.AutoF
 		private readonly Func<IIssueFieldHistory, bool> _canSetValue;
 
 		public FieldValueSetter(
-			TFieldViewModel issueEditFieldViewModel,
-			IEnumerable<BaseIssueEditFieldViewModel> allIssueEditFieldViewModels,
-			IIssueFieldValueSetterResolver issueFieldValueSetterResolver,
-			Func<IIssueFieldHistory, ValueWrapper<TValue>> valueExtractor,
+			TFieldViewModel input,
+			IEnumerable<BaseIssueEditFieldViewModel> issueFieldViewModelsToClear,
+			IIssueFieldValueSetterResolver resolver,
+			Func<IIssueFieldHistory, ValueWrapper<TValue>> fromCopyableHistoryValueConverter,
 			Func<IIssueFieldHistory, bool> canSetValue = null
 		)
 		{
-			_issueEditFieldViewModel = issueEditFieldViewModel;
-			_allIssueEditFieldViewModels = allIssueEditFieldViewModels;
-			_issueFieldValueSetterResolver = issueFieldValueSetterResolver;
-			_valueExtractor = valueExtractor;
+			_issueEditFieldViewModel = input;
+			_allIssueEditFieldViewModels = issueFieldViewModelsToClear;
+			_issueFieldValueSetterResolver = resolver;
+			_valueExtractor = fromCopyableHistoryValueConverter;
 			// A missing predicate accepts every history entry.
 			_canSetValue = canSetValue ?? (_ => true);
 		}

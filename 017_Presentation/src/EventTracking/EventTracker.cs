@@ -29,7 +29,7 @@ namespace Presentation.EventTracking
 
         public void UserEvent(string description)
         {
-            TrackEvent(Contract.EventTracking.EventType.User, description);
+            TrackEvent(Contract.EventTracking.EventType.UserEvent, description);
         }
     }
 }

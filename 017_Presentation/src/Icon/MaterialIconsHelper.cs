@@ -40,7 +40,7 @@ namespace Presentation.Icon
             // therefore still carries the requested name, not a name that matches its characters.
             // The font type is always MaterialIcons, because every entry in the table belongs to
             // that font.
-            return new FontBasedIcon(FontBasedIconFontType.MaterialIcons, characters, code);
+            return new FontBasedIcon(FontBasedIconFontType.MaterialIconsRegular, characters, code);
         }
 
         #endregion

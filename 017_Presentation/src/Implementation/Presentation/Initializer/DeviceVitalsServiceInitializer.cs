@@ -39,7 +39,7 @@ namespace Presentation.Implementation.Presentation.Initializer
 
                 if (settings.ShowCPUUsageInHeadUpDisplay)
                 {
-                    deviceVitalsToShow |= DeviceVitals.CPU;
+                    deviceVitalsToShow |= DeviceVitals.CPUUsage;
                 }
 
                 if (settings.ShowMemoryUsageInHeadUpDisplay)

@@ -27,8 +27,8 @@ namespace Presentation.Implementation.Presentation.Formatter.NFC
 
             return settings.NFCRawTagPayloadSerializationEncoding switch
             {
-                Contract.Service.Media.NFC.Encoding.ASCII => Encoding.ASCII.GetString(t),
-                Contract.Service.Media.NFC.Encoding.UTF8 => Encoding.UTF8.GetString(t),
+                Contract.Service.Media.NFC.Encoding.ASCII => System.Text.Encoding.ASCII.GetString(t),
+                Contract.Service.Media.NFC.Encoding.UTF8 => System.Text.Encoding.UTF8.GetString(t),
                 Contract.Service.Media.NFC.Encoding.Base64 => t?.ToBase64(),
                 _ => t?.ToHexString(),
             };

@@ -94,7 +94,7 @@ namespace Presentation.Implementation.Presentation.Service.Debug
                 _cpuUsageDisposables = null;
             }
 
-            if (deviceVitalsToShow.HasFlag(DeviceVitals.MemoryUsage))
+            if (deviceVitalsToShow.HasFlag(DeviceVitals.Memory))
             {
                 if (_memoryUsageDisposables == null)
                 {

@@ -153,6 +153,9 @@ namespace Common.Extension
                                     });
         }
         
+#if !NET6_0_OR_GREATER
+        // From .NET 6 on, System.Linq's DistinctBy does the same and callers importing both
+        // namespaces would find two equal candidates.
         /// <summary>
         ///     Returns all distinct elements in the sequence
         /// </summary>
@@ -168,6 +171,7 @@ namespace Common.Extension
                     yield return element;
             }
         }
+#endif
 
         /// <summary>
         ///     Disposes the enumerable <paramref name="enumerable"/>.

@@ -46,6 +46,8 @@ namespace Presentation.ViewModel.Debug
             }
 
             internal LogRecord Record => _logRecord;
+
+            public string Log => _logRecord.Log;
         }
 
         /// <summary>

@@ -101,7 +101,7 @@ namespace Presentation.ViewModel.Debug
             var allLogLevelOptions = Enum.GetValues(typeof(LogLevel)).Cast<LogLevel>().Select(l => new LogLevelOptionViewModel(l)).ToList();
             // WARN is the default session level; FirstOrDefault leaves it null only if the enum
             // had no WARN value.
-            _propertyIsolationContainer.SessionLogLevel = allLogLevelOptions.FirstOrDefault(vm => vm.LogLevel == LogLevel.WARN);
+            _propertyIsolationContainer.SessionLogLevel = allLogLevelOptions.FirstOrDefault(vm => vm.LogLevel == LogLevel.Warn);
 
             // Setup
             {

@@ -166,7 +166,7 @@ namespace Presentation.ViewModel.LinkField.Add
                     await _linkFieldService.LinkItemToFieldAsync(LinkFieldWrapper,
                         LinkFieldItemLinkingOptions.From(
                             subcategory: _options.Subcategory,
-                            linkItemMode: LinkItemMode.Create
+                            linkItemMode: LinkItemMode.NewItems
                         )
                     );
                 },

@@ -177,7 +177,7 @@ namespace Presentation.ViewModel.LinkField.Add
                 await NavigationService.PopNavigationStackAsync(false);
 
                 await _linkFieldService.LinkItemToFieldAsync(LinkFieldWrapper,
-                    LinkFieldItemLinkingOptions.From(_options.Subcategory, LinkItemMode.OnlyExisting));
+                    LinkFieldItemLinkingOptions.From(_options.Subcategory, LinkItemMode.ExistingItems));
             }, Observable.Return(_options.AllowLinkingExistingItems)).HandleException(this);
         }
 
@@ -225,7 +225,7 @@ namespace Presentation.ViewModel.LinkField.Add
             // pushed and no picker is shown.
             if (_options.Subcategory != null)
             {
-                if (_options.Subcategory.SubcategoryType == SubcategoryType.IssueSubcategory)
+                if (_options.Subcategory.SubcategoryType == SubcategoryType.Issue)
                 {
                     // Present the list with subcategory already selected
                     PresentSelectedIssueList(
@@ -234,7 +234,7 @@ namespace Presentation.ViewModel.LinkField.Add
                     return;
                 }
 
-                if (_options.Subcategory.SubcategoryType == SubcategoryType.ProcessSubcategory)
+                if (_options.Subcategory.SubcategoryType == SubcategoryType.Process)
                 {
                     // Present the list with subcategory already selected
                     PresentSelectedProcessList(
@@ -303,7 +303,7 @@ namespace Presentation.ViewModel.LinkField.Add
 
                     var subcategory = result.Value;
 
-                    if (subcategory.SubcategoryType == SubcategoryType.IssueSubcategory)
+                    if (subcategory.SubcategoryType == SubcategoryType.Issue)
                     {
                         // This filters to items of the chosen subcategory by Id. Back navigation
                         // is allowed so the user can return to the picker.
@@ -316,7 +316,7 @@ namespace Presentation.ViewModel.LinkField.Add
                         return;
                     }
 
-                    if (subcategory.SubcategoryType == SubcategoryType.ProcessSubcategory)
+                    if (subcategory.SubcategoryType == SubcategoryType.Process)
                     {
                         PresentSelectedProcessList(
                             SelectedItemsSourceCache

@@ -205,7 +205,7 @@ public class ViewEditAllTypeLinkViewModel : BaseViewEditLinkViewModel {
         _linkExistingItemsCommand = ReactiveCommand.CreateFromTask(() => {
             EventTracker.UserEvent("Linking existing items");
             return _linkFieldService.LinkItemToFieldAsync(LinkFieldWrapper,
-                LinkFieldItemLinkingOptions.From(linkMode: LinkItemMode.UseExisting));
+                LinkFieldItemLinkingOptions.From(linkMode: LinkItemMode.ExistingItems));
         }, canLinkExistingItem).HandleException(this);
 
         var canLinkNewItem = this.DeferObservableSubscriptionToFirstActivation(
@@ -217,7 +217,7 @@ public class ViewEditAllTypeLinkViewModel : BaseViewEditLinkViewModel {
         _linkNewItemsCommand = ReactiveCommand.CreateFromTask(() => {
             EventTracker.UserEvent("Linking new items");
             return _linkFieldService.LinkItemToFieldAsync(LinkFieldWrapper,
-                LinkFieldItemLinkingOptions.From(linkMode: LinkItemMode.CreateNew));
+                LinkFieldItemLinkingOptions.From(linkMode: LinkItemMode.NewItems));
         }, canLinkNewItem).HandleException(this);
 
         var canLinkDocument = this.DeferObservableSubscriptionToFirstActivation(

@@ -207,7 +207,7 @@ namespace Presentation.ViewModel.LinkField.ViewEdit
                                 LinkFieldWrapper,
                                 LinkFieldItemLinkingOptions.From(
                                     subcategory: _subcategory,
-                                    linkingMode: LinkItemMode.FromExisting
+                                    linkingMode: LinkItemMode.ExistingItems
                                 ));
                     },
                     this.DeferObservableSubscriptionToFirstActivation(
@@ -228,7 +228,7 @@ namespace Presentation.ViewModel.LinkField.ViewEdit
                                 LinkFieldWrapper,
                                 LinkFieldItemLinkingOptions.From(
                                     subcategory: _subcategory,
-                                    linkingMode: LinkItemMode.CreateNew
+                                    linkingMode: LinkItemMode.NewItems
                                 ));
                     },
                     this.DeferObservableSubscriptionToFirstActivation(

@@ -201,7 +201,7 @@ namespace Presentation.ViewModel.LinkField.ViewEdit
                 .CreateFromTask(() =>
                 {
                     EventTracker.UserEvent($"Linking existing items");
-                    return _linkFieldService.LinkItemToFieldAsync(LinkFieldWrapper, LinkFieldItemLinkingOptions.From(_subcategory, LinkItemMode.Exisiting));
+                    return _linkFieldService.LinkItemToFieldAsync(LinkFieldWrapper, LinkFieldItemLinkingOptions.From(_subcategory, LinkItemMode.ExistingItems));
                 },
                 createCanExecute)
                 .HandleException(this);
@@ -218,7 +218,7 @@ namespace Presentation.ViewModel.LinkField.ViewEdit
                 .CreateFromTask(() =>
                 {
                     EventTracker.UserEvent($"Linking new items");
-                    return _linkFieldService.LinkItemToFieldAsync(LinkFieldWrapper, LinkFieldItemLinkingOptions.From(_subcategory, LinkItemMode.New));
+                    return _linkFieldService.LinkItemToFieldAsync(LinkFieldWrapper, LinkFieldItemLinkingOptions.From(_subcategory, LinkItemMode.NewItems));
                 },
                 createNewCanExecute)
                 .HandleException(this);

@@ -630,7 +630,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                 if (tempFileImageWithGeolocation is not { PhotoCameraResult: not null }) return null;
                 
                 // - Process
-                return await WrapMediaResultAsync(tempFileImageWithGeolocation.PhotoCameraResult, ImageSource.CAMERA, _geolocationCaptureConverter.Convert(tempFileImageWithGeolocation));
+                return await WrapMediaResultAsync(tempFileImageWithGeolocation.PhotoCameraResult, ImageSource.Camera, _geolocationCaptureConverter.Convert(tempFileImageWithGeolocation));
             }
             catch (OperationCanceledException) { return null; }
             catch (GeolocationCaptureException sourceException)
@@ -689,7 +689,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             {
                 // - Launch native image picker
                 var pickedMediaResult = (await _mediaLibraryService.PickMediaAsync(new MediaPickingConfiguration.Builder()
-                        .WithMediaType(MediaType.IMAGE)
+                        .WithMediaType(MediaType.Image)
                         .WithSelectionLimit(1)
                         .Build()))?
                     .FirstOrDefault();
@@ -721,7 +721,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                 if (measurementWithGeolocation is not { MeasurementResult: not null }) return null;
                 
                 // - Process
-                return await WrapMediaResultAsync(measurementWithGeolocation?.MeasurementResult?.ARSceneCapture, ImageSource.CAMERA, _geolocationCaptureConverter.Convert(measurementWithGeolocation));
+                return await WrapMediaResultAsync(measurementWithGeolocation?.MeasurementResult?.ARSceneCapture, ImageSource.Camera, _geolocationCaptureConverter.Convert(measurementWithGeolocation));
             }
             catch (OperationCanceledException) { return null; }
             catch (GeolocationCaptureException sourceException)

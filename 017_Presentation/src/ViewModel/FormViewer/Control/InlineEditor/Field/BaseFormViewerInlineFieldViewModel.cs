@@ -170,8 +170,8 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
         {
             var formFieldValueSetter = FormFieldValueSetterResolver.GetFormFieldValueSetter<TFormFieldValue>(FormFieldTemplate);
 
-            // Without a recorded input source, the save is reported as keyboard input.
-            var dataInputInfo = IsolationContainer.DataInputInfo ?? new DataInputInfo(DataInputType.Keyboard, null);
+            // Without a recorded input source, the save is reported as manual input.
+            var dataInputInfo = IsolationContainer.DataInputInfo ?? new DataInputInfo(DataInputType.Manual, null);
             // Every inline field, this one included, is passed as a wrapper so the setter can see
             // the whole form.
             var computedFieldsUpdated = await formFieldValueSetter.SetFieldValueAsync(Context.Form,
@@ -197,7 +197,7 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
             var computedFieldsUpdated = await formFieldValueSetter.ClearFieldValueAsync(Context.Form,
                 ToFormFieldWrapper(),
                 AllInlineFields.Select(x => x.ToFormFieldWrapper()),
-                new DataInputInfo(DataInputType.Keyboard, null));
+                new DataInputInfo(DataInputType.Manual, null));
 
             // No trigger is sent when the setter reports no computed field update, so dependent
             // fields are not recalculated.

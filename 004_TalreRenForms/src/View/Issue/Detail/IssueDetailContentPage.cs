@@ -113,13 +113,13 @@ public partial class IssueDetailContentPage : BaseWithBannerContentPage<IssueDet
 			// Any field view model type not registered below is rendered with the fallback
 			// template, so adding a field type without a template still shows something.
 			var fieldTemplateSelector = new TypedDataTemplateSelector();
-			fieldTemplateSelector.FallbackDataTemplate = new DataTemplate(new FallbackFieldTemplate { root = root }.LoadDataTemplate);
-			fieldTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(IssueDetailCheckboxFieldViewModel), new DataTemplate(new CheckboxFieldTemplate { root = root }.LoadDataTemplate)));
-			fieldTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(IssueDetailImageFieldViewModel), new DataTemplate(new ImageFieldTemplate { root = root }.LoadDataTemplate)));
-			fieldTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(IssueDetailLinkFieldViewModel), new DataTemplate(new LinkFieldTemplate { root = root }.LoadDataTemplate)));
-			fieldTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(IssueDetailPassFailNaFieldViewModel), new DataTemplate(new PassFailNaFieldTemplate { root = root }.LoadDataTemplate)));
-			fieldTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(IssueDetailSeparatorFieldViewModel), new DataTemplate(new SeparatorFieldTemplate { root = root }.LoadDataTemplate)));
-			fieldTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(IssueDetailTextFieldViewModel), new DataTemplate(new TextFieldTemplate { root = root }.LoadDataTemplate)));
+			fieldTemplateSelector.FallbackDataTemplate = root.CreateWarningFieldTemplate();
+			fieldTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(IssueDetailCheckboxFieldViewModel), root.CreateCheckboxFieldTemplate()));
+			fieldTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(IssueDetailImageFieldViewModel), new DataTemplate(root.LoadImageFieldTemplate)));
+			fieldTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(IssueDetailLinkFieldViewModel), (DataTemplate)root.Resources["LinkFieldTemplate"]));
+			fieldTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(IssueDetailPassFailNaFieldViewModel), root.CreatePassFailNaFieldTemplate()));
+			fieldTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(IssueDetailSeparatorFieldViewModel), root.CreateSeparatorFieldTemplate()));
+			fieldTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(IssueDetailTextFieldViewModel), new DataTemplate(root.LoadTextFieldDataTemplate)));
 			issueDetailFields.ItemTemplate = fieldTemplateSelector;
 
 			return issueDetailFields;

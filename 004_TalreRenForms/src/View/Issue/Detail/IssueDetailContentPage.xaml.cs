@@ -29,6 +29,14 @@ namespace TalreRen.Forms.View.Issue.Detail
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Builds the issue detail list in code for the page it is given as root.
+        /// </summary>
+        private sealed partial class IssueDetailTemplate
+        {
+            internal IssueDetailContentPage root;
+        }
+
         public double PlanViewerContainerMinHeightRatio
         {
             get => (double)GetValue(PlanViewerContainerMinHeightRatioProperty);

@@ -87,8 +87,8 @@ namespace TalreRen.Forms.View.Project.CollectionItem
 
             var stepsConverter = new ProjectSynchronizationStepViewModelsToProgressBarStepsConverter
             {
-	            MarkerControlTemplate = new ControlTemplate(LoadStepMarkerTemplate),
-	            ContentControlTemplate = new ControlTemplate(LoadStepContentTemplate)
+	            MarkerControlTemplate = new ControlTemplate(new dm { parentValues = new object[] { this } }.LoadDataTemplate),
+	            ContentControlTemplate = new ControlTemplate(CreateSynchronizationStepTemplate().LoadTemplate)
             };
             Resources.Add("ProjectSynchronizationStateToProgressBarStepConverter", stepsConverter);
 

@@ -31,7 +31,7 @@ namespace TalreRen.Forms.View.Project.CollectionItem
 
             var stateViews = StateLayout.GetStateViews(stepView);
             stateViews.Add(CreateStateView("NotStarted", this.CreateNotStartedStepContent));
-            stateViews.Add(CreateStateView("InProgress", this.CreateInProgressStepContent));
+            stateViews.Add(CreateStateView("InProgress", this.CreateSynchronizingStepContent));
             stateViews.Add(CreateStateView("Completed", this.CreateCompletedStepContent));
             stateViews.Add(CreateStateView("Failed", this.CreateFailedStepContent));
 

@@ -74,16 +74,4 @@ public partial class SynchronizingProjectItemContentView : ContentView
             return grid;
         });
     }
-
-    private object FindStaticResource(string key)
-    {
-        // A key defined on this view takes precedence; otherwise the application dictionary is
-        // used, and its indexer throws when the key is absent.
-        if (Resources != null && Resources.TryGetValue(key, out var value))
-        {
-            return value;
-        }
-
-        return Application.Current.Resources[key];
-    }
 }

@@ -6,10 +6,20 @@ namespace TalreRen.Forms.View.Project.CollectionItem
     [XamlFilePath("View/Project/CollectionItem/SynchronizingProjectItemContentView.xaml")]
     public partial class SynchronizingProjectItemContentView : ContentView
     {
-        public static BindableProperty ProjectItemHeightProperty = BindableProperty.Create(nameof(ProjectItemHeight), typeof(double), typeof(ProjectItemContentView), 200.0);
+        public static BindableProperty ProjectItemHeightProperty = BindableProperty.Create(nameof(ProjectItemHeight), typeof(double), typeof(SynchronizingProjectItemContentView), 200.0);
         public SynchronizingProjectItemContentView()
         {
             InitializeComponent();
+        }
+
+        private SynchronizingProjectItemContentView This_SynchronizingProjectItemContentView;
+
+        /// <summary>
+        /// Loads a step marker; resources are looked up through the parents it is given.
+        /// </summary>
+        private sealed partial class dm
+        {
+            internal object[] parentValues;
         }
 
         public double ProjectItemHeight

@@ -125,7 +125,7 @@ namespace TalreRen.Forms.View.UnifiedSearch.FieldData.Form {
             materialFrame.Padding = new Thickness(0);
 
             formTemplateCollectionView.SetBinding(ItemsView.ItemsSourceProperty, new Binding("FormTemplates"));
-            var formTemplateItemTemplateLoader = new FormTemplateItemTemplateLoader {
+            var formTemplateItemTemplateLoader = new cc {
                 parentValues = new object[] { formTemplateItemTemplate, formTemplateCollectionView, materialFrame, backLayerContainer, backdropContentView, stackLayout, this },
                 root = this
             };

@@ -9,6 +9,7 @@ using ReactiveUI;
 using Rg.Plugins.Popup.Contracts;
 using TalreRen.Forms.Command;
 using TalreRen.Forms.View.Base;
+using TalreRen.Toolkit.XF.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -18,6 +19,21 @@ namespace TalreRen.Forms.View.UnifiedSearch.FieldData.Form {
         private CompositeDisposable  _disposables;
         private FormTemplateViewerWebViewWrapper _wrapper;
         private Controls.WebView.FormTemplateViewerWebView _formTemplateViewerWebView;
+
+        // The elements InitializeComponent builds and names.
+        private FormFieldTemplatePickerPopupPage This_FormFieldTemplatePickerPopupPage;
+        private BackdropContentView BackdropContentView;
+        private CollectionView FormTemplateCollectionView;
+        private ContentView WebViewContainer;
+
+        /// <summary>
+        /// Loads a form template item with the elements around it, for resource and name look-ups.
+        /// </summary>
+        private sealed partial class cc
+        {
+            internal object[] parentValues;
+            internal FormFieldTemplatePickerPopupPage root;
+        }
         
         public FormFieldTemplatePickerPopupPage() {
             InitializeComponent();

@@ -15,6 +15,14 @@ namespace TalreRen.Forms.View.UnifiedSearch.FieldData.Issue {
     public IssueFieldTemplatePickerPopupPage() {
       // Must run first so the XAML-declared controls exist before anything touches them.
       InitializeComponent();
+
+      // The fuller item templates: a template shows its revision date and marks the selected one.
+      IssueTemplateCollectionView.ItemTemplate = new DataTemplate(new IssueTemplateItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
+      IssueFieldTemplateCollectionView.ItemTemplate = CreateFieldTemplate();
+    }
+
+    private sealed partial class IssueTemplateItemTemplate {
+      internal object[] parentValues;
     }
   }
 }

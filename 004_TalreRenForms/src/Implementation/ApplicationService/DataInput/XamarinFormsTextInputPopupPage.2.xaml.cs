@@ -21,7 +21,6 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
 	/// <summary>
 	/// Represents a popup page for collecting text input from the user.
 	/// </summary>
-	[XamlFilePath ( "Implementation/ApplicationService/DataInput/XamarinFormsTextInputPopupPage.xaml" )]
 	public partial class XamarinFormsTextInputPopupPage : BasePopupPage, ITextInputControl
 	{
 		public static readonly BindableProperty MessageProperty = BindableProperty.Create ( nameof ( Message ),

@@ -20,7 +20,6 @@ using ReactiveUI;
 using Rg.Plugins.Popup.Services;
 
 using TalreRen.Forms.View.Base;
-using TalreRen.Forms.View.Base.HardwareButtonHandler;
 using TalreRen.Toolkit.XF.Extensions;
 
 using Xamarin.CommunityToolkit.Effects;

@@ -12,20 +12,6 @@ namespace TalreRen.Forms.View.Issue.History
 {
 	public partial class IssueChronologicalHistoryContentView : BaseContentView<IssueChronologicalHistoryViewModel>
 	{
-		public IssueChronologicalHistoryContentView ()
-		{
-			InitializeComponent ();
-            CollectionView.SizeChanged += (s, e) =>
-            {
-                var collectionView = s as CollectionView;
-                // Measuring at the current width and height and copying the requested height back
-                // makes the list as tall as its content, so its parent sets its size rather than
-                // an internal scroll.
-                var size = collectionView.Measure(collectionView.Width, collectionView.Height);
-                collectionView.HeightRequest = size.Request.Height;
-            };
-        }
-
 		/// <summary>
 		/// Each entry is one tappable stack whose label and thumbnail bind to the change's own view
 		/// model, so a tap runs that change's ActionCommand.

@@ -1,19 +1,13 @@
 namespace TalreRen.Forms.View.Issue.History
 {
 	using System.Collections;
-    using Business.Contract.Application.Common.Project.Issue.History.IChronological.V1_0_0;
-    using Outcome;
-    using Presentation.ViewModel.Base;
 	using Presentation.ViewModel.Issue.History;
 	using Toolkit.XF.Core;
-	using Toolkit.XF.Graphics.Converters;
-	using Toolkit.XF.Graphics.Model;
 	using Toolkit.XF.Resources;
 	using Xamarin.Forms;
 	using Xamarin.Forms.Xaml;
     using Base;
     using Color = System.Drawing.Color;
-    using StaticResourceExtension = Toolkit.XF.Resources.StaticResourceExtension;
     using ValueTask = System.Threading.Tasks.ValueTask;
     using Apply = Toolkit.XF.Behaviors.Apply;
     using FontIcon = Toolkit.XF.Controls.FontIcon;

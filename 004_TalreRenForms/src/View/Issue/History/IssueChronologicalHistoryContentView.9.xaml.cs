@@ -9,7 +9,6 @@ using System.Reactive;
 using TalreRen.Forms.View.Base;
 using TalreRen.Forms.Converters;
 using TalreRen.Toolkit.XF.Controls;
-using ViewModelBase = Presentation.ViewModel.Base.ViewModelBase;
 using Presentation.ViewModel.Common;
 
 namespace TalreRen.Forms.View.Issue.History

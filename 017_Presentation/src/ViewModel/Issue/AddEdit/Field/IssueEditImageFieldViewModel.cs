@@ -672,7 +672,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                 
                 // The format is read from the edited file's extension because the editor's output
                 // format may differ from the input format.
-                var fileFormatType = Common.EnumConverter.FileFormatTypeConverter.FromExtension(Path.GetExtension(editedImageTempFile.FilePath));
+                var fileFormatType = global::Common.EnumConverter.FileFormatTypeConverter.FromExtension(Path.GetExtension(editedImageTempFile.FilePath));
                 // Source and location are carried over from the original, so an annotated image
                 // keeps its provenance.
                 return new TempFileImageWrapper(editedImageTempFile, fileFormatType, originalImageWrapper.ImageSource, originalImageWrapper.GeolocationCapture);

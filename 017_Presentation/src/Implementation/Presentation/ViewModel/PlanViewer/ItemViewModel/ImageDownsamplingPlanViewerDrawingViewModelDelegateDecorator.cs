@@ -23,6 +23,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.ItemView
         private readonly IProjectManager _projectManager;
         private readonly IDrawingDisplaySettingsService _drawingDisplaySettingsService;
         private readonly IFileCache _fileCache;
+        private readonly IImageService _imageService;
 
         public ImageDownsamplingPlanViewerDrawingViewModelDelegateDecorator(
             ILogger logger,

@@ -16,6 +16,7 @@ using ApplicationService.Contract.Extension.File;
 namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.ItemViewModel {
     public partial class PlanViewerDrawingViewModelDelegate : IPlanViewerDrawingViewModelDelegate {
         private readonly IFileService _fileService;
+        private readonly IImageService _imageService;
 
         private readonly Func<IResource, ResourceViewModel> _resourceViewModelFactory;
 

@@ -16,4 +16,11 @@ namespace Business.Contract.Service.Search
 
         TFilter Build();
     }
+
+    /// <summary>
+    /// The builder that returns itself and builds a plain search filter.
+    /// </summary>
+    public interface ISearchFilterBuilder<TEntity> : ISearchFilterBuilder<ISearchFilterBuilder<TEntity>, ISearchFilter<TEntity>, TEntity>
+    {
+    }
 }

@@ -9,11 +9,13 @@ using Business.Provider;
 using Business.Service.ErrorTracking;
 using JetBrains.Annotations;
 using Common.Collection;
-using Common.Extension;
 using Data.RealmDatabase.Model.Category;
 
 namespace Business.Service.Category
 {
+    // Before System.Linq, whose DistinctBy would hide this one.
+    using Common.Extension;
+
     /// <summary>
     /// Reads subcategories from the current project's Realm database and converts them off the
     /// Realm thread.

@@ -8,6 +8,7 @@ using Business.Contract.Model.Form.Field.MetaData;
 using Business.Contract.Model.Preset;
 using Business.Contract.Model.Process;
 using Business.Contract.Model.Resource;
+using Business.Contract.Service;
 using Business.Contract.Service.Form;
 using Business.Contract.Service.Resource;
 using Business.Extension;

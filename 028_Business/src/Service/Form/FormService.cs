@@ -18,7 +18,6 @@ using Business.Model;
 using Business.Model.EntityConverter;
 using Business.Provider;
 using Business.Service.ErrorTracking;
-using Common.Extension;
 using Data.RealmDatabase.Model.Form;
 using Data.RealmDatabase.Model.Form.Field;
 using Data.RealmDatabase.Model.Form.FormStatus;
@@ -32,6 +31,9 @@ using ReactiveUI;
 
 namespace Business.Service.Form
 {
+    // Before System.Linq, whose DistinctBy would hide this one.
+    using Common.Extension;
+
     internal class FormService : AbstractProjectContextedService, IFormService, IFormServiceInternal
     {
 

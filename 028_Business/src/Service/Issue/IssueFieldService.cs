@@ -17,6 +17,7 @@ using Business.Contract.Model.Preset;
 using Business.Contract.Model.Resource;
 using Business.Contract.Model.Team;
 using Business.Contract.Model.User;
+using Business.Contract.Service;
 using Business.Contract.Service.Issue;
 using Business.Contract.Service.Resource;
 using Business.Model.EntityConverter;

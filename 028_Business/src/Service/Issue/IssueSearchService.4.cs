@@ -11,7 +11,6 @@ using Data.RealmDatabase.Model.Issue;
 using Data.RealmDatabase.Service.Realm;
 using Realms;
 using ReactiveUI;
-using ISearchableIssueStatus = Business.Contract.Model.Issue.Status.ISearchableIssueStatus;
 
 namespace Business.Service.Issue
 {

@@ -16,7 +16,6 @@ using Business.Contract.Service.Issue;
 using Business.Model.EntityConverter;
 using Business.Provider;
 using Business.Service.ErrorTracking;
-using Common.Extension;
 using Data.RealmDatabase.Model.Drawing;
 using Data.RealmDatabase.Model.Location;
 using Data.RealmDatabase.Model.Issue;
@@ -28,6 +27,9 @@ using Realms;
 
 namespace Business.Service.Issue
 {
+    // Before System.Linq, whose DistinctBy would hide this one.
+    using Common.Extension;
+
     internal partial class IssueService : AbstractProjectContextedService, IIssueService
     {
         private readonly IIssueStatusServiceInternal _issueStatusServiceInternal;

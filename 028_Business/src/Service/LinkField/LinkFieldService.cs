@@ -468,6 +468,8 @@ namespace Business.Service.LinkField
 
 		private abstract class LinkReference<TParentItem, TParentItemFieldTemplate> : Contract.Service.LinkField.ILinkReference<TParentItem, TParentItemFieldTemplate> where TParentItem : Contract.Model.IEntity where TParentItemFieldTemplate : Contract.Model.IEntity
 		{
+			public string Id => ParentItem.Id;
+
 			public Contract.Model.Drawing.IDrawing Drawing { get; set; }
 
 			public Contract.Model.Location.ILocation Location { get; set; }

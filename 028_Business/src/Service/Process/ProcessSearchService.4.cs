@@ -19,8 +19,6 @@ using Autofac;
 using Business.Contract.Model.Common.Field;
 using Business.Contract.Model.Location;
 using Business.Contract.Model.Drawing;
-using AssigneeType = Data.RealmDatabase.Service.Projection.AssigneeType;
-using ControllerType = Data.RealmDatabase.Service.Projection.ControllerType;
 
 namespace Business.Service.Process
 {

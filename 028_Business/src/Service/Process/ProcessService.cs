@@ -13,7 +13,6 @@ using Business.Provider;
 using Business.Service.ErrorTracking;
 using Business.Model.EntityConverter;
 using Business.Contract.Manager;
-using Common.Extension;
 using Business.Extension;
 using Data.RealmDatabase.Model.Form;
 using Data.RealmDatabase.Model.Form.FormStatus;
@@ -27,6 +26,9 @@ using Business.Contract.Model.Category;
 
 namespace Business.Service.Process
 {
+    // Before System.Linq, whose DistinctBy would hide this one.
+    using Common.Extension;
+
   internal partial class ProcessService : AbstractProjectContextedService, IProcessService, IProcessServiceInternal
   {
     public ProcessService(

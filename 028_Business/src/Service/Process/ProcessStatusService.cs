@@ -168,5 +168,15 @@ namespace Business.Service.Process
                     .Switch();
             });
         }
+
+        /// <summary>
+        /// The converted, not yet resolved form status and significant form of one evaluation.
+        /// </summary>
+        private struct UnresolvedEntities
+        {
+            public IUnresolvedEntity<IForm> UnresolvedSignificantForm { get; set; }
+
+            public IUnresolvedEntity<IFormStatus> UnresolvedFormStatus { get; set; }
+        }
     }
 }

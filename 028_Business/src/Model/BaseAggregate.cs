@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Business.Contract.Model;
 using Business.Contract.Service;
 using Common.Contract.Logger;
@@ -41,6 +42,16 @@ namespace Business.Model
 		protected void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
 		{
 			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+		}
+
+		/// <summary>
+		/// Sets the field and raises PropertyChanged when the value changes.
+		/// </summary>
+		protected void PublicSetProperty<TValue>(ref TValue field, TValue value, string propertyName)
+		{
+			if (EqualityComparer<TValue>.Default.Equals(field, value)) return;
+			field = value;
+			OnPropertyChanged(propertyName);
 		}
 
 		protected virtual void Dispose(bool disposing)

@@ -82,7 +82,7 @@ namespace Business.Service.Drawing
             var projectContext = _projectContextProvider.GetProjectContext(_businessContextManager);
             var projectRealmService = projectContext.ProjectRealmService;
 
-            return projectRealmService.ExecuteInRealmThreadAsync(
+            return projectRealmService.ExecuteInRealmThreadAsync<IReadOnlyList<IDrawingSearchWithItemsAggregate>>(
                 projectRealm =>
                 {
 
@@ -193,7 +193,7 @@ namespace Business.Service.Drawing
             var projectContext = _projectContextProvider.GetProjectContext(_businessContextManager);
             var projectRealmService = projectContext.ProjectRealmService;
 
-            return projectRealmService.ExecuteInRealmThreadAsync(
+            return projectRealmService.ExecuteInRealmThreadAsync<IReadOnlyList<IDrawingSearchAggregate>>(
                 projectRealm =>
                 {
                     var realmDrawings = SearchRealmEntities(projectRealm, drawingFilter);

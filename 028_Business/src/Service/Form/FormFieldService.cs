@@ -359,15 +359,15 @@ namespace Business.Service.Form
 
 			switch (formFieldTemplate.ContentType)
 			{
-				case FormFieldTemplateContentType.FormModerator:
+				case FormFieldTemplateContentType.CreatedByUser:
 					value = _formFieldTemplateHelper.SerializeFieldHistoryValue(formFieldTemplate, form.CreatedByUser);
 					historyInfo = new StringBasedFormFieldHistoryInfo(formFieldTemplate, value, _formFieldHistoryMetaDataFactory.CreateCreatedByUserFormFieldHistoryMetaData(form.CreatedByUser));
 					break;
-				case FormFieldTemplateContentType.FormTeam:
+				case FormFieldTemplateContentType.CreatedByTeam:
 					value = _formFieldTemplateHelper.SerializeFieldHistoryValue(formFieldTemplate, form.CreatedByTeam);
 					historyInfo = new StringBasedFormFieldHistoryInfo(formFieldTemplate, value, _formFieldHistoryMetaDataFactory.CreateCreatedByTeamFormFieldHistoryMetaData(form.CreatedByTeam));
 					break;
-				case FormFieldTemplateContentType.FormDateTime:
+				case FormFieldTemplateContentType.CreatedDate:
 					var dateTimeUtc = createdDate.UtcDateTime;
 					var unusedFormFieldMetadata = formFieldTemplate.MetaData;
 					// Falls back to UTC when the project has no usable time zone, so the stored
@@ -377,16 +377,16 @@ namespace Business.Service.Form
 					value = _formFieldTemplateHelper.SerializeFieldHistoryValue(formFieldTemplate, dateTime);
 					historyInfo = new StringBasedFormFieldHistoryInfo(formFieldTemplate, value, _formFieldHistoryMetaDataFactory.CreateCreatedDateFormFieldHistoryMetaData(dateTime));
 					break;
-				case FormFieldTemplateContentType.FormDrawingName:
+				case FormFieldTemplateContentType.Drawing:
 					var andTitle = process.Drawing?.Title ?? string.Empty;
 					value = _formFieldTemplateHelper.SerializeFieldHistoryValue(formFieldTemplate, andTitle);
 					historyInfo = new StringBasedFormFieldHistoryInfo(formFieldTemplate, value, _formFieldHistoryMetaDataFactory.CreateDrawingFormFieldHistoryMetaData());
 					break;
-				case FormFieldTemplateContentType.FormExternalReference:
+				case FormFieldTemplateContentType.ExternalReference:
 					value = _formFieldTemplateHelper.SerializeFieldHistoryValue(formFieldTemplate, process.ExternalReference);
 					historyInfo = new StringBasedFormFieldHistoryInfo(formFieldTemplate, value, _formFieldHistoryMetaDataFactory.CreateExternalReferenceFormFieldHistoryMetaData());
 					break;
-				case FormFieldTemplateContentType.FormLocation:
+				case FormFieldTemplateContentType.Location:
 					var andAddress = process.Location?.Title ?? string.Empty;
 					value = _formFieldTemplateHelper.SerializeFieldHistoryValue(formFieldTemplate, andAddress);
 					historyInfo = new StringBasedFormFieldHistoryInfo(formFieldTemplate, value, _formFieldHistoryMetaDataFactory.CreateLocationFormFieldHistoryMetaData());
@@ -671,7 +671,7 @@ namespace Business.Service.Form
 								FileSize = fieldHistoryImageStream.Length,
 								NeedSync = true,
 								ReferenceEntityId = id,
-								ResourceType = _resourceTypeEnumConverter.ToString(ResourceType.FormFieldHistory)
+								ResourceType = _resourceTypeEnumConverter.ToString(ResourceType.FormFieldHistoryImage)
 							};
 							resourceDescription = _entityResourceIdentifier.GetResourceDescription(realmReference);
 						}

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Reactive;
 using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 using Business.Contract.Factory.Issue.Field.History.MetaData;
 using Business.Contract.Helper.Field.Issue;
@@ -462,7 +463,7 @@ namespace Business.Service.Issue
                 case IssueFieldTemplateContentType.ReadOnlyImage:
                     // A read-only image without an image preset gets no history; the image itself
                     // is not copied, only its file format goes into the metadata.
-                    if (!(issueFieldTemplate.MetaData as ReadOnlyImageFieldTemplateMetaData).Preset is IImagePreset imagePreset)
+                    if (!((issueFieldTemplate.MetaData as ReadOnlyImageFieldTemplateMetaData).Preset is IImagePreset imagePreset))
                         return null;
 
                     if (!(imagePreset is IImagePreset imageValuePreset))
@@ -475,7 +476,7 @@ namespace Business.Service.Issue
 
                 case IssueFieldTemplateContentType.ReadOnlyText:
                     // A read-only text field without a text preset gets no history.
-                    if (!(issueFieldTemplate.MetaData as ReadOnlyTextFieldTemplateMetaData).Preset is ITextPreset textPreset)
+                    if (!((issueFieldTemplate.MetaData as ReadOnlyTextFieldTemplateMetaData).Preset is ITextPreset textPreset))
                         return null;
 
                     if (!(textPreset is ITextPreset textValuePreset))

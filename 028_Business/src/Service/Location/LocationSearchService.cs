@@ -106,7 +106,7 @@ namespace Business.Service.Location
 
             // All Realm objects are read inside this callback because Realm objects are bound to
             // the thread of their Realm instance.
-            return projectRealmService.ExecuteInRealmThreadAsync(projectRealm =>
+            return projectRealmService.ExecuteInRealmThreadAsync<IReadOnlyList<ILocationSearchWithItemsAggregate>>(projectRealm =>
             {
                 var locations = SearchRealmEntities(projectRealm, locationFilter);
                 // A HashSet makes each membership test O(1); duplicate ids collapse, so a location
@@ -310,7 +310,7 @@ namespace Business.Service.Location
             var businessContext = _projectContextProvider.GetProjectContext(_businessContextManager);
             var projectRealmService = businessContext.ProjectRealmService;
 
-            return projectRealmService.ExecuteInRealmThreadAsync(projectRealm =>
+            return projectRealmService.ExecuteInRealmThreadAsync<IReadOnlyList<ILocationSearchAggregate>>(projectRealm =>
             {
                 var locations = SearchRealmEntities(projectRealm, locationFilter);
 

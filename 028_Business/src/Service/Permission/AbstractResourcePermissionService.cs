@@ -110,7 +110,7 @@ namespace Business.Service.Permission
                                                                                                                 .Select(v => new { Rule = r, Value = v }))
                                                                      .CombineLatest()
                                                                      .Do(x => _logger.LazyLog(LogLevel.Debug,
-                                                                                              () => $"Rule: '{x.Select(v => $"{{R:{v.Rule}|M:{v.Value}}}").Join(",")}'" +
+                                                                                              () => $"Rule: '{string.Join(",", x.Select(v => $"{{R:{v.Rule}|M:{v.Value}}}"))}'" +
                                                                                                     $" on context: ${context}"))
                                                                      .Select(x => x.Any(v => v.Value));
                                                })
@@ -170,7 +170,7 @@ namespace Business.Service.Permission
                                                                                                                 .Select(v => new { Rule = r, Value = v }))
                                                                      .CombineLatest()
                                                                      .Do(x => _logger.LazyLog(LogLevel.Debug,
-                                                                                              () => $"Rule: '{x.Select(v => $"{{R:{v.Rule}|M:{v.Value}}}").Join(",")}'" +
+                                                                                              () => $"Rule: '{string.Join(",", x.Select(v => $"{{R:{v.Rule}|M:{v.Value}}}"))}'" +
                                                                                                     $" on context: ${context}"))
                                                                      .Select(x => x.Where(v => v.Value)
                                                                                    .Select(v => v.Rule));

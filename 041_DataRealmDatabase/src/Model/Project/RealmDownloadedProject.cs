@@ -7,9 +7,9 @@ namespace Data.RealmDatabase.Model.Project
     {
         public bool IsCurrent { get; set; }
 
-        public DateTimeOffset LastSynchronizationEndingDate { get; set; }
+        public DateTimeOffset? LastSynchronizationEndingDate { get; set; }
 
-        public DateTimeOffset LastSynchronizationStartingDate { get; set; }
+        public DateTimeOffset? LastSynchronizationStartingDate { get; set; }
 
         public string ProjectId { get; set; }
     }

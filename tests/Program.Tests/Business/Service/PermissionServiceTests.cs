@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Reactive.Linq;
+using System.Reactive.Subjects;
+using Business.Contract.Model.Drawing;
+using Business.Contract.Model.Permission;
+using Business.Contract.Model.Permission.Drawing;
+using Business.Contract.Model.Project;
+using Business.Contract.Model.Team;
+using Business.Contract.Model.User;
+using Business.Contract.Service.Permission.Drawing;
+using Business.Contract.Service.Permission.PermissionContext;
+using Business.Helper.Permission;
+using Business.Service.Permission.PermissionContext;
+using Common.Contract.Logger;
+using Program.Tests.Business.Contract;
+using Xunit;
+
+namespace Program.Tests.Business.Service
+{
+    /// <summary>
+    /// The drawing permission service as the permission module builds it, fed rule lists.
+    /// </summary>
+    public class PermissionServiceTests
+    {
+        private readonly Subject<IEnumerable<IDrawingPermissionRule>> _rules = new Subject<IEnumerable<IDrawingPermissionRule>>();
+        private readonly IDrawingPermissionService _service;
+
+        public PermissionServiceTests()
+        {
+            var logger = new NullLogger();
+            var type = typeof(GlobalPermissionContext).Assembly.GetType("Business.Service.Permission.Drawing.DrawingPermissionService");
+            _service = (IDrawingPermissionService)Activator.CreateInstance(type, logger, _rules, new PermissionRuleConditionHelper(logger), new PermissionRuleOptionHelper(logger));
+        }
+
+        private bool Allowed(GlobalPermissionContext context, DrawingPermissionAction action = DrawingPermissionAction.CreateLocation)
+        {
+            bool? allowed = null;
+            using (_service.IsActionAllowed(action, context).Subscribe(a => allowed = a))
+                return allowed.Value;
+        }
+
+        private static GlobalPermissionContext Context(string user, string team = null) => new GlobalPermissionContext
+        {
+            User = user == null ? null : Fake.Of<IUser>(("Id", user)),
+            Team = team == null ? null : Fake.Of<ITeam>(("Id", team)),
+            Project = Fake.Of<IProject>(("Id", "p"))
+        };
+
+        private static IDrawingPermissionRule Rule(params IPermissionRuleCondition[] conditions) =>
+            Fake.Of<IDrawingPermissionRule>(("Action", DrawingPermissionAction.CreateLocation), ("Conditions", conditions), ("Options", new IPermissionRuleOption[] { new Option("d1") }));
+
+        [Fact]
+        public void An_action_is_allowed_for_the_user_a_rule_names_and_refused_to_others()
+        {
+            _rules.OnNext(new[] { Rule(new Condition<IPermissionContext>(c => c.User.Id == "u1")) });
+
+            Assert.True(Allowed(Context("u1")));
+            Assert.False(Allowed(Context("u2")));
+        }
+
+        [Fact]
+        public void A_team_condition_gates_the_other_conditions_and_any_granting_rule_suffices()
+        {
+            var byTeam = Rule(new Condition<ITeamPermissionContext>(c => c.Team?.Id == "t1"), new Condition<IPermissionContext>(c => true));
+            _rules.OnNext(new[] { byTeam, Rule(new Condition<IPermissionContext>(c => c.User.Id == "u9")) });
+
+            Assert.True(Allowed(Context("u1", "t1")));
+            Assert.False(Allowed(Context("u1", "t2")));
+            Assert.True(Allowed(Context("u9", "t2")));
+        }
+
+        [Fact]
+        public void No_user_no_rule_or_no_rule_for_the_action_refuses()
+        {
+            _rules.OnNext(new[] { Rule() });
+            Assert.True(Allowed(Context("u1")));
+            Assert.False(Allowed(Context(null)));
+            Assert.False(Allowed(Context("u1"), DrawingPermissionAction.Unknown));
+
+            _rules.OnNext(new IDrawingPermissionRule[0]);
+            Assert.False(Allowed(Context("u1")));
+        }
+
+        [Fact]
+        public void The_option_filter_lets_through_only_the_items_a_granting_rule_offers()
+        {
+            _rules.OnNext(new[] { Rule(new Condition<IPermissionContext>(c => c.User.Id == "u1")) });
+            Func<IDrawing, bool> filter = null;
+            using (_service.ActionOptionFilter<IDrawing>(DrawingPermissionAction.CreateLocation, Context("u1")).Subscribe(f => filter = f))
+            {
+                Assert.True(filter(Fake.Of<IDrawing>(("Id", "d1"))));
+                Assert.False(filter(Fake.Of<IDrawing>(("Id", "d2"))));
+            }
+        }
+
+        private class Condition<TContext> : IPermissionRuleCondition<TContext> where TContext : IPermissionContext
+        {
+            private readonly Func<TContext, bool> _matches;
+            public Condition(Func<TContext, bool> matches) => _matches = matches;
+            public IObservable<bool> Evaluate(TContext context) => Observable.Return(_matches(context));
+        }
+
+        private class Option : IPermissionRuleOption<IDrawing>
+        {
+            private readonly string _id;
+            public Option(string id) => _id = id;
+            public string Label => _id;
+            public bool Evaluate(IDrawing entity) => entity.Id == _id;
+        }
+
+        private class NullLogger : ILogger
+        {
+            public LogLevel LogLevel { get; set; }
+            public string Name => nameof(NullLogger);
+            public void Log(LogLevel logLevel, string log) { }
+            public void Trace(string log) { }
+            public void Debug(string log) { }
+            public void Info(string log) { }
+            public void Warn(string log) { }
+            public void Error(string log) { }
+            public void Fatal(string log) { }
+            public void Dispose() { }
+        }
+    }
+}

@@ -16,7 +16,6 @@ namespace Data.RealmDatabase
     /// with its Id.
     /// </summary>
     public class ConverterExpressionVisitor<TEntity, TRealmEntity> : ExpressionVisitor, IEntityExpressionMapping
-        where TRealmEntity : IRealmObject
     {
         private readonly IDictionary<Type, ExpressionVisitor> _mappingRegistry;
         private readonly IDictionary<string, string> _propertyMapping;

@@ -6,6 +6,7 @@ using Business.Contract.Service.Search;
 using Business.Service.Search;
 using Data.RealmDatabase.Model.Issue;
 using Data.RealmDatabase.Model.Projection;
+using Data.RealmDatabase.Model.Projection.Status;
 using Data.RealmDatabase.Model.User;
 using Data.RealmDatabase.Query;
 using Data.RealmDatabase.Service.Realm;
@@ -219,15 +220,10 @@ namespace Business.Service.Issue
 
 
                         // Runs on the projection realm's thread through its service, not on
-                        // projectRealm. The latest-entry selection is the same as in the
-                        // history-based status handler.
+                        // projectRealm. The projection holds the latest status of each issue.
                         var dataToLookFor = projectProjectionRealmService.ExecuteInRealmThread(realm =>
-                            realm.All<RealmIssueStatusHistory>().ToList()
+                            realm.All<RealmIssueStatusProjection>().ToList()
                                 .Where(a => matchingIds == null || matchingIds.Contains(a.IssueId))
-                                .GroupBy(h => h.IssueId)
-                                .Select(g =>
-                                    g.OrderByDescending(h => h.ReceivedDate ?? DateTimeOffset.MaxValue)
-                                        .ThenByDescending(h => h.CreatedDate).FirstOrDefault())
                                 .Where(a => realmPredicate(a))
                                 .Select(a => a.IssueId)
                                 .ToList()
@@ -762,7 +758,7 @@ namespace Business.Service.Issue
                     // next handler.
                     var unaryFieldDataConditionFiltersForIsNotEmptySearch =
                         unaryFieldDataConditionFilters
-                            .Where(f => f.UnaryOperator == UnaryOperator.IsNotEmpty)
+                            .Where(f => f.UnaryOperator == UnaryOperator.NotEmpty)
                             .ToList();
 
                     if (!unaryFieldDataConditionFiltersForIsNotEmptySearch.Any())
@@ -817,7 +813,7 @@ namespace Business.Service.Issue
                     => {
                     var unaryFieldDataConditionFiltersForIsEmptySearch =
                         unaryFieldDataConditionFilters
-                            .Where(f => f.UnaryOperator == UnaryOperator.IsEmpty)
+                            .Where(f => f.UnaryOperator == UnaryOperator.Empty)
                             .ToList();
 
                     if (!unaryFieldDataConditionFiltersForIsEmptySearch.Any())

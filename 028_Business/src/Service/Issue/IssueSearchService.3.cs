@@ -22,7 +22,7 @@ namespace Business.Service.Issue
     {
         /// <summary>
         /// Bundles one issue with its location and drawing; each setter raises a change
-        /// notification named by the ChildEntity value of the part that changed, so listeners can
+        /// notification named by the part that changed, so listeners can
         /// tell which part to refresh.
         /// </summary>
         private class IssueAggregate : BaseAggregate<IIssue>, IIssueAggregate
@@ -56,7 +56,7 @@ namespace Business.Service.Issue
                     _issue = value;
                     // The notification fires after the field is stored, so a handler reading Issue
                     // sees the new value.
-                    OnPropertyChanged(ChildEntity.Issue);
+                    OnPropertyChanged(nameof(Issue));
                 }
             }
 
@@ -73,7 +73,7 @@ namespace Business.Service.Issue
                         return;
                     }
                     _location = value;
-                    OnPropertyChanged(ChildEntity.Location);
+                    OnPropertyChanged(nameof(Location));
                 }
             }
 
@@ -90,7 +90,7 @@ namespace Business.Service.Issue
                         return;
                     }
                     _drawing = value;
-                    OnPropertyChanged(ChildEntity.Drawing);
+                    OnPropertyChanged(nameof(Drawing));
                 }
             }
         }

@@ -7,6 +7,9 @@ using Business.Contract.Manager;
 using Business.Contract.Model.Common.Field.History.MetaData;
 using Business.Contract.Model.Drawing;
 using Business.Contract.Model.Issue;
+using Business.Contract.Model.Issue.Status;
+using Business.Contract.Model.Team;
+using Business.Contract.Model.User;
 using Business.Contract.Model.Location;
 using Business.Contract.Service.Issue;
 using Business.Contract.Service.Search;
@@ -23,6 +26,9 @@ using Data.RealmDatabase.Model.Drawing;
 using Data.RealmDatabase.Model.Issue;
 using Data.RealmDatabase.Model.Location;
 using Data.RealmDatabase.Model.Projection;
+using Data.RealmDatabase.Model.Projection.Status;
+using Data.RealmDatabase.Model.Team;
+using Data.RealmDatabase.Model.User;
 using Data.RealmDatabase.Service.Realm;
 using Realms;
 
@@ -74,6 +80,39 @@ namespace Business.Service.Issue
         }
 
         #region Private properties
+
+        /// <summary>
+        /// Maps each abstraction the filters name onto its Realm type, property by property of the
+        /// same name. Every visitor reads the realm passed in, so a registry is built per search.
+        /// </summary>
+        private IDictionary<Type, ExpressionVisitor> GetAbstractionMappingRegistry(Realm realm)
+        {
+            var registry = new Dictionary<Type, ExpressionVisitor>();
+
+            void Map<TEntity, TRealmEntity>(Func<IQueryable<TRealmEntity>> realmEntities)
+            {
+                var names = new[] { typeof(TEntity) }.Concat(typeof(TEntity).GetInterfaces())
+                    .SelectMany(t => t.GetProperties()).Select(p => p.Name)
+                    .Where(n => typeof(TRealmEntity).GetProperty(n) != null).Distinct();
+                registry.Add(typeof(TEntity), new ConverterExpressionVisitor<TEntity, TRealmEntity>(registry, names.ToDictionary(n => n, n => n), realmEntities));
+            }
+
+            Map<IIssue, RealmIssue>(() => realm.All<RealmIssue>());
+            Map<IIssueStatus, IRealmSearchableIssueStatus>(() => realm.All<RealmIssueStatusProjection>());
+            Map<IIssueStatusHistory, RealmIssueStatusHistory>(() => realm.All<RealmIssueStatusHistory>());
+            Map<IVirtualAssignee<IIssue>, RealmIssueAssignee>(() => realm.All<RealmIssueAssignee>());
+            Map<IVirtualController<IIssue>, RealmIssueController>(() => realm.All<RealmIssueController>());
+            Map<IVirtualFieldHistoryScanningInfo, RealmIssueFieldScanningDataInputProjection>(() => realm.All<RealmIssueFieldScanningDataInputProjection>());
+            Map<IVirtualFieldHistoryNFCScanningInfo, RealmIssueFieldScanningDataInputProjection>(() => realm.All<RealmIssueFieldScanningDataInputProjection>());
+            Map<IVirtualLocationTag<IIssue>, RealmLocationTag>(() => realm.All<RealmLocationTag>());
+            Map<IVirtualDrawingTag<IIssue>, RealmDrawingTag>(() => realm.All<RealmDrawingTag>());
+            Map<IUser, RealmUser>(() => realm.All<RealmUser>());
+            Map<ITeam, RealmTeam>(() => realm.All<RealmTeam>());
+            Map<ILocation, RealmLocation>(() => realm.All<RealmLocation>());
+            Map<IDrawing, RealmDrawing>(() => realm.All<RealmDrawing>());
+
+            return registry;
+        }
 
         /// <summary>
         /// A new registry is built on every call.

@@ -8,8 +8,12 @@ using Business.Context.Project;
 using Business.Contract.Manager;
 using Business.Contract.Model.Common.Field.History.MetaData;
 using Business.Contract.Model.Drawing;
+using Business.Contract.Model.Form;
+using Business.Contract.Model.Form.FormStatus;
 using Business.Contract.Model.Location;
 using Business.Contract.Model.Process;
+using Business.Contract.Model.Team;
+using Business.Contract.Model.User;
 using Business.Contract.Service.Process;
 using Business.Contract.Service.Search;
 using Business.Extension.Context;
@@ -23,8 +27,14 @@ using Common.Extension;
 
 using Data.RealmDatabase;
 using Data.RealmDatabase.Model.Drawing;
+using Data.RealmDatabase.Model.Form;
+using Data.RealmDatabase.Model.Form.FormStatus;
 using Data.RealmDatabase.Model.Location;
 using Data.RealmDatabase.Model.Process;
+using Data.RealmDatabase.Model.Projection;
+using Data.RealmDatabase.Model.Projection.Status;
+using Data.RealmDatabase.Model.Team;
+using Data.RealmDatabase.Model.User;
 using Data.RealmDatabase.Service.Realm;
 
 using Realms;
@@ -192,6 +202,41 @@ namespace Business.Service.Process
                                }
                            });
                 });
+        }
+
+        /// <summary>
+        /// Maps each abstraction the filters name onto its Realm type, property by property of the
+        /// same name. Every visitor reads the realm passed in, so a registry is built per search.
+        /// </summary>
+        private IDictionary<Type, ExpressionVisitor> GetAbstractionMappingRegistry(Realm realm)
+        {
+            var registry = new Dictionary<Type, ExpressionVisitor>();
+
+            void Map<TEntity, TRealmEntity>(Func<IQueryable<TRealmEntity>> realmEntities)
+            {
+                var names = new[] { typeof(TEntity) }.Concat(typeof(TEntity).GetInterfaces())
+                    .SelectMany(t => t.GetProperties()).Select(p => p.Name)
+                    .Where(n => typeof(TRealmEntity).GetProperty(n) != null).Distinct();
+                registry.Add(typeof(TEntity), new ConverterExpressionVisitor<TEntity, TRealmEntity>(registry, names.ToDictionary(n => n, n => n), realmEntities));
+            }
+
+            Map<IProcess, RealmProcess>(() => realm.All<RealmProcess>());
+            Map<IForm, RealmForm>(() => realm.All<RealmForm>());
+            Map<IFormStatus, IRealmSearchableFormStatus>(() => realm.All<RealmFormStatusProjection>());
+            Map<IProcessVirtualStatus, IRealmSearchableFormStatus>(() => realm.All<RealmFormStatusProjection>());
+            Map<IFormStatusHistory, RealmFormStatusHistory>(() => realm.All<RealmFormStatusHistory>());
+            Map<IVirtualAssignee<IForm>, RealmFormAssignee>(() => realm.All<RealmFormAssignee>());
+            Map<IVirtualController<IProcess>, RealmProcessController>(() => realm.All<RealmProcessController>());
+            Map<IVirtualFieldHistoryScanningInfo, RealmFormFieldScanningDataInputProjection>(() => realm.All<RealmFormFieldScanningDataInputProjection>());
+            Map<IVirtualFieldHistoryNFCScanningInfo, RealmFormFieldScanningDataInputProjection>(() => realm.All<RealmFormFieldScanningDataInputProjection>());
+            Map<IVirtualLocationTag<IProcess>, RealmLocationTag>(() => realm.All<RealmLocationTag>());
+            Map<IVirtualDrawingTag<IProcess>, RealmDrawingTag>(() => realm.All<RealmDrawingTag>());
+            Map<IUser, RealmUser>(() => realm.All<RealmUser>());
+            Map<ITeam, RealmTeam>(() => realm.All<RealmTeam>());
+            Map<ILocation, RealmLocation>(() => realm.All<RealmLocation>());
+            Map<IDrawing, RealmDrawing>(() => realm.All<RealmDrawing>());
+
+            return registry;
         }
 
         /// <summary>

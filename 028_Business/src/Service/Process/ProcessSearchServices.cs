@@ -17,6 +17,7 @@ using Data.RealmDatabase.Model.Form.FormStatus;
 using Data.RealmDatabase.Model.Location;
 using Data.RealmDatabase.Model.Process;
 using Data.RealmDatabase.Model.Projection;
+using Data.RealmDatabase.Model.Projection.Status;
 using Data.RealmDatabase.Query;
 using Data.RealmDatabase.Service.Realm;
 
@@ -141,7 +142,7 @@ namespace Business.Service.Process
                     //The searchable form statuses will be searched first instead of processes in project realm instance. The searchable form statuses will be projected into the projection realm instance.
                     //The purpose is to avoid creating a realm instance with all the realm objects included (which is consuming more memories) 
                     var matchingProcessIdsOfTheLatestSearchableFormStatus = projectProjectionRealmService.ExecuteInRealmThread(projectionRealm =>
-                        projectionRealm.All<RealmFormStatus>()
+                        projectionRealm.All<RealmFormStatusProjection>()
                             .Where(fs => matchingIds is null || matchingIds.Contains(fs.ProcessId))
                             .GroupBy(fs => fs.ProcessId) //Group by the id of the process that owns the form and thus find the latest form status of the processes
                             .Select(g => g.OrderByDescending(fs => fs.ReceivedDate ?? DateTimeOffset.MaxValue).ThenByDescending(fs => fs.ModifiedDate).FirstOrDefault())
@@ -506,7 +507,7 @@ namespace Business.Service.Process
                     //The searchable form statuses will be searched first instead of processes in project realm instance. The searchable form statuses will be projected into the projection realm instance.
                     //The purpose is to avoid creating a realm instance with all the realm objects included (which is consuming more memories) 
                     var matchingFormStatusConditionOfTheLatestSearchableFormStatuses = projectProjectionRealmService.ExecuteInRealmThread(projectionRealm =>
-                        projectionRealm.All<RealmFormStatus>()
+                        projectionRealm.All<RealmFormStatusProjection>()
                             .Where(fs => matchingIds is null || matchingIds.Contains(fs.ProcessId))
                             .GroupBy(fs => fs.ProcessId) //Group by the id of the process that owns the form and thus find the latest form status of the processes
                             .Select(g => g.OrderByDescending(fs => fs.ReceivedDate ?? DateTimeOffset.MaxValue).ThenByDescending(fs => fs.ModifiedDate).FirstOrDefault())
@@ -531,7 +532,7 @@ namespace Business.Service.Process
             {
                 // HasValue looks only at the latest history entry of the field in each form. A
                 // field that once had a value but was later cleared does not match.
-                var unaryFieldDataConditionFilterWithHasValue = unaryFieldDataConditionFilters.Where(f => f.UnaryOperator == UnaryOperator.HasValue).ToList();
+                var unaryFieldDataConditionFilterWithHasValue = unaryFieldDataConditionFilters.Where(f => f.UnaryOperator == UnaryOperator.NotEmpty).ToList();
                 if (!unaryFieldDataConditionFilterWithHasValue.Any())
                 {
                     return null;
@@ -565,7 +566,7 @@ namespace Business.Service.Process
                 // NoValue must also catch forms that never recorded the field at all. Histories
                 // alone cannot show those, so the forms are listed from the templates that contain
                 // the field.
-                var unaryFieldDataConditionFilterWithoutUnaryOperator = unaryFieldDataConditionFilters.Where(f => f.UnaryOperator == UnaryOperator.NoValue).ToList();
+                var unaryFieldDataConditionFilterWithoutUnaryOperator = unaryFieldDataConditionFilters.Where(f => f.UnaryOperator == UnaryOperator.Empty).ToList();
                 if (!unaryFieldDataConditionFilterWithoutUnaryOperator.Any())
                 {
                     return null;

@@ -143,10 +143,10 @@ namespace Business.Service.Process
                     //The purpose is to avoid creating a realm instance with all the realm objects included (which is consuming more memories) 
                     var matchingProcessIdsOfTheLatestSearchableFormStatus = projectProjectionRealmService.ExecuteInRealmThread(projectionRealm =>
                         projectionRealm.All<RealmFormStatusProjection>()
-                            .Where(fs => matchingIds is null || matchingIds.Contains(fs.ProcessId))
+                            .Where(fs => matchingIds == null || matchingIds.Contains(fs.ProcessId))
                             .GroupBy(fs => fs.ProcessId) //Group by the id of the process that owns the form and thus find the latest form status of the processes
                             .Select(g => g.OrderByDescending(fs => fs.ReceivedDate ?? DateTimeOffset.MaxValue).ThenByDescending(fs => fs.ModifiedDate).FirstOrDefault())
-                            .Where(realmFormStatusAttributePredicateCompiledLambda) //Filter out the forms whose latest form-status-histories do not match the form-status-history attribute filter
+                            .Where(fs => realmFormStatusAttributePredicateCompiledLambda(fs)) //Filter out the forms whose latest form-status-histories do not match the form-status-history attribute filter
                             .Select(fs => fs.ProcessId)
                             .ToList()
                     );
@@ -365,7 +365,7 @@ namespace Business.Service.Process
                     // realm's thread through ExecuteInRealmThread.
                     var matchingProcessIdsOfFieldScanningInfo = projectProjectionRealmService.ExecuteInRealmThread(projectionRealm =>
                         projectionRealm.All<RealmFormFieldScanningDataInputProjection>()
-                            .Where(a => matchingIds is null || matchingIds.Contains(a.ProcessId))
+                            .Where(a => matchingIds == null || matchingIds.Contains(a.ProcessId))
                             .Where(realmFieldHistoryScanningPredicateCompiledLambda)
                             .Select(a => a.ProcessId)
                             .Distinct()
@@ -405,7 +405,7 @@ namespace Business.Service.Process
                     var matchingProcessIdsOfNFCScanningInfo = projectProjectionRealmService.ExecuteInRealmThread(projectionRealm => projectionRealm
                             .All<RealmFormFieldScanningDataInputProjection>()
                             .Where(a => a.ScanningType == nfcScanningType)
-                            .Where(a => matchingIds is null || matchingIds.Contains(a.ProcessId))
+                            .Where(a => matchingIds == null || matchingIds.Contains(a.ProcessId))
                             .Where(realmFieldHistoryScanningPredicateCompiledLambda)
                             .Select(a => a.ProcessId)
                             .Distinct()
@@ -508,10 +508,10 @@ namespace Business.Service.Process
                     //The purpose is to avoid creating a realm instance with all the realm objects included (which is consuming more memories) 
                     var matchingFormStatusConditionOfTheLatestSearchableFormStatuses = projectProjectionRealmService.ExecuteInRealmThread(projectionRealm =>
                         projectionRealm.All<RealmFormStatusProjection>()
-                            .Where(fs => matchingIds is null || matchingIds.Contains(fs.ProcessId))
+                            .Where(fs => matchingIds == null || matchingIds.Contains(fs.ProcessId))
                             .GroupBy(fs => fs.ProcessId) //Group by the id of the process that owns the form and thus find the latest form status of the processes
                             .Select(g => g.OrderByDescending(fs => fs.ReceivedDate ?? DateTimeOffset.MaxValue).ThenByDescending(fs => fs.ModifiedDate).FirstOrDefault())
-                            .Where(realmProcessVirtualStatusPredicateCompiledLambda) //Filter out the forms whose latest form-status-histories do not match the form-status-history attribute filter
+                            .Where(fs => realmProcessVirtualStatusPredicateCompiledLambda(fs)) //Filter out the forms whose latest form-status-histories do not match the form-status-history attribute filter
                             .Select(fs => fs.ProcessId)
                             .ToList()
                     );

@@ -119,7 +119,7 @@ namespace Business.Implementation.Synchronization
             // Resources are deduplicated by Id before the insert. A batch holding the same key
             // twice would otherwise fall into the slow one-by-one fallback in
             // InsertRealmEntitiesToRealmDatabase.
-            var resources = syncPullUpsertDTO.Resources.DistinctBy(r => r.Id).ToList();
+            var resources = Enumerable.DistinctBy(syncPullUpsertDTO.Resources, r => r.Id).ToList();
 
             databaseHelper.InsertToRealm(
                 resources,

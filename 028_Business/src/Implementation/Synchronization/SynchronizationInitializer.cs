@@ -66,7 +66,7 @@ namespace Business.Implementation.Synchronization
             if (_projectRecoveryService.HasValidBackup(project))
             {
                 _logger.Debug($"Restoring backup for project {project}");
-                synchronizationHandle.SynchronizationProgressImpl.SetSpecificSynchronizationStep(SynchronizationStepType.RestoringBackup);
+                synchronizationHandle.SynchronizationProgressImpl.SetSpecificSynchronizationStep(SynchronizationStepType.Restore);
 
                 _projectRecoveryService.RestoreProjectFromBackup(project);
             }
@@ -80,7 +80,7 @@ namespace Business.Implementation.Synchronization
             if (projectStatusAggregate.LocalDataStatus != ProjectLocalDataStatus.NotDownloadedYet)
             {
                 _logger.Debug($"Creating backup for project {project}");
-                synchronizationHandle.SynchronizationProgressImpl.MoveToNextStep(SynchronizationStepType.CreatingBackup);
+                synchronizationHandle.SynchronizationProgressImpl.MoveToNextStep(SynchronizationStepType.CreateBackup);
 
                 _projectRecoveryService.CreateBackupOfProject(project);
             }

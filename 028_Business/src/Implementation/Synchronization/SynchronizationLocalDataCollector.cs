@@ -199,12 +199,12 @@ namespace Business.Implementation.Synchronization
 
                     // Only entries whose description resolves to an issue thumbnail image are
                     // uploaded. Any other resolved type is dropped without a log entry.
-                    if (resourceDescription.ResourceType == ResourceType.IssueThumbnailImage)
+                    if (resourceDescription.ResourceType == ResourceType.IssueFieldHistoryImage)
                     {
                         uploadableResources.Add(new ResourceDescriptionAdapter(resourceDescription)
                         {
                             ResourceType = TalreRen.RDrive.Synchronization.Contract.ResourceType.IssueFieldHistory,
-                            Stream = new Lazy<Stream>(() => resourceService.GetResourceStreamAsync(resourceDescription, AccessMode.LocalThenLan).Result),
+                            Stream = new Lazy<Stream>(() => resourceService.GetResourceStreamAsync(resourceDescription, AccessMode.Read).Result),
                             Length = (ulong)(realmIssueFieldHistory.FieldHistoryImage?.FileSize ?? 0)
                         });
                     }
@@ -215,12 +215,12 @@ namespace Business.Implementation.Synchronization
                     var resourceDescription = _realmEntityResourceIdentifier.GetResourceDescription(realmFormFieldHistory, user, project);
 
                     // This uses the same filter as for issues, with the form thumbnail type.
-                    if (resourceDescription.ResourceType == ResourceType.FormThumbnailImage)
+                    if (resourceDescription.ResourceType == ResourceType.FormFieldHistoryImage)
                     {
                         uploadableResources.Add(new ResourceDescriptionAdapter(resourceDescription)
                         {
                             ResourceType = TalreRen.RDrive.Synchronization.Contract.ResourceType.FormFieldHistory,
-                            Stream = new Lazy<Stream>(() => resourceService.GetResourceStreamAsync(resourceDescription, AccessMode.LocalThenLan).Result),
+                            Stream = new Lazy<Stream>(() => resourceService.GetResourceStreamAsync(resourceDescription, AccessMode.Read).Result),
                             Length = (ulong)(realmFormFieldHistory.FieldHistoryImage?.FileSize ?? 0)
                         });
                     }
@@ -262,13 +262,13 @@ namespace Business.Implementation.Synchronization
                 {
                     // Only descriptions of the document thumbnail type produce an upload. All
                     // other document resources are skipped.
-                    if (resourceDescription.ResourceType == ResourceType.DocumentThumbnailImage)
+                    if (resourceDescription.ResourceType == ResourceType.LinkedDocument)
                     {
                         var adapter = new ResourceDescriptionAdapter(resourceDescription)
                         {
                             Id = resource.Id,
                             ResourceType = TalreRen.RDrive.Synchronization.Contract.ResourceType.DocumentThumbnailImage,
-                            Stream = new Lazy<Stream>(() => resourceService.GetResourceStreamAsync(resourceDescription, AccessMode.LocalThenLan).Result),
+                            Stream = new Lazy<Stream>(() => resourceService.GetResourceStreamAsync(resourceDescription, AccessMode.Read).Result),
                             Length = (ulong)(resource?.FileSize ?? 0)
                         };
                         // This key is added before the stored metadata. Dictionary.Add throws

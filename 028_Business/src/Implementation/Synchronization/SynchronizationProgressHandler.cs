@@ -57,24 +57,25 @@ namespace Business.Implementation.Synchronization
         {
             switch (synchronizationStep)
             {
-                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.PushData:
-                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.PushData;
-                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.PushOpenedProjectEntities:
-                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.PushOpenedProjectEntities;
+                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.Initialization:
+                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.Initialization;
+                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.SessionInitialization:
+                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.SessionInitialization;
+                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.CollectLocalResources:
                 case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.PushResources:
-                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.Upload;
-                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.PullResources:
-                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.Upload;
-                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.StagingPushData:
-                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.PullData;
-                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.StagingPullResources:
-                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.PullData;
+                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.UploadResources;
+                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.CollectLocalData:
+                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.PushData:
+                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.UploadData;
                 case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.PullData:
-                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.CommitLocalChange;
-                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.PushCommit:
-                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.FinalCommit;
-                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.PullCommit:
-                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.SetupLastSync;
+                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.DownloadData;
+                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.PullResources:
+                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.DownloadResource;
+                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.ProcessRemoteResources:
+                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.ExtractResource;
+                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.Completion:
+                case TalreRen.RDrive.Synchronization.Contract.SynchronizationStep.Finalization:
+                    return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.DataProjection;
                 default:
                     return Business.Contract.Service.Project.Synchronization.SynchronizationStepType.None;
             }

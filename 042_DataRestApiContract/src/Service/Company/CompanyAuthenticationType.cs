@@ -5,9 +5,8 @@ namespace Data.RestApi.Contract.Service.Company
 	/// </summary>
 	public enum CompanyAuthenticationType
 	{
-		STANDARD,
-		ACTIVE_DIRECTORY,
-		LDAP,
-		API_TOKEN
+		Classic,
+		TwoFa,
+		Passwordless
 	}
 }

@@ -1,7 +1,8 @@
 namespace Business.Contract.Service.Project.Synchronization
 {
     /// <summary>
-    /// None is the default and stands for no current step.
+    /// None is the default and stands for no current step; the others follow the order a
+    /// synchronization runs them in.
     /// </summary>
     public enum SynchronizationStepType
     {
@@ -13,9 +14,9 @@ namespace Business.Contract.Service.Project.Synchronization
 
         SessionInitialization,
 
-        UploadData,
-
         UploadResources,
+
+        UploadData,
 
         DownloadData,
 
@@ -23,8 +24,8 @@ namespace Business.Contract.Service.Project.Synchronization
 
         ExtractResource,
 
-        Restore,
+        DataProjection,
 
-        DataProjection
+        Restore
     }
 }

@@ -164,8 +164,7 @@ namespace Business.Daemon.Automation.Action
                             // templates are de-duplicated before keying the dictionary. Without
                             // DistinctBy, ToDictionary would throw on the duplicate key and abort
                             // the whole action.
-                            var formFieldTemplatesByVersionReference = allFormFieldTemplates
-                                .DistinctBy(t => t.VersionReference)
+                            var formFieldTemplatesByVersionReference = Enumerable.DistinctBy(allFormFieldTemplates, t => t.VersionReference)
                                 .ToDictionary(t => t.VersionReference, t => t);
 
                             // Each value is handled on its own. A missing template, unparsable

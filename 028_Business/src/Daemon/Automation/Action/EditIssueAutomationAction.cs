@@ -141,7 +141,7 @@ namespace Business.Daemon.Automation.Action {
                                             // and so return the same template more than once.
                                             // Removing duplicates first keeps ToDictionary from
                                             // throwing on a repeated key.
-                                            var distinctIssueFieldTemplates = issueFieldTemplates.DistinctBy(t => t.VersionReference);
+                                            var distinctIssueFieldTemplates = Enumerable.DistinctBy(issueFieldTemplates, t => t.VersionReference);
                                             var issueFieldTemplatesByVersionReference = distinctIssueFieldTemplates.ToDictionary(t => t.VersionReference, t => t);
 
                                             // Convert issue field value.

@@ -85,6 +85,23 @@ namespace Business.Implementation.Helper.Field
             return false;
         }
 
+        /// <summary>
+        /// Writes the date as the template's format shows it in the current culture (localized
+        /// where possible, with the template's calendar); null gives null.
+        /// </summary>
+        public string SerializeFieldHistoryValue<TValue>(TFieldTemplate fieldTemplate, TValue value)
+        {
+            if (value == null)
+                return null;
+            if (!(value is DateTime dateTime))
+                throw new Exception($"Incompatible value type: {typeof(TValue).Name} for content type: {HandlingFieldContentType}");
+
+            var locale = _cultureInfoHelper.TryLocalize(CultureInfo.CurrentCulture, out var localizedCulture) ? localizedCulture : CultureInfo.CurrentCulture;
+            var culture = (CultureInfo) locale.Clone();
+            culture.DateTimeFormat.Calendar = GetCalendar(fieldTemplate, locale);
+            return dateTime.ToString(GetFormat(fieldTemplate), culture);
+        }
+
         protected abstract DateTime? GetDateTimeFromMetaData(TFieldHistoryMetaData fieldHistoryMetaData);
 
         protected virtual string GetFormat(TFieldTemplate formFieldTemplate)

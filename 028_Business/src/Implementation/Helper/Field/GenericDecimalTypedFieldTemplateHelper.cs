@@ -82,6 +82,18 @@ namespace Business.Implementation.Helper.Field
             return false;
         }
 
+        /// <summary>
+        /// Writes decimal values in the invariant culture, so they read back whatever the device
+        /// culture; null gives null.
+        /// </summary>
+        public string SerializeFieldHistoryValue<TValue>(TFieldTemplate fieldTemplate, TValue value)
+        {
+            if (value is decimal || value == null)
+                return ((IFormattable) value)?.ToString(null, _decimalFormatProvider);
+
+            throw new Exception($"Incompatible value type: {typeof(TValue).Name} for content type: {HandlingFieldContentType}");
+        }
+
         private bool TryParse(
             string decimalAsString,
             out decimal? value

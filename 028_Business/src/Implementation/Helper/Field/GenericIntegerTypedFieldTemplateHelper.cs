@@ -98,6 +98,17 @@ namespace Business.Implementation.Helper.Field
             return false;
         }
 
+        /// <summary>
+        /// Writes int and long values, nullable or not, in the invariant culture; null gives null.
+        /// </summary>
+        public string SerializeFieldHistoryValue<TValue>(TFieldTemplate fieldTemplate, TValue value)
+        {
+            if (value is int || value is long || value == null)
+                return ((IFormattable) value)?.ToString(null, _integerFormatProvider);
+
+            throw new Exception($"Incompatible value type: {typeof(TValue).Name} for content type: {HandlingFieldContentType}");
+        }
+
         private bool TryParseInt(
             string integerAsString,
             out int? value

@@ -64,9 +64,9 @@ namespace Business.Implementation.Helper.Field
 
             switch (format)
             {
-                case LinkFormat.Count:
+                case LinkFormat.Combined:
                     return linkCount.ToString();
-                case LinkFormat.CountWithMetaData:
+                case LinkFormat.Separate:
                     // Items, meaning issues plus processes, and documents are counted separately
                     // and shown only where the template enables them, joined by " · ". For
                     // example, 2 issues, 1 process and 4 documents with both enabled give "3 · 4".
@@ -80,7 +80,7 @@ namespace Business.Implementation.Helper.Field
                             (linkFormatProviderFieldTemplateMetaData.HasDocuments, documentIds.Count())
                         }.Where(t => t.Item1).Select(t => t.Item2.ToString())
                     );
-                case LinkFormat.None:
+                case LinkFormat.Blank:
                     return string.Empty;
                 default:
                     return string.Empty;

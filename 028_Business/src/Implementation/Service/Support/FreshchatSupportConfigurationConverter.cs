@@ -18,6 +18,15 @@ namespace Business.Implementation.Service.Support
 
         public bool CanConvert(SupportProvider provider) => provider == SupportProvider.Freshchat;
 
+        /// <summary>
+        /// The inverse of ConvertToBusinessSupportConfiguration: the restore id under "restoreId".
+        /// </summary>
+        public (string provider, IDictionary<string, object> properties) ExtractConfigurationInfo<TConfiguration>(Business.Contract.Service.Support.SupportConfigurationInfo<TConfiguration> configurationInfo)
+        {
+            var configuration = (FreshchatSupportConfiguration)(object)configurationInfo.Configuration;
+            return (_freshchatProviderName, new Dictionary<string, object> { { "restoreId", configuration.RestoreId } });
+        }
+
         public ISupportConfiguration ConvertToBusinessSupportConfiguration(IDeviceSupportConfiguration configuration)
         {
             // A missing "restoreId" key leaves restoreId null, which gives a configuration with a

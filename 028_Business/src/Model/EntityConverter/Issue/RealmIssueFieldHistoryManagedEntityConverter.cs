@@ -113,7 +113,7 @@ namespace Business.Model.EntityConverter.Issue
 
                     valueResolvingTask = unresolvedImage.ResolveAsync;
                 }
-                else if (entity.IssueFieldTemplate.ContentType == IssueFieldTemplateContentType.ImageWithDefinition)
+                else if (entity.IssueFieldTemplate.ContentType == IssueFieldTemplateContentType.ReadOnlyImage)
                 {
                     //If the image is missing, set the default value as defined in the MetaData
                     if (entity.IssueFieldTemplate.MetaData is IReadOnlyImageFieldTemplateMetaData readOnlyImageFieldTemplateMetaData)
@@ -162,13 +162,13 @@ namespace Business.Model.EntityConverter.Issue
             // other than Unknown, is treated as a string.
             switch (issueFieldTemplateContentType)
             {
-                case IssueFieldTemplateContentType.ImageWithDefinition:
+                case IssueFieldTemplateContentType.ReadOnlyImage:
                     entity = new ImageIssueFieldHistory(data.Id);
                     break;
-                case IssueFieldTemplateContentType.ImageNoDefinition:
+                case IssueFieldTemplateContentType.Image:
                     entity = new ImageIssueFieldHistory(data.Id);
                     break;
-                case IssueFieldTemplateContentType.ImageTool:
+                case IssueFieldTemplateContentType.Signature:
                     entity = new ImageIssueFieldHistory(data.Id);
                     break;
                 case IssueFieldTemplateContentType.PassFailNa:

@@ -15,10 +15,9 @@ namespace Business.Model.EnumConverter.Company
             // equal.
             switch (type)
             {
-                case CompanyAuthenticationType.ACTIVE_DIRECTORY: return Business.Contract.Model.Company.CompanyAuthenticationType.ACTIVE_DIRECTORY;
-                case CompanyAuthenticationType.API_TOKEN: return Business.Contract.Model.Company.CompanyAuthenticationType.API_TOKEN;
-                case CompanyAuthenticationType.LDAP: return Business.Contract.Model.Company.CompanyAuthenticationType.LDAP;
-                case CompanyAuthenticationType.STANDARD: return Business.Contract.Model.Company.CompanyAuthenticationType.STANDARD;
+                case CompanyAuthenticationType.Classic: return Business.Contract.Model.Company.CompanyAuthenticationType.Classic;
+                case CompanyAuthenticationType.TwoFa: return Business.Contract.Model.Company.CompanyAuthenticationType.TwoFa;
+                case CompanyAuthenticationType.Passwordless: return Business.Contract.Model.Company.CompanyAuthenticationType.Passwordless;
             }
             // Any REST member without a case here, including one added later, becomes Unknown.
             return Business.Contract.Model.Company.CompanyAuthenticationType.Unknown;

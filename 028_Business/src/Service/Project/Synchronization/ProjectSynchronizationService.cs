@@ -134,7 +134,7 @@ namespace Business.Service.Project.Synchronization
 
 					try
 					{
-						await configuration.Cancellable();
+						await new TalreRen.RDrive.Synchronization.DataSynchronizationService(_authenticatedHttpClientFactory.Create).SynchronizeDataAsync(configuration, synchronizationHandle.CancellationToken);
 					}
 					finally
 					{

@@ -22,7 +22,7 @@ namespace Business.Implementation.EntitySynchronizer.Listener.LinkReferenceProje
     /// link content and supply the parent record.
     /// </summary>
     internal abstract class BaseFieldHistoryLinkReferenceProjectorEntityCreatedListener<TFieldHistory> : IEntityCreatedListener<TFieldHistory>
-        where TFieldHistory : IEntity
+        where TFieldHistory : global::Business.Contract.Model.IEntity
     {
         private readonly ILogger _logger;
         private readonly IProjectContextProvider _projectContextProvider;

@@ -88,11 +88,10 @@ namespace Business.Implementation.EntitySynchronizer.Listener.PercentageComplete
                     {
                         // The query is materialised before the forms are read, and several entries
                         // of one form collapse to a single form by id.
-                        List<RealmForm> realmForms = new ExtendedRealmQuery<RealmFormFieldHistory>(realm)
+                        List<RealmForm> realmForms = Enumerable.DistinctBy(new ExtendedRealmQuery<RealmFormFieldHistory>(realm)
                             .Where(h => ids.Contains(h.Id))
                             .ToList()
-                            .Select(h => h.Form)
-                            .DistinctBy(f => f.Id)
+                            .Select(h => h.Form), f => f.Id)
                             .ToList();
 
                         // Convert this curtain realm entity to entity in domain model.

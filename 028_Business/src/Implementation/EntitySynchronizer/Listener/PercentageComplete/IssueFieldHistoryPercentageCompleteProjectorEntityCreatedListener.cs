@@ -87,11 +87,10 @@ namespace Business.Implementation.EntitySynchronizer.Listener.PercentageComplete
                     {
                         // The query is materialised before the issues are read, and several
                         // entries of one issue collapse to a single issue by id.
-                        List<RealmIssue> realmIssues = new ExtendedRealmQuery<RealmIssueFieldHistory>(realm)
+                        List<RealmIssue> realmIssues = Enumerable.DistinctBy(new ExtendedRealmQuery<RealmIssueFieldHistory>(realm)
                             .Where(h => ids.Contains(h.Id))
                             .ToList()
-                            .Select(h => h.Issue)
-                            .DistinctBy(f => f.Id)
+                            .Select(h => h.Issue), f => f.Id)
                             .ToList();
 
                         // Convert this curtain realm entity to entity in domain model.

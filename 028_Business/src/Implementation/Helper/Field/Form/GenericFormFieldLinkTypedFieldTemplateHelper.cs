@@ -11,7 +11,7 @@ namespace Business.Implementation.Helper.Field.Form
             FormFieldTemplateContentType,
             IFormFieldTemplateMetaData>
     {
-        public GenericFormFieldLinkTypedFieldTemplateHelper() : base(FormFieldTemplateContentType.AttachmentField,
+        public GenericFormFieldLinkTypedFieldTemplateHelper() : base(FormFieldTemplateContentType.Link,
             t => t.MetaData)
         {
         }

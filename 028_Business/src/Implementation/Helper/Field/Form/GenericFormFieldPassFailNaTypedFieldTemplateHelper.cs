@@ -14,7 +14,7 @@ namespace Business.Implementation.Helper.Field.Form
             FormFieldTemplateContentType>
     {
         public GenericFormFieldPassFailNaTypedFieldTemplateHelper(IEnumConverter<PassFailNa> passFailNaEnumConverter)
-            : base(FormFieldTemplateContentType.PassFailNaTextField, passFailNaEnumConverter)
+            : base(FormFieldTemplateContentType.PassFailNa, passFailNaEnumConverter)
         {
         }
     }

@@ -15,7 +15,7 @@ namespace Business.Implementation.Helper.Field.Issue
         /// The content type is fixed here, so callers cannot register this helper for any other
         /// type.
         /// </summary>
-        public GenericIssueFieldLinkTypedFieldTemplateHelper() : base(IssueFieldTemplateContentType.AttachmentField,
+        public GenericIssueFieldLinkTypedFieldTemplateHelper() : base(IssueFieldTemplateContentType.Link,
             t => t.MetaData)
         {
         }

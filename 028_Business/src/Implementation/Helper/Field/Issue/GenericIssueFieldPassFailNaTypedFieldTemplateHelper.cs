@@ -17,7 +17,7 @@ namespace Business.Implementation.Helper.Field.Issue
         /// The enum converter is passed to the base to turn stored values into PassFailNa and back.
         /// </summary>
         public GenericIssueFieldPassFailNaTypedFieldTemplateHelper(IEnumConverter<PassFailNa> passFailNaEnumConverter)
-            : base(IssueFieldTemplateContentType.PassFailNaField, passFailNaEnumConverter)
+            : base(IssueFieldTemplateContentType.PassFailNa, passFailNaEnumConverter)
         {
         }
     }

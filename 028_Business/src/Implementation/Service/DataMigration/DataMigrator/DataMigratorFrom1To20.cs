@@ -47,6 +47,11 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
         protected override string ProjectContextMetaDataRealmFileName => null;
 
 
+        protected override void DoProjectMetaDataMigration(Migration migration, ulong oldSchemaVersion)
+        {
+            // NoOp: this storage format has no metadata realm.
+        }
+
         protected override void DoProjectMigration(Migration migration, ulong oldSchemaVersion)
         {
             DoMigrationTowardCategory(migration, oldSchemaVersion);

@@ -88,10 +88,10 @@ namespace Business.Model.Converter.EnumConverter.Resource
                 case TalreRen.RDrive.Synchronization.Contract.ResourceType.DrawingImage:
                     return Business.Contract.Service.Resource.ResourceType.DrawingImage;
 
-                case TalreRen.RDrive.Synchronization.Contract.ResourceType.FormFieldHistoryImage:
+                case TalreRen.RDrive.Synchronization.Contract.ResourceType.FormFieldValueImage:
                     return Business.Contract.Service.Resource.ResourceType.FormFieldHistoryImage;
 
-                case TalreRen.RDrive.Synchronization.Contract.ResourceType.IssueFieldHistoryImage:
+                case TalreRen.RDrive.Synchronization.Contract.ResourceType.IssueFieldValueImage:
                     return Business.Contract.Service.Resource.ResourceType.IssueFieldHistoryImage;
 
                 case TalreRen.RDrive.Synchronization.Contract.ResourceType.FormPageTemplateImage:

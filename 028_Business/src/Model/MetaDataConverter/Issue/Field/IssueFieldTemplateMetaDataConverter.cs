@@ -221,7 +221,7 @@ namespace Business.Model.MetaDataConverter.Issue.Field
                 case IssueFieldTemplateContentType.TeamList:
                     metaData = JsonConvert.DeserializeObject<TeamListFieldTemplateMetaData>(json);
                     break;
-                case IssueFieldTemplateContentType.CreatedBy:
+                case IssueFieldTemplateContentType.CreatedByUser:
                     metaData = JsonConvert.DeserializeObject<CreatedByFieldTemplateMetaData>(json);
                     break;
                 case IssueFieldTemplateContentType.CreatedByTeam:

@@ -17,6 +17,16 @@ namespace Business.Contract.Model.Common.Field.History.MetaData
 
         Manual,
 
-        ReadOnly
+        ReadOnly,
+
+        Imported,
+
+        ApiRequest,
+
+        NewEmpty,
+
+        NewEmptyAndHistory,
+
+        NewCopy
     }
 }

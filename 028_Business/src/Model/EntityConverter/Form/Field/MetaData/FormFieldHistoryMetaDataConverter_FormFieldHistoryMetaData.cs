@@ -39,10 +39,10 @@ namespace Business.Model.EntityConverter.Form.Field.MetaData
                         if(meta.DataInputInfo == null) return false;
                         switch(meta.DataInputInfo.DataInputType)
                         {
-                            // UserManual, Imported and ApiRequest entries are never written out.
+                            // Manual, Imported and ApiRequest entries are never written out.
                             // Every other input type, including any added to the enum later, is
                             // written.
-                            case Business.Contract.Model.Common.Field.History.MetaData.DataInputType.UserManual:
+                            case Business.Contract.Model.Common.Field.History.MetaData.DataInputType.Manual:
                             case Business.Contract.Model.Common.Field.History.MetaData.DataInputType.Imported:
                             case Business.Contract.Model.Common.Field.History.MetaData.DataInputType.ApiRequest:
                                 return false;

@@ -96,7 +96,7 @@ namespace Business.Model.EntityConverter.Form.Field.MetaData
                         Placeholder = checkboxConversionIntermediate.Placeholder
                     };
                     break;
-                case FormFieldTemplateContentType.CreatedBy:
+                case FormFieldTemplateContentType.CreatedByUser:
                     metaData = JsonConvert.DeserializeObject<CreatedByFieldTemplateMetaData>(json);
                     break;
                 case FormFieldTemplateContentType.CreatedByTeam:
@@ -192,7 +192,7 @@ namespace Business.Model.EntityConverter.Form.Field.MetaData
                 case FormFieldTemplateContentType.Location:
                     metaData = JsonConvert.DeserializeObject<LocationFieldTemplateMetaData>(json);
                     break;
-                case FormFieldTemplateContentType.PassFailNA:
+                case FormFieldTemplateContentType.PassFailNa:
                     metaData = JsonConvert.DeserializeObject<PassFailNaFieldTemplateMetaData>(json);
                     break;
                 case FormFieldTemplateContentType.ProcessClientId:
@@ -293,6 +293,14 @@ namespace Business.Model.EntityConverter.Form.Field.MetaData
                 MetaData = metaData,
                 ResolvingTaskFactory = resolveFunc
             };
+        }
+
+        /// <summary>
+        /// Template metadata comes from the server only; like the issue converter, it is never written back.
+        /// </summary>
+        public string ToJson(IFormFieldTemplateMetaData meta)
+        {
+            throw new NotSupportedException();
         }
 
         /// <summary>

@@ -108,7 +108,7 @@ namespace Business.Model.EntityConverter.Form.Field.MetaData
                     content2.Value = fieldImageResource.Entity;
                     valueResolvingTask = fieldImageResource.ResolveAsync;
                 }
-                else if (((IFormFieldHistory)entity).FormFieldTemplate.ContentType == FormFieldTemplateContentType.Picture)
+                else if (((IFormFieldHistory)entity).FormFieldTemplate.ContentType == FormFieldTemplateContentType.ReadOnlyImage)
                 {
                     // Signature and Redraw fields without a stored image keep no value; only
                     // Picture templates fall back to the preset image, and only when the template
@@ -146,14 +146,14 @@ namespace Business.Model.EntityConverter.Form.Field.MetaData
             switch (formFieldTemplateContentType)
             {
                 // Unspecified is rejected because no value type can be chosen for it.
-                case FormFieldTemplateContentType.Unspecified:
+                case FormFieldTemplateContentType.Unknown:
                     throw new Exception("Cannot convert field history with FieldTemplateContentType " + formFieldTemplateContentType);
-                case FormFieldTemplateContentType.Picture:
+                case FormFieldTemplateContentType.ReadOnlyImage:
                     // IsSynchronized is the inverse of the record's NeedSync flag.
                     return new ImageFormFieldHistory(data.Id) { CreatedDate = data.CreatedDate, ReceivedDate = data.ReceivedDate, RawValue = data.Value, IsSynchronized = !data.NeedSync };
                 case FormFieldTemplateContentType.Signature:
                     return new ImageFormFieldHistory(data.Id) { CreatedDate = data.CreatedDate, ReceivedDate = data.ReceivedDate, RawValue = data.Value, IsSynchronized = !data.NeedSync };
-                case FormFieldTemplateContentType.Redraw:
+                case FormFieldTemplateContentType.Image:
                     return new ImageFormFieldHistory(data.Id) { CreatedDate = data.CreatedDate, ReceivedDate = data.ReceivedDate, RawValue = data.Value, IsSynchronized = !data.NeedSync };
                 case FormFieldTemplateContentType.PassFailNa:
                     return new PassFailNaFormFieldHistory(data.Id) { CreatedDate = data.CreatedDate, ReceivedDate = data.ReceivedDate, RawValue = data.Value, IsSynchronized = !data.NeedSync };

@@ -43,12 +43,12 @@ namespace Business.Model.JsonConverter.Common.Field.History.MetaData
 
             public DataInputInfo? ToAbstraction(JsonSerializer jsonSerializer)
             {
-                // Only Scanning gets its extra data turned into ScanningInfo; every other type
+                // Only Scan gets its extra data turned into ScanningInfo; every other type
                 // keeps Extra as raw deserialized data.
                 var value = DataInputType switch
                 {
-                    DataInputType.Scanning => Extra is JToken token
-                        ? new DataInputInfo(DataInputType.Scanning, token.ToObject<ScanningInfo>(jsonSerializer))
+                    DataInputType.Scan => Extra is JToken token
+                        ? new DataInputInfo(DataInputType.Scan, token.ToObject<ScanningInfo>(jsonSerializer))
                         : new DataInputInfo(DataInputType, Extra),
                     _ => new DataInputInfo(DataInputType, Extra)
                 };

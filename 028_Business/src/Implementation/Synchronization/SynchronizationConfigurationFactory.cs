@@ -23,7 +23,7 @@ namespace Business.Implementation.Synchronization
         /// </summary>
         private readonly Func<IUser, IProject, IRealmSynchronizationContext> _realmSynchronizationContextFactory;
         private readonly Func<IRealmSynchronizationContext, ISynchronizationInitializer> _synchronizationInitializerFactory;
-        private readonly Func<IRealmSynchronizationContext, IProgress<SynchronizationProgress>> _synchronizationProgressHandlerFactory;
+        private readonly Func<IRealmSynchronizationContext, IProgress<TalreRen.RDrive.Synchronization.Contract.SynchronizationProgress>> _synchronizationProgressHandlerFactory;
         private readonly Func<IRealmSynchronizationContext, IInstallationManager> _installationManagerFactory;
         private readonly Func<IRealmSynchronizationContext, ISynchronizationSessionManager> _synchronizationSessionManagerFactory;
         private readonly Func<IRealmSynchronizationContext, ISynchronizationLocalDataCollector> _synchronizationLocalDataCollectorFactory;
@@ -41,7 +41,7 @@ namespace Business.Implementation.Synchronization
         public SynchronizationConfigurationFactory(
             Func<IUser, IProject, IRealmSynchronizationContext> realmSynchronizationContextFactory,
             Func<IRealmSynchronizationContext, ISynchronizationInitializer> synchronizationInitializerFactory,
-            Func<IRealmSynchronizationContext, IProgress<SynchronizationProgress>> synchronizationProgressHandlerFactory,
+            Func<IRealmSynchronizationContext, IProgress<TalreRen.RDrive.Synchronization.Contract.SynchronizationProgress>> synchronizationProgressHandlerFactory,
             Func<IRealmSynchronizationContext, IInstallationManager> installationManagerFactory,
             Func<IRealmSynchronizationContext, ISynchronizationSessionManager> synchronizationSessionManagerFactory,
             Func<IRealmSynchronizationContext, ISynchronizationLocalDataCollector> synchronizationLocalDataCollectorFactory,

@@ -21,7 +21,7 @@ namespace Business.Implementation.Synchronization
         public void OnMinorError(Exception exception)
         {
             // Each call adds one entry, so the same error reported twice is recorded twice.
-            _synchronizationContext.SynchronizationHandle.AddSynchronizationExceptions(new SynchronizationMinorErrorException(exception: exception));
+            _synchronizationContext.SynchronizationHandle.AddSynchronizationExceptions(new SynchronizationException[] { new SynchronizationMinorErrorException(innerException: exception) });
         }
     }
 }

@@ -55,7 +55,7 @@ namespace Business.Implementation.Synchronization
 
             // Data that was never fully downloaded is removed so the pull starts from an empty
             // project.
-            if (projectStatusAggregate.LocalDataStatus == ProjectLocalDataStatus.NotDownloadedYet)
+            if (projectStatusAggregate.LocalDataStatus == ProjectLocalDataStatus.NotDownloaded)
             {
                 using var projectContext = _realmSynchronizationContext.GetProjectContext();
                 await projectContext.DeleteProjectAsync();
@@ -66,7 +66,7 @@ namespace Business.Implementation.Synchronization
             if (_projectRecoveryService.HasValidBackup(project))
             {
                 _logger.Debug($"Restoring backup for project {project}");
-                synchronizationHandle.SynchronizationProgressImpl.SetSpecificSynchronizationStep(SynchronizationStepType.Restore);
+                synchronizationHandle.SynchronizationProgressImpl.SetSpecificSynchronizationStep(Business.Contract.Service.Project.Synchronization.SynchronizationStepType.Restore);
 
                 _projectRecoveryService.RestoreProjectFromBackup(project);
             }
@@ -77,10 +77,10 @@ namespace Business.Implementation.Synchronization
 
             // A backup is only taken when there is downloaded data to protect, and only after the
             // restore, so it captures the restored state.
-            if (projectStatusAggregate.LocalDataStatus != ProjectLocalDataStatus.NotDownloadedYet)
+            if (projectStatusAggregate.LocalDataStatus != ProjectLocalDataStatus.NotDownloaded)
             {
                 _logger.Debug($"Creating backup for project {project}");
-                synchronizationHandle.SynchronizationProgressImpl.MoveToNextStep(SynchronizationStepType.CreateBackup);
+                synchronizationHandle.SynchronizationProgressImpl.MoveToNextStep(Business.Contract.Service.Project.Synchronization.SynchronizationStepType.CreateBackup);
 
                 _projectRecoveryService.CreateBackupOfProject(project);
             }

@@ -171,7 +171,7 @@ namespace Business.Implementation.Synchronization
             var projectContext = _realmSynchronizationContext.GetProjectContext();
             var resourceService = projectContext.ResourceService;
 
-            return projectContext.ProjectRealmService.ExecuteInRealmThreadAsync(realm =>
+            return projectContext.ProjectRealmService.ExecuteInRealmThreadAsync<IEnumerable<IUploadableResource>>(realm =>
             {
                 var uploadableResources = new List<IUploadableResource>();
 

@@ -158,7 +158,7 @@ namespace Business.Implementation.Synchronization.FinalizerAction
                 return _documentDownloaderService
                             .DownloadDocument(
                                 uri: info.DownloadUrl,
-                                writableStreamProvider: () => _resourceService.GetResourceStreamAsync(info.AvatarResourceDescription, AccessMode.ReadWrite).Result)
+                                streamProvider: () => _resourceService.GetResourceStreamAsync(info.AvatarResourceDescription, AccessMode.Write).Result)
                             .Task
                             .ContinueWith(t =>
                             {

@@ -9,7 +9,7 @@ namespace Business.Model.Entity.Bundle
     /// <summary>
     /// Bundle entity; setters skip unchanged values so listeners only see real changes.
     /// </summary>
-    internal class Bundle : BaseEntity, Business.Contract.Model.IEntity, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IBundle>
+    internal class Bundle : BaseEntity, Business.Contract.Model.IEntity, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IBundle>, IBundle
     {
         public Bundle(string id) : base(id)
         {

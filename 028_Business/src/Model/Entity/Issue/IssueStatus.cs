@@ -8,7 +8,7 @@ namespace Business.Model.Entity.Issue
     /// <summary>
     /// Issue status entity with the same change-only notification pattern as the template.
     /// </summary>
-    internal class IssueStatus : BaseEntity, Business.Contract.Model.IEntity, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueStatus>
+    internal class IssueStatus : BaseEntity, Business.Contract.Model.IEntity, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IIssueStatus>, IIssueStatus
     {
         private string _title;
         private bool _conditionalEditing;

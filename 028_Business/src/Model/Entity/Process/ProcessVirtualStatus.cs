@@ -92,7 +92,7 @@ namespace Business.Model.Entity.Process
 
 		/// <inheritdoc />
 		public void Dispose() =>
-			_formStatus?.Dispose();
+			(_formStatus as IDisposable)?.Dispose();
 
 		/// <inheritdoc />
 		public Boolean Equals(IFormStatus other) =>

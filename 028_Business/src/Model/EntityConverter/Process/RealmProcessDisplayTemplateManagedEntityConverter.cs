@@ -66,7 +66,7 @@ namespace Business.Model.EntityConverter.Process
             {
                 // Turns a skipped header template into a completed task, so Task.WhenAll is never
                 // given a null.
-                Task TryResolve(IUnresolvedEntity unresolvedEntity)
+                Task TryResolve(IUnresolvedEntity<IProcessHeaderDisplayFieldTemplate> unresolvedEntity)
                 {
                     return unresolvedEntity?.ResolveAsync() ?? Task.CompletedTask;
                 }

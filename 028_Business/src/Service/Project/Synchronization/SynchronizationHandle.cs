@@ -58,7 +58,7 @@ namespace Business.Service.Project.Synchronization
             // Progress is created on first access only, so a handle that is never observed
             // allocates none.
             _lazySynchronizationProgress = new Lazy<SynchronizationProgress>(() => new SynchronizationProgress(
-                Enum.GetValues(typeof(SynchronizationStepType)).Cast<SynchronizationStepType>().Where(s => s != SynchronizationStepType.None)));
+                Enum.GetValues(typeof(SynchronizationStepType)).Cast<SynchronizationStepType>().Where(s => s != SynchronizationStepType.None && s != SynchronizationStepType.Restore)));
 
             Status = SynchronizationStatus.NotStarted;
         }

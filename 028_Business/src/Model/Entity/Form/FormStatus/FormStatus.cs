@@ -8,7 +8,7 @@ namespace Business.Model.Entity.Form.FormStatus
     /// <summary>
     /// A status a form can be in. Its flags and title feed the printed summary.
     /// </summary>
-    internal class FormStatus : BaseEntity, Business.Contract.Model.IEntity, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormStatus>
+    internal class FormStatus : BaseEntity, Business.Contract.Model.IEntity, EntitySynchronizer.Contract.Entity.ISynchronizableEntity<IFormStatus>, IFormStatus
     {
         private bool conditionalEditing;
         private bool isDraft;

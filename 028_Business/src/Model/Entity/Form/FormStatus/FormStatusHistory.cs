@@ -14,6 +14,7 @@ namespace Business.Model.Entity.Form.FormStatus
         private IUser createdByUser;
         private ITeam createdByTeam;
         private string note;
+        private IFormStatus formStatus;
 
         /// <inheritdoc />
         public FormStatusHistory(string id) : base(id)

@@ -11,6 +11,7 @@ using Business.Model.Entity.Permission;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using Business.Contract.Model.Drawing;
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Issue;

@@ -368,11 +368,10 @@ namespace Business.Context.Project
                     unsyncedEntities.AddRange(((IEnumerable)genericMethod.Invoke(this, new object[] { realm })).Cast<ISynchronizable>());
                 }
 
-                // Resources are first identified for each entity, then resolved again through
-                // their relation. An entry is dropped whenever either step returns null.
-                var unsyncedResourceDescription = unsyncedEntities.Select(x => _realmEntityResourceIdentifier.IdentifyResources(x)).Where(x => x != null);
-                var unsyncedRelatedExtResourceDescription = unsyncedResourceDescription.Select(x => _realmEntityResourceIdentifier.IdentifyResourcesOfRelation(x, projectContext)).Where(x => x != null);
-                return unsyncedRelatedExtResourceDescription.ToList();
+                // Each entity's resource is identified through its relation (a field history's
+                // image, a document's file). An entry is dropped when none is found.
+                var unsyncedResourceDescription = unsyncedEntities.Select(x => _realmEntityResourceIdentifier.GetResourceDescription((Realms.IRealmObject)x, projectContext.User, projectContext.Project)).Where(x => x != null);
+                return (IEnumerable<IResourceDescription>)unsyncedResourceDescription.ToList();
             });
         }
 

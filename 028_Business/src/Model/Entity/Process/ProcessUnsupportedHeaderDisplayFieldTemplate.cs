@@ -12,7 +12,7 @@ namespace Business.Model.Entity.Process
 		{
 			// The type is fixed at construction. Only the inherited UpdateFrom can change it
 			// afterwards.
-			FieldType = HeaderDisplayFieldType.Unsupported;
+			FieldType = HeaderDisplayFieldType.Unknown;
 		}
 	}
 }

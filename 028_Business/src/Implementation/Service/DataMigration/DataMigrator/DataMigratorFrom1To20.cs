@@ -12,7 +12,7 @@ using Data.RealmDatabase.Model.Process;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Realms;
-using static Common.Extension.ArgumentHelperExtensions;
+using static Common.Helper.ArgumentHelper;
 
 namespace Business.Implementation.Service.DataMigration.DataMigrator
 {

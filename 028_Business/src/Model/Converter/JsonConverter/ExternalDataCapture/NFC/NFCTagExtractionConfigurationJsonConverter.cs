@@ -57,10 +57,10 @@ namespace Business.Model.Converter.JsonConverter.ExternalDataCapture.NFC
                 }
             }
 
-            // Return binding data with "None" type if could not recognize
+            // Return binding data with "Unknown" type if could not recognize
             return new NFCTagExtactionConfiguration()
             {
-                ExtractionType = NFCTagExtractionType.None
+                ExtractionType = NFCTagExtractionType.Unknown
             };
         }
 

@@ -21,10 +21,10 @@ namespace Business.Model.Converter.JsonConverter.ExternalDataCapture.QRCode
             JsonSerializer serializer)
         {
             var raw = JObject.Load(reader);
-            // First pass reads only "extractionType"; anything other than Routing skips straight
+            // First pass reads only "extractionType"; anything other than Content skips straight
             // to the unknown result.
             var routingConfigurationJsonWrapper = serializer.Deserialize<RoutingConfigurationJsonWrapper>(raw.CreateReader());
-            if (routingConfigurationJsonWrapper.ExtractionType == QRCodeExtractionType.Routing)
+            if (routingConfigurationJsonWrapper.ExtractionType == QRCodeExtractionType.Content)
             {
                 // A missing "attributes" object leaves the method null, which matches no case
                 // below and so falls through to Unknown.
@@ -38,9 +38,9 @@ namespace Business.Model.Converter.JsonConverter.ExternalDataCapture.QRCode
                 {
                     case QRCodeContentExtractionMethod.Array:
                         return serializer.Deserialize<ArrayQRCodeExtractionConfigurationWrapper>(raw.CreateReader()).ToAbstraction();
-                    case QRCodeContentExtractionMethod.QueryDictionary:
+                    case QRCodeContentExtractionMethod.QueryString:
                         return serializer.Deserialize<QueryStringQRCodeExtractionConfigurationWrapper>(raw.CreateReader()).ToAbstraction();
-                    case QRCodeContentExtractionMethod.JsonDictionary:
+                    case QRCodeContentExtractionMethod.JsonObject:
                         return serializer.Deserialize<JsonObjectQRCodeExtractionConfigurationWrapper>(raw.CreateReader()).ToAbstraction();
                 }
             }
@@ -104,7 +104,7 @@ namespace Business.Model.Converter.JsonConverter.ExternalDataCapture.QRCode
             {
                 return new QRCodeExtractionConfiguration
                 {
-                    ExtractionType = QRCodeExtractionType.Routing, 
+                    ExtractionType = QRCodeExtractionType.Content, 
                     Attributes = ArrayQRCodeMappingAttributes, 
                     Output = IndexBasedOutput
                 };
@@ -136,8 +136,8 @@ namespace Business.Model.Converter.JsonConverter.ExternalDataCapture.QRCode
             {
                 return new QRCodeExtractionConfiguration
                 {
-                    ExtractionType = QRCodeExtractionType.Routing, 
-                    Attributes = new EmptyQRCodeContentConfigurationAttributes{ContentExtractionMethod = QRCodeContentExtractionMethod.JsonDictionary}, 
+                    ExtractionType = QRCodeExtractionType.Content, 
+                    Attributes = new EmptyQRCodeContentConfigurationAttributes{ContentExtractionMethod = QRCodeContentExtractionMethod.JsonObject}, 
                     Output = KeyBasedOutput
                 };
             }
@@ -152,8 +152,8 @@ namespace Business.Model.Converter.JsonConverter.ExternalDataCapture.QRCode
             {
                 return new QRCodeExtractionConfiguration
                 {
-                    ExtractionType = QRCodeExtractionType.Routing, 
-                    Attributes = new EmptyQRCodeContentConfigurationAttributes{ContentExtractionMethod = QRCodeContentExtractionMethod.QueryDictionary}, 
+                    ExtractionType = QRCodeExtractionType.Content, 
+                    Attributes = new EmptyQRCodeContentConfigurationAttributes{ContentExtractionMethod = QRCodeContentExtractionMethod.QueryString}, 
                     Output = KeyBasedOutput
                 };
             }

@@ -141,7 +141,7 @@ namespace Business.Service.Authentication
             }
             catch (Exception e) when (IsAuthenticationFailedException(e))
             {
-                throw new AuthenticationIncorrectUserNameOrPasswordException(innerException: e);
+                throw new AuthenticationIncorrectUserNameOrPasswordException(e.Message, e);
             }
         }
 
@@ -154,7 +154,7 @@ namespace Business.Service.Authentication
             }
             catch (Exception e) when (IsAuthenticationFailedException(e))
             {
-                throw new AuthenticationIncorrectRefreshTokenException(innerException: e);
+                throw new AuthenticationIncorrectRefreshTokenException(e.Message, e);
             }
         }
 
@@ -167,7 +167,7 @@ namespace Business.Service.Authentication
             }
             catch (Exception e) when (IsAuthenticationFailedException(e))
             {
-                throw new AuthenticationIncorrectJsonWebTokenException(innerException: e);
+                throw new AuthenticationIncorrectJsonWebTokenException(e.Message, e);
             }
         }
 
@@ -193,7 +193,7 @@ namespace Business.Service.Authentication
             }
             catch (Exception e) when (IsAuthenticationFailedException(e))
             {
-                throw new AuthenticationIncorrectUserNameOrPasswordException(innerException: e);
+                throw new AuthenticationIncorrectUserNameOrPasswordException(e.Message, e);
             }
         }
 
@@ -216,7 +216,7 @@ namespace Business.Service.Authentication
             {
                 // A 4xx from device registration or the avatar lookup is also reported here as an
                 // incorrect passcode.
-                throw new AuthenticationIncorrectPasscodeException(innerException: e);
+                throw new AuthenticationIncorrectPasscodeException(e.Message, e);
             }
         }
 
@@ -252,7 +252,7 @@ namespace Business.Service.Authentication
 
         private async Task ProcessLoginInfoAsync(ILoginInfo loginInfo, Business.Contract.Service.Authentication.AuthenticationMethod authenticationMethod)
         {
-            var user = new User(loginInfo.Id)
+            var user = new Model.Entity.User.User(loginInfo.Id)
             {
                 DisplayName = loginInfo.DisplayName,
                 Email = loginInfo.Email,
@@ -295,11 +295,11 @@ namespace Business.Service.Authentication
             user.SynchronizeThrough(_userSynchronizer);
 
             // This must be computed before CurrentUser is overwritten. Signing in again as the
-            // same user id counts as Renew, while any other user or no previous user counts as
-            // SwitchUser.
+            // same user id counts as ReAuthentication, while any other user or no previous user
+            // counts as Authentication.
             AuthenticationFlowType flowType = _businessContextManager.CurrentUser?.Id == user.Id
-                ? AuthenticationFlowType.Renew
-                : AuthenticationFlowType.SwitchUser;
+                ? AuthenticationFlowType.ReAuthentication
+                : AuthenticationFlowType.Authentication;
 
             _businessContextManager.CurrentUser = user;
             _applicationContextProvider.GetApplicationContext().LastLoggedInUser = user;
@@ -325,13 +325,13 @@ namespace Business.Service.Authentication
             /// This is always RDrive, whatever CompanyAuthenticationType says. The company value
             /// tells which variant of the app login applies.
             /// </summary>
-            public AuthenticationType AuthenticationType => AuthenticationType.RDrive;
+            public AuthenticationType AuthenticationType => AuthenticationType.RDriveNativeAuthentication;
             public Business.Contract.Model.Company.CompanyAuthenticationType CompanyAuthenticationType { get; set; }
         }
 
         private class WebAuthenticationMethod : IWebAuthenticationMethod
         {
-            public AuthenticationType AuthenticationType => AuthenticationType.Web;
+            public AuthenticationType AuthenticationType => AuthenticationType.WebAuthentication;
             public string WebAuthenticationUrl { get; set; }
         }
 

@@ -9,7 +9,7 @@ namespace Business.Implementation.Synchronization
     /// Hands out one resolver per entity type, all reading from the same Realm, so every caller for
     /// a type shares one cache.
     /// </summary>
-    internal class RealmResolverProvider : IRealmResolverProvider
+    internal class RealmResolverProvider : IRealmResolverProvider, IDisposable
     {
         private Realm _realm;
         private IDictionary<Type, object> _resolverCache;

@@ -602,6 +602,14 @@ namespace Business.Implementation.Synchronization
                 }
             }
 
+            /// <summary>
+            /// Converts in list order; a converter that throws fails the whole chunk.
+            /// </summary>
+            private IList<TRealmEntity> ConvertSyncDtoEntitiesToRealmEntities<TSyncDtoEntity, TRealmEntity>(IList<TSyncDtoEntity> syncDtoEntities, Func<TSyncDtoEntity, TRealmEntity> converter)
+            {
+                return syncDtoEntities.Select(converter).ToList();
+            }
+
             public void InsertRealmEntitiesToRealmDatabase<TRealmEntity>(IList<TRealmEntity> realmEntities)
                 where TRealmEntity : class, IRealmObject
             {

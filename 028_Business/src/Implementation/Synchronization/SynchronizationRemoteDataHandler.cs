@@ -80,12 +80,12 @@ namespace Business.Implementation.Synchronization
                     projectContext.User, projectContext.Project);
                 using (var inputStream = resource.Stream.Value)
                 {
-                    // Content and File resources that already exist locally are kept and the
+                    // Linked documents and documents that already exist locally are kept and the
                     // downloaded copy is dropped, so local edits are not lost; other types are
                     // overwritten.
                     if (resourceService.Exists(resourceDescription))
                     {
-                        if (resourceDescription.ResourceType == Contract.Service.Resource.ResourceType.Content || resourceDescription.ResourceType == Contract.Service.Resource.ResourceType.File)
+                        if (resourceDescription.ResourceType == Contract.Service.Resource.ResourceType.LinkedDocument || resourceDescription.ResourceType == Contract.Service.Resource.ResourceType.Document)
                             //We loose data in the process
                         {
                             _logger.Warn(

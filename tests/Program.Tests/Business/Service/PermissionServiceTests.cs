@@ -1,14 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using Business.Contract.Model.Drawing;
+using Business.Contract.Model.Issue.Status;
 using Business.Contract.Model.Permission;
 using Business.Contract.Model.Permission.Drawing;
+using Business.Contract.Model.Permission.Issue;
 using Business.Contract.Model.Project;
 using Business.Contract.Model.Team;
 using Business.Contract.Model.User;
 using Business.Contract.Service.Permission.Drawing;
+using Business.Contract.Service.Permission.Issue;
 using Business.Contract.Service.Permission.PermissionContext;
 using Business.Helper.Permission;
 using Business.Service.Permission.PermissionContext;
@@ -28,17 +32,25 @@ namespace Program.Tests.Business.Service
 
         public PermissionServiceTests()
         {
-            var logger = new NullLogger();
-            var type = typeof(GlobalPermissionContext).Assembly.GetType("Business.Service.Permission.Drawing.DrawingPermissionService");
-            _service = (IDrawingPermissionService)Activator.CreateInstance(type, logger, _rules, new PermissionRuleConditionHelper(logger), new PermissionRuleOptionHelper(logger));
+            _service = Create<IDrawingPermissionService>("Drawing.DrawingPermissionService", _rules);
         }
 
-        private bool Allowed(GlobalPermissionContext context, DrawingPermissionAction action = DrawingPermissionAction.CreateLocation)
+        private static T Create<T>(string name, object rules)
         {
-            bool? allowed = null;
-            using (_service.IsActionAllowed(action, context).Subscribe(a => allowed = a))
-                return allowed.Value;
+            var logger = new NullLogger();
+            var type = typeof(GlobalPermissionContext).Assembly.GetType("Business.Service.Permission." + name);
+            return (T)Activator.CreateInstance(type, logger, rules, new PermissionRuleConditionHelper(logger), new PermissionRuleOptionHelper(logger));
         }
+
+        private static bool Answer(IObservable<bool> allowed)
+        {
+            bool? answer = null;
+            using (allowed.Subscribe(a => answer = a))
+                return answer.Value;
+        }
+
+        private bool Allowed(GlobalPermissionContext context, DrawingPermissionAction action = DrawingPermissionAction.CreateLocation) =>
+            Answer(_service.IsActionAllowed(action, context));
 
         private static GlobalPermissionContext Context(string user, string team = null) => new GlobalPermissionContext
         {
@@ -92,6 +104,27 @@ namespace Program.Tests.Business.Service
                 Assert.True(filter(Fake.Of<IDrawing>(("Id", "d1"))));
                 Assert.False(filter(Fake.Of<IDrawing>(("Id", "d2"))));
             }
+        }
+
+        [Fact]
+        public void A_terminal_issue_is_not_edited_and_only_a_terminal_issue_is_reopened_whatever_the_rules()
+        {
+            var rules = new Subject<IEnumerable<IIssuePermissionRule>>();
+            var service = Create<IIssuePermissionService>("Issue.IssuePermissionService", rules);
+            rules.OnNext(new[] { IssuePermissionAction.Edit, IssuePermissionAction.Reopen }.Select(a =>
+                Fake.Of<IIssuePermissionRule>(("Action", a), ("Conditions", new IPermissionRuleCondition[0]), ("Options", new IPermissionRuleOption[0]))));
+
+            bool Allowed(IssuePermissionAction action, bool terminal)
+            {
+                var context = Context("u1");
+                context.IssueLatestIssueStatusHistory = Fake.Of<IIssueStatusHistory>(("IssueStatus", Fake.Of<IIssueStatus>(("IsTerminal", terminal))));
+                return Answer(service.IsActionAllowed(action, context));
+            }
+
+            Assert.True(Allowed(IssuePermissionAction.Edit, false));
+            Assert.False(Allowed(IssuePermissionAction.Edit, true));
+            Assert.True(Allowed(IssuePermissionAction.Reopen, true));
+            Assert.False(Allowed(IssuePermissionAction.Reopen, false));
         }
 
         private class Condition<TContext> : IPermissionRuleCondition<TContext> where TContext : IPermissionContext

@@ -12,7 +12,7 @@ using Data.RealmDatabase.Model.Process;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Realms;
-using static Common.Extension.ArgumentHelperExtensions;
+using static Common.Helper.ArgumentHelper;
 
 namespace Business.Implementation.Service.DataMigration.DataMigrator
 {
@@ -46,6 +46,11 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
         protected override string ProjectContextProjectionRealmFileName => null;
         protected override string ProjectContextMetaDataRealmFileName => null;
 
+
+        protected override void DoProjectMetaDataMigration(Migration migration, ulong oldSchemaVersion)
+        {
+            // NoOp: this storage format has no metadata realm.
+        }
 
         protected override void DoProjectMigration(Migration migration, ulong oldSchemaVersion)
         {

@@ -4,16 +4,13 @@ using Xamarin.CommunityToolkit.Converters;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Presentation.AppModel.Issue.History;
 using Presentation.ViewModel.Issue.History;
-using Presentation.ViewModel.Nav;
 
 using TalreRen.Forms.View.Base;
 using TalreRen.Toolkit.XF.Controls;
 
 namespace TalreRen.Forms.View.Issue.History
 {
-    [XamlCompilation (XamlCompilationOptions.Compile)]
     public partial class IssueAggregatedHistoryContentPage : BaseContentPage<IssueAggregatedHistoryViewModel>
     {
         /// <summary>

@@ -6,7 +6,6 @@ using ReactiveUI;
 using TalreRen.Toolkit.XF.Effects;
 using Presentation.ViewModel.Issue.History;
 using TalreRen.Forms.View.Base;
-using TalreRen.Forms.Util;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TalreRen.Forms.Controls.History;
@@ -51,7 +50,7 @@ namespace TalreRen.Forms.View.Issue.History
         /// </summary>
         public void OnListViewScrolled(object sender, TalreRen.Toolkit.XF.Effects.ScrolledEventArgs e)
         {
-            if (e.ScrollSource != TalreRen.Toolkit.XF.Effects.ScrollSource.Interaction) { return; }
+            if (e.ScrollSource != TalreRen.Toolkit.XF.Effects.ScrollSource.UserInteraction) { return; }
 
             this.AggregatedHistoryContentView.BottomSheetView.IsExpanded = false;
         }

@@ -152,7 +152,7 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor {
 
 		private void ScrollListenerEffectOnScrolled(Object sender, ScrolledEventArgs e) {
 			// Only the end of a user drag counts as interaction, not every scroll step.
-			if (e.ScrollSource == ScrollSource.DragComplete) {
+			if (e.ScrollSource == ScrollSource.UserInteraction) {
 				IsInteractedWith?.Invoke(this, EventArgs.Empty);
 			}
 		}

@@ -45,7 +45,7 @@ namespace TalreRen.Forms.View.FormViewer.History.Control.Inline
         {
             // Only user-driven scrolls count as interaction, so programmatic scrolling, such as
             // restoring a position, does not raise IsInteractedWith.
-            if (e.ScrollSource == ScrollSource.User)
+            if (e.ScrollSource == ScrollSource.UserInteraction)
                 IsInteractedWith?.Invoke(this, EventArgs.Empty);
         }
 

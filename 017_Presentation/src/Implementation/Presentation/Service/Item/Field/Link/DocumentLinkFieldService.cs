@@ -54,6 +54,8 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
         private readonly IExternalCameraManager _externalCameraManager;
         private readonly Func<ReadOnlyObservableCollection<IFileOptionViewModel>, FilePickerViewModel.FilePickerOptions?, FilePickerViewModel> _filePickerViewModelFactory;
         private readonly Func<LinkFieldWrapper, IEnumerable<IDocumentFile>, LinkDocumentListPreviewViewModel> _linkDocumentListPreviewViewModelFactory;
+        private readonly global::ApplicationService.Contract.File.IFileThumbnailService _fileThumbnailService;
+        private readonly global::ApplicationService.Contract.Media.IImageService _imageService;
 
         /// <summary>
         /// Every dependency is checked for null before any field is assigned, so a missing

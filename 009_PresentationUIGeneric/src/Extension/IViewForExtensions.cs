@@ -101,15 +101,5 @@ namespace Presentation.UI.Generic.Extension
                      })
                      .Switch();
         }
-
-        /// <summary>
-        /// The source's PropertyChanged events as an observable, subscribed while observed.
-        /// </summary>
-        private static IObservable<EventPattern<PropertyChangedEventArgs>> FromPropertyChangedPattern(this INotifyPropertyChanged source)
-        {
-            return Observable.FromEventPattern<PropertyChangedEventHandler, PropertyChangedEventArgs>(
-                h => source.PropertyChanged += h,
-                h => source.PropertyChanged -= h);
-        }
     }
 }

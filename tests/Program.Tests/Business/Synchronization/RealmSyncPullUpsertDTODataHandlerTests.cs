@@ -7,7 +7,6 @@ using Business.Implementation.Synchronization;
 using Business.Implementation.Synchronization.Context;
 using Business.Model.Converter.EnumConverter.Resource;
 using Business.Service.Project.Synchronization;
-using Common.Contract.Logger;
 using CoreWebApi.Sync;
 using Data.RealmDatabase.Model.User;
 using Realms;
@@ -46,20 +45,6 @@ namespace Program.Tests.Business.Synchronization
                 Realm.Write(() => block(Realm));
                 return Task.CompletedTask;
             }
-        }
-
-        private class NullLogger : ILogger
-        {
-            public LogLevel LogLevel { get; set; }
-            public string Name => nameof(NullLogger);
-            public void Log(LogLevel logLevel, string log) { }
-            public void Trace(string log) { }
-            public void Debug(string log) { }
-            public void Info(string log) { }
-            public void Warn(string log) { }
-            public void Error(string log) { }
-            public void Fatal(string log) { }
-            public void Dispose() { }
         }
     }
 }

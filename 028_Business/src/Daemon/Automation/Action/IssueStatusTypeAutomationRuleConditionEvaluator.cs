@@ -18,7 +18,7 @@ namespace Business.Daemon.Automation.Action
 
         public override bool Evaluate(AutomationEventArgument eventArg)
         {
-            Contract.Model.Issue.Status.IIssueStatus issueStatus = null;
+            global::Business.Contract.Model.Issue.Status.IIssueStatus issueStatus = null;
 
             switch (eventArg)
             {

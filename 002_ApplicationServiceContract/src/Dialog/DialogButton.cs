@@ -48,6 +48,7 @@ namespace ApplicationService.Contract.Dialog
             /// A cancel button with default dialog cancel action.
             /// </summary>
             Cancel,
+            Highlight,
         }
     }
 }

@@ -52,7 +52,7 @@ namespace Presentation.Module
 				return new CompositeInputMethodManager<ValueTuple<string, DataInputInfo>>(new IInputMethod<ValueTuple<string, DataInputInfo>>[]
 				{
 					new TextInputMethod<ValueTuple<string, DataInputInfo>>(new TextInputMethodDataInputInfoDataExtractor(), null),
-					new BarcodeScannerInputMethod<ValueTuple<string, DataInputInfo>>(c.Resolve<IErrorTracker>(), c.Resolve<IBarcodeScanningService>(), new BarcodeInputMethodDataInputInfoDataExtractor(), BarcodeFormat.MixedBarcodeFormats, null, null),
+					new BarcodeScannerInputMethod<ValueTuple<string, DataInputInfo>>(c.Resolve<IErrorTracker>(), c.Resolve<IBarcodeScanningService>(), new BarcodeInputMethodDataInputInfoDataExtractor(), BarcodeFormat.All, null, null),
 					new NFCTagScannerInputMethod<ValueTuple<string, DataInputInfo>>(c.Resolve<IErrorTracker>(), c.Resolve<INFCScanningService>(), new NFCTagInputMethodDataInputInfoDataExtractor(new FormattingDataExtractor<INFCTag>(c.Resolve<NFCTagPayloadFormatter>())), null, null, null)
 				}, new NonPersistentInputMethodManagerDelegate<ValueTuple<string, DataInputInfo>>((IEnumerable<IInputMethod<ValueTuple<string, DataInputInfo>>> inputs) => inputs.FirstOrDefault((IInputMethod<ValueTuple<string, DataInputInfo>> x) => !(x is ITextInputMethod))));
 			}
@@ -185,7 +185,7 @@ namespace Presentation.Module
 				return new CompositeInputMethodManager<string>(new IInputMethod<string>[]
 				{
 					new TextInputMethod(),
-					new BarcodeScannerInputMethod<string>(c.Resolve<IErrorTracker>(), c.Resolve<IBarcodeScanningService>(), new PassThroughDataExtractor<string>(), BarcodeFormat.MixedBarcodeFormats, null, null),
+					new BarcodeScannerInputMethod<string>(c.Resolve<IErrorTracker>(), c.Resolve<IBarcodeScanningService>(), new PassThroughDataExtractor<string>(), BarcodeFormat.All, null, null),
 					new NFCTagScannerInputMethod<string>(c.Resolve<IErrorTracker>(), c.Resolve<INFCScanningService>(), new FormattingDataExtractor<INFCTag>(c.Resolve<NFCTagPayloadFormatter>()), null, null, null)
 				}, new NonPersistentInputMethodManagerDelegate<string>((IEnumerable<IInputMethod<string>> inputs) => inputs.FirstOrDefault((IInputMethod<string> x) => !(x is ITextInputMethod))));
 			}
@@ -251,7 +251,7 @@ namespace Presentation.Module
 				return new CompositeInputMethodManager<string>(new IInputMethod<string>[]
 				{
 					new TextInputMethod(),
-					new BarcodeScannerInputMethod<string>(c.Resolve<IErrorTracker>(), c.Resolve<IBarcodeScanningService>(), new PassThroughDataExtractor<string>(), BarcodeFormat.MixedBarcodeFormats, null, null),
+					new BarcodeScannerInputMethod<string>(c.Resolve<IErrorTracker>(), c.Resolve<IBarcodeScanningService>(), new PassThroughDataExtractor<string>(), BarcodeFormat.All, null, null),
 					new NFCTagScannerInputMethod<string>(c.Resolve<IErrorTracker>(), c.Resolve<INFCScanningService>(), new FormattingDataExtractor<INFCTag>(c.Resolve<NFCTagPayloadFormatter>()), null, null, null)
 				}, new NonPersistentInputMethodManagerDelegate<string>((IEnumerable<IInputMethod<string>> inputs) => inputs.FirstOrDefault((IInputMethod<string> x) => !(x is ITextInputMethod))));
 			}
@@ -266,7 +266,7 @@ namespace Presentation.Module
 				return new CompositeInputMethodManager<string>(new IInputMethod<string>[]
 				{
 					new TextInputMethod(),
-					new BarcodeScannerInputMethod<string>(c.Resolve<IErrorTracker>(), c.Resolve<IBarcodeScanningService>(), new PassThroughDataExtractor<string>(), BarcodeFormat.MixedBarcodeFormats, null, null),
+					new BarcodeScannerInputMethod<string>(c.Resolve<IErrorTracker>(), c.Resolve<IBarcodeScanningService>(), new PassThroughDataExtractor<string>(), BarcodeFormat.All, null, null),
 					new NFCTagScannerInputMethod<string>(c.Resolve<IErrorTracker>(), c.Resolve<INFCScanningService>(), new FormattingDataExtractor<INFCTag>(c.Resolve<NFCTagPayloadFormatter>()), null, null, null)
 				}, new NonPersistentInputMethodManagerDelegate<string>((IEnumerable<IInputMethod<string>> inputs) => inputs.FirstOrDefault((IInputMethod<string> x) => !(x is ITextInputMethod))));
 			}

@@ -55,7 +55,7 @@ namespace Presentation.Module {
                                           c.Resolve<IErrorTracker>(),
                                           c.Resolve<IBarcodeScanningService>(),
                                           new UriStringDataExtractor(),
-                                          BarcodeFormat.Code128 | BarcodeFormat.DataMatrix | BarcodeFormat.Ean13 | BarcodeFormat.Ean8 | BarcodeFormat.QR),
+                                          BarcodeFormat.OneDimension | BarcodeFormat.TwoDimensions | BarcodeFormat.OneDimension | BarcodeFormat.OneDimension | BarcodeFormat.TwoDimensions),
                                       new NFCTagScannerInputMethod<string>(
                                           c.Resolve<IErrorTracker>(),
                                           c.Resolve<INFCScanningService>(),
@@ -220,8 +220,8 @@ namespace Presentation.Module {
             builder.Register(c => new CompositeInputMethodManager<string>(new TextInputMethod(),
                                                                           new BarcodeScannerInputMethod<string>(c.Resolve<IErrorTracker>(), c.Resolve<IBarcodeScanningService>(),
                                                                                                                 new PassThroughDataExtractor<string>(),
-                                                                                                                BarcodeFormat.Code128 | BarcodeFormat.DataMatrix | BarcodeFormat.Ean13 | BarcodeFormat.Ean8 |
-                                                                                                                BarcodeFormat.QR),
+                                                                                                                BarcodeFormat.OneDimension | BarcodeFormat.TwoDimensions | BarcodeFormat.OneDimension | BarcodeFormat.OneDimension |
+                                                                                                                BarcodeFormat.TwoDimensions),
                                                                           new NFCTagScannerInputMethod<string>(c.Resolve<IErrorTracker>(), c.Resolve<INFCScanningService>(),
                                                                                                                new FormattingDataExtractor<INFCTag>(c.Resolve<NFCTagPayloadFormatter>()))),
                                                                           new NonPersistentInputMethodManagerDelegate<string>(inputs =>

@@ -92,12 +92,12 @@ namespace Presentation.Implementation.Business
         {
             // Read-only opens are frequent, so they log at Trace; any other access mode logs at
             // Info.
-            _logger.LazyLog(accessMode == AccessMode.ReadOnly ? LogLevel.Trace : LogLevel.Info,
+            _logger.LazyLog(accessMode == AccessMode.Read ? LogLevel.Trace : LogLevel.Info,
                 () => $"GetResourceStreamAsync {resourceDescription.ToLogString()} [AccessMode: {accessMode.ToString()}]");
             var innerStream = await _innerService.GetResourceStreamAsync(resourceDescription, accessMode);
             // Only read-write streams get the wrapper, so only those produce a close log entry.
             // Read-only streams are returned as they are.
-            if (accessMode == AccessMode.ReadWrite)
+            if (accessMode == AccessMode.Write)
             {
                 return new StreamClosedLoggingDecorator(innerStream, resourceDescription.ResourceId, _logger,
                     LogLevel.Info);

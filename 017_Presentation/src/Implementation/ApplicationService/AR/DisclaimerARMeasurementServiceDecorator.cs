@@ -92,16 +92,16 @@ namespace Presentation.Implementation.ApplicationService.AR
                     new DialogButton("ok")
                     {
                         Title = Strings.ButtonOkTitle,
-                        Style = DialogButton.DialogButtonStyle.Default
+                        Style = DialogButton.DialogButtonStyle.Normal
                     },
                     new DialogButton("ok_dont_remind")
                     {
                         Title = Strings.ARMeasurementServiceDisclaimerDialogDoNotRemindButtonTitle,
-                        Style = DialogButton.DialogButtonStyle.Default
+                        Style = DialogButton.DialogButtonStyle.Normal
                     }
                 },
                 IsDismissable = false,
-                Type = DialogConfiguration.DialogType.Warning
+                Type = DialogConfiguration.DialogType.RequireAcknowledgement
             };
 
             var dialogResult = await _dialogService.ShowAsync(dialogConfiguration.Build());

@@ -32,7 +32,7 @@ namespace Presentation.Implementation.ApplicationService.Dialog
                 // Only an alert with exactly one Highlight button and one Normal button is
                 // labelled. In that case, Normal counts as acknowledge/confirm and any other style
                 // counts as cancel.
-                if (dialogConfiguration.Type == DialogConfiguration.DialogType.Alert &&
+                if (dialogConfiguration.Type == DialogConfiguration.DialogType.RequireAcknowledgement &&
                     dialogConfiguration.Buttons.Count(b => b.Style == DialogButton.DialogButtonStyle.Highlight) == 1 &&
                     dialogConfiguration.Buttons.Count(b => b.Style == DialogButton.DialogButtonStyle.Normal) == 1)
                 {

@@ -82,7 +82,7 @@ namespace Presentation.Implementation.Presentation.Initializer
             LogLevel level = cpuUsageAverage switch
             {
                 double cpuUsage when cpuUsage > _constantProvider.CPUUsageCritialThreshold => LogLevel.Error,
-                double cpuUsage when cpuUsage > _constantProvider.CPUUsageWarningThreshold => LogLevel.Warning,
+                double cpuUsage when cpuUsage > _constantProvider.CPUUsageWarningThreshold => LogLevel.Warn,
                 _ => LogLevel.Info,
             };
 

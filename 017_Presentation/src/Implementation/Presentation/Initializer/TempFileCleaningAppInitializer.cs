@@ -43,9 +43,9 @@ namespace Presentation.Implementation.Presentation.Initializer
                     var nbFiles = files.Count;
 
                     var level =
-                        nbFiles < 10 ? LogLevel.MostlyInformational :
-                        nbFiles < 150 ? LogLevel.Informational :
-                        LogLevel.Critical;
+                        nbFiles < 10 ? LogLevel.Debug :
+                        nbFiles < 150 ? LogLevel.Info :
+                        LogLevel.Fatal;
 
                     var exs = new System.Collections.Generic.List<Exception>();
 

@@ -45,9 +45,9 @@ namespace Presentation.Implementation.Presentation.Initializer
                         // Under 10 files logs as MostlyInformational, 10 to 149 as Informational,
                         // and 150 or more as Critical; for example, 150 files logs as Critical.
                         var level =
-                            nbFiles < 10 ? LogLevel.MostlyInformational :
-                            nbFiles < 150 ? LogLevel.Informational :
-                            LogLevel.Critical;
+                            nbFiles < 10 ? LogLevel.Debug :
+                            nbFiles < 150 ? LogLevel.Info :
+                            LogLevel.Fatal;
                         _logger.Log(level, $"Temp file info: [Count: {nbFiles}]");
                     }
                     catch (Exception ex)

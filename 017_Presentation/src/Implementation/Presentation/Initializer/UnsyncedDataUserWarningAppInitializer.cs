@@ -214,7 +214,7 @@ namespace Presentation.Implementation.Presentation.Initializer
                 var projectsWithLocalChanges = new List<global::Business.Contract.Model.Project.IProject>();
                 // Projects whose status is None are skipped without counting their changes. A
                 // flagged project is included only if its count is above zero.
-                foreach (var projectStatusAggregate in projectStatusAggregates.Where(agg => agg.LocalDataStatus != ProjectLocalDataStatus.None))
+                foreach (var projectStatusAggregate in projectStatusAggregates.Where(agg => agg.LocalDataStatus != ProjectLocalDataStatus.NotDownloaded))
                 {
                     var numberOfChanges = await _projectService.ObserveUnsynchronizedChanges(projectStatusAggregate.Project).FirstAsync();
                     if (numberOfChanges > 0)

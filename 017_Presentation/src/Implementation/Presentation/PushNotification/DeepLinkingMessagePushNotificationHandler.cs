@@ -41,7 +41,7 @@ namespace Presentation.Implementation.Presentation.PushNotification
         public void Handle(Notification<TNotification> notification)
         {
             // handle only revived notifications, SnackBar message for received notification is being handled by ToastMessagePushNotificationHandler
-            if (notification.State != NotificationState.Revived)
+            if (notification.State != NotificationState.Opened)
             {
                 return;
             }

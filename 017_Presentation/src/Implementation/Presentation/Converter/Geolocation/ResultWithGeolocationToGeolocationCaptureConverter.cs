@@ -23,24 +23,24 @@ namespace Presentation.Implementation.Presentation.Converter.Geolocation
 
         public GeolocationCapture Convert(IResultWithGeolocation resultWithGeolocation)
         {
-            // No result at all is recorded as a user cancel with no position.
+            // No result at all is recorded as an unknown capture with no position.
             if (resultWithGeolocation == null)
             {
-                return new GeolocationCapture(global::Business.Contract.Model.Common.CaptureStatus.Canceled, global::Business.Contract.Model.Common.CaptureSource.User);
+                return new GeolocationCapture(global::Business.Contract.Model.Common.CaptureStatus.Unknown, global::Business.Contract.Model.Common.CaptureSource.User);
             }
 
             var location = resultWithGeolocation.Geolocation;
-            // Success from a mock provider is stored as Mocked; Fail maps to Canceled, and any
-            // other status to Undefined.
+            // Success from a mock provider is stored as SuccessMocked; Unavailable and Error map to
+            // Error, and any other status to Unknown.
             var captureStatus = resultWithGeolocation.GeolocationCaptureStatus == GeolocationCaptureStatus.Success
                 ? location.IsFromMockProvider
-                    ? CaptureStatus.Mocked
-                    : CaptureStatus.Acquired
+                    ? CaptureStatus.SuccessMocked
+                    : CaptureStatus.Success
                 : resultWithGeolocation.GeolocationCaptureStatus == GeolocationCaptureStatus.Unavailable
-                    ? CaptureStatus.Unavailable
+                    ? CaptureStatus.Error
                     : resultWithGeolocation.GeolocationCaptureStatus == GeolocationCaptureStatus.Error
-                        ? CaptureStatus.Canceled
-                        : CaptureStatus.Undefined;
+                        ? CaptureStatus.Error
+                        : CaptureStatus.Unknown;
 
             // Position is converted whatever the status, so a failed capture may still carry a
             // location, or null.

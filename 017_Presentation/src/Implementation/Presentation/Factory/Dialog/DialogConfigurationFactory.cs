@@ -16,11 +16,11 @@ namespace Presentation.Implementation.Presentation.Factory.Dialog {
                 Message = message,
                 Buttons = new List<DialogButton> {
                     new DialogButton(validationButtonId) {
-                        Style = DialogButton.DialogButtonStyle.Primary,
+                        Style = DialogButton.DialogButtonStyle.Highlight,
                         Title = validationButtonTitle ?? Resources.ButtonOkTitle
                     }
                 },
-                Type = DialogConfiguration.DialogType.Message,
+                Type = DialogConfiguration.DialogType.RequireAcknowledgement,
                 IsDismissable = false
             }.Build();
         }
@@ -44,13 +44,13 @@ namespace Presentation.Implementation.Presentation.Factory.Dialog {
                     new DialogButton(cancelButtonId) {
                         // Button titles are always the localized Cancel and OK texts; only the ids
                         // can be changed.
-                        Style = DialogButton.DialogButtonStyle.Secondary, Title = Resources.ButtonCancelTitle
+                        Style = DialogButton.DialogButtonStyle.Cancel, Title = Resources.ButtonCancelTitle
                     },
                     new DialogButton(okButtonId) {
-                        Style = DialogButton.DialogButtonStyle.Primary, Title = Resources.ButtonOkTitle
+                        Style = DialogButton.DialogButtonStyle.Highlight, Title = Resources.ButtonOkTitle
                     }
                 },
-                Type = DialogConfiguration.DialogType.Message,
+                Type = DialogConfiguration.DialogType.RequireAcknowledgement,
                 IsDismissable = false
             }.Build();
         }

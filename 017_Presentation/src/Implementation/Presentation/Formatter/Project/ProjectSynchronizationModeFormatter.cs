@@ -12,9 +12,9 @@ namespace Presentation.Implementation.Presentation.Formatter.Project
         public string? Format(ProjectSynchronizationMode t)
             => t switch
             {
-                ProjectSynchronizationMode.Offline => Strings.SettingsProjectSynchronizationOptionsProjectSynchronizationModeOfflineModeMessage,
-                ProjectSynchronizationMode.FullOnline => Strings.SettingsProjectSynchronizationOptionsProjectSynchronizationModeFullOnlineModeMessage,
-                ProjectSynchronizationMode.BaseOnline => Strings.SettingsProjectSynchronizationOptionsProjectSynchronizationModeBaseOnlineModeMessage,
+                ProjectSynchronizationMode.OfflineMode => Strings.SettingsProjectSynchronizationOptionsProjectSynchronizationModeOfflineModeMessage,
+                ProjectSynchronizationMode.FullOnlineMode => Strings.SettingsProjectSynchronizationOptionsProjectSynchronizationModeFullOnlineModeMessage,
+                ProjectSynchronizationMode.BasicOnlineMode => Strings.SettingsProjectSynchronizationOptionsProjectSynchronizationModeBaseOnlineModeMessage,
                 _ => default,
             };
     }

@@ -80,7 +80,7 @@ namespace Presentation.Implementation.Presentation.Service.AuthenticatedOperatio
                 // device service receives.
                 await _deviceAuthenticationService.AuthenticateAsync(new AuthenticationConfiguration
                 {
-                    AuthenticationModes = new[] {AuthenticationMode.Biometric, AuthenticationMode.Pin},
+                    AuthenticationModes = new[] {AuthenticationMode.Biometric, AuthenticationMode.Passcode},
                     Message = MessageResource.ConfirmUserIdentityMessage
                 });
             }

@@ -93,20 +93,20 @@ namespace Presentation.Implementation.Presentation.Service.Document
                 {
                     Title = Strings.DocumentDownloaderServiceRecursiveDownloadDialogTitle,
                     Message = Strings.DocumentDownloaderServiceRecursiveDownloadDialogMessage,
-                    Type = DialogConfiguration.DialogType.Action,
+                    Type = DialogConfiguration.DialogType.OptionPicker,
                     IsDismissable = false,
                     Buttons = new List<DialogButton>()
                     {
                         new DialogButton("yes")
                         {
                             Title = Strings.DocumentDownloaderServiceRecursiveDownloadPositiveButtonTitle,
-                            Style = DialogButton.DialogButtonStyle.Default,
+                            Style = DialogButton.DialogButtonStyle.Normal,
                         },
 
                         new DialogButton("no")
                         {
                             Title = Strings.DocumentDownloaderServiceRecursiveDownloadNegativeButtonTitle,
-                            Style = DialogButton.DialogButtonStyle.Default,
+                            Style = DialogButton.DialogButtonStyle.Normal,
                         }
                     }
                 }.Build());

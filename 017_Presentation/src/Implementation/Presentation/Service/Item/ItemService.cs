@@ -281,7 +281,7 @@ namespace Presentation.Implementation.Presentation.Service.Item
             // Only the first action of the picker is taken.
             var result = await resultObservable;
 
-            if (result.Action != DataInputResultAction.Success)
+            if (result.Action != DataInputResultAction.Set)
                 throw new TaskCanceledException();
 
             return result.Value.ItemProfile;
@@ -352,7 +352,7 @@ namespace Presentation.Implementation.Presentation.Service.Item
             // Only the last value the picker pushed before dismissal counts; earlier actions are
             // overwritten in the subject.
             var result = pickerSubject.Value;
-            if (result.Action != DataInputResultAction.Success)
+            if (result.Action != DataInputResultAction.Set)
                 throw new TaskCanceledException();
 
             return result.Value;
@@ -418,7 +418,7 @@ namespace Presentation.Implementation.Presentation.Service.Item
             // The subject starts at Cancel, so a dismissal with no reported action ends up here as
             // a cancellation.
             var result = pickerSubject.Value;
-            if (result.Action != DataInputResultAction.Success)
+            if (result.Action != DataInputResultAction.Set)
                 throw new TaskCanceledException();
 
             return result.Value;

@@ -133,7 +133,7 @@ namespace Presentation.Implementation.Presentation.Service.Media
 
             // Any action other than Ok, such as closing the picker, is reported to the caller as a
             // TaskCanceledException.
-            if(result.Action != DataInputResultAction.Ok)
+            if(result.Action != DataInputResultAction.Set)
             {
                 throw new TaskCanceledException();
             }
@@ -204,7 +204,7 @@ namespace Presentation.Implementation.Presentation.Service.Media
 
             var result = await pickingTask;
 
-            if (result.Action != DataInputResultAction.Ok)
+            if (result.Action != DataInputResultAction.Set)
             {
                 throw new TaskCanceledException();
             }

@@ -60,8 +60,8 @@ namespace Presentation.Implementation.Presentation.Service.Project
 
             // Only canceled or failed syncs are reported; any other status returns without
             // touching attachments.
-            if (synchronizationStatus != SynchronizationStatus.Canceled &&
-                synchronizationStatus != SynchronizationStatus.Failed)
+            if (synchronizationStatus != SynchronizationStatus.Cancelled &&
+                synchronizationStatus != SynchronizationStatus.Faulted)
                 return;
 
             try
@@ -103,7 +103,7 @@ namespace Presentation.Implementation.Presentation.Service.Project
 
                         // Consistency details are collected only for a logged-in user and a
                         // project with initialized local data.
-                        if (user != null && projectStatus.LocalDataStatus != ProjectLocalDataStatus.Uninitialized)
+                        if (user != null && projectStatus.LocalDataStatus != ProjectLocalDataStatus.NotDownloaded)
                         {
                             var inconsistencies = await _projectConsistencyService
                                 .CollectProjectInconsitenciesAsync(user, project);

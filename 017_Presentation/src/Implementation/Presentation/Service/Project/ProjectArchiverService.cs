@@ -105,17 +105,17 @@ namespace Presentation.Implementation.Presentation.Service.Project
                             {
                                 Title = Resources.i18n.Strings.ButtonOkTitle,
                                 IsEnabled = Observable.Return(true),
-                                Style = DialogButton.DialogButtonStyle.Default
+                                Style = DialogButton.DialogButtonStyle.Normal
                             },
                             new DialogButton("show")
                             {
                                 Title = Resources.i18n.Strings.ProjectArchiverSuccessDialogShowFileButtonTitle,
                                 IsEnabled = Observable.Return(true),
-                                Style = DialogButton.DialogButtonStyle.Default
+                                Style = DialogButton.DialogButtonStyle.Normal
                             }
                         },
                         IsDismissable = false,
-                        Type = DialogConfiguration.DialogType.Warning
+                        Type = DialogConfiguration.DialogType.RequireAcknowledgement
                     }.Build());
                 
                 if (result.ButtonClicked?.Id != "show") return;

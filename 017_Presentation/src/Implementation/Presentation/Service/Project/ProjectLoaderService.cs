@@ -222,7 +222,7 @@ namespace Presentation.Implementation.Presentation.Service.Project
                                     // whatever order the service returns.
                                     var buttons = userTeams.Select(t => new DialogButton(t.Id)
                                     {
-                                        Style = DialogButton.DialogButtonStyle.Default,
+                                        Style = DialogButton.DialogButtonStyle.Normal,
                                         Title = t.Name
                                     })
                                     .OrderBy(b => b.Title).ToList();
@@ -233,7 +233,7 @@ namespace Presentation.Implementation.Presentation.Service.Project
                                         IsDismissable = true,
                                         Message = string.Format(Strings.ProjectSelectionPickDefaultTeamDialogMessage, currentTeam?.Name),
                                         Buttons = buttons,
-                                        Type = DialogConfiguration.DialogType.Custom
+                                        Type = DialogConfiguration.DialogType.Auto
                                     }.Build());
 
                                     // If no button was clicked, user closed the dialog, so no need to do anything, keep current user team
@@ -290,17 +290,17 @@ namespace Presentation.Implementation.Presentation.Service.Project
                             {
                                 IsEnabled = Observable.Return(true),
                                 Title = Strings.ButtonOkTitle,
-                                Style = DialogButton.DialogButtonStyle.Default
+                                Style = DialogButton.DialogButtonStyle.Normal
                             },
                             new DialogButton("error")
                             {
                                 IsEnabled = Observable.Return(true),
                                 Title = Strings.ErrorHandlingShowErrorLogsButtonTitle,
-                                Style = DialogButton.DialogButtonStyle.Default
+                                Style = DialogButton.DialogButtonStyle.Normal
                             }
                         },
                             IsDismissable = false,
-                            Type = DialogConfiguration.DialogType.Warning
+                            Type = DialogConfiguration.DialogType.RequireAcknowledgement
                         }.Build());
 
                         // The ids "ok", "error" and "copy" are the only link between these buttons
@@ -318,17 +318,17 @@ namespace Presentation.Implementation.Presentation.Service.Project
                                     {
                                         IsEnabled = Observable.Return(true),
                                         Title = Strings.ButtonOkTitle,
-                                        Style = DialogButton.DialogButtonStyle.Default
+                                        Style = DialogButton.DialogButtonStyle.Normal
                                     },
                                     new DialogButton("copy")
                                     {
                                         IsEnabled = Observable.Return(true),
                                         Title = Strings.ButtonCopyToClipboardTitle,
-                                        Style = DialogButton.DialogButtonStyle.Default
+                                        Style = DialogButton.DialogButtonStyle.Normal
                                     }
                                 },
                                 IsDismissable = false,
-                                Type = DialogConfiguration.DialogType.Warning
+                                Type = DialogConfiguration.DialogType.RequireAcknowledgement
                             }.Build());
 
                             if (dialogResult?.ButtonClicked?.Id == "copy")

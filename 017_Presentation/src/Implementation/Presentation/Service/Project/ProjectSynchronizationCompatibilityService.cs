@@ -131,13 +131,13 @@ namespace Presentation.Implementation.Presentation.Service.Project
                             Title = Strings.ApplicationCompatibilityCheckingUpdateRequiredDialogTitle,
                             Message = string.Format(Strings.ApplicationCompatibilityCheckingUpdateRequiredDialogMessage,
                                 appVersion, applicationUpdateDetail?.ApplicationVersionNumber),
-                            Type = DialogConfiguration.DialogType.Alert,
+                            Type = DialogConfiguration.DialogType.RequireAcknowledgement,
                             Buttons = new List<DialogButton>
                             {
                                 new DialogButton("updateAppButtonId")
                                 {
                                     Title = Strings.ApplicationCompatibilityCheckingUpdateRequiredUpdateAppDialogButtonTitle,
-                                    Style = DialogButton.DialogButtonStyle.Default
+                                    Style = DialogButton.DialogButtonStyle.Normal
                                 },
                                 new DialogButton("cancel")
                                 {

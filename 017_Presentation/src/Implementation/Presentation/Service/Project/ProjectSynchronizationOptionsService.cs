@@ -115,7 +115,7 @@ public class ProjectSynchronizationOptionsService: IProjectSynchronizationOption
 
                 // Any non-valid action, such as a dismissal, aborts the whole flow and nothing is
                 // chosen for the project.
-                if (pickerResult.Action != DataInputResultAction.Valid)
+                if (pickerResult.Action != DataInputResultAction.Set)
                 {
                     throw new OperationCanceledException();
                 }
@@ -170,7 +170,7 @@ public class ProjectSynchronizationOptionsService: IProjectSynchronizationOption
                     
                     // Cancelling here cancels the online choice as well; the caller gets no
                     // partial option.
-                    if (projectResourcePickerResult.Action != DataInputResultAction.Valid)
+                    if (projectResourcePickerResult.Action != DataInputResultAction.Set)
                     {
                         throw new OperationCanceledException();
                     }
@@ -181,12 +181,12 @@ public class ProjectSynchronizationOptionsService: IProjectSynchronizationOption
                     if (projectResourcePickerResult.Value.Id == "onlineModeBaseAssetOptionId")
                     {
                         _eventTracker.UserEvent("Online mode with basic resource download picked");
-                        mode = ProjectSynchronizationMode.OnlineBaseAssetDownload;
+                        mode = ProjectSynchronizationMode.BasicOnlineMode;
                     }
                     else
                     {
                         _eventTracker.UserEvent("Online mode with no resource download picked");
-                        mode = ProjectSynchronizationMode.OnlineNoAssetDownload;
+                        mode = ProjectSynchronizationMode.FullOnlineMode;
                     }
 
                     options = new SynchronizationOptions
@@ -200,7 +200,7 @@ public class ProjectSynchronizationOptionsService: IProjectSynchronizationOption
 
                     options = new SynchronizationOptions
                     {
-                        SynchronizationMode = ProjectSynchronizationMode.Offline
+                        SynchronizationMode = ProjectSynchronizationMode.OfflineMode
                     };
                 }
 

@@ -46,7 +46,7 @@ public class SnackbarMessageProjectSynchronizationReportingService : IProjectSyn
         var targetProject = synchronizationHandle.TargetProject;
 
         // A finish with warnings still counts as success for the user.
-        if (status == SynchronizationStatus.FinishedSuccess || status == SynchronizationStatus.FinishedWithWarnings)
+        if (status == SynchronizationStatus.SucceededPerfectly || status == SynchronizationStatus.SucceededWithNonCriticalErrors)
         {
             var snackbarConfiguration = _snackbarMessageConfigurationFactory.CreateSuccessSnackbarMessage(
                 string.Format(Resources.i18n.Strings.ProjectSynchronizationSynchronizationSuccessMessage, targetProject.DisplayName),
@@ -54,7 +54,7 @@ public class SnackbarMessageProjectSynchronizationReportingService : IProjectSyn
             );
             _snackbarMessageService.Show(snackbarConfiguration);
         }
-        else if (status == SynchronizationStatus.FinishedError)
+        else if (status == SynchronizationStatus.Faulted)
         {
             var synchronizationException = synchronizationHandle.GetSynchronizationException();
 

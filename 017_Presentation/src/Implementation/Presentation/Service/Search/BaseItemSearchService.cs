@@ -148,7 +148,7 @@ namespace Presentation.Implementation.Presentation.Service.Search
                     {
                         // Any result other than Done cancels the wait, so awaiting tcs.Task throws
                         // a TaskCanceledException out of SearchItems.
-                        if (result.Action != DataInputResultAction.Done)
+                        if (result.Action != DataInputResultAction.Set)
                         {
                             tcs.TrySetCanceled();
                             return;

@@ -59,7 +59,7 @@ namespace Presentation.Implementation.Presentation.Service.Search
         
         public async Task SearchItemsUsingQRCodeAsync()
         {
-            var configuration = new BarcodeScanningConfiguration.Builder { BarcodeFormat = BarcodeFormat.QRCode, Message = Strings.QRCodeSearchServiceDescriptionMessage }.Build();
+            var configuration = new BarcodeScanningConfiguration.Builder { BarcodeFormat = BarcodeFormat.TwoDimensions, Message = Strings.QRCodeSearchServiceDescriptionMessage }.Build();
             var code = await _barcodeScanningService.ScanBarcodeAsync(configuration);
 
             // Runs before the empty check, so a cancelled or empty scan is also logged, with

@@ -63,7 +63,7 @@ namespace Presentation.Implementation.Presentation.Service.UI
       // Waits until the picker is hidden again, so the style change and the return happen only
       // after the modal is dismissed.
       await viewModel.WhenAnyValue(x => x.IsShown).Where(x => !x).FirstOrDefaultAsync();
-      if (result.Action != DataInputResultAction.Ok)
+      if (result.Action != DataInputResultAction.Set)
       {
         return;
       }

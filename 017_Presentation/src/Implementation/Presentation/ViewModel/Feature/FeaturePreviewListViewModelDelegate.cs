@@ -259,7 +259,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Feature
 
                                 // Only Success saves. Cancel or any other action returns without
                                 // writing and without a snackbar.
-                                if (result.Action != DataInputResultAction.Success)
+                                if (result.Action != DataInputResultAction.Set)
                                 {
                                     return;
                                 }
@@ -328,7 +328,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Feature
                                 await pickerViewModel.WhenAnyValue(x => x.IsShown).Where(x => x == false).FirstOrDefaultAsync();
 
                                 // Nothing is saved unless the picker ends with Success.
-                                if (result.Action != DataInputResultAction.Success)
+                                if (result.Action != DataInputResultAction.Set)
                                 {
                                     return;
                                 }
@@ -395,7 +395,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Feature
                                 await pickerViewModel.WhenAnyValue(x => x.IsShown).Where(x => x == false).FirstOrDefaultAsync();
 
                                 // Nothing is saved unless the picker ends with Success.
-                                if (result.Action != DataInputResultAction.Success)
+                                if (result.Action != DataInputResultAction.Set)
                                 {
                                     return;
                                 }

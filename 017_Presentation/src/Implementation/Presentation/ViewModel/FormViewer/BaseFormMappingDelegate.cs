@@ -127,7 +127,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
 
                     // Any action other than Success, such as a dismissal, leaves the selection
                     // null and stops the mapping with no fields changed.
-                    if (result.Action == DataInputResultAction.Success)
+                    if (result.Action == DataInputResultAction.Set)
                     {
                         selectedDataExtractor = result.Value.Option;
                     }
@@ -147,7 +147,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
 
                 var result = await fileTake;
 
-                if (result.Action == DataInputResultAction.Success)
+                if (result.Action == DataInputResultAction.Set)
                 {
                     selectedDataExtractor = result.Value.Option;
                 }

@@ -106,7 +106,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
             // Restricts the scanner to QR codes, so other barcode formats are not returned here.
             var barcodeData = await _barcodeScanningService.ScanBarcodeAsync(new BarcodeScanningConfiguration.Builder
                 {
-                    BarcodeFormat = BarcodeFormat.QRCode,
+                    BarcodeFormat = BarcodeFormat.TwoDimensions,
                 }
                 .Build());
 

@@ -126,7 +126,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project
                                      // another step.
                                      var currentInProgressStep = steps.FirstOrDefault(s => s.Status == SynchronizationStepStatus.InProgress);
 
-                                     if (synchronizationHandle.Status == SynchronizationStatus.Failed ||
+                                     if (synchronizationHandle.Status == SynchronizationStatus.Faulted ||
                                          synchronizationHandle.Status == SynchronizationStatus.Cancelled)
                                      {
                                          // Null when no row is in progress, for example when this

@@ -109,7 +109,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project
                 {
                     // A project with no local data has never synchronized locally, so no message
                     // is shown.
-                    if (projectStatusAggregate.LocalDataStatus == ProjectLocalDataStatus.Nonexistent)
+                    if (projectStatusAggregate.LocalDataStatus == ProjectLocalDataStatus.NotDownloaded)
                     {
                         return Observable.Return<InformativeMessage?>(null);
                     }

@@ -73,7 +73,7 @@ namespace Presentation.Implementation.Presentation.Service.DeepLink.ContextResto
 
                 // These checks run in order, so a missing project reports "not downloaded" even if
                 // its access was also revoked.
-                if (projectStatus.LocalDataStatus == ProjectLocalDataStatus.Missing)
+                if (projectStatus.LocalDataStatus == ProjectLocalDataStatus.NotDownloaded)
                 {
                     throw new Exception($"Project not downloaded [Id: {deepLinkContext.ProjectId}]");
                 }

@@ -43,7 +43,7 @@ namespace Presentation.Implementation.Presentation.Service.Diagnostic.Scenario
                                                                  .FirstAsync();
             // Projects in any other local data status are dropped. When none are synchronized,
             // subclasses get an empty list.
-            var synchronizedProjects = allProjectStatusAgregates.Where(agg => agg.LocalDataStatus == ProjectLocalDataStatus.Synchronized)
+            var synchronizedProjects = allProjectStatusAgregates.Where(agg => agg.LocalDataStatus == ProjectLocalDataStatus.Downloaded)
                                                                 .Select(agg => agg.Project)
                                                                 .ToList();
 

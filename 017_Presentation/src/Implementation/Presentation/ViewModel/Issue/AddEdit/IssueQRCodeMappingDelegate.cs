@@ -101,7 +101,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
             // accepted as input here.
             var qrCodeData = await _barcodeScanningService.ScanBarcodeAsync(new BarcodeScanningConfiguration.Builder
             {
-                BarcodeFormat = BarcodeFormat.QRCode
+                BarcodeFormat = BarcodeFormat.TwoDimensions
             }.Build());
 
             // Both null and an empty string count as no scan. They raise TaskCanceledException, so

@@ -460,7 +460,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control
             // ones, so it stays alive until the delegate is disposed.
             subcategoryPickerViewModel.ActionObservable.Subscribe(result =>
             {
-                if (result.Action != DataInputResultAction.Done)
+                if (result.Action != DataInputResultAction.Set)
                 {
                     return;
                 }

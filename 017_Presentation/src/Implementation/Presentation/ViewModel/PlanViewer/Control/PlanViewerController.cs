@@ -474,7 +474,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control 
                 DataInputResult<BaseItemProfileOptionViewModel> itemProfileResult =
                     await selectedItemProfileTask;
 
-                if (itemProfileResult.Action != DataInputResultAction.Done) {
+                if (itemProfileResult.Action != DataInputResultAction.Set) {
                     return (null, null);
                 } else {
                     IItemProfile itemProfile = itemProfileResult.Value.ItemProfile;

@@ -64,7 +64,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad
             {
                 // With no local data there is nothing to date, so one empty pair is emitted and no
                 // timer runs.
-                if (agg.LocalDataStatus == ProjectLocalDataStatus.NONE)
+                if (agg.LocalDataStatus == ProjectLocalDataStatus.NotDownloaded)
                 {
                     return Observable.Return((dateTitle: default(string), message: default(InformativeMessage)));
                 }

@@ -64,11 +64,11 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.History
                     new DialogButton("copy")
                     {
                         IsEnabled = Observable.Return(true),
-                        Style = DialogButton.DialogButtonStyle.Default,
+                        Style = DialogButton.DialogButtonStyle.Normal,
                         Title = Strings.ButtonCopyToClipboardTitle
                     }
                 },
-                Type = DialogConfiguration.DialogType.SingleChoice
+                Type = DialogConfiguration.DialogType.OptionPicker
             }.Build());
             // The id compared here must match the one given to the copy button; a dismissed dialog
             // gives a null result or button and copies nothing.

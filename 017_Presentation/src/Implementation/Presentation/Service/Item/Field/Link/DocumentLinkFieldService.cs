@@ -135,45 +135,45 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
                 new DialogButton("captureFromCamera")
                 {
                     Title = global::Presentation.Resources.i18n.Strings.LinkFieldViewEditDocumentLinkViewModelDocumentSourceDialogCameraOptionTitle,
-                    Style = DialogButton.DialogButtonStyle.Default
+                    Style = DialogButton.DialogButtonStyle.Normal
                 },
                 new DialogButton("mediaLibrary")
                 {
                     Title = global::Presentation.Resources.i18n.Strings.LinkFieldViewEditDocumentLinkViewModelDocumentSourceDialogMediaLibraryOptionTitle,
-                    Style = DialogButton.DialogButtonStyle.Default
+                    Style = DialogButton.DialogButtonStyle.Normal
                 },
                 new DialogButton("pickDocument")
                 {
                     Title = global::Presentation.Resources.i18n.Strings.LinkFieldViewEditDocumentLinkViewModelDocumentSourceDialogDocumentPickerOptionTitle,
-                    Style = DialogButton.DialogButtonStyle.Default
+                    Style = DialogButton.DialogButtonStyle.Normal
                 },
                 new DialogButton("documentInbox")
                 {
                     Title = global::Presentation.Resources.i18n.Strings.LinkFieldViewEditDocumentLinkViewModelDocumentSourceDialogDocumentInboxOptionTitle,
-                    Style = DialogButton.DialogButtonStyle.Default
+                    Style = DialogButton.DialogButtonStyle.Normal
                 },
                 new DialogButton("documentRepository")
                 {
                     Title = global::Presentation.Resources.i18n.Strings.LinkFieldViewEditDocumentLinkViewModelDocumentSourceDialogDocumentRepositoryOptionTitle,
-                    Style = DialogButton.DialogButtonStyle.Default
+                    Style = DialogButton.DialogButtonStyle.Normal
                 }
             };
             // The external camera option is offered only when a photo-taking endpoint is selected,
             // and it is inserted at index 1 so it sits directly after the device camera option.
             if (_externalCameraManager.SelectedPhotoTakingEndpointService != null)
             {
-                dialogButtons.Insert(1, new DialogButton("captureFromExternalCamera") { Title = _externalCameraManager.SelectedCamera?.Name, Style = DialogButton.DialogButtonStyle.Default });
+                dialogButtons.Insert(1, new DialogButton("captureFromExternalCamera") { Title = _externalCameraManager.SelectedCamera?.Name, Style = DialogButton.DialogButtonStyle.Normal });
             }
             // Scanning is appended last and only where the scanning service reports support.
             if (_documentScanningService.IsSupported)
             {
-                dialogButtons.Add(new DialogButton("scanDocument") { Title = global::Presentation.Resources.i18n.Strings.LinkFieldViewEditDocumentLinkViewModelDocumentSourceDialogScanDocumentsOptionTitle, Style = DialogButton.DialogButtonStyle.Default });
+                dialogButtons.Add(new DialogButton("scanDocument") { Title = global::Presentation.Resources.i18n.Strings.LinkFieldViewEditDocumentLinkViewModelDocumentSourceDialogScanDocumentsOptionTitle, Style = DialogButton.DialogButtonStyle.Normal });
             }
 
             var dialogResult = await _dialogService.ShowAsync(new DialogConfiguration.Builder()
             {
                 Title = global::Presentation.Resources.i18n.Strings.LinkFieldViewEditDocumentLinkViewModelDocumentSourceDialogTitle,
-                Type = DialogConfiguration.DialogType.OptionSheet,
+                Type = DialogConfiguration.DialogType.OptionPicker,
                 IsDismissable = true,
                 Buttons = dialogButtons
             }.Build());
@@ -319,7 +319,7 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
                 var actionTask = viewModel.ActionObservable.Take(1).FirstAsync().ToTask();
                 await _navigationService.PresentModalAsync(viewModel);
                 var actionResult = await actionTask;
-                if (actionResult.Action != DataInputResultAction.Done)
+                if (actionResult.Action != DataInputResultAction.Set)
                 {
                     throw new TaskCanceledException();
                 }

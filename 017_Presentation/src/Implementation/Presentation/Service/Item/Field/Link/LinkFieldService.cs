@@ -263,7 +263,7 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
             var result = await pickingTask;
             // Any result other than Ok, such as a cancel, yields null, which the caller treats as
             // "nothing picked" and stops.
-            return result.Action == global::ApplicationService.Contract.DataInput.DataInputResultAction.Ok
+            return result.Action == global::ApplicationService.Contract.DataInput.DataInputResultAction.Set
                 ? result.Value
                 : null;
         }

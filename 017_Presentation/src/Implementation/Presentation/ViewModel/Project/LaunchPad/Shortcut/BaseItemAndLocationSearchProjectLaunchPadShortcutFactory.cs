@@ -84,14 +84,14 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.S
                         // comparisons after the dialog returns.
                         Title = Resources.i18n.Strings
                             .ProjectLaunchPadShortcutItemLocationAndItemSearchItemsDialogOptionTitle,
-                        Style = DialogButton.DialogButtonStyle.Default,
+                        Style = DialogButton.DialogButtonStyle.Normal,
                         IsEnabled = Observable.Return(true),
                     },
                     new DialogButton("locationSearch")
                     {
                         Title = Resources.i18n.Strings
                             .ProjectLaunchPadShortcutItemLocationAndItemSearchLocationDialogOptionTitle,
-                        Style = DialogButton.DialogButtonStyle.Default,
+                        Style = DialogButton.DialogButtonStyle.Normal,
                         IsEnabled = Observable.Return(true),
                     },
                 },

@@ -48,7 +48,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.S
         {
             // Scanning is restricted to the QR code format so other barcode types are not read as
             // location references.
-            return _barCodeScanningService.ScanBarcodeAsync(new BarcodeScanningConfiguration.Builder { BarcodeFormat = BarcodeFormat.QRCode }.Build());
+            return _barCodeScanningService.ScanBarcodeAsync(new BarcodeScanningConfiguration.Builder { BarcodeFormat = BarcodeFormat.TwoDimensions }.Build());
         }
 
         protected override Task SearchItemAsync()

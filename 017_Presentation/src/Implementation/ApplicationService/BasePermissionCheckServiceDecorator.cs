@@ -98,9 +98,9 @@ namespace Presentation.Implementation.ApplicationService
                 if (await _devicePermissionService.ShouldShowRequestPermissionRationaleAsync(requestedPermission))
                 {
                     _logger.Warn("The user needs to grant ressource access manually!");
-                    // Any strategy other than Default falls through and requests the permission
+                    // Any strategy other than Once falls through and requests the permission
                     // anyway.
-                    if (PermissionRequestStrategy == PermissionRequestStrategy.Default)
+                    if (PermissionRequestStrategy == PermissionRequestStrategy.Once)
                     {
                         return status;
                     }

@@ -41,7 +41,7 @@ namespace Presentation.Implementation.Presentation.Initializer
 
                 // User-started runs are not surfaced here, so the user sees no progress, success
                 // or failure notice for them.
-                if (statusWrapper.Initiator == ProjectionInitiator.User)
+                if (statusWrapper.Initiator == ProjectionInitiator.ExplicitRequest)
                 {
                     return;
                 }
@@ -51,8 +51,8 @@ namespace Presentation.Implementation.Presentation.Initializer
                 var configuration = statusWrapper.Status switch
                 {
                     ProjectionStatus.InProgress => _snackbarMessageConfigurationFactory.CreateInfoSnackbarMessage(Strings.ProjectProjectionInProgressMessage),
-                    ProjectionStatus.Success => _snackbarMessageConfigurationFactory.CreateSuccessSnackbarMessage(Strings.ProjectProjectionSuccessMessage),
-                    ProjectionStatus.Failure => _snackbarMessageConfigurationFactory.CreateErrorSnackbarMessage(Strings.ProjectProjectionFailureMessage),
+                    ProjectionStatus.Done => _snackbarMessageConfigurationFactory.CreateSuccessSnackbarMessage(Strings.ProjectProjectionSuccessMessage),
+                    ProjectionStatus.Failed => _snackbarMessageConfigurationFactory.CreateErrorSnackbarMessage(Strings.ProjectProjectionFailureMessage),
                     _ => null
                 };
 

@@ -47,7 +47,7 @@ namespace Presentation.Implementation.Presentation.PushNotification
         {
             // Acts on revived notifications always, and on received ones only while the app is
             // running, so nothing is presented from the background.
-            if (notification.State != NotificationState.Opened && _applicationLifecycleManager.CurrentState != ApplicationState.Running)
+            if (notification.State != NotificationState.Opened && _applicationLifecycleManager.CurrentState != ApplicationState.Foreground)
             {
                 return;
             }

@@ -8,7 +8,7 @@ namespace Presentation.Implementation.Presentation.Converter.Geolocation
 {
     /// <summary>
     /// Turns a capture result into a stored capture status plus position, always marked as
-    /// user-sourced.
+    /// device-sourced.
     /// </summary>
     public class ResultWithGeolocationToGeolocationCaptureConverter : IConverter<IResultWithGeolocation, GeolocationCapture>
     {
@@ -26,7 +26,7 @@ namespace Presentation.Implementation.Presentation.Converter.Geolocation
             // No result at all is recorded as an unknown capture with no position.
             if (resultWithGeolocation == null)
             {
-                return new GeolocationCapture(global::Business.Contract.Model.Common.CaptureStatus.Unknown, global::Business.Contract.Model.Common.CaptureSource.User);
+                return new GeolocationCapture(global::Business.Contract.Model.Common.CaptureStatus.Unknown, global::Business.Contract.Model.Common.CaptureSource.Device);
             }
 
             var location = resultWithGeolocation.Geolocation;
@@ -44,7 +44,7 @@ namespace Presentation.Implementation.Presentation.Converter.Geolocation
 
             // Position is converted whatever the status, so a failed capture may still carry a
             // location, or null.
-            return new GeolocationCapture(captureStatus, CaptureSource.User, _locationConverter.Convert(location));
+            return new GeolocationCapture(captureStatus, CaptureSource.Device, _locationConverter.Convert(location));
         }
     }
 }

@@ -87,7 +87,7 @@ namespace Presentation.Implementation.Presentation.Service.Project
                 // past the new content remain.
                 using (var stream = File.Open(filePath, FileMode.OpenOrCreate, FileAccess.Write))
                 {
-                    await _businessProjectArchiveService.ArchiveProject(project, stream, ResourceArchiveType.Zip);
+                    await _businessProjectArchiveService.ArchiveProject(project, stream, ResourceArchiveType.Full);
                 }
                 
                 // Removed before the success dialog, so the project stops showing as being

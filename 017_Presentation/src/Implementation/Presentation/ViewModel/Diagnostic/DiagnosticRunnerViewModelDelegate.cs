@@ -36,7 +36,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Diagnostic {
             }
             // Success only if all severities are Healthy; any other value gives the warning. An
             // empty result list passes All and shows success.
-            SnackbarConfiguration snackbarMessageConfiguration = severities.All(x => x == Severity.Healthy)
+            SnackbarConfiguration snackbarMessageConfiguration = severities.All(x => x == Severity.None)
                 ? _snackbarMessageConfigurationFactory.CreateSuccessSnackbarMessage(Strings.DiagnosticRunnerNoProblemDetectedMessage)
                 : _snackbarMessageConfigurationFactory.CreateWarningSnackbarMessage(Strings.DiagnosticRunnerProblemsDetectedMessage);
             _snackbarMessageService.Show(snackbarMessageConfiguration);

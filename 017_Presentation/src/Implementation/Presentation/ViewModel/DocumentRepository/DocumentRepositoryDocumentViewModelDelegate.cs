@@ -63,22 +63,22 @@ namespace Presentation.Implementation.Presentation.ViewModel.DocumentRepository 
 
                 // Folders can never be deleted locally, even when their status would otherwise
                 // allow it.
-                if ((s == DocumentStatus.NotInCache || s == DocumentStatus.UpToDateInCache) && !document.IsFolder) {
+                if ((s == DocumentStatus.NotDownloaded || s == DocumentStatus.Downloaded) && !document.IsFolder) {
                     res.Add(DocumentAction.DeleteLocally);
                 }
 
-                if (s == DocumentStatus.DeprecatedInCache) {
+                if (s == DocumentStatus.Outdated) {
                     res.Add(DocumentAction.Download);
                 }
 
                 // An up-to-date cached copy still offers fetching the latest revision, so an
                 // already cached document gets both Select and DownloadLatestRevision.
-                if (s == DocumentStatus.UpToDateInCache) {
+                if (s == DocumentStatus.Downloaded) {
                     res.Add(DocumentAction.DownloadLatestRevision);
                 }
 
                 // A deprecated cached copy is not selectable; only Download is offered for it.
-                if (s == DocumentStatus.NotInCache || s == DocumentStatus.UpToDateInCache) {
+                if (s == DocumentStatus.NotDownloaded || s == DocumentStatus.Downloaded) {
                     res.Add(DocumentAction.Select);
                 }
 

@@ -68,7 +68,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemAssignee
                 // Gates changing the assignee; the value is forwarded as often as the permission
                 // service emits it.
                 this._formPermissionService
-                    .IsActionAllowed(FormPermissionAction.ChangingAssignee, permissionContext)
+                    .IsActionAllowed(FormPermissionAction.Assign, permissionContext)
                     .Subscribe(obs)
                     .DisposeWith(compositeDisposable);
 
@@ -122,7 +122,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemAssignee
                 // refiltered each time the filter emits. All teams are fetched once per
                 // subscription.
                 this._formPermissionService
-                    .ActionOptionFilter<ITeam>(FormPermissionAction.ChangingAssignee, permissionContext)
+                    .ActionOptionFilter<ITeam>(FormPermissionAction.Assign, permissionContext)
                     .CombineLatest(
                         this._teamService.GetAllTeamsAsync().ToObservable(),
                         (filter, teams) => teams.Where(filter).ToList())

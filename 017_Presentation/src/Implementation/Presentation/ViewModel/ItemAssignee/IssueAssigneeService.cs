@@ -67,7 +67,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemAssignee
             // evaluated against it; disposing the subscription also releases the context.
             IConfigurableGlobalPermissionContext permissionContext = CapturePermissionContext().DisposeWith(disposables);
 
-            _issuePermissionService.IsActionAllowed(IssuePermissionAction.ChangeAssignee, permissionContext)
+            _issuePermissionService.IsActionAllowed(IssuePermissionAction.Assign, permissionContext)
                 .Subscribe(obs)
                 .DisposeWith(disposables);
 
@@ -110,7 +110,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemAssignee
 
                 Observable.CombineLatest(
                         _issuePermissionService.ActionOptionFilter<ITeam>(
-                            IssuePermissionAction.ChangeAssignee,
+                            IssuePermissionAction.Assign,
                             permissionContext),
                         _teamService.GetAllTeamsAsync().ToObservable(),
                         (filter, teams) => teams.Where(filter).ToList())

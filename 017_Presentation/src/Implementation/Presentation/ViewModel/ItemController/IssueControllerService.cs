@@ -66,7 +66,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemController
                 // Emits whatever the permission service emits for ChangingController, so the value
                 // can change while the subscription stays open.
                 this._issuePermissionService
-                    .IsActionAllowed(IssuePermissionAction.ChangingController, permissionContext)
+                    .IsActionAllowed(IssuePermissionAction.ChangeController, permissionContext)
                     .Subscribe(obs)
                     .DisposeWith(compositeDisposable);
 
@@ -113,7 +113,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemController
                 // value. The team list comes from a single task and is fetched once per
                 // subscription, while each new filter value re-filters that same list.
                 this._issuePermissionService
-                    .ActionOptionFilter<ITeam>(IssuePermissionAction.ChangingController, permissionContext)
+                    .ActionOptionFilter<ITeam>(IssuePermissionAction.ChangeController, permissionContext)
                     .CombineLatest(
                         this._teamService.GetAllTeamsAsync().ToObservable(),
                         (filter, teams) => teams.Where(filter).ToList())

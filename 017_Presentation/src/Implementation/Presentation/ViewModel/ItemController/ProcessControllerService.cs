@@ -66,7 +66,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemController
                 // Only the ChangingController action is checked; AddViewers for processes is
                 // checked separately by the viewer service.
                 this._processPermissionService
-                    .IsActionAllowed(ProcessPermissionAction.ChangingController, permissionContext)
+                    .IsActionAllowed(ProcessPermissionAction.ChangeController, permissionContext)
                     .Subscribe(obs)
                     .DisposeWith(compositeDisposable);
 
@@ -112,7 +112,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemController
                 // emission re-filters the list fetched once per subscription, and nothing is
                 // emitted until both sources have produced a value.
                 this._processPermissionService
-                    .ActionOptionFilter<ITeam>(ProcessPermissionAction.ChangingController, permissionContext)
+                    .ActionOptionFilter<ITeam>(ProcessPermissionAction.ChangeController, permissionContext)
                     .CombineLatest(
                         this._teamService.GetAllTeamsAsync().ToObservable(),
                         (filter, teams) => teams.Where(filter).ToList())

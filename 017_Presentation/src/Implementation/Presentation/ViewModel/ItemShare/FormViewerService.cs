@@ -37,7 +37,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemShare
             // The context is added to the composite first, so it is disposed even if the observer
             // unsubscribes early.
             var permissionContext = CapturePermissionContext().DisposeWith(disposable);
-            _formPermissionService.IsActionAllowed(FormPermissionAction.Subscribe, permissionContext)
+            _formPermissionService.IsActionAllowed(FormPermissionAction.Share, permissionContext)
                 .Subscribe(obs)
                 .DisposeWith(disposable);
 

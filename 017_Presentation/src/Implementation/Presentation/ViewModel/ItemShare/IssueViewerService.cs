@@ -37,7 +37,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemShare
             // Registering the context in the composite ties its lifetime to the observer's
             // subscription.
             var permissionContext = CapturePermissionContext().DisposeWith(disposable);
-            _issuePermissionService.IsActionAllowed(IssuePermissionAction.Subscribe, permissionContext)
+            _issuePermissionService.IsActionAllowed(IssuePermissionAction.Share, permissionContext)
                 .Subscribe(obs)
                 .DisposeWith(disposable);
 

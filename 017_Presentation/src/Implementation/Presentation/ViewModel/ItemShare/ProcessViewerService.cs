@@ -63,7 +63,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.ItemShare
                 // every emitted value is passed straight to the subscriber.
                 this._processPermissionService
                     .IsActionAllowed(
-                        global::Business.Contract.Model.Permission.Process.ProcessPermissionAction.AddViewers,
+                        global::Business.Contract.Model.Permission.Process.ProcessPermissionAction.Share,
                         permissionContext)
                     .Subscribe(obs)
                     .DisposeWith(compositeDisposable);

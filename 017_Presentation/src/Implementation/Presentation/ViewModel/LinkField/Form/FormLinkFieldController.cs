@@ -88,7 +88,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Form
                 {
                     changes.Add(new LinkEvent
                     {
-                        Action = LinkAction.Create,
+                        Action = LinkAction.Add,
                         Type = LinkType.Issue,
                         Value = issue.Id
                     });    
@@ -118,7 +118,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Form
                 {
                     changes.Add(new LinkEvent
                     {
-                        Action = LinkAction.Create,
+                        Action = LinkAction.Add,
                         Type = LinkType.Process,
                         Value = process.Id
                     });    
@@ -147,7 +147,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Form
                 {
                     changes.Add(new LinkEvent
                     {
-                        Action = LinkAction.Create,
+                        Action = LinkAction.Add,
                         Type = LinkType.Document,
                         Value = document.Id
                     });    

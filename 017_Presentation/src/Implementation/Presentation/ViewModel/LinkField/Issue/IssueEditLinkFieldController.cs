@@ -284,7 +284,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Issue
             {
                 yield return new global::Business.Contract.Model.Common.Field.History.MetaData.LinkEvent
                 {
-                    Action = global::Business.Contract.Model.Common.Field.History.MetaData.LinkAction.Link,
+                    Action = global::Business.Contract.Model.Common.Field.History.MetaData.LinkAction.Add,
                     Type = linkType,
                     Value = newItem
                 };

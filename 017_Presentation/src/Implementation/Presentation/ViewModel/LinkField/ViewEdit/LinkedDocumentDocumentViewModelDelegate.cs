@@ -56,7 +56,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.ViewEdit
 
                     // Local deletion is offered only while a server copy exists, so the document
                     // can still be downloaded again afterwards.
-                    if ((s == DocumentStatus.DownloadedAndOutdated || s == DocumentStatus.DownloadedAndUpToDate)
+                    if ((s == DocumentStatus.Outdated || s == DocumentStatus.DownloadedAndUpToDate)
                         && document.ExistsOnServer)
                     {
                         availableActions.Add(DocumentAction.DeleteLocally);
@@ -67,14 +67,14 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.ViewEdit
                         availableActions.Add(DocumentAction.Download);
                     }
 
-                    if (s == DocumentStatus.DownloadedAndOutdated)
+                    if (s == DocumentStatus.Outdated)
                     {
                         availableActions.Add(DocumentAction.DownloadLatestRevision);
                     }
 
                     // Selecting opens the local file, so it needs a downloaded copy. It is offered
                     // whether or not that copy is the latest revision.
-                    if (s == DocumentStatus.DownloadedAndOutdated || s == DocumentStatus.DownloadedAndUpToDate)
+                    if (s == DocumentStatus.Outdated || s == DocumentStatus.DownloadedAndUpToDate)
                     {
                         availableActions.Add(DocumentAction.Select);
                     }

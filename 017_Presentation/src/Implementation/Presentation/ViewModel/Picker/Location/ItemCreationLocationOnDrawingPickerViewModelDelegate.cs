@@ -68,7 +68,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Picker.Location
                                 return _locationPermissionService
                                     .ActionOptionFilter<global::Business.Contract.Model.Issue.IIssueProfile>(
                                         global::Business.Contract.Model.Permission.Location
-                                            .LocationPermissionAction.Issue,
+                                            .LocationPermissionAction.CreateIssue,
                                         context)
                                     .FirstAsync().GetAwaiter().GetResult()(issueItemProfile.IssueProfile);
                             case IProcessItemProfile processItemProfile:

@@ -112,7 +112,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.ItemView
                     return imageStream;
                 }
 
-                if (FileFormatType == FileFormatType.Svg || FileFormatType == FileFormatType.ScalableVectorGraphics) {
+                if (FileFormatType == FileFormatType.Svg || FileFormatType == FileFormatType.Svg) {
                     _logger.Debug($"Provided image is a vectored image. Ignoring this image...");
                     return imageStream;
                 }

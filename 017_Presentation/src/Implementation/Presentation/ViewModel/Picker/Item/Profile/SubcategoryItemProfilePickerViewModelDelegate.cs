@@ -61,7 +61,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Picker.Item.Profile
                 // profile, so the CombineLatest below still gets one filter value and emits.
                 var issueActionFilterObservable = _permissionContext != null
                     ? _locationPermissionService.ActionOptionFilter<IIssueProfile>(
-                        LocationPermissionAction.CreateIssues, _permissionContext)
+                        LocationPermissionAction.CreateIssue, _permissionContext)
                     : Observable.Return<Func<IIssueProfile, bool>>(_ => true);
 
                 // The service task is turned into a single-value observable. CombineLatest then

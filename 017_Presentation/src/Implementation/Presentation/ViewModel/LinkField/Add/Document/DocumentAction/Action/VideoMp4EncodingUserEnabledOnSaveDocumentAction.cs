@@ -48,7 +48,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add.Docum
         {
             documentFile.AssertNotNull(nameof(documentFile));
             
-            var videoFormat = FileFormatType.VideoMp4;
+            var videoFormat = FileFormatType.Mp4;
 
             // Files already in MP4 are returned as they are, with no re-encode.
             if (documentFile.FileFormat == videoFormat)

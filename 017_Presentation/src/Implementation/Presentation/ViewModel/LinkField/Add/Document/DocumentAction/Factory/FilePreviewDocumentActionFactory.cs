@@ -33,7 +33,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add.Docum
 
       // Any recognised format can be previewed; only a file whose format resolved to NoType is
       // left without a preview action.
-      return documentFile.FileFormat != global::Common.Contract.FileFormatType.NoType;
+      return documentFile.FileFormat != global::Common.Contract.FileFormatType.Undefined;
     }
 
     /// <inheritdoc />

@@ -104,7 +104,7 @@ namespace Presentation.Implementation.Presentation.Initializer
                 {
                     switch (state)
                     {
-                        case ApplicationState.Active:
+                        case ApplicationState.Foreground:
                             // Cancelling on return to the foreground keeps a reminder from showing
                             // while the user is in the app.
                             await CancelScheduledLocalNotificationsAsync();

@@ -12,7 +12,7 @@ namespace Presentation.Implementation.Presentation.Formatter.NFC
         public string? Format(NdefRecord r)
             => r.TypeFormat switch
             {
-                NdefTypeFormat.Well_Known => r.Uri,
+                NdefTypeFormat.WellKnown => r.Uri,
                 _ => r.Message,
             };
     }

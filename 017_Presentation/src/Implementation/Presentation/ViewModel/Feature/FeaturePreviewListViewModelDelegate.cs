@@ -138,7 +138,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Feature
 
                             // Cancel leaves the stored configuration untouched and shows no
                             // confirmation.
-                            if (result.Action == DataInputResultAction.Canceled)
+                            if (result.Action == DataInputResultAction.Cancel)
                             {
                                 return;
                             }

@@ -86,7 +86,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
             return Observable.Defer(() =>
                 ExternalDataCaptureService.GetExternalDataCaptureTemplatesForAsync(form.FormTemplate)
                     .ToObservable()
-                    .Select(m => m.Any(a => a.SourceType == SourceType.NFC))
+                    .Select(m => m.Any(a => a.SourceType == SourceType.NFCTag))
                     .StartWith(false));
         }
 
@@ -112,7 +112,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
         protected override async Task<IEnumerable<(IExternalDataCaptureTemplate, IDataExtractor<INFCTag, IDictionary<string, string>>)>>
             GetDataExtractorsAsync(IForm form) =>
             (await ExternalDataCaptureService.GetExternalDataCaptureTemplatesForAsync(form.FormTemplate))
-            .Where(m => m.SourceType == SourceType.NFC)
+            .Where(m => m.SourceType == SourceType.NFCTag)
             .Select(d => (d, _dataExtractorFactory(d)));
 
         protected override async Task<INFCTag> GetValueAsync()

@@ -29,7 +29,7 @@ namespace Presentation.Implementation.Presentation.Extractor.FieldVersionReferen
         public bool CanExtract(INFCTag rawData)
         {
             // None means memory dumping is turned off, so no tag is ever accepted.
-            if (_serializationMethod == MemoryDumpSerializationMethod.None) {
+            if (_serializationMethod == MemoryDumpSerializationMethod.Unknown) {
                 return false;
             }       
             
@@ -78,8 +78,8 @@ namespace Presentation.Implementation.Presentation.Extractor.FieldVersionReferen
             // Any method not listed here falls back to UTF-8 text.
             var content = _serializationMethod switch
             {
-                MemoryDumpSerializationMethod.Ascii => Encoding.ASCII.GetString(rawBytes),
-                MemoryDumpSerializationMethod.Hexa => rawBytes.ToHexString(),
+                MemoryDumpSerializationMethod.ASCII => Encoding.ASCII.GetString(rawBytes),
+                MemoryDumpSerializationMethod.Hexadecimal => rawBytes.ToHexString(),
                 MemoryDumpSerializationMethod.Base64 => rawBytes.ToBase64(),
                 _ => Encoding.UTF8.GetString(rawBytes)
             };

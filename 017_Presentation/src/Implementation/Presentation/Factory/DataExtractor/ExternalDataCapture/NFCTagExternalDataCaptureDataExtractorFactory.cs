@@ -49,7 +49,7 @@ namespace Presentation.Implementation.Presentation.Factory.DataExtractor.Externa
 
             // Only NFC templates are accepted; any other source type throws before any
             // configuration is read.
-            if (template.SourceType != SourceType.NFC)
+            if (template.SourceType != SourceType.NFCTag)
             {
                 throw new Exception("The provided data capture template isn't compatible for NFC tag source");
             }

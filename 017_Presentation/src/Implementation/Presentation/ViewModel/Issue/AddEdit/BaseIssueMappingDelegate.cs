@@ -160,7 +160,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
                     var pickingResult = await pickingTask;
                     // Any action other than Confirm leaves matchingExtractor null, which is
                     // treated the same as having no match.
-                    if (pickingResult.Action == DataInputResultAction.Confirm)
+                    if (pickingResult.Action == DataInputResultAction.Set)
                     {
                         matchingExtractor = pickingResult.Value.Option;
                     }
@@ -183,7 +183,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
                     true);
 
                 var pickingResult = await pickingTask;
-                if (pickingResult.Action == DataInputResultAction.Confirm)
+                if (pickingResult.Action == DataInputResultAction.Set)
                 {
                     matchingExtractor = pickingResult.Value.Option;
                 }

@@ -80,7 +80,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
             // this method is called. StartWith(false) means subscribers see the option disabled
             // until the lookup finishes.
             return Observable.Defer(() => ExternalDataCaptureService.GetExternalDataCaptureTemplatesForAsync(issueTemplate).ToObservable()
-                                                                                                    .Select(m => m.Any(a => a.SourceType == SourceType.NFCScanning))
+                                                                                                    .Select(m => m.Any(a => a.SourceType == SourceType.NFCTag))
                                                                                                     .StartWith(false));
         }
 
@@ -106,7 +106,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
         /// </summary>
         protected override async Task<IEnumerable<(IExternalDataCaptureTemplate, IDataExtractor<INFCTag, IDictionary<string, string>>)>> GetDataExtractorsAsync(IIssueTemplate issueTemplate)
             => (await ExternalDataCaptureService.GetExternalDataCaptureTemplatesForAsync(issueTemplate))
-                .Where(m => m.SourceType == SourceType.NFCScanning)
+                .Where(m => m.SourceType == SourceType.NFCTag)
                 .Select(d => (d, _dataExtractorFactory(d)));
 
         protected override async Task<INFCTag?> GetValueAsync()

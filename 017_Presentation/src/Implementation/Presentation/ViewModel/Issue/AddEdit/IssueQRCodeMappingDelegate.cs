@@ -69,7 +69,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
         /// </summary>
         public IObservable<bool> IsQRCodeMappingEnabled(IIssueTemplate issueTemplate)
             => Observable.Defer(() => ExternalDataCaptureService.GetExternalDataCaptureTemplatesForAsync(issueTemplate).ToObservable()
-                                                                                   .Select(m => m.Any(a => a.SourceType == SourceType.BarcodeScanning))
+                                                                                   .Select(m => m.Any(a => a.SourceType == SourceType.QRCode))
                                                                                    .StartWith(false));
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
         /// </summary>
         protected override async Task<IEnumerable<(IExternalDataCaptureTemplate, IDataExtractor<string, IDictionary<string, string>>)>> GetDataExtractorsAsync(IIssueTemplate issueTemplate)
             => (await ExternalDataCaptureService.GetExternalDataCaptureTemplatesForAsync(issueTemplate))
-                .Where(m => m.SourceType == SourceType.BarcodeScanning)
+                .Where(m => m.SourceType == SourceType.QRCode)
                 .Select(d => (d, _dataExtractorFactory(d)));
 
         protected override async Task<string?> GetValueAsync()

@@ -178,7 +178,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Form
                 {
                     changes.Add(new LinkEvent
                     {
-                        Action = LinkAction.Delete,
+                        Action = LinkAction.Remove,
                         Type = LinkType.Issue,
                         Value = issue.Id
                     });    
@@ -206,7 +206,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Form
                 {
                     changes.Add(new LinkEvent
                     {
-                        Action = LinkAction.Delete,
+                        Action = LinkAction.Remove,
                         Type = LinkType.Process,
                         Value = process.Id
                     });    
@@ -233,7 +233,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Form
                 {
                     changes.Add(new LinkEvent
                     {
-                        Action = LinkAction.Delete,
+                        Action = LinkAction.Remove,
                         Type = LinkType.Document,
                         Value = document.Id
                     });    

@@ -293,7 +293,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Issue
             {
                 yield return new global::Business.Contract.Model.Common.Field.History.MetaData.LinkEvent
                 {
-                    Action = global::Business.Contract.Model.Common.Field.History.MetaData.LinkAction.Unlink,
+                    Action = global::Business.Contract.Model.Common.Field.History.MetaData.LinkAction.Remove,
                     Type = linkType,
                     Value = oldItem
                 };

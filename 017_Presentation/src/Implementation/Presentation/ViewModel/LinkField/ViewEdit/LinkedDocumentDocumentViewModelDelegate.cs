@@ -56,7 +56,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.ViewEdit
 
                     // Local deletion is offered only while a server copy exists, so the document
                     // can still be downloaded again afterwards.
-                    if ((s == DocumentStatus.Outdated || s == DocumentStatus.DownloadedAndUpToDate)
+                    if ((s == DocumentStatus.Outdated || s == DocumentStatus.Downloaded)
                         && document.ExistsOnServer)
                     {
                         availableActions.Add(DocumentAction.DeleteLocally);
@@ -74,7 +74,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.ViewEdit
 
                     // Selecting opens the local file, so it needs a downloaded copy. It is offered
                     // whether or not that copy is the latest revision.
-                    if (s == DocumentStatus.Outdated || s == DocumentStatus.DownloadedAndUpToDate)
+                    if (s == DocumentStatus.Outdated || s == DocumentStatus.Downloaded)
                     {
                         availableActions.Add(DocumentAction.Select);
                     }

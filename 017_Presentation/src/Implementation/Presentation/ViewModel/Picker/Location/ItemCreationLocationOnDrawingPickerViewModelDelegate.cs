@@ -75,7 +75,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Picker.Location
                                 return _locationPermissionService
                                     .ActionOptionFilter<global::Business.Contract.Model.Process.IProcessProfile>(
                                         global::Business.Contract.Model.Permission.Location
-                                            .LocationPermissionAction.Process,
+                                            .LocationPermissionAction.CreateProcess,
                                         context)
                                     .FirstAsync().GetAwaiter().GetResult()(processItemProfile.ProcessProfile);
                             // Any profile that is neither an issue nor a process profile leaves

@@ -449,7 +449,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.F
                 // meantime.
                 _ = pickerViewModel.ActionObservable.Subscribe(async result =>
                 {
-                    if (result.Action is not DataInputResultAction.Confirm)
+                    if (result.Action is not DataInputResultAction.Set)
                     {
                         tcs.TrySetCanceled();
                         return;

@@ -75,7 +75,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.S
             {
                 Title = Resources.i18n.Strings.ProjectLaunchPadShortcutItemLocationAndItemSearchDialogTitle,
                 IsDismissable = true,
-                Type = DialogConfiguration.DialogType.Question,
+                Type = DialogConfiguration.DialogType.RequireAcknowledgement,
                 Buttons = new System.Collections.Generic.List<DialogButton>
                 {
                     new DialogButton("dataSearch")

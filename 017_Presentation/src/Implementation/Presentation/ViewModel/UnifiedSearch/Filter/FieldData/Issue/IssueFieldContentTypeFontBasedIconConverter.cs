@@ -15,7 +15,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Filte
         {
             switch (contentType)
             {
-                case IssueFieldTemplateContentType.VarChar:
+                case IssueFieldTemplateContentType.Text:
                     return MaterialIconsHelper.FromCode("text_fields", true);
                 case IssueFieldTemplateContentType.Integer:
                     return MaterialDesignIconsHelper.FromCode("mdi-numeric", true);

@@ -14,7 +14,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Filte
         {
             switch (from)
             {
-                case IssueFieldTemplateContentType.VarChar:
+                case IssueFieldTemplateContentType.Text:
                 case IssueFieldTemplateContentType.VarCharDesc:
                     return FieldType.Text;
                 case IssueFieldTemplateContentType.Integer:

@@ -97,7 +97,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Demo {
                 // either way.
                 await _projectSynchronizationService.GetRunningSynchronizationHandle(demoProject)
                                                     .WhenAnyValue(h => h.Status)
-                                                    .Where((status) => (status == SynchronizationStatus.SucceededPerfectly) || (status == SynchronizationStatus.StoppedWithError))
+                                                    .Where((status) => (status == SynchronizationStatus.SucceededPerfectly) || (status == SynchronizationStatus.Faulted))
                                                     .FirstAsync()
                                                     .ToTask();
                 _logger.Debug("Trying to set current project...");

@@ -87,7 +87,7 @@ namespace Presentation.Implementation.Presentation.Service.Project
                 // past the new content remain.
                 using (var stream = File.Open(filePath, FileMode.OpenOrCreate, FileAccess.Write))
                 {
-                    await _businessProjectArchiveService.ArchiveProject(project, stream, ResourceArchiveType.Zip);
+                    await _businessProjectArchiveService.ArchiveProject(project, stream, ResourceArchiveType.Full);
                 }
                 
                 // Removed before the success dialog, so the project stops showing as being
@@ -105,17 +105,17 @@ namespace Presentation.Implementation.Presentation.Service.Project
                             {
                                 Title = Resources.i18n.Strings.ButtonOkTitle,
                                 IsEnabled = Observable.Return(true),
-                                Style = DialogButton.DialogButtonStyle.Default
+                                Style = DialogButton.DialogButtonStyle.Normal
                             },
                             new DialogButton("show")
                             {
                                 Title = Resources.i18n.Strings.ProjectArchiverSuccessDialogShowFileButtonTitle,
                                 IsEnabled = Observable.Return(true),
-                                Style = DialogButton.DialogButtonStyle.Default
+                                Style = DialogButton.DialogButtonStyle.Normal
                             }
                         },
                         IsDismissable = false,
-                        Type = DialogConfiguration.DialogType.Warning
+                        Type = DialogConfiguration.DialogType.RequireAcknowledgement
                     }.Build());
                 
                 if (result.ButtonClicked?.Id != "show") return;

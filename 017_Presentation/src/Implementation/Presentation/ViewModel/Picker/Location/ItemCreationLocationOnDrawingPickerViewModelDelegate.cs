@@ -68,14 +68,14 @@ namespace Presentation.Implementation.Presentation.ViewModel.Picker.Location
                                 return _locationPermissionService
                                     .ActionOptionFilter<global::Business.Contract.Model.Issue.IIssueProfile>(
                                         global::Business.Contract.Model.Permission.Location
-                                            .LocationPermissionAction.Issue,
+                                            .LocationPermissionAction.CreateIssue,
                                         context)
                                     .FirstAsync().GetAwaiter().GetResult()(issueItemProfile.IssueProfile);
                             case IProcessItemProfile processItemProfile:
                                 return _locationPermissionService
                                     .ActionOptionFilter<global::Business.Contract.Model.Process.IProcessProfile>(
                                         global::Business.Contract.Model.Permission.Location
-                                            .LocationPermissionAction.Process,
+                                            .LocationPermissionAction.CreateProcess,
                                         context)
                                     .FirstAsync().GetAwaiter().GetResult()(processItemProfile.ProcessProfile);
                             // Any profile that is neither an issue nor a process profile leaves

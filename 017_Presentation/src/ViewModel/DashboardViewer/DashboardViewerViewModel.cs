@@ -333,14 +333,14 @@ namespace Presentation.ViewModel.DashboardViewer
                     // dialog task is not awaited so the error callback returns at once.
                     if (ex.IsAuthenticationException())
                     {
-                        ErrorMessage = AppResources.DashboardViewerAuthenticationExpiredOverlayErrorMessage;
+                        ErrorMessage = Presentation.Resources.i18n.Strings.DashboardViewerAuthenticationExpiredOverlayErrorMessage;
 
                         _ = ShowReauthenticationDialogAsync();
 
                         return;
                     }
 
-                    ErrorMessage = AppResources.DashboardViewerGeneralOverlayErrorMessage;
+                    ErrorMessage = Presentation.Resources.i18n.Strings.DashboardViewerGeneralOverlayErrorMessage;
                 })
                 .DisposeWith(Disposables);
 
@@ -442,7 +442,7 @@ namespace Presentation.ViewModel.DashboardViewer
             // This binding overwrites ErrorMessage on every change of either input.
             hasInternet
                 .CombineLatest(this.WhenAnyValue(x => x.Dashboards),
-                               (hasInternet, dashboards) => hasInternet || dashboards != null ? string.Empty : AppResources.DashboardViewerNoInternetAccessOverlayErrorMessage)
+                               (hasInternet, dashboards) => hasInternet || dashboards != null ? string.Empty : Presentation.Resources.i18n.Strings.DashboardViewerNoInternetAccessOverlayErrorMessage)
                 .ObserveOn(SchedulerProvider.MainThreadScheduler)
                 .BindTo(this, t => t.ErrorMessage)
                 .DisposeWith(disposables);
@@ -598,17 +598,17 @@ namespace Presentation.ViewModel.DashboardViewer
                     ).ToList();
                 }
 
-                errorMessage = AppResources.DashboardViewerNoAvailableDashboardsOverlayMessage;
+                errorMessage = Presentation.Resources.i18n.Strings.DashboardViewerNoAvailableDashboardsOverlayMessage;
             }
             catch (Exception ex) when (ex.IsAuthenticationException())
             {
-                errorMessage = AppResources.DashboardViewerAuthenticationExpiredOverlayErrorMessage;
+                errorMessage = Presentation.Resources.i18n.Strings.DashboardViewerAuthenticationExpiredOverlayErrorMessage;
 
                 _ = ShowReauthenticationDialogAsync();
             }
             catch (Exception)
             {
-                errorMessage = AppResources.DashboardViewerGeneralOverlayErrorMessage;
+                errorMessage = Presentation.Resources.i18n.Strings.DashboardViewerGeneralOverlayErrorMessage;
             }
 
             // This method can finish off the main thread, so the message is applied through the
@@ -663,8 +663,8 @@ namespace Presentation.ViewModel.DashboardViewer
 
         private Task ShowLostInternetAccessDialogAsync()
         {
-            var lostInternetDialog = _dialogConfigurationFactory.CreateAcknowledgmentDialog(AppResources.DashboardViewerLostInternetAccessDialogTitle,
-                                                                                            AppResources.DashboardViewerLostInternetAccessDialogMessage, "ok");
+            var lostInternetDialog = _dialogConfigurationFactory.CreateAcknowledgmentDialog(Presentation.Resources.i18n.Strings.DashboardViewerLostInternetAccessDialogTitle,
+                                                                                            Presentation.Resources.i18n.Strings.DashboardViewerLostInternetAccessDialogMessage, "ok");
 
             return _dialogService.ShowAsync(lostInternetDialog);
         }
@@ -711,7 +711,7 @@ namespace Presentation.ViewModel.DashboardViewer
             }
 
             var snackbarConfig = _snackbarMessageConfigurationFactory
-                                .CreateWarningSnackbarMessage(AppResources.DashboardViewerNoInternetAccessToastErrorMessage);
+                                .CreateWarningSnackbarMessage(Presentation.Resources.i18n.Strings.DashboardViewerNoInternetAccessToastErrorMessage);
 
             _snackbarMessageService.Show(snackbarConfig);
 
@@ -720,8 +720,8 @@ namespace Presentation.ViewModel.DashboardViewer
 
         private async Task ShowReauthenticationDialogAsync()
         {
-            var configuration = _dialogConfigurationFactory.CreateConfirmationDialog(AppResources.AuthenticationRequiredTitle,
-                                                                                     AppResources.AuthenticationRequiredMessage,
+            var configuration = _dialogConfigurationFactory.CreateConfirmationDialog(Presentation.Resources.i18n.Strings.AuthenticationRequiredTitle,
+                                                                                     Presentation.Resources.i18n.Strings.AuthenticationRequiredMessage,
                                                                                      confirmationButtonTag: "ok",
                                                                                      declineButtonTag: "cancel");
 

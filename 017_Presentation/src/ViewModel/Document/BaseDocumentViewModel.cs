@@ -34,6 +34,23 @@ namespace Presentation.ViewModel.Document
     public abstract partial class BaseDocumentViewModel<TDocument>
         : ActivableBaseViewModel where TDocument : class, IDocument
     {
+        private readonly IObservable<DocumentStatus> _documentStatusObservable;
+        private readonly TDocument _document;
+        private readonly PropertyIsolationContainer _propertyIsolationContainer;
+        private readonly IDocumentViewModelDelegate<TDocument> _documentViewModelDelegate;
+        private readonly IDocumentManager<TDocument> _documentManager;
+        private readonly ReactiveCommand<Unit, Unit> _selectCommand;
+        private readonly ReactiveCommand<Unit, Unit> _downloadCommand;
+        private readonly ReactiveCommand<Unit, Unit> _downloadLatestVersionCommand;
+        private readonly ReactiveCommand<Unit, Unit> _cancelDownloadCommand;
+        private readonly ReactiveCommand<Unit, Unit> _deleteDocumentLocallyCommand;
+        private readonly IFileThumbnailService _fileThumbnailService;
+        private readonly IFileSizeFormatter _fileSizeFormatter;
+        private readonly ITimeFormatter _timeFormatter;
+        private readonly IConnectivityService _connectivityService;
+        private readonly IDialogService _dialogService;
+        private readonly IDialogConfigurationFactory _dialogConfigurationFactory;
+        private readonly IDocumentService<TDocument> _documentService;
         [Reactive]
         public string Name { get; private set; }
         [Reactive]

@@ -30,6 +30,17 @@ namespace Presentation.ViewModel.DocumentRepository
 {
     public partial class DocumentListViewModel : ActivableBaseViewModel
     {
+        private readonly IDocumentRepositoryService _documentService;
+        private readonly BehaviorSubject<DocumentViewModel?> _documentNavigationSubject;
+        private readonly ObservableStack<DocumentViewModel> _documentNavigationStack;
+        private readonly Lazy<ReadOnlyObservableCollection<DocumentViewModel>> _lazyReadOnlyDocuments;
+        private readonly IDocumentDownloaderService<IDocumentFromRepository> _documentDownloaderService;
+        private readonly ReactiveCommand<Unit, Unit> _navigateBackCommand;
+        private readonly ReactiveCommand<Unit, Unit> _navigateHomeCommand;
+        private readonly ReactiveCommand<Unit, Unit> _downloadAllDocumentsCommand;
+        private readonly IDocumentFromRepository? _document;
+        private readonly Func<IDocumentFromRepository, IObserver<DocumentViewModel>, DocumentViewModel> _documentViewModelFactory;
+        private readonly IProjectManager _projectManager;
         /// <summary>
         /// Browses a document tree for the current project. It starts at the given document, or at
         /// the project home when none is given, and keeps a stack of visited documents for back

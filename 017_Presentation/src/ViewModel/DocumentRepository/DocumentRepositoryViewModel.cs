@@ -12,6 +12,12 @@ namespace Presentation.ViewModel.DocumentRepository
 {
     public partial class DocumentRepositoryViewModel : BaseViewModel
     {
+        private readonly INavigationService _navigationService;
+        private readonly DocumentListViewModel _documentListViewModel;
+        private readonly BundleListViewModel _documentBundleListViewModel;
+        private readonly DownloadedDocumentCategoryListViewModel _downloadedDocumentCategoryListViewModel;
+        private readonly DocumentSearchViewModel _documentSearchViewModel;
+        private readonly ReactiveCommand<Unit, Unit> _closeCommand;
         /// <summary>
         /// A container for the document repository screen. It takes ownership of the four child
         /// view models and disposes them together with itself.

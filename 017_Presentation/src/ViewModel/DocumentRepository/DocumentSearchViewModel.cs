@@ -27,6 +27,14 @@ namespace Presentation.ViewModel.DocumentRepository
 {
     public partial class DocumentSearchViewModel : ActivableBaseViewModel
     {
+        private readonly Subject<DocumentViewModel> _navigationSubject;
+        private readonly Lazy<ReadOnlyObservableCollection<DocumentViewModel>> _lazyDocuments;
+        private readonly IInputMethod<string> _searchInputMethod;
+        private readonly IConstantProvider _constantProvider;
+        private readonly IDocumentRepositoryService _documentService;
+        private readonly Func<IDocumentFromRepository, IObserver<DocumentViewModel>, DocumentViewModel> _documentViewModelFactory;
+        private readonly IDocumentDownloaderService<IDocumentFromRepository> _documentDownloaderService;
+        private readonly ReactiveCommand<Unit, Unit> _downloadAllDocumentsCommand;
         public DocumentSearchViewModel(ILogger logger,
                                        ISchedulerProvider schedulerProvider,
                                        IEventTracker eventTracker,

@@ -28,6 +28,8 @@ namespace Presentation.ViewModel.DocumentRepository
 {
     public partial class DocumentViewModel : BaseDocumentViewModel<IDocumentFromRepository>
     {
+        private readonly IDocumentRepositoryService _documentService;
+        private readonly IObserver<DocumentViewModel> _documentNavigationObserver;
         /// <summary>
         /// Wraps one repository document; a folder is opened by pushing this view model to the
         /// navigation observer, a file is delegated to the base select behaviour.

@@ -16,6 +16,10 @@ namespace Presentation.ViewModel.DocumentRepository
 {
     public partial class DownloadedDocumentCategoryListViewModel : BaseViewModel
     {
+        private readonly Subject<DownloadedDocumentCategoryViewModel> _navigationSubject;
+        private readonly Func<FileCategory, IObserver<DownloadedDocumentCategoryViewModel>, DownloadedDocumentCategoryViewModel> _downloadedDocumentCategoryViewModelFactory;
+        private readonly Func<FileCategory, DownloadedDocumentListViewModel> _downloadedDocumentListViewModelFactory;
+        private readonly ReadOnlyObservableCollection<DownloadedDocumentCategoryViewModel> _downloadedDocumentsCategories;
         /// <summary>
         /// Builds one category view model per FileCategory up front; all of them share one subject,
         /// so selecting any category surfaces here as a single navigation stream.

@@ -21,6 +21,13 @@ namespace Presentation.ViewModel.DocumentRepository
 {
     public partial class DownloadedDocumentListViewModel : ActivableBaseViewModel
     {
+        private readonly Subject<DocumentViewModel> _navigationSubject;
+        private readonly Lazy<ReadOnlyObservableCollection<DocumentViewModel>> _lazyReadOnlyDocuments;
+        private readonly IDocumentRepositoryDocumentManager _documentManager;
+        private readonly FileCategory _fileCategory;
+        private readonly Func<FileCategory, string> _fileCategoryNameConverter;
+        private readonly Func<FileCategory, IEnumerable<FileFormatType>> _fileCategoryFileFormatTypeConverter;
+        private readonly Func<IDocumentFromRepository, IObserver<DocumentViewModel>, DocumentViewModel> _documentViewModelFactory;
         /// <summary>
         /// Lists the downloaded documents of one file category; the category is mapped to its file
         /// format types to query the manager.

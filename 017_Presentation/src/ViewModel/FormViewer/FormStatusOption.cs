@@ -7,6 +7,7 @@ namespace Presentation.ViewModel.FormViewer
 {
     public partial class FormStatusOption : ReactiveObject, IOptionViewModel
     {
+        private readonly IFormStatus _option;
         /// <summary>
         /// Wraps a form status so a picker can show it; Id and Text are read from the wrapped
         /// status on every access.

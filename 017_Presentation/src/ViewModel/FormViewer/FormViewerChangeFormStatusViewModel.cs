@@ -241,7 +241,7 @@ filterText)                                                                     
                                                 ? _formPermissionService.ActionOptionFilter<IFormStatus>(FormPermissionAction.Reopen,
                                                                                                          _permissionContext)
                                                 : _formPermissionService
-                                                  .ActionOptionFilter<IFormStatus>(FormPermissionAction.Change,
+                                                  .ActionOptionFilter<IFormStatus>(FormPermissionAction.ChangeFormStatus,
                                                                                    _permissionContext)
                                                   .CombineLatest(
                                                     _formPermissionService.ActionOptionFilter<IFormStatus>(
@@ -271,7 +271,7 @@ filterText)                                                                     
                                   _formStatusService.GetFormStatusesAsync(Context.Form.FormTemplate)
                                                     .ToObservable()
                                                     .CombineLatest(
-                                                      _formPermissionService.IsActionAllowed(FormPermissionAction.Change,
+                                                      _formPermissionService.IsActionAllowed(FormPermissionAction.ChangeFormStatus,
                                                                                              _permissionContext),
                                                       _formPermissionService.IsActionAllowed(FormPermissionAction.Close,
                                                                                              _permissionContext),
@@ -386,7 +386,7 @@ filterText)                                                                     
       var propertyIsolationContainer = _propertyIsolationContainer;
 
       var changeStaticOptionsObservable =
-        _formPermissionService.ObserveStaticOptions(FormPermissionAction.Change,
+        _formPermissionService.ObserveStaticOptions(FormPermissionAction.ChangeFormStatus,
                                                     _permissionContext,
                                                     propertyIsolationContainer);
       var closeStaticOptionsObservable =
@@ -600,7 +600,7 @@ filterText)                                                                     
       // Without Change or Close permission, no default is proposed.
       var filter =
         await _formPermissionService
-              .IsActionAllowed(FormPermissionAction.Change, _permissionContext)
+              .IsActionAllowed(FormPermissionAction.ChangeFormStatus, _permissionContext)
               .CombineLatest(_formPermissionService
                                .IsActionAllowed(FormPermissionAction.Close, _permissionContext),
                              (change, close) => change || close)
@@ -613,7 +613,7 @@ filterText)                                                                     
 
         var optionFilter =
           await _formPermissionService
-                .ActionOptionFilter<IFormStatus>(FormPermissionAction.Change,
+                .ActionOptionFilter<IFormStatus>(FormPermissionAction.ChangeFormStatus,
                                                  _permissionContext)
                 .CombineLatest(
                    _formPermissionService.ActionOptionFilter<IFormStatus>(FormPermissionAction.Close,

@@ -14,6 +14,8 @@ namespace Presentation.ViewModel.Resource
 {
     public partial class ThumbnailResourceViewModel : ResourceViewModel
     {
+        private readonly IResourceThumbnailService _resourceThumbnailService;
+        private readonly ThumbnailOptions? _thumbnailOptions;
         public ThumbnailResourceViewModel(
             ILogger logger,
             ISchedulerProvider schedulerProvider,

@@ -14,6 +14,8 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
 {
     public partial class FormFieldValueSetterResolver : IFormFieldValueSetterResolver
     {
+        private readonly ImageFormFieldValueSetter _imageFormFieldValueSetter;
+        private readonly SignatureFormFieldValueSetter _signatureFormFieldValueSetter;
         private readonly ICultureManager _cultureManager;
         private readonly IEnumConverter<Business.Contract.Model.Common.PassFailNa> _passFailNaEnumConverter;
 

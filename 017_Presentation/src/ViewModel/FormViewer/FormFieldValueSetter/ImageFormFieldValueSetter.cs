@@ -15,6 +15,7 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
 {
 	public partial class ImageFormFieldValueSetter : BaseFormFieldValueSetter<IImageWrapper>
 	{
+	    private readonly ApplicationService.Contract.Media.IImageService _imageService;
 		/// <summary>
 		/// Sets photo values on fields whose template content type is Image and records each one as
 		/// an image-based history entry in the session.

@@ -15,6 +15,7 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
 {
 	public partial class SignatureFormFieldValueSetter : BaseFormFieldValueSetter<IImageWrapper>
 	{
+	    private readonly ApplicationService.Contract.Media.IImageService _imageService;
 		/// <summary>
 		/// Sets signature values on fields whose template content type is Signature. It mirrors the
 		/// image setter, but its metadata carries no image source or geolocation.

@@ -14,6 +14,15 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
     {
         private readonly File.ITempFile _tempFile;
 
+        public TempFileImageWrapper(File.ITempFile tempFile, FileFormatType fileFormatType, ImageSource imageSource, GeolocationCapture? geolocationCapture = null)
+        {
+            _tempFile = tempFile;
+            FileFormatType = fileFormatType;
+            ImageStreamProvider = () => ApplicationService.Contract.Extension.File.ITempFileExtensions.OpenRead(_tempFile);
+            ImageSource = imageSource;
+            GeolocationCapture = geolocationCapture;
+        }
+
         public Func<Stream> ImageStreamProvider { get; }
 
         public ImageSource ImageSource { get; }

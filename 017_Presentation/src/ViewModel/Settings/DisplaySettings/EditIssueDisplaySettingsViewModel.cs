@@ -97,29 +97,29 @@ namespace Presentation.ViewModel.Settings.DisplaySettings {
                                 Values = new List<DisplaySettingsOptionViewModel> {
                                     new DisplaySettingsOptionViewModel(
                                         Strings.DisplaySettingsIssueDisplaySettingsClientIdOptionTitle,
-                                        getValue: () => _mutableIssueDisplaySettings.ShowItemClientId,
-                                        setValue: v => _mutableIssueDisplaySettings.ShowItemClientId = v,
-                                        isEnabled: true),
+                                        isEnabledGetter: () => _mutableIssueDisplaySettings.ShowItemClientId,
+                                        isEnabledSetter: v => _mutableIssueDisplaySettings.ShowItemClientId = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         Strings.DisplaySettingsIssueDisplaySettingsTitleOptionTitle,
-                                        getValue: () => _mutableIssueDisplaySettings.ShowItemTitle,
-                                        setValue: v => _mutableIssueDisplaySettings.ShowItemTitle = v,
-                                        isEnabled: true),
+                                        isEnabledGetter: () => _mutableIssueDisplaySettings.ShowItemTitle,
+                                        isEnabledSetter: v => _mutableIssueDisplaySettings.ShowItemTitle = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         Strings.DisplaySettingsIssueDisplaySettingsSubtitleOptionTitle,
-                                        getValue: () => _mutableIssueDisplaySettings.ShowItemSubtitle,
-                                        setValue: v => _mutableIssueDisplaySettings.ShowItemSubtitle = v,
-                                        isEnabled: true),
+                                        isEnabledGetter: () => _mutableIssueDisplaySettings.ShowItemSubtitle,
+                                        isEnabledSetter: v => _mutableIssueDisplaySettings.ShowItemSubtitle = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         Strings.DisplaySettingsIssueDisplaySettingsThumbnailOptionTitle,
-                                        getValue: () => _mutableIssueDisplaySettings.ShowItemThumbnail,
-                                        setValue: v => _mutableIssueDisplaySettings.ShowItemThumbnail = v,
-                                        isEnabled: true),
+                                        isEnabledGetter: () => _mutableIssueDisplaySettings.ShowItemThumbnail,
+                                        isEnabledSetter: v => _mutableIssueDisplaySettings.ShowItemThumbnail = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         Strings.DisplaySettingsIssueDisplaySettingsLabelOptionTitle,
-                                        getValue: () => _mutableIssueDisplaySettings.ShowItemLabel,
-                                        setValue: v => _mutableIssueDisplaySettings.ShowItemLabel = v,
-                                        isEnabled: true)
+                                        isEnabledGetter: () => _mutableIssueDisplaySettings.ShowItemLabel,
+                                        isEnabledSetter: v => _mutableIssueDisplaySettings.ShowItemLabel = v,
+                                        canBeModified: true)
                                 }
                             },
                             new Grouping<string, DisplaySettingsOptionViewModel> {
@@ -127,14 +127,14 @@ namespace Presentation.ViewModel.Settings.DisplaySettings {
                                 Values = new List<DisplaySettingsOptionViewModel> {
                                     new DisplaySettingsOptionViewModel(
                                         Strings.DisplaySettingsIssueDisplaySettingsLinkedItemsOptionTitle,
-                                        getValue: () => _mutableIssueDisplaySettings.ShowItemItemCount,
-                                        setValue: v => _mutableIssueDisplaySettings.ShowItemItemCount = v,
-                                        isEnabled: true),
+                                        isEnabledGetter: () => _mutableIssueDisplaySettings.ShowItemItemCount,
+                                        isEnabledSetter: v => _mutableIssueDisplaySettings.ShowItemItemCount = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         Strings.DisplaySettingsIssueDisplaySettingsLinkedDocumentsOptionTitle,
-                                        getValue: () => _mutableIssueDisplaySettings.ShowItemDocumentCount,
-                                        setValue: v => _mutableIssueDisplaySettings.ShowItemDocumentCount = v,
-                                        isEnabled: true)
+                                        isEnabledGetter: () => _mutableIssueDisplaySettings.ShowItemDocumentCount,
+                                        isEnabledSetter: v => _mutableIssueDisplaySettings.ShowItemDocumentCount = v,
+                                        canBeModified: true)
                                 }
                             },
                             new Grouping<string, DisplaySettingsOptionViewModel> {
@@ -142,39 +142,39 @@ namespace Presentation.ViewModel.Settings.DisplaySettings {
                                 Values = new List<DisplaySettingsOptionViewModel> {
                                     new DisplaySettingsOptionViewModel(
                                         Strings.DisplaySettingsIssueDisplaySettingsStatusOptionTitle,
-                                        getValue: () => _mutableIssueDisplaySettings.ShowItemStatus,
-                                        setValue: v => _mutableIssueDisplaySettings.ShowItemStatus = v,
-                                        isEnabled: true),
+                                        isEnabledGetter: () => _mutableIssueDisplaySettings.ShowItemStatus,
+                                        isEnabledSetter: v => _mutableIssueDisplaySettings.ShowItemStatus = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         Strings.DisplaySettingsIssueDisplaySettingsPercentageOptionTitle,
-                                        getValue: () => _mutableIssueDisplaySettings.ShowItemPercentage,
-                                        setValue: v => _mutableIssueDisplaySettings.ShowItemPercentage = v,
-                                        isEnabled: true),
+                                        isEnabledGetter: () => _mutableIssueDisplaySettings.ShowItemPercentage,
+                                        isEnabledSetter: v => _mutableIssueDisplaySettings.ShowItemPercentage = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         Strings.DisplaySettingsIssueDisplaySettingsCreatedByOptionTitle,
-                                        getValue: () => _mutableIssueDisplaySettings.ShowItemCreatedBy,
-                                        setValue: v => _mutableIssueDisplaySettings.ShowItemCreatedBy = v,
-                                        isEnabled: true),
+                                        isEnabledGetter: () => _mutableIssueDisplaySettings.ShowItemCreatedBy,
+                                        isEnabledSetter: v => _mutableIssueDisplaySettings.ShowItemCreatedBy = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         Strings.DisplaySettingsIssueDisplaySettingsCreatedDateOptionTitle,
-                                        getValue: () => _mutableIssueDisplaySettings.ShowItemCreatedDate,
-                                        setValue: v => _mutableIssueDisplaySettings.ShowItemCreatedDate = v,
-                                        isEnabled: true),
+                                        isEnabledGetter: () => _mutableIssueDisplaySettings.ShowItemCreatedDate,
+                                        isEnabledSetter: v => _mutableIssueDisplaySettings.ShowItemCreatedDate = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         Strings.DisplaySettingsIssueDisplaySettingsReceivedDateOptionTitle,
-                                        getValue: () => _mutableIssueDisplaySettings.ShowItemReceivedDate,
-                                        setValue: v => _mutableIssueDisplaySettings.ShowItemReceivedDate = v,
-                                        isEnabled: true),
+                                        isEnabledGetter: () => _mutableIssueDisplaySettings.ShowItemReceivedDate,
+                                        isEnabledSetter: v => _mutableIssueDisplaySettings.ShowItemReceivedDate = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         Strings.DisplaySettingsIssueDisplaySettingsDrawingOptionTitle,
-                                        getValue: () => _mutableIssueDisplaySettings.ShowDrawingTitle,
-                                        setValue: v => _mutableIssueDisplaySettings.ShowDrawingTitle = v,
-                                        isEnabled: true),
+                                        isEnabledGetter: () => _mutableIssueDisplaySettings.ShowDrawingTitle,
+                                        isEnabledSetter: v => _mutableIssueDisplaySettings.ShowDrawingTitle = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         Strings.DisplaySettingsIssueDisplaySettingsLocationOptionTitle,
-                                        getValue: () => _mutableIssueDisplaySettings.ShowLocationTitle,
-                                        setValue: v => _mutableIssueDisplaySettings.ShowLocationTitle = v,
-                                        isEnabled: true)
+                                        isEnabledGetter: () => _mutableIssueDisplaySettings.ShowLocationTitle,
+                                        isEnabledSetter: v => _mutableIssueDisplaySettings.ShowLocationTitle = v,
+                                        canBeModified: true)
                                 }
                             }
                         })

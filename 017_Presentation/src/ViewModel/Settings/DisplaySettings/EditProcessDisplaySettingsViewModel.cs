@@ -91,29 +91,29 @@ namespace Presentation.ViewModel.Settings.DisplaySettings
                                 {
                                     new DisplaySettingsOptionViewModel(
                                         title: Strings.DisplaySettingsProcessDisplaySettingsClientIdOptionTitle,
-                                        getter: () => _mutableProcessDisplaySettings.ShowItemClientId,
-                                        setter: v => _mutableProcessDisplaySettings.ShowItemClientId = v,
-                                        multiValued: true),
+                                        isEnabledGetter: () => _mutableProcessDisplaySettings.ShowItemClientId,
+                                        isEnabledSetter: v => _mutableProcessDisplaySettings.ShowItemClientId = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         title: Strings.DisplaySettingsProcessDisplaySettingsTitleOptionTitle,
-                                        getter: () => _mutableProcessDisplaySettings.ShowItemTitle,
-                                        setter: v => _mutableProcessDisplaySettings.ShowItemTitle = v,
-                                        multiValued: true),
+                                        isEnabledGetter: () => _mutableProcessDisplaySettings.ShowItemTitle,
+                                        isEnabledSetter: v => _mutableProcessDisplaySettings.ShowItemTitle = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         title: Strings.DisplaySettingsProcessDisplaySettingsSubtitleOptionTitle,
-                                        getter: () => _mutableProcessDisplaySettings.ShowItemSubtitle,
-                                        setter: v => _mutableProcessDisplaySettings.ShowItemSubtitle = v,
-                                        multiValued: true),
+                                        isEnabledGetter: () => _mutableProcessDisplaySettings.ShowItemSubtitle,
+                                        isEnabledSetter: v => _mutableProcessDisplaySettings.ShowItemSubtitle = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         title: Strings.DisplaySettingsProcessDisplaySettingsThumbnailOptionTitle,
-                                        getter: () => _mutableProcessDisplaySettings.ShowItemThumbnail,
-                                        setter: v => _mutableProcessDisplaySettings.ShowItemThumbnail = v,
-                                        multiValued: true),
+                                        isEnabledGetter: () => _mutableProcessDisplaySettings.ShowItemThumbnail,
+                                        isEnabledSetter: v => _mutableProcessDisplaySettings.ShowItemThumbnail = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         title: Strings.DisplaySettingsProcessDisplaySettingsLabelOptionTitle,
-                                        getter: () => _mutableProcessDisplaySettings.ShowItemLabel,
-                                        setter: v => _mutableProcessDisplaySettings.ShowItemLabel = v,
-                                        multiValued: true),
+                                        isEnabledGetter: () => _mutableProcessDisplaySettings.ShowItemLabel,
+                                        isEnabledSetter: v => _mutableProcessDisplaySettings.ShowItemLabel = v,
+                                        canBeModified: true),
                                 }
                             },
                             new Grouping<string, DisplaySettingsOptionViewModel>
@@ -123,14 +123,14 @@ namespace Presentation.ViewModel.Settings.DisplaySettings
                                 {
                                     new DisplaySettingsOptionViewModel(
                                         title: Strings.DisplaySettingsProcessDisplaySettingsLinkedItemsOptionTitle,
-                                        getter: () => _mutableProcessDisplaySettings.ShowItemItemCount,
-                                        setter: v => _mutableProcessDisplaySettings.ShowItemItemCount = v,
-                                        multiValued: true),
+                                        isEnabledGetter: () => _mutableProcessDisplaySettings.ShowItemItemCount,
+                                        isEnabledSetter: v => _mutableProcessDisplaySettings.ShowItemItemCount = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         title: Strings.DisplaySettingsProcessDisplaySettingsLinkedDocumentsOptionTitle,
-                                        getter: () => _mutableProcessDisplaySettings.ShowItemDocumentCount,
-                                        setter: v => _mutableProcessDisplaySettings.ShowItemDocumentCount = v,
-                                        multiValued: true),
+                                        isEnabledGetter: () => _mutableProcessDisplaySettings.ShowItemDocumentCount,
+                                        isEnabledSetter: v => _mutableProcessDisplaySettings.ShowItemDocumentCount = v,
+                                        canBeModified: true),
                                 }
                             },
                             new Grouping<string, DisplaySettingsOptionViewModel>
@@ -140,39 +140,39 @@ namespace Presentation.ViewModel.Settings.DisplaySettings
                                 {
                                     new DisplaySettingsOptionViewModel(
                                         title: Strings.DisplaySettingsProcessDisplaySettingsStatusOptionTitle,
-                                        getter: () => _mutableProcessDisplaySettings.ShowItemStatus,
-                                        setter: v => _mutableProcessDisplaySettings.ShowItemStatus = v,
-                                        multiValued: true),
+                                        isEnabledGetter: () => _mutableProcessDisplaySettings.ShowItemStatus,
+                                        isEnabledSetter: v => _mutableProcessDisplaySettings.ShowItemStatus = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         title: Strings.DisplaySettingsProcessDisplaySettingsPercentageOptionTitle,
-                                        getter: () => _mutableProcessDisplaySettings.ShowItemPercentage,
-                                        setter: v => _mutableProcessDisplaySettings.ShowItemPercentage = v,
-                                        multiValued: true),
+                                        isEnabledGetter: () => _mutableProcessDisplaySettings.ShowItemPercentage,
+                                        isEnabledSetter: v => _mutableProcessDisplaySettings.ShowItemPercentage = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         title: Strings.DisplaySettingsProcessDisplaySettingsCreatedByOptionTitle,
-                                        getter: () => _mutableProcessDisplaySettings.ShowItemCreatedBy,
-                                        setter: v => _mutableProcessDisplaySettings.ShowItemCreatedBy = v,
-                                        multiValued: true),
+                                        isEnabledGetter: () => _mutableProcessDisplaySettings.ShowItemCreatedBy,
+                                        isEnabledSetter: v => _mutableProcessDisplaySettings.ShowItemCreatedBy = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         title: Strings.DisplaySettingsProcessDisplaySettingsCreatedDateOptionTitle,
-                                        getter: () => _mutableProcessDisplaySettings.ShowItemCreatedDate,
-                                        setter: v => _mutableProcessDisplaySettings.ShowItemCreatedDate = v,
-                                        multiValued: true),
+                                        isEnabledGetter: () => _mutableProcessDisplaySettings.ShowItemCreatedDate,
+                                        isEnabledSetter: v => _mutableProcessDisplaySettings.ShowItemCreatedDate = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         title: Strings.DisplaySettingsProcessDisplaySettingsReceivedDateOptionTitle,
-                                        getter: () => _mutableProcessDisplaySettings.ShowItemReceivedDate,
-                                        setter: v => _mutableProcessDisplaySettings.ShowItemReceivedDate = v,
-                                        multiValued: true),
+                                        isEnabledGetter: () => _mutableProcessDisplaySettings.ShowItemReceivedDate,
+                                        isEnabledSetter: v => _mutableProcessDisplaySettings.ShowItemReceivedDate = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         title: Strings.DisplaySettingsProcessDisplaySettingsDrawingOptionTitle,
-                                        getter: () => _mutableProcessDisplaySettings.ShowDrawingTitle,
-                                        setter: v => _mutableProcessDisplaySettings.ShowDrawingTitle = v,
-                                        multiValued: true),
+                                        isEnabledGetter: () => _mutableProcessDisplaySettings.ShowDrawingTitle,
+                                        isEnabledSetter: v => _mutableProcessDisplaySettings.ShowDrawingTitle = v,
+                                        canBeModified: true),
                                     new DisplaySettingsOptionViewModel(
                                         title: Strings.DisplaySettingsProcessDisplaySettingsLocationOptionTitle,
-                                        getter: () => _mutableProcessDisplaySettings.ShowLocationTitle,
-                                        setter: v => _mutableProcessDisplaySettings.ShowLocationTitle = v,
-                                        multiValued: true),
+                                        isEnabledGetter: () => _mutableProcessDisplaySettings.ShowLocationTitle,
+                                        isEnabledSetter: v => _mutableProcessDisplaySettings.ShowLocationTitle = v,
+                                        canBeModified: true),
                                 }
                             },
                         })

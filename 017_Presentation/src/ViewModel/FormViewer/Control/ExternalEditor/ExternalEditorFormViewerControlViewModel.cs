@@ -29,6 +29,15 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor
 {
   public partial class ExternalEditorFormViewerControlViewModel : BaseFormViewerControlViewModel
   {
+      private readonly Lazy<FormViewerFormViewModel> _lazyFormViewerFormViewModel;
+      private readonly IHyperlinkInteractionHandlerDelegate _hyperlinkInteractionHandlerDelegate;
+      private readonly ReactiveCommand<FormFieldSelection, Unit> _selectFieldCommand;
+      private readonly ReactiveCommand<HyperlinkSelection, Unit> _selectHyperlinkCommand;
+      private readonly Func<IFormStatus, FormViewerFormStatusViewModel> _formViewerFormStatusViewModelFactory;
+      private readonly Func<IFormContext, IFormFieldTemplate, FormViewerFormFieldViewModel> _formViewerFormFieldViewModelFactory;
+      private readonly Func<IFormPageTemplate, FormViewerFormPageTemplateViewModel> _formViewerFormPageTemplateViewModelFactory;
+      private readonly IFormFieldInteractionHandlerDelegate _formFieldsInteractionHandlerDelegate;
+      private readonly Func<IFormContext, FormViewerFormViewModel> _formViewerFormViewModelFactory;
     public ExternalEditorFormViewerControlViewModel(
       ILogger logger,
       ISchedulerProvider schedulerProvider,

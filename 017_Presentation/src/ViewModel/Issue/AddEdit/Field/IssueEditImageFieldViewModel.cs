@@ -37,6 +37,29 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
 {
     public partial class IssueEditImageFieldViewModel : BaseIssueEditFieldViewModel
     {
+        private const int _imageSizeLimitWidth = 1920;
+        private const int _imageSizeLimitHeight = 1920;
+        private readonly IIssueFieldTemplate _issueFieldTemplate;
+        private readonly ITempFileCameraWithGeolocationService _cameraWithGeolocationService;
+        private readonly IConverter<IResultWithGeolocation, GeolocationCapture> _geolocationCaptureConverter;
+        private readonly ITempFileMediaLibraryService _mediaLibraryService;
+        private readonly IARMeasurementWithGeolocationService _measurementService;
+        private readonly IImageService _imageService;
+        private readonly IImageEditorService _imageEditorService;
+        private readonly IFileService _fileService;
+        private readonly ApplicationService.Contract.Navigation.INavigationService _navigationService;
+        private readonly ISnackbarMessageService _snackbarMessageService;
+        private readonly ISnackbarMessageConfigurationFactory _snackbarMessageConfigurationFactory;
+        private readonly Func<IResource, ResourceViewModel> _resourceViewModelFactory;
+        private readonly Func<DocumentPreviewViewModel.Options?, DocumentPreviewViewModel> _documentPreviewViewModelFactory;
+        private readonly PropertyIsolationContainer _propertyIsolationContainer;
+        private readonly ReactiveCommand<Unit, Unit> _primaryActionCommand;
+        private readonly ReactiveCommand<Unit, Unit> _takePhotoCommand;
+        private readonly ReactiveCommand<Unit, Unit> _pickImageFromGalleryCommand;
+        private readonly ReactiveCommand<Unit, Unit> _captureImageWithDistanceFromAR;
+        private readonly ReactiveCommand<Unit, Unit> _viewImageInFullScreenCommand;
+        private readonly ReactiveCommand<Unit, Unit> _markupImageCommand;
+        private readonly ReactiveCommand<Unit, Unit> _clearFieldCommand;
         #region Parameters
         // - Container
         internal partial class PropertyIsolationContainer : ReactiveObject, IPropertyIsolationContainer
@@ -54,6 +77,8 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             /// finished downloading and can be viewed or marked up.
             /// </summary>
             [Reactive] public ResourceViewModel? LatestFieldHistoryImageResource { get; set; }
+
+            [Reactive] public bool ValueHasChanged { get; set; }
 
             #endregion
 
@@ -177,7 +202,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                 // Each call opens a new read stream over the same file, and the caller owns and
                 // must dispose that stream. This lets the image be read more than once, for
                 // example once to measure its size and once to upload it.
-                AsyncImageLoader = () => Task.FromResult(_tempFile.OpenRead());
+                AsyncImageLoader = () => Task.FromResult<Stream>(_tempFile.OpenRead());
                 ImageSource = imageSource;
                 GeolocationCapture = geolocationCapture;
             }

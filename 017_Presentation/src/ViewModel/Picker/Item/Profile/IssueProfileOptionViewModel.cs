@@ -11,6 +11,7 @@ namespace Presentation.ViewModel.Picker.Item.Profile
 {
     public partial class IssueProfileOptionViewModel : BaseItemProfileOptionViewModel
     {
+        private readonly IIssueProfileAggregate _issueProfileAggregate;
         /// <summary>
         /// Id, title and template code are read from this profile; the template title comes from
         /// the aggregate.

@@ -8,6 +8,7 @@ namespace Presentation.ViewModel.Picker.Item.Profile
 {
     public partial class ProcessProfileOptionViewModel : BaseItemProfileOptionViewModel
     {
+        private readonly IProcessProfileAggregate _processProfileAggregate;
         /// <summary>
         /// The wrapped profile. Id, Text and the template code are read from its ProcessProfile on
         /// every access.

@@ -31,6 +31,18 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
 {
     internal partial class ImageFieldPrimaryHandler : FormFieldHandlerAbstractBase
     {
+        private const int _imageSizeLimitWidth = 1920;
+        private const int _imageSizeLimitHeight = 1920;
+        private readonly ITempFileCameraWithGeolocationService _cameraWithGeolocationService;
+        private readonly IConverter<IResultWithGeolocation, GeolocationCapture> _geolocationCaptureConverter;
+        private readonly IFileService _fileService;
+        private readonly IImageService _imageService;
+        private readonly IImageEditorService _imageEditorService;
+        private readonly INavigationService _navigationService;
+        private readonly ISnackbarMessageService _snackbarMessageService;
+        private readonly ISnackbarMessageConfigurationFactory _snackbarMessageConfigurationFactory;
+        
+        private void ValidateArgumentIsNotNull<T>(string argName, T arg) => arg.AssertNotNull(argName);
         /// <summary>
         /// The logger is also passed to the base class and validated here as well, so a null logger
         /// fails before any other argument.

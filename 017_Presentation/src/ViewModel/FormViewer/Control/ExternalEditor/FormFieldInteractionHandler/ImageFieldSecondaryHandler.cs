@@ -37,6 +37,18 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
 {
     internal partial class ImageFieldSecondaryHandler : FormFieldHandlerAbstractBase
     {
+        private const int _imageSizeLimitWidth = 1920;
+        private const int _imageSizeLimitHeight = 1920;
+        private readonly IARMeasurementWithGeolocationService _measurementService;
+        private readonly IDialogService _dialogService;
+        private readonly ITempFileMediaLibraryService _mediaLibraryService;
+        private readonly IConverter<IResultWithGeolocation, GeolocationCapture> _geolocationCaptureConverter;
+        private readonly ISnackbarMessageService _snackbarMessageService;
+        private readonly ISnackbarMessageConfigurationFactory _snackbarMessageConfigurationFactory;
+        private readonly IImageService _imageService;
+        private readonly INavigationService _navigationService;
+        private readonly IFileService _fileService;
+        private readonly Func<DocumentPreviewViewModel.Options?, DocumentPreviewViewModel> _documentPreviewViewModelFactory;
         #region Constructors
 
         public ImageFieldSecondaryHandler(
@@ -124,11 +136,11 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
                         {
                             new DialogButton("pick_from_gallery")
                             {
-                                Title = i18n.Strings.FormViewerImageFieldPickImageFromLibraryTitle
+                                Title = Presentation.Resources.i18n.Strings.FormViewerImageFieldPickImageFromLibraryTitle
                             },
                             new DialogButton("ar_measurement")
                             {
-                                Title = i18n.Strings.FormViewerImageFieldCaptureARMeasurementsTitle
+                                Title = Presentation.Resources.i18n.Strings.FormViewerImageFieldCaptureARMeasurementsTitle
                             }
                         }
                     }.Build());
@@ -183,12 +195,12 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
                     {
                         new DialogButton("view_fullscreen")
                         {
-                            Title = i18n.Strings.FormViewerImageFieldViewInFullscreen,
+                            Title = Presentation.Resources.i18n.Strings.FormViewerImageFieldViewInFullscreen,
                             IsEnabled = formField.LatestHistoryObservable
                                 .Select(h => h is IImageFormFieldHistory historyTyped && historyTyped.Value?.IsDownloaded() == true)
                                 .StartWith(false)
                         },
-                        new DialogButton("clear") { Title = i18n.Strings.ButtonClearTitle }
+                        new DialogButton("clear") { Title = Presentation.Resources.i18n.Strings.ButtonClearTitle }
                     }
                 }.Build());
 

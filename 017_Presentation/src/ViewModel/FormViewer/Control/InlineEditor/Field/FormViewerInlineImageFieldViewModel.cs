@@ -37,6 +37,28 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
 {
     public partial class FormViewerInlineImageFieldViewModel : BaseFormViewerInlineFieldViewModel<IImageWrapper>
     {
+        private const int _imageSizeLimitWidth = 1920;
+        private const int _imageSizeLimitHeight = 1920;
+        private readonly PropertyIsolationContainer _propertyIsolationContainer;
+        private readonly ReactiveCommand<Unit, Unit> _primaryActionCommand;
+        private readonly ApplicationService.Contract.Message.ISnackbarMessageService _snackbarMessageService;
+        private readonly Contract.Factory.ToastMessage.ISnackbarMessageConfigurationFactory _snackbarMessageConfigurationFactory;
+        private readonly ReactiveCommand<Unit, Unit> _takePhotoCommand;
+        private readonly ReactiveCommand<Unit, Unit> _pickImageFromGalleryCommand;
+        private readonly ReactiveCommand<Unit, Unit> _captureImageWithDistanceFromAR;
+        private readonly ReactiveCommand<Unit, Unit> _viewImageInFullScreenCommand;
+        private readonly ReactiveCommand<Unit, Unit> _markupImageCommand;
+        private readonly ReactiveCommand<Unit, Unit> _clearFieldCommand;
+        private readonly Func<IResource, ResourceViewModel> _resourceViewModelFactory;
+        private readonly ITempFileCameraWithGeolocationService _cameraWithGeolocationService;
+        private readonly IConverter<IResultWithGeolocation, GeolocationCapture> _geolocationCaptureConverter;
+        private readonly ApplicationService.Contract.Media.IImageEditorService _imageEditorService;
+        private readonly ApplicationService.Contract.Media.IMediaLibraryService _mediaLibraryService;
+        private readonly IARMeasurementWithGeolocationService _measurementService;
+        private readonly IImageService _imageService;
+        private readonly Func<DocumentPreviewViewModel.Options?, DocumentPreviewViewModel> _documentPreviewViewModelFactory;
+        private readonly ApplicationService.Contract.Navigation.INavigationService _navigationService;
+        private readonly ApplicationService.Contract.File.IFileService _fileService;
         public FormViewerInlineImageFieldViewModel(
             ILogger logger,
             ISchedulerProvider schedulerProvider,

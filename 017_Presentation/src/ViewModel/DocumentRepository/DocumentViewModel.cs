@@ -30,6 +30,9 @@ namespace Presentation.ViewModel.DocumentRepository
     {
         private readonly IDocumentRepositoryService _documentService;
         private readonly IObserver<DocumentViewModel> _documentNavigationObserver;
+
+        public override ReactiveCommand<Unit, Unit> SelectCommand { get; }
+        public override ReactiveCommand<Unit, Unit> DeleteLocallyCommand { get; }
         /// <summary>
         /// Wraps one repository document; a folder is opened by pushing this view model to the
         /// navigation observer, a file is delegated to the base select behaviour.

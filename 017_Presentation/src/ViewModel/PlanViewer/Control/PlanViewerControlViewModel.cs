@@ -678,7 +678,7 @@ namespace Presentation.ViewModel.PlanViewer.Control
                             Center = issueContext.GetItemPlottableCoordinates();
                         }
 
-                        if (action.HasFlag(Action.HighlightTemporarily))
+                        if (action.HasFlag(Action.HighlightPermanently))
                         {
                             _highlightedStateSessionSourceList
                                 .Edit(l =>
@@ -688,7 +688,7 @@ namespace Presentation.ViewModel.PlanViewer.Control
                                 });
                         }
 
-                        if (action.HasFlag(Action.HighlightWithTimeout))
+                        if (action.HasFlag(Action.HighlightTemporarily))
                         {
                             _highlightedStateSessionSourceList
                                 .Edit(l =>
@@ -779,12 +779,12 @@ namespace Presentation.ViewModel.PlanViewer.Control
                             Center = processContext.GetItemPlottableCoordinates();
                         }
 
-                        if (action.HasFlag(Action.HighlightTemporarily))
+                        if (action.HasFlag(Action.HighlightPermanently))
                         {
                             TransitionToHighlightedState(location, false);
                         }
 
-                        if (action.HasFlag(Action.HighlightWithTimeout))
+                        if (action.HasFlag(Action.HighlightTemporarily))
                         {
                             TransitionToHighlightedState(location, true);
                         }
@@ -831,12 +831,12 @@ namespace Presentation.ViewModel.PlanViewer.Control
                             Center = location.Coordinates;
                         }
 
-                        if (action.HasFlag(Action.HighlightTemporarily))
+                        if (action.HasFlag(Action.HighlightPermanently))
                         {
                             TransitionToHighlightedState(location, false);
                         }
 
-                        if (action.HasFlag(Action.HighlightWithTimeout))
+                        if (action.HasFlag(Action.HighlightTemporarily))
                         {
                             TransitionToHighlightedState(location, true);
                         }

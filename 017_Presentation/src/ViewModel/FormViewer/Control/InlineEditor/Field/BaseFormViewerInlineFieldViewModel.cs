@@ -182,7 +182,7 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
 
             if (computedFieldsUpdated)
             {
-                _computationTrigger.OnNext(FieldValueChangeComputationTrigger.Create(ToFormFieldWrapper()));
+                _computationTrigger.OnNext(FieldValueChangeComputationTrigger.Create(new[] { ToFormFieldWrapper() }));
             }
         }
 
@@ -203,7 +203,7 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
             // fields are not recalculated.
             if (computedFieldsUpdated)
             {
-                _computationTrigger.OnNext(FieldValueChangeComputationTrigger.Create(ToFormFieldWrapper()));
+                _computationTrigger.OnNext(FieldValueChangeComputationTrigger.Create(new[] { ToFormFieldWrapper() }));
             }
         }
     }

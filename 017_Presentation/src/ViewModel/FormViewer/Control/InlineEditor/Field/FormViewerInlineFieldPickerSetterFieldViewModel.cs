@@ -47,7 +47,7 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
                     {
                         // Recalculation is triggered only after a value was actually set, so a
                         // cancelled pick leaves dependent fields untouched.
-                        _computationTrigger.OnNext(FieldValueChangeComputationTrigger.Create(ToFormFieldWrapper()));
+                        _computationTrigger.OnNext(FieldValueChangeComputationTrigger.Create(new[] { ToFormFieldWrapper() }));
                     }
                 },
                 this.WhenAnyValue(x => x.IsEditable)

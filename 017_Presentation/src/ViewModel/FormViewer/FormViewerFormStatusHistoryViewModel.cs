@@ -138,13 +138,13 @@ namespace Presentation.ViewModel.FormViewer
             // Every action check below requires FormIsClosed to be known; while it is null no
             // action is allowed and no warning is shown.
             var formCanBeReopenedObservable = _formPermissionService
-                .IsActionAllowed(FormPermissionAction.ReopenForm, _permissionContext)
+                .IsActionAllowed(FormPermissionAction.Reopen, _permissionContext)
                 .CombineLatest(this.WhenAnyValue(x => x.FormIsClosed), (canReopen, isClosed) => canReopen && isClosed != null && isClosed == true);
             var isCloseFormActionAllowed = _formPermissionService.IsActionAllowed(FormPermissionAction.CloseForm, _permissionContext)
                 .CombineLatest(this.WhenAnyValue(x => x.FormIsClosed), (x, y) => x && y != null && y == false);
             var isRejectFormActionAllowed = _formPermissionService.IsActionAllowed(FormPermissionAction.RejectForm, _permissionContext)
                 .CombineLatest(this.WhenAnyValue(x => x.FormIsClosed), (x, y) => x && y != null && y == false);
-            var isReopenFormActionAllowed = _formPermissionService.IsActionAllowed(FormPermissionAction.ReopenForm, _permissionContext)
+            var isReopenFormActionAllowed = _formPermissionService.IsActionAllowed(FormPermissionAction.Reopen, _permissionContext)
                 .CombineLatest(this.WhenAnyValue(x => x.FormIsClosed), (x, y) => x && y != null && y == true);
 
             // A single change-status view model is created whenever any of close, reject or reopen

@@ -125,13 +125,13 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                     switch (result.ErrorReason)
                     {
                         case DecimalResultExpressionEvaluator.ErrorReason.SystemLimit:
-                            return Strings.DataInputDecimalDialogErrorMessageSystemLimit;
+                            return global::ApplicationService.Resources.i18n.Strings.DataInputDecimalDialogErrorMessageSystemLimit;
                         case DecimalResultExpressionEvaluator.ErrorReason.MinLimit:
-                            return string.Format(Strings.DataInputDecimalDialogErrorMessageMinLimit, _decimalResultExpressionEvaluator.MinValue);
+                            return string.Format(global::ApplicationService.Resources.i18n.Strings.DataInputDecimalDialogErrorMessageMinLimit, _decimalResultExpressionEvaluator.MinValue);
                         case DecimalResultExpressionEvaluator.ErrorReason.MaxLimit:
-                            return string.Format(Strings.DataInputDecimalDialogErrorMessageMaxLimit, _decimalResultExpressionEvaluator.MaxValue);
+                            return string.Format(global::ApplicationService.Resources.i18n.Strings.DataInputDecimalDialogErrorMessageMaxLimit, _decimalResultExpressionEvaluator.MaxValue);
                         case DecimalResultExpressionEvaluator.ErrorReason.InvalidInput:
-                            return Strings.DataInputDecimalDialogErrorMessageInvalidInput;
+                            return global::ApplicationService.Resources.i18n.Strings.DataInputDecimalDialogErrorMessageInvalidInput;
                         // Null means there is nothing to show, which matches a successful parse.
                         default:
                             return null;

@@ -723,7 +723,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                 if (pickedMediaResult is not IPickingPhotoResult photoPictureResult) return null;
                 
                 // - Process
-                return await WrapMediaResultAsync(photoPictureResult, ImageSource.GALLERY);
+                return await WrapMediaResultAsync(photoPictureResult, ImageSource.Gallery);
             }
             catch (OperationCanceledException) { return null; }
         }

@@ -42,7 +42,7 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
         private readonly ISnackbarMessageService _snackbarMessageService;
         private readonly ISnackbarMessageConfigurationFactory _snackbarMessageConfigurationFactory;
         
-        private void ValidateArgumentIsNotNull<T>(string argName, T arg) => arg.AssertNotNull(argName);
+        private void ValidateArgumentIsNotNull<T>(string argName, T arg) where T : class => arg.AssertNotNull(argName);
         /// <summary>
         /// The logger is also passed to the base class and validated here as well, so a null logger
         /// fails before any other argument.
@@ -181,7 +181,7 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
 
                             // The temporary file is created while the compressed stream is still
                             // open, because it is disposed when this block exits.
-                            return new TempFileImageWrapper(await ConvertToTempFileAsync(formImageStream, formImageFormatType), formImageFormatType, ImageSource.Capture, this._geolocationCaptureConverter.Convert(imageWithGeolocation));
+                            return new TempFileImageWrapper(await ConvertToTempFileAsync(formImageStream, formImageFormatType), formImageFormatType, ImageSource.Camera, this._geolocationCaptureConverter.Convert(imageWithGeolocation));
                         }
                     }
                 }

@@ -245,7 +245,7 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
                 // The picker is limited to one item, so only the first item is used. If that item
                 // is not an IPickingPhotoResult, the cast gives null and WrapMediaResultAsync
                 // returns null.
-                return await WrapMediaResultAsync(mediaResult as IPickingPhotoResult, ImageSource.MediaLibrary);
+                return await WrapMediaResultAsync(mediaResult as IPickingPhotoResult, ImageSource.Gallery);
             }
             catch (OperationCanceledException)
             {
@@ -273,7 +273,7 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
 
                 return await WrapMediaResultAsync(
                     result?.MeasurementResult?.ARSceneCapture, 
-                    ImageSource.ARMeasurement, 
+                    ImageSource.Camera, 
                     _geolocationCaptureConverter.Convert(result));
             }
             catch (OperationCanceledException)

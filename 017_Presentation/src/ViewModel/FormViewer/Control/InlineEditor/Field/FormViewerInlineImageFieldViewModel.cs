@@ -423,7 +423,7 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
                 var photoResult = result?.FirstOrDefault() as IPickingPhotoResult;
 
                 // Gallery images carry no geolocation capture.
-                return await WrapMediaResultAsync(photoResult, ImageSource.Library);
+                return await WrapMediaResultAsync(photoResult, ImageSource.Gallery);
             }
             catch (OperationCanceledException)
             {

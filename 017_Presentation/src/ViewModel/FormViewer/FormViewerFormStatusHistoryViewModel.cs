@@ -140,7 +140,7 @@ namespace Presentation.ViewModel.FormViewer
             var formCanBeReopenedObservable = _formPermissionService
                 .IsActionAllowed(FormPermissionAction.Reopen, _permissionContext)
                 .CombineLatest(this.WhenAnyValue(x => x.FormIsClosed), (canReopen, isClosed) => canReopen && isClosed != null && isClosed == true);
-            var isCloseFormActionAllowed = _formPermissionService.IsActionAllowed(FormPermissionAction.CloseForm, _permissionContext)
+            var isCloseFormActionAllowed = _formPermissionService.IsActionAllowed(FormPermissionAction.Close, _permissionContext)
                 .CombineLatest(this.WhenAnyValue(x => x.FormIsClosed), (x, y) => x && y != null && y == false);
             var isRejectFormActionAllowed = _formPermissionService.IsActionAllowed(FormPermissionAction.RejectForm, _permissionContext)
                 .CombineLatest(this.WhenAnyValue(x => x.FormIsClosed), (x, y) => x && y != null && y == false);

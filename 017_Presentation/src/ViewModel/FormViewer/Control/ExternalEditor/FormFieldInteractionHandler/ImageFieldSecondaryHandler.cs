@@ -130,7 +130,7 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
                     var dialogResult = await _dialogService.ShowAsync(new DialogConfiguration.Builder
                     {
                         Title = formField.Property,
-                        Type = DialogConfiguration.DialogType.Action,
+                        Type = DialogConfiguration.DialogType.OptionPicker,
                         IsDismissable = true,
                         Buttons = new List<DialogButton>
                         {
@@ -189,7 +189,7 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
                 var dialogResult = await _dialogService.ShowAsync(new DialogConfiguration.Builder
                 {
                     Title = formField.Property,
-                    Type = DialogConfiguration.DialogType.Action,
+                    Type = DialogConfiguration.DialogType.OptionPicker,
                     IsDismissable = true,
                     Buttons = new List<DialogButton>
                     {

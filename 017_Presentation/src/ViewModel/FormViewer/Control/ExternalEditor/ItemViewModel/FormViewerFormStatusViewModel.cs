@@ -9,6 +9,8 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.ItemViewModel
 {
 	public partial class FormViewerFormStatusViewModel : BaseViewModel
 	{
+		private readonly IFormStatus _formStatus;
+
 		private void ValidateArgumentIsNotNull<T>(string argName, T arg) where T : class => arg.AssertNotNull(argName);
 
 		public FormViewerFormStatusViewModel(

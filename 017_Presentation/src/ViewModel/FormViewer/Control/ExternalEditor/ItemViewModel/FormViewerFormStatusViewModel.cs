@@ -11,6 +11,13 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.ItemViewModel
 	{
 		private readonly IFormStatus _formStatus;
 
+		public bool ConditionalEditing { get; }
+		public System.Collections.Generic.IReadOnlyCollection<string> EditableFormFieldTags { get; }
+		public bool IsDraft { get; }
+		public bool IsInitial { get; }
+		public bool IsPassed { get; }
+		public bool IsTerminal { get; }
+
 		private void ValidateArgumentIsNotNull<T>(string argName, T arg) where T : class => arg.AssertNotNull(argName);
 
 		public FormViewerFormStatusViewModel(

@@ -37,6 +37,18 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
 {
     internal partial class ImageFieldSecondaryHandler : FormFieldHandlerAbstractBase
     {
+        private const int _imageSizeLimitWidth = 1920;
+        private const int _imageSizeLimitHeight = 1920;
+        private readonly IARMeasurementWithGeolocationService _measurementService;
+        private readonly IDialogService _dialogService;
+        private readonly ITempFileMediaLibraryService _mediaLibraryService;
+        private readonly IConverter<IResultWithGeolocation, GeolocationCapture> _geolocationCaptureConverter;
+        private readonly ISnackbarMessageService _snackbarMessageService;
+        private readonly ISnackbarMessageConfigurationFactory _snackbarMessageConfigurationFactory;
+        private readonly IImageService _imageService;
+        private readonly INavigationService _navigationService;
+        private readonly IFileService _fileService;
+        private readonly Func<DocumentPreviewViewModel.Options?, DocumentPreviewViewModel> _documentPreviewViewModelFactory;
         #region Constructors
 
         public ImageFieldSecondaryHandler(
@@ -118,17 +130,17 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
                     var dialogResult = await _dialogService.ShowAsync(new DialogConfiguration.Builder
                     {
                         Title = formField.Property,
-                        Type = DialogConfiguration.DialogType.Action,
+                        Type = DialogConfiguration.DialogType.OptionPicker,
                         IsDismissable = true,
                         Buttons = new List<DialogButton>
                         {
                             new DialogButton("pick_from_gallery")
                             {
-                                Title = i18n.Strings.FormViewerImageFieldPickImageFromLibraryTitle
+                                Title = Presentation.Resources.i18n.Strings.FormViewerImageFieldPickImageFromLibraryTitle
                             },
                             new DialogButton("ar_measurement")
                             {
-                                Title = i18n.Strings.FormViewerImageFieldCaptureARMeasurementsTitle
+                                Title = Presentation.Resources.i18n.Strings.FormViewerImageFieldCaptureARMeasurementsTitle
                             }
                         }
                     }.Build());
@@ -177,18 +189,18 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
                 var dialogResult = await _dialogService.ShowAsync(new DialogConfiguration.Builder
                 {
                     Title = formField.Property,
-                    Type = DialogConfiguration.DialogType.Action,
+                    Type = DialogConfiguration.DialogType.OptionPicker,
                     IsDismissable = true,
                     Buttons = new List<DialogButton>
                     {
                         new DialogButton("view_fullscreen")
                         {
-                            Title = i18n.Strings.FormViewerImageFieldViewInFullscreen,
+                            Title = Presentation.Resources.i18n.Strings.FormViewerImageFieldViewInFullscreen,
                             IsEnabled = formField.LatestHistoryObservable
                                 .Select(h => h is IImageFormFieldHistory historyTyped && historyTyped.Value?.IsDownloaded() == true)
                                 .StartWith(false)
                         },
-                        new DialogButton("clear") { Title = i18n.Strings.ButtonClearTitle }
+                        new DialogButton("clear") { Title = Presentation.Resources.i18n.Strings.ButtonClearTitle }
                     }
                 }.Build());
 
@@ -233,7 +245,7 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
                 // The picker is limited to one item, so only the first item is used. If that item
                 // is not an IPickingPhotoResult, the cast gives null and WrapMediaResultAsync
                 // returns null.
-                return await WrapMediaResultAsync(mediaResult as IPickingPhotoResult, ImageSource.MediaLibrary);
+                return await WrapMediaResultAsync(mediaResult as IPickingPhotoResult, ImageSource.Gallery);
             }
             catch (OperationCanceledException)
             {
@@ -261,7 +273,7 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
 
                 return await WrapMediaResultAsync(
                     result?.MeasurementResult?.ARSceneCapture, 
-                    ImageSource.ARMeasurement, 
+                    ImageSource.Camera, 
                     _geolocationCaptureConverter.Convert(result));
             }
             catch (OperationCanceledException)

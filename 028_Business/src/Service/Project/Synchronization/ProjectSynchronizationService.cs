@@ -17,6 +17,7 @@ using Data.RealmDatabase.Model.Project;
 using Data.RealmDatabase.Model.Storage;
 using Data.RealmDatabase.Model.Synchronization;
 using TalreRen.RDrive.Synchronization.Contract;
+using TalreRen.RDrive.Synchronization.Model;
 using IProject = Business.Contract.Model.Project.IProject;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
@@ -138,10 +139,8 @@ namespace Business.Service.Project.Synchronization
 					}
 					finally
 					{
-						// Runs even when the sync throws, so status passes through Synchronized
-						// before Completed on failure too; IsProjectSynchronizing treats both
-						// Synchronizing and Synchronized as still running.
-						synchronizationHandle.Diagnostics.SetStatus(SynchronizationStatus.Synchronized);
+						// Runs even when the sync throws; the handle stays Running until the
+						// outer finally.
 						_logger.Debug($"Synchronization for User {targetProjectUser.Id}/ Project {targetProject.Code},{targetProject.Id} [SUCCESSFUL]");
 					}
 
@@ -156,29 +155,34 @@ namespace Business.Service.Project.Synchronization
 				}
 				catch (ApiException e) when (e.StatusCode == HttpStatusCode.Unauthorized)
 				{
+					synchronizationHandle.SetException(e);
 					await MarkSynchronizationSessionAttemptAsUnsucessful(projectContext, synchronizationHandle, e);
 					throw;
 				}
 				catch (OperationCanceledException e)
 				{
+					synchronizationHandle.SetException(e);
 					await MarkSynchronizationSessionAttemptAsUnsucessful(projectContext, synchronizationHandle, e);
 					throw;
 				}
 				catch (Exception e) when (e is not RDriveSynchronizationException)
 				{
+					synchronizationHandle.SetException(e);
 					await MarkSynchronizationSessionAttemptAsUnsucessful(projectContext, synchronizationHandle, e);
 					throw;
 				}
 				catch (Exception e)
 				{
+					synchronizationHandle.SetException(e);
 					await MarkSynchronizationSessionAttemptAsUnsucessful(projectContext, synchronizationHandle, e);
 					throw;
 				}
 				finally
 				{
-					// Completed is set last on every path, which is what lets
+					// The handle leaves Running last on every path, which is what lets
 					// IsProjectSynchronizing return false and a new sync of the project start.
-					synchronizationHandle.Diagnostics.SetStatus(SynchronizationStatus.Completed);
+					if (synchronizationHandle.Status == SynchronizationStatus.Running || synchronizationHandle.Status == SynchronizationStatus.NotStarted)
+						synchronizationHandle.Completes();
 				}
 			});
 			// The handle is stored only after the background task is queued, so a second call
@@ -195,7 +199,7 @@ namespace Business.Service.Project.Synchronization
 			=> _synchronizationMemory.TryGetValue(project.Id, out var synchronizationHandle)
 				 && synchronizationHandle?.Status switch
 				 {
-					 SynchronizationStatus.Synchronizing or SynchronizationStatus.Synchronized => true,
+					 SynchronizationStatus.NotStarted or SynchronizationStatus.Running => true,
 					 _ => false
 				 };
 

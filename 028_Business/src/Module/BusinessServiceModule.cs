@@ -142,17 +142,17 @@ namespace Business.Module
                         new GenericFormFieldTextTypedFieldTemplateHelper(FormFieldTemplateContentType.Text),
                         new GenericFormFieldTextTypedFieldTemplateHelper(FormFieldTemplateContentType.TextMultiLine),
                         new GenericFormFieldTextTypedFieldTemplateHelper<ITeam>(
-                            FormFieldTemplateContentType.DropdownUserTeam,
+                            FormFieldTemplateContentType.TeamList,
                             team => (team != null, team?.Name)),
                         new GenericFormFieldTextTypedFieldTemplateHelper<IUser>(
-                            FormFieldTemplateContentType.DropdownUser,
+                            FormFieldTemplateContentType.UserList,
                             user => (user != null, user?.DisplayName)),
                         new GenericFormFieldDateTypedFieldTemplateHelper(cultureInfoHelper, FormFieldTemplateContentType.Date),
                         new GenericFormFieldDateTypedFieldTemplateHelper(cultureInfoHelper, FormFieldTemplateContentType.DateYearMandatory),
                         new GenericFormFieldDateTimeTypedFieldTemplateHelper(cultureInfoHelper, FormFieldTemplateContentType.DateTime),
                         new GenericFormFieldDecimalTypedFieldTemplateHelper(FormFieldTemplateContentType.Decimal),
                         new GenericFormFieldTextTypedFieldTemplateHelper<IDrawing>(
-                            FormFieldTemplateContentType.DropdownDrawing,
+                            FormFieldTemplateContentType.Drawing,
                             drawing => (drawing != null, drawing?.Title)),
                         new GenericFormFieldTextTypedFieldTemplateHelper(FormFieldTemplateContentType.Url),
                         new GenericFormFieldTextTypedFieldTemplateHelper(FormFieldTemplateContentType.Tel),
@@ -160,25 +160,25 @@ namespace Business.Module
                         new GenericFormFieldLinkTypedFieldTemplateHelper(),
                         new GenericFormFieldTextTypedFieldTemplateHelper(FormFieldTemplateContentType.ReferenceFormId),
                         new GenericFormFieldTextTypedFieldTemplateHelper<ILocation>(
-                            FormFieldTemplateContentType.DropdownLocation,
+                            FormFieldTemplateContentType.Location,
                             location => (location != null, location?.Title)),
                         new GenericFormFieldPassFailNaTypedFieldTemplateHelper(c.Resolve<IEnumConverter<PassFailNa>>()),
                         new GenericFormFieldTextTypedFieldTemplateHelper(FormFieldTemplateContentType.YesNo),
-                        new GenericFormFieldDateTypedFieldTemplateHelper(cultureInfoHelper, FormFieldTemplateContentType.ComputedDate),
-                        new GenericFormFieldDateTimeTypedFieldTemplateHelper(cultureInfoHelper, FormFieldTemplateContentType.ComputedDateTime),
-                        new GenericFormFieldDecimalTypedFieldTemplateHelper(FormFieldTemplateContentType.ComputedDecimal),
-                        new GenericFormFieldTextTypedFieldTemplateHelper(FormFieldTemplateContentType.ComputedText),
-                        new GenericFormFieldIntegerTypedFieldTemplateHelper(FormFieldTemplateContentType.ComputedInteger),
+                        new GenericFormFieldDateTypedFieldTemplateHelper(cultureInfoHelper, FormFieldTemplateContentType.ReadOnlyDate),
+                        new GenericFormFieldDateTimeTypedFieldTemplateHelper(cultureInfoHelper, FormFieldTemplateContentType.ReadOnlyDateTime),
+                        new GenericFormFieldDecimalTypedFieldTemplateHelper(FormFieldTemplateContentType.ReadOnlyDecimal),
+                        new GenericFormFieldTextTypedFieldTemplateHelper(FormFieldTemplateContentType.ReadOnlyText),
+                        new GenericFormFieldIntegerTypedFieldTemplateHelper(FormFieldTemplateContentType.ReadOnlyInteger),
                         new GenericFormFieldTextTypedFieldTemplateHelper(FormFieldTemplateContentType.CaptureProcessTitle),
                         new GenericFormFieldTimeTypedFieldTemplateHelper(cultureInfoHelper, FormFieldTemplateContentType.Time),
-                        new GenericFormFieldTextTypedFieldTemplateHelper(FormFieldTemplateContentType.TextFromOption),
+                        new GenericFormFieldTextTypedFieldTemplateHelper(FormFieldTemplateContentType.List),
                         new GenericFormFieldTextTypedFieldTemplateHelper<ITeam>(
-                            FormFieldTemplateContentType.CaptureUserTeam,
+                            FormFieldTemplateContentType.CreatedByTeam,
                             team => (team != null, team?.Name)),
                         new GenericFormFieldTextTypedFieldTemplateHelper(FormFieldTemplateContentType.CurrentSelection),
-                        new GenericFormFieldTimeTypedFieldTemplateHelper(cultureInfoHelper, FormFieldTemplateContentType.ComputedTime),
+                        new GenericFormFieldTimeTypedFieldTemplateHelper(cultureInfoHelper, FormFieldTemplateContentType.ReadOnlyTime),
                         new GenericFormFieldTextTypedFieldTemplateHelper<IUser>(
-                            FormFieldTemplateContentType.CaptureUser,
+                            FormFieldTemplateContentType.CreatedByUser,
                             user => (user != null, user?.DisplayName))
                     };
                 }).As<IFormFieldTemplateHelper>().As<IFieldTemplateHelper<IFormFieldTemplate, IFormFieldHistory>>().SingleInstance();
@@ -201,10 +201,10 @@ namespace Business.Module
                         new GenericIssueFieldTextTypedFieldTemplateHelper(IssueFieldTemplateContentType.Text),
                         new GenericIssueFieldTextTypedFieldTemplateHelper(IssueFieldTemplateContentType.TextMultiLine),
                         new GenericIssueFieldTextTypedFieldTemplateHelper<ITeam>(
-                            IssueFieldTemplateContentType.DropdownUserTeam,
+                            IssueFieldTemplateContentType.TeamList,
                             team => (team != null, team?.Name)),
                         new GenericIssueFieldTextTypedFieldTemplateHelper<IUser>(
-                            IssueFieldTemplateContentType.DropdownUser,
+                            IssueFieldTemplateContentType.UserList,
                             user => (user != null, user?.DisplayName)),
                         new GenericIssueFieldDateTypedFieldTemplateHelper(cultureInfoHelper, IssueFieldTemplateContentType.Date),
                         new GenericIssueFieldDateTypedFieldTemplateHelper(cultureInfoHelper, IssueFieldTemplateContentType.DateYearMandatory),
@@ -215,21 +215,21 @@ namespace Business.Module
                         new GenericIssueFieldLinkTypedFieldTemplateHelper(),
                         new GenericIssueFieldTextTypedFieldTemplateHelper(IssueFieldTemplateContentType.ReferenceFormId),
                         new GenericIssueFieldPassFailNaTypedFieldTemplateHelper(c.Resolve<IEnumConverter<PassFailNa>>()),
-                        new GenericIssueFieldDateTypedFieldTemplateHelper(cultureInfoHelper, IssueFieldTemplateContentType.ComputedDate),
-                        new GenericIssueFieldDateTimeTypedFieldTemplateHelper(cultureInfoHelper, IssueFieldTemplateContentType.ComputedDateTime),
-                        new GenericIssueFieldDecimalTypedFieldTemplateHelper(IssueFieldTemplateContentType.ComputedDecimal),
-                        new GenericIssueFieldTextTypedFieldTemplateHelper(IssueFieldTemplateContentType.ComputedText),
-                        new GenericIssueFieldIntegerTypedFieldTemplateHelper(IssueFieldTemplateContentType.ComputedInteger),
+                        new GenericIssueFieldDateTypedFieldTemplateHelper(cultureInfoHelper, IssueFieldTemplateContentType.ReadOnlyDate),
+                        new GenericIssueFieldDateTimeTypedFieldTemplateHelper(cultureInfoHelper, IssueFieldTemplateContentType.ReadOnlyDateTime),
+                        new GenericIssueFieldDecimalTypedFieldTemplateHelper(IssueFieldTemplateContentType.ReadOnlyDecimal),
+                        new GenericIssueFieldTextTypedFieldTemplateHelper(IssueFieldTemplateContentType.ReadOnlyText),
+                        new GenericIssueFieldIntegerTypedFieldTemplateHelper(IssueFieldTemplateContentType.ReadOnlyInteger),
                         new GenericIssueFieldTextTypedFieldTemplateHelper(IssueFieldTemplateContentType.CaptureProcessTitle),
                         new GenericIssueFieldTimeTypedFieldTemplateHelper(cultureInfoHelper, IssueFieldTemplateContentType.Time),
-                        new GenericIssueFieldTextTypedFieldTemplateHelper(IssueFieldTemplateContentType.TextFromOption),
+                        new GenericIssueFieldTextTypedFieldTemplateHelper(IssueFieldTemplateContentType.List),
                         new GenericIssueFieldTextTypedFieldTemplateHelper<ITeam>(
-                            IssueFieldTemplateContentType.CaptureUserTeam,
+                            IssueFieldTemplateContentType.CreatedByTeam,
                             team => (team != null, team?.Name)),
                         new GenericIssueFieldTextTypedFieldTemplateHelper(IssueFieldTemplateContentType.CurrentSelection),
-                        new GenericIssueFieldTimeTypedFieldTemplateHelper(cultureInfoHelper, IssueFieldTemplateContentType.ComputedTime),
+                        new GenericIssueFieldTimeTypedFieldTemplateHelper(cultureInfoHelper, IssueFieldTemplateContentType.ReadOnlyTime),
                         new GenericIssueFieldTextTypedFieldTemplateHelper<IUser>(
-                            IssueFieldTemplateContentType.CaptureUser,
+                            IssueFieldTemplateContentType.CreatedByUser,
                             user => (user != null, user?.DisplayName))
                     };
                 }).As<IIssueFieldTemplateHelper>().As<IFieldTemplateHelper<IIssueFieldTemplate, IIssueFieldHistory>>().SingleInstance();

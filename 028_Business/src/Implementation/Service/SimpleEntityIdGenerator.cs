@@ -18,6 +18,6 @@ namespace Business.Implementation.Service
         /// <returns>
         /// The newly generated id
         /// </returns>
-        public string NewId() => Helper.IdHelper.GetNewId();
+        public string NewId() => global::Business.Helper.IdHelper.GetNewId();
     }
 }

@@ -89,7 +89,15 @@ namespace Business.Contract.Model.Form.Field
 
         Time,
 
-        UserList
+        UserList,
+        TextMultiLine,
+        DateYearMandatory,
+        Url,
+        Tel,
+        ReferenceFormId,
+        YesNo,
+        CaptureProcessTitle,
+        CurrentSelection
     }
 
     /// <summary>

@@ -40,6 +40,12 @@ namespace Business.Contract.Model.Issue.Field
 		TeamList,
 		Text,
 		Time,
-		UserList
+		UserList,
+		TextMultiLine,
+		DateYearMandatory,
+		Url,
+		ReferenceFormId,
+		CaptureProcessTitle,
+		CurrentSelection
     }
 }

@@ -1,15 +1,22 @@
+using System;
+using System.Linq;
 using System.Threading.Tasks;
+using Business.Contract.Model.Bundle;
+using Business.Contract.Model.Document;
 using Business.Contract.Model.Process;
 using Business.Contract.Model.Team;
 using Business.Contract.Model.User;
 using Business.Model.Entity.Process;
 using Common.Drawing;
 using Common.Extension;
+using Data.RealmDatabase.Model.Bundle;
+using Data.RealmDatabase.Model.Document;
 using Data.RealmDatabase.Model.Process;
 using Data.RealmDatabase.Model.Team;
 using Data.RealmDatabase.Model.User;
 using EntitySynchronizer.Contract.Synchronizer;
 using EntitySynchronizer.Extensions;
+using Realms;
 
 namespace Business.Model.EntityConverter.Process
 {
@@ -102,6 +109,18 @@ namespace Business.Model.EntityConverter.Process
                 ExternalReference = data.ExternalReference,
                 IsSynchronized = !data.NeedSync
             };
+        }
+
+        /// <summary>
+        /// The id of a repository document's parent of the given type: the first bundle holding it,
+        /// or else its parent folder.
+        /// </summary>
+        internal static string GenerateIdentifierFromEntityAndParentType(Realm realm, IDocumentFromRepository document, Type parentType)
+        {
+            var id = ((Business.Contract.Model.IEntity) document).Id;
+            if (parentType.IsAssignableFrom(typeof(IBundle)))
+                return realm.All<RealmDocumentBundle>().Where(b => b.DocumentId == id).FirstOrDefault()?.BundleId;
+            return realm.Find<RealmDocument>(id)?.ParentFolderId;
         }
     }
 }

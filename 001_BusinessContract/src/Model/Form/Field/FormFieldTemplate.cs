@@ -97,7 +97,8 @@ namespace Business.Contract.Model.Form.Field
         ReferenceFormId,
         YesNo,
         CaptureProcessTitle,
-        CurrentSelection
+        CurrentSelection,
+        Screenshot
     }
 
     /// <summary>

@@ -46,6 +46,7 @@ namespace Business.Contract.Model.Issue.Field
 		Url,
 		ReferenceFormId,
 		CaptureProcessTitle,
-		CurrentSelection
+		CurrentSelection,
+		Video
     }
 }

@@ -181,20 +181,20 @@ namespace Business.Daemon.Automation.Action
 							default:
 								// Created-by user and team fields are also accepted, even though
 								// the message names only the list types.
-								throw new Exception($"Incorrect content type of [{issueFieldTemplate.ContentType}], expect [{IssueFieldTemplateContentType.UserListContent}] or [{IssueFieldTemplateContentType.TeamListContent}].");
-							case IssueFieldTemplateContentType.CreatedByUserContent:
+								throw new Exception($"Incorrect content type of [{issueFieldTemplate.ContentType}], expect [{IssueFieldTemplateContentType.UserList}] or [{IssueFieldTemplateContentType.TeamList}].");
+							case IssueFieldTemplateContentType.CreatedByUser:
 							{
 								ICreatedByUserIssueFieldHistoryMetaData obj = (ICreatedByUserIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(realmIssueFieldHistory.Meta, issueFieldTemplate.ContentType).ResolveAsync().Result;
 								list.Add(obj.UserId);
 								break;
 							}
-							case IssueFieldTemplateContentType.UserListContent:
+							case IssueFieldTemplateContentType.UserList:
 							{
 								IUserListIssueFieldHistoryMetaData obj = (IUserListIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(realmIssueFieldHistory.Meta, issueFieldTemplate.ContentType).ResolveAsync().Result;
 								list.Add(obj.UserId);
 								break;
 							}
-							case IssueFieldTemplateContentType.CreatedByTeamContent:
+							case IssueFieldTemplateContentType.CreatedByTeam:
 							{
 								ICreatedByTeamIssueFieldHistoryMetaData iCreatedByTeamIssueFieldHistoryMetaData = (ICreatedByTeamIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(realmIssueFieldHistory.Meta, issueFieldTemplate.ContentType).ResolveAsync().Result;
 								// When several team fields carry a value, the last one in
@@ -203,7 +203,7 @@ namespace Business.Daemon.Automation.Action
 								text = iCreatedByTeamIssueFieldHistoryMetaData.TeamId ?? text;
 								break;
 							}
-							case IssueFieldTemplateContentType.TeamListContent:
+							case IssueFieldTemplateContentType.TeamList:
 							{
 								ITeamListIssueFieldHistoryMetaData iTeamListIssueFieldHistoryMetaData = (ITeamListIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(realmIssueFieldHistory.Meta, issueFieldTemplate.ContentType).ResolveAsync().Result;
 								text = iTeamListIssueFieldHistoryMetaData.TeamId ?? text;
@@ -260,14 +260,14 @@ namespace Business.Daemon.Automation.Action
 					Issue = issueAggregate.Issue,
 					IssueLatestIssueStatusHistory = issueStatusHistory
 				};
-				if (!(await _issuePermissionService.IsActionAllowed(IssuePermissionAction.AssignIssue, permissionContext).FirstAsync()))
+				if (!(await _issuePermissionService.IsActionAllowed(IssuePermissionAction.Assign, permissionContext).FirstAsync()))
 				{
 					throw new PermissionDeniedException();
 				}
 				// Passing the action check is not enough on its own. The chosen team's profile
 				// must also pass the option filter, and a null team is passed on to the filter as
 				// a null profile.
-				if (!(await _issuePermissionService.ActionOptionFilter<ITeamProfile>(IssuePermissionAction.AssignIssue, permissionContext).FirstAsync())(team?.TeamProfile))
+				if (!(await _issuePermissionService.ActionOptionFilter<ITeamProfile>(IssuePermissionAction.Assign, permissionContext).FirstAsync())(team?.TeamProfile))
 				{
 					throw new PermissionDeniedException();
 				}

@@ -181,9 +181,9 @@ namespace Business.Daemon.Automation.Action
                                     // Only ListTeamSelectExport and CreatedByTeam fields are
                                     // accepted; any other field type aborts the whole action, even
                                     // when another reference would have given a team.
-                                    if (contentType != FormFieldTemplateContentType.ListTeamSelectExport && contentType != FormFieldTemplateContentType.CreatedByTeam)
+                                    if (contentType != FormFieldTemplateContentType.TeamList && contentType != FormFieldTemplateContentType.CreatedByTeam)
                                     {
-                                        throw new Exception($"Incorrect content type of [{contentType}], expect [{FormFieldTemplateContentType.ListTeamSelect}] or [{FormFieldTemplateContentType.ListTeamSelectExport}].");
+                                        throw new Exception($"Incorrect content type of [{contentType}], expect [{FormFieldTemplateContentType.TeamList}] or [{FormFieldTemplateContentType.TeamList}].");
                                     }
 
                                     if (contentType == FormFieldTemplateContentType.CreatedByTeam)
@@ -193,7 +193,7 @@ namespace Business.Daemon.Automation.Action
 
                                         teamId = createdByTeamMetaData.TeamId ?? teamId;
                                     }
-                                    else if (contentType == FormFieldTemplateContentType.ListTeamSelectExport)
+                                    else if (contentType == FormFieldTemplateContentType.TeamList)
                                     {
                                         var metaData = _formFieldHistoryMetaDataConverter.FromJson(latestFormFieldHistory.Meta, contentType).ResolveAsync().Result;
                                         var createdByTeamMetaData = (ITeamListFormFieldHistoryMetaData)metaData;
@@ -243,7 +243,7 @@ namespace Business.Daemon.Automation.Action
 
                 // FirstAsync takes only the first emitted value of the permission stream, so later
                 // changes do not affect this run.
-                var actionPermissionResult = await _processPermissionService.IsActionAllowed(ProcessPermissionAction.Edit, globalPermissionContext).FirstAsync();
+                var actionPermissionResult = await _processPermissionService.IsActionAllowed(ProcessPermissionAction.ChangeController, globalPermissionContext).FirstAsync();
 
                 if (!actionPermissionResult)
                 {
@@ -253,7 +253,7 @@ namespace Business.Daemon.Automation.Action
                 // The general Edit check passes before this filter decides whether the chosen team
                 // profile itself may be set. A null team passes a null profile, so the filter
                 // alone decides whether clearing the controller is allowed.
-                var actionOptionFilter = await _processPermissionService.ActionOptionFilter<ITeamProfile>(ProcessPermissionAction.Edit, globalPermissionContext).FirstAsync();
+                var actionOptionFilter = await _processPermissionService.ActionOptionFilter<ITeamProfile>(ProcessPermissionAction.ChangeController, globalPermissionContext).FirstAsync();
 
                 if (!actionOptionFilter(controllingTeam?.TeamProfile))
                 {

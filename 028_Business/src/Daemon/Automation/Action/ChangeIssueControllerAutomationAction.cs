@@ -180,14 +180,14 @@ namespace Business.Daemon.Automation.Action
                                 // Only team-typed fields are accepted. A history entry for any
                                 // other field type aborts the whole action instead of being
                                 // skipped.
-                                if (issueFieldTemplateContentType == IssueFieldTemplateContentType.TeamList || issueFieldTemplateContentType == IssueFieldTemplateContentType.IndividualTeam)
+                                if (issueFieldTemplateContentType == IssueFieldTemplateContentType.TeamList || issueFieldTemplateContentType == IssueFieldTemplateContentType.CreatedByTeam)
                                 {
                                     // The converted template is never used afterward. The
                                     // conversion still runs for each matching entry.
                                     var issueFieldTemplate = _issueFieldTemplateEntityConverter.Convert(realmIssueFieldTemplate, conversionContext).ResolveAsync().Result;
                                     switch (issueFieldTemplateContentType)
                                     {
-                                        case IssueFieldTemplateContentType.IndividualTeam:
+                                        case IssueFieldTemplateContentType.CreatedByTeam:
                                             // If the metadata is not the expected type, the cast
                                             // yields null and dereferencing it throws. A null
                                             // TeamId keeps the id from an earlier reference.
@@ -201,7 +201,7 @@ namespace Business.Daemon.Automation.Action
                                 }
                                 else
                                 {
-                                    throw new Exception($"Incorrect content type of [{issueFieldTemplateContentType}], expect [{IssueFieldTemplateContentType.TeamList}] or [{IssueFieldTemplateContentType.IndividualTeam}].");
+                                    throw new Exception($"Incorrect content type of [{issueFieldTemplateContentType}], expect [{IssueFieldTemplateContentType.TeamList}] or [{IssueFieldTemplateContentType.CreatedByTeam}].");
                                 }
                             }
                         }

@@ -98,7 +98,13 @@ namespace Business.Contract.Model.Form.Field
         YesNo,
         CaptureProcessTitle,
         CurrentSelection,
-        Screenshot
+        Screenshot,
+        Measurement,
+        Percentage,
+        Email,
+        Tags,
+        RichText,
+        HyperlinkButton
     }
 
     /// <summary>

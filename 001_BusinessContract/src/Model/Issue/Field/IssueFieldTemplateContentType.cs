@@ -47,6 +47,9 @@ namespace Business.Contract.Model.Issue.Field
 		ReferenceFormId,
 		CaptureProcessTitle,
 		CurrentSelection,
-		Video
+		Video,
+		DueDate,
+		EntityGroup,
+		Subject
     }
 }

@@ -156,9 +156,9 @@ namespace Business.Daemon.Automation.Action
                 // The expression value is parsed with the current culture, the same as the form
                 // value. A value that does not parse throws FormatException, and that aborts the
                 // evaluation.
-                case FormFieldTemplateContentType.Currency:
+                case FormFieldTemplateContentType.Decimal:
                     return ComparableTypeOperation(decimal.Parse(formValue), decimal.Parse(expressionValue), @operator);
-                case FormFieldTemplateContentType.IntegerNumeric:
+                case FormFieldTemplateContentType.Integer:
                     // Integer and percentage values go through int.Parse, so a decimal value such
                     // as "12.5" throws instead of comparing.
                     return ComparableTypeOperation(int.Parse(formValue), int.Parse(expressionValue), @operator);
@@ -166,7 +166,7 @@ namespace Business.Daemon.Automation.Action
                     return ComparableTypeOperation(decimal.Parse(formValue), decimal.Parse(expressionValue), @operator);
                 case FormFieldTemplateContentType.Percentage:
                     return ComparableTypeOperation(int.Parse(formValue), int.Parse(expressionValue), @operator);
-                case FormFieldTemplateContentType.CreatedDateTime:
+                case FormFieldTemplateContentType.CreatedDate:
                     // Date and time kinds compare the values parsed from the metadata JSON, not
                     // the raw values. A missing date becomes DateTime.MinValue, so it sorts before
                     // every real date. ResolveAsync().Result blocks the calling thread until the
@@ -213,16 +213,16 @@ namespace Business.Daemon.Automation.Action
                     var expressionTimeSelectedTime = expressionTimeSelectedTimeMetaData.Time ?? DateTime.MinValue;
                     return ComparableTypeOperation(formTimeSelectedTime, expressionTimeSelectedTime, @operator);
                 // Free-text kinds support Contains and exact ordinal Equal. Other operators throw.
-                case FormFieldTemplateContentType.MultilineText:
-                case FormFieldTemplateContentType.Hyperlink:
+                case FormFieldTemplateContentType.TextMultiLine:
+                case FormFieldTemplateContentType.Url:
                 case FormFieldTemplateContentType.Email:
-                case FormFieldTemplateContentType.Phone:
+                case FormFieldTemplateContentType.Tel:
                 case FormFieldTemplateContentType.Tags:
                 case FormFieldTemplateContentType.ReadOnlyText:
                 case FormFieldTemplateContentType.Text:
                     return TextBasedOperation(formValue, expressionValue, @operator);
                 // List and rich text values allow only exact Equal on the raw stored string.
-                case FormFieldTemplateContentType.DataList:
+                case FormFieldTemplateContentType.List:
                 case FormFieldTemplateContentType.RichText:
                     return TextBasedEqualsOnlyOperation(formValue, expressionValue, @operator);
                 case FormFieldTemplateContentType.CreatedByUser:

@@ -12,6 +12,7 @@ using Business.Model.EntityConverter;
 using Data.RealmDatabase.Model.Issue;
 using Data.RealmDatabase.Query;
 using Business.Contract.Model.Issue.Field;
+using Business.Contract.Model.Issue.Field.MetaData;
 using Business.Extension.Context;
 using Business.Model.EntityConverter.Issue.Field.MetaData;
 using Common.Contract.Logger;
@@ -188,23 +189,23 @@ namespace Business.Daemon.Automation.Action
             }
 
             /* compare values */
-            var contentType = issueFieldTemplate?.ContentType ?? IssueFieldTemplateContentType.None;
+            var contentType = issueFieldTemplate?.ContentType ?? IssueFieldTemplateContentType.Unknown;
             // A null template (no history) gives None, which hits the default case and throws.
             switch (contentType)
             {
                 /* Decimal */
-                case IssueFieldTemplateContentType.TextTypeDecimal:
+                case IssueFieldTemplateContentType.Decimal:
                 // decimal.Parse uses the current culture and throws on malformed text, so stored
                 // values and expression values must share one numeric format.
-                case IssueFieldTemplateContentType.ImplicitTypeDecimal:
+                case IssueFieldTemplateContentType.ReadOnlyDecimal:
                     return ComparableTypeOperation(
                         issueValue: decimal.Parse(issueValue),
                         expressionValue: decimal.Parse(expressionValue),
                         @operator);
 
                 /* Integer */
-                case IssueFieldTemplateContentType.TextTypeInteger:
-                case IssueFieldTemplateContentType.ImplicitTypeInteger:
+                case IssueFieldTemplateContentType.Integer:
+                case IssueFieldTemplateContentType.ReadOnlyInteger:
                     // int.Parse throws on values outside Int32 or with decimals, e.g. "3.5".
                     return ComparableTypeOperation(
                         issueValue: int.Parse(issueValue),
@@ -212,7 +213,7 @@ namespace Business.Daemon.Automation.Action
                         @operator);
 
                 /* DateTime */
-                case IssueFieldTemplateContentType.DateTimeTypeDateTime:
+                case IssueFieldTemplateContentType.DateTime:
                 {
                     // Date-type comparisons read the parsed metadata JSON, not the Value string; a
                     // missing date becomes DateTime.MinValue and so sorts before any real date.
@@ -225,7 +226,7 @@ namespace Business.Daemon.Automation.Action
                 }
 
                 /* Date */
-                case IssueFieldTemplateContentType.DateTimeTypeDate:
+                case IssueFieldTemplateContentType.Date:
                 {
                     var issueDateMeta = (IDateIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(issueMetaData, contentType).ResolveAsync().Result;
                     var expressionDateMeta = (IDateIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(expressionMetaData, contentType).ResolveAsync().Result;
@@ -236,7 +237,7 @@ namespace Business.Daemon.Automation.Action
                 }
 
                 /* Due Date */
-                case IssueFieldTemplateContentType.DateTimeTypeDueDate:
+                case IssueFieldTemplateContentType.DueDate:
                 {
                     var issueDueDateTimeMeta = (IDateTimeIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(issueMetaData, contentType).ResolveAsync().Result;
                     var expressionDueDateTimeMeta = (IDateTimeIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(expressionMetaData, contentType).ResolveAsync().Result;
@@ -247,7 +248,7 @@ namespace Business.Daemon.Automation.Action
                 }
 
                 /* ReadOnly Date */
-                case IssueFieldTemplateContentType.DateTimeTypeReadOnlyDate:
+                case IssueFieldTemplateContentType.ReadOnlyDate:
                 {
                     var issueReadOnlyDateMeta = (IReadOnlyDateIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(issueMetaData, contentType).ResolveAsync().Result;
                     var expressionReadOnlyDateMeta = (IReadOnlyDateIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(expressionMetaData, contentType).ResolveAsync().Result;
@@ -258,7 +259,7 @@ namespace Business.Daemon.Automation.Action
                 }
 
                 /* ReadOnly DateTime */
-                case IssueFieldTemplateContentType.DateTimeTypeReadOnlyDateTime:
+                case IssueFieldTemplateContentType.ReadOnlyDateTime:
                 {
                     var issueReadOnlyDateTimeMeta = (IReadOnlyDateTimeIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(issueMetaData, contentType).ResolveAsync().Result;
                     var expressionReadOnlyDateTimeMeta = (IReadOnlyDateTimeIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(expressionMetaData, contentType).ResolveAsync().Result;
@@ -269,7 +270,7 @@ namespace Business.Daemon.Automation.Action
                 }
 
                 /* ReadOnly Time */
-                case IssueFieldTemplateContentType.DateTimeTypeReadOnlyTime:
+                case IssueFieldTemplateContentType.ReadOnlyTime:
                 {
                     var issueReadOnlyTimeMeta = (IReadOnlyTimeIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(issueMetaData, contentType).ResolveAsync().Result;
                     var expressionReadOnlyTimeMeta = (IReadOnlyTimeIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(expressionMetaData, contentType).ResolveAsync().Result;
@@ -280,7 +281,7 @@ namespace Business.Daemon.Automation.Action
                 }
 
                 /* Time */
-                case IssueFieldTemplateContentType.DateTimeTypeTime:
+                case IssueFieldTemplateContentType.Time:
                 {
                     var issueTimeMeta = (ITimeIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(issueMetaData, contentType).ResolveAsync().Result;
                     var expressionTimeMeta = (ITimeIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(expressionMetaData, contentType).ResolveAsync().Result;
@@ -291,21 +292,21 @@ namespace Business.Daemon.Automation.Action
                 }
 
                 /* Text */
-                case IssueFieldTemplateContentType.SelectionTypeEntityGroup:
+                case IssueFieldTemplateContentType.EntityGroup:
                 // Entity groups are compared as plain text, so Contains is allowed for them.
-                case IssueFieldTemplateContentType.TextTypeString:
-                case IssueFieldTemplateContentType.TextTypeSubject:
+                case IssueFieldTemplateContentType.Text:
+                case IssueFieldTemplateContentType.Subject:
                     return TextBasedOperation(issueValue, expressionValue, @operator);
 
                 /* Select List */
-                case IssueFieldTemplateContentType.SelectionTypeSelectList:
-                case IssueFieldTemplateContentType.SelectionTypeBoolean:
+                case IssueFieldTemplateContentType.List:
+                case IssueFieldTemplateContentType.Checkbox:
                     // Select lists and booleans accept only EqualTo; any ordering or Contains
                     // operator throws.
                     return TextBasedEqualsOnlyOperation(issueValue, expressionValue, @operator);
 
                 /* Created By User */
-                case IssueFieldTemplateContentType.SelectionTypeCreatedByUser:
+                case IssueFieldTemplateContentType.CreatedByUser:
                 {
                     // User and team fields compare the id from the metadata, not the display value
                     // stored in Value.
@@ -318,7 +319,7 @@ namespace Business.Daemon.Automation.Action
                 }
 
                 /* User List */
-                case IssueFieldTemplateContentType.SelectionTypeUserList:
+                case IssueFieldTemplateContentType.UserList:
                 {
                     var issueUser = (IUserListIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(issueMetaData, contentType).ResolveAsync().Result;
                     var expressionUser = (IUserListIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(expressionMetaData, contentType).ResolveAsync().Result;
@@ -329,7 +330,7 @@ namespace Business.Daemon.Automation.Action
                 }
 
                 /* Created By Team */
-                case IssueFieldTemplateContentType.SelectionTypeCreatedByTeam:
+                case IssueFieldTemplateContentType.CreatedByTeam:
                 {
                     var issueTeam = (ICreatedByTeamIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(issueMetaData, contentType).ResolveAsync().Result;
                     var expressionTeam = (ICreatedByTeamIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(expressionMetaData, contentType).ResolveAsync().Result;
@@ -340,7 +341,7 @@ namespace Business.Daemon.Automation.Action
                 }
 
                 /* Team List */
-                case IssueFieldTemplateContentType.SelectionTypeTeamList:
+                case IssueFieldTemplateContentType.TeamList:
                 {
                     var issueTeam = (ITeamListIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(issueMetaData, contentType).ResolveAsync().Result;
                     var expressionTeam = (ITeamListIssueFieldHistoryMetaData)_issueFieldHistoryMetaDataConverter.FromJson(expressionMetaData, contentType).ResolveAsync().Result;

@@ -110,19 +110,19 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
 
             // The fallback user is the first one whose Id is "1" or whose email matches one of the
             // two known addresses. If there is no match, it is created below.
-            Data.RealmDatabase.Model.User.RealmUser user = migration.NewRealm.All<Data.RealmDatabase.Model.User.RealmUser>()
+            global::Data.RealmDatabase.Model.User.RealmUser user = migration.NewRealm.All<global::Data.RealmDatabase.Model.User.RealmUser>()
                                                                             .Where(u => u.Id == "1" || u.Email == "admin@company.example" || u.Email == "user@company.example")
                                                                             .FirstOrDefault()
-                                                                            as Data.RealmDatabase.Model.User.RealmUser;
+                                                                            as global::Data.RealmDatabase.Model.User.RealmUser;
             // The fallback team is the user's default team, or Id "1" when there is no user or the
             // user has no default. It must be resolved before the user is created, because a new
             // user takes its default team from it.
-            Data.RealmDatabase.Model.Team.RealmTeam team = migration.NewRealm.Find<Data.RealmDatabase.Model.Team.RealmTeam>(user?.DefaultTeamId ?? "1");
+            global::Data.RealmDatabase.Model.Team.RealmTeam team = migration.NewRealm.Find<global::Data.RealmDatabase.Model.Team.RealmTeam>(user?.DefaultTeamId ?? "1");
 
             // Create the team if it is missing
             if (team is null)
             {
-                team = new Data.RealmDatabase.Model.Team.RealmTeam()
+                team = new global::Data.RealmDatabase.Model.Team.RealmTeam()
                 {
                     Id = "1",
                     Code = "",
@@ -136,7 +136,7 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
             {
                 // A placeholder user is created only when none matched, so the unconditional
                 // creator assignments later always have a user to point to.
-                user = new Data.RealmDatabase.Model.User.RealmUser()
+                user = new global::Data.RealmDatabase.Model.User.RealmUser()
                 {
                     AvatarUrl = "",
                     Current = false,
@@ -159,7 +159,7 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
                 dynamic newRealm = migration.OldRealm.DynamicApi;
                 foreach (dynamic d in newRealm.All("RealmIssueParticipant"))
                 {
-                    Data.RealmDatabase.Model.Issue.RealmIssueUserParticipant p = new Data.RealmDatabase.Model.Issue.RealmIssueUserParticipant()
+                    global::Data.RealmDatabase.Model.Issue.RealmIssueUserParticipant p = new global::Data.RealmDatabase.Model.Issue.RealmIssueUserParticipant()
                     {
                         Id = d.Id,
                         CreatedByTeam = null,
@@ -167,11 +167,11 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
                         CreatedByUser = null,
                         CreatedByUserId = null,
                         CreatedDate = d.CreatedDate,
-                        Issue = migration.NewRealm.Find<Data.RealmDatabase.Model.Issue.RealmIssue>(d.IssueId),
+                        Issue = migration.NewRealm.Find<global::Data.RealmDatabase.Model.Issue.RealmIssue>(d.IssueId),
                         IssueId = d.IssueId,
                         NeedSync = d.NeedSync,
                         SyncedDate = d.SyncedDate,
-                        User = migration.NewRealm.Find<Data.RealmDatabase.Model.User.RealmUser>(d.UserId),
+                        User = migration.NewRealm.Find<global::Data.RealmDatabase.Model.User.RealmUser>(d.UserId),
                         UserId = d.UserId,
                     };
                     migration.NewRealm.Add(p);
@@ -182,7 +182,7 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
                 dynamic newRealm = migration.OldRealm.DynamicApi;
                 foreach (dynamic d in newRealm.All("RealmProcessParticipant"))
                 {
-                    Data.RealmDatabase.Model.Process.RealmProcessUserParticipant p = new Data.RealmDatabase.Model.Process.RealmProcessUserParticipant()
+                    global::Data.RealmDatabase.Model.Process.RealmProcessUserParticipant p = new global::Data.RealmDatabase.Model.Process.RealmProcessUserParticipant()
                     {
                         Id = d.Id,
                         CreatedByTeam = null,
@@ -190,11 +190,11 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
                         CreatedByUser = null,
                         CreatedByUserId = null,
                         CreatedDate = d.CreatedDate,
-                        Process = migration.NewRealm.Find<Data.RealmDatabase.Model.Process.RealmProcess>(d.ProcessId),
+                        Process = migration.NewRealm.Find<global::Data.RealmDatabase.Model.Process.RealmProcess>(d.ProcessId),
                         ProcessId = d.ProcessId,
                         NeedSync = d.NeedSync,
                         SyncedDate = d.SyncedDate,
-                        User = migration.NewRealm.Find<Data.RealmDatabase.Model.User.RealmUser>(d.UserId),
+                        User = migration.NewRealm.Find<global::Data.RealmDatabase.Model.User.RealmUser>(d.UserId),
                         UserId = d.UserId,
                     };
                     migration.NewRealm.Add(p);
@@ -205,7 +205,7 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
                 dynamic newRealm = migration.OldRealm.DynamicApi;
                 foreach (dynamic d in newRealm.All("RealmFormParticipant"))
                 {
-                    Data.RealmDatabase.Model.Form.RealmFormUserParticipant p = new Data.RealmDatabase.Model.Form.RealmFormUserParticipant()
+                    global::Data.RealmDatabase.Model.Form.RealmFormUserParticipant p = new global::Data.RealmDatabase.Model.Form.RealmFormUserParticipant()
                     {
                         Id = d.Id,
                         CreatedByTeam = null,
@@ -213,11 +213,11 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
                         CreatedByUser = null,
                         CreatedByUserId = null,
                         CreatedDate = d.CreatedDate,
-                        Form = migration.NewRealm.Find<Data.RealmDatabase.Model.Form.RealmForm>(d.FormId),
+                        Form = migration.NewRealm.Find<global::Data.RealmDatabase.Model.Form.RealmForm>(d.FormId),
                         FormId = d.FormId,
                         NeedSync = d.NeedSync,
                         SyncedDate = d.SyncedDate,
-                        User = migration.NewRealm.Find<Data.RealmDatabase.Model.User.RealmUser>(d.UserId),
+                        User = migration.NewRealm.Find<global::Data.RealmDatabase.Model.User.RealmUser>(d.UserId),
                         UserId = d.UserId,
                     };
                     migration.NewRealm.Add(p);
@@ -226,7 +226,7 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
             #endregion
             #region Set Controller and Participant Parent
             // Update the issue
-            IQueryable<Data.RealmDatabase.Model.Issue.RealmIssue> newIssues = migration.NewRealm.All<Data.RealmDatabase.Model.Issue.RealmIssue>();
+            IQueryable<global::Data.RealmDatabase.Model.Issue.RealmIssue> newIssues = migration.NewRealm.All<global::Data.RealmDatabase.Model.Issue.RealmIssue>();
             dynamic oldRealm = migration.OldRealm.DynamicApi;
             IQueryable<Realms.IRealmObject> oldIssues = oldRealm.All("RealmIssue");
             // New and old issues are paired by position, not by Id, so this relies on both queries
@@ -235,46 +235,46 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
             for (int i = 0; i < newIssues.Count(); i++)
             {
                 Realms.IRealmObject oldIssue = oldIssues.ElementAt(i);
-                Data.RealmDatabase.Model.Issue.RealmIssue newIssue = newIssues.ElementAt(i);
+                global::Data.RealmDatabase.Model.Issue.RealmIssue newIssue = newIssues.ElementAt(i);
 
                 // The creator user is read from whichever old field name exists, and the team from
                 // the created-by or owned-by field. The linked objects are then resolved in the
                 // new realm, and they stay null if no match is found.
                 newIssue.CreatedByUserId = MigrationHelper.TryGetProperty<string>(oldIssue, new string[] { "CreatedById", "CreatedByUserId" });
-                newIssue.CreatedByUser = migration.NewRealm.Find<Data.RealmDatabase.Model.User.RealmUser>(newIssue.CreatedByUserId);
+                newIssue.CreatedByUser = migration.NewRealm.Find<global::Data.RealmDatabase.Model.User.RealmUser>(newIssue.CreatedByUserId);
                 newIssue.CreatedByTeamId = MigrationHelper.TryGetProperty<string>(oldIssue, new string[] { "CreatedByTeamId", "OwnedByTeamId" });
-                newIssue.CreatedByTeam = migration.NewRealm.Find<Data.RealmDatabase.Model.Team.RealmTeam>(newIssue.CreatedByTeamId);
+                newIssue.CreatedByTeam = migration.NewRealm.Find<global::Data.RealmDatabase.Model.Team.RealmTeam>(newIssue.CreatedByTeamId);
             }
             // Update the process
-            IQueryable<Data.RealmDatabase.Model.Process.RealmProcess> newProcesses = migration.NewRealm.All<Data.RealmDatabase.Model.Process.RealmProcess>();
+            IQueryable<global::Data.RealmDatabase.Model.Process.RealmProcess> newProcesses = migration.NewRealm.All<global::Data.RealmDatabase.Model.Process.RealmProcess>();
             oldRealm = migration.OldRealm.DynamicApi;
             IQueryable<Realms.IRealmObject> oldProcesses = oldRealm.All("RealmProcess");
             for (int i = 0; i < newProcesses.Count(); i++)
             {
                 Realms.IRealmObject oldProcess = oldProcesses.ElementAt(i);
-                Data.RealmDatabase.Model.Process.RealmProcess newProcess = newProcesses.ElementAt(i);
+                global::Data.RealmDatabase.Model.Process.RealmProcess newProcess = newProcesses.ElementAt(i);
 
                 newProcess.CreatedByUserId = MigrationHelper.TryGetProperty<string>(oldProcess, new string[] { "CreatedById", "CreatedByUserId" });
-                newProcess.CreatedByUser = migration.NewRealm.Find<Data.RealmDatabase.Model.User.RealmUser>(newProcess.CreatedByUserId);
+                newProcess.CreatedByUser = migration.NewRealm.Find<global::Data.RealmDatabase.Model.User.RealmUser>(newProcess.CreatedByUserId);
                 newProcess.CreatedByTeamId = MigrationHelper.TryGetProperty<string>(oldProcess, new string[] { "CreatedByTeamId", "OwnedByTeamId" });
-                newProcess.CreatedByTeam = migration.NewRealm.Find<Data.RealmDatabase.Model.Team.RealmTeam>(newProcess.CreatedByTeamId);
+                newProcess.CreatedByTeam = migration.NewRealm.Find<global::Data.RealmDatabase.Model.Team.RealmTeam>(newProcess.CreatedByTeamId);
             }
             // Update all the data that are CreatedByUserRealmEntity and CreatedByTeamRealmEntity
-            foreach (Data.RealmDatabase.Model.ICreatedByUserRealmEntity data
-                    in migration.NewRealm.All<Data.RealmDatabase.Model.Form.RealmFormComment>().Concat<Data.RealmDatabase.Model.ICreatedByUserRealmEntity>(migration.NewRealm.All<Data.RealmDatabase.Model.Issue.RealmIssueComment>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Form.RealmForm>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Form.Field.RealmFormFieldHistory>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Issue.RealmIssueFieldHistory>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Form.FormStatus.RealmFormStatusHistory>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Issue.RealmIssueStatusHistory>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Document.RealmDocument>()))
+            foreach (global::Data.RealmDatabase.Model.ICreatedByUserRealmEntity data
+                    in migration.NewRealm.All<global::Data.RealmDatabase.Model.Form.RealmFormComment>().Concat<global::Data.RealmDatabase.Model.ICreatedByUserRealmEntity>(migration.NewRealm.All<global::Data.RealmDatabase.Model.Issue.RealmIssueComment>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Form.RealmForm>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Form.Field.RealmFormFieldHistory>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Issue.RealmIssueFieldHistory>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Form.FormStatus.RealmFormStatusHistory>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Issue.RealmIssueStatusHistory>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Document.RealmDocument>()))
             {
                 oldRealm = migration.OldRealm.DynamicApi;
                 // The old record is looked up under the new object's own class name and Id. The
                 // creator field is tried under each of these names in turn, so any old layout that
                 // used one of them is covered.
                 string oldUserId = MigrationHelper.TryGetProperty<string>(oldRealm.Find(data.GetType().Name, data.Id), new string[] { "CreatedById", "CreatedByUserId", "AuthorId" });
-                Data.RealmDatabase.Model.User.RealmUser oldUser = migration.NewRealm.Find<Data.RealmDatabase.Model.User.RealmUser>(oldUserId);
+                global::Data.RealmDatabase.Model.User.RealmUser oldUser = migration.NewRealm.Find<global::Data.RealmDatabase.Model.User.RealmUser>(oldUserId);
                 // The creator found in the old record is always written over the value carried
                 // across, and it must already exist in the new realm.
                 data.CreatedByUserId = oldUser.Id;
@@ -283,32 +283,32 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
                 // Only the types that also carry a team get one here. It is the creator's default
                 // team, and when that is empty or cannot be found, the fallback team picked at the
                 // top of the method is used.
-                if (data is Data.RealmDatabase.Model.ICreatedByTeamRealmEntity t)
+                if (data is global::Data.RealmDatabase.Model.ICreatedByTeamRealmEntity t)
                 {
-                    Data.RealmDatabase.Model.Team.RealmTeam oldTeam = null;
+                    global::Data.RealmDatabase.Model.Team.RealmTeam oldTeam = null;
                     if (string.IsNullOrEmpty(oldUser.DefaultTeamId))
                         oldTeam = team;
                     else
-                        oldTeam = migration.NewRealm.Find<Data.RealmDatabase.Model.Team.RealmTeam>(oldUser.DefaultTeamId) ?? team;
+                        oldTeam = migration.NewRealm.Find<global::Data.RealmDatabase.Model.Team.RealmTeam>(oldUser.DefaultTeamId) ?? team;
                     t.CreatedByTeamId = oldTeam.Id;
                     t.CreatedByTeam = oldTeam;
                 }
             }
             // These types get no per-record creator from the old data. Every instance is
             // attributed to the fallback user resolved or created at the top of the method.
-            foreach (Data.RealmDatabase.Model.ICreatedByUserRealmEntity data
-                    in migration.NewRealm.All<Data.RealmDatabase.Model.Drawing.RealmDrawing>().Concat<Data.RealmDatabase.Model.ICreatedByUserRealmEntity>(migration.NewRealm.All<Data.RealmDatabase.Model.Drawing.RealmDrawingSet>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.DrillDown.RealmDrillDown>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Form.RealmFormProfile>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Issue.RealmIssueProfile>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Location.RealmLocation>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Process.RealmProcessProfile>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Form.RealmFormAssignee>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Issue.RealmIssueAssignee>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Form.RealmFormUserParticipant>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Issue.RealmIssueUserParticipant>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Form.RealmFormSubscriber>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Issue.RealmIssueSubscriber>()))
+            foreach (global::Data.RealmDatabase.Model.ICreatedByUserRealmEntity data
+                    in migration.NewRealm.All<global::Data.RealmDatabase.Model.Drawing.RealmDrawing>().Concat<global::Data.RealmDatabase.Model.ICreatedByUserRealmEntity>(migration.NewRealm.All<global::Data.RealmDatabase.Model.Drawing.RealmDrawingSet>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.DrillDown.RealmDrillDown>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Form.RealmFormProfile>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Issue.RealmIssueProfile>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Location.RealmLocation>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Process.RealmProcessProfile>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Form.RealmFormAssignee>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Issue.RealmIssueAssignee>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Form.RealmFormUserParticipant>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Issue.RealmIssueUserParticipant>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Form.RealmFormSubscriber>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Issue.RealmIssueSubscriber>()))
             {
                 data.CreatedByUserId = user.Id;
                 data.CreatedByUser = user;
@@ -316,19 +316,19 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
             // The same type list as the loop above, enumerated again through the team interface.
             // Each instance is given the fallback team. If a type is added to one list, it
             // normally belongs in the other too.
-            foreach (Data.RealmDatabase.Model.ICreatedByTeamRealmEntity data
-                    in migration.NewRealm.All<Data.RealmDatabase.Model.Drawing.RealmDrawing>().Concat<Data.RealmDatabase.Model.ICreatedByTeamRealmEntity>(migration.NewRealm.All<Data.RealmDatabase.Model.Drawing.RealmDrawingSet>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.DrillDown.RealmDrillDown>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Form.RealmFormProfile>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Issue.RealmIssueProfile>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Location.RealmLocation>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Process.RealmProcessProfile>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Form.RealmFormAssignee>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Issue.RealmIssueAssignee>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Form.RealmFormUserParticipant>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Issue.RealmIssueUserParticipant>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Form.RealmFormSubscriber>())
-                                        .Concat(migration.NewRealm.All<Data.RealmDatabase.Model.Issue.RealmIssueSubscriber>()))
+            foreach (global::Data.RealmDatabase.Model.ICreatedByTeamRealmEntity data
+                    in migration.NewRealm.All<global::Data.RealmDatabase.Model.Drawing.RealmDrawing>().Concat<global::Data.RealmDatabase.Model.ICreatedByTeamRealmEntity>(migration.NewRealm.All<global::Data.RealmDatabase.Model.Drawing.RealmDrawingSet>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.DrillDown.RealmDrillDown>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Form.RealmFormProfile>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Issue.RealmIssueProfile>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Location.RealmLocation>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Process.RealmProcessProfile>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Form.RealmFormAssignee>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Issue.RealmIssueAssignee>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Form.RealmFormUserParticipant>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Issue.RealmIssueUserParticipant>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Form.RealmFormSubscriber>())
+                                        .Concat(migration.NewRealm.All<global::Data.RealmDatabase.Model.Issue.RealmIssueSubscriber>()))
             {
                 data.CreatedByTeamId = team.Id;
                 data.CreatedByTeam = team;
@@ -336,23 +336,23 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
 
             // Form field templates that use the old "CreatedBy" field type are renamed to
             // "CreatedByUser". Issue field templates get the same rename below.
-            foreach (Data.RealmDatabase.Model.Form.Field.RealmFormFieldTemplate template
-                in migration.NewRealm.All<Data.RealmDatabase.Model.Form.Field.RealmFormFieldTemplate>()
+            foreach (global::Data.RealmDatabase.Model.Form.Field.RealmFormFieldTemplate template
+                in migration.NewRealm.All<global::Data.RealmDatabase.Model.Form.Field.RealmFormFieldTemplate>()
                     .Where(t => t.FieldType == "CreatedBy"))
             {
                 template.FieldType = "CreatedByUser";
             }
-            foreach (Data.RealmDatabase.Model.Issue.RealmIssueFieldTemplate template
-                in migration.NewRealm.All<Data.RealmDatabase.Model.Issue.RealmIssueFieldTemplate>()
+            foreach (global::Data.RealmDatabase.Model.Issue.RealmIssueFieldTemplate template
+                in migration.NewRealm.All<global::Data.RealmDatabase.Model.Issue.RealmIssueFieldTemplate>()
                     .Where(t => t.FieldType == "CreatedBy"))
             {
                 template.FieldType = "CreatedByUser";
             }
 
             // Assign data to controller and participant through issue and process
-            foreach (Data.RealmDatabase.Model.Issue.RealmIssue issue in migration.NewRealm.All<Data.RealmDatabase.Model.Issue.RealmIssue>())
+            foreach (global::Data.RealmDatabase.Model.Issue.RealmIssue issue in migration.NewRealm.All<global::Data.RealmDatabase.Model.Issue.RealmIssue>())
             {
-                Data.RealmDatabase.Model.Issue.RealmIssueController controller = new Data.RealmDatabase.Model.Issue.RealmIssueController()
+                global::Data.RealmDatabase.Model.Issue.RealmIssueController controller = new global::Data.RealmDatabase.Model.Issue.RealmIssueController()
                 {
                     Id = Business.Helper.IdHelper.GetNewId(),
                     CreatedDate = issue.CreatedDate,
@@ -369,7 +369,7 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
                 };
                 migration.NewRealm.Add(controller);
 
-                Data.RealmDatabase.Model.Issue.RealmIssueTeamParticipant p = new Data.RealmDatabase.Model.Issue.RealmIssueTeamParticipant()
+                global::Data.RealmDatabase.Model.Issue.RealmIssueTeamParticipant p = new global::Data.RealmDatabase.Model.Issue.RealmIssueTeamParticipant()
                 {
                     Id = Business.Helper.IdHelper.GetNewId(),
                     CreatedDate = issue.CreatedDate,
@@ -386,9 +386,9 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
                 };
                 migration.NewRealm.Add(p);
             }
-            foreach (Data.RealmDatabase.Model.Process.RealmProcess process in migration.NewRealm.All<Data.RealmDatabase.Model.Process.RealmProcess>())
+            foreach (global::Data.RealmDatabase.Model.Process.RealmProcess process in migration.NewRealm.All<global::Data.RealmDatabase.Model.Process.RealmProcess>())
             {
-                Data.RealmDatabase.Model.Process.RealmProcessController controller = new Data.RealmDatabase.Model.Process.RealmProcessController()
+                global::Data.RealmDatabase.Model.Process.RealmProcessController controller = new global::Data.RealmDatabase.Model.Process.RealmProcessController()
                 {
                     Id = Business.Helper.IdHelper.GetNewId(),
                     CreatedDate = process.CreatedDate,
@@ -405,7 +405,7 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
                 };
                 migration.NewRealm.Add(controller);
 
-                Data.RealmDatabase.Model.Process.RealmProcessTeamParticipant p = new Data.RealmDatabase.Model.Process.RealmProcessTeamParticipant()
+                global::Data.RealmDatabase.Model.Process.RealmProcessTeamParticipant p = new global::Data.RealmDatabase.Model.Process.RealmProcessTeamParticipant()
                 {
                     Id = Business.Helper.IdHelper.GetNewId(),
                     CreatedDate = process.CreatedDate,
@@ -423,9 +423,9 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
                 migration.NewRealm.Add(p);
             }
             // Forms get a team participant only, with no controller, unlike issues and processes.
-            foreach (Data.RealmDatabase.Model.Form.RealmForm form in migration.NewRealm.All<Data.RealmDatabase.Model.Form.RealmForm>())
+            foreach (global::Data.RealmDatabase.Model.Form.RealmForm form in migration.NewRealm.All<global::Data.RealmDatabase.Model.Form.RealmForm>())
             {
-                Data.RealmDatabase.Model.Form.RealmFormTeamParticipant p = new Data.RealmDatabase.Model.Form.RealmFormTeamParticipant()
+                global::Data.RealmDatabase.Model.Form.RealmFormTeamParticipant p = new global::Data.RealmDatabase.Model.Form.RealmFormTeamParticipant()
                 {
                     Id = Business.Helper.IdHelper.GetNewId(),
                     CreatedDate = form.CreatedDate,

@@ -420,7 +420,7 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
                     new SynchronizationOptions
                     {
                         ClosedItemRelatedResourcesRetentionThreshold = 30,
-                        SynchronizationMode = ProjectSynchronizationMode.IgnoreBigFiles
+                        SynchronizationMode = ProjectSynchronizationMode.BasicOnlineMode
                     },
                     new StorageValueDataTypeEnumConverter()
                 ),

@@ -59,7 +59,7 @@ namespace Business.Implementation.Service.Projection.ProjectionBuilder
 				{
 					// Issues whose evaluator returns no status history are skipped, so they get no
 					// projection row and read as having no status.
-					issueStatusProjections.AddRange(realm.All<Data.RealmDatabase.Model.Issue.RealmIssue>().ToList().Select(r => _realmIssueStatusEvaluator.EvaluateStatus(r)).Where(h => h != null).Select(h => {
+					issueStatusProjections.AddRange(realm.All<global::Data.RealmDatabase.Model.Issue.RealmIssue>().ToList().Select(r => _realmIssueStatusEvaluator.EvaluateStatus(r)).Where(h => h != null).Select(h => {
 						var s = h.IssueStatus;
 						return new RealmIssueStatusProjection {
 							IssueId = h.IssueId,
@@ -74,14 +74,14 @@ namespace Business.Implementation.Service.Projection.ProjectionBuilder
 					}));
 				}
 				
-				IDictionary<string, Data.RealmDatabase.Model.Form.FormStatus.RealmFormStatusHistory> formStatusHistoriesDic;
+				IDictionary<string, global::Data.RealmDatabase.Model.Form.FormStatus.RealmFormStatusHistory> formStatusHistoriesDic;
 				
 				using (_logger.Time("Form status: Build scanning projection"))
 				{
 					// The dictionary keeps every form, including those with a null status, because
 					// the process evaluator below looks forms up by id; ToDictionary throws if two
 					// forms share an id.
-					formStatusHistoriesDic = realm.All<Data.RealmDatabase.Model.Form.RealmForm>().ToList()
+					formStatusHistoriesDic = realm.All<global::Data.RealmDatabase.Model.Form.RealmForm>().ToList()
 						.Select(form => new {Form = form, Status = _realmFormStatusEvaluator.EvaluateStatus(form)})
 						.ToDictionary(x => x.Form.Id, x => x.Status);
 
@@ -110,7 +110,7 @@ namespace Business.Implementation.Service.Projection.ProjectionBuilder
 				{
 					// This step depends on formStatusHistoriesDic, so it must run after the form
 					// scan.
-					var statuses = realm.All<Data.RealmDatabase.Model.Process.RealmProcess>().ToList().Select(p =>
+					var statuses = realm.All<global::Data.RealmDatabase.Model.Process.RealmProcess>().ToList().Select(p =>
 					{
 						var virtualStatus = _realmProcessStatusEvaluator.EvaluateStatus(p, formStatusHistoriesDic);
 						return new {Process = p, VirtualProcessStatus = virtualStatus};

@@ -219,7 +219,7 @@ namespace Presentation.ViewModel.DashboardViewer
             var canPickDashboard = this.DeferObservableSubscriptionToFirstActivation(() => this
                 .WhenAnyValue(vm => vm.Dashboards)
                 .Select((IEnumerable<DashboardViewModel>? dashboards) => dashboards?.Any() ?? false),
-                defaultValueIfNotInvokedOnMsScheduler: false,
+                false,
                 schedulerProvider.MainThreadScheduler);
 
             _pickDashboardCommand = ReactiveCommand
@@ -238,7 +238,7 @@ namespace Presentation.ViewModel.DashboardViewer
                     .WhenAnyValue(vm => vm.ReportPageBeingDisplayed)
                     .Select(x => x != null)
                     .And(hasReportPages);
-            }, defaultValueIfNotInvokedOnMsScheduler: false, schedulerProvider.MainThreadScheduler);
+            }, false, schedulerProvider.MainThreadScheduler);
             
             _pickReportPageCommand = ReactiveCommand
                 .Create(PickReportPage, ShowReportPageNavigationPicker())
@@ -248,7 +248,7 @@ namespace Presentation.ViewModel.DashboardViewer
             // activation.
             var canChangeDashboardMode = this.DeferObservableSubscriptionToFirstActivation(() => this
                 .WhenAnyValue(x => x.CanChangeDashboardMode),
-                defaultValueIfNotInvokedOnMsScheduler: false,
+                false,
                 schedulerProvider.MainThreadScheduler);
 
             _setDashboardModeCommand = ReactiveCommand
@@ -567,10 +567,7 @@ namespace Presentation.ViewModel.DashboardViewer
             // Filtering is turned off in the picker, so the filter subject keeps its empty
             // starting value and every option passes.
             var picker = viewModelFactory(filteredObc, PickerViewModel.PickerOptions.From(placeholder,
-                                                                                          filterText,
-                                                                                          enableFiltering: false,
-                                                                                          enableAutoSelectFirstEntry: true,
-                                                                                          closeOnOptionSelected: true));
+                                                                                          setWhenValueSelected: true));
 
             // The picker and its filter pipeline live as long as this view model, not just one
             // activation.
@@ -722,8 +719,8 @@ namespace Presentation.ViewModel.DashboardViewer
         {
             var configuration = _dialogConfigurationFactory.CreateConfirmationDialog(Presentation.Resources.i18n.Strings.AuthenticationRequiredTitle,
                                                                                      Presentation.Resources.i18n.Strings.AuthenticationRequiredMessage,
-                                                                                     confirmationButtonTag: "ok",
-                                                                                     declineButtonTag: "cancel");
+                                                                                     okButtonId: "ok",
+                                                                                     cancelButtonId: "cancel");
 
             DialogResult result = await _dialogService.ShowAsync(configuration);
 

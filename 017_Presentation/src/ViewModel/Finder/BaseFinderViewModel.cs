@@ -1,5 +1,6 @@
 using ApplicationService.Contract.Navigation;
 using Common.Contract.Logger;
+using Common.Extension;
 using Common.Reactive.Contract.Provider;
 using Common.Reactive.Extensions;
 using Presentation.Contract.ErrorTracking;

@@ -244,7 +244,7 @@ namespace Presentation.ViewModel.PlanViewer
                                .Select(d => d != null),
                            (isBrowsingMode, isDrawingDisplayed) => isBrowsingMode && isDrawingDisplayed)
                        .ObserveOn(SchedulerProvider.MainThreadScheduler)
-            ).HandleException();
+            ).HandleException(this);
 
             _quickAddItemCommand = ReactiveCommand.CreateFromTask(async () =>
             {
@@ -350,12 +350,12 @@ namespace Presentation.ViewModel.PlanViewer
                                                return mode == PlanViewerControlViewModel.PlanViewerMode.Browsing && context != null;
                                            })
                                        .ObserveOn(SchedulerProvider.MainThreadScheduler))
-            .HandleException();
+            .HandleException(this);
 
             _setPlanViewerModeCommand = ReactiveCommand.Create((PlanViewerMode mode) =>
             {
                 Mode = mode;
-            }).HandleException();
+            }).HandleException(this);
 
             _backCommand = ReactiveCommand.CreateFromTask(() =>
             {

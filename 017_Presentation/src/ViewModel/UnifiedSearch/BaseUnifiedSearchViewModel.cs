@@ -187,9 +187,9 @@ namespace Presentation.ViewModel.UnifiedSearch
                     .Value
                     .ObserveCount()
                     .Select(c => c > 0),
-                    startWith: false,
+                    false,
                     SchedulerProvider.MainThreadScheduler,
-                    should2WayBind: true);
+                    true);
             _addFilterCommand = ReactiveCommand.CreateFromTask(
                 async () =>
                 {
@@ -265,9 +265,9 @@ namespace Presentation.ViewModel.UnifiedSearch
                             .DisposeWith(Disposables);
                         return canApplyFilterSubject;
                     },
-                    startWith: true,
+                    true,
                     SchedulerProvider.MainThreadScheduler,
-                    should2WayBind: true);
+                    true);
             _applyFiltersCommand = ReactiveCommand.CreateFromTask(async () =>
                 {
                     EventTracker.UserEvent("Apply filters");
@@ -303,9 +303,9 @@ namespace Presentation.ViewModel.UnifiedSearch
                         .Value
                         .ObserveCount()
                         .Select(c => c > 0),
-                    startWith: false,
+                    false,
                     SchedulerProvider.MainThreadScheduler,
-                    should2WayBind: true);
+                    true);
             _resetFiltersCommand = ReactiveCommand.Create(() =>
                 {
                     EventTracker.UserEvent("Reset filters");

@@ -104,7 +104,16 @@ namespace Business.Contract.Model.Form.Field
         Email,
         Tags,
         RichText,
-        HyperlinkButton
+        HyperlinkButton,
+        ListItem,
+        Equipment,
+        Counter,
+        DateEditable,
+        TimeSpan,
+        TimeEditable,
+        DateAndTimeEditable,
+        AssignedToAndCc,
+        MultiAttachment
     }
 
     /// <summary>

@@ -50,6 +50,14 @@ namespace Business.Contract.Model.Issue.Field
 		Video,
 		DueDate,
 		EntityGroup,
-		Subject
+		Subject,
+		Assignee,
+		AssigneeTeam,
+		ObjectId,
+		DebugDecimal,
+		DatePrefill,
+		PromptDate,
+		PromptTime,
+		PromptDateTime
     }
 }

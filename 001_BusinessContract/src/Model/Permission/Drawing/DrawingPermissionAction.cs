@@ -13,6 +13,11 @@ namespace Business.Contract.Model.Permission.Drawing
         /// <summary>
         /// Creating a location on a drawing.
         /// </summary>
-        CreateLocation
+        CreateLocation,
+
+        /// <summary>
+        /// Quick-adding an item on a drawing.
+        /// </summary>
+        CreateQuickAdd
     }
 }

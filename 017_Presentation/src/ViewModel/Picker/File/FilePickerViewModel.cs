@@ -4,12 +4,15 @@ using System.Reactive;
 using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
+using ApplicationService.Contract.Navigation;
+using Common.Contract.Logger;
 using Common.Extension;
 using Common.Reactive.Contract.Provider;
 using DynamicData;
 using DynamicData.Binding;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
+using Presentation.Contract.Provider;
 using Presentation.Extension;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
@@ -29,6 +32,15 @@ namespace Presentation.ViewModel.Picker.File
         private readonly ReactiveCommand<FileSortingMode, Unit> _setSortingModeCommand;
 
         #endregion
+
+        public FilePickerViewModel(ILogger logger, ISchedulerProvider schedulerProvider, IEventTracker eventTracker,
+            IErrorTracker errorTracker, IConstantProvider constantProvider, INavigationService navigationService,
+            ReadOnlyObservableCollection<IFileOptionViewModel> options, FilePickerOptions? pickerOptions = null)
+            : base(logger, schedulerProvider, eventTracker, errorTracker, constantProvider, navigationService, pickerOptions)
+        {
+            _readOnlyOptions = options;
+            _setSortingModeCommand = ReactiveCommand.Create<FileSortingMode>(SetSortingName);
+        }
 
         #region Public properties
 

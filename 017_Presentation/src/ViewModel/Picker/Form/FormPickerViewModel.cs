@@ -4,13 +4,28 @@ using System.Collections.ObjectModel;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
+using ApplicationService.Contract.Navigation;
+using Common.Contract.Logger;
 using Common.Reactive.Contract.Provider;
+using Presentation.Contract.ErrorTracking;
+using Presentation.Contract.EventTracking;
+using Presentation.Contract.Provider;
 using DynamicData;
 
 namespace Presentation.ViewModel.Picker.Form
 {
     public class FormPickerViewModel : PickerViewModel<FormOptionViewModel>
     {
+        public FormPickerViewModel(ILogger logger, ISchedulerProvider schedulerProvider, IEventTracker eventTracker,
+            IErrorTracker errorTracker, IConstantProvider constantProvider, INavigationService navigationService,
+            IEnumerable<FormOptionViewModel> forms, FormPickerOptions? pickerOptions = null)
+            : base(logger, schedulerProvider, eventTracker, errorTracker, constantProvider, navigationService,
+                SetupFiltering(forms, schedulerProvider, out var filteringSubject, out var subscriptionHandle),
+                (pickerOptions ?? FormPickerOptions.Default()).ToPickerOptions(filteringSubject))
+        {
+            subscriptionHandle.DisposeWith(Disposables);
+        }
+
         /// <summary>
         /// Builds a filterable bound view of a fixed set of forms. Text pushed into
         /// filteringSubject changes the filter, and disposing subscriptionHandle ends the binding.

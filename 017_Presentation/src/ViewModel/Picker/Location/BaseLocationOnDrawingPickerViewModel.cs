@@ -283,7 +283,7 @@ namespace Presentation.ViewModel.Picker.Location
                                                 // right after presentation is not lost. FirstAsync
                                                 // ends the wait after one result.
                                                 var pickingTask = drawingPickerViewModel.ActionObservable.FirstAsync().ToTask();
-                                                await _navigationService.PresentModalAsync(drawingPickerViewModel, withNavigationStack: true);
+                                                await _navigationService.PresentModalAsync(drawingPickerViewModel);
                                                 var pickerResult = await pickingTask;
 
                                                 if (pickerResult.Action != DataInputResultAction.Set)
@@ -330,7 +330,7 @@ namespace Presentation.ViewModel.Picker.Location
                                                 var locationPickerViewModel = _locationPickerViewModelFactory(locationOptionViewModelsReadOnlyObservableCollection, PickerViewModel.PickerOptions.From(Strings.LocationOnDrawingPickerSelectLocationPickerTitle, filterTextSubject));
 
                                                 var pickingTask = locationPickerViewModel.ActionObservable.FirstAsync().ToTask();
-                                                await _navigationService.PresentModalAsync(locationPickerViewModel, withNavigationStack: true);
+                                                await _navigationService.PresentModalAsync(locationPickerViewModel);
                                                 var pickerResult = await pickingTask;
 
                                                 if (pickerResult.Action != DataInputResultAction.Set)
@@ -526,7 +526,7 @@ namespace Presentation.ViewModel.Picker.Location
                         return;
                     }
 
-                    _planViewerNavigationService.NavigateTo(drawing, locationOption.Location, Action.Zoom);
+                    _planViewerNavigationService.NavigateTo(drawing, locationOption.Location, Action.Center);
                 })
                 .DisposeWith(Disposables);
 

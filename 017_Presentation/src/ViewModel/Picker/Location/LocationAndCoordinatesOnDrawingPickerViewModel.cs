@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ApplicationService.Contract.Navigation;
+using Common.Contract.Logger;
+using Common.Reactive.Contract.Provider;
+using Presentation.Contract.ErrorTracking;
+using Presentation.Contract.EventTracking;
 using System.Linq.Expressions;
 using System.Reactive;
 using System.Reactive.Disposables;
@@ -30,6 +35,24 @@ namespace Presentation.ViewModel.Picker.Location
         LocationAndCoordinateSelection>
     {
         private readonly Func<ILocationPickerOptions, IPlanViewerNavigationService, Func<IDrawing, DynamicData.IObservableList<Contract.Context.ILocationContext>>, IObserver<(ILocation Location, PointD? Coordinates)>, PlanViewerControlViewModel> _planViewerControlViewModelFactory;
+
+        public LocationAndCoordinatesOnDrawingPickerViewModel(
+            ILogger logger,
+            ISchedulerProvider schedulerProvider,
+            IEventTracker eventTracker,
+            IErrorTracker errorTracker,
+            INavigationService navigationService,
+            ILocationOnDrawingPickerViewModelDelegate locationOnDrawingPickerViewModelDelegate,
+            IPlanViewerNavigationService planViewerNavigationService,
+            Func<System.Collections.ObjectModel.ReadOnlyObservableCollection<IGrouping<string, DrawingOptionViewModel>>, GroupedPickerViewModel.GroupedPickerOptions?, GroupedPickerViewModel<DrawingOptionViewModel>> drawingPickerViewModelFactory,
+            Func<System.Collections.ObjectModel.ReadOnlyObservableCollection<LocationOptionViewModel>, PickerViewModel.PickerOptions?, PickerViewModel<LocationOptionViewModel>> locationPickerViewModelFactory,
+            Func<ILocationPickerOptions, IPlanViewerNavigationService, Func<IDrawing, DynamicData.IObservableList<Contract.Context.ILocationContext>>, IObserver<(ILocation Location, PointD? Coordinates)>, PlanViewerControlViewModel> planViewerControlViewModelFactory,
+            PickerOptions? pickerOptions = null)
+            : base(logger, schedulerProvider, eventTracker, errorTracker, navigationService, locationOnDrawingPickerViewModelDelegate, planViewerNavigationService,
+                drawingPickerViewModelFactory, locationPickerViewModelFactory, pickerOptions ?? PickerOptions.Default())
+        {
+            _planViewerControlViewModelFactory = planViewerControlViewModelFactory.AssertNotNull(nameof(planViewerControlViewModelFactory));
+        }
 
         /// <summary>
         /// In single mode the explicit set action is never enabled, because a pick completes on its

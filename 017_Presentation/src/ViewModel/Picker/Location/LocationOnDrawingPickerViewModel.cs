@@ -1,6 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Common.Extension;
+using ApplicationService.Contract.Navigation;
+using Common.Contract.Logger;
+using Common.Reactive.Contract.Provider;
+using Presentation.Contract.ErrorTracking;
+using Presentation.Contract.EventTracking;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using ApplicationService.Contract.DataInput;
@@ -29,6 +35,24 @@ namespace Presentation.ViewModel.Picker.Location
         protected override IObservable<bool> CanSetValue => IsolationContainer.SelectedValues.ObserveCount().Select(c => c > 0);
 
         private readonly Func<ILocationPickerOptions, IPlanViewerNavigationService, Func<IDrawing, DynamicData.IObservableList<Contract.Context.ILocationContext>>, IObserver<ILocation>, PlanViewerControlViewModel> _planViewerControlViewModelFactory;
+
+        public LocationOnDrawingPickerViewModel(
+            ILogger logger,
+            ISchedulerProvider schedulerProvider,
+            IEventTracker eventTracker,
+            IErrorTracker errorTracker,
+            INavigationService navigationService,
+            ILocationOnDrawingPickerViewModelDelegate locationOnDrawingPickerViewModelDelegate,
+            IPlanViewerNavigationService planViewerNavigationService,
+            Func<System.Collections.ObjectModel.ReadOnlyObservableCollection<IGrouping<string, DrawingOptionViewModel>>, GroupedPickerViewModel.GroupedPickerOptions?, GroupedPickerViewModel<DrawingOptionViewModel>> drawingPickerViewModelFactory,
+            Func<System.Collections.ObjectModel.ReadOnlyObservableCollection<LocationOptionViewModel>, PickerViewModel.PickerOptions?, PickerViewModel<LocationOptionViewModel>> locationPickerViewModelFactory,
+            Func<ILocationPickerOptions, IPlanViewerNavigationService, Func<IDrawing, DynamicData.IObservableList<Contract.Context.ILocationContext>>, IObserver<ILocation>, PlanViewerControlViewModel> planViewerControlViewModelFactory,
+            PickerOptions? pickerOptions = null)
+            : base(logger, schedulerProvider, eventTracker, errorTracker, navigationService, locationOnDrawingPickerViewModelDelegate, planViewerNavigationService,
+                drawingPickerViewModelFactory, locationPickerViewModelFactory, pickerOptions ?? PickerOptions.Default())
+        {
+            _planViewerControlViewModelFactory = planViewerControlViewModelFactory.AssertNotNull(nameof(planViewerControlViewModelFactory));
+        }
 
         protected override Task SetValueAsync()
         {

@@ -1,5 +1,12 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Reactive;
+using ApplicationService.Contract.Navigation;
+using Common.Contract.Logger;
+using Common.Reactive.Contract.Provider;
+using Presentation.Contract.ErrorTracking;
+using Presentation.Contract.EventTracking;
+using Presentation.Contract.Provider;
 using Presentation.Contract.Icon;
 using Presentation.Resources.i18n;
 using ReactiveUI;
@@ -9,6 +16,14 @@ namespace Presentation.ViewModel.Picker.Project
 {
     public class ProjectSynchronizationModePickerViewModel : PickerViewModel<ProjectSynchronizationModePickerViewModel.ProjectSynchronizationModeOption>
     {
+        public ProjectSynchronizationModePickerViewModel(ILogger logger, ISchedulerProvider schedulerProvider, IEventTracker eventTracker,
+            IErrorTracker errorTracker, IConstantProvider constantProvider, INavigationService navigationService,
+            ReadOnlyObservableCollection<ProjectSynchronizationModeOption> options, ProjectSynchronizationModePickerOptions? pickerOptions = null)
+            : base(logger, schedulerProvider, eventTracker, errorTracker, constantProvider, navigationService, options,
+                (pickerOptions ?? ProjectSynchronizationModePickerOptions.Default()).ToPickerOptions())
+        {
+        }
+
         /// <summary>
         /// Id, Text, Message and Icon are plain settable properties that raise no change
         /// notification, so values assigned after the option is shown may not reach the view.

@@ -140,9 +140,9 @@ namespace Presentation.ViewModel.PlanViewer.Add
             this.WhenAnyValue(x => x._planViewerItemProfile.ItemType)
                 .Select(itemType =>
                 {
-                    // Only runner processes get a "next action" label; every other item type shows
+                    // Only processes get a "next action" label; every other item type shows
                     // the save label.
-                    if (itemType == ItemType.RunnerProcess)
+                    if (itemType == ItemType.Process)
                     {
                         return Strings.AddProcessNextActionTitle;
                     }

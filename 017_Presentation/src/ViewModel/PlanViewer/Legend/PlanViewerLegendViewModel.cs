@@ -132,7 +132,7 @@ namespace Presentation.ViewModel.PlanViewer.Legend
                     var legendItems = new System.Collections.ObjectModel.ObservableCollection<IGrouping<string, IPlanViewerLegendItemViewModel>>();
 
                     // Populate items based on customly positioned items.
-                    if (legendItemImagePermutationsIndexedByType.TryGetValue(LegendType.ItemTemplatePermutation, out var itemTemplatePermutationLegendImages))
+                    if (legendItemImagePermutationsIndexedByType.TryGetValue(LegendType.ItemTemplateGroup, out var itemTemplatePermutationLegendImages))
                     {
                         // Only grouped images are classified; any other image of this type is
                         // dropped here.
@@ -227,8 +227,8 @@ namespace Presentation.ViewModel.PlanViewer.Legend
                     // The multiple items section is added only when both issue and process
                     // permutation images exist. If either is missing, the whole section is left
                     // out.
-                    if (legendItemImagePermutationsIndexedByType.TryGetValue(LegendType.ProcessTemplatePermutation, out var formItemTemplatePermutationLegendImages)
-                        && legendItemImagePermutationsIndexedByType.TryGetValue(LegendType.IssueTemplatePermutation, out var issueItemTemplatePermutationLegendImages))
+                    if (legendItemImagePermutationsIndexedByType.TryGetValue(LegendType.ItemNote, out var formItemTemplatePermutationLegendImages)
+                        && legendItemImagePermutationsIndexedByType.TryGetValue(LegendType.ItemPin, out var issueItemTemplatePermutationLegendImages))
                     {
                         PlanViewerLegendListViewModel CreatePlanViewerLegendListViewModelFromLegendImages(ILegendImage l)
                         {
@@ -263,9 +263,9 @@ namespace Presentation.ViewModel.PlanViewer.Legend
                         new System.Collections.ObjectModel.ReadOnlyObservableCollection<IPlanViewerLegendItemViewModel>(
                             new System.Collections.ObjectModel.ObservableCollection<IPlanViewerLegendItemViewModel>(Enumerable.Select(
                                 Enumerable.Concat(
-                                    images.Where(l => l.Type == LegendType.LocationBasedPositionedItemIcon)
+                                    images.Where(l => l.Type == LegendType.Location)
                                         .Take(1).Select(l => _planViewerLegendItemViewModelFactory(Presentation.Resources.i18n.Strings.PlanViewerLegendItemLocationTitle, l.ImageStream)),
-                                    images.Where(l => l.Type == LegendType.CustomBasedPositionedLabel)
+                                    images.Where(l => l.Type == LegendType.Drilldown)
                                         .Take(1).Select(l => _planViewerLegendItemViewModelFactory(Presentation.Resources.i18n.Strings.PlanViewerLegendItemDrilldownTitle, l.ImageStream))),
                                 (l => ConvertPlanViewerLegendItemToPlanViewerLegendListViewModel(l))
                             ))))

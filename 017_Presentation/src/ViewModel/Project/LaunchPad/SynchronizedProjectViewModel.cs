@@ -16,6 +16,7 @@ using Presentation.Contract.EventTracking;
 using Common.Contract.Logger;
 using Common.Reactive.Contract.Provider;
 using Common.Reactive.Extensions;
+using Presentation.Extension;
 using System.Reactive.Concurrency;
 
 namespace Presentation.ViewModel.Project.LaunchPad

@@ -127,7 +127,7 @@ namespace Presentation.Implementation.Presentation.Service.Media
             // right after it opens is not missed.
             var pickingTask = externalCameraPickerViewModel.ActionObservable.FirstAsync().ToTask();
 
-            await _navigationService.PresentModalAsync(externalCameraPickerViewModel, animated: true);
+            await _navigationService.PresentModalAsync(externalCameraPickerViewModel);
 
             var result = await pickingTask;
 
@@ -200,7 +200,7 @@ namespace Presentation.Implementation.Presentation.Service.Media
 
             var pickingTask = externalCameraPickerViewModel.ActionObservable.FirstAsync().ToTask();
 
-            await _navigationService.PresentModalAsync(externalCameraPickerViewModel, animated: true);
+            await _navigationService.PresentModalAsync(externalCameraPickerViewModel);
 
             var result = await pickingTask;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using ApplicationService.Contract.Navigation;
 using Common.Extension;
 using Presentation.Contract.Service;
@@ -40,8 +42,7 @@ public class PlanViewerRedirectionService : IPlanViewerRedirectionService
         // The view model is built through a factory, so it is only created when the navigation
         // stack asks for it.
         await _navigationService.PushToNavigationStackAsync(
-            () => _planViewerViewModelFactory(planViewerNavigationService),
-            isLeaf: true
+            () => _planViewerViewModelFactory(planViewerNavigationService)
         );
         
         // Navigation is requested only after the push has completed, so the view model built with

@@ -182,7 +182,7 @@ namespace Presentation.Implementation.Presentation.Service.Project
                             {
                                 // Stopping is started but not awaited, and the daemon is disposed
                                 // right after, so the stop can still be running during Dispose.
-                                if (_automationDaemon != null && _automationDaemon.CurrentState == DaemonState.Executing)
+                                if (_automationDaemon != null && _automationDaemon.CurrentState == DaemonState.Running)
                                 {
                                     _ = _automationDaemon.StopAsync();
                                 }

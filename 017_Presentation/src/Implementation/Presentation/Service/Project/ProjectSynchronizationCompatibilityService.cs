@@ -108,7 +108,7 @@ namespace Presentation.Implementation.Presentation.Service.Project
                     try
                     {
                         shouldUpgradeApp = await this._applicationUpdaterService
-                            .CheckForUpdateAsync(ref applicationUpdateDetail);
+                            .CheckForUpdateAsync(out applicationUpdateDetail);
                     }
                     catch (Exception ex)
                     {
@@ -199,7 +199,7 @@ namespace Presentation.Implementation.Presentation.Service.Project
                     // its keys exactly.
                     platform = "android";
                     break;
-                case Platform.IOS:
+                case Platform.Ios:
                     platform = "iOS";
                     break;
                 // Any other platform throws, and the outer catch then lets synchronisation

@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using System.Collections.ObjectModel;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;

@@ -67,7 +67,7 @@ namespace Presentation.Implementation.Presentation.Service.Resource
 
             _thumbnailCache.Remove(cacheKey);
 
-            using (var resourceTempFile = await _fileService.CreateTempFileFromStreamAsync(resourceStream, () => $"TEMP_Thumb_{resource.Id}_{Guid.NewGuid()}", keepExtension: true))
+            using (var resourceTempFile = await _fileService.CreateTempFileFromStreamAsync(resourceStream, () => $"TEMP_Thumb_{resource.Id}_{Guid.NewGuid()}"))
             {
                 var thumbnailTempFile = resource.FileFormatType.IsImage() ? await GenerateImageThumbnailAsync(resource, resourceTempFile, options) : await GenerateFileThumbnailAsync(resource, resourceTempFile, options);
 
@@ -157,7 +157,7 @@ namespace Presentation.Implementation.Presentation.Service.Resource
             {
                 using (var stream = await _fileThumbnailService.GenerateThumbnailAsync(resourceTempFile.FilePath, thumbnailOptions?.Size ?? _options.ThumbnailSize, resource.FileFormatType))
                 {
-                    return await _fileService.CreateTempFileFromStreamAsync(stream, () => GetThumbnailFilePath(resource, thumbnailOptions), keepExtension: true);
+                    return await _fileService.CreateTempFileFromStreamAsync(stream, () => GetThumbnailFilePath(resource, thumbnailOptions));
                 }
             });
         }
@@ -179,7 +179,7 @@ namespace Presentation.Implementation.Presentation.Service.Resource
                         // request passes 300; the default output format is PNG at quality 75.
                         var imageStream = _imageService.Downsample(fileStream, Math.Min(desiredSize.Width, desiredSize.Height), thumbnailOptions?.ThumbnailFormatType ?? FileFormatType.Png, quality: 75);
 
-                        return await _fileService.CreateTempFileFromStreamAsync(imageStream, () => GetThumbnailFilePath(resource, thumbnailOptions), keepExtension: true);
+                        return await _fileService.CreateTempFileFromStreamAsync(imageStream, () => GetThumbnailFilePath(resource, thumbnailOptions));
                     }
                 }
                 finally

@@ -180,7 +180,7 @@ namespace Presentation.Implementation.Presentation.Service.Search
                 // navigation call rather than here.
                 return _navigationService.PresentModalAsync(() => _issueFinderViewModelFactory(options, initFilters));
             }
-            else if (subcategory.SubcategoryType == SubcategoryType.Procedure)
+            else if (subcategory.SubcategoryType == SubcategoryType.Process)
             {
                 return _navigationService.PresentModalAsync(() => _processFinderViewModelFactory(options, initFilters));
             }

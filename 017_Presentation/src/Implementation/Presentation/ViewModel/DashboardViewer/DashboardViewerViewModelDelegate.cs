@@ -50,12 +50,12 @@ namespace Presentation.Implementation.Presentation.ViewModel.DashboardViewer
 
         public Task<DashboardMode> GetDefaultDashboardModeAsync()
         {
-            // Only Phone and Desktop have a matching dashboard mode; any other idiom maps to
+            // Only Phone and Tablet have a matching dashboard mode; any other idiom maps to
             // DashboardMode.Unknow.
             var defaultDashboardMode = _deviceInfoService.Idiom switch
             {
                 Idiom.Phone => DashboardMode.Mobile,
-                Idiom.Desktop => DashboardMode.Desktop,
+                Idiom.Tablet => DashboardMode.Desktop,
                 _ => DashboardMode.Unknow
             };
             

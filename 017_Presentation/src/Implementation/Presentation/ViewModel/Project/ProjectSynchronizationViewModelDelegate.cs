@@ -147,8 +147,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project
                                          return;
                                      }
 
-                                     if (synchronizationHandle.Status == SynchronizationStatus.Finished ||
-                                         synchronizationHandle.Status == SynchronizationStatus.FinishedWithMigrationHint)
+                                     if (synchronizationHandle.Status == SynchronizationStatus.SucceededPerfectly ||
+                                         synchronizationHandle.Status == SynchronizationStatus.SucceededWithNonCriticalErrors)
                                      {
                                          if (currentInProgressStep != null)
                                          {
@@ -349,22 +349,22 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project
 
         /// <summary>
         /// Several fine-grained synchronization phases map onto one displayed row, for example
-        /// Starting, Connecting and Authenticating all show as initialization. NotStarted and
+        /// Initialization, CreateBackup and SessionInitialization all show as initialization. None and
         /// unknown values map to the empty string, which never matches a row.
         /// </summary>
         private string GetStepId(SynchronizationStepType stepType)
         {
             switch (stepType)
             {
-                case SynchronizationStepType.Starting:
-                case SynchronizationStepType.Connecting:
-                case SynchronizationStepType.Authenticating:
+                case SynchronizationStepType.Initialization:
+                case SynchronizationStepType.CreateBackup:
+                case SynchronizationStepType.SessionInitialization:
                     return _initializationStepId;
 
                 case SynchronizationStepType.UploadData:
                     return _dataUploadStepId;
 
-                case SynchronizationStepType.UploadResource:
+                case SynchronizationStepType.UploadResources:
                     return _resourceUploadStepId;
 
                 case SynchronizationStepType.DownloadData:
@@ -373,12 +373,12 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project
                 case SynchronizationStepType.DownloadResource:
                     return _resourceDownloadStepId;
 
-                case SynchronizationStepType.UpdateRemindersAndNotifications:
-                case SynchronizationStepType.UpdateAlertsAndWarnings:
-                case SynchronizationStepType.Finalizing:
+                case SynchronizationStepType.ExtractResource:
+                case SynchronizationStepType.DataProjection:
+                case SynchronizationStepType.Restore:
                     return _finalizationStepId;
 
-                case SynchronizationStepType.NotStarted:
+                case SynchronizationStepType.None:
                 default:
                     return string.Empty;
             }

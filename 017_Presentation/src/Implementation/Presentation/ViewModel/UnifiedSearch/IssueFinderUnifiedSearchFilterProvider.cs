@@ -198,7 +198,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
 
       var issueProfileFilter = _groupedEnumMultiValueFilterViewModelProvider(Strings.UnifiedSearchIssueIssueProfileCriteriaTitle, FontAwesomeHelper.FromCode("fas fa-edit"));
       issueProfileFilter.Id = "issueProfile";
-      issueProfileFilter.SetUp(
+      issueProfileFilter.SetUp<IIssueProfile>(
         async () => (await (subcategory == null ? _issueService.GetCreatableIssueProfilesAggregateAsync() : _issueService.GetCreatableIssueProfilesAggregateAsync(subcategory)))
           .GroupBy(agg => agg.IssueTemplateTitle)
           .Select(group => new Grouping<string, IIssueProfile>()
@@ -226,7 +226,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
 
       var drawingSetFilter = _enumMultiValueFilterViewModelProvider(Strings.UnifiedSearchIssueDrawingSetCriteriaTitle, FontAwesomeHelper.FromCode("fas fa-folder"));
       drawingSetFilter.Id = "drawingSet";
-      drawingSetFilter.SetUp(
+      drawingSetFilter.SetUp<IDrawingSet>(
         async () => (await _drawingService.GetAllDrawingSetsAsync()).ToList(),
         drawingSet => new EnumItemViewModelAdapter<IDrawingSet>(drawingSet.Id, drawingSet, d => d.Title));
       drawingSetFilter.AttachFilterComponent<IIssue>(new LambdaFilterComponent<IIssue>(
@@ -251,7 +251,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
       drawingFilter.Id = "drawing";
       // Drawings are grouped under their drawing set's title. Two sets with the same title
       // therefore show as separate groups with the same heading.
-      drawingFilter.SetUp(
+      drawingFilter.SetUp<IDrawing>(
         async () => (await _drawingService.GetAllDrawingsAsync())
           .GroupBy(agg => agg.DrawingSet)
           .Select(group => new Grouping<string, IDrawing>()
@@ -299,7 +299,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
       var locationFilter = _groupedEnumMultiValueFilterViewModelProvider(Strings.UnifiedSearchIssueLocationCriteriaTitle, FontAwesomeHelper.FromCode("fas fa-map-marker-alt"));
       locationFilter.Id = "location";
       // Locations are grouped under the title of the drawing they belong to.
-      locationFilter.SetUp(
+      locationFilter.SetUp<ILocation>(
         async () => (await _locationService.GetAllLocationsAsync())
           .GroupBy(agg => agg.Drawing)
           .Select(group => new Grouping<string, ILocation>()
@@ -346,7 +346,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
 
       var createdByUserFilter = _enumMultiValueFilterViewModelProvider(Strings.UnifiedSearchIssueCreatedByUserCriteriaTitle, MaterialIconsHelper.FromCode("person"));
       createdByUserFilter.Id = "createdByUser";
-      createdByUserFilter.SetUp(
+      createdByUserFilter.SetUp<IUser>(
         async () => (await _userService.GetAllUsersAsync()).ToList(),
         user => new EnumItemViewModelAdapter<IUser>(user.Id, user, t => t.DisplayName));
       createdByUserFilter.AttachFilterComponent<IIssue>(new LambdaFilterComponent<IIssue>(
@@ -367,7 +367,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
 
       var createdByTeamFilter = _enumMultiValueFilterViewModelProvider(Strings.UnifiedSearchIssueCreatedByTeamCriteriaTitle, MaterialIconsHelper.FromCode("group"));
       createdByTeamFilter.Id = "createdByTeam";
-      createdByTeamFilter.SetUp(
+      createdByTeamFilter.SetUp<ITeam>(
         async () => (await _teamService.GetAllTeamsAsync()).ToList(),
         team => new EnumItemViewModelAdapter<ITeam>(team.Id, team, t => t.Name));
       createdByTeamFilter.AttachFilterComponent<IIssue>(new LambdaFilterComponent<IIssue>(
@@ -534,7 +534,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
 
       var assignedToTeamFilter = _enumMultiValueFilterViewModelProvider(Strings.UnifiedSearchIssueAssignedToTeamCriteriaTitle, MaterialDesignIconsHelper.FromCode("mdi-clipboard-account"));
       assignedToTeamFilter.Id = "assignedToTeam";
-      assignedToTeamFilter.SetUp(
+      assignedToTeamFilter.SetUp<ITeam>(
         async () => (await _teamService.GetAllTeamsAsync()).ToList(),
         team => new EnumItemViewModelAdapter<ITeam>(team.Id, team, t => t.Name));
       assignedToTeamFilter.AttachFilterComponent<IIssue>(new LambdaFilterComponent<IIssue>(
@@ -573,7 +573,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
 
       var onceAssignedToTeamFilter = _enumMultiValueFilterViewModelProvider(Strings.UnifiedSearchIssueOnceAssignedToTeamCriteriaTitle, MaterialDesignIconsHelper.FromCode("mdi-clipboard-account"));
       onceAssignedToTeamFilter.Id = "onceAssignedToTeam";
-      onceAssignedToTeamFilter.SetUp(
+      onceAssignedToTeamFilter.SetUp<ITeam>(
         async () => (await _teamService.GetAllTeamsAsync()).ToList(),
         team => new EnumItemViewModelAdapter<ITeam>(team.Id, team, t => t.Name));
       onceAssignedToTeamFilter.AttachFilterComponent<IIssue>(new LambdaFilterComponent<IIssue>(
@@ -596,7 +596,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
 
       var onceAssignedToUserFilter = _enumMultiValueFilterViewModelProvider(Strings.UnifiedSearchIssueOnceAssignedToUserCriteriaTitle, MaterialDesignIconsHelper.FromCode("mdi-clipboard-account"));
       onceAssignedToUserFilter.Id = "onceAssignedToUser";
-      onceAssignedToUserFilter.SetUp(
+      onceAssignedToUserFilter.SetUp<IUser>(
         async () => (await _userService.GetAllUsersAsync()).ToList(),
         user => new EnumItemViewModelAdapter<IUser>(user.Id, user, t => t.DisplayName));
       onceAssignedToUserFilter.AttachFilterComponent<IIssue>(new LambdaFilterComponent<IIssue>(
@@ -619,7 +619,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
 
       var assignedToUserFilter = _enumMultiValueFilterViewModelProvider(Strings.UnifiedSearchIssueAssignedToUserCriteriaTitle, MaterialDesignIconsHelper.FromCode("mdi-clipboard-account-outline"));
       assignedToUserFilter.Id = "assignedToUser";
-      assignedToUserFilter.SetUp(
+      assignedToUserFilter.SetUp<IUser>(
         async () => (await _userService.GetAllUsersAsync()).ToList(),
         user => new EnumItemViewModelAdapter<IUser>(user.Id, user, t => t.DisplayName));
       assignedToUserFilter.AttachFilterComponent<IIssue>(new LambdaFilterComponent<IIssue>(
@@ -654,7 +654,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
 
       var controlledByTeamFilter = _enumMultiValueFilterViewModelProvider(Strings.UnifiedSearchIssueControlledByTeamCriteriaTitle, MaterialIconsHelper.FromCode("vpn_key"));
       controlledByTeamFilter.Id = "controlledByTeam";
-      controlledByTeamFilter.SetUp(
+      controlledByTeamFilter.SetUp<ITeam>(
         async () => (await _teamService.GetAllTeamsAsync()).ToList(),
         team => new EnumItemViewModelAdapter<ITeam>(team.Id, team, t => t.Name));
       controlledByTeamFilter.AttachFilterComponent<IIssue>(new LambdaFilterComponent<IIssue>(
@@ -688,7 +688,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
 
       var onceControlledByTeamFilter = _enumMultiValueFilterViewModelProvider(Strings.UnifiedSearchIssueOnceControlledByTeamCriteriaTitle, MaterialIconsHelper.FromCode("vpn_key"));
       onceControlledByTeamFilter.Id = "onceControlledByTeam";
-      onceControlledByTeamFilter.SetUp(
+      onceControlledByTeamFilter.SetUp<ITeam>(
         async () => (await _teamService.GetAllTeamsAsync()).ToList(),
         team => new EnumItemViewModelAdapter<ITeam>(team.Id, team, t => t.Name));
       onceControlledByTeamFilter.AttachFilterComponent<IIssue>(new LambdaFilterComponent<IIssue>(
@@ -709,7 +709,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
         }));
       yield return onceControlledByTeamFilter;
 
-      var barCodeScanningFilter = _barcodeScanningMultiValueFilterViewModelProvider(Strings.UnifiedSearchIssueScannedQRCodeCriteriaTitle, IcoFontHelper.FromCode("icofont-qr-code", flipVertically: true));
+      var barCodeScanningFilter = _barcodeScanningMultiValueFilterViewModelProvider(Strings.UnifiedSearchIssueScannedQRCodeCriteriaTitle, IcoFontHelper.FromCode("icofont-qr-code"));
       barCodeScanningFilter.Id = "barcodeScanning";
       barCodeScanningFilter.AttachFilterComponent<IIssue>(new LambdaFilterComponent<IIssue>(
         filterBuilder =>
@@ -717,11 +717,11 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
           if (barCodeScanningFilter.Values.Any() == false) return filterBuilder;
 
           var aFilter = PredicateBuilder.False<IVirtualFieldHistoryScanningInfo>();
-          var scanningType = ScanningType.Barcode;
+          var scanningType = ScanningType.QRCode;
           foreach (var scannedContent in barCodeScanningFilter.Values)
           {
             // Stored scans carry a SHA-256 hash of their content, so the scanned text is hashed
-            // the same way and compared hash to hash, together with the barcode scanning type.
+            // the same way and compared hash to hash, together with the QR code scanning type.
             var contentHash = scannedContent.ComputeSha256Hash();
             aFilter = aFilter.Or(info => (info.ScanningType == scanningType) && (info.ScanningContentHash == contentHash));
           }
@@ -778,7 +778,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
       // each condition builder in SetUp instead.
       var fieldDataConditionFilter = _fieldDataFilterViewModelProvider(Strings.UnifiedSearchIssueIssueFieldDataCriteriaTitle, MaterialDesignIconsHelper.FromCode("mdi-database-search"), null);
       fieldDataConditionFilter.Id = "issueFieldDataCondition";
-      fieldDataConditionFilter.SetUp(
+      fieldDataConditionFilter.SetUp<IIssueTemplate>(
         async () => new IGrouping<string, IIssueTemplate>[]
         {
           new Grouping<string, IIssueTemplate>()

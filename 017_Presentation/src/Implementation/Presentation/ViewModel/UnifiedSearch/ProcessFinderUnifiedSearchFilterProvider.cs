@@ -196,7 +196,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
             //Process Profile
             var processProfileFilter = _groupedEnumMultiValueFilterViewModelProvider.Invoke(Strings.UnifiedSearchProcessProcessProfileCriteriaTitle, FontAwesomeHelper.FromCode("fas fa-edit"));
             processProfileFilter.Id = "processProfile";
-            processProfileFilter.SetUp(async () =>
+            processProfileFilter.SetUp<IProcessProfile>(async () =>
             {
                 IEnumerable<IProcessProfileAggregate> processProfileAggregates;
                 if (subcategory is not null)
@@ -236,7 +236,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
             //Drawing Set
             var drawingSetFilter = _enumMultiValueFilterViewModelProvider.Invoke(Strings.UnifiedSearchProcessDrawingSetCriteriaTitle, FontAwesomeHelper.FromCode("fas fa-folder"));
             drawingSetFilter.Id = "drawingSet";
-            drawingSetFilter.SetUp(async () => (await _drawingService.GetAllDrawingSetsAsync()).ToList(), drawingSet => new EnumItemViewModelAdapter<IDrawingSet>(drawingSet.Id, drawingSet, d => d.Title));
+            drawingSetFilter.SetUp<IDrawingSet>(async () => (await _drawingService.GetAllDrawingSetsAsync()).ToList(), drawingSet => new EnumItemViewModelAdapter<IDrawingSet>(drawingSet.Id, drawingSet, d => d.Title));
             drawingSetFilter.AttachFilterComponent<IProcess>(new LambdaFilterComponent<IProcess>(filterBuilder =>
             {
                 if (!drawingSetFilter.SelectedValues.Any())
@@ -259,7 +259,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
             //Drawing
             var drawingFilter = _groupedEnumMultiValueFilterViewModelProvider.Invoke(Strings.UnifiedSearchProcessDrawingCriteriaTitle, FontAwesomeHelper.FromCode("fas fa-map"));
             drawingFilter.Id = "drawing";
-            drawingFilter.SetUp(async () => (await _drawingService.GetAllDrawingsAsync()).GroupBy(agg => agg.DrawingSet).Select(group => new Grouping<string, IDrawing>
+            drawingFilter.SetUp<IDrawing>(async () => (await _drawingService.GetAllDrawingsAsync()).GroupBy(agg => agg.DrawingSet).Select(group => new Grouping<string, IDrawing>
             {
                 Key = group.Key.Title,
                 Values = group.Select(agg => agg.Drawing).ToList()
@@ -308,7 +308,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
             //Location
             var locationFilter = _groupedEnumMultiValueFilterViewModelProvider.Invoke(Strings.UnifiedSearchProcessLocationCriteriaTitle, FontAwesomeHelper.FromCode("fas fa-map-marker-alt"));
             locationFilter.Id = "location";
-            locationFilter.SetUp(async () => (await _locationService.GetAllLocationsAsync()).GroupBy(agg => agg.Drawing).Select(group => new Grouping<string, ILocation>
+            locationFilter.SetUp<ILocation>(async () => (await _locationService.GetAllLocationsAsync()).GroupBy(agg => agg.Drawing).Select(group => new Grouping<string, ILocation>
             {
                 Key = group.Key.Title,
                 Values = group.Select(agg => agg.Location).ToList()
@@ -357,7 +357,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
             //Created by User
             var createdByUserFilter = _enumMultiValueFilterViewModelProvider.Invoke(Strings.UnifiedSearchProcessCreatedByUserCriteriaTitle, MaterialIconsHelper.FromCode("person"));
             createdByUserFilter.Id = "createdByUser";
-            createdByUserFilter.SetUp(async () => (await _userService.GetAllUsersAsync()).ToList(), user => new EnumItemViewModelAdapter<IUser>(user.Id, user, u => u.DisplayName));
+            createdByUserFilter.SetUp<IUser>(async () => (await _userService.GetAllUsersAsync()).ToList(), user => new EnumItemViewModelAdapter<IUser>(user.Id, user, u => u.DisplayName));
             createdByUserFilter.AttachFilterComponent<IProcess>(new LambdaFilterComponent<IProcess>(filterBuilder =>
             {
                 if (!createdByUserFilter.SelectedValues.Any())
@@ -380,7 +380,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
             //Created by Team
             var createdByTeamFilter = _enumMultiValueFilterViewModelProvider.Invoke(Strings.UnifiedSearchProcessCreatedByTeamCriteriaTitle, MaterialIconsHelper.FromCode("group"));
             createdByTeamFilter.Id = "createdByTeam";
-            createdByTeamFilter.SetUp(async () => (await _teamService.GetAllTeamsAsync()).ToList(), team => new EnumItemViewModelAdapter<ITeam>(team.Id, team, u => u.Name));
+            createdByTeamFilter.SetUp<ITeam>(async () => (await _teamService.GetAllTeamsAsync()).ToList(), team => new EnumItemViewModelAdapter<ITeam>(team.Id, team, u => u.Name));
             createdByTeamFilter.AttachFilterComponent<IProcess>(new LambdaFilterComponent<IProcess>(filterBuilder =>
             {
                 if (!createdByTeamFilter.SelectedValues.Any())
@@ -509,7 +509,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
             //Assigned to Team
             var assignedToTeamFilter = _enumMultiValueFilterViewModelProvider.Invoke(Strings.UnifiedSearchFormAssignedToTeamCriteriaTitle, MaterialDesignIconsHelper.FromCode("mdi-clipboard-account"));
             assignedToTeamFilter.Id = "assignedToTeam";
-            assignedToTeamFilter.SetUp(async () => (await _teamService.GetAllTeamsAsync()).ToList(), team => new EnumItemViewModelAdapter<ITeam>(team.Id, team, t => t.Name));
+            assignedToTeamFilter.SetUp<ITeam>(async () => (await _teamService.GetAllTeamsAsync()).ToList(), team => new EnumItemViewModelAdapter<ITeam>(team.Id, team, t => t.Name));
             assignedToTeamFilter.AttachFilterComponent<IProcess>(new LambdaFilterComponent<IProcess>(filterBuilder =>
             {
                 if (!assignedToTeamFilter.SelectedValues.Any())
@@ -545,7 +545,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
             //Once Assigned to Team
             var onceAssignedToTeamFilter = _enumMultiValueFilterViewModelProvider.Invoke(Strings.UnifiedSearchFormOnceAssignedToTeamCriteriaTitle, MaterialDesignIconsHelper.FromCode("mdi-clipboard-account"));
             onceAssignedToTeamFilter.Id = "onceAssignedToTeam";
-            onceAssignedToTeamFilter.SetUp(async () => (await _teamService.GetAllTeamsAsync()).ToList(), team => new EnumItemViewModelAdapter<ITeam>(team.Id, team, t => t.Name));
+            onceAssignedToTeamFilter.SetUp<ITeam>(async () => (await _teamService.GetAllTeamsAsync()).ToList(), team => new EnumItemViewModelAdapter<ITeam>(team.Id, team, t => t.Name));
             onceAssignedToTeamFilter.AttachFilterComponent<IProcess>(new LambdaFilterComponent<IProcess>(filterBuilder =>
             {
                 if (!onceAssignedToTeamFilter.SelectedValues.Any())
@@ -568,7 +568,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
             //Assigned to User
             var assignedToUserFilter = _enumMultiValueFilterViewModelProvider.Invoke(Strings.UnifiedSearchFormAssignedToUserCriteriaTitle, MaterialDesignIconsHelper.FromCode("mdi-clipboard-account-outline"));
             assignedToUserFilter.Id = "assignedToUser";
-            assignedToUserFilter.SetUp(async () => (await _userService.GetAllUsersAsync()).ToList(), user => new EnumItemViewModelAdapter<IUser>(user.Id, user, t => t.DisplayName));
+            assignedToUserFilter.SetUp<IUser>(async () => (await _userService.GetAllUsersAsync()).ToList(), user => new EnumItemViewModelAdapter<IUser>(user.Id, user, t => t.DisplayName));
             assignedToUserFilter.AttachFilterComponent<IProcess>(new LambdaFilterComponent<IProcess>(filterBuilder =>
             {
                 if (!assignedToUserFilter.SelectedValues.Any())
@@ -604,7 +604,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
             //Once Assigned to User
             var onceAssignedToUserFilter = _enumMultiValueFilterViewModelProvider.Invoke(Strings.UnifiedSearchFormOnceAssignedToUserCriteriaTitle, MaterialDesignIconsHelper.FromCode("mdi-clipboard-account-outline"));
             onceAssignedToUserFilter.Id = "onceAssignedToUser";
-            onceAssignedToUserFilter.SetUp(async () => (await _userService.GetAllUsersAsync()).ToList(), user => new EnumItemViewModelAdapter<IUser>(user.Id, user, t => t.DisplayName));
+            onceAssignedToUserFilter.SetUp<IUser>(async () => (await _userService.GetAllUsersAsync()).ToList(), user => new EnumItemViewModelAdapter<IUser>(user.Id, user, t => t.DisplayName));
             onceAssignedToUserFilter.AttachFilterComponent<IProcess>(new LambdaFilterComponent<IProcess>(filterBuilder =>
             {
                 if (!onceAssignedToUserFilter.SelectedValues.Any())
@@ -627,7 +627,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
             //Process Controller Team
             var controlledByTeamFilter = _enumMultiValueFilterViewModelProvider.Invoke(Strings.UnifiedSearchProcessControlledByTeamCriteriaTitle, MaterialIconsHelper.FromCode("vpn_key"));
             controlledByTeamFilter.Id = "controlledByTeam";
-            controlledByTeamFilter.SetUp(async () => (await _teamService.GetAllTeamsAsync()).ToList(), team => new EnumItemViewModelAdapter<ITeam>(team.Id, team, t => t.Name));
+            controlledByTeamFilter.SetUp<ITeam>(async () => (await _teamService.GetAllTeamsAsync()).ToList(), team => new EnumItemViewModelAdapter<ITeam>(team.Id, team, t => t.Name));
             controlledByTeamFilter.AttachFilterComponent<IProcess>(new LambdaFilterComponent<IProcess>(filterBuilder =>
             {
                 if (!controlledByTeamFilter.SelectedValues.Any())
@@ -663,7 +663,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
             //Process Controller Team that at once time controlling process.
             var onceControlledByTeamFilter = _enumMultiValueFilterViewModelProvider.Invoke(Strings.UnifiedSearchProcessOnceControlledByTeamCriteriaTitle, MaterialIconsHelper.FromCode("vpn_key"));
             onceControlledByTeamFilter.Id = "onceControlledByTeam";
-            onceControlledByTeamFilter.SetUp(async () => (await _teamService.GetAllTeamsAsync()).ToList(), team => new EnumItemViewModelAdapter<ITeam>(team.Id, team, t => t.Name));
+            onceControlledByTeamFilter.SetUp<ITeam>(async () => (await _teamService.GetAllTeamsAsync()).ToList(), team => new EnumItemViewModelAdapter<ITeam>(team.Id, team, t => t.Name));
             onceControlledByTeamFilter.AttachFilterComponent<IProcess>(new LambdaFilterComponent<IProcess>(filterBuilder =>
             {
                 if (!onceControlledByTeamFilter.SelectedValues.Any())
@@ -739,7 +739,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
             //Form Date - Specific Field
             var fieldDataConditionFilter = _fieldDataFilterViewModelProvider.Invoke(Strings.UnifiedSearchProcessFormFieldDataCriteriaTitle, MaterialDesignIconsHelper.FromCode("mdi-database-search"), null);
             fieldDataConditionFilter.Id = "formFieldDataCondition";
-            fieldDataConditionFilter.SetUp(async () =>
+            fieldDataConditionFilter.SetUp<IFormTemplate>(async () =>
                 {
                     //Form Form Template Info
                     var allFormTemplateInfoAggregates = (await _formService.GetAllFormTemplateInfoAsync())

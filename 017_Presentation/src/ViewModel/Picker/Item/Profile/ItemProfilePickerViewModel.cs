@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
+using System.Reactive.Disposables;
 using System.Reactive.Subjects;
 using ApplicationService.Contract.DataInput;
 using ApplicationService.Contract.Navigation;

@@ -363,7 +363,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control 
 
                                 return _locationPermissionService
                                     .ActionOptionFilter<global::Business.Contract.Model.Issue.IIssueProfile>(
-                                        LocationPermissionAction.CreateIssueProfile, permissionContext)
+                                        LocationPermissionAction.CreateIssue, permissionContext)
                                     .Select(p => (l, p));
                             }
                         )
@@ -410,7 +410,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control 
 
                                 return _locationPermissionService
                                     .ActionOptionFilter<global::Business.Contract.Model.Process.IProcessProfile>(
-                                        LocationPermissionAction.CreateProcessProfile, permissionContext)
+                                        LocationPermissionAction.CreateProcess, permissionContext)
                                     .Select(p => (l, p));
                             }
                         )
@@ -574,7 +574,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control 
                     Func<global::Business.Contract.Model.Issue.IIssueProfile, bool> predicate =
                         await _locationPermissionService
                             .ActionOptionFilter<global::Business.Contract.Model.Issue.IIssueProfile>(
-                                LocationPermissionAction.CreateIssueProfile, permissionContext)
+                                LocationPermissionAction.CreateIssue, permissionContext)
                             .FirstAsync();
 
                     isPermitted = predicate(issueItemProfile.IssueProfile);
@@ -582,7 +582,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control 
                     Func<global::Business.Contract.Model.Process.IProcessProfile, bool> predicate =
                         await _locationPermissionService
                             .ActionOptionFilter<global::Business.Contract.Model.Process.IProcessProfile>(
-                                LocationPermissionAction.CreateProcessProfile,
+                                LocationPermissionAction.CreateProcess,
                                 permissionContext)
                             .FirstAsync();
 

@@ -360,7 +360,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Field
                     }
                 }
 
-                return filterBuilder.AddFieldDataConditionFilter(fieldIdentifier, predicate, isNoneValue: isNoneFieldValue);
+                return filterBuilder.AddFieldDataConditionFilter(fieldIdentifier, predicate, evaluateForEmptyValue: isNoneFieldValue);
             }
             
             var integerEditorViewModels = valueEditorViewModels.Where(v => v is IntegerValueEditorViewModel).Cast<IntegerValueEditorViewModel>().ToList();
@@ -471,7 +471,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Field
                     }
                 }
 
-                return filterBuilder.AddFieldDataConditionFilter(fieldIdentifier, predicate, isNoneValue: isNoneFieldValue);
+                return filterBuilder.AddFieldDataConditionFilter(fieldIdentifier, predicate, evaluateForEmptyValue: isNoneFieldValue);
             }
             
             var checkboxValueEditorViewModels = valueEditorViewModels.Where(v => v is CheckboxValueEditorViewModel).Cast<CheckboxValueEditorViewModel>().ToList();
@@ -495,7 +495,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Field
                     }
                 }
 
-                return filterBuilder.AddFieldDataConditionFilter(fieldIdentifier, predicate, isNoneValue: isNoneFieldValue);
+                return filterBuilder.AddFieldDataConditionFilter(fieldIdentifier, predicate, evaluateForEmptyValue: isNoneFieldValue);
             }
             
             var userListValueEditorViewModels = valueEditorViewModels.Where(v => v is UserListValueEditorViewModel).Cast<UserListValueEditorViewModel>().ToList();

@@ -151,7 +151,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Issue
                                     // left out; the rest keep the order given by their field box
                                     // sort value.
                                     l.AddRange(issueFieldTemplates
-                                        .Where(ft => ft.ContentType != IssueFieldTemplateContentType.NoContent)
+                                        .Where(ft => ft.ContentType != IssueFieldTemplateContentType.Unknown)
                                         .OrderBy(ft => ft.FieldBox.Sort)
                                         .Select(_issueFieldTemplateViewModelFactory));
                                 });

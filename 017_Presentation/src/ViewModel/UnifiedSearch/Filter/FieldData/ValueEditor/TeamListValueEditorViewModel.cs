@@ -57,7 +57,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor
             _selectTeamCommand = ReactiveCommand.CreateFromTask(async () =>
             {
                 Logger.Debug("Change team command exec");
-                var viewModel = _teamPickerViewModelFactory(TeamPickerViewModel.TeamPickerOptions.From(suggestSearch: true, suggestPinned: true,
+                var viewModel = _teamPickerViewModelFactory(TeamPickerViewModel.TeamPickerOptions.From(
                     selectionMode: TeamPickerViewModel.SelectionMode.ByTeam |
                                    TeamPickerViewModel.SelectionMode.ByTeamProfile |
                                    TeamPickerViewModel.SelectionMode.ByUser));

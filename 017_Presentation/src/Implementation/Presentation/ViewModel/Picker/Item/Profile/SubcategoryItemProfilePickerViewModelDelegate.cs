@@ -84,7 +84,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Picker.Item.Profile
                 // profile as the value being filtered.
                 var processActionFilterObservable = _permissionContext != null
                     ? _locationPermissionService.ActionOptionFilter<IProcessProfile>(
-                        LocationPermissionAction.CreateProcesses, _permissionContext)
+                        LocationPermissionAction.CreateProcess, _permissionContext)
                     : Observable.Return<Func<IProcessProfile, bool>>(_ => true);
 
                 return _processService

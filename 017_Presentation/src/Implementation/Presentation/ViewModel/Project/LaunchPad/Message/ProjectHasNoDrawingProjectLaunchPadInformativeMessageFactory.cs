@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using Business.Contract.Model.Project;
 using Business.Contract.Model.User;
 using Business.Contract.Service.Drawing;

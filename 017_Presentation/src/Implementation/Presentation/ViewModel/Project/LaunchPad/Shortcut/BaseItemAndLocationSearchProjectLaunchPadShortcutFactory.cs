@@ -131,7 +131,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.S
                                 {
                                     Drawing = resolvedLocation.Drawing,
                                     Location = resolvedLocation.Location,
-                                    Action = global::Presentation.Contract.Service.PlanViewer.Action.LocationZoom,
+                                    Action = global::Presentation.Contract.Service.PlanViewer.Action.Center,
                                 }
                             );
 

@@ -16,16 +16,16 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Filte
         /// </summary>
         public FieldType Convert(IFormFieldTemplate? formFieldTemplate) => formFieldTemplate?.ContentType switch
         {
-            FormFieldTemplateContentType.FreeText
+            FormFieldTemplateContentType.Text
             or FormFieldTemplateContentType.ListItem
             or FormFieldTemplateContentType.Equipment
-            or FormFieldTemplateContentType.TextArea => FieldType.Text,
+            or FormFieldTemplateContentType.TextMultiLine => FieldType.Text,
 
             FormFieldTemplateContentType.Integer
             or FormFieldTemplateContentType.Counter => FieldType.Integer,
 
             FormFieldTemplateContentType.Decimal
-            or FormFieldTemplateContentType.Meter => FieldType.Decimal,
+            or FormFieldTemplateContentType.Measurement => FieldType.Decimal,
 
             FormFieldTemplateContentType.Date
             or FormFieldTemplateContentType.DateEditable
@@ -34,23 +34,23 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Filte
             FormFieldTemplateContentType.Time
             or FormFieldTemplateContentType.TimeEditable => FieldType.Time,
 
-            FormFieldTemplateContentType.DateAndTime 
+            FormFieldTemplateContentType.DateTime
             or FormFieldTemplateContentType.DateAndTimeEditable => FieldType.DateTime,
 
             FormFieldTemplateContentType.Link => FieldType.Link,
 
             FormFieldTemplateContentType.List => FieldType.List,
 
-            FormFieldTemplateContentType.User
-            or FormFieldTemplateContentType.PerformedBy => FieldType.UserList,
+            FormFieldTemplateContentType.UserList
+            or FormFieldTemplateContentType.CreatedByUser => FieldType.UserList,
 
-            FormFieldTemplateContentType.AssignedTo 
+            FormFieldTemplateContentType.TeamList
             or FormFieldTemplateContentType.AssignedToAndCc => FieldType.TeamList,
 
-            FormFieldTemplateContentType.Boolean when formFieldTemplate.FieldBoxes.Count <= 1 => FieldType.Checkbox,
-            FormFieldTemplateContentType.Boolean => FieldType.LinkedCheckbox,
+            FormFieldTemplateContentType.Checkbox when formFieldTemplate.FieldBoxes.Count <= 1 => FieldType.Checkbox,
+            FormFieldTemplateContentType.Checkbox => FieldType.LinkedCheckbox,
 
-            FormFieldTemplateContentType.ThumbsUpDown => FieldType.PassFailNa,
+            FormFieldTemplateContentType.PassFailNa => FieldType.PassFailNa,
 
             FormFieldTemplateContentType.Image 
             or FormFieldTemplateContentType.MultiAttachment => FieldType.Image,

@@ -45,9 +45,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Filte
                     return MaterialIconsHelper.FromCode("image", true);
                 case IssueFieldTemplateContentType.Signature:
                     return MaterialIconsHelper.FromCode("border_color", true);
-                case IssueFieldTemplateContentType.VarCharDesc:
+                case IssueFieldTemplateContentType.TextMultiLine:
                     return MaterialDesignIconsHelper.FromCode("mdi-note-text", true);
-                case IssueFieldTemplateContentType.Media:
+                case IssueFieldTemplateContentType.Video:
                     return MaterialDesignIconsHelper.FromCode("mdi-image-area", true);
                 case IssueFieldTemplateContentType.Assignee:
                     return MaterialIconsHelper.FromCode("person", true);
@@ -57,7 +57,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Filte
                     return MaterialDesignIconsHelper.FromCode("mdi-calendar-edit", true);
                 // Unlisted types, including the Prompt, ObjectId and DebugDecimal types that have
                 // search field types, fall back to the alert icon.
-                case IssueFieldTemplateContentType.InvalidContentType:
+                case IssueFieldTemplateContentType.Unknown:
                 default:
                     return MaterialDesignIconsHelper.FromCode("mdi-alert-circle", true);
             }

@@ -15,7 +15,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Filte
             switch (from)
             {
                 case IssueFieldTemplateContentType.Text:
-                case IssueFieldTemplateContentType.VarCharDesc:
+                case IssueFieldTemplateContentType.TextMultiLine:
                     return FieldType.Text;
                 case IssueFieldTemplateContentType.Integer:
                 // ObjectId is filtered as a plain integer.
@@ -49,9 +49,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Filte
                     return FieldType.Checkbox;
                 case IssueFieldTemplateContentType.PassFailNa:
                     return FieldType.PassFailNa;
-                // Media is filtered as an image.
+                // Video is filtered as an image.
                 case IssueFieldTemplateContentType.Image:
-                case IssueFieldTemplateContentType.Media:
+                case IssueFieldTemplateContentType.Video:
                     return FieldType.Image;
                 case IssueFieldTemplateContentType.Signature:
                     return FieldType.Signature;
@@ -61,7 +61,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Filte
                 case IssueFieldTemplateContentType.AssigneeTeam:
                     return FieldType.TeamList;
                 // Any content type not listed here maps to Unknown instead of throwing.
-                case IssueFieldTemplateContentType.InvalidContentType:
+                case IssueFieldTemplateContentType.Unknown:
                 default:
                     return FieldType.Unknown;
             }

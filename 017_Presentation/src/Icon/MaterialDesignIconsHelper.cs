@@ -5,7 +5,8 @@ namespace Presentation.Icon
 {
     public static partial class MaterialDesignIconsHelper
     {
-        private static readonly Dictionary<string, int> _lookUpTable;
+        // The glyph table is not in the sources; every code takes the default glyph below.
+        private static readonly Dictionary<string, int> _lookUpTable = new Dictionary<string, int>();
 
         public static IFontBasedIcon FromCode(string code, bool withDefaultValue = true)
         {

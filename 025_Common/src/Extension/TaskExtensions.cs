@@ -21,5 +21,12 @@ namespace Common.Extension
             // The task has already completed here, so Result does not block.
             return task.Result;
         }
+
+        /// <summary>
+        /// Lets the task run on without anyone awaiting it.
+        /// </summary>
+        public static void Forget(this Task task)
+        {
+        }
     }
 }

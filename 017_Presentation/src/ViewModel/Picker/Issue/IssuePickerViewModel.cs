@@ -3,6 +3,11 @@ using System.Collections.Generic;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Business.Contract.Model.Category;
+using ApplicationService.Contract.Navigation;
+using Common.Contract.Logger;
+using Common.Reactive.Contract.Provider;
+using Presentation.Contract.ErrorTracking;
+using Presentation.Contract.EventTracking;
 using Business.Contract.Model.Issue;
 using Business.Contract.Service.Issue;
 using Business.Contract.Service.Search;
@@ -29,6 +34,27 @@ namespace Presentation.ViewModel.Picker.Issue
         private readonly IIssueSearchService _issueSearchService;
         private readonly Func<IIssueContext, IssueSummaryViewModel> _issueSummaryViewModelFactory;
         private readonly Func<ISubcategory, Func<IEnumerable<FilterViewModel>, IEnumerable<FilterViewModel>>, IIssueUnifiedSearchViewModelDelegate, IssueUnifiedSearchViewModel> _issueUnifiedSearchViewModelFactory;
+
+        public IssuePickerViewModel(
+            ILogger logger,
+            ISchedulerProvider schedulerProvider,
+            IEventTracker eventTracker,
+            IErrorTracker errorTracker,
+            INavigationService navigationService,
+            IIssueSearchService issueSearchService,
+            Func<IIssueContext, IssueSummaryViewModel> issueSummaryViewModelFactory,
+            Func<ISubcategory, Func<IEnumerable<FilterViewModel>, IEnumerable<FilterViewModel>>, IIssueUnifiedSearchViewModelDelegate, IssueUnifiedSearchViewModel> issueUnifiedSearchViewModelFactory,
+            PickerOptions? options = null)
+            : base(logger, schedulerProvider, eventTracker, errorTracker, navigationService, options ?? PickerOptions.Default())
+        {
+            _options = options ?? PickerOptions.Default();
+            _issueSearchService = issueSearchService.AssertNotNull(nameof(issueSearchService));
+            _issueSummaryViewModelFactory = issueSummaryViewModelFactory.AssertNotNull(nameof(issueSummaryViewModelFactory));
+            _issueUnifiedSearchViewModelFactory = issueUnifiedSearchViewModelFactory.AssertNotNull(nameof(issueUnifiedSearchViewModelFactory));
+            // The picker's delegate, when set, may rewrite the filter list; this picker runs the searches.
+            UnifiedSearchViewModel = _issueUnifiedSearchViewModelFactory(_options.Subcategory,
+                filters => _options.UnifiedSearchPickerDelegate?.DecorateUnifiedSearchFilterViewModels(filters) ?? filters, this);
+        }
 
         public async Task PerformSearchAsync(ISearchWithFieldFilter<IIssue> filter)
         {

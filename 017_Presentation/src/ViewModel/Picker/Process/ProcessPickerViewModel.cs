@@ -1,5 +1,9 @@
 using System.Threading.Tasks;
 using Business.Contract.Model.Category;
+using ApplicationService.Contract.Navigation;
+using Common.Reactive.Contract.Provider;
+using Presentation.Contract.ErrorTracking;
+using Presentation.Contract.EventTracking;
 using Business.Contract.Model.Process;
 using Business.Contract.Service.Process;
 using Business.Contract.Service.Search;
@@ -58,6 +62,27 @@ namespace Presentation.ViewModel.Picker.Process
         /// runs the search.
         /// </summary>
         private readonly Func<ISubcategory, Func<IEnumerable<FilterViewModel>, IEnumerable<FilterViewModel>>, IProcessUnifiedSearchViewModelDelegate, ProcessUnifiedSearchViewModel> _processUnifiedSearchViewModelFactory;
+
+        public ProcessPickerViewModel(
+            global::Common.Contract.Logger.ILogger logger,
+            ISchedulerProvider schedulerProvider,
+            IEventTracker eventTracker,
+            IErrorTracker errorTracker,
+            INavigationService navigationService,
+            IProcessSearchService processSearchService,
+            Func<IProcessContext, ProcessSummaryViewModel> processSummaryViewModelFactory,
+            Func<ISubcategory, Func<IEnumerable<FilterViewModel>, IEnumerable<FilterViewModel>>, IProcessUnifiedSearchViewModelDelegate, ProcessUnifiedSearchViewModel> processUnifiedSearchViewModelFactory,
+            PickerOptions? options = null)
+            : base(logger, schedulerProvider, eventTracker, errorTracker, navigationService, options ?? PickerOptions.Default())
+        {
+            _options = options ?? PickerOptions.Default();
+            _processSearchService = processSearchService.AssertNotNull(nameof(processSearchService));
+            _processSummaryViewModelFactory = processSummaryViewModelFactory.AssertNotNull(nameof(processSummaryViewModelFactory));
+            _processUnifiedSearchViewModelFactory = processUnifiedSearchViewModelFactory.AssertNotNull(nameof(processUnifiedSearchViewModelFactory));
+            // The picker's delegate, when set, may rewrite the filter list; this picker runs the searches.
+            UnifiedSearchViewModel = _processUnifiedSearchViewModelFactory(_options.Subcategory,
+                filters => _options.UnifiedSearchPickerDelegate?.DecorateUnifiedSearchFilterViewModels(filters) ?? filters, this);
+        }
 
         public async Task PerformSearchAsync(ISearchWithFieldFilter<IProcess> filter)
         {

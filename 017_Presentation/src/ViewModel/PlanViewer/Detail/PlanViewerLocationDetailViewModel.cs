@@ -146,10 +146,10 @@ namespace Presentation.ViewModel.PlanViewer.Detail
                                                             .WithLocationContext(Context)
                                                             .DisposeWith(Disposables);
 
-            // Adding is enabled if either the Include or the Create action is allowed; the
+            // Adding is enabled if either the CreateIssue or the CreateProcess action is allowed; the
             // combined stream emits only after both permission streams have emitted once.
-            var canAddItemToLocationObservable = _locationPermissionService.IsActionAllowed(LocationPermissionAction.Include, permissionContext)
-                                                                           .CombineLatest(_locationPermissionService.IsActionAllowed(LocationPermissionAction.Create, permissionContext), (ci, cp) => ci || cp);
+            var canAddItemToLocationObservable = _locationPermissionService.IsActionAllowed(LocationPermissionAction.CreateIssue, permissionContext)
+                                                                           .CombineLatest(_locationPermissionService.IsActionAllowed(LocationPermissionAction.CreateProcess, permissionContext), (ci, cp) => ci || cp);
 
             _addItemToLocationCommand = ReactiveCommand.CreateFromTask(() =>
             {

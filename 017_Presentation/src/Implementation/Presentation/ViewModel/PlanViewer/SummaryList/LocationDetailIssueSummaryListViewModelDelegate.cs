@@ -120,7 +120,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.SummaryL
 
                     IObservable<Func<IIssueProfile, bool>> canCreateFilter = _locationPermissionService
                         .ActionOptionFilter<IIssueProfile>(
-                            LocationPermissionAction.Create,
+                            LocationPermissionAction.CreateIssue,
                             permissionContext);
 
                     // The list of creatable profiles is fetched once per subscription, but

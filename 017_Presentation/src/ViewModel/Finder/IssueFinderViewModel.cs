@@ -138,7 +138,7 @@ namespace Presentation.ViewModel.Finder
                     Drawing = issueVm.Context.Drawing,
                     Location = issueVm.Context.Location,
                     Issue = issueVm.Context.Issue,
-                    Action = Contract.Service.PlanViewer.Action.ViewLocation
+                    Action = Contract.Service.PlanViewer.Action.Center
                 });
             });
         }

@@ -140,7 +140,7 @@ namespace Presentation.ViewModel.Finder
                         Drawing = processVm.Context.Drawing,
                         Location = processVm.Context.Location,
                         Process = processVm.Context.Process,
-                        Action = Contract.Service.PlanViewer.Action.ViewLocation
+                        Action = Contract.Service.PlanViewer.Action.Center
                     });
                 });
         }

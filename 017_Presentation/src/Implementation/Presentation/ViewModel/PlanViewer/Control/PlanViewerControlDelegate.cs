@@ -408,7 +408,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control
                         case IProcessContext processContext:
                         {
                             Logger.Info("Display process detail");
-                            _localNavigationComponentWithNavigationService.PushToNavigationStackAsync(() => _processDetailViewModelFactory(processContext, _localNavigationComponentWithNavigationService, ProcessDetailViewModel.ProcessDetailOptions.From(isEmbedded: false, isFromAddEditEditMode : false)));
+                            _localNavigationComponentWithNavigationService.PushToNavigationStackAsync(() => _processDetailViewModelFactory(processContext, _localNavigationComponentWithNavigationService, ProcessDetailViewModel.ProcessDetailOptions.From()));
                             return;
                         }
                         case IIssueContext issueContext:
@@ -416,7 +416,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control
                             Logger.Info("Display issue detail");
                             // Issue details open as a modal, while process details are pushed onto
                             // the local navigation stack.
-                            _localNavigationComponentWithNavigationService.PresentModalAsync(() => _issueDetailViewModelFactory(issueContext, IssueDetailViewModel.IssueDetailOptions.From(isEmbedded: false, isFromAddEditEditMode : true)));
+                            _localNavigationComponentWithNavigationService.PresentModalAsync(() => _issueDetailViewModelFactory(issueContext, IssueDetailViewModel.IssueDetailOptions.From()));
                             return;
                         }
                         default:
@@ -455,7 +455,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control
             // that case the picker opens with no entries.
             Logger.Info("Display subcategory grouping");
             var subcategoryPickerOptionsList = itemGroupedBySubcategory.Select(g => new SubcategoryPickerViewModel.SubcategoryWrapper(g.Key, g.Count())).ToList();
-            var subcategoryPickerViewModel = _subcategoryPickerViewModelFactory(_localNavigationComponentWithNavigationService, new ReadOnlyObservableCollection<SubcategoryPickerViewModel.SubcategoryWrapper>(new ObservableCollection<SubcategoryPickerViewModel.SubcategoryWrapper>(subcategoryPickerOptionsList)), SubcategoryPickerViewModel.SubcategoryPickerOptions.From(isEmbedded: false, preselectedSubcategory: null, preselectedSubcategoryContextId: null));
+            var subcategoryPickerViewModel = _subcategoryPickerViewModelFactory(_localNavigationComponentWithNavigationService, new ReadOnlyObservableCollection<SubcategoryPickerViewModel.SubcategoryWrapper>(new ObservableCollection<SubcategoryPickerViewModel.SubcategoryWrapper>(subcategoryPickerOptionsList)), SubcategoryPickerViewModel.SubcategoryPickerOptions.From());
             // The subscription lives in the delegate-wide Disposables rather than the per-drawing
             // ones, so it stays alive until the delegate is disposed.
             subcategoryPickerViewModel.ActionObservable.Subscribe(result =>
@@ -637,7 +637,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control
                 {
                     var dialogResult = await _dialogService.ShowAsync(new DialogConfiguration.Builder
                     {
-                        Type = DialogConfiguration.DialogType.ActionSheet,
+                        Type = DialogConfiguration.DialogType.OptionPicker,
                         Title = location.Title ?? "",
                         IsDismissable = true,
                         Buttons = buttons
@@ -692,7 +692,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control
                     Location = location
                 };
                 
-                await _navigationService.PresentModalAsync(() => _editIssueViewModelFactory(new IssueContext{Drawing = drawing, Location = addIssueSession.Location, Issue = issue}, IssueEditViewModel.IssueEditOptions.From(IssueEditViewModel.Mode.Add, isEmbedded: true, isFromDrawing: false, isFromAdd: true)));
+                await _navigationService.PresentModalAsync(() => _editIssueViewModelFactory(new IssueContext{Drawing = drawing, Location = addIssueSession.Location, Issue = issue}, IssueEditViewModel.IssueEditOptions.From(IssueEditViewModel.Mode.Add)));
             });
         }
 
@@ -721,7 +721,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control
                             Drawing = drawing,
                             Location = location
                         };
-                        _planViewerNavigationService.NavigateTo(processContext.Drawing, processContext.Location, processContext.Process, global::Presentation.Contract.Service.PlanViewer.Action.Edit);
+                        _planViewerNavigationService.NavigateTo(processContext.Drawing, processContext.Location, processContext.Process, global::Presentation.Contract.Service.PlanViewer.Action.Select);
                     })));
             });
         }
@@ -791,7 +791,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control
                     // Unlike the location sheet, this sheet has no title.
                     var dialogResult = await _dialogService.ShowAsync(new DialogConfiguration.Builder
                     {
-                        Type = DialogConfiguration.DialogType.ActionSheet,
+                        Type = DialogConfiguration.DialogType.OptionPicker,
                         IsDismissable = true,
                         Buttons = buttons
                     }.Build());
@@ -855,7 +855,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control
                 {
                     var dialogResult = await _dialogService.ShowAsync(new DialogConfiguration.Builder
                     {
-                        Type = DialogConfiguration.DialogType.ActionSheet,
+                        Type = DialogConfiguration.DialogType.OptionPicker,
                         IsDismissable = true,
                         Buttons = buttons
                     }.Build());

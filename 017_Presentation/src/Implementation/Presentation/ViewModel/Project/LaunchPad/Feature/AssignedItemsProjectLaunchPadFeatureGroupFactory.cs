@@ -432,7 +432,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.F
                 SubcategoryPickerViewModel pickerViewModel = _subcategoryPickerViewModelFactory
                     .Invoke(
                         subcategoryItems,
-                        SubcategoryPickerViewModel.SubcategoryPickerOptions.From(multipleSelection: false, pickerTitle, null)
+                        SubcategoryPickerViewModel.SubcategoryPickerOptions.From(closeWhenValueSelected: true, pickerTitle, null)
                     ).DisposeWith(disposables);
 
                 // This completes only through TrySetCanceled, and the resulting
@@ -514,9 +514,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.F
             INavigableViewModel finderViewModel = subcategory.SubcategoryType switch
             {
                 global::Business.Contract.Model.Category.SubcategoryType.Issue
-                    => _issueFinderViewModelFactory.Invoke(FinderOptions.From(subcategory, fullScreen: true), initFilters),
+                    => _issueFinderViewModelFactory.Invoke(FinderOptions.From(subcategory), initFilters),
                 global::Business.Contract.Model.Category.SubcategoryType.Process
-                    => _processFinderViewModelFactory.Invoke(FinderOptions.From(subcategory, fullScreen: false), initFilters),
+                    => _processFinderViewModelFactory.Invoke(FinderOptions.From(subcategory), initFilters),
                 _ => throw new Exception($"Unsuported Subcategory type {subcategory.SubcategoryType}")
             };
 

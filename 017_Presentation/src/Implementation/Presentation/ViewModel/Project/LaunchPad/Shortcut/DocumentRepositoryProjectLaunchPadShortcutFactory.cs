@@ -49,7 +49,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.S
 			IObservable<bool> observationCanBeSuspended = null) {
 			return CreateStaticShortcut (
 				Strings.ProjectLaunchPadShortcutItemDocumentRepositoryTitle,
-				MaterialDesignIconsHelper.FromCode ("mdi-folder-open", useThemeColor: true),
+				MaterialDesignIconsHelper.FromCode ("mdi-folder-open"),
 				ReactiveCommand.CreateFromTask (
 					() => {
 						// The event is recorded before navigation starts, so it is logged even if
@@ -58,7 +58,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.S
 						// The factory is passed rather than an instance, so each tap gets a new
 						// repository view model; modal means it opens over the project instead of
 						// being pushed onto its stack.
-						return NavigationService.PushToNavigationStackAsync (this.documentRepositoryViewModelFactory, isModal: true);
+						return NavigationService.PresentModalAsync (this.documentRepositoryViewModelFactory);
 					}
 				)
 			);

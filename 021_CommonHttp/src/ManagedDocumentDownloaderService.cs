@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.ComponentModel;
 using System.IO;
 using System.Net.Http;
@@ -95,6 +96,7 @@ namespace Common.Http
 		private readonly int _concurentDownloadLimit;
 		private readonly Lazy<HttpClient> _client;
 		private readonly SemaphoreSlim _semaphoreSlim;
+		private readonly ConcurrentDictionary<Uri, (string ETag, byte[] Content)> _eTagCache = new ConcurrentDictionary<Uri, (string ETag, byte[] Content)>();
 
 		public ManagedDocumentDownloaderService(ILogger logger, IHttpClientFactory clientFactory, int downloadMaxRetry = 3, int downloadTimeOutMilliSeconds = 100000, int concurentDownloadLimit = 10)
 		{
@@ -140,7 +142,7 @@ namespace Common.Http
 			return DownloadDocument(uri, () => stream, cancellationToken, false);
 		}
 
-		public IDownloadHandle DownloadDocument(Uri uri, Func<Stream> streamProvider, CancellationToken? cancellationToken = null, bool disposeStream = true)
+		public IDownloadHandle DownloadDocument(Uri uri, Func<Stream> streamProvider, CancellationToken? cancellationToken = null, bool disposeStream = true, bool useETagCache = false)
 		{
 			uri.AssertNotNull(nameof(uri));
 			streamProvider.AssertNotNull(nameof(streamProvider));
@@ -192,6 +194,10 @@ namespace Common.Http
 									// Read by TimeoutHandler; each attempt gets its own timeout
 									// instead of the default.
 									httpRequestMessage.SetTimeout(TimeSpan.FromMilliseconds(_downloadTimeOutMilliSeconds));
+
+									var cached = useETagCache && _eTagCache.TryGetValue(uri, out var entry) ? entry : default;
+									if (cached.ETag != null)
+										httpRequestMessage.Headers.TryAddWithoutValidation("If-None-Match", cached.ETag);
 									
 									// ResponseHeadersRead lets the body be streamed to disk
 									// instead of buffered in memory.
@@ -212,8 +218,14 @@ namespace Common.Http
 										// A missing or non-positive length gives null, so progress
 										// is reported without a total.
 										var totalBytes = !contentLength.HasValue || contentLength <= 0 ? (ulong?)null : Convert.ToUInt64(contentLength.Value);
-										await sourceStream.CopyToAsync(tempFileOutputStream, stat => downloadHandle.Stat = stat, ct, totalBytes);
+										if (response.StatusCode == System.Net.HttpStatusCode.NotModified && cached.ETag != null)
+											await tempFileOutputStream.WriteAsync(cached.Content, 0, cached.Content.Length, ct);
+										else
+											await sourceStream.CopyToAsync(tempFileOutputStream, stat => downloadHandle.Stat = stat, ct, totalBytes);
 									}
+
+									if (useETagCache && response.StatusCode != System.Net.HttpStatusCode.NotModified && response.Headers.ETag != null)
+										_eTagCache[uri] = (response.Headers.ETag.ToString(), File.ReadAllBytes(tempFilePath));
 
 									// no problem, copy back temp to target stream
 									using (var tempFileInputStream = File.OpenRead(tempFilePath))

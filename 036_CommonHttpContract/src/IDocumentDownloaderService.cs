@@ -13,6 +13,7 @@ namespace Common.Http.Contract
 
 		IDownloadHandle DownloadDocument(Uri uri, Stream stream, CancellationToken? cancellationToken = null);
 
-		IDownloadHandle DownloadDocument(Uri uri, Func<Stream> streamProvider, CancellationToken? cancellationToken = null, bool disposeStream = true);
+		/// <param name="useETagCache">Sends the ETag of the last download of <paramref name="uri"/> and reuses its content when the server answers Not Modified.</param>
+		IDownloadHandle DownloadDocument(Uri uri, Func<Stream> streamProvider, CancellationToken? cancellationToken = null, bool disposeStream = true, bool useETagCache = false);
 	}
 }

@@ -21,14 +21,14 @@ namespace Presentation.Implementation.Business
         private const string _resourceDirectoryName = "Resource";
 
         /// <summary>
-        /// Project and user documents share one prefix; their scope directories keep them apart.
+        /// Documents and linked documents share one prefix.
         /// </summary>
         private static readonly Dictionary<ResourceType, string> _resourceTypePrefixMapping = new Dictionary<ResourceType, string>()
         {
             { ResourceType.IssueFieldHistoryImage, "IssueFieldHistoryImages/" },
             { ResourceType.DrawingImage, "DrawingImages/" },
-            { ResourceType.ProjectDocument, "Documents/" },
-            { ResourceType.UserDocument, "Documents/" },
+            { ResourceType.Document, "Documents/" },
+            { ResourceType.LinkedDocument, "Documents/" },
             { ResourceType.FormPageTemplateImage, "FormPageTemplateImages/" },
             { ResourceType.FormFieldHistoryImage, "FormFieldHistoryImages/" },
             { ResourceType.PresetImage, "PresetImages/" },

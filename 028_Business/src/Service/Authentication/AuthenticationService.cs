@@ -283,7 +283,7 @@ namespace Business.Service.Authentication
                     // again. The stream factory opens the resource in Create mode only when
                     // content is actually written.
                     await _documentDownloaderService
-                        .DownloadDocument(avatarUri, () => _resourceService.GetResourceStreamAsync(resourceDescription, AccessMode.Create).Result, useETagCache: true)
+                        .DownloadDocument(avatarUri, () => _resourceService.GetResourceStreamAsync(resourceDescription, AccessMode.Write).Result, useETagCache: true)
                         .Task;
                 }
             }

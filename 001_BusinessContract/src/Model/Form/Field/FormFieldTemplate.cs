@@ -104,7 +104,21 @@ namespace Business.Contract.Model.Form.Field
         Email,
         Tags,
         RichText,
-        HyperlinkButton
+        HyperlinkButton,
+        Barcode,
+        QrCode,
+        DocumentAdder,
+        FileAdder,
+        Document,
+        File,
+        KeyValueTable,
+        KeyValueAdder,
+        ProcessCancellationControl,
+        Instruction,
+        ConditionalMerge,
+        MultipleChoice,
+        Photo,
+        DynamicPage
     }
 
     /// <summary>

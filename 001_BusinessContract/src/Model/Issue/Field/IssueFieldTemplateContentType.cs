@@ -50,6 +50,19 @@ namespace Business.Contract.Model.Issue.Field
 		Video,
 		DueDate,
 		EntityGroup,
-		Subject
+		Subject,
+		Measure,
+		ChoiceLookup,
+		Location,
+		Barcode,
+		TextLookup,
+		LocationLookup,
+		ContactLookup,
+		Category,
+		CategoryLookup,
+		Tag,
+		TagLookup,
+		UserLookup,
+		Attachment
     }
 }

@@ -25,17 +25,17 @@ namespace Business.Implementation.Service.ItemPercentageComplete.Form
                 IItemFieldHistoryPercentageCompleteEvaluator<IFormFieldTemplate, IFormFieldHistory> evaluator = null;
                 switch (contentType)
                 {
-                    case FormFieldTemplateContentType.SimpleText:
+                    case FormFieldTemplateContentType.Text:
                     case FormFieldTemplateContentType.RichText:
-                    case FormFieldTemplateContentType.Number:
-                    case FormFieldTemplateContentType.Currency:
+                    case FormFieldTemplateContentType.Integer:
+                    case FormFieldTemplateContentType.Decimal:
                     case FormFieldTemplateContentType.Date:
                     case FormFieldTemplateContentType.Time:
                     case FormFieldTemplateContentType.Barcode:
-                    case FormFieldTemplateContentType.Percent:
+                    case FormFieldTemplateContentType.Percentage:
                     case FormFieldTemplateContentType.QrCode:
                     case FormFieldTemplateContentType.Signature:
-                    case FormFieldTemplateContentType.Subtitle:
+                    case FormFieldTemplateContentType.ReadOnlyText:
                     case FormFieldTemplateContentType.DocumentAdder:
                     case FormFieldTemplateContentType.FileAdder:
                     case FormFieldTemplateContentType.Document:
@@ -47,7 +47,7 @@ namespace Business.Implementation.Service.ItemPercentageComplete.Form
                     case FormFieldTemplateContentType.ConditionalMerge:
                     case FormFieldTemplateContentType.Location:
                     case FormFieldTemplateContentType.Checkbox:
-                    case FormFieldTemplateContentType.SingleChoice:
+                    case FormFieldTemplateContentType.List:
                     case FormFieldTemplateContentType.MultipleChoice:
                         // These kinds count as complete when the raw value is a non-empty string,
                         // whatever the kind.

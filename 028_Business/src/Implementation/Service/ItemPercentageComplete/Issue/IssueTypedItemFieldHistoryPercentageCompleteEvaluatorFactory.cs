@@ -26,16 +26,16 @@ namespace Business.Implementation.Service.ItemPercentageComplete.Issue
 					case IssueFieldTemplateContentType.Unknown:
 						continue;
 					case IssueFieldTemplateContentType.Text:
-					case IssueFieldTemplateContentType.Number:
+					case IssueFieldTemplateContentType.Integer:
 					case IssueFieldTemplateContentType.Date:
 					case IssueFieldTemplateContentType.Time:
 					case IssueFieldTemplateContentType.DateTime:
-					case IssueFieldTemplateContentType.Choice:
+					case IssueFieldTemplateContentType.List:
 					case IssueFieldTemplateContentType.ChoiceLookup:
 					case IssueFieldTemplateContentType.Measure:
 					case IssueFieldTemplateContentType.Location:
 					case IssueFieldTemplateContentType.Barcode:
-					case IssueFieldTemplateContentType.Cost:
+					case IssueFieldTemplateContentType.Decimal:
 					case IssueFieldTemplateContentType.UserList:
 					case IssueFieldTemplateContentType.TextLookup:
 					case IssueFieldTemplateContentType.LocationLookup:

@@ -42,7 +42,7 @@ namespace Business.Context.Project
     /// and sync metadata. All three live in the same project context directory for a user and
     /// project pair, so each user gets separate files for the same project.
     /// </summary>
-    internal class ProjectContextRealmConfigurationProvider : AbstractRealmConfigurationProvider, IProjectContextRealmConfigurationProvider
+    internal class ProjectContextRealmConfigurationProvider : AbstractRealmConfigurationProvider, IProjectContextRealmConfigurationProvider, IProjectContextDatabaseFilePathProvider
     {
         private readonly IBusinessFilePathDelegate _businessFilePathDelegate;
         private readonly IProjectionServiceInternal _projectionService;

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using ApplicationService.Contract.Device;
+using Autofac;
+using Business.Contract.Service.Authentication;
+using Business.Contract.Service.Form;
+using Business.Contract.Service.Issue;
+using Business.Contract.Service.Process;
+using Business.Contract.Service.Project;
+using Business.Contract.Service.Project.Synchronization;
+using Common.Http.Contract.Handler;
+using Moq;
+using Presentation.Contract.ErrorTracking;
+using Presentation.Contract.Handler.Http;
+using Presentation.Contract.Helper;
+using Presentation.Contract.Manager;
+using Presentation.Contract.Provider;
+using Presentation.Module;
+using Xunit;
+
+namespace Program.Tests.Business.Module
+{
+    /// <summary>
+    /// The app-side business module, with its sibling modules and what the platform supplies,
+    /// gives the presentation layer its business services.
+    /// </summary>
+    public class BusinessModuleTests
+    {
+        /// <summary>
+        /// What the Android head (and the presentation module, not built yet) registers that the
+        /// business services need.
+        /// </summary>
+        private class PlatformModule : Autofac.Module
+        {
+            protected override void Load(ContainerBuilder builder)
+            {
+                builder.RegisterInstance(new LogDirectory()).As<ILogDirectoryPathProvider>();
+                foreach (var service in new[]
+                {
+                    typeof(IFeatureFlagProvider), typeof(IFileStorageHelper), typeof(IHttpMessageHandlerFactory),
+                    typeof(IConstantProvider), typeof(IConfigurationManager), typeof(IErrorTracker),
+                    typeof(IFeaturePreviewConfigurationManager), typeof(IHttpUnauthorizedHandler), typeof(IDeviceInfoService),
+                    typeof(global::ApplicationService.Contract.Authentication.IHardwareBasedDeviceSignatureService)
+                })
+                    builder.RegisterInstance(((Mock)Activator.CreateInstance(typeof(Mock<>).MakeGenericType(service))).Object).As(service);
+            }
+        }
+
+        private class LogDirectory : ILogDirectoryPathProvider
+        {
+            public string GetLogDirectoryPath() =>
+                Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), nameof(BusinessModuleTests))).FullName;
+        }
+
+        [Fact]
+        public void BusinessServicesTheViewModelsTakeResolve()
+        {
+            var builder = new ContainerBuilder();
+            foreach (var module in new Autofac.Module[] { new BusinessModule(), new CommonModule(), new CommonLoggerModule(), new CommonHttpModule(), new ApplicationServiceModule(), new PlatformModule() })
+                builder.RegisterModule(module);
+            using var container = builder.Build();
+
+            foreach (var service in new[]
+            {
+                typeof(IAuthenticationService), typeof(IProjectService), typeof(IProjectSynchronizationService), typeof(IFormService),
+                typeof(IIssueService), typeof(IIssueSearchService), typeof(IProcessService), typeof(IProcessSearchService)
+            })
+                Assert.IsAssignableFrom(service, container.Resolve(service));
+        }
+    }
+}

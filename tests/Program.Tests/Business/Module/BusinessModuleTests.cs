@@ -2,12 +2,15 @@ using System;
 using System.IO;
 using ApplicationService.Contract.Device;
 using Autofac;
+using Business.Contract.Model.Form.Field;
+using Business.Contract.Model.Issue.Field;
 using Business.Contract.Service.Authentication;
 using Business.Contract.Service.Form;
 using Business.Contract.Service.Issue;
 using Business.Contract.Service.Process;
 using Business.Contract.Service.Project;
 using Business.Contract.Service.Project.Synchronization;
+using Business.Service.ItemPercentageComplete;
 using Common.Http.Contract.Handler;
 using Moq;
 using Presentation.Contract.ErrorTracking;
@@ -52,13 +55,18 @@ namespace Program.Tests.Business.Module
                 Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), nameof(BusinessModuleTests))).FullName;
         }
 
-        [Fact]
-        public void BusinessServicesTheViewModelsTakeResolve()
+        private static IContainer Build()
         {
             var builder = new ContainerBuilder();
             foreach (var module in new Autofac.Module[] { new BusinessModule(), new CommonModule(), new CommonLoggerModule(), new CommonHttpModule(), new ApplicationServiceModule(), new PlatformModule() })
                 builder.RegisterModule(module);
-            using var container = builder.Build();
+            return builder.Build();
+        }
+
+        [Fact]
+        public void BusinessServicesTheViewModelsTakeResolve()
+        {
+            using var container = Build();
 
             foreach (var service in new[]
             {
@@ -66,6 +74,23 @@ namespace Program.Tests.Business.Module
                 typeof(IIssueService), typeof(IIssueSearchService), typeof(IProcessService), typeof(IProcessSearchService)
             })
                 Assert.IsAssignableFrom(service, container.Resolve(service));
+        }
+
+        /// <summary>
+        /// Fields count towards an item's percentage complete by their content type: a filled text
+        /// field counts in full, an empty number field not at all.
+        /// </summary>
+        [Fact]
+        public void FieldsCountTowardsPercentageCompleteByContentType()
+        {
+            using var container = Build();
+            var formEvaluator = container.Resolve<IItemFieldHistoryPercentageCompleteEvaluator<IFormFieldTemplate, IFormFieldHistory>>();
+            var issueEvaluator = container.Resolve<IItemFieldHistoryPercentageCompleteEvaluator<IIssueFieldTemplate, IIssueFieldHistory>>();
+
+            Assert.Equal(100, formEvaluator.EvaluatePercentageComplete(
+                Mock.Of<IFormFieldTemplate>(t => t.ContentType == FormFieldTemplateContentType.Text), Mock.Of<IFormFieldHistory>(h => h.RawValue == "done")));
+            Assert.Equal(0, issueEvaluator.EvaluatePercentageComplete(
+                Mock.Of<IIssueFieldTemplate>(t => t.ContentType == IssueFieldTemplateContentType.Integer), Mock.Of<IIssueFieldHistory>(h => h.RawValue == "")));
         }
     }
 }

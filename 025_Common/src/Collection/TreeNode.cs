@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -7,7 +8,7 @@ namespace Common.Collection
     /// <summary>
     /// A node of a tree holding one data item; a node without parent is a root at level 0.
     /// </summary>
-    public class TreeNode<T>
+    public class TreeNode<T> : IEnumerable<TreeNode<T>>
     {
         private readonly List<TreeNode<T>> _children = new List<TreeNode<T>>();
 
@@ -51,5 +52,13 @@ namespace Common.Collection
 
             return _children.Select(c => c.FindTreeNode(predicate)).FirstOrDefault(n => n != null);
         }
+
+        /// <summary>
+        /// Enumerates this node and then its descendants, depth first.
+        /// </summary>
+        public IEnumerator<TreeNode<T>> GetEnumerator() =>
+            new[] { this }.Concat(_children.SelectMany(c => c)).GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

@@ -47,9 +47,8 @@ namespace Presentation.ViewModel.Dialog
             // The can-cancel stream is not subscribed until the first activation and is observed
             // on the main thread, because the command's enabled state drives the UI.
             var whenCanCancelObservable = this.DeferObservableSubscriptionToFirstActivation(
-                () => _dialogProgressViewModelDelegate.ObserveCanCancel(),
-                scheduler: this.SchedulerProvider.MainThreadScheduler
-            );
+                () => _dialogProgressViewModelDelegate.ObserveCanCancel()
+            ).ObserveOn(this.SchedulerProvider.MainThreadScheduler);
             // Cancel runs only while the delegate reports it can be cancelled; the command stays
             // disabled until that stream first emits.
             _cancelCommand = ReactiveCommand.Create(

@@ -153,7 +153,7 @@ namespace Presentation.ViewModel.Issue
 
                 statuses.Connect()
                     .Transform(s => new IssueStatusOption(s))
-                    .Filter(searchTextSubject.Select((string filterText) =>
+                    .Filter(searchTextSubject.Select<string, Func<IssueStatusOption, bool>>((string filterText) =>
                     {
                         // The search is a case-insensitive substring match on the title; an empty
                         // or null search text matches all statuses.
@@ -415,6 +415,8 @@ namespace Presentation.ViewModel.Issue
 
         public partial class IssueStatusOption : ReactiveObject, IOptionViewModel
         {
+            private readonly IIssueStatus _issueStatus;
+
             public IssueStatusOption(IIssueStatus issueStatus)
             {
                 this._issueStatus = issueStatus;

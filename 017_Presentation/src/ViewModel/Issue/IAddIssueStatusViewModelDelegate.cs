@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Business.Contract.Model.Issue.Status;
 
@@ -26,5 +27,8 @@ namespace Presentation.ViewModel.Issue
         /// The note is optional; null saves the status without one.
         /// </summary>
         Task SaveAsync(IAddIssueStatusState addIssueStatusState, string note = null);
+        IObservable<IEnumerable<IIssueStatus>> ObserveAvailableIssueStatuses();
+        IObservable<IIssueStatus> ObserveCurrentIssueStatus();
+        IObservable<IIssueStatus> ObserveDefaultIssueStatus();
     }
 }

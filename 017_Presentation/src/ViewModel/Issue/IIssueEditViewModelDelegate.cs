@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Business.Contract.Model.Common;
 using Business.Contract.Model.Issue;
+using Business.Contract.Model.Issue.Status;
 using Presentation.ViewModel.Issue.AddEdit;
 using Presentation.ViewModel.Issue.AddEdit.AutoFill;
 using Presentation.ViewModel.Issue.AddEdit.Field;
@@ -35,5 +36,6 @@ namespace Presentation.ViewModel.Issue
         /// </summary>
         Task<bool> SaveFieldsValueAsync(IEnumerable<BaseIssueEditFieldViewModel> fieldViewModels);
         Task DeleteIssueAsync();
+        IObservable<IIssueStatus> ObserveCurrentStatus();
     }
 }

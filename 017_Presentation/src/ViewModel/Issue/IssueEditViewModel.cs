@@ -647,7 +647,7 @@ namespace Presentation.ViewModel.Issue
                                 .Where(x => x.Item2?.IsComputed != true)
                                 .Select(_ => vm))
                         .Merge()
-                        .Select(fieldVm => FieldValueChangeComputationTrigger.Create(fieldVm));
+                        .Select(fieldVm => FieldValueChangeComputationTrigger.Create(new[] { fieldVm }));
                 })
                 .Switch()
                 .Subscribe(_triggerComputationSubject)

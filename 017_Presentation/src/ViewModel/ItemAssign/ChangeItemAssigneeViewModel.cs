@@ -159,8 +159,8 @@ namespace Presentation.ViewModel.ItemAssign
                         var picker = _teamPickerViewModelFactory.Invoke(
                             _itemAssigneeService.ObservePossibleAssignedTeams().Select(teams => teams.Select(t => new TeamOptionViewModel(t)).ToList()),
                             TeamPickerViewModel.TeamPickerOptions.From(
-                                clearOptionAvailable: true,
-                                addingAvailable: true,
+                                closeWhenValueSelected: true,
+                                allowClearAction: true,
                                 selectionMode: TeamPickerViewModel.SelectionMode.ByTeam | TeamPickerViewModel.SelectionMode.ByTeamProfile | TeamPickerViewModel.SelectionMode.ByUser));
 
                         // The subscription for the first action is made before the modal is
@@ -209,8 +209,8 @@ namespace Presentation.ViewModel.ItemAssign
                                 return new Func<UserOptionViewModel, bool>(u => u.Teams.ContainsKey(selectedTeamId) && !alreadyAddedUsers.Contains(u.Option.Id));
                             }),
                         UserPickerViewModel.UserPickerOptions.From(
-                            multipleSelect: true,
-                            addingAvailable: false,
+                            closeWhenValueSelected: true,
+                            allowClearAction: false,
                             selectionMode: UserPickerViewModel.SelectionMode.ByUser));
 
                     var resultTask = picker.ActionObservable.FirstAsync().ToTask();

@@ -15,6 +15,7 @@ using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
+using Presentation.Extension;
 
 namespace Presentation.ViewModel.ItemController
 {

@@ -155,7 +155,7 @@ namespace Presentation.ViewModel.ItemShare
                                 
                                 return new Func<TeamOptionViewModel, bool>(t => !alreadyAddedTeams.Contains(t.Option.Id));
                             }),
-                        TeamPickerViewModel.TeamPickerOptions.From(isMultiPicker: true,
+                        TeamPickerViewModel.TeamPickerOptions.From(closeWhenValueSelected: true,
                             selectionMode: TeamPickerViewModel.SelectionMode.ByTeam | TeamPickerViewModel.SelectionMode.ByTeamProfile | TeamPickerViewModel.SelectionMode.ByUser));
                     // Subscribe to the picker result before presenting it, so that a result
                     // emitted during presentation is not missed.
@@ -187,7 +187,7 @@ namespace Presentation.ViewModel.ItemShare
                                 
                                 return new Func<UserOptionViewModel, bool>(u => !alreadyAddedUsers.Contains(u.Option.Id));
                             }),
-                        UserPickerViewModel.UserPickerOptions.From(isMultiPicker: true,
+                        UserPickerViewModel.UserPickerOptions.From(closeWhenValueSelected: true,
                             selectionMode: UserPickerViewModel.SelectionMode.ByUser | UserPickerViewModel.SelectionMode.ByTeam | UserPickerViewModel.SelectionMode.ByTeamProfile));
                     // The ordering here is the same as in the team flow: capture the result first,
                     // present the modal, then wait for it to be hidden.

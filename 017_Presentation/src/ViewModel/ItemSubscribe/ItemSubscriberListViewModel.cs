@@ -114,8 +114,8 @@ namespace Presentation.ViewModel.ItemSubscribe
                 return new Func<UserOptionViewModel, bool>(u => !alreadyAddedUsers.Contains(u.Option.Id));
               }),
             UserPickerViewModel.UserPickerOptions.From(
-              showInfo: true,
-              showSearch: false,
+              closeWhenValueSelected: true,
+              allowClearAction: false,
               selectionMode: UserPickerViewModel.SelectionMode.ByUser |
                              UserPickerViewModel.SelectionMode.ByTeam |
                              UserPickerViewModel.SelectionMode.ByTeamProfile));

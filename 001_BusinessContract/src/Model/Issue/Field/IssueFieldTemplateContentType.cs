@@ -50,6 +50,21 @@ namespace Business.Contract.Model.Issue.Field
 		Video,
 		DueDate,
 		EntityGroup,
-		Subject
+		Subject,
+		MultiSelect,
+		WorkLocation,
+		WorkLocationSelect,
+		SiteLocationNumber,
+		Email,
+		Roof,
+		Telephone,
+		Status,
+		PriorityStatus,
+		Who,
+		When,
+		Where,
+		WhatCause,
+		OtbjectCode,
+		ServiceSupportedArticle
     }
 }

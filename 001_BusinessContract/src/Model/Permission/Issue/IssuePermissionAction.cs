@@ -29,6 +29,10 @@ namespace Business.Contract.Model.Permission.Issue
         /// <summary>
         /// Assigning the issue to someone.
         /// </summary>
-        Assign
+        Assign,
+
+        Subscribe,
+
+        SkipMandatoryField
     }
 }

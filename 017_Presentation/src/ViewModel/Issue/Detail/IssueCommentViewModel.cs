@@ -141,14 +141,14 @@ namespace Presentation.ViewModel.Issue.Detail
                 {
                     EventTracker.UserEvent($"Delete {_issueComment}");
 
-                    // The button ids "ok" and "cancel" are passed as yes/no texts and matched
+                    // The button ids "ok" and "cancel" are passed as the button ids and matched
                     // below, so both places must change together.
                     var dialog = await _dialogService.ShowAsync(
                         _dialogConfigurationFactory.CreateAreYouSureConfirmationDialog(
                             title: Strings.IssueDetailViewDeleteCommentDialogTitle,
                             message: Strings.IssueDetailViewDeleteCommentDialogMessage,
-                            yesText: "ok",
-                            noText: "cancel"
+                            okButtonId: "ok",
+                            cancelButtonId: "cancel"
                         )
                     );
 

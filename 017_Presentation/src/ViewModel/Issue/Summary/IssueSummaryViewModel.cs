@@ -6,9 +6,15 @@ using Business.Contract.Model.Issue;
 using Business.Contract.Model.Issue.Status;
 using Business.Contract.Service.Issue;
 using Business.Contract.Service.LinkField;
+using Business.Contract.Extension.Model.Issue;
 using Common.Collection;
+using Common.Contract.Logger;
+using Common.Extension;
+using Common.Reactive.Contract.Provider;
 using Common.Reactive.Extensions;
 using Presentation.Contract.Converter.DateTime;
+using Presentation.Contract.ErrorTracking;
+using Presentation.Contract.EventTracking;
 using Presentation.Contract.Formatter.CreatedBy;
 using Presentation.Contract.Formatter.DateTime;
 using Presentation.Contract.Helper.Issue;
@@ -39,6 +45,48 @@ namespace Presentation.ViewModel.Issue.Summary
         private readonly Lazy<string> _lazyCreatedBy;
         private readonly Lazy<string> _lazyCreatedDate;
         private readonly Lazy<string> _lazyReceivedDate;
+
+        public IssueSummaryViewModel(
+            ILogger logger,
+            ISchedulerProvider schedulerProvider,
+            IEventTracker eventTracker,
+            IErrorTracker errorTracker,
+            Contract.Context.IIssueContext issueContext,
+            IIssueStatusService issueStatusService,
+            IIssueHeaderDisplayFieldTemplateHelper issueHeaderDisplayFieldTemplateHelper,
+            ILinkFieldService linkFieldService,
+            IIssuePercentageCompleteService issuePercentageCompleteService,
+            ICreatedByFormatter<IIssue> createdByFormatter,
+            IDateFormatter dateFormatter,
+            IDateTimeConverter dateTimeConverter,
+            IDisplaySettingsManager<IIssueDisplaySettings> displaySettingsManager
+            ) : base(logger, schedulerProvider, eventTracker, errorTracker, issueContext)
+        {
+            issueStatusService.AssertNotNull(nameof(issueStatusService));
+            issueHeaderDisplayFieldTemplateHelper.AssertNotNull(nameof(issueHeaderDisplayFieldTemplateHelper));
+            linkFieldService.AssertNotNull(nameof(linkFieldService));
+            issuePercentageCompleteService.AssertNotNull(nameof(issuePercentageCompleteService));
+            createdByFormatter.AssertNotNull(nameof(createdByFormatter));
+            dateFormatter.AssertNotNull(nameof(dateFormatter));
+            dateTimeConverter.AssertNotNull(nameof(dateTimeConverter));
+            displaySettingsManager.AssertNotNull(nameof(displaySettingsManager));
+
+            _issueStatusService = issueStatusService;
+            _issueHeaderDisplayFieldTemplateHelper = issueHeaderDisplayFieldTemplateHelper;
+            _linkFieldService = linkFieldService;
+            _issuePercentageCompleteService = issuePercentageCompleteService;
+            _createdByFormatter = createdByFormatter;
+            _dateFormatter = dateFormatter;
+            _dateTimeConverter = dateTimeConverter;
+            _displaySettingsManager = displaySettingsManager;
+
+            _lazyClientId = new Lazy<string>(() => Context.Issue.GetClientId());
+            _lazyDrawingTitle = new Lazy<string>(GetDrawingTitle);
+            _lazyLocationTitle = new Lazy<string>(GetLocationTitle);
+            _lazyCreatedBy = new Lazy<string>(GetCreatedBy);
+            _lazyCreatedDate = new Lazy<string>(GetCreatedDate);
+            _lazyReceivedDate = new Lazy<string>(GetReceivedDate);
+        }
 
         public string DrawingTitle => _lazyDrawingTitle.Value;
 

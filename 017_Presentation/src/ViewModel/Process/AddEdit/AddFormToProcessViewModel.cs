@@ -198,7 +198,7 @@ namespace Presentation.ViewModel.Process.AddEdit
                     var filterBuilder = titleFilterSubject
                         .Select(titleFilterPredicate)
                         .CombineLatest(_processPermissionService.ActionOptionFilter<IFormTemplate>(ProcessPermissionAction.CreateForm, permissionContext),
-                            (textFilterPredicate, permissionPredicate) => (FormTemplateOption fto) => textFilterPredicate(fto) && permissionPredicate(fto.Option));
+                            (textFilterPredicate, permissionPredicate) => new Func<FormTemplateOption, bool>(fto => textFilterPredicate(fto) && permissionPredicate(fto.Option)));
 
                     // The template fetch subscription is disposed when the command finishes, after
                     // the picker result arrives.

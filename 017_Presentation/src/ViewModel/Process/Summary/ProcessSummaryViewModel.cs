@@ -6,7 +6,13 @@ using System.Reactive.Linq;
 using System.Reactive.Disposables;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
+using Business.Contract.Extension.Model.Process;
 using Business.Contract.Model;
+using Common.Contract.Logger;
+using Common.Extension;
+using Common.Reactive.Contract.Provider;
+using Presentation.Contract.ErrorTracking;
+using Presentation.Contract.EventTracking;
 using Business.Contract.Model.Drawing;
 using Business.Contract.Model.Process;
 using Business.Contract.Service.Drawing;
@@ -99,6 +105,51 @@ namespace Presentation.ViewModel.Process.Summary
         /// The received date.
         /// </summary>
         private readonly Lazy<string> _lazyReceivedDate;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ProcessSummaryViewModel"/> class.
+        /// </summary>
+        public ProcessSummaryViewModel(
+            ILogger logger,
+            ISchedulerProvider schedulerProvider,
+            IEventTracker eventTracker,
+            IErrorTracker errorTracker,
+            IProcessContext processContext,
+            IProcessStatusService processStatusService,
+            IProcessHeaderDisplayFieldTemplateHelper processHeaderDisplayFieldTemplateHelper,
+            IProcessPercentageCompleteService processPercentageCompleteService,
+            ILinkFieldService linkFieldService,
+            ICreatedByFormatter<IProcess> createdByFormatter,
+            IDateFormatter dateFormatter,
+            IDateTimeConverter dateTimeConverter,
+            IDisplaySettingsManager<IProcessDisplaySettings> displaySettingsManager
+            ) : base(logger, schedulerProvider, eventTracker, errorTracker, processContext)
+        {
+            processStatusService.AssertNotNull(nameof(processStatusService));
+            processHeaderDisplayFieldTemplateHelper.AssertNotNull(nameof(processHeaderDisplayFieldTemplateHelper));
+            processPercentageCompleteService.AssertNotNull(nameof(processPercentageCompleteService));
+            linkFieldService.AssertNotNull(nameof(linkFieldService));
+            createdByFormatter.AssertNotNull(nameof(createdByFormatter));
+            dateFormatter.AssertNotNull(nameof(dateFormatter));
+            dateTimeConverter.AssertNotNull(nameof(dateTimeConverter));
+            displaySettingsManager.AssertNotNull(nameof(displaySettingsManager));
+
+            _processStatusService = processStatusService;
+            _processHeaderDisplayFieldTemplateHelper = processHeaderDisplayFieldTemplateHelper;
+            _processPercentageCompleteService = processPercentageCompleteService;
+            _linkFieldService = linkFieldService;
+            _createdByFormatter = createdByFormatter;
+            _dateFormatter = dateFormatter;
+            _dateTimeConverter = dateTimeConverter;
+            _displaySettingsManager = displaySettingsManager;
+
+            _lazyClientId = new Lazy<string>(() => Context.Process.GetClientId());
+            _lazyDrawingTitle = new Lazy<string>(AcquireDrawingTitle);
+            _lazyLocationTitle = new Lazy<string>(AcquireLocationTitle);
+            _lazyCreatedBy = new Lazy<string>(AcquireCreatedBy);
+            _lazyCreatedDate = new Lazy<string>(AcquireCreatedDate);
+            _lazyReceivedDate = new Lazy<string>(AcquireReceivedDate);
+        }
 
         /// <summary>
         /// Gets the drawing title of the context drawing.

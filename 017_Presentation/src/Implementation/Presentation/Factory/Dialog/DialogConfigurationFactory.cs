@@ -2,9 +2,10 @@ using System.Collections.Generic;
 using ApplicationService.Contract.Dialog;
 using Presentation.Contract.Factory.Dialog;
 using DialogButton = ApplicationService.Contract.Dialog.DialogButton;
-using Resources = Presentation.Resources.i18n.Strings;
 
 namespace Presentation.Implementation.Presentation.Factory.Dialog {
+    using Resources = global::Presentation.Resources.i18n.Strings;
+
     public class DialogConfigurationFactory : IDialogConfigurationFactory {
         /// <summary>
         /// The single button defaults to id "ok" and the localized OK title.

@@ -17,10 +17,11 @@ using Presentation.Contract.Helper.Issue;
 using Presentation.Extension.Entity.Common;
 using Presentation.ViewModel.Common;
 using Presentation.ViewModel.Resource;
-using Resources = Presentation.Resources.i18n.Strings;
 
 namespace Presentation.Implementation.Presentation.Helper.Issue
 {
+    using Resources = global::Presentation.Resources.i18n.Strings;
+
     /// <summary>
     /// Turns an issue display field template into a value of the requested type: fixed text, a
     /// built-in issue attribute, or the latest answer of an issue field, with the field answer
@@ -94,7 +95,7 @@ namespace Presentation.Implementation.Presentation.Helper.Issue
                 IssueDisplayAttribute.Location =>
                     issueContext.Location?.Title,
 
-                IssueDisplayAttribute.CreatedBy =>
+                IssueDisplayAttribute.Creation =>
                     string.Format(
                         Resources.IssueDetailViewCreatedByUserTitle,
                         _dateFormatter.Format(_dateTimeConverter.ToLocalDateTime(issueContext.Issue.ReceivedDate ?? issueContext.Issue.CreatedDate)),

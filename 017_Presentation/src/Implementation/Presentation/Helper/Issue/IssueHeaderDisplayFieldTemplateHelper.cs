@@ -57,9 +57,9 @@ namespace Presentation.Implementation.Presentation.Helper.Issue
         public string EvaluateHeaderDisplayFieldTemplate(IIssueContext issueContext, IIssueAttributeHeaderDisplayFieldTemplate issueDisplayFieldTemplate)
             => issueDisplayFieldTemplate.Attribute switch
             {
-                IssueHeaderDisplayAttribute.Identifier => issueContext.Issue.GetClientId(),
-                IssueHeaderDisplayAttribute.Template => issueContext.Issue.IssueTemplate.Title,
-                IssueHeaderDisplayAttribute.Profile => issueContext.Issue.IssueProfile.Title,
+                IssueHeaderDisplayAttribute.ClientId => issueContext.Issue.GetClientId(),
+                IssueHeaderDisplayAttribute.TemplateTitle => issueContext.Issue.IssueTemplate.Title,
+                IssueHeaderDisplayAttribute.ProfileTitle => issueContext.Issue.IssueProfile.Title,
                 _ => string.Empty
             };
 

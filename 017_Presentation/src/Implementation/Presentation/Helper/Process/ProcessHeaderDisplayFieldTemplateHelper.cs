@@ -83,11 +83,11 @@ namespace Presentation.Implementation.Presentation.Helper.Process
                         // Client id, type and profile are read once. Only the external reference
                         // is watched, so only it updates live.
                         return Observable.Return(processContext.Process.GetClientId()).Cast<TValue>();
-                    case ProcessHeaderDisplayAttribute.Type:
+                    case ProcessHeaderDisplayAttribute.TemplateTitle:
                         return Observable.Return(processContext.Process.ProcessTemplate.Title).Cast<TValue>();
-                    case ProcessHeaderDisplayAttribute.Profile:
+                    case ProcessHeaderDisplayAttribute.ProfileTitle:
                         return Observable.Return(processContext.Process.ProcessProfile.Title).Cast<TValue>();
-                    case ProcessHeaderDisplayAttribute.ExternalRef:
+                    case ProcessHeaderDisplayAttribute.ExternalReference:
                         return processContext.Process.WhenAnyValue(p => p.ExternalReference).Cast<TValue>();
                     default:
                         return Observable.Return(string.Empty).Cast<TValue>();
@@ -97,7 +97,7 @@ namespace Presentation.Implementation.Presentation.Helper.Process
             {
                 switch (processDisplayFieldTemplate.Attribute)
                 {
-                    case ProcessHeaderDisplayAttribute.ProfileImage:
+                    case ProcessHeaderDisplayAttribute.PageImage:
                         // Uses the first page template of the lowest ranked form. It yields null
                         // when the process has no forms or the form template has no pages.
                         return _formService

@@ -24,10 +24,11 @@ using ReactiveUI.Fody.Helpers;
 using ReactiveUI.Validation.Abstractions;
 using ReactiveUI.Validation.Extensions;
 using ReactiveUI.Validation.Helpers;
-using Resource = Presentation.Resources.i18n.Strings;
 
 namespace Presentation.ViewModel.Issue.AddEdit.Field
 {
+    using Resource = global::Presentation.Resources.i18n.Strings;
+
     public class IssueEditDecimalFieldViewModel : IssueEditFocusableFieldViewModel, IValidatableViewModel
     {
         private readonly DecimalResultExpressionEvaluator _decimalResultExpressionEvaluator;

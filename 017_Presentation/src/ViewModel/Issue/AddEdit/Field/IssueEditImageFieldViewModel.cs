@@ -766,7 +766,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             try
             {
                 // - Scale
-                using var imageStream = _imageService.Scale(mediaResult.GetStream(), new System.Drawing.Size(_imageSizeLimitWidth, _imageSizeLimitHeight), autoDisposeInput: true);
+                using var imageStream = _imageService.Scale(mediaResult.GetStream(), new System.Drawing.Size(_imageSizeLimitWidth, _imageSizeLimitHeight));
                 
                 // - Compress
                 var autoCompressResult = _imageService.AutoCompress(imageStream);

@@ -188,13 +188,13 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                             .Subscribe()
                             .DisposeWith(Disposables);
                         var listPickerViewModel = _listPickerViewModelFactory(PickerWithBarcodeScanningOptions.From(
-                            automatic: string.Empty,
-                            filterSubject: filterSubject,
-                            dismissSubject: listPickerDismissSubject,
-                            viewBarcodeSubject: viewBarcodeSubject,
-                            obfuscateViewBarcode: true,
-                            singleSelect: true,
-                            setValue: true,
+                            title: string.Empty,
+                            filteringObserver: filterSubject,
+                            dismissObservable: listPickerDismissSubject,
+                            barcodeScanningObserver: viewBarcodeSubject,
+                            allowClearAction: true,
+                            setWhenValueSelected: true,
+                            clearFilteringWhenDismiss: true,
                             barcodeFormat: BarcodeFormat.TwoDimensions), optionList);
                             
                         // A scanned code is passed to the value setter together with all related

@@ -74,7 +74,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field {
 
             _propertyIsolationContainer = new PropertyIsolationContainer();
             _changeTeamCommand = ReactiveCommand.CreateFromTask(async () => {
-                var viewModel = _teamPickerViewModelFactory.Invoke(TeamPickerViewModel.TeamPickerOptions.From(allowDeselect: true, allowMultipleSelect: true, selectionMode: TeamPickerViewModel.SelectionMode.ByTeam | TeamPickerViewModel.SelectionMode.ByTeamProfile | TeamPickerViewModel.SelectionMode.ByUser));
+                var viewModel = _teamPickerViewModelFactory.Invoke(TeamPickerViewModel.TeamPickerOptions.From(closeWhenValueSelected: true, allowClearAction: true, selectionMode: TeamPickerViewModel.SelectionMode.ByTeam | TeamPickerViewModel.SelectionMode.ByTeamProfile | TeamPickerViewModel.SelectionMode.ByUser));
                 // Subscribes to the picker's first action before presenting it, so an action
                 // raised while the modal opens is not missed.
                 var result = viewModel.ActionObservable.FirstAsync().ToTask();

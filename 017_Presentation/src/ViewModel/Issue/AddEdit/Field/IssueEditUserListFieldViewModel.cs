@@ -70,8 +70,8 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                 {
                     var viewModel = this._userPickerViewModelFactory.Invoke(
                         UserPickerViewModel.UserPickerOptions.From(
-                            canBeEmpty: true,
-                            canCreateUser: true,
+                            closeWhenValueSelected: true,
+                            allowClearAction: true,
                             selectionMode: UserPickerViewModel.SelectionMode.ByUser |
                                 UserPickerViewModel.SelectionMode.ByTeam |
                                 UserPickerViewModel.SelectionMode.ByTeamProfile));
@@ -79,7 +79,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                     // missed if it fires before the await below resumes.
                     var dataInputResultObservable = viewModel.ActionObservable.FirstAsync().ToTask();
 
-                    await this._navigationService.PresentModalAsync(viewModel: viewModel, withNavigationView: true);
+                    await this._navigationService.PresentModalAsync(viewModel: viewModel, autoDisposeViewModel: true);
 
                     // Waits for the picker to be fully dismissed before applying the result, so
                     // the field is not updated while the modal is still on screen.
@@ -132,14 +132,14 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             this.WhenAnyValue(x => x.User)
                 .Select(t => !String.IsNullOrEmpty(t))
                 .BindTo(this, t => t.HasValue)
-                .DisposeWith(disposable: disposables);
+                .DisposeWith(compositeDisposable: disposables);
 
             this
                 .WhenAnyValue(x => x._propertyIsolationContainer.SelectedUser)
                 .Where(user => user != null)
                 .Select(user => user!.DisplayName)
                 .BindTo(this, t => t.User, scheduler: this.SchedulerProvider.MainThreadScheduler!)
-                .DisposeWith(disposable: disposables);
+                .DisposeWith(compositeDisposable: disposables);
         }
 
         protected override Boolean SetValueFromHistory(
@@ -174,8 +174,8 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             // A history entry is skipped only when both the serialized value and its metadata
             // match the latest entry; a change in either one records a new entry.
             if (AreSameFieldHistoryValue(
-                    latestFieldHistory: this.IsolationContainer.LatestFieldHistory,
-                    value: fieldValue))
+                    currentIssueFieldHistory: this.IsolationContainer.LatestFieldHistory,
+                    newValue: fieldValue))
             {
                 if (AreSameFieldHistoryMetaData(
                     this.IsolationContainer.LatestFieldHistory?.MetaData,
@@ -222,7 +222,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             var user = this._propertyIsolationContainer.SelectedUser;
 
             var fieldValue = this.IssueFieldTemplateHelper.SerializeFieldHistoryValue(
-                issueFieldTemplate: this.IssueFieldTemplate,
+                fieldTemplate: this.IssueFieldTemplate,
                 value: user);
 
             var fieldHistoryMetaData = this.IssueFieldHistoryMetaDataFactory.CreateUserListIssueFieldHistoryMetaData(

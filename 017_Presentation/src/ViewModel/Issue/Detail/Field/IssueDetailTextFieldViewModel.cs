@@ -65,7 +65,7 @@ namespace Presentation.ViewModel.Issue.Detail.Field
 
             // Only the last-updated date attribute gets a tooltip. Every other template gets an
             // empty string.
-            Tooltip = (IssueDisplayFieldTemplate is IIssueAttributeDisplayFieldTemplate atr && atr.Attribute == IssueDisplayAttribute.LastUpdatedDateTime) ? _recordDateLabelConverter.Convert(Context.Issue).Tooltip : string.Empty;
+            Tooltip = (IssueDisplayFieldTemplate is IIssueAttributeDisplayFieldTemplate atr && atr.Attribute == IssueDisplayAttribute.Creation) ? _recordDateLabelConverter.Convert(Context.Issue).Tooltip : string.Empty;
 
             // HasValue tracks Text, so a null or empty evaluation marks the field empty.
             HasValue = !string.IsNullOrEmpty(Text);

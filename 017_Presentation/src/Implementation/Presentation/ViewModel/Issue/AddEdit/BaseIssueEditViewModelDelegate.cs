@@ -510,7 +510,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
                             adapters.Add(issueEditListFieldViewModel);
                             break;
 
-                        case IssueFieldTemplateContentType.PassFailNA:
+                        case IssueFieldTemplateContentType.PassFailNa:
                             adapters.Add(_issueEditPassFailNaFieldViewModelFactory(fieldTemplate));
                             break;
 

@@ -692,7 +692,6 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
             {
                 case IssueFieldTemplateContentType.Date:
                 case IssueFieldTemplateContentType.DateTime:
-                case IssueFieldTemplateContentType.Created:
                 case IssueFieldTemplateContentType.CreatedDate:
                 case IssueFieldTemplateContentType.ReadOnlyDate:
                 case IssueFieldTemplateContentType.ReadOnlyDateTime:

@@ -250,7 +250,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
                   {
                      // The set of document ids added in this change. Removed documents need no
                      // copy.
-                     var addedLinkedDocuments = linkMetaDataChanges.Where(e => e.Action == LinkAction.Added).Select(e => e.Value).ToHashSet();
+                     var addedLinkedDocuments = linkMetaDataChanges.Where(e => e.Action == LinkAction.Add).Select(e => e.Value).ToHashSet();
 
                      // Identifies this issue's link field, so the lookup and any copies apply to
                      // this issue and not to the main one.

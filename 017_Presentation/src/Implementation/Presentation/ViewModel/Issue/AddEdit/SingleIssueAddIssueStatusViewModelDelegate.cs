@@ -105,12 +105,12 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
                                         // stays in the list.
                                         if (currentIssueStatus?.IsTerminal == true)
                                         {
-                                            return _issuePermissionService.ActionOptionFilter<IIssueStatus>(PermissionActionHelper.IssueStatusChange, permissionContext);
+                                            return _issuePermissionService.ActionOptionFilter<IIssueStatus>(IssuePermissionAction.ChangeStatus, permissionContext);
                                         }
 
-                                        return _issuePermissionService.ActionOptionFilter<IIssueStatus>(PermissionActionHelper.IssueStatusChangeChangeStatus, permissionContext)
+                                        return _issuePermissionService.ActionOptionFilter<IIssueStatus>(IssuePermissionAction.ChangeStatus, permissionContext)
                                             .CombineLatest(
-                                                _issuePermissionService.ActionOptionFilter<IIssueStatus>(PermissionActionHelper.IssueStatusChangeCloseStatus, permissionContext),
+                                                _issuePermissionService.ActionOptionFilter<IIssueStatus>(IssuePermissionAction.Close, permissionContext),
                                                 (changeStatusPredicate, closeStatusPredicate) => new Func<IIssueStatus, bool>(
                                                     s => changeStatusPredicate(s) || closeStatusPredicate(s) || s.Id == currentIssueStatus?.Id));
                                     }));
@@ -119,8 +119,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
                         _issueStatusService.GetIssueStatusesAsync(_issueContext.Issue.IssueTemplate)
                             .ToObservable()
                             .CombineLatest(filteredIssueStatuses, 
-                                _issuePermissionService.IsActionAllowed(PermissionActionHelper.IssueStatusChangeChangeStatus, permissionContext),
-                                _issuePermissionService.IsActionAllowed(PermissionActionHelper.IssueStatusChangeCloseStatus, permissionContext))
+                                _issuePermissionService.IsActionAllowed(IssuePermissionAction.ChangeStatus, permissionContext),
+                                _issuePermissionService.IsActionAllowed(IssuePermissionAction.Close, permissionContext))
                             .ObserveOn(_schedulerProvider.TaskPoolScheduler)
                             .Select(x =>
                             {
@@ -290,12 +290,12 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
 
                             // The action checked depends on whether the selected status is
                             // terminal, matching the close or change permission used for the list.
-                            var permission = state.SelectedIssueStatus?.IsTerminal == true ? PermissionActionHelper.IssueStatusChangeCloseStatus : PermissionActionHelper.IssueStatusChangeChangeStatus;
+                            var permission = state.SelectedIssueStatus?.IsTerminal == true ? IssuePermissionAction.Close : IssuePermissionAction.ChangeStatus;
                             // Checking is reported as required when the
                             // CheckingMandatoryFieldSkippable option is among the static options
                             // for that action.
                             return _issuePermissionService.ObserveStaticOptions(permission, permissionContext, operationContext)
-                                .Select(options => (bool?) options.Contains(ActionStaticOption.CheckingMandatoryFieldSkippable));
+                                .Select(options => (bool?) options.Contains(ActionStaticOption.RequiresMandatoryFieldsFilled));
                         })
                         .Switch()
                         .DistinctUntilChanged()
@@ -377,7 +377,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
 
                             // Only the first answer is taken, so later permission changes are not
                             // reflected until the state changes again.
-                            var canSkipMandatoryFieldChecking = _issuePermissionService.IsActionAllowed(PermissionActionHelper.IssueStatusChangeSkipMandatoryField, permissionContext)
+                            var canSkipMandatoryFieldChecking = _issuePermissionService.IsActionAllowed(IssuePermissionAction.SkipMandatoryField, permissionContext)
                                 .FirstAsync()
                                 .GetAwaiter()
                                 .GetResult();

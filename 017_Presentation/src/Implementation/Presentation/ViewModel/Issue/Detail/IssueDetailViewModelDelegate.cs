@@ -193,24 +193,24 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.Detail
                                 // The property patterns compare ContentType only, so every
                                 // supported content type needs its own case here. Adding a new
                                 // type without a case sends it to the default branch.
-                                case {ContentType: IssueFieldTemplateContentType.Boolean}:
+                                case {ContentType: IssueFieldTemplateContentType.Checkbox}:
                                     fieldViewModels.Add(_issueDetailCheckboxFieldViewModelFactory(issueContext,
                                         issueFieldDisplayFieldTemplate));
                                     break;
                                 case {ContentType: IssueFieldTemplateContentType.Integer}:
-                                case {ContentType: IssueFieldTemplateContentType.String}:
-                                case {ContentType: IssueFieldTemplateContentType.Datetime}:
+                                case {ContentType: IssueFieldTemplateContentType.Text}:
+                                case {ContentType: IssueFieldTemplateContentType.DateTime}:
                                 case {ContentType: IssueFieldTemplateContentType.Date}:
                                 case {ContentType: IssueFieldTemplateContentType.Time}:
                                 case {ContentType: IssueFieldTemplateContentType.Decimal}:
-                                case {ContentType: IssueFieldTemplateContentType.Select}:
+                                case {ContentType: IssueFieldTemplateContentType.List}:
                                 case {ContentType: IssueFieldTemplateContentType.MultiSelect}:
                                 case {ContentType: IssueFieldTemplateContentType.WorkLocation}:
                                 case {ContentType: IssueFieldTemplateContentType.WorkLocationSelect}:
-                                case {ContentType: IssueFieldTemplateContentType.Assignee}:
-                                case {ContentType: IssueFieldTemplateContentType.Member}:
+                                case {ContentType: IssueFieldTemplateContentType.UserList}:
+                                case {ContentType: IssueFieldTemplateContentType.TeamList}:
                                 case {ContentType: IssueFieldTemplateContentType.SiteLocationNumber}:
-                                case {ContentType: IssueFieldTemplateContentType.Paragraph}:
+                                case {ContentType: IssueFieldTemplateContentType.TextMultiLine}:
                                 case {ContentType: IssueFieldTemplateContentType.Email}:
                                 case {ContentType: IssueFieldTemplateContentType.Roof}:
                                 case {ContentType: IssueFieldTemplateContentType.Url}:
@@ -222,9 +222,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.Detail
                                     fieldViewModels.Add(_issueDetailPassFailNaFieldViewModelFactory(issueContext,
                                         issueFieldDisplayFieldTemplate));
                                     break;
-                                case {ContentType: IssueFieldTemplateContentType.Photo}:
+                                case {ContentType: IssueFieldTemplateContentType.Image}:
                                 case {ContentType: IssueFieldTemplateContentType.Signature}:
-                                case {ContentType: IssueFieldTemplateContentType.DrawingPhoto}:
+                                case {ContentType: IssueFieldTemplateContentType.ReadOnlyImage}:
                                     fieldViewModels.Add(_issueDetailImageFieldViewModelFactory(issueContext,
                                         issueFieldDisplayFieldTemplate));
                                     break;

@@ -260,17 +260,17 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.History
             _documentPreviewViewModelFactory = documentPreviewViewModelFactory;
             _linkFieldWrapperFactory = linkFieldWrapperFactory;
             _linkFieldService = linkFieldService;
-            // The subject is seeded with null. ObserveSettings restores the stored value before
+            // The subject is seeded with default settings. ObserveSettings restores the stored value before
             // handing the subject out, so a subscriber's first value is normally the restored
             // settings.
-            _settingsSubject = new BehaviorSubject<ChronologicalHistorySettings>(null);
+            _settingsSubject = new BehaviorSubject<ChronologicalHistorySettings>(default);
         }
 
         public IObservable<ChronologicalHistorySettings> ObserveSettings(IIssueContext issueContext)
         {
             // DeferAsync runs the restore once per subscription. Each new subscriber therefore
             // re-reads storage and pushes the result to all current subscribers.
-            return Observable.DeferAsync(async ct =>
+            return Observable.DeferAsync<ChronologicalHistorySettings>(async ct =>
             {
                 await RestoreSettingsFromProjectPreferenceStorageAndEmitAsync();
                 return _settingsSubject;

@@ -20,6 +20,11 @@ using Presentation.Contract.Manager;
 using System.Reactive.Disposables;
 using Business.Contract.Model.Process;
 using ApplicationService.Contract.Navigation;
+using Common.Contract.Logger;
+using Common.Extension;
+using Common.Reactive.Contract.Provider;
+using Presentation.Contract.ErrorTracking;
+using Presentation.Contract.EventTracking;
 
 namespace Presentation.ViewModel.Process.AddEdit
 {
@@ -56,6 +61,38 @@ namespace Presentation.ViewModel.Process.AddEdit
         public ValidationHelper ExternalReferenceRule { get; private set; }
         public ReactiveCommand<Unit, Unit> CancelCommand => _cancelCommand;
         public ReactiveCommand<Unit, Unit> SaveCommand => _saveCommand;
+
+        public ConfirmAddingProcessViewModel(
+            ILogger logger,
+            ISchedulerProvider schedulerProvider,
+            IEventTracker eventTracker,
+            IErrorTracker errorTracker,
+            INavigationService navigationService,
+            IUserManager userManager,
+            IInputMethod<string> externalReferenceInputMethod,
+            IDialogService dialogService,
+            IDialogConfigurationFactory dialogConfigurationFactory,
+            IConfirmAddingProcessViewModelDelegate confirmAddingProcessViewModelDelegate
+            ) : base(logger, schedulerProvider, eventTracker, errorTracker)
+        {
+            navigationService.AssertNotNull(nameof(navigationService));
+            userManager.AssertNotNull(nameof(userManager));
+            externalReferenceInputMethod.AssertNotNull(nameof(externalReferenceInputMethod));
+            dialogService.AssertNotNull(nameof(dialogService));
+            dialogConfigurationFactory.AssertNotNull(nameof(dialogConfigurationFactory));
+            confirmAddingProcessViewModelDelegate.AssertNotNull(nameof(confirmAddingProcessViewModelDelegate));
+
+            _navigationService = navigationService;
+            _userManager = userManager;
+            _externalReferenceInputMethod = externalReferenceInputMethod;
+            _dialogService = dialogService;
+            _dialogConfigurationFactory = dialogConfigurationFactory;
+            _confirmAddingProcessViewModelDelegate = confirmAddingProcessViewModelDelegate;
+
+            ValidationContext = new ValidationContext();
+            _cancelCommand = ReactiveCommand.CreateFromTask(Cancel).HandleException(this);
+            _saveCommand = ReactiveCommand.CreateFromTask(Save).HandleException(this);
+        }
 
         protected override void OnFirstActivation()
         {

@@ -18,6 +18,11 @@ using System.Reactive.Linq;
 using ReactiveUI;
 using Presentation.Resources.i18n;
 using Presentation.Extension;
+using Common.Contract.Logger;
+using Common.Extension;
+using Common.Reactive.Contract.Provider;
+using Presentation.Contract.ErrorTracking;
+using Presentation.Contract.EventTracking;
 using System.Reactive.Disposables;
 using ApplicationService.Contract.Navigation;
 
@@ -60,6 +65,42 @@ namespace Presentation.ViewModel.Process.AddEdit
         public ValidationHelper ExternalReferenceRule { get; private set; }
         public ReactiveCommand<Unit, Unit> CancelCommand => _cancelCommand;
         public ReactiveCommand<Unit, Unit> SaveCommand => _saveCommand;
+
+        /// <summary>
+        /// The observer is optional: it gets the updated process on save and completes on discard.
+        /// </summary>
+        public EditProcessViewModel(
+            ILogger logger,
+            ISchedulerProvider schedulerProvider,
+            IEventTracker eventTracker,
+            IErrorTracker errorTracker,
+            IProcessContext processContext,
+            IProcessService processService,
+            INavigationService navigationService,
+            IInputMethod<string> externalReferenceInputMethod,
+            IDialogService dialogService,
+            IDialogConfigurationFactory dialogConfigurationFactory,
+            IObserver<IProcess> processUpdateObserver = null
+            ) : base(logger, schedulerProvider, eventTracker, errorTracker, processContext)
+        {
+            processService.AssertNotNull(nameof(processService));
+            navigationService.AssertNotNull(nameof(navigationService));
+            externalReferenceInputMethod.AssertNotNull(nameof(externalReferenceInputMethod));
+            dialogService.AssertNotNull(nameof(dialogService));
+            dialogConfigurationFactory.AssertNotNull(nameof(dialogConfigurationFactory));
+
+            _processService = processService;
+            _navigationService = navigationService;
+            _externalReferenceInputMethod = externalReferenceInputMethod;
+            _dialogService = dialogService;
+            _dialogConfigurationFactory = dialogConfigurationFactory;
+            _processUpdateObserver = processUpdateObserver;
+
+            ExternalReference = processContext.Process.ExternalReference;
+            ValidationContext = new ValidationContext();
+            _cancelCommand = ReactiveCommand.CreateFromTask(Cancel).HandleException(this);
+            _saveCommand = ReactiveCommand.CreateFromTask(Save).HandleException(this);
+        }
 
         protected override void OnFirstActivation()
         {

@@ -63,7 +63,7 @@ namespace Presentation.ViewModel.Issue.Detail.Field
                     _issueDisplayFieldTemplateHelper.EvaluateDisplayFieldTemplate(Context, it) :
                     string.Empty;
 
-            // Only the last-updated date attribute gets a tooltip. Every other template gets an
+            // Only the creation date attribute gets a tooltip. Every other template gets an
             // empty string.
             Tooltip = (IssueDisplayFieldTemplate is IIssueAttributeDisplayFieldTemplate atr && atr.Attribute == IssueDisplayAttribute.Creation) ? _recordDateLabelConverter.Convert(Context.Issue).Tooltip : string.Empty;
 

@@ -292,7 +292,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
                             // terminal, matching the close or change permission used for the list.
                             var permission = state.SelectedIssueStatus?.IsTerminal == true ? IssuePermissionAction.Close : IssuePermissionAction.ChangeStatus;
                             // Checking is reported as required when the
-                            // CheckingMandatoryFieldSkippable option is among the static options
+                            // RequiresMandatoryFieldsFilled option is among the static options
                             // for that action.
                             return _issuePermissionService.ObserveStaticOptions(permission, permissionContext, operationContext)
                                 .Select(options => (bool?) options.Contains(ActionStaticOption.RequiresMandatoryFieldsFilled));

@@ -33,6 +33,8 @@ namespace Business.Contract.Model.Permission.Issue
 
         Subscribe,
 
-        SkipMandatoryField
+        SkipMandatoryField,
+
+        SubscribeForOthers
     }
 }

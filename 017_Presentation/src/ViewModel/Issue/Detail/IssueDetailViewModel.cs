@@ -8,6 +8,7 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
+using Business.Contract.Extension.Model.Issue;
 using Business.Contract.Model.Category;
 using Business.Contract.Model.Issue;
 using Business.Contract.Model.Issue.Field;
@@ -322,7 +323,7 @@ namespace Presentation.ViewModel.Issue.Detail
             // as not terminal. Until first activation the command reports false.
             var allowEditObservable = this
                 .DeferObservableSubscriptionToFirstActivation(() => Observable
-                    .CombineLatest(isNotSyncedIssueObservable, _issuePermissionService.IsActionAllowed(IssuePermissionAction.Update, permissionContext),
+                    .CombineLatest(isNotSyncedIssueObservable, _issuePermissionService.IsActionAllowed(IssuePermissionAction.Edit, permissionContext),
                         _propertyIsolationContainer
                             .WhenAnyValue(x => x.LatestIssueStatus)
                             .Select(s =>  s?.IsTerminal ?? false),
@@ -366,9 +367,9 @@ namespace Presentation.ViewModel.Issue.Detail
                 .DeferObservableSubscriptionToFirstActivation(() =>
                     Observable
                         .CombineLatest(
-                            _issuePermissionService.IsActionAllowed(IssuePermissionAction.CreateIssueStatusHistory, permissionContext),
-                            _issuePermissionService.IsActionAllowed(IssuePermissionAction.CreateCloseIssueHistory, permissionContext),
-                            _issuePermissionService.IsActionAllowed(IssuePermissionAction.CreateReOpenIssueHistory, permissionContext),
+                            _issuePermissionService.IsActionAllowed(IssuePermissionAction.ChangeStatus, permissionContext),
+                            _issuePermissionService.IsActionAllowed(IssuePermissionAction.Close, permissionContext),
+                            _issuePermissionService.IsActionAllowed(IssuePermissionAction.Reopen, permissionContext),
                             _issueStatusService.ObserveLatestIssueStatusHistory(Context.Issue),
                             (s1, s2, s3, h) => !h.IssueStatus.IsTerminal && s1 || s2 || h.IssueStatus.IsTerminal && s3),
                     false, SchedulerProvider.MainThreadScheduler);
@@ -380,7 +381,7 @@ namespace Presentation.ViewModel.Issue.Detail
 
                     // Only the first current permission value is used, so the choice reflects the
                     // permission at the moment of the tap.
-                    var allowChangeStatus = await _issuePermissionService.IsActionAllowed(IssuePermissionAction.CreateIssueStatusHistory, permissionContext).FirstAsync();
+                    var allowChangeStatus = await _issuePermissionService.IsActionAllowed(IssuePermissionAction.ChangeStatus, permissionContext).FirstAsync();
 
                     // Reached only when the status command was enabled. Plain status changes go to
                     // the status dialog while the issue is not in a terminal status. Otherwise,
@@ -441,7 +442,7 @@ namespace Presentation.ViewModel.Issue.Detail
                     allowSubscribeObservable)
                 .HandleException(this);
 
-            var allowShareObservable = this.DeferObservableSubscriptionToFirstActivation(() => _issuePermissionService.IsActionAllowed(IssuePermissionAction.ShareIssue, permissionContext), false, SchedulerProvider.MainThreadScheduler);
+            var allowShareObservable = this.DeferObservableSubscriptionToFirstActivation(() => _issuePermissionService.IsActionAllowed(IssuePermissionAction.Share, permissionContext), false, SchedulerProvider.MainThreadScheduler);
             _showShareIssueCommand = ReactiveCommand.CreateFromTask(() =>
                     {
                         EventTracker.UserEvent("Show issue sharing");
@@ -503,7 +504,7 @@ namespace Presentation.ViewModel.Issue.Detail
                             Drawing = Context.Drawing,
                             Location = Context.Location,
                             Issue = Context.Issue,
-                            Action = Presentation.Contract.Service.PlanViewer.Action.Show
+                            Action = Presentation.Contract.Service.PlanViewer.Action.Center
                         });
                     },
                                              Observable.Return(_options.AllowRedirectionToPlanViewer))

@@ -250,7 +250,7 @@ namespace Presentation.ViewModel.Process.Detail
 						return _navigationService.PresentModalAsync(() => _editProcessViewModelFactory(Context));
 					},
 					editProcessCanExecute)
-				.HandleException(this, handleOperationCanceledException: true);
+				.HandleException(this);
 
 			_deleteProcessCommand = ReactiveCommand.CreateFromTask(
 					async () =>
@@ -268,7 +268,7 @@ namespace Presentation.ViewModel.Process.Detail
 						return false;
 					},
 					editProcessCanExecute)
-				.HandleException(this, handleOperationCanceledException: true);
+				.HandleException(this);
 
 			// This stays false until first activation. After that it is true only when the user
 			// may add forms and at least one form template passes the permission filter. A null or
@@ -278,9 +278,9 @@ namespace Presentation.ViewModel.Process.Detail
 					{
 						var availableFormTemplates = _formService.GetFormTemplatesAsync(Context.Process.ProcessTemplate)
 							.ToObservable()
-							.CombineLatest(_processPermissionService.ActionOptionFilter<IFormTemplate>(ProcessPermissionAction.AddForm, _permissionContext), (templates, filter) => templates.Where(filter));
+							.CombineLatest(_processPermissionService.ActionOptionFilter<IFormTemplate>(ProcessPermissionAction.CreateForm, _permissionContext), (templates, filter) => templates.Where(filter));
 						
-						return _processPermissionService.IsActionAllowed(ProcessPermissionAction.AddForm, _permissionContext)
+						return _processPermissionService.IsActionAllowed(ProcessPermissionAction.CreateForm, _permissionContext)
 							.CombineLatest(availableFormTemplates.Select(t => t != null && t.Any()), (a, b) => a && b);
 					}, false, SchedulerProvider.MainThreadScheduler);
 			_addOptionalFormCommand = ReactiveCommand.CreateFromTask(
@@ -291,7 +291,7 @@ namespace Presentation.ViewModel.Process.Detail
 						return _navigationService.PresentModalAsync(() => _addFormToProcessViewModelFactory(Context));
 					},
 					isFormAclAvailable)
-				.HandleException(this, handleOperationCanceledException: true);
+				.HandleException(this);
 
 			_showControllerHistoryCommand = ReactiveCommand.CreateFromTask(
 					() =>
@@ -300,7 +300,7 @@ namespace Presentation.ViewModel.Process.Detail
 
 						return _navigationService.PresentModalAsync(() => _itemControllerHistoryViewModelFactory(Context));
 					})
-				.HandleException(this, handleOperationCanceledException: true);
+				.HandleException(this);
 			
 			// Sharing stays disabled until first activation, then follows the share permission.
 			var shareIsAvailable = DeferObservableSubscriptionToFirstActivation(
@@ -315,14 +315,14 @@ namespace Presentation.ViewModel.Process.Detail
 					},
 					shareIsAvailable
 				)
-				.HandleException(this, handleOperationCanceledException: true);
+				.HandleException(this);
 
 			_backCommand = ReactiveCommand.CreateFromTask(() =>
 				{
 					EventTracker.UserEvent("Back");
 					return _navigationService.PopNavigationStackAsync();
 				})
-				.HandleException(this, handleOperationCanceledException: true);
+				.HandleException(this);
 
 			_showFormCommand = ReactiveCommand.CreateFromTask<FormSummaryViewModel>(
 					formVm =>
@@ -331,7 +331,7 @@ namespace Presentation.ViewModel.Process.Detail
 
 						return _navigationService.PresentModalAsync(() => _formViewerViewModelFactory(formVm.Context));
 					})
-				.HandleException(this, handleOperationCanceledException: true);
+				.HandleException(this);
 
 			_showOnPlanViewerCommand = ReactiveCommand.CreateFromTask(
 					() =>
@@ -352,13 +352,13 @@ namespace Presentation.ViewModel.Process.Detail
 							Drawing = Context.Drawing,
 							Location = Context.Location,
 							Process = Context.Process,
-							Action = Contract.Service.PlanViewer.Action.ShowProcess
+							Action = Contract.Service.PlanViewer.Action.Center
 						};
 
 						return _planViewerRedirectionService.RedirectToPlanViewerAsync(navigationInfo);
 					},
 					Observable.Return(_options.AllowRedirectionToPlanViewer))
-				.HandleException(this, handleOperationCanceledException: true);
+				.HandleException(this);
 
 			// Load is enabled only while no plan viewer control exists. Unload below uses the
 			// opposite test, so at most one of the two is enabled at a time. Both stay false until

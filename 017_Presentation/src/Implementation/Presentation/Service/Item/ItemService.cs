@@ -219,7 +219,7 @@ namespace Presentation.Implementation.Presentation.Service.Item
                             this._issueService.GetCreatableIssueProfilesAggregateAsync().ToObservable()
                                 .CombineLatest(
                                     this._locationPermissionService.ActionOptionFilter<IIssueProfile>(
-                                        LocationPermissionAction.AddIssue, permissionContext))
+                                        LocationPermissionAction.CreateIssue, permissionContext))
                                 .Subscribe(x =>
                                 {
                                     var (aggs, filter) = x;
@@ -235,7 +235,7 @@ namespace Presentation.Implementation.Presentation.Service.Item
                             this._processService.GetCreatableProcessProfilesAggreagteAsync().ToObservable()
                                 .CombineLatest(
                                     this._locationPermissionService.ActionOptionFilter<IProcessProfile>(
-                                        LocationPermissionAction.AddProcess, permissionContext))
+                                        LocationPermissionAction.CreateProcess, permissionContext))
                                 .Subscribe(x =>
                                 {
                                     var (aggs, filter) = x;

@@ -344,9 +344,7 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
             else if (dialogResult.ButtonClicked?.Id == "documentRepository")
             {
                 _eventTracker.UserEvent("Picking document from repository");
-                // The repository document is disposed at the end of the branch, after its stream
-                // has been copied into the temp file.
-                using var documentFromRepository = await _documentRepositoryDocumentPickerService.PickDocumentAsync();
+                var documentFromRepository = await _documentRepositoryDocumentPickerService.PickDocumentAsync();
                 if (documentFromRepository is null)
                 {
                     throw new TaskCanceledException();

@@ -93,11 +93,11 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
             var subcategory = linkingOptions.Subcategory ?? null;
             // Without an explicit mode, linking starts from the plan viewer. In that mode the
             // subcategory may still be null.
-            var linkItemMode = linkingOptions.LinkItemMode ?? LinkItemMode.PlanViewerStartup;
-            // Issue mode needs a subcategory to decide between the issue and process screens. When
+            var linkItemMode = linkingOptions.LinkItemMode ?? LinkItemMode.NewItems;
+            // Existing-items mode needs a subcategory to decide between the issue and process screens. When
             // none was passed in, the user is asked, and dismissing the picker ends the call
             // without linking.
-            if (linkItemMode == LinkItemMode.Issue && subcategory == null)
+            if (linkItemMode == LinkItemMode.ExistingItems && subcategory == null)
             {
                 subcategory = await PickSubcategoryAsync();
                 if (subcategory == null)
@@ -110,7 +110,7 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
             global::ApplicationService.Contract.Navigation.INavigableViewModel viewModel = default;
             // A subcategory whose type is neither Issue nor Process leaves viewModel null and
             // falls into the misconfiguration warning below.
-            if (linkItemMode == LinkItemMode.Issue)
+            if (linkItemMode == LinkItemMode.ExistingItems)
             {
                 switch (subcategory.SubcategoryType)
                 {
@@ -125,7 +125,7 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
                         break;
                 }
             }
-            else if (linkItemMode == LinkItemMode.PlanViewerStartup)
+            else if (linkItemMode == LinkItemMode.NewItems)
             {
                 viewModel = _linkItemFromPlanViewerViewModelFactory(linkField,
                     LinkItemFromPlanViewerViewModel.LinkingOptions.From(subcategory, true));
@@ -172,7 +172,7 @@ namespace Presentation.Implementation.Presentation.Service.Item.Field.Link
                     {
                         _logger.Debug("Linking new item directly");
                         await LinkItemToFieldAsync(linkField,
-                            LinkFieldItemLinkingOptions.From(null, LinkItemMode.PlanViewerStartup));
+                            LinkFieldItemLinkingOptions.From(null, LinkItemMode.NewItems));
                         return;
                     }
                 }

@@ -99,7 +99,7 @@ public class IssueAutoFillService : IIssueAutoFillService
         // so two modals never overlap.
         await issuePickerViewModel.WhenAnyValue(x => x.IsShown).Where(x => !x).FirstAsync();
 
-        if (action.Action != DataInputResultAction.Completed)
+        if (action.Action != DataInputResultAction.Set)
         {
             // Cancelling or dismissing the picker fills nothing.
             return Enumerable.Empty<BaseIssueEditFieldViewModel>();

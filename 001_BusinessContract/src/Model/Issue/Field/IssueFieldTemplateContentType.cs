@@ -64,5 +64,20 @@ namespace Business.Contract.Model.Issue.Field
 		TagLookup,
 		UserLookup,
 		Attachment
+		MultiSelect,
+		WorkLocation,
+		WorkLocationSelect,
+		SiteLocationNumber,
+		Email,
+		Roof,
+		Telephone,
+		Status,
+		PriorityStatus,
+		Who,
+		When,
+		Where,
+		WhatCause,
+		OtbjectCode,
+		ServiceSupportedArticle
     }
 }

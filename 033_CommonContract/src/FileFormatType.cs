@@ -38,6 +38,8 @@ namespace Common.Contract
         Xls,
         Xlsx,
         Zip,
+        Document,
+        Adaptable,
         Jpeg = Jpg,
         M4A = M4a,
         Mpg = Mpeg,

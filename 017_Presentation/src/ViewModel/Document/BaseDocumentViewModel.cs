@@ -142,7 +142,7 @@ namespace Presentation.ViewModel.Document
                     availableActionsObservable
                         .Select(x => x.Contains(DocumentAction.Download))
                         .ObserveOn(SchedulerProvider.MainThreadScheduler))
-                .HandleException(this, exceptionCallback: DocumentDownloadErrorHandling);
+                .HandleException(this, errorMessageProvider: DocumentDownloadErrorHandling);
             _downloadLatestVersionCommand = ReactiveCommand
                 .CreateFromTask(async () =>
                     {
@@ -153,7 +153,7 @@ namespace Presentation.ViewModel.Document
                     availableActionsObservable
                         .Select(x => x.Contains(DocumentAction.DownloadLatestRevision))
                         .ObserveOn(SchedulerProvider.MainThreadScheduler))
-                .HandleException(this, exceptionCallback: DocumentDownloadErrorHandling);
+                .HandleException(this, errorMessageProvider: DocumentDownloadErrorHandling);
             // Cancel is enabled only while the manager reports Downloading. If no handle has been
             // captured yet, the null-conditional call makes the cancel do nothing.
             _cancelDownloadCommand = ReactiveCommand
@@ -163,7 +163,7 @@ namespace Presentation.ViewModel.Document
                         _propertyIsolationContainer.DocumentDownloadHandle?.Cancel();
                     },
                     _documentStatusObservable
-                        .Select(s => s == DocumentStatus.Downloading)
+                        .Select(s => s == DocumentStatus.DownloadInProgress)
                         .ObserveOn(SchedulerProvider.MainThreadScheduler));
             _deleteDocumentLocallyCommand = ReactiveCommand
                 .CreateFromTask(async () =>
@@ -212,7 +212,7 @@ namespace Presentation.ViewModel.Document
                 .Subscribe(s =>
                 {
                     _propertyIsolationContainer.IsDownloaded = s == DocumentStatus.Downloaded;
-                    if (s == DocumentStatus.Downloading)
+                    if (s == DocumentStatus.DownloadInProgress)
                     {
                         _propertyIsolationContainer.DocumentDownloadHandle =
                             _documentManager.GetDocumentDownloadHandle(_document);
@@ -257,7 +257,7 @@ namespace Presentation.ViewModel.Document
             // subscription below.
             this
                 .WhenAnyValue(x => x._propertyIsolationContainer.DocumentDownloadHandle,
-                    x => x._propertyIsolationContainer.DocumentDownloadHandle.Result)
+                    x => x._propertyIsolationContainer.DocumentDownloadHandle.Result, (h, r) => r)
                 .Where(r => r != null)
                 .Subscribe(r =>
                 {
@@ -304,7 +304,7 @@ namespace Presentation.ViewModel.Document
             var shouldDownload = false;
             switch (_connectivityService.CurrentNetworkAccess)
             {
-                case NetworkAccess.ConstrainedInternetAccess:
+                case NetworkAccess.ConstrainedInternet:
                 {
                     // The dialog button ids are compared literally, so the ids passed here must
                     // match the "ok" check. A dismissed dialog with no ButtonClicked counts as
@@ -313,11 +313,10 @@ namespace Presentation.ViewModel.Document
                             Strings.DocumentDownloadInternetAccessConstrainedDialogTitle,
                             Strings.DocumentDownloadInternetAccessConstrainedDialogMessage,
                             "ok",
-                            "cancel")).ButtonClicked?.Id == "ok");
+                            "cancel"))).ButtonClicked?.Id == "ok";
                     break;
                 }
-                case NetworkAccess.LocalAccess:
-                case NetworkAccess.LocalInternetAccess:
+                case NetworkAccess.Local:
                 case NetworkAccess.None:
                 {
                     await _dialogService
@@ -357,10 +356,9 @@ namespace Presentation.ViewModel.Document
             switch (_connectivityService.CurrentNetworkAccess)
             {
                 case NetworkAccess.None:
-                case NetworkAccess.LocalAccess:
-                case NetworkAccess.LocalInternetAccess:
+                case NetworkAccess.Local:
                     return Strings.DocumentDownloadFailureNoInternetToastMessage;
-                case NetworkAccess.ConstrainedInternetAccess:
+                case NetworkAccess.ConstrainedInternet:
                 case NetworkAccess.Internet:
                     if (ex is OperationCanceledException)
                     {

@@ -23,7 +23,7 @@ using Presentation.Contract.Factory.ToastMessage;
 using Presentation.Extension;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
-using Resources = Presentation.Resources.i18n.Strings;
+using Presentation.Resources.i18n;
 using UnitMessage = System.Reactive.Unit;
 
 namespace Presentation.ViewModel.DocumentRepository
@@ -102,12 +102,12 @@ namespace Presentation.ViewModel.DocumentRepository
                 // and no command is invoked.
                 if (documentsToDownloadCount == 0)
                 {
-                    _snackbarMessageService.Show(_snackbarMessageConfigurationFactory.CreateInfoSnackbarMessage(Resources.DocumentRepositoryBundleAllDocumentsAreDownloadedTitle));
+                    _snackbarMessageService.Show(_snackbarMessageConfigurationFactory.CreateInfoSnackbarMessage(Strings.DocumentRepositoryBundleAllDocumentsAreDownloadedTitle));
                     return;
                 }
 
-                var dialogResult = await _dialogService.ShowAsync(_dialogConfigurationFactory.CreateConfirmationDialog(Resources.DocumentRepositoryBundleDownloadAllDialogTitle,
-                    string.Format(Resources.DocumentRepositoryBundleDownloadAllDialogMessage, documentsToDownloadCount), "ok", "cancel"));
+                var dialogResult = await _dialogService.ShowAsync(_dialogConfigurationFactory.CreateConfirmationDialog(Strings.DocumentRepositoryBundleDownloadAllDialogTitle,
+                    string.Format(Strings.DocumentRepositoryBundleDownloadAllDialogMessage, documentsToDownloadCount), "ok", "cancel"));
 
                 // Only the "ok" button id continues; cancel and a dialog closed without a button
                 // (null ButtonClicked) both stop here.

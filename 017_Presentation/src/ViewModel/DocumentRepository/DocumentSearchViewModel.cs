@@ -125,7 +125,7 @@ namespace Presentation.ViewModel.DocumentRepository
                       .Throttle(_constantProvider.TextInputFilteringThrottleTimeSpan)
                       .Select(search => search?.Trim())
                       .Select(search => !string.IsNullOrEmpty(search)
-                                            ? _documentService.GetDocumentsWithNameContainingAsync(search, includeInvalidDocuments: false).ToObservable()
+                                            ? _documentService.GetDocumentsWithNameContainingAsync(search).ToObservable()
                                             : Observable.Return(Enumerable.Empty<IDocumentFromRepository>()))
                       .Switch()
                       .BindToSourceList(out repositoryDocuments)

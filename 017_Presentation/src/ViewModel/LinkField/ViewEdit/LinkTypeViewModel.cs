@@ -114,7 +114,7 @@ namespace Presentation.ViewModel.LinkField.ViewEdit
             ILogger logger, 
             ISchedulerProvider schedulerProvider,
             IEventTracker eventTracker,
-            IErrorTracker errorTracker) : base(logger, schedulerProvider, eventTracker, errorTracker, Strings.LinkFieldDetailDocumentItemTitle, MaterialIconsHelper.FromCode("folder", isRounded: true), new ReadOnlyObservableCollection<LinkTypeViewModel>(new ObservableCollection<LinkTypeViewModel>()))
+            IErrorTracker errorTracker) : base(logger, schedulerProvider, eventTracker, errorTracker, Strings.LinkFieldDetailDocumentItemTitle, MaterialIconsHelper.FromCode("folder"), new ReadOnlyObservableCollection<LinkTypeViewModel>(new ObservableCollection<LinkTypeViewModel>()))
         {
             
         }

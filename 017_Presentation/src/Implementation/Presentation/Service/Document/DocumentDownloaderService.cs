@@ -188,7 +188,7 @@ namespace Presentation.Implementation.Presentation.Service.Document
                 {
                     // Documents already on the latest revision are skipped, and so are those whose
                     // status is NoLatestRevision; every other status is downloaded again.
-                    case DocumentStatus.DownloadedLatestRevision:
+                    case DocumentStatus.Downloaded:
                         return false;
                     case DocumentStatus.NoLatestRevision:
                         return false;
@@ -215,7 +215,7 @@ namespace Presentation.Implementation.Presentation.Service.Document
             var dialogViewModel = _dialogProgressViewModelFactory(documentDownloadDialogProgressViewModelDelegate);
             // The modal is presented before the download starts so progress updates have a visible
             // target.
-            await _navigationService.PresentModalAsync(dialogViewModel, allowClosingWithBackButton: true);
+            await _navigationService.PresentModalAsync(dialogViewModel);
 
             try
             {

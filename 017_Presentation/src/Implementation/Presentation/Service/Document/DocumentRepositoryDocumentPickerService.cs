@@ -85,8 +85,7 @@ namespace Presentation.Implementation.Presentation.Service.Document
                     // Subscribe returns before the screen is presented and popped.
                     navigationSubscriptionHandle.Dispose();
                 });
-            _navigationService.PresentModalAsync(() => _documentRepositoryViewModel(documentViewModelDelegate),
-                allowClosingWithBackButton: true);
+            _navigationService.PresentModalAsync(() => _documentRepositoryViewModel(documentViewModelDelegate));
 
             return tcs.Task;
         }
@@ -124,13 +123,13 @@ namespace Presentation.Implementation.Presentation.Service.Document
                             actions.Add(DocumentAction.Download);
                         }
 
-                        if (s == DocumentStatus.DownloadedNotLatestRevision)
+                        if (s == DocumentStatus.Outdated)
                         {
                             actions.Add(DocumentAction.DownloadLatestRevision);
                         }
 
-                        if (s == DocumentStatus.DownloadedLatestRevision ||
-                            s == DocumentStatus.DownloadedNotLatestRevision)
+                        if (s == DocumentStatus.Downloaded ||
+                            s == DocumentStatus.Outdated)
                         {
                             actions.Add(DocumentAction.Select);
                         }

@@ -36,11 +36,11 @@ namespace Presentation.Implementation.Presentation.ViewModel.DocumentPreview {
                     // Replaces any current warning; dismissing it records a user event and clears
                     // the message.
                     documentPreviewViewModel.WarningMessage = InformativeMessage.Error(Strings.DocumentPreviewRenderingExceptionErrorMessage,
-                                                                                       new InformativeMessageAction(Strings.InformativeMessageDismissActionTitle,
+                                                                                       new[] { new InformativeMessageAction(Strings.InformativeMessageDismissActionTitle,
                                                                                                                     () => {
                                                                                                                         _eventTracker.UserEvent("Informative message dismissed");
                                                                                                                         documentPreviewViewModel.WarningMessage = null;
-                                                                                                                    }));
+                                                                                                                    }) });
                 });
         }
     }

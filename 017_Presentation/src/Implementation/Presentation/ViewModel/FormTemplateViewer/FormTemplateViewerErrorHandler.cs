@@ -36,7 +36,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormTemplateViewer
                     // reload and dismiss.
                     formTemplateViewerViewModel.WarningMessage = global::Presentation.ViewModel
                         .Common.InformativeMessage.Error(global::Presentation.Resources.i18n.Strings.FormTemplateViewerRenderingExceptionErrorMessage, new [] {
-                            new InformativeMessageAction(global::Presentation.Resources.i18n.Strings.FormTemplateViewerRenderingExceptionReloadActionTitle, action: () =>
+                            new InformativeMessageAction(global::Presentation.Resources.i18n.Strings.FormTemplateViewerRenderingExceptionReloadActionTitle, handler: () =>
                             {
                                 this._eventTracker.UserEvent("Reloading Form template viewer...");
                                 // The warning is cleared before the reload runs, so a new
@@ -48,7 +48,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormTemplateViewer
                                 Observable.Return(System.Reactive.Unit.Default)
                                     .InvokeCommand(formTemplateViewerViewModel.ReloadFormTemplateViewerCommand);
                             }),
-                            new InformativeMessageAction(global::Presentation.Resources.i18n.Strings.InformativeMessageDismissActionTitle, action: () =>
+                            new InformativeMessageAction(global::Presentation.Resources.i18n.Strings.InformativeMessageDismissActionTitle, handler: () =>
                             {
                                 this._eventTracker.UserEvent("Informative message dismissed");
                                 formTemplateViewerViewModel.WarningMessage = null;

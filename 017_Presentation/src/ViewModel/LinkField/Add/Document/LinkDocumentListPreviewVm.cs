@@ -42,7 +42,7 @@ using Resources.i18n;
 /// </summary>
 public struct ValidationResult
 {
-    public ValidationResult(bool isValid, InformativeMessage informativeMessage)
+    public ValidationResult(bool isValid, InformativeMessage informativeMessage = null)
     {
         IsValid = isValid;
         InformativeMessage = informativeMessage;

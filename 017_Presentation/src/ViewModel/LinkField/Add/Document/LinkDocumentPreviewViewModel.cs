@@ -139,7 +139,7 @@ namespace Presentation.ViewModel.LinkField.Add.Document
                         _ => int.MaxValue
                     }),
 
-                    batchSize: 50)
+                    resetThreshold: 50)
                 .ObserveOn(SchedulerProvider.MainThreadScheduler)
                 .Bind(out _documentActionViewModels, 25)
                 .Subscribe()

@@ -44,7 +44,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.AutoFill
                 _snackbarMessageService.Show(_snackbarMessageConfigurationFactory.CreateWarningSnackbarMessage(
                     reason,
                     null));
-            }).HandleException(errorTracker, errorMessage: null);
+            }).HandleException(errorTracker);
         }
 
         public ReactiveCommand<System.Reactive.Unit, System.Reactive.Unit> ShowNotCopiableReasonCommand { get; }

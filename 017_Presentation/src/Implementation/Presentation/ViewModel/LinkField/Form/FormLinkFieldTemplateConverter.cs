@@ -19,6 +19,12 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Form
         {
             private readonly IFormFieldTemplate _formFieldTemplate;
 
+            public LinkFieldTemplateAdapter(IFormFieldTemplate formFieldTemplate)
+            {
+                _formFieldTemplate = formFieldTemplate;
+                Meta = formFieldTemplate.MetaData as ILinkFormatProviderFieldTemplateMetaData;
+            }
+
             /// <summary>
             /// The field's Property serves as the title shown for the link item.
             /// </summary>

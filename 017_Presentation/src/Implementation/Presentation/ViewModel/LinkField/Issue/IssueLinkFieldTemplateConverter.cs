@@ -17,6 +17,12 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Issue
         {
             private readonly IIssueFieldTemplate _issueFieldTemplate;
 
+            public LinkFieldTemplateAdapter(IIssueFieldTemplate issueFieldTemplate)
+            {
+                _issueFieldTemplate = issueFieldTemplate;
+                Meta = issueFieldTemplate.MetaData as ILinkFormatProviderFieldTemplateMetaData;
+            }
+
             public string Title => _issueFieldTemplate.Property;
 
             public IIssueFieldTemplate Template => _issueFieldTemplate;

@@ -111,12 +111,11 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.ViewEdit
             return _navigationService.PresentModalAsync<DocumentPreviewViewModel>(() =>
                 _documentPreviewViewModelFactory(
                     DocumentPreviewViewModel.Options.From(
-                        name: documentName,
-                        fileFormat: document.FileFormat, 
-                        documentStreamProvider: () => _documentManager.GetDocumentStreamAsync(document)
+                        title: documentName,
+                        fileFormatType: document.FileFormat, 
+                        asyncDocumentLoader: () => _documentManager.GetDocumentStreamAsync(document)
                     )
-                ),
-                modal: true);
+                ));
         }
     }
 }

@@ -45,10 +45,10 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add.Docum
                     _logger.Error(e);
                     return new ValidationResult(true);
                 }
-            })))
+            }))))
             .OrderBy(r => r.IsValid)
             .ThenByDescending(r => r.InformativeMessage?.Level ?? MessageLevel.Info)
-            .FirstOrDefault());
+            .FirstOrDefault();
         }
     }
 }

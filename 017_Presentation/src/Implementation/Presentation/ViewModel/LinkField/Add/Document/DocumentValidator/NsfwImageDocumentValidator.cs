@@ -31,10 +31,10 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add.Docum
                 return new ValidationResult(true);
             }
 
-            // Only the Porn label is used; if it is missing from the predictions, the image passes
+            // Only the not-safe-for-work label is used; if it is missing from the predictions, the image passes
             // without a message.
             IPrediction<NsfwLabel> pornPrediction = (await _nsfwClassificationService.PredictImageAsync(documentFile.GetDocumentStream()))
-                .FirstOrDefault(p => p.Label == NsfwLabel.Porn);
+                .FirstOrDefault(p => p.Label == NsfwLabel.NotSafeForWork);
 
             // The comparison is strict, and a null prediction compares as false.
             if (pornPrediction?.Confidence > _constantProvider.NsfwPredictionConfidenceThreshold)

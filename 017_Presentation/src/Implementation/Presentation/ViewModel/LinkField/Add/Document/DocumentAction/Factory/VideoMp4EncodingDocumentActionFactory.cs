@@ -52,7 +52,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add.Docum
       return _videoFileTypesToEncode.Contains(documentFile.FileFormat) &&
              _videoService.CanEncodeTo(documentFile.GetDocumentStream(),
                                        documentFile.FileFormat,
-                                       videoTypeTo: FileFormatType.Mp4);
+                                       outputVideoFileFormatType: FileFormatType.Mp4);
     }
 
     /// <inheritdoc />

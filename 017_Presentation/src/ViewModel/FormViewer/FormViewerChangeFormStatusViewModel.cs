@@ -192,7 +192,7 @@ namespace Presentation.ViewModel.FormViewer
                          // absent.
                          _formStatusHistoryObserver?.OnNext(formStatusHistory);
                        }, saveCommandCanExecuteObservable)
-                       .HandleException(this, exceptionHandler: ex =>
+                       .HandleException(this, errorMessageProvider: ex =>
                                                                   ex switch
                                                                   {
                                                                     AuthenticationFailedException =>
@@ -475,11 +475,11 @@ filterText)                                                                     
                   // govern the rest. MandatoryFieldsRequired turns an unfilled field into a
                   // blocking error. Without that option it is only a warning.
                   if (!_propertyIsolationContainer.SelectedFormStatus.IsTerminal &&
-                      changeStaticOptions.Contains(ActionStaticOption.MandatoryFieldsRequired))
+                      changeStaticOptions.Contains(ActionStaticOption.RequiresMandatoryFieldsFilled))
                     return MandatoryFieldsFillingCheckingLevel.Error;
 
                   if (_propertyIsolationContainer.SelectedFormStatus.IsTerminal &&
-                      closeStaticOptions.Contains(ActionStaticOption.MandatoryFieldsRequired))
+                      closeStaticOptions.Contains(ActionStaticOption.RequiresMandatoryFieldsFilled))
                     return MandatoryFieldsFillingCheckingLevel.Error;
 
                   return MandatoryFieldsFillingCheckingLevel.Warning;

@@ -36,7 +36,7 @@ namespace Presentation.ViewModel.FormViewer
         }
 
         public IObservable<ControlSettings> GetControlSettings(IForm form)
-            => Observable.DeferAsync(async ct =>
+            => Observable.DeferAsync<ControlSettings>(async ct =>
             {
                 // Every subscription first reloads the stored settings and pushes them, so a new
                 // subscriber sees the persisted mode rather than the subject's default.

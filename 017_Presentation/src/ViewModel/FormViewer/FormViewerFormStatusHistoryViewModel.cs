@@ -13,6 +13,7 @@ using ApplicationService.Contract.Navigation;
 using Common.Contract.Logger;
 using Common.Extension;
 using Common.Reactive.Contract.Provider;
+using Common.Reactive.Extensions;
 using Presentation.Contract.Context;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
@@ -208,7 +209,7 @@ namespace Presentation.ViewModel.FormViewer
         private ReadOnlyObservableCollection<FormStatusHistorySummaryViewModel> InitStatusHistories()
         {
             _formStatusService.ObserveFormStatusHistories(Context.Form)
-                .BindToSourceCache(out var statusHistoriesSource)
+                .BindToSourceCache(h => h.Id, out var statusHistoriesSource)
                 .Subscribe()
                 .DisposeWith(Disposables);
 

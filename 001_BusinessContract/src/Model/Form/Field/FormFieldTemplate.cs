@@ -104,7 +104,8 @@ namespace Business.Contract.Model.Form.Field
         Email,
         Tags,
         RichText,
-        HyperlinkButton
+        HyperlinkButton,
+        TeammateSignature
     }
 
     /// <summary>

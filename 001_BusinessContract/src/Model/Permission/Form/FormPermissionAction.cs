@@ -18,6 +18,7 @@ namespace Business.Contract.Model.Permission.Form
         Assign,
         ChangeFormStatus,
         Close,
-        Share
+        Share,
+        RejectForm
     }
 }

@@ -224,7 +224,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
                               }
                               catch (Exception exception)
                               {
-                                  _errorTracker.NotifyAndTrackError(exception, message: Strings.ComputationEngineFailedToInitializeErrorMessage);
+                                  _errorTracker.NotifyAndTrackError(exception, errorMessage: Strings.ComputationEngineFailedToInitializeErrorMessage);
 
                                   resultObserver?.OnNext(new ComputationExecutionResult(computationTrigger, ExecutionStatus.ComputationFailure));
                               }
@@ -238,7 +238,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
                   }
                   catch (Exception exception)
                   {
-                      _errorTracker.NotifyAndTrackError(exception, message: Strings.ComputationEngineFailedToInitializeErrorMessage);
+                      _errorTracker.NotifyAndTrackError(exception, errorMessage: Strings.ComputationEngineFailedToInitializeErrorMessage);
                       resultObserver?.OnNext(new ComputationExecutionResult(null, ExecutionStatus.ComputationFailure));
                   }
               });

@@ -27,6 +27,8 @@ namespace Business.Contract.Model.Common.Field.History.MetaData
 
         NewEmptyAndHistory,
 
-        NewCopy
+        NewCopy,
+
+        AutoFill
     }
 }

@@ -86,7 +86,7 @@ namespace Presentation.Implementation.Presentation.Factory.DataExtractor.Externa
                         // The attribute object must also implement the method-specific attributes
                         // interface, such as the concatenation separator or memory dump
                         // serialization, or no extractor is created.
-                        if (nfcTagContentConfigurationAttributes.ContentExtractionMethod == NFCTagContentExtractionMethod.Record)
+                        if (nfcTagContentConfigurationAttributes.ContentExtractionMethod == NFCTagContentExtractionMethod.RecordIndex)
                         {
                             if (extractionConfiguration.Output is IIndexBasedOutput indexBasedOutput)
                             {
@@ -94,7 +94,7 @@ namespace Presentation.Implementation.Presentation.Factory.DataExtractor.Externa
                                 extractor = _nfcTagRecordIndexContentDataExtractor(nfcTagRecordIndexToNFCTagFieldVersionReferenceMap);
                             }
                         }
-                        else if (nfcTagContentConfigurationAttributes.ContentExtractionMethod == NFCTagContentExtractionMethod.RecordConcatenation)
+                        else if (nfcTagContentConfigurationAttributes.ContentExtractionMethod == NFCTagContentExtractionMethod.RecordConcatenate)
                         {
                             // Record concatenation needs both direct output and concatenation
                             // attributes; either alone leaves the extractor null.

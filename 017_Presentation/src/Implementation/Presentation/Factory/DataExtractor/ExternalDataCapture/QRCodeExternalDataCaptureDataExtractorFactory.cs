@@ -1,5 +1,6 @@
 using Business.Contract.Model.ExternalDataCapture;
 using Business.Contract.Model.ExternalDataCapture.QRCode;
+using Business.Contract.Model.ExternalDataCapture.Output;
 using Common.Extension;
 using Presentation.Contract.Extractor;
 using Presentation.Implementation.Presentation.Extractor;
@@ -57,7 +58,7 @@ namespace Presentation.Implementation.Presentation.Factory.DataExtractor.Externa
                         // Index-based extraction needs both array attributes, which supply the
                         // separator, and index-based output. JSON object and query string
                         // extraction need key-based output.
-                        if (qrCodeContentConfigurationAttributes.ContentExtractionMethod == QRCodeContentExtractionMethod.IndexBased)
+                        if (qrCodeContentConfigurationAttributes.ContentExtractionMethod == QRCodeContentExtractionMethod.Array)
                         {
                             if (qrCodeContentConfigurationAttributes is IArrayQRCodeContentConfigurationAttributes qrCodeContentArrayConfigurationAttributes
                                 && extractionConfiguration.Output is IIndexBasedOutput indexBasedOutput)

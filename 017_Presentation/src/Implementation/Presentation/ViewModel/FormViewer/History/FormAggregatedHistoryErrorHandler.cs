@@ -104,9 +104,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.History
                                                            
                                                            // Clear any earlier warning before reloading.
                                                            formAggregatedHistoryViewModel.WarningMessage = null;
-                                                           formAggregatedHistoryViewModel.ReloadFormViewerCommand
-                                                                              .InvokeCommand(Observable.Return(
-                                                                                  Unit.Default));
+                                                           Observable.Return(Unit.Default).InvokeCommand(formAggregatedHistoryViewModel.ReloadFormViewerCommand);
                                                            return;
                                                        }
                                                    }
@@ -126,9 +124,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.History
                                                                    this._eventTracker.UserEvent($"Reloading Formviewer...");
                                                                    
                                                                    formAggregatedHistoryViewModel.WarningMessage = null;
-                                                                   formAggregatedHistoryViewModel.ReloadFormViewerCommand
-                                                                                  .InvokeCommand(Observable.Return(
-                                                                                      Unit.Default));
+                                                                   Observable.Return(Unit.Default).InvokeCommand(formAggregatedHistoryViewModel.ReloadFormViewerCommand);
                                                                }),
                                                            new InformativeMessageAction(
                                                                Strings.InformativeMessageDismissActionTitle,

@@ -166,7 +166,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.History
                                 return (
                                     FieldTemplate: template,
                                     FieldHistory: kvp.Value,
-                                    Sort: template.FieldBoxes?.FirstOrDefault()?.Sort ?? 0
+                                    Sort: template.FieldBoxes?.FirstOrDefault().Sort ?? 0
                                 );
                             })
                             .OrderBy(x => x.Sort);
@@ -209,19 +209,19 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.History
             // links.
             switch (fieldTemplate.ContentType)
             {
-                case FormFieldTemplateContentType.IMAGE:
+                case FormFieldTemplateContentType.Image:
                     fieldViewModel = CreateResourceValueFieldViewModelFromField(fieldTemplate, currentFieldState, newFieldState);
                     break;
-                case FormFieldTemplateContentType.SIGNATURE:
+                case FormFieldTemplateContentType.Signature:
                     fieldViewModel = CreateResourceValueFieldViewModelFromField(fieldTemplate, currentFieldState, newFieldState);
                     break;
-                case FormFieldTemplateContentType.TEAMMATE_SIGNATURE:
+                case FormFieldTemplateContentType.TeammateSignature:
                     fieldViewModel = CreateResourceValueFieldViewModelFromField(fieldTemplate, currentFieldState, newFieldState);
                     break;
-                case FormFieldTemplateContentType.SWITCH:
+                case FormFieldTemplateContentType.Checkbox:
                     fieldViewModel = CreateCheckboxValueFieldViewModelFromField(fieldTemplate, currentFieldState, newFieldState);
                     break;
-                case FormFieldTemplateContentType.PASS_FAIL_NA:
+                case FormFieldTemplateContentType.PassFailNa:
                     fieldViewModel = CreatePassFailNaValueFieldViewModelFromField(fieldTemplate, currentFieldState, newFieldState);
                     break;
                 default:
@@ -239,7 +239,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.History
 
             // Only link fields get a command. Every other text field gets a null ActionCommand and
             // is not actionable.
-            if (formFieldTemplate.ContentType == FormFieldTemplateContentType.LINK)
+            if (formFieldTemplate.ContentType == FormFieldTemplateContentType.Link)
             {
                 actionCommand = ReactiveCommand.CreateFromTask(async () =>
                     {
@@ -267,7 +267,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.History
                             //ignored
                         }
                     })
-                    .HandleException(_errorTracker, showNotification: true);
+                    .HandleException(_errorTracker, displayErrorMessage: true);
             }
 
             return new TextValueFieldViewModel(formFieldTemplate, newFieldHistory, new TextState(
@@ -308,7 +308,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.History
                                 fileFormatType: resourceViewModel.FileFormatType,
                                 resourceViewModel.LoadResourceAsync)), true);
                     })
-                    .HandleException(_errorTracker, showNotification: true);
+                    .HandleException(_errorTracker, displayErrorMessage: true);
             }
             
             return new ResourceValueFieldViewModel(formFieldTemplate, newFieldHistory,

@@ -16,6 +16,7 @@ using Presentation.ViewModel.Common.InputMethod;
 using Presentation.ViewModel.FormViewer.FormFieldValueSetter;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
+using ReactiveUI.Validation.Extensions;
 using ReactiveUI.Validation.Helpers;
 using System;
 using System.Collections.Generic;
@@ -253,12 +254,12 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
                 {
                     // Null input, or input equal to the current text, is ignored. This avoids
                     // redundant updates and a reset of DataInputInfo.
-                    if (x.Data.Item1 == null || x.Data.Item1 == Value)
+                    if (x.data.Item1 == null || x.data.Item1 == Value)
                     {
                         return;
                     }
 
-                    SetValue(x.Data.Item1, x.Data.Item2);
+                    SetValue(x.data.Item1, x.data.Item2);
                 })
                 .DisposeWith(disposables);
         }

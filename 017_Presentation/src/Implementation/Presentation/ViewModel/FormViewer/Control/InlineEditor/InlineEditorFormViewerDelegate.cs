@@ -149,7 +149,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.Control.
                         // The field list is built once per subscription; the list is emitted only
                         // after the async build finishes, so subscribers never see a partially
                         // filled list.
-                        Observable.ToObservable(GetFieldViewModelAsync(formContext, computationTrigger))
+                        GetFieldViewModelAsync(formContext, computationTrigger).ToObservable()
                             .Subscribe(
                                 async fieldViewModels =>
                                 {
@@ -318,7 +318,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.Control.
                             fieldViewModels.Add(_formViewerInlineCreatedByTeamFieldViewModelFactory(formContext, formFieldTemplate, fieldViewModels));
                         }
                         break;
-                        case FormFieldTemplateContentType.CreatedOn:
+                        case FormFieldTemplateContentType.CreatedDate:
                         {
                             fieldViewModels.Add(_formViewerInlineCreatedDateFieldViewModelFactory(formContext, formFieldTemplate, fieldViewModels));
                         }
@@ -373,12 +373,12 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.Control.
                             fieldViewModels.Add(_formViewerInlineLocationFieldViewModelFactory(formContext, formFieldTemplate, fieldViewModels));
                         }
                         break;
-                        case FormFieldTemplateContentType.PassFailNA:
+                        case FormFieldTemplateContentType.PassFailNa:
                         {
                             fieldViewModels.Add(_formViewerInlinePassFailNaFieldViewModelFactory(formContext, formFieldTemplate, fieldViewModels, computationTrigger));
                         }
                         break;
-                        case FormFieldTemplateContentType.ProcessId:
+                        case FormFieldTemplateContentType.ProcessClientId:
                         {
                             fieldViewModels.Add(_formViewerInlineProcessIdFieldViewModelFactory(formContext, formFieldTemplate, fieldViewModels));
                         }
@@ -423,12 +423,12 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.Control.
                             fieldViewModels.Add(_formViewerInlineSignatureFieldViewModelFactory(formContext, formFieldTemplate, fieldViewModels, computationTrigger));
                         }
                         break;
-                        case FormFieldTemplateContentType.String:
+                        case FormFieldTemplateContentType.Text:
                         {
                             fieldViewModels.Add(_formViewerInlineTextFieldViewModelFactory(formContext, formFieldTemplate, fieldViewModels, computationTrigger));
                         }
                         break;
-                        case FormFieldTemplateContentType.Team:
+                        case FormFieldTemplateContentType.TeamList:
                         {
                             fieldViewModels.Add(_formViewerInlineTeamListFieldViewModelFactory(formContext, formFieldTemplate, fieldViewModels, computationTrigger));
                         }
@@ -438,7 +438,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.Control.
                             fieldViewModels.Add(_formViewerInlineTimeFieldViewModelFactory(formContext, formFieldTemplate, fieldViewModels, computationTrigger));
                         }
                         break;
-                        case FormFieldTemplateContentType.User:
+                        case FormFieldTemplateContentType.UserList:
                         {
                             fieldViewModels.Add(_formViewerInlineUserListFieldViewModelFactory(formContext, formFieldTemplate, fieldViewModels, computationTrigger));
                         }

@@ -119,6 +119,7 @@ namespace Business.Contract.Model.Form.Field
         MultipleChoice,
         Photo,
         DynamicPage
+        TeammateSignature
     }
 
     /// <summary>

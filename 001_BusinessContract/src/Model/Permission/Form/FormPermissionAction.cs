@@ -20,5 +20,6 @@ namespace Business.Contract.Model.Permission.Form
         Close,
         Share,
         Subscribe
+        RejectForm
     }
 }

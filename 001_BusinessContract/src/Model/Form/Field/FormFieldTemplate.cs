@@ -120,6 +120,15 @@ namespace Business.Contract.Model.Form.Field
         Photo,
         DynamicPage
         TeammateSignature
+        ListItem,
+        Equipment,
+        Counter,
+        DateEditable,
+        TimeSpan,
+        TimeEditable,
+        DateAndTimeEditable,
+        AssignedToAndCc,
+        MultiAttachment
     }
 
     /// <summary>

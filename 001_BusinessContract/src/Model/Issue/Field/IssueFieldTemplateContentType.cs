@@ -79,5 +79,13 @@ namespace Business.Contract.Model.Issue.Field
 		WhatCause,
 		OtbjectCode,
 		ServiceSupportedArticle
+		Assignee,
+		AssigneeTeam,
+		ObjectId,
+		DebugDecimal,
+		DatePrefill,
+		PromptDate,
+		PromptTime,
+		PromptDateTime
     }
 }

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Autofac;
 using Autofac.Core;
 using Business.Contract.Model.User;
+using Business.Contract.Service.User;
 using Common.Contract.Logger;
 using Common.IoC.AutoFAC;
 using Common.IoC.Contract;
@@ -101,12 +102,12 @@ namespace Presentation
                     case AppAnnouncement.UserRegistered:
                         // After registration the cached user id is cleared, which makes the check
                         // below route to the login page.
-                        await Container.Resolve<IUserManager>().CacheUserIdAsync("");
+                        await Container.Resolve<IUserService>().MarkUserAsLastLoggedInUserAsync(null);
                         break;
                 }
 
-                var userManager = Container.Resolve<IUserManager>();
-                var user = await userManager.ReadCachedUserAsync();
+                var userService = Container.Resolve<IUserService>();
+                var user = await userService.GetLastLoggedInUserAsync();
                 var navigationService = Container.Resolve<INavigationService>();
                 // A cached user with a null or empty Id counts as signed out.
                 if (user == null || string.IsNullOrEmpty(user.Id))

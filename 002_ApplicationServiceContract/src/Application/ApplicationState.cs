@@ -18,6 +18,16 @@ namespace ApplicationService.Contract.Application
         /// <summary>
         /// The application is in background.
         /// </summary>
-        Background
+        Background,
+
+        /// <summary>
+        /// The application was closed.
+        /// </summary>
+        Closed,
+
+        /// <summary>
+        /// The application was killed by the system.
+        /// </summary>
+        Killed
     }
 }

@@ -11,14 +11,14 @@ namespace Presentation.Extension
     {
         /// <summary>
         /// Fills a string-keyed SourceCache from each emitted collection and keys each entity by
-        /// its Key property.
+        /// its Id property.
         /// </summary>
         public static IObservable<TEnumerable> BindToSourceCache<TEnumerable, TItem>(this IObservable<TEnumerable> obs,
                                                                                      out SourceCache<TItem, string> sourceCache)
             where TEnumerable : IEnumerable<TItem>
             where TItem : IEntity
         {
-            return obs.BindToSourceCache(item => item.Key, out sourceCache);
+            return obs.BindToSourceCache(item => item.Id, out sourceCache);
         }
     }
 }

@@ -128,10 +128,10 @@ namespace Presentation.ViewModel.Debug
                                 {
                                     Title = Strings.ButtonCopyToClipboardTitle,
                                     IsEnabled = Observable.Return(true),
-                                    Style = DialogButton.DialogButtonStyle.DEFAULT
+                                    Style = DialogButton.DialogButtonStyle.Normal
                                 }
                             },
-                            Type = DialogConfiguration.DialogType.MODAL
+                            Type = DialogConfiguration.DialogType.RequireAcknowledgement
                         }.Build()
                     );
 
@@ -228,7 +228,7 @@ namespace Presentation.ViewModel.Debug
                 // Settings are saved before the property and the display change, so if saving
                 // throws, neither the toggle nor the readout changes. The other flag is taken from
                 // the current property so it is written back unchanged.
-                await _debugSettingsService.SaveAsync(new Settings
+                await _debugSettingsService.SaveAsync(new global::Presentation.Contract.Service.Debug.Settings
                 {
                     ShowCPUUsageInHeadUpDisplay = isEnabled,
                     ShowMemoryUsageInHeadUpDisplay = ShowMemoryUsageInHeadUpDisplay
@@ -239,10 +239,10 @@ namespace Presentation.ViewModel.Debug
                 ShowCPUUsageInHeadUpDisplay = isEnabled;
                 if (isEnabled)
                 {
-                    _deviceVitalsService.ShowDeviceVitals(DeviceVitals.CPU);
+                    _deviceVitalsService.ShowDeviceVitals(DeviceVitals.CPUUsage);
                 } else 
                 {
-                    _deviceVitalsService.HideDeviceVitals(DeviceVitals.CPU);
+                    _deviceVitalsService.HideDeviceVitals(DeviceVitals.CPUUsage);
                 }
             });
 
@@ -250,7 +250,7 @@ namespace Presentation.ViewModel.Debug
             {
                 // Same order as the CPU command: persist first, then update the property and the
                 // readout. The CPU flag is carried over from the current property.
-                await _debugSettingsService.SaveAsync(new Settings
+                await _debugSettingsService.SaveAsync(new global::Presentation.Contract.Service.Debug.Settings
                 {
                     ShowCPUUsageInHeadUpDisplay = ShowCPUUsageInHeadUpDisplay,
                     ShowMemoryUsageInHeadUpDisplay = isEnabled
@@ -259,10 +259,10 @@ namespace Presentation.ViewModel.Debug
                 ShowMemoryUsageInHeadUpDisplay = isEnabled;
                 if (isEnabled)
                 {
-                    _deviceVitalsService.ShowDeviceVitals(DeviceVitals.MEM);
+                    _deviceVitalsService.ShowDeviceVitals(DeviceVitals.Memory);
                 } else 
                 {
-                    _deviceVitalsService.HideDeviceVitals(DeviceVitals.MEM);
+                    _deviceVitalsService.HideDeviceVitals(DeviceVitals.Memory);
                 }
             });
         }

@@ -488,6 +488,7 @@ namespace Presentation.ViewModel.Diagnostic
         private void HandleCommandsExceptions(IEnumerable<ICommand> commands) => commands
             .Where(c => c is IHandleObservableErrors)
             .Cast<IHandleObservableErrors>()
+            .ToList()
             .ForEach(c => c.ThrownExceptions.Subscribe(HandleCommandException).DisposeWith(Disposables));
         
         private void HandleCommandException(Exception e)

@@ -25,5 +25,10 @@ namespace Presentation.Contract.Service.Announcement
         /// Reviews and presents announcements.
         /// </summary>
         Task ReviewAnnouncementsAsync();
+
+        /// <summary>
+        /// Returns the announcement left for this launch and removes it, so it is returned once.
+        /// </summary>
+        Task<AppAnnouncement> GetAndRemoveAppAnnouncementAsync();
     }
 }

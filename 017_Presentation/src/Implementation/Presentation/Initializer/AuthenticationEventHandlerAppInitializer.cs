@@ -72,7 +72,7 @@ namespace Presentation.Implementation.Presentation.Initializer
                                            // Not awaited: the company load runs alongside the
                                            // project refresh, and any exception it throws is not
                                            // caught by the block below.
-                                           _companyService.GetCompanyInformationAsync(forceLoad: true);
+                                           _companyService.GetCompanyInformationAsync(loadFromServer: true);
 
                                            // Navigation waits for this, so the project list opens
                                            // with refreshed data.
@@ -80,9 +80,9 @@ namespace Presentation.Implementation.Presentation.Initializer
 
                                            // Other flow types refresh data but stay on the current
                                            // screen.
-                                           if (x.Item1 == AuthenticationFlowType.Login)
+                                           if (x.Item1 == AuthenticationFlowType.Authentication)
                                            {
-                                               await _navigationService.NavigateToAsync(_projectListViewModelFactory, isMainFlow: true);
+                                               await _navigationService.NavigateToAsync(_projectListViewModelFactory, true);
                                            }
                                        }
                                        catch (Exception ex)

@@ -166,10 +166,10 @@ namespace Presentation.Implementation.Presentation.Initializer
 				disposable = _formViewerComputationDelegate
 					.SetupFieldComputation(
 						form: form,
-						shouldListenOnBlur: Observable.Return(true),
-						shouldListenOnFieldChange: Observable.Return(false),
-						computationTrigger: Observable.Return(computationTrigger),
-						computationExecutionSubject: computationExecution
+						isFormEditable: Observable.Return(true),
+						suspendComputation: Observable.Return(false),
+						triggerComputation: Observable.Return(computationTrigger),
+						resultObserver: computationExecution
 					);
 
 				var result = await computationResult;

@@ -18,7 +18,7 @@ using Presentation.Contract.Provider;
 using Presentation.Contract.Service.DeepLink;
 using Presentation.Contract.Service.DeepLink.Context;
 using Presentation.Implementation.Presentation.Provider;
-using Presentation.Resources;
+using i18n = Presentation.Resources.i18n;
 using Presentation.ViewModel.Project;
 
 namespace Presentation.Implementation.Presentation.Initializer

@@ -132,7 +132,7 @@ namespace Presentation.Implementation.Presentation.Initializer
 
                     // When the platform says a rationale should be shown, no request is made here
                     // and the denial is only logged; otherwise the user is asked directly.
-                    var permission = Permission.Notifications;
+                    var permission = Permission.PushNotifications;
                     var status = await _devicePermissionService.CheckPermissionStatusAsync(permission);
                     if (status != PermissionStatus.Granted)
                     {

@@ -47,7 +47,7 @@ namespace Presentation.Implementation.Presentation.Initializer
                     // subscription once the user picks Light or Dark.
                     return applicationUIStyle switch
                     {
-                        ApplicationUIStyle.Defined => _systemUIStyleService.SystemUIStyle.Do(style =>
+                        ApplicationUIStyle.System => _systemUIStyleService.SystemUIStyle.Do(style =>
                         {
                             _logger.Info($"System UIStyle set to {style}");
                         }),

@@ -57,7 +57,7 @@ namespace Presentation.Implementation.Presentation.Initializer
                         _logger.Info($"Trying to set UI culture based on user locale -> {userCulture}");
                         // Fallback is off here so an unsupported user locale fails and control
                         // falls through to the device culture instead.
-                        var success = _cultureManager.TrySetCulture(userCulture, useFallback: false);
+                        var success = _cultureManager.TrySetCulture(userCulture, fallbackToDefault: false);
                         if (success)
                         {
                             return;
@@ -67,7 +67,7 @@ namespace Presentation.Implementation.Presentation.Initializer
                     _logger.Info($"Set UI culture based on device settings (or fallback to default)-> {osCulture}");
                     // Fallback is on here, so a device culture that is not supported still leads
                     // to some culture being set.
-                    _cultureManager.TrySetCulture(osCulture, useFallback: true);
+                    _cultureManager.TrySetCulture(osCulture, fallbackToDefault: true);
                 });
         }
     }

@@ -29,10 +29,10 @@ namespace Presentation.Implementation.Presentation.Manager
                 // The changing and changed notifications wrap both writes, so observers see the
                 // business context already updated. An equal value still raises both notifications
                 // and writes again.
-                RaisePropertyChanging(nameof(CurrentProject));
+                this.RaisePropertyChanging(nameof(CurrentProject));
                 _currentProject = value;
                 _businessContextManager.CurrentProject = value;
-                RaisePropertyChanged(nameof(CurrentProject));
+                this.RaisePropertyChanged(nameof(CurrentProject));
             }
         }
     }

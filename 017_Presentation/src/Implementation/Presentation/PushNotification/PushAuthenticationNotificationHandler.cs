@@ -67,8 +67,7 @@ namespace Presentation.Implementation.Presentation.PushNotification
                 // here.
                 _navigationService
                     .PresentModalAsync(
-                        () => _authenticationPushAuthenticationApprovalViewModelFactory((attemptIdString, locationString)),
-                        showsNavigationBar: true);
+                        () => _authenticationPushAuthenticationApprovalViewModelFactory((attemptIdString, locationString)));
             }
             else
             {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
+using ApplicationService.Contract.ApplicationPreferences;
 using ApplicationService.Contract.Navigation;
 using Common.Extension;
 using Presentation.Contract.Provider;
@@ -17,6 +18,7 @@ namespace Presentation.Implementation.Presentation.Service.Announcement
         private readonly IAppAnnouncementAcknowledgementPersister _appAnnouncementAcknowledgementPersister;
         private readonly System.Func<IAnnouncementListViewModelDelegate, AnnouncementListViewModel>
             _announcementListViewModelFactory;
+        private readonly IApplicationPreferencesService _applicationPreferencesService;
 
         /// <summary>
         ///     Constructs a new instance of the <see cref="AppAnnouncementService" /> using the provided
@@ -26,7 +28,8 @@ namespace Presentation.Implementation.Presentation.Service.Announcement
         public AppAnnouncementService(INavigationService navigationService,
                                       IAppAnnouncementAcknowledgementPersister appAnnouncementAcknowledgementPersister,
                                       System.Func<IAnnouncementListViewModelDelegate, AnnouncementListViewModel>
-                                          announcementListViewModelFactory)
+                                          announcementListViewModelFactory,
+                                      IApplicationPreferencesService applicationPreferencesService)
         {
             navigationService.AssertNotNull(nameof(navigationService));
             appAnnouncementAcknowledgementPersister.AssertNotNull(nameof(appAnnouncementAcknowledgementPersister));
@@ -35,6 +38,7 @@ namespace Presentation.Implementation.Presentation.Service.Announcement
             _navigationService = navigationService;
             _appAnnouncementAcknowledgementPersister = appAnnouncementAcknowledgementPersister;
             _announcementListViewModelFactory = announcementListViewModelFactory;
+            _applicationPreferencesService = applicationPreferencesService;
         }
 
         /// <summary>
@@ -76,6 +80,15 @@ namespace Presentation.Implementation.Presentation.Service.Announcement
             // Queries the persister afresh, so the answer reflects acknowledgements made since the
             // last call.
             return (await _appAnnouncementAcknowledgementPersister.GetUnacknowledgedAppAnnouncementsAsync()).Any();
+        }
+
+        public Task<AppAnnouncement> GetAndRemoveAppAnnouncementAsync()
+        {
+            var value = _applicationPreferencesService.ContainsKey(nameof(AppAnnouncement))
+                ? _applicationPreferencesService.GetString(nameof(AppAnnouncement))
+                : null;
+            _applicationPreferencesService.Remove(nameof(AppAnnouncement));
+            return Task.FromResult(System.Enum.TryParse(value, out AppAnnouncement announcement) ? announcement : AppAnnouncement.Default);
         }
 
         private class StaticAnnouncementListViewModelDelegate : IAnnouncementListViewModelDelegate

@@ -88,6 +88,16 @@ namespace Presentation.Implementation.Presentation.Service.Debug
             public ReadOnlyObservableCollection<LogRecord> Logs => _logs;
 
             /// <summary>
+            /// Starts the shared buffer logger with the configured buffer size.
+            /// </summary>
+            public void Start()
+            {
+                _bufferLogger.Start(_configuration.BufferSize);
+
+                IsRecording = true;
+            }
+
+            /// <summary>
             /// Stops the shared buffer logger itself, which also affects any other holder of that
             /// buffer.
             /// </summary>

@@ -143,9 +143,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.Feature
                                 return;
                             }
 
-                            if (result.Action == DataInputResultAction.Invalidated)
+                            if (result.Action == DataInputResultAction.Clear)
                             {
-                                // An invalidated input does not abort. It stores the type's
+                                // A cleared input does not abort. It stores the type's
                                 // default chunk size, replacing any earlier override.
                                 meta.MaxChunkSize = default;
                             }
@@ -238,7 +238,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Feature
 
                             using (var pickerViewModel = _pickerViewModelFactory(
                                 new ReadOnlyObservableCollection<FeaturePreviewConfigurationOption>(options),
-                                PickerOptions.From($"{string.Format(Strings.FeaturePreviewConfigurationPickerCurrentOptionPickerTitle, currentOption?.Text)}", isShowingCancelOption: true, isShowingDoneOption: true)))
+                                PickerOptions.From($"{string.Format(Strings.FeaturePreviewConfigurationPickerCurrentOptionPickerTitle, currentOption?.Text)}")))
                             {
                                 // Subscribe to the picker's first action before presenting the
                                 // modal. The picker may emit its result while PresentModalAsync is
@@ -312,7 +312,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Feature
 
                             using (var pickerViewModel = _pickerViewModelFactory(
                                 new ReadOnlyObservableCollection<FeaturePreviewConfigurationOption>(options),
-                                PickerOptions.From($"{string.Format(Strings.FeaturePreviewConfigurationPickerCurrentOptionPickerTitle, currentOption?.Text)}", isShowingCancelOption: true, isShowingDoneOption: true)))
+                                PickerOptions.From($"{string.Format(Strings.FeaturePreviewConfigurationPickerCurrentOptionPickerTitle, currentOption?.Text)}")))
                             {
                                 // Subscribe before presenting so the picker's first action cannot
                                 // be missed. The pattern and reason are the same as in the
@@ -379,7 +379,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Feature
 
                             using (var pickerViewModel = _pickerViewModelFactory(
                                 new ReadOnlyObservableCollection<FeaturePreviewConfigurationOption>(options),
-                                PickerOptions.From($"{string.Format(Strings.FeaturePreviewConfigurationPickerCurrentOptionPickerTitle, currentOption?.Text)}", isShowingCancelOption: true, isShowingDoneOption: true)))
+                                PickerOptions.From($"{string.Format(Strings.FeaturePreviewConfigurationPickerCurrentOptionPickerTitle, currentOption?.Text)}")))
                             {
                                 // Subscribe before presenting so the picker's first action cannot
                                 // be missed. The pattern and reason are the same as in the

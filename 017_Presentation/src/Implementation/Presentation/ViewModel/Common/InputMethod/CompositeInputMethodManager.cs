@@ -51,7 +51,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Common.InputMethod
                         {
                             // The delegate is told before the value goes downstream, so
                             // subscribers already see the updated preferred method.
-                            _inputMethodManagerDelegate.OnInputMethodChanged(d.InputMethod);
+                            _inputMethodManagerDelegate.OnInputMethodChanged(d.inputMethod);
 
                             observer.OnNext(d);
                         })

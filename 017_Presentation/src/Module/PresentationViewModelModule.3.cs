@@ -49,7 +49,7 @@ namespace Presentation.Module {
             // address-like values come through. The persistent delegate stores the chosen input
             // method under "CompanyURL". The predicate returns false for TextInputMethod, which
             // leaves plain typing out of what the delegate accepts.
-            builder.Register(c => new CompositeInputMethodManager<string>(
+            builder.Register(c => new CompositeInputMethodManager<string>(new IInputMethod<string>[] {
                                       new TextInputMethod(),
                                       new BarcodeScannerInputMethod<string>(
                                           c.Resolve<IErrorTracker>(),
@@ -59,11 +59,11 @@ namespace Presentation.Module {
                                       new NFCTagScannerInputMethod<string>(
                                           c.Resolve<IErrorTracker>(),
                                           c.Resolve<INFCScanningService>(),
-                                          c.Resolve<NFCTagUriDataExtractor>())),
+                                          c.Resolve<NFCTagUriDataExtractor>()) },
                                   new PersistentInputMethodManagerDelegate<string>(
                                       c.Resolve<Common.Contract.Storage.IStorageService<string, string>>(),
                                       "CompanyURL",
-                                      m => !(m is TextInputMethod)));
+                                      m => !(m is TextInputMethod))));
             builder.Register(c => c.Resolve<RequestForDemoUseCaseProvider>().GroupedUseCases);
             builder.Register(c => c.Resolve<RequestForDemoCountryProvider>().Countries);
             builder.Register(c => new PhoneNumberValidator()).As<IPhoneNumberValidator>();
@@ -217,15 +217,15 @@ namespace Presentation.Module {
             // tag payload formatter apply no URI filtering. Nothing is stored between sessions.
             // The default is the first method that is not a text input, so scanning is
             // preselected, and FirstOrDefault yields null if every method is text input.
-            builder.Register(c => new CompositeInputMethodManager<string>(new TextInputMethod(),
+            builder.Register(c => new CompositeInputMethodManager<string>(new IInputMethod<string>[] { new TextInputMethod(),
                                                                           new BarcodeScannerInputMethod<string>(c.Resolve<IErrorTracker>(), c.Resolve<IBarcodeScanningService>(),
                                                                                                                 new PassThroughDataExtractor<string>(),
                                                                                                                 BarcodeFormat.OneDimension | BarcodeFormat.TwoDimensions | BarcodeFormat.OneDimension | BarcodeFormat.OneDimension |
                                                                                                                 BarcodeFormat.TwoDimensions),
                                                                           new NFCTagScannerInputMethod<string>(c.Resolve<IErrorTracker>(), c.Resolve<INFCScanningService>(),
-                                                                                                               new FormattingDataExtractor<INFCTag>(c.Resolve<NFCTagPayloadFormatter>()))),
+                                                                                                               new FormattingDataExtractor<INFCTag>(c.Resolve<NFCTagPayloadFormatter>())) },
                                                                           new NonPersistentInputMethodManagerDelegate<string>(inputs =>
-                                                                          inputs.FirstOrDefault(x => !(x is ITextInputMethod))));
+                                                                          inputs.FirstOrDefault(x => !(x is ITextInputMethod)))));
             builder.Register(c => {
                           // Editing one issue uses the single-issue delegate built from that
                           // issue's context. The delegate is cast to the interface so the typed

@@ -106,14 +106,14 @@ namespace Presentation.Module
                 // Resolved on each call of the delegate factory, so every plan viewer control gets
                 // its own filtering wrapper around the registered manager.
                 IPlanViewerFeatureManager innerFeatureManager = context.Resolve<IPlanViewerFeatureManager>();
-                // A null subcategory, like any type other than Issue or ActionItem, falls to the
+                // A null subcategory, like any type other than Issue or Process, falls to the
                 // default arm and passes every feature the inner manager enables. Issue hides
-                // features whose entity type is IIssue, and ActionItem hides those whose entity
+                // features whose entity type is IIssue, and Process hides those whose entity
                 // type is IProcess.
                 IPlanViewerFeatureManager featureManager = subcategory?.SubcategoryType switch 
                 {
                     SubcategoryType.Issue => new LambdaPlanViewerFeatureManager(f => innerFeatureManager.IsFeatureEnabled(f) && f.EntityType != typeof(IIssue)),
-                    SubcategoryType.ActionItem => new LambdaPlanViewerFeatureManager(f => innerFeatureManager.IsFeatureEnabled(f) && f.EntityType != typeof(IProcess)),
+                    SubcategoryType.Process => new LambdaPlanViewerFeatureManager(f => innerFeatureManager.IsFeatureEnabled(f) && f.EntityType != typeof(IProcess)),
                     _ => new LambdaPlanViewerFeatureManager(f => innerFeatureManager.IsFeatureEnabled(f))
                 };
 
@@ -188,7 +188,7 @@ namespace Presentation.Module
                 var context = c.Resolve<IComponentContext>();
 
                 // The URI passed here is a fixed placeholder and is not derived from any request.
-                return () => context.Resolve<RefreshAccessToken>().RefreshAccessTokenTaskFactory(new Uri("file://dummy-rui"));
+                return () => context.Resolve<RefreshAccessToken>().RefreshAccessTokenTaskFactory(new Uri("file://dummy-rui"), null);
             });
 
             builder.RegisterType<RefreshAccessToken>().AsSelf().SingleInstance();

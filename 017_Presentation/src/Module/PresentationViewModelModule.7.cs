@@ -22,6 +22,7 @@ using Presentation.Contract.Provider;
 using Presentation.Implementation.Business;
 using Presentation.Implementation.Presentation.Provider;
 using Presentation.Implementation.Presentation.ViewModel.Menu;
+using Presentation.Extension;
 using Presentation.Implementation.Presentation.ViewModel.PlanViewer;
 using Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control;
 using Presentation.ViewModel.Common.LocalNavigation;
@@ -71,7 +72,11 @@ namespace Presentation.Module
             // The delegate is wrapped lazily, so the real delegate is only created on first use
             // within the project scope.
             builder
-                .RegisterLazyDecorator<IProjectLaunchPadViewModelDelegate, LazyProjectLaunchPadViewModelDelegateDecorator>(lazyInstance => new LazyProjectLaunchPadViewModelDelegateDecorator(lazyInstance))
+                .RegisterType<ProjectLaunchPadViewModelDelegate>()
+                .AsSelf()
+                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
+            builder
+                .RegisterLazyDecorator<IProjectLaunchPadViewModelDelegate, ProjectLaunchPadViewModelDelegate, LazyProjectLaunchPadViewModelDelegateDecorator>(lazyInstance => new LazyProjectLaunchPadViewModelDelegateDecorator(lazyInstance))
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
 
             // The string "M" is passed as the format for every string constructor parameter. The
@@ -87,7 +92,11 @@ namespace Presentation.Module
             // Menu item providers are wrapped lazily. This decorator lives for the whole app,
             // while the ListItemProviderMenuItemProvider below is registered at Project scope.
             builder
-                .RegisterLazyDecorator<IMenuItemProvider, LazyMenuItemProviderDecorator>(lazyInstance => new LazyMenuItemProviderDecorator(lazyInstance))
+                .RegisterType<MainSideMenuItemProvider>()
+                .AsSelf()
+                .InstancePerMatchingLifetimeScope(ContainerLifetime.App);
+            builder
+                .RegisterLazyDecorator<IMenuItemProvider, MainSideMenuItemProvider, LazyMenuItemProviderDecorator>(lazyInstance => new LazyMenuItemProviderDecorator(lazyInstance))
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.App);
 
             builder
@@ -106,7 +115,7 @@ namespace Presentation.Module
                         // The component context is captured here so the lambda can resolve later,
                         // after this registration callback has already returned.
                         var componentContext = c.Resolve<IComponentContext>();
-                        return new Func<Task>(() => componentContext.Resolve<RefreshAccessToken>().RefreshAccessTokenTaskFactory(new Uri("file://dummy-rui")));
+                        return new Func<Task>(() => componentContext.Resolve<RefreshAccessToken>().RefreshAccessTokenTaskFactory(new Uri("file://dummy-rui"), null));
                     })
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
             
@@ -138,7 +147,7 @@ namespace Presentation.Module
                         var issues = componentContext.Resolve<IDrawingService>()
                             .ObserveIssues(issueContext.Drawing)
                             .Select(aggs => aggs.FirstOrDefault(x => x.Issue.Id == issueContext.Issue.Id).ToIssueWithStatusContext())
-                            .Do(ctx => planViewerNavigationService.NavigateTo(ctx.Drawing, ctx.Location, ctx.Issue, NavigationAction.Focus))
+                            .Do(ctx => planViewerNavigationService.NavigateTo(ctx.Drawing, ctx.Location, ctx.Issue, NavigationAction.Center))
                             .Select(ctx => new[] { ctx });
 
                         // The delegate is fixed to one drawing, one location (the issue context
@@ -177,7 +186,7 @@ namespace Presentation.Module
                         var processes = componentContext.Resolve<IDrawingService>()
                             .ObserveProcesses(processContext.Drawing)
                             .Select(aggs => aggs.FirstOrDefault(x => x.Process.Id == processContext.Process.Id).ToProcessWithStatusContext())
-                            .Do(ctx => planViewerNavigationService.NavigateTo(ctx.Drawing, ctx.Location, ctx.Process, NavigationAction.Focus))
+                            .Do(ctx => planViewerNavigationService.NavigateTo(ctx.Drawing, ctx.Location, ctx.Process, NavigationAction.Center))
                             .Select(ctx => new[] { ctx });
 
                         // Only Processes is set here, so the delegate exposes no issues for this

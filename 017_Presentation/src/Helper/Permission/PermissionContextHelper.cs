@@ -56,6 +56,13 @@ namespace Presentation.Helper.Permission
             _issueStatusService = issueStatusService;
         }
 
+        /// <summary>
+        /// Every device permission the platform defines.
+        /// </summary>
+        public System.Collections.Generic.IEnumerable<ApplicationService.Contract.Permission.Permission> ValidContextPermissionRuleManagementPermissions =>
+            System.Linq.Enumerable.Where((ApplicationService.Contract.Permission.Permission[])Enum.GetValues(typeof(ApplicationService.Contract.Permission.Permission)),
+                                         p => p != ApplicationService.Contract.Permission.Permission.Unknown);
+
         public IConfigurableGlobalPermissionContext CaptureContext(
             IDrawing drawing = null,
             IForm form = null,

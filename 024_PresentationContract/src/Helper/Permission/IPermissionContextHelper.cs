@@ -21,5 +21,9 @@ namespace Presentation.Contract.Helper.Permission
         /// Observable variant; null observables are not tracked.
         /// </summary>
         IConfigurableGlobalPermissionContext CaptureObservableContext(IObservable<IDrawing> drawing = null, IObservable<IForm> form = null, IObservable<IIssue> issue = null, IObservable<ILocation> location = null, IObservable<IProcess> process = null);
+        /// <summary>
+        /// The device permissions whose state the app reports.
+        /// </summary>
+        System.Collections.Generic.IEnumerable<ApplicationService.Contract.Permission.Permission> ValidContextPermissionRuleManagementPermissions { get; }
     }
 }

@@ -134,7 +134,7 @@ namespace Presentation.Implementation.Presentation.Initializer
                                         .WithIssueContext(issueContext);
             // Only the first permission answer is taken; the permission context is disposed right
             // after because it is not needed for the computation itself.
-            var canEditIssue = await this._issuePermissionService.IsActionAllowed(IssuePermissionAction.ModifyIssue, permissionContext).FirstAsync();
+            var canEditIssue = await this._issuePermissionService.IsActionAllowed(IssuePermissionAction.Edit, permissionContext).FirstAsync();
             permissionContext.Dispose();
             if (!canEditIssue)
             {

@@ -34,7 +34,7 @@ namespace Presentation.Implementation.Presentation.Manager
         public CultureManager(
             ILogger logger,
             CultureInfo defaultCulture,
-            IEnumerable<CultureInfo> supportedCultures)
+            params CultureInfo[] supportedCultures)
         {
             logger.AssertNotNull(nameof(logger));
             defaultCulture.AssertNotNull(nameof(defaultCulture));

@@ -27,6 +27,8 @@ namespace Presentation.Module {
         }
 
         protected override void Load(ContainerBuilder builder) {
+            LoadScreens(builder);
+            LoadResolvedTypes(builder);
             Load3(builder);
             Load5(builder);
             Load6(builder);
@@ -35,6 +37,180 @@ namespace Presentation.Module {
             Load9(builder);
             Load11(builder);
             Load12(builder);
+        }
+
+        /// <summary>
+        /// Registers the view model of each screen the view module binds to a page, one instance
+        /// per resolve. The pieces' registrations come after, so theirs stay the defaults.
+        /// </summary>
+        private static void LoadScreens(ContainerBuilder builder) {
+            builder.RegisterGeneric(typeof(ViewModel.Picker.GroupedPickerViewModel<>));
+            builder.RegisterGeneric(typeof(ViewModel.Picker.PickerViewModel<>));
+            builder.RegisterType<ViewModel.About.Credit.CreditListViewModel>();
+            builder.RegisterType<ViewModel.Account.UserAccountSettingsViewModel>();
+            builder.RegisterType<ViewModel.Announcement.AnnouncementListViewModel>();
+            builder.RegisterType<ViewModel.Authentication.AuthenticationCompanyUrlViewModel>();
+            builder.RegisterType<ViewModel.Authentication.AuthenticationPasscodeViewModel>();
+            builder.RegisterType<ViewModel.Authentication.AuthenticationPushAuthenticationApprovalViewModel>();
+            builder.RegisterType<ViewModel.Authentication.AuthenticationPushAuthenticationApprovalWaitingViewModel>();
+            builder.RegisterType<ViewModel.Authentication.AuthenticationUserNamePasswordViewModel>();
+            builder.RegisterType<ViewModel.Authentication.AuthenticationUserNameViewModel>();
+            builder.RegisterType<ViewModel.Authentication.PasscodeGeneratorViewModel>();
+            builder.RegisterType<ViewModel.DashboardViewer.DashboardViewerViewModel>();
+            builder.RegisterType<ViewModel.DataMigration.DataMigrationViewModel>();
+            builder.RegisterType<ViewModel.Debug.DebugViewModel>();
+            builder.RegisterType<ViewModel.Debug.LogRecordingSessionViewerViewModel>();
+            builder.RegisterType<ViewModel.Debug.OverrideWebViewConfigurationViewModel>();
+            builder.RegisterType<ViewModel.Demo.RequestForDemoViewModel>();
+            builder.RegisterType<ViewModel.Diagnostic.DiagnosticRunnerViewModel>();
+            builder.RegisterType<ViewModel.Dialog.DialogProgressViewModel>();
+            builder.RegisterType<ViewModel.DocumentPreview.DocumentPreviewViewModel>();
+            builder.RegisterType<ViewModel.DocumentRepository.DocumentRepositoryViewModel>();
+            builder.RegisterType<ViewModel.Feature.FeaturePreviewListViewModel>();
+            builder.RegisterType<ViewModel.Finder.IssueFinderViewModel>();
+            builder.RegisterType<ViewModel.Finder.ProcessFinderViewModel>();
+            builder.RegisterType<ViewModel.Form.FormCommentMentionedUserListViewModel>();
+            builder.RegisterType<ViewModel.FormViewer.AutoFill.FormAutoFillEditorViewModel>();
+            builder.RegisterType<ViewModel.FormViewer.FormViewerAddFormCommentViewModel>();
+            builder.RegisterType<ViewModel.FormViewer.FormViewerFormCommentHistoryViewModel>();
+            builder.RegisterType<ViewModel.FormViewer.FormViewerFormStatusHistoryViewModel>();
+            builder.RegisterType<ViewModel.FormViewer.FormViewerViewModel>();
+            builder.RegisterType<ViewModel.FormViewer.History.FormAggregatedHistoryViewModel>();
+            builder.RegisterType<ViewModel.FormViewer.History.FormHistoryViewModel>();
+            builder.RegisterType<ViewModel.Issue.AddEdit.AutoFill.IssueAutoFillEditorViewModel>();
+            builder.RegisterType<ViewModel.Issue.AddIssueStatusViewModel>();
+            builder.RegisterType<ViewModel.Issue.Detail.AddIssueCommentViewModel>();
+            builder.RegisterType<ViewModel.Issue.Detail.IssueCommentMentionedUserListViewModel>();
+            builder.RegisterType<ViewModel.Issue.Detail.IssueDetailViewModel>();
+            builder.RegisterType<ViewModel.Issue.History.IssueAggregatedHistoryViewModel>();
+            builder.RegisterType<ViewModel.Issue.History.IssueChronologicalHistoryViewModel>();
+            builder.RegisterType<ViewModel.Issue.IssueEditViewModel>();
+            builder.RegisterType<ViewModel.ItemAssign.ChangeItemAssigneeViewModel>();
+            builder.RegisterType<ViewModel.ItemAssign.ItemAssigneeHistoryViewModel>();
+            builder.RegisterType<ViewModel.ItemController.ChangeItemControllerViewModel>();
+            builder.RegisterType<ViewModel.ItemController.ItemControllerHistoryViewModel>();
+            builder.RegisterType<ViewModel.ItemShare.ItemViewerListViewModel>();
+            builder.RegisterType<ViewModel.ItemSubscribe.ItemSubscriberListViewModel>();
+            builder.RegisterType<ViewModel.LinkField.Add.Document.LinkDocumentListPreviewViewModel>();
+            builder.RegisterType<ViewModel.LinkField.Add.Item.SelectedIssueListViewModel>();
+            builder.RegisterType<ViewModel.LinkField.Add.Item.SelectedProcessListViewModel>();
+            builder.RegisterType<ViewModel.LinkField.Add.LinkExistingIssueViewModel>();
+            builder.RegisterType<ViewModel.LinkField.Add.LinkExistingProcessViewModel>();
+            builder.RegisterType<ViewModel.LinkField.Add.LinkItemFromPlanViewerViewModel>();
+            builder.RegisterType<ViewModel.LinkField.LinkFieldListViewModel>();
+            builder.RegisterType<ViewModel.LinkField.Reference.IssueReferenceListViewModel>();
+            builder.RegisterType<ViewModel.LinkField.Reference.LinkFieldListAndReferenceListViewModel>();
+            builder.RegisterType<ViewModel.LinkField.Reference.LinkReferenceListViewModel>();
+            builder.RegisterType<ViewModel.LinkField.Reference.ProcessReferenceListViewModel>();
+            builder.RegisterType<ViewModel.LinkField.ViewEdit.ViewEditAllTypeLinkViewModel>();
+            builder.RegisterType<ViewModel.LinkField.ViewEdit.ViewEditDocumentLinkViewModel>();
+            builder.RegisterType<ViewModel.LinkField.ViewEdit.ViewEditIssueLinkViewModel>();
+            builder.RegisterType<ViewModel.LinkField.ViewEdit.ViewEditProcessLinkViewModel>();
+            builder.RegisterType<ViewModel.Location.AddEditLocationViewModel>();
+            builder.RegisterType<ViewModel.Menu.MainSideMenuViewModel>();
+            builder.RegisterType<ViewModel.Onboarding.OnboardingViewModel>();
+            builder.RegisterType<ViewModel.Picker.Category.SubcategoryPickerViewModel>();
+            builder.RegisterType<ViewModel.Picker.ExternalCamera.ExternalCameraPickerViewModel>();
+            builder.RegisterType<ViewModel.Picker.File.FilePickerViewModel>();
+            builder.RegisterType<ViewModel.Picker.Form.FormPickerViewModel>();
+            builder.RegisterType<ViewModel.Picker.Issue.IssuePickerViewModel>();
+            builder.RegisterType<ViewModel.Picker.Item.Profile.ItemProfilePickerViewModel>();
+            builder.RegisterType<ViewModel.Picker.Process.ProcessPickerViewModel>();
+            builder.RegisterType<ViewModel.Picker.Project.ProjectSynchronizationModePickerViewModel>();
+            builder.RegisterType<ViewModel.PlanViewer.Add.PlanViewerQuickAddItemViewModel>();
+            builder.RegisterType<ViewModel.PlanViewer.Add.PlanViewerSelectItemToAddViewModel>();
+            builder.RegisterType<ViewModel.PlanViewer.Detail.PlanViewerLocationDetailViewModel>();
+            builder.RegisterType<ViewModel.PlanViewer.SummaryList.IssueSummaryListViewModel>();
+            builder.RegisterType<ViewModel.PlanViewer.SummaryList.LocationSummaryListViewModel>();
+            builder.RegisterType<ViewModel.PlanViewer.SummaryList.ProcessSummaryListViewModel>();
+            builder.RegisterType<ViewModel.Process.AddEdit.AddFormToProcessViewModel>();
+            builder.RegisterType<ViewModel.Process.AddEdit.ConfirmAddingProcessViewModel>();
+            builder.RegisterType<ViewModel.Process.AddEdit.EditProcessViewModel>();
+            builder.RegisterType<ViewModel.Process.Detail.ProcessDetailViewModel>();
+            builder.RegisterType<ViewModel.Project.ProjectListViewModel>();
+            builder.RegisterType<ViewModel.Settings.DisplaySettings.EditFormDisplaySettingsViewModel>();
+            builder.RegisterType<ViewModel.Settings.DisplaySettings.EditIssueDisplaySettingsViewModel>();
+            builder.RegisterType<ViewModel.Settings.DisplaySettings.EditProcessDisplaySettingsViewModel>();
+            builder.RegisterType<ViewModel.Settings.SettingsViewModel>();
+            builder.RegisterType<ViewModel.UnifiedSearch.Persistence.ManagePersistedUnifiedSearchFiltersStatesViewModel>();
+            builder.RegisterType<ViewModel.UnifiedSearch.Persistence.NameUnifiedSearchFiltersStateViewModel>();
+        }
+
+        /// <summary>
+        /// Registers the classes the pieces below resolve by their own type, one instance per
+        /// resolve.
+        /// </summary>
+        private static void LoadResolvedTypes(ContainerBuilder builder) {
+            builder.RegisterType<Implementation.Presentation.ViewModel.Authentication.UsernameDataExtractor>().As<ViewModel.Authentication.IUsernameDataExtractor>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Picker.Team.TeamPickerViewModelDelegate>().As<ViewModel.Picker.Team.ITeamPickerViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Picker.User.UserPickerViewModelDelegate>().As<ViewModel.Picker.User.IUserPickerViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Authentication.EmailAddressJsonObjectDataExtractor>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Authentication.EmailAddressQueryStringDataExtractor>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Authentication.EmailAddressStringDataExtractor>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Demo.RequestForDemoCountryProvider>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Demo.RequestForDemoUseCaseProvider>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.DocumentRepository.DocumentRepositoryDocumentViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Issue.AddEdit.AutoFill.IssueAutoFillService>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Issue.AddEdit.FieldHistoryMandatoryFieldFilledInEvaluator>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Issue.AddEdit.FieldViewModelMandatoryFieldFilledInEvaluator>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Issue.AddEdit.MultiIssueAddIssueStatusViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Issue.AddEdit.MultiIssueIssueEditViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Issue.AddEdit.SingleIssueAddIssueStatusViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Issue.AddEdit.SingleIssueIssueEditViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.ItemAssignee.FormAssigneeService>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.ItemAssignee.IssueAssigneeService>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.ItemController.IssueControllerService>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.ItemController.ProcessControllerService>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.ItemShare.FormViewerService>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.ItemShare.IssueViewerService>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.ItemShare.ProcessViewerService>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.ItemSubscribe.FormSubscriberService>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.ItemSubscribe.IssueSubscriberService>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.LinkField.Add.LinkItemPlanViewerControlDelegateDecorator>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.LinkField.Reference.IssueLinkReferenceProvider>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.LinkField.Reference.ProcessLinkReferenceProvider>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.LinkField.ViewEdit.LinkedDocumentDocumentViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Picker.Item.Profile.PassThroughItemProfilePickerViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Picker.Item.Profile.SubcategoryItemProfilePickerViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Picker.Location.ItemCreationLocationOnDrawingPickerViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Picker.Team.TeamOptionPickerSorter>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Picker.Team.TeamProfileOptionPickerSorter>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Picker.User.UserOptionPickerSorter>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.PlanViewer.Control.PlanViewerControlDelegate>().AsSelf().As<ViewModel.PlanViewer.Control.IPlanViewerControlDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.PlanViewer.ItemViewModel.ImageDownsamplingPlanViewerDrawingViewModelDelegateDecorator>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Process.MultiProcessConfirmAddingProcessViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Process.SingleProcessConfirmAddingProcessViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.UnifiedSearch.ProcessFinderUnifiedSearchFilterProvider>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.UnifiedSearch.ProjectCacheUnifiedSearchFilterProviderDecorator>();
+            builder.RegisterType<ViewModel.DocumentRepository.BundleDocumentListViewModel>();
+            builder.RegisterType<ViewModel.DocumentRepository.BundleListViewModel>();
+            builder.RegisterType<ViewModel.DocumentRepository.DocumentListViewModel>();
+            builder.RegisterType<ViewModel.DocumentRepository.DocumentSearchViewModel>();
+            builder.RegisterType<ViewModel.DocumentRepository.DocumentViewModel>();
+            builder.RegisterType<ViewModel.DocumentRepository.DownloadedDocumentCategoryListViewModel>();
+            builder.RegisterType<ViewModel.DocumentRepository.DownloadedDocumentListViewModel>();
+            builder.RegisterType<ViewModel.Form.FormCommentViewModel>();
+            builder.RegisterType<ViewModel.FormViewer.AutoFill.Control.ExternalEditor.ExternalFormAutoFillEditorControlViewModel>();
+            builder.RegisterType<ViewModel.FormViewer.AutoFill.Control.InlineEditor.InlineFormAutoFillEditorControlViewModel>();
+            builder.RegisterType<ViewModel.FormViewer.Control.ExternalEditor.ExternalEditorFormViewerControlViewModel>();
+            builder.RegisterType<ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler.CheckboxFieldHandler>();
+            builder.RegisterType<ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler.DateFieldHandler>();
+            builder.RegisterType<ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler.DateTimeFieldHandler>();
+            builder.RegisterType<ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler.DecimalFieldHandler>();
+            builder.RegisterType<ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler.ImageFieldPrimaryHandler>();
+            builder.RegisterType<ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler.ImageFieldSecondaryHandler>();
+            builder.RegisterType<ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler.ListFieldHandler>();
+            builder.RegisterType<ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler.PassFailNaFieldHandler>();
+            builder.RegisterType<ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler.SignatureFieldHandler>();
+            builder.RegisterType<ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler.TeamListFieldHandler>();
+            builder.RegisterType<ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler.TimeFieldHandler>();
+            builder.RegisterType<ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler.UserListFieldHandler>();
+            builder.RegisterType<ViewModel.FormViewer.Control.InlineEditor.InlineEditorFormViewerControlViewModel>();
+            builder.RegisterType<ViewModel.FormViewer.History.Control.External.ExternalFormHistoryControlViewModel>();
+            builder.RegisterType<ViewModel.FormViewer.History.Control.Inline.InlineFormHistoryControlViewModel>();
+            builder.RegisterType<ViewModel.Issue.Detail.IssueCommentViewModel>();
+            builder.RegisterType<ViewModel.PlanViewer.PlanViewerNavigationViewModel>();
+            builder.RegisterType<ViewModel.UnifiedSearch.Filter.FieldData.FieldDataConditionViewModel>();
         }
 
 		/// <summary>

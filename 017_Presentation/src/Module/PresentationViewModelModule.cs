@@ -141,6 +141,13 @@ namespace Presentation.Module {
         /// resolve.
         /// </summary>
         private static void LoadResolvedTypes(ContainerBuilder builder) {
+            builder.RegisterType<ViewModel.Company.CompanyUrlViewModel>();
+            builder.RegisterType<ViewModel.Project.ProjectViewModel>();
+            builder.RegisterType<ViewModel.Project.ProjectSynchronizationViewModel>();
+            builder.RegisterType<ViewModel.Project.ProjectSynchronizationStepViewModel>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectSynchronizationViewModelStateManager>().As<Implementation.Presentation.ViewModel.Project.IProjectSynchronizationViewModelStateManager>().SingleInstance();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectViewModelDelegate>().As<ViewModel.Project.IProjectViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectSynchronizationViewModelDelegate>().As<ViewModel.Project.IProjectSynchronizationViewModelDelegate>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Authentication.UsernameDataExtractor>().As<ViewModel.Authentication.IUsernameDataExtractor>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Picker.Team.TeamPickerViewModelDelegate>().As<ViewModel.Picker.Team.ITeamPickerViewModelDelegate>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Picker.User.UserPickerViewModelDelegate>().As<ViewModel.Picker.User.IUserPickerViewModelDelegate>();

@@ -123,7 +123,7 @@ namespace Presentation.UI.Generic.FormTemplateViewer
                             && formFieldTemplate.FieldBoxes.TryGetValue(x.FormFieldBoxTemplateId,
                                 out var formFieldBoxTemplate))
                         {
-                            return new FormFieldTemplateSelection(formFieldTemplate, formFieldBoxTemplate);
+                            return new FormFieldTemplateSelection(formFieldTemplate, formFieldBoxTemplate, FormFieldInteractionType.Primary);
                         }
 
                         _logger.Debug("Invalid form field template selected.");
@@ -237,32 +237,29 @@ namespace Presentation.UI.Generic.FormTemplateViewer
         {
             // Only JPEG pages are supported. Any other format throws ArgumentException, which
             // aborts InitFormTemplateAsync before Initialized is set.
-            switch (formPageTemplate.FileFormatType)
+            switch (formPageTemplate.PageImage.FileFormatType)
             {
-                case FileFormatType.JPEG:
+                case FileFormatType.Jpg:
 
                     return new
                     {
-                        formPageTemplateId = formPageTemplate.FormPageTemplateId,
-                        pageIndex = formPageTemplate.PageIndex,
-                        pageRotation = formPageTemplate.PageRotation,
-                        pageSize = formPageTemplate.Size,
+                        pageIndex = formPageTemplate.Page,
+                        pageSize = new { width = formPageTemplate.PaperWidth, height = formPageTemplate.PaperHeight },
 
-                        fileFormatType = formPageTemplate.FileFormatType,
-                        imageSize = formPageTemplate.ImageSize,
-                        resolution = formPageTemplate.Resolution,
-                        imageLoader = await CreateTempFileAsync(formPageTemplate.AsyncImageLoader, FileFormatType.JPEG)
+                        fileFormatType = formPageTemplate.PageImage.FileFormatType,
+                        imageSize = new { width = formPageTemplate.Width, height = formPageTemplate.Height },
+                        imageLoader = await CreateTempFileAsync(formPageTemplate.PageImage.AsyncResourceLoader, FileFormatType.Jpg)
                     };
 
                 default:
-                    throw new ArgumentException(nameof(formPageTemplate.FileFormatType));
+                    throw new ArgumentException(nameof(formPageTemplate.PageImage.FileFormatType));
             }
         }
 
         /// <summary>
         /// Returns an empty string when there is no loader or it returns no task, so the page is
         /// sent without an image URL. The file name is a new GUID plus the enum name, for example
-        /// "&lt;guid&gt;.JPEG".
+        /// "&lt;guid&gt;.Jpg".
         /// </summary>
         private async Task<string> CreateTempFileAsync(Func<Task<Stream>> asyncImageLoader, FileFormatType fileFormatType)
         {
@@ -291,7 +288,7 @@ namespace Presentation.UI.Generic.FormTemplateViewer
             // types pass the metadata object through for serialization as is.
             switch (formFieldTemplate.ContentType)
             {
-                case FormFieldTemplateContentType.ListField:
+                case FormFieldTemplateContentType.List:
 
                     var listFieldTemplateMetaData = formFieldTemplate.TemplateMetaData as IListFieldTemplateMetaData;
 
@@ -403,7 +400,7 @@ namespace Presentation.UI.Generic.FormTemplateViewer
             if (e is WebViewRenderingException we)
             {
                 e = new ViewerControlRenderingException(we.Message, we,
-                    RenderingExceptionSeverity.NonCritical);
+                    RenderingExceptionSeverity.Minor);
             }
 
             ViewModel.RenderingExceptionObserver.OnNext(e);

@@ -1,10 +1,8 @@
 using Common.Contract;
 using Common.Contract.Logger;
 using Common.Extension;
-using Common.Infrastructure;
 using Common.Reactive;
 using Common.Reactive.Contract;
-using Common.Resource;
 using DynamicData;
 using DynamicData.Binding;
 using Newtonsoft.Json;
@@ -31,8 +29,9 @@ using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 using Business.Contract.Model.Common.Field.Template.MetaData;
 using Business.Contract.Model.Form.Field;
-using ImageFormat = System.Drawing.Imaging.ImageFormat;
 using IO = System.IO;
+using Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler;
+using Presentation.ViewModel.FormViewer.Control.ExternalEditor.HyperlinkInteractionHandler;
 
 namespace Presentation.UI.Generic.FormViewer.Control.ExternalEditor
 {
@@ -272,8 +271,8 @@ namespace Presentation.UI.Generic.FormViewer.Control.ExternalEditor
 					                         {
 						                         return new FormFieldSelection( formField, fieldBox,
 						                                                        x.IsClick
-							                                                        ? FormFieldInteractionHandler.FormFieldInteractionType.Click
-							                                                        : FormFieldInteractionHandler.FormFieldInteractionType.MouseOver );
+							                                                        ? FormFieldInteractionType.Primary
+							                                                        : FormFieldInteractionType.Secondary );
 					                         }
 
 					                         this._logger.Debug( "Invalid form field selected." );
@@ -303,8 +302,8 @@ namespace Presentation.UI.Generic.FormViewer.Control.ExternalEditor
 					                         {
 						                         return new HyperlinkSelection( formField, fieldBox, x.Url,
 						                                                        x.IsClick
-							                                                        ? HyperlinkInteractionHandler.HyperlinkInteractionType.Click
-							                                                        : HyperlinkInteractionHandler.HyperlinkInteractionType.MouseOver );
+							                                                        ? HyperlinkInteractionType.Primary
+							                                                        : HyperlinkInteractionType.Secondary );
 					                         }
 
 					                         this._logger.Debug( "Invalid hyperlink selected." );
@@ -500,22 +499,18 @@ namespace Presentation.UI.Generic.FormViewer.Control.ExternalEditor
 
 		private async Task<object> ConvertFormPageTemplateAsync( FormViewerFormPageTemplateViewModel formPageTemplate )
 		{
-			// A page with no image path gets an empty string in place of a file URL.
-			var thumbnailPath = formPageTemplate.ThumbnailPath == null
-				                    ? string.Empty
-				                    : await this.CreateTempFileAsync( () => formPageTemplate.WhenAnyValue( t => t.ThumbnailPath ).First().ToImageStreamAsync( DefaultColors.Transparent.ToABGRString(), ImageFormat.Png ), FileFormatType.PNG );
-
-			var backgroundPath = formPageTemplate.BackgroundPath == null
+			// A page with no image gets an empty string in place of a file URL.
+			var backgroundPath = formPageTemplate.PageImage == null
 				                     ? string.Empty
-				                     : await this.CreateTempFileAsync( () => formPageTemplate.BackgroundPath.ToImageStreamAsync( ImageFormat.Png ), FileFormatType.PNG );
+				                     : await this.CreateTempFileAsync( formPageTemplate.PageImage.AsyncResourceLoader, formPageTemplate.PageImage.FileFormatType );
 
 			return new
 			       {
-				       type           = formPageTemplate.Type,
-				       orientation    = formPageTemplate.Page.Orientation,
-				       width          = formPageTemplate.Page.Width,
-				       height         = formPageTemplate.Page.Height,
-				       thumbnailPath  = thumbnailPath,
+				       page           = formPageTemplate.Page,
+				       width          = formPageTemplate.Width,
+				       height         = formPageTemplate.Height,
+				       paperWidth     = formPageTemplate.PaperWidth,
+				       paperHeight    = formPageTemplate.PaperHeight,
 				       backgroundPath = backgroundPath
 			       };
 		}

@@ -296,17 +296,12 @@ namespace Presentation.UI.Generic.FormViewer.AutoFill.Control.ExternalEditor
 		{
 			// Pages are converted one after another in SetPagesAsync, keeping the page order of
 			// the input.
-			var imageUrl = await CreateTempFileAsync(formPageTemplate.AsyncImageLoader, Common.Contract.FileFormatType.Png);
-			var backgroundAreaImageUrl =
-				await CreateTempFileAsync(formPageTemplate.AsyncBackgroundAreaImageLoader,
-					Common.Contract.FileFormatType.Png);
+			var imageUrl = await CreateTempFileAsync(formPageTemplate.PageImage?.AsyncResourceLoader, Common.Contract.FileFormatType.Png);
 
 			return new
 			{
-				id = formPageTemplate.PageTemplateId,
-				pageNumber = formPageTemplate.PageNumber,
+				pageNumber = formPageTemplate.Page,
 				imageUrl = imageUrl,
-				backgroundAreaImageUrl = backgroundAreaImageUrl,
 				size = new
 				{
 					width = formPageTemplate.Width,
@@ -455,11 +450,11 @@ namespace Presentation.UI.Generic.FormViewer.AutoFill.Control.ExternalEditor
 		{
 			switch (linkFormat)
 			{
-				case LinkFormat.WebLink:
+				case LinkFormat.Combined:
 					return "combined";
-				case LinkFormat.DataLink:
+				case LinkFormat.Separate:
 					return "separate";
-				case LinkFormat.BlankLink:
+				case LinkFormat.Blank:
 					return "blank";
 				default:
 					return String.Empty;

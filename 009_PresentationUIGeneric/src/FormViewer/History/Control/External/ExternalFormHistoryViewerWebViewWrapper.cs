@@ -278,12 +278,10 @@ namespace Presentation.UI.Generic.FormViewer.History.Control.External
         {
             return new
             {
-                formPageTemplateId = formPageTemplate.FormPageTemplateInformation.EntityId,
-                formPageId = formPageTemplate.FormPageInformation.EntityId,
-                footer = formPageTemplate.FormPageInformation.Footer,
-                footerLocalized = formPageTemplate.FormPageInformation.FooterLocalized,
-                templateFileUrl = await CreateTempFileAsync(formPageTemplate.GetTemplateAsync, formPageTemplate.TemplateFileFormat),
-                previewFileUrl = await CreateTempFileAsync(formPageTemplate.GetPreviewAsync, formPageTemplate.PreviewFileFormat)
+                page = formPageTemplate.Page,
+                width = formPageTemplate.Width,
+                height = formPageTemplate.Height,
+                templateFileUrl = await CreateTempFileAsync(formPageTemplate.PageImage?.AsyncResourceLoader, formPageTemplate.PageImage?.FileFormatType ?? FileFormatType.Png)
             };
         }
 

@@ -8,31 +8,23 @@ using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
-using Business.Contract.Enumeration;
 using Business.Contract.Model.Issue;
 using Business.Contract.Model.Issue.Status;
 using Business.Contract.Model.Process;
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Form.FormStatus;
-using Common.Contract.Io;
 using Common.Helper;
 using Common.Extension;
 using Common.Drawing;
 using Common.Reactive;
-using Common.Reactive.Extension;
-using EntitySynchronizer.Contract.Service.Factory;
-using EntitySynchronizer.Contract.Service.Session;
 using Newtonsoft.Json;
 using Presentation.Contract.Provider;
 using Presentation.UI.Generic.Contract.PlanViewer;
 using Presentation.UI.Generic.Contract.WebView;
 using Presentation.ViewModel.PlanViewer.ItemViewModel;
-using Presentation.ViewModel.PlanViewer.Control.OverlayControl;
 using Presentation.ViewModel.PlanViewer.Control;
 using Presentation.ViewModel.PlanViewer.Control.Session;
-using Presentation.UI.Generic.Contract.PlanViewer.Model;
 using Presentation.Exceptions;
-using Common.Reactive.Helper;
 using Common.Contract.Logger;
 
 namespace Presentation.UI.Generic.PlanViewer.Control
@@ -205,7 +197,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
         private static readonly IDictionary<string, RenderingExceptionSeverity> _knownRenderingExceptionEventTypeMapping
             = new Dictionary<string, RenderingExceptionSeverity>
             {
-                {"WebGL", RenderingExceptionSeverity.Fatal}
+                {"WebGL", RenderingExceptionSeverity.Critical}
             };
 
         /// <summary>
@@ -439,11 +431,11 @@ namespace Presentation.UI.Generic.PlanViewer.Control
         private void ApplyPlacementModeConfiguration(PlanViewerControlViewModel.PlacementMode mode)
         {
             _logger.Debug("Set planViewer configuration...");
-            // Tap placement is on only in SingleTapForIssuePlacement mode and off in every other
+            // Tap placement is on only in DragAndTap mode and off in every other
             // mode.
             Configuration config = new()
             {
-                AllowTapPlacement = mode == PlanViewerControlViewModel.PlacementMode.SingleTapForIssuePlacement
+                AllowTapPlacement = mode == PlanViewerControlViewModel.PlacementMode.DragAndTap
             };
             _webViewDelegate.EvaluateJavaScript($"setPlanViewerConfiguration({JsonConvert.SerializeObject(config)});");
         }

@@ -135,11 +135,11 @@ namespace Presentation.UI.Generic.PlanViewer.Control
         {
             // A null session is handled the same as Cancel, so clearing the move session always
             // ends a move in progress in the viewer.
-            if (session is null || session.State == ItemEditingState.Cancel)
+            if (session is null || session.State == ItemEditingState.Cancelled)
             {
                 _webViewDelegate.EvaluateJavaScript($"cancelMove()");
             }
-            else if (session.State == ItemEditingState.Place)
+            else if (session.State == ItemEditingState.InProgress)
             {
                 // Only issue and process moves are placed here; another BaseItemMoveSession
                 // subtype in the Place state sends no command.
@@ -152,7 +152,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                     _webViewDelegate.EvaluateJavaScript($"moveProcess( {{ 'process' : {{ 'id' : '{processMovementSession.ProcessId}' }} }})");
                 }
             }
-            else if (session.State == ItemEditingState.Confirm)
+            else if (session.State == ItemEditingState.PendingConfirmation)
             {
                 // After a confirmed move, the highlight and selection left by the move are cleared
                 // as well.
@@ -164,15 +164,15 @@ namespace Presentation.UI.Generic.PlanViewer.Control
         private void ProcessLocationAddSession(LocationPlacementSession session)
         {
             // A null session cancels the add just like Cancel does.
-            if (session is null || session.State == ItemEditingState.Cancel)
+            if (session is null || session.State == ItemEditingState.Cancelled)
             {
                 _webViewDelegate.EvaluateJavaScript($"cancelAdd()");
             }
-            else if (session.State == ItemEditingState.Place)
+            else if (session.State == ItemEditingState.InProgress)
             {
                 _webViewDelegate.EvaluateJavaScript($"add({{'type': 'location', 'viewObject': {{'id': '{session.LocationId}' }} }});");
             }
-            else if (session.State == ItemEditingState.Confirm)
+            else if (session.State == ItemEditingState.PendingConfirmation)
             {
                 _webViewDelegate.EvaluateJavaScript($"confirmAdd()");
             }
@@ -180,18 +180,18 @@ namespace Presentation.UI.Generic.PlanViewer.Control
 
         private void ProcessLocationMoveSession(LocationMoveSession session)
         {
-            if (session is null || session.State == ItemEditingState.Cancel)
+            if (session is null || session.State == ItemEditingState.Cancelled)
             {
                 _webViewDelegate.EvaluateJavaScript($"cancelMove()");
             }
-            else if (session.State == ItemEditingState.Place)
+            else if (session.State == ItemEditingState.InProgress)
             {
                 _webViewDelegate.EvaluateJavaScript($"moveLocation( {{ 'location' : {{ 'id' : '{session.LocationId}' }} }})");
                 // The location being moved is highlighted with its items, and Confirm clears that
                 // highlight again.
                 _webViewDelegate.EvaluateJavaScript($"highlightLocationAndItems( {{ 'locationId' : '{session.LocationId}' }})");
             }
-            else if (session.State == ItemEditingState.Confirm)
+            else if (session.State == ItemEditingState.PendingConfirmation)
             {
                 _webViewDelegate.EvaluateJavaScript($"confirmMove()");
                 _webViewDelegate.EvaluateJavaScript($"removeHighlightedAndSelectedObjects()");
@@ -202,11 +202,11 @@ namespace Presentation.UI.Generic.PlanViewer.Control
         {
             // Any state other than Select, or no session at all, clears the highlight and
             // selection in the viewer.
-            if (session is null || session.State != ItemSelectionState.Select)
+            if (session is null || session.State != ItemSelectionState.InProgress)
             {
                 _webViewDelegate.EvaluateJavaScript($"removeHighlightedAndSelectedObjects()");
             }
-            else if (session.State == ItemSelectionState.Select)
+            else if (session.State == ItemSelectionState.InProgress)
             {
                 // An empty or null id list highlights every location rather than none, so an empty
                 // list in a Select session means every location may be picked.
@@ -319,7 +319,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
             // Confirming only applies while a selection session is waiting for a pick; any other
             // state, including no session, sends the clicked locations to SelectLocationsCommand
             // as a new selection.
-            if (sessionTemp is LocationSelectionSession sess && sess.State == ItemSelectionState.Select)
+            if (sessionTemp is LocationSelectionSession sess && sess.State == ItemSelectionState.InProgress)
             {
                 var locationId = selectionMessage.LocationIds?.FirstOrDefault();
                 // Only the first clicked id is checked, and it must be one the session offered and
@@ -332,14 +332,14 @@ namespace Presentation.UI.Generic.PlanViewer.Control
             }
             else
             {
-                Observable.Return(selectedLocations).InvokeCommand(this, t => t.ViewModel.SelectLocationsCommand);
+                Observable.Return<IEnumerable<PlanViewerLocationViewModel>>(selectedLocations).InvokeCommand(this, t => t.ViewModel.SelectLocationsCommand);
             }
         }
 
         private bool CanSelectItemEntity(ItemEntitySelectionMessage a)
         {
             // Item clicks turn into selections only in Edit mode.
-            return ViewModel.Mode == ViewModelDisplayMode.Edit;
+            return ViewModel.Mode == ViewModelDisplayMode.Browsing;
         }
 
         private IEnumerable<IPlanViewerItemViewModel> ItemEntitySelection(ItemEntitySelectionMessage selectionMessage)
@@ -362,7 +362,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
         private bool CanSelectDrillDownEntity(DrillDownEntitySelectionMessage a)
         {
             // Drill-down clicks turn into selections only in Edit mode.
-            return ViewModel.Mode == ViewModelDisplayMode.Edit;
+            return ViewModel.Mode == ViewModelDisplayMode.Browsing;
         }
 
         private PlanViewerDrillDownViewModel DrillDownEntitySelection(DrillDownEntitySelectionMessage selectionMessage)

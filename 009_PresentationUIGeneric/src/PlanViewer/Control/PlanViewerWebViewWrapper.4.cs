@@ -1,20 +1,13 @@
-using Presentation.UI.Generic.WebView;
-using Common.Contract.DependencyInjection;
+using JetBrains.Annotations;
 using Common.Reactive;
 using Newtonsoft.Json;
 using Presentation.Contract.Provider;
 using Presentation.Extension;
-using Presentation.UI.Generic.Contract.Navigation.Module;
 using Presentation.UI.Generic.Contract.WebView;
 using Presentation.UI.Generic.Extension;
-using Presentation.UI.Generic.Extension.Reactive;
-using Presentation.ViewModel.PlanViewer.Contract;
 using Presentation.ViewModel.PlanViewer.Control;
 using Presentation.ViewModel.PlanViewer.Control.Session;
 using Presentation.ViewModel.PlanViewer.ItemViewModel;
-using Presentation.ViewModel.PlanViewer.ShareBox.ItemTemplate.Group;
-using Presentation.UI.Generic.WebView.Reactive;
-using Presentation.UI.Generic.WebView.Request;
 using ReactiveUI.Fody.Helpers;
 using System.Threading.Tasks;
 using System;
@@ -24,18 +17,7 @@ using System.IO;
 using System.Linq;
 using System.Reactive.Linq;
 using Presentation.UI.Generic.Contract.PlanViewer;
-using Presentation.UI.Generic.WebView.Dependencies;
-using Presentation.UI.Generic.WebView.Extension;
-using Presentation.ViewModel.PlanViewer.Command;
-using Presentation.UI.Generic.Dependencies.Presentation;
-using Presentation.UI.Generic.Extension.Presentation;
-using Presentation.UI.Generic.Extension.Context;
 using Common.Extension;
-using Common.Drawing.Extension;
-using Presentation.UI.Generic.Extension.Contract.Navigation.Module;
-using Presentation.ViewModel.PlanViewer.Contract.Gallery.DrillDownGallery;
-using Presentation.ViewModel.PlanViewer.Contract.Gallery.IssueGallery;
-using Presentation.ViewModel.PlanViewer.Contract.Gallery.TemplateGallery;
 
 namespace Presentation.UI.Generic.PlanViewer.Control
 {
@@ -54,7 +36,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
 
         private bool IsItemSelectionAllowed(ItemEntitySelectionMessage selectionMessage)
         {
-            return this.ViewModel.Mode == PlanViewerControlViewModel.PlanViewerMode.Map;
+            return this.ViewModel.Mode == PlanViewerControlViewModel.PlanViewerMode.Browsing;
         }
 
         private IEnumerable<IPlanViewerItemViewModel> GetSelectedItems(ItemEntitySelectionMessage selectionMessage)
@@ -98,7 +80,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
 
         private bool IsLocationSelectionAllowed(LocationEntitySelectionMessage selectionMessage)
         {
-            return this.ViewModel.Mode == PlanViewerControlViewModel.PlanViewerMode.Map;
+            return this.ViewModel.Mode == PlanViewerControlViewModel.PlanViewerMode.Browsing;
         }
 
         private PlanViewerLocationViewModel GetSelectedLocation(LocationEntitySelectionMessage selectionMessage)
@@ -131,13 +113,13 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                     legends.AddRange(m.TemplateGroups);
                     legends.Add(new LegendImage
                         {
-                            Type = LegendType.MultiPin,
+                            Type = LegendType.ItemPin,
                             ImageStream = m.MultiPinImage.FromDataURLToByteStream,
                         }
                     );
                     legends.Add(new LegendImage
                         {
-                            Type = LegendType.Note,
+                            Type = LegendType.ItemNote,
                             ImageStream = m.NoteImage.FromDataURLToByteStream,
                         }
                     );
@@ -297,7 +279,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
             [JsonIgnore]
             public LegendType Type
             {
-                get { return LegendType.TemplateGroup; }
+                get { return LegendType.ItemTemplateGroup; }
             }
 
             [JsonIgnore]
@@ -330,7 +312,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
             [JsonIgnore]
             public LegendType Type
             {
-                get { return LegendType.TemplateGroup; }
+                get { return LegendType.ItemTemplateGroup; }
             }
 
             [JsonIgnore]

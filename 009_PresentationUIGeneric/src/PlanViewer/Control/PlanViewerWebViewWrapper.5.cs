@@ -1,3 +1,4 @@
+using Common.Contract;
 using Common.Extension;
 using Common.Logger;
 using Common.Reactive;
@@ -5,15 +6,13 @@ using DynamicData;
 using DynamicData.Binding;
 using Newtonsoft.Json;
 using Presentation.Contract.Provider;
-using Presentation.Contract.WebView;
-using Presentation.UI.Generic.Command.VirtualPageNavigator;
-using Presentation.UI.Generic.Command.VirtualPageTranslator;
 using Presentation.ViewModel.PlanViewer.Control;
 using Presentation.ViewModel.PlanViewer.Control.Session;
 using Presentation.ViewModel.PlanViewer.ItemViewModel;
 using Presentation.ViewModel.Resource;
 using ReactiveUI;
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Linq.Expressions;
@@ -22,7 +21,6 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using Common.Drawing;
-using Common.Scheduler;
 
 namespace Presentation.UI.Generic.PlanViewer.Control
 {
@@ -30,7 +28,8 @@ namespace Presentation.UI.Generic.PlanViewer.Control
         DisposableReactiveObject,
         IPlanViewerLegendImageProvider
     {
-        private void InitDrawing(PlanViewerDrawingViewModel drawingViewModel)
+        private void ObserveDrawing(PlanViewerDrawingViewModel drawingViewModel, SerialDisposable drawingSerialDisposable, TimeSpan throttleTimeSpan,
+            IObservable<IReadOnlyCollection<BaseItemHighlightedStateSession>> highlightedStateSessions, IObservable<IReadOnlyCollection<BaseItemSelectedStateSession>> selectedStateSessions)
         {
             // Assigning to the serial disposable disposes the previous drawing's subscriptions, so
             // only one drawing drives the view at a time.
@@ -106,7 +105,8 @@ namespace Presentation.UI.Generic.PlanViewer.Control
         /// Location updates wait until all three inputs have produced a value and the drawing is
         /// loaded.
         /// </summary>
-        private void InitLocation(ReadOnlyObservableCollection<PlanViewerLocationViewModel> locations)
+        private void ObserveLocations(ReadOnlyObservableCollection<PlanViewerLocationViewModel> locations, SerialDisposable locationSerialDisposable, TimeSpan throttleTimeSpan,
+            IObservable<IReadOnlyCollection<BaseItemHighlightedStateSession>> highlightedStateSessions, IObservable<IReadOnlyCollection<BaseItemSelectedStateSession>> selectedStateSessions)
         {
             var locationDisposables = new CompositeDisposable();
             // Replacing the serial disposable tears down the previous location pipeline before the
@@ -115,9 +115,9 @@ namespace Presentation.UI.Generic.PlanViewer.Control
             
             var locationsObservable = locations.ToObservableChangeSet(x => x.Id).AsObservableCache();
             var highlightedStateSessionObservable = highlightedStateSessions
-                                                    .Select(x => x.ToLocationHighlightedStateSessions());
+                                                    .Select(x => x.OfType<LocationHighlightedStateSession>().ToList());
             var selectedStateSessionObservable = selectedStateSessions
-                                                .Select(x => x.ToLocationSelectedStateSessions());
+                                                .Select(x => x.OfType<LocationSelectedStateSession>().ToList());
             
             // AutoRefresh re-emits when a location's properties change, not only on add or remove.
             locationsObservable
@@ -131,21 +131,68 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                     (locationViewModels, drawingIsDirty, highlightedSessions, selectedSessions) =>
                         (locationViewModels, drawingIsDirty, highlightedSessions, selectedSessions))
                 .Where(x => x.Item2 == false)
-                .Do(x =>
-                {
-                    // Marked dirty right away, before the throttle, so callers see pending camera
-                    // work during the quiet period.
-                    CameraCenterIsDirty = true;
-                })
+                // Marked dirty right away, before the throttle, so callers see pending location
+                // work during the quiet period.
+                .Do(_ => MarkLocationsDirty())
                 .Throttle(throttleTimeSpan)
                 .ObserveOn(_schedulerProvider.MainThreadScheduler)
-                .Select(CenterPlanViewerAsync)
+                .Select(x => UpdateLocations(x.locationViewModels, x.highlightedSessions, x.selectedSessions))
                 .Switch()
                 .ObserveOn(_schedulerProvider.MainThreadScheduler)
-                .Subscribe(
-                    UpdateLocationVirtualState,
-                    OnError)
+                .Subscribe(MarkLocationsClean, LogLocationsError)
                 .DisposeWith(locationDisposables);
+        }
+
+        private void ObserveIssues(ReadOnlyObservableCollection<PlanViewerIssueViewModel> issues, SerialDisposable issueSerialDisposable, TimeSpan throttleTimeSpan,
+            IObservable<IReadOnlyCollection<BaseItemHighlightedStateSession>> highlightedStateSessions, IObservable<IReadOnlyCollection<BaseItemSelectedStateSession>> selectedStateSessions)
+        {
+            var issueDisposables = new CompositeDisposable();
+            issueSerialDisposable.Disposable = issueDisposables;
+
+            issues.ToObservableChangeSet(x => x.Id).AsObservableCache()
+                .Connect()
+                .AutoRefresh()
+                .ToCollection()
+                .CombineLatest(
+                    this.WhenAnyValue(x => x.DrawingIsDirty),
+                    highlightedStateSessions.Select(x => x.OfType<IssueHighlightedStateSession>().ToList()),
+                    selectedStateSessions.Select(x => x.OfType<IssueSelectedStateSession>().ToList()),
+                    (items, drawingIsDirty, highlightedSessions, selectedSessions) => (items, drawingIsDirty, highlightedSessions, selectedSessions))
+                .Where(x => !x.drawingIsDirty)
+                .Do(_ => MarkIssuesDirty())
+                .Throttle(throttleTimeSpan)
+                .ObserveOn(_schedulerProvider.MainThreadScheduler)
+                .Select(x => UpdateIssues(x.items, x.highlightedSessions, x.selectedSessions))
+                .Switch()
+                .ObserveOn(_schedulerProvider.MainThreadScheduler)
+                .Subscribe(MarkIssuesClean, LogIssuesError)
+                .DisposeWith(issueDisposables);
+        }
+
+        private void ObserveProcesses(ReadOnlyObservableCollection<PlanViewerProcessViewModel> processes, SerialDisposable processSerialDisposable, TimeSpan throttleTimeSpan,
+            IObservable<IReadOnlyCollection<BaseItemHighlightedStateSession>> highlightedStateSessions, IObservable<IReadOnlyCollection<BaseItemSelectedStateSession>> selectedStateSessions)
+        {
+            var processDisposables = new CompositeDisposable();
+            processSerialDisposable.Disposable = processDisposables;
+
+            processes.ToObservableChangeSet(x => x.Id).AsObservableCache()
+                .Connect()
+                .AutoRefresh()
+                .ToCollection()
+                .CombineLatest(
+                    this.WhenAnyValue(x => x.DrawingIsDirty),
+                    highlightedStateSessions.Select(x => x.OfType<ProcessHighlightedStateSession>().ToList()),
+                    selectedStateSessions.Select(x => x.OfType<ProcessSelectedStateSession>().ToList()),
+                    (items, drawingIsDirty, highlightedSessions, selectedSessions) => (items, drawingIsDirty, highlightedSessions, selectedSessions))
+                .Where(x => !x.drawingIsDirty)
+                .Do(_ => MarkProcessesDirty())
+                .Throttle(throttleTimeSpan)
+                .ObserveOn(_schedulerProvider.MainThreadScheduler)
+                .Select(x => UpdateProcesses(x.items, x.highlightedSessions, x.selectedSessions))
+                .Switch()
+                .ObserveOn(_schedulerProvider.MainThreadScheduler)
+                .Subscribe(MarkProcessesClean, LogProcessesError)
+                .DisposeWith(processDisposables);
         }
     }
 }

@@ -32,14 +32,14 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                 .AutoRefresh()
                 .ToCollection()
                 .CombineLatest(this.WhenAnyValue(x => x.DrawingIsDirty), (items, drawingIsDirty) => (DrillDowns: items, DrawingIsDirty: drawingIsDirty))
-                .Where(CanApplyDrillDowns)
-                .Do(OnDrillDownsPending)
+                .Where(x => !x.DrawingIsDirty)
+                .Do(_ => MarkDrillDownsDirty())
                 .Throttle(throttleTimeSpan)
                 .ObserveOn(_schedulerProvider.MainThreadScheduler)
-                .Select(ApplyDrillDowns)
+                .Select(x => UpdateDrillDowns(x.DrillDowns))
                 .Switch()
                 .ObserveOn(_schedulerProvider.MainThreadScheduler)
-                .Subscribe(OnDrillDownsApplied, OnDrillDownsError)
+                .Subscribe(MarkDrillDownsClean, LogDrillDownsError)
                 .DisposeWith(drillDownDisposables);
         }
 
@@ -71,7 +71,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                     ((IWebViewDelegate)_webViewDelegate).EvaluateJavaScript("cancelAdd()", null);
                     break;
 
-                case ItemEditingState.Stated:
+                case ItemEditingState.InProgress:
                     if (session is IssuePlaceAndAddSession issueSession)
                     {
                         object issueSessionMessage = Serialize(ConvertIssuePlacementSession(issueSession));
@@ -81,7 +81,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                             .WhenAnyPropertyChanged(
                                 nameof(IssuePlaceAndAddSession.ItemDraftStatusColor),
                                 nameof(IssuePlaceAndAddSession.ItemTemplateIcon)
-                            ).Where(s => s.State == ItemEditingState.Stated)
+                            ).Where(s => s.State == ItemEditingState.InProgress)
                             .Subscribe(s =>
                             {
                                 object updatedIssueSessionMessage = Serialize(ConvertIssuePlacementSession(s));
@@ -96,7 +96,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                             .WhenAnyPropertyChanged(
                             nameof(ProcessPlaceAndAddSession.ItemDraftStatusColor),
                             nameof(ProcessPlaceAndAddSession.ItemTemplateIcon)
-                            ).Where(s => s.State == ItemEditingState.Stated)
+                            ).Where(s => s.State == ItemEditingState.InProgress)
                             .Subscribe(s =>
                             {
                                 object updatedProcessSessionMessage = Serialize(ConvertProcessPlacementSession(s));
@@ -105,7 +105,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                     }
                     break;
 
-                case ItemEditingState.Added:
+                case ItemEditingState.PendingConfirmation:
                     ((IWebViewDelegate)_webViewDelegate).EvaluateJavaScript("confirmAdd()", null);
                     break;
             }

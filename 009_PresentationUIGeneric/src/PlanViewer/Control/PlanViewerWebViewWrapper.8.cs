@@ -10,13 +10,12 @@ using System.Threading.Tasks;
 using Common.Drawing;
 using Common.Extension;
 using Common.Reactive.Extensions;
+using DynamicData;
 using DynamicData.Binding;
 using Newtonsoft.Json;
 using Presentation.Contract.Provider;
 using Presentation.Exceptions;
 using Presentation.UI.Generic.Contract.WebView;
-using Presentation.UI.Generic.ExtensionMethods;
-using Presentation.UI.Generic.PlanViewer.Provider;
 using Presentation.ViewModel.PlanViewer.Control;
 using Presentation.ViewModel.PlanViewer.Control.Session;
 using Presentation.ViewModel.PlanViewer.ItemViewModel;
@@ -75,7 +74,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                         // false.
                         var configuration = new Configuration
                         {
-                            AllowTapPlacement = mode == Presentation.ViewModel.PlanViewer.Control.PlanViewerControlViewModel.PlacementMode.tap
+                            AllowTapPlacement = mode == Presentation.ViewModel.PlanViewer.Control.PlanViewerControlViewModel.PlacementMode.DragAndTap
                         };
                      
                         this._webViewDelegate.EvaluateJavaScript($"setPlanViewerConfiguration({JsonConvert.SerializeObject(configuration)});");
@@ -133,18 +132,18 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                 // Observe drill downs
                 this.WhenAnyValue(x => x._planViewerControlViewModel.DrillDowns)
                     .Where(dd => dd != null)
-                    .Subscribe(drillDowns => this.ObserveDrillDowns(drillDowns, drillDownSerialDisposable, throttleTimeSpan, highlightedStateSessions, selectedStateSessions))
+                    .Subscribe(drillDowns => this.BindDrillDowns(drillDowns, drillDownSerialDisposable, throttleTimeSpan))
                     .DisposeWith(disposable);
                 
                 // The selector watches both the session and its State, so a state change on the
                 // same session triggers the observer again. A null session still comes through,
-                // and ObservePlaceAndAddItemSession has to handle it.
+                // and SetAddIssueSession has to handle it.
                 var addIssueSessionSerialDisposable = new SerialDisposable().DisposeWith(disposable);
                 this.WhenAnyValue(
                         x => x._planViewerControlViewModel.PlaceAndAddItemSession,
                         x => x._planViewerControlViewModel.PlaceAndAddItemSession.State,
                         (session, _) => session)
-                    .Subscribe(session => this.ObservePlaceAndAddItemSession(session, addIssueSessionSerialDisposable))
+                    .Subscribe(session => this.SetAddIssueSession(session, addIssueSessionSerialDisposable))
                     .DisposeWith(disposable);
 
                 // Maps the move-session state onto viewer calls. A null session or Failed cancels
@@ -158,11 +157,11 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                     {
                         // A null session also cancels, so clearing the session in the view model
                         // aborts any move still pending in the viewer.
-                        if (session == null || session.State == ItemEditingState.Failed)
+                        if (session == null || session.State == ItemEditingState.Cancelled)
                         {
                             this._webViewDelegate.EvaluateJavaScript($"cancelMove()");
                         }
-                        else if (session.State == ItemEditingState.Editing)
+                        else if (session.State == ItemEditingState.InProgress)
                         {
                             // Sessions of any other type in Editing state send no script, so the
                             // viewer stays unchanged.
@@ -177,7 +176,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                                 this._webViewDelegate.EvaluateJavaScript($"moveProcess( {{ 'process' : {{ 'id' : {JsonConvert.SerializeObject(processSessionMove.ProcessId)} }} }})");
                             }
                         }
-                        else if(session.State == ItemEditingState.Moved)
+                        else if(session.State == ItemEditingState.PendingConfirmation)
                         {
                             // Confirm comes before clearing highlights, so the viewer commits the
                             // move before its selection state is reset.
@@ -195,15 +194,15 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                     {
                         // Same state mapping as the item move session, but for adding a location:
                         // Failed or null cancels, Editing starts the add, and Added confirms it.
-                        if (session == null || session.State == ItemEditingState.Failed)
+                        if (session == null || session.State == ItemEditingState.Cancelled)
                         {
                             this._webViewDelegate.EvaluateJavaScript($"cancelAdd()");
                         }
-                        else if (session.State == ItemEditingState.Editing)
+                        else if (session.State == ItemEditingState.InProgress)
                         {
                             _webViewDelegate.EvaluateJavaScript($"add({{'type': 'location', 'viewObject': {{'id': {JsonConvert.SerializeObject(session.LocationId)} }} }});");
                         }
-                        else if(session.State == ItemEditingState.Added)
+                        else if(session.State == ItemEditingState.PendingConfirmation)
                         {
                             _webViewDelegate.EvaluateJavaScript($"confirmAdd()");
                         }
@@ -218,18 +217,18 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                     {
                         // Location moves share cancelMove and confirmMove with item moves, so the
                         // viewer is expected to hold only one move at a time.
-                        if (session == null || session.State == ItemEditingState.Failed)
+                        if (session == null || session.State == ItemEditingState.Cancelled)
                         {
                             this._webViewDelegate.EvaluateJavaScript($"cancelMove()");
                         }
-                        else if (session.State == ItemEditingState.Editing)
+                        else if (session.State == ItemEditingState.InProgress)
                         {
                             this._webViewDelegate.EvaluateJavaScript($"moveLocation( {{ 'location' : {{ 'id' : {JsonConvert.SerializeObject(session.LocationId)} }} }})");
                             // Highlighting comes after moveLocation, so the location being moved
                             // and its items stay visible while the move is in progress.
                             this._webViewDelegate.EvaluateJavaScript($"highlightLocationAndItems( {{ 'locationId' : {JsonConvert.SerializeObject(session.LocationId)} }})");
                         }
-                        else if(session.State == ItemEditingState.Moved)
+                        else if(session.State == ItemEditingState.PendingConfirmation)
                         {
                             this._webViewDelegate.EvaluateJavaScript($"confirmMove()");
                             this._webViewDelegate.EvaluateJavaScript($"removeHighlightedAndSelectedObjects()");
@@ -245,11 +244,11 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                     {
                         // Any state other than Selected, including a null session, clears all
                         // highlights and selection in the viewer.
-                        if (session == null || session.State != ItemSelectionState.Selected)
+                        if (session == null || session.State != ItemSelectionState.InProgress)
                         {
                             this._webViewDelegate.EvaluateJavaScript($"removeHighlightedAndSelectedObjects()");
                         }
-                        else if(session.State == ItemSelectionState.Selected)
+                        else if(session.State == ItemSelectionState.InProgress)
                         {
                             // A null or empty id list means no filter, so every location is
                             // highlighted rather than none.
@@ -380,7 +379,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                 this._webViewDelegate.JsMessages("PlanViewerLocationClick")
                     .Select(DeserializeJsMessage<LocationEntitySelectionMessage>)
                     .Where(d => d != null)
-                    .Subscribe(selectLocation)
+                    .Subscribe(ProcessLocationSelection)
                     .DisposeWith(disposable);
 
                 // Item clicks are handled only in view mode. Ids not found in the current Issues
@@ -389,7 +388,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                 IObservable<IEnumerable<IPlanViewerItemViewModel>> willSelectItems = this._webViewDelegate.JsMessages("PlanViewerItemClick")
                     .Select(DeserializeJsMessage<ItemEntitySelectionMessage>)
                     .Where(d => d != null)
-                    .Where(_ => this.ViewModel.Mode == PlanViewerControlViewModel.PlanViewerMode.view)
+                    .Where(_ => this.ViewModel.Mode == PlanViewerControlViewModel.PlanViewerMode.Browsing)
                     .Select(selectionMessage =>
                     {
                         _logger.Trace("Items clicked...");
@@ -423,7 +422,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                 IObservable<PlanViewerDrillDownViewModel> willSelectDrillDown = this._webViewDelegate.JsMessages("PlanViewerDrillDownClick")
                     .Select(DeserializeJsMessage<DrillDownEntitySelectionMessage>)
                     .Where(d => d != null)
-                    .Where(_ => this.ViewModel.Mode == PlanViewerControlViewModel.PlanViewerMode.view)
+                    .Where(_ => this.ViewModel.Mode == PlanViewerControlViewModel.PlanViewerMode.Browsing)
                     .Select(selectionMessage =>
                     {
                         // Only the first drill-down id is used. If there are none, or the id is
@@ -463,7 +462,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                 // that fails to deserialize reaches the selector as null.
                 this._webViewDelegate.JsMessages("PlanViewerItemPress")
                     .Select(DeserializeJsMessage<ItemEntitySelectionMessage>)
-                    .Where(_ => this.ViewModel.Mode == PlanViewerControlViewModel.PlanViewerMode.view)
+                    .Where(_ => this.ViewModel.Mode == PlanViewerControlViewModel.PlanViewerMode.Browsing)
                     .Select(selectionMessage =>
                     {
                         _logger.Trace("Long press on items...");
@@ -474,7 +473,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                         var filteredIssues = _planViewerControlViewModel.Issues.Where(i => selectedIssueIdHashSet.Contains(i.Id)).Cast<IPlanViewerItemViewModel>();
                         var filteredProcess = _planViewerControlViewModel.Processes.Where(i => selectedProcessIdHashSet.Contains(i.Id)).Cast<IPlanViewerItemViewModel>();
 
-                        return filteredIssues.Concat(filteredProcess).ToList();
+                        return filteredIssues.Concat(filteredProcess).ToList().AsEnumerable();
                     })
                     .InvokeCommand(this, t => t.ViewModel.MoreActionOnItemsCommand)
                     .DisposeWith(disposable);
@@ -518,7 +517,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                 // command.
                 IObservable<PlanViewerLocationViewModel> willLongPressLocation = _webViewDelegate.JsMessages("PlanViewerLocationPress")
                     .Select(DeserializeJsMessage<LocationEntitySelectionMessage>)
-                    .Where(_ => this.ViewModel.Mode == PlanViewerControlViewModel.PlanViewerMode.view)
+                    .Where(_ => this.ViewModel.Mode == PlanViewerControlViewModel.PlanViewerMode.Browsing)
                     .Select(selectionMessage =>
                     {
                         _logger.Trace("Long press on location...");
@@ -559,23 +558,23 @@ namespace Presentation.UI.Generic.PlanViewer.Control
                                 legendImages.AddRange(mapper.TemplateGroups);
                                 legendImages.Add(new LegendImage()
                                 {
-                                    Type = LegendType.MultiPin,
-                                    ImageStream = ConvertBase64ToStream(mapper.MultiPinImage),
+                                    Type = LegendType.ItemPin,
+                                    ImageStream = mapper.MultiPinImage.FromDataURLToByteStream,
                                 });
                                 legendImages.Add(new LegendImage()
                                 {
-                                    Type = LegendType.Note,
-                                    ImageStream = ConvertBase64ToStream(mapper.NoteImage),
+                                    Type = LegendType.ItemNote,
+                                    ImageStream = mapper.NoteImage.FromDataURLToByteStream,
                                 });
                                 legendImages.Add(new LegendImage()
                                 {
                                     Type = LegendType.Location,
-                                    ImageStream = ConvertBase64ToStream(mapper.LocationImage),
+                                    ImageStream = mapper.LocationImage.FromDataURLToByteStream,
                                 });
                                 legendImages.Add(new LegendImage()
                                 {
-                                    Type = LegendType.DrillDown,
-                                    ImageStream = ConvertBase64ToStream(mapper.DrilldownImage),
+                                    Type = LegendType.Drilldown,
+                                    ImageStream = mapper.DrilldownImage.FromDataURLToByteStream,
                                 });
                                 _legendGenerationTaskCompletionSource.TrySetResult(legendImages);
                                 // The source is cleared only on success. After a failure it stays

@@ -13,52 +13,27 @@ using ApplicationService.Contract.File;
 using ApplicationService.Contract.Media;
 using ApplicationService.Contract.Notification;
 using Common.Contract;
-using Common.Contract.Exception;
 using Common.Contract.Logger;
-using Common.Contract.Session;
 using Common.Extension;
-using Common.RandomName;
 using Common.Reactive.Contract.Provider;
-using Common.Reactive.Extension;
-using Common.Reactive.Subject;
-using Common.Session;
 using Newtonsoft.Json;
 using Presentation.Contract.Provider;
-using Presentation.Contract.Settings;
 using Presentation.ViewModel.PlanViewer;
 using Presentation.ViewModel.PlanViewer.Control;
 using Presentation.ViewModel.PlanViewer.Control.Session;
-using Presentation.ViewModel.PlanViewer.ToolViewModel;
-using Presentation.ViewModel.PlanViewer.ToolViewModel.StickyNoteMarkup;
-using Presentation.ViewModel.PlanViewer.ToolViewModel.TextMarkup;
 using Presentation.UI.Generic.Contract.PlanViewer;
 using Common.Drawing;
 using Common.Extension.Collection;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
-using EqualityComparer = Common.Extension.EqualityComparer;
-using Presentation.Contract.UI;
-using Presentation.Contract.WebView;
-using Common.Extension.Filesystem;
-using Common.UniqueId;
-using MimeSharp;
-using Presentation.ViewModel.PlanViewer.ToolViewModel.PhotoMarkup;
 using Presentation.ViewModel.PlanViewer.ItemViewModel;
 using LocationHighlightedStateSession = Presentation.ViewModel.PlanViewer.Control.Session.LocationHighlightedStateSession;
 using IssueHighlightedStateSession = Presentation.ViewModel.PlanViewer.Control.Session.IssueHighlightedStateSession;
 using IFormTemplateInfo = Presentation.Contract.Provider.IFormTemplateInfo;
 using Presentation.Extension;
-using Common.Drawing.Extension;
-using Common.Drawing.Math;
-using Common.Drawing.Primitive;
-using Presentation.UI.Generic.Contract.Http;
 using Presentation.UI.Generic.Contract.WebView;
-using Presentation.UI.Generic.Web;
 using Common.Reactive;
-using UniqueId = Common.UniqueId.UniqueId;
 using Presentation.ViewModel.PlanViewer.Control.Session;
-using Cef.UI.Generic.WebView;
-using ApplicationService.Contract.RxNavigation;
 
 namespace Presentation.UI.Generic.PlanViewer.Control
 {
@@ -198,7 +173,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
         /// </summary>
         public async Task InitAsync()
         {
-            await InitPlanViewerAsync();
+            await InitializeViewAsync();
         }
 
 
@@ -223,7 +198,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
         {
             // Removal only happens in Default mode unless force is true. A false return tells the
             // caller nothing was sent to the viewer.
-            if (ViewModel.Mode != PlanViewerControlViewModel.PlanViewerMode.Default && !force)
+            if (ViewModel.Mode != PlanViewerControlViewModel.PlanViewerMode.Browsing && !force)
             {
                 return false;
             }
@@ -237,7 +212,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
         {
             // Same mode guard as selected-object removal. Pass force to remove regardless of the
             // current mode.
-            if (ViewModel.Mode != PlanViewerControlViewModel.PlanViewerMode.Default && !force)
+            if (ViewModel.Mode != PlanViewerControlViewModel.PlanViewerMode.Browsing && !force)
             {
                 return false;
             }

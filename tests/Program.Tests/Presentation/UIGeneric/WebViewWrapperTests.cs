@@ -17,6 +17,16 @@ using Presentation.UI.Generic.Contract.WebView;
 using Presentation.UI.Generic.Extension;
 using ReactiveUI;
 using Xunit;
+using System.Reactive.Linq;
+using System.Reactive.Subjects;
+using ApplicationService.Contract.File;
+using ApplicationService.Contract.Media;
+using Presentation.Contract.Provider;
+using Presentation.Contract.Service.PlanViewer;
+using Presentation.UI.Generic.Contract.PlanViewer;
+using Presentation.UI.Generic.PlanViewer.Control;
+using Presentation.ViewModel.Common.LocalNavigation;
+using Presentation.ViewModel.PlanViewer.Control;
 
 namespace Program.Tests.Presentation.UIGeneric
 {
@@ -110,6 +120,31 @@ namespace Program.Tests.Presentation.UIGeneric
             Assert.Equal(new[] { "window.panoramaHelper.setOrbitControl({controlMode : \"orbit\"})", "window.panoramaHelper.setOrbitControl({controlMode : \"sensor\"})" },
                 webView.Calls.Where(c => c.Name == nameof(IWebViewDelegate.EvaluateJavaScriptAsync)).Select(c => (string) c.Args[0]));
             Assert.Equal(PanoramaImageViewerWebViewWrapper.ControlMode.Sensor, wrapper.Mode);
+        }
+        [Fact]
+        public async Task LegendImagesAreDrawnByThePageScript()
+        {
+            var legendMessages = new Subject<IJsMessage>();
+            var webView = Stub<IPlanViewerWebViewDelegate>.Create();
+            webView.On[nameof(IWebViewDelegate.JsMessages)] = a => (string) a[0] == "UpdateLegendImages" ? legendMessages : Observable.Never<IJsMessage>();
+            var viewModel = new PlanViewerControlViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(), Stub<IEventTracker>.Create().Object,
+                Stub<IErrorTracker>.Create().Object, Stub<IConstantProvider>.Create().Object, Stub<IPlanViewerNavigationService>.Create().Object,
+                Stub<ILocalNavigationComponentWithNavigationService>.Create().Object, Observable.Never<PlanViewerControlViewModel.PlacementMode>(),
+                _ => Stub<IPlanViewerController>.Create().Object, (_, _) => Stub<IPlanViewerControlDelegate>.Create().Object,
+                _ => null, _ => null, (_, _) => null, _ => null, (_, _) => null, Stub<IPlanViewerErrorHandler>.Create().Object);
+            var wrapper = new PlanViewerWebViewWrapper(new RecordingLogger(), viewModel, webView.Object, Stub<IFileService>.Create().Object,
+                Stub<IImageService>.Create().Object, new ImmediateSchedulerProvider());
+            await wrapper.InitAsync();
+
+            var legend = wrapper.GenerateLegendImagesAsync(new IIssueTemplateInfo[0], new IProcessTemplateInfo[0], new IFormTemplateInfo[0]);
+            var pin = "data:image/png;base64,AQID";
+            legendMessages.OnNext(Stub<IJsMessage>.Create().Returns("get_Data",
+                $"{{\"templates\":[],\"multiplePin\":\"{pin}\",\"note\":\"{pin}\",\"location\":\"{pin}\",\"drilldown\":\"{pin}\"}}").Object);
+            var images = (await legend).ToList();
+
+            Assert.StartsWith("generateLegendImages({ \"issueTemplates\": []", (string) webView.Calls.Last(c => c.Name == nameof(IWebViewDelegate.EvaluateJavaScriptAsync)).Args[0]);
+            Assert.Equal(new[] { LegendType.ItemPin, LegendType.ItemNote, LegendType.Location, LegendType.Drilldown }, images.Select(i => i.Type));
+            Assert.Equal(new byte[] { 1, 2, 3 }, ((MemoryStream) images[0].ImageStream()).ToArray());
         }
     }
 }

@@ -17,6 +17,19 @@ using Presentation.UI.Generic.Contract.WebView;
 using Presentation.UI.Generic.Extension;
 using ReactiveUI;
 using Xunit;
+using System.Globalization;
+using Business.Contract.Model.Form;
+using Business.Contract.Model.Resource;
+using Business.Contract.Model.User;
+using Business.Contract.Service.Form;
+using Presentation.Contract.Context;
+using Presentation.Contract.Manager;
+using Presentation.UI.Generic.Contract.FormViewer;
+using Presentation.UI.Generic.FormViewer.History.Control.External;
+using Presentation.ViewModel.FormViewer.Control.ExternalEditor.ItemViewModel;
+using Presentation.ViewModel.FormViewer.History;
+using Presentation.ViewModel.FormViewer.History.Control.External;
+using Presentation.ViewModel.Resource;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using ApplicationService.Contract.File;
@@ -145,6 +158,32 @@ namespace Program.Tests.Presentation.UIGeneric
             Assert.StartsWith("generateLegendImages({ \"issueTemplates\": []", (string) webView.Calls.Last(c => c.Name == nameof(IWebViewDelegate.EvaluateJavaScriptAsync)).Args[0]);
             Assert.Equal(new[] { LegendType.ItemPin, LegendType.ItemNote, LegendType.Location, LegendType.Drilldown }, images.Select(i => i.Type));
             Assert.Equal(new byte[] { 1, 2, 3 }, ((MemoryStream) images[0].ImageStream()).ToArray());
+        }
+        [Fact]
+        public async Task FormHistoryPagesReachThePageScriptWithTheirImage()
+        {
+            var log = new RecordingLogger();
+            var scheduler = new ImmediateSchedulerProvider();
+            var events = Stub<IEventTracker>.Create().Object;
+            var errors = Stub<IErrorTracker>.Create().Object;
+            var image = Stub<IResource>.Create().Returns(nameof(IResource.IsDownloaded), true).Returns(nameof(IResource.LoadResourceAsync), Task.FromResult<Stream>(new MemoryStream()));
+            var page = Stub<IFormPageTemplate>.Create().Returns("get_Page", 1).Returns("get_Width", 600).Returns("get_FormPageTemplateImageResource", image.Object);
+            var formService = Stub<IFormService>.Create().Returns(nameof(IFormService.GetFormPageTemplatesAsync), Task.FromResult<IEnumerable<IFormPageTemplate>>(new[] { page.Object }));
+            var context = Stub<IFormContext>.Create().Returns("get_Form", Stub<IForm>.Create().Object);
+            var fields = Stub<IExternalFormHistoryControlViewModelDelegate>.Create().Returns(nameof(IExternalFormHistoryControlViewModelDelegate.ConvertAggregate), new IExternalFormHistoryControlFieldViewModel[0]);
+            var viewModel = new ExternalFormHistoryControlViewModel(log, scheduler, events, errors, context.Object, Observable.Never<Unit>(), formService.Object, fields.Object,
+                t => new FormViewerFormPageTemplateViewModel(log, scheduler, events, errors, r => new ResourceViewModel(log, scheduler, events, errors, Stub<IResourcePlaceHolderProvider>.Create().Object, r), t));
+            var webView = Stub<IFormHistoryViewerWebViewDelegate>.Create().Returns(nameof(IWebViewDelegate.CreateLocalTempFileFromStreamAsync),
+                Task.FromResult(Stub<ILocalTempFile>.Create().Returns("get_Url", "file:///page1.png").Object));
+            var user = Stub<IUser>.Create().Returns("get_Locale", CultureInfo.GetCultureInfo("en-GB"));
+            var wrapper = new ExternalFormHistoryViewerWebViewWrapper(log, viewModel, webView.Object, Stub<IUserManager>.Create().Returns("get_LoggedInUser", user.Object).Object);
+
+            viewModel.Activator.Activate();
+            viewModel.ShowAggregatedItemHistoryViewModel(Stub<IAggregatedItemHistoryViewModel>.Create().Object);
+            await wrapper.InitAsync();
+
+            Assert.Contains("window.talreren.formViewer.setPages( {\"pageTemplates\":[{\"page\":1,\"width\":600,\"height\":0,\"templateFileUrl\":\"file:///page1.png\"}]} )",
+                webView.Calls.Where(c => c.Name == nameof(IWebViewDelegate.EvaluateJavaScriptAsync)).Select(c => (string) c.Args[0]));
         }
     }
 }

@@ -17,6 +17,12 @@ using Presentation.UI.Generic.Contract.WebView;
 using Presentation.UI.Generic.Extension;
 using ReactiveUI;
 using Xunit;
+using Business.Contract.Model.Form.Field;
+using Presentation.UI.Generic.Contract.FormTemplateViewer;
+using Presentation.UI.Generic.FormTemplateViewer;
+using Presentation.ViewModel.FormTemplateViewer;
+using Presentation.ViewModel.FormTemplateViewer.ItemViewModel;
+using FileFormatType = Common.Contract.FileFormatType;
 using System.Globalization;
 using Business.Contract.Model.Form;
 using Business.Contract.Model.Resource;
@@ -166,13 +172,13 @@ namespace Program.Tests.Presentation.UIGeneric
             var scheduler = new ImmediateSchedulerProvider();
             var events = Stub<IEventTracker>.Create().Object;
             var errors = Stub<IErrorTracker>.Create().Object;
-            var image = Stub<IResource>.Create().Returns(nameof(IResource.IsDownloaded), true).Returns(nameof(IResource.LoadResourceAsync), Task.FromResult<Stream>(new MemoryStream()));
+            var image = Stub<IResource>.Create();
             var page = Stub<IFormPageTemplate>.Create().Returns("get_Page", 1).Returns("get_Width", 600).Returns("get_FormPageTemplateImageResource", image.Object);
             var formService = Stub<IFormService>.Create().Returns(nameof(IFormService.GetFormPageTemplatesAsync), Task.FromResult<IEnumerable<IFormPageTemplate>>(new[] { page.Object }));
             var context = Stub<IFormContext>.Create().Returns("get_Form", Stub<IForm>.Create().Object);
             var fields = Stub<IExternalFormHistoryControlViewModelDelegate>.Create().Returns(nameof(IExternalFormHistoryControlViewModelDelegate.ConvertAggregate), new IExternalFormHistoryControlFieldViewModel[0]);
             var viewModel = new ExternalFormHistoryControlViewModel(log, scheduler, events, errors, context.Object, Observable.Never<Unit>(), formService.Object, fields.Object,
-                t => new FormViewerFormPageTemplateViewModel(log, scheduler, events, errors, r => new ResourceViewModel(log, scheduler, events, errors, Stub<IResourcePlaceHolderProvider>.Create().Object, r), t));
+                t => new FormViewerFormPageTemplateViewModel(log, scheduler, events, errors, r => new ResourceViewModel(log, scheduler, events, errors, Stub<IResourcePlaceHolderProvider>.Create().Object, r, false), t));
             var webView = Stub<IFormHistoryViewerWebViewDelegate>.Create().Returns(nameof(IWebViewDelegate.CreateLocalTempFileFromStreamAsync),
                 Task.FromResult(Stub<ILocalTempFile>.Create().Returns("get_Url", "file:///page1.png").Object));
             var user = Stub<IUser>.Create().Returns("get_Locale", CultureInfo.GetCultureInfo("en-GB"));
@@ -184,6 +190,37 @@ namespace Program.Tests.Presentation.UIGeneric
 
             Assert.Contains("window.talreren.formViewer.setPages( {\"pageTemplates\":[{\"page\":1,\"width\":600,\"height\":0,\"templateFileUrl\":\"file:///page1.png\"}]} )",
                 webView.Calls.Where(c => c.Name == nameof(IWebViewDelegate.EvaluateJavaScriptAsync)).Select(c => (string) c.Args[0]));
+        }
+        [Fact]
+        public async Task AFieldPickedOnTheTemplateIsHandledAsAPrimaryInteraction()
+        {
+            var log = new RecordingLogger();
+            var scheduler = new ImmediateSchedulerProvider();
+            var events = Stub<IEventTracker>.Create().Object;
+            var errors = Stub<IErrorTracker>.Create().Object;
+            var image = Stub<IResource>.Create().Returns("get_FileFormatType", FileFormatType.Jpg);
+            var page = Stub<IFormPageTemplate>.Create().Returns("get_Page", 1).Returns("get_FormPageTemplateImageResource", image.Object);
+            var field = Stub<IFormFieldTemplate>.Create().Returns("get_Id", "f1").Returns("get_Page", 1).Returns("get_FieldBoxes", new[] { new FormFieldTemplateFieldBox { Id = "b1" } });
+            var handler = Stub<IFormFieldTemplateInteractionHandlerDelegate>.Create();
+            var viewModel = new FormTemplateViewerViewModel(log, scheduler, events, errors,
+                Stub<IFormService>.Create().Returns(nameof(IFormService.GetFormPageTemplatesAsync), Task.FromResult<IEnumerable<IFormPageTemplate>>(new[] { page.Object })).Object,
+                Stub<IFormFieldService>.Create().Returns(nameof(IFormFieldService.GetFormFieldTemplatesAsync), Task.FromResult<IEnumerable<IFormFieldTemplate>>(new[] { field.Object })).Object,
+                (p, f) => new FormTemplateViewerFormFieldTemplateViewModel(log, scheduler, events, errors, p, f, (b, t) => new FormTemplateViewerFieldBoxViewModel(b, t)),
+                p => new FormTemplateViewerFormPageTemplateViewModel(log, scheduler, events, errors, r => new ResourceViewModel(log, scheduler, events, errors, Stub<IResourcePlaceHolderProvider>.Create().Object, r, false), p),
+                Observable.Return(Stub<IFormTemplate>.Create().Object), Stub<IFormTemplateViewerErrorHandler>.Create().Object, handler.Object);
+            var picks = new Subject<IJsMessage>();
+            var webView = Stub<IFormTemplateViewerWebViewDelegate>.Create().Returns(nameof(IWebViewDelegate.CreateLocalTempFileFromStreamAsync), Task.FromResult(Stub<ILocalTempFile>.Create().Object));
+            webView.On[nameof(IWebViewDelegate.JsMessages)] = a => (string) a[0] == "FormTemplateViewerLoadCompleted" ? Observable.Return(Stub<IJsMessage>.Create().Object) : picks;
+            var user = Stub<IUser>.Create().Returns("get_Locale", CultureInfo.GetCultureInfo("en-GB"));
+            var wrapper = new FormTemplateViewerWebViewWrapper(log, viewModel, webView.Object, Stub<IUserManager>.Create().Returns("get_LoggedInUser", user.Object).Object);
+
+            viewModel.Activator.Activate();
+            await wrapper.InitAsync();
+            picks.OnNext(Stub<IJsMessage>.Create().Returns("get_Data", "{\"formFieldTemplateId\":\"f1\",\"formFieldBoxTemplateId\":\"b1\"}").Object);
+
+            var handled = handler.Call(nameof(IFormFieldTemplateInteractionHandlerDelegate.HandleAsync));
+            Assert.Equal("b1", ((FormTemplateViewerFieldBoxViewModel) handled[1]).Id);
+            Assert.Equal(FormFieldInteractionType.Primary, handled[2]);
         }
     }
 }

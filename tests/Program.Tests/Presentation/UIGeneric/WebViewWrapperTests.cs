@@ -17,6 +17,11 @@ using Presentation.UI.Generic.Contract.WebView;
 using Presentation.UI.Generic.Extension;
 using ReactiveUI;
 using Xunit;
+using DynamicData;
+using Presentation.UI.Generic.FormViewer.AutoFill.Control.ExternalEditor;
+using Presentation.ViewModel.FormViewer.AutoFill;
+using Presentation.ViewModel.FormViewer.AutoFill.Control.ExternalEditor;
+using Presentation.ViewModel.FormViewer.AutoFill.Field;
 using Business.Contract.Model.Form.Field;
 using Presentation.UI.Generic.Contract.FormTemplateViewer;
 using Presentation.UI.Generic.FormTemplateViewer;
@@ -172,13 +177,11 @@ namespace Program.Tests.Presentation.UIGeneric
             var scheduler = new ImmediateSchedulerProvider();
             var events = Stub<IEventTracker>.Create().Object;
             var errors = Stub<IErrorTracker>.Create().Object;
-            var image = Stub<IResource>.Create();
-            var page = Stub<IFormPageTemplate>.Create().Returns("get_Page", 1).Returns("get_Width", 600).Returns("get_FormPageTemplateImageResource", image.Object);
+            var page = Stub<IFormPageTemplate>.Create().Returns("get_Page", 1).Returns("get_Width", 600).Returns("get_FormPageTemplateImageResource", Stub<IResource>.Create().Object);
             var formService = Stub<IFormService>.Create().Returns(nameof(IFormService.GetFormPageTemplatesAsync), Task.FromResult<IEnumerable<IFormPageTemplate>>(new[] { page.Object }));
             var context = Stub<IFormContext>.Create().Returns("get_Form", Stub<IForm>.Create().Object);
             var fields = Stub<IExternalFormHistoryControlViewModelDelegate>.Create().Returns(nameof(IExternalFormHistoryControlViewModelDelegate.ConvertAggregate), new IExternalFormHistoryControlFieldViewModel[0]);
-            var viewModel = new ExternalFormHistoryControlViewModel(log, scheduler, events, errors, context.Object, Observable.Never<Unit>(), formService.Object, fields.Object,
-                t => new FormViewerFormPageTemplateViewModel(log, scheduler, events, errors, r => new ResourceViewModel(log, scheduler, events, errors, Stub<IResourcePlaceHolderProvider>.Create().Object, r, false), t));
+            var viewModel = new ExternalFormHistoryControlViewModel(log, scheduler, events, errors, context.Object, Observable.Never<Unit>(), formService.Object, fields.Object, FormPage);
             var webView = Stub<IFormHistoryViewerWebViewDelegate>.Create().Returns(nameof(IWebViewDelegate.CreateLocalTempFileFromStreamAsync),
                 Task.FromResult(Stub<ILocalTempFile>.Create().Returns("get_Url", "file:///page1.png").Object));
             var user = Stub<IUser>.Create().Returns("get_Locale", CultureInfo.GetCultureInfo("en-GB"));
@@ -221,6 +224,33 @@ namespace Program.Tests.Presentation.UIGeneric
             var handled = handler.Call(nameof(IFormFieldTemplateInteractionHandlerDelegate.HandleAsync));
             Assert.Equal("b1", ((FormTemplateViewerFieldBoxViewModel) handled[1]).Id);
             Assert.Equal(FormFieldInteractionType.Primary, handled[2]);
+        }
+        private static FormViewerFormPageTemplateViewModel FormPage(IFormPageTemplate page) => new FormViewerFormPageTemplateViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(),
+            Stub<IEventTracker>.Create().Object, Stub<IErrorTracker>.Create().Object, r => new ResourceViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(),
+                Stub<IEventTracker>.Create().Object, Stub<IErrorTracker>.Create().Object, Stub<IResourcePlaceHolderProvider>.Create().Object, r, false), page);
+
+        [Fact]
+        public async Task AutoFillPagesReachThePageScriptWithTheirImage()
+        {
+            var page = Stub<IFormPageTemplate>.Create().Returns("get_Page", 2).Returns("get_Width", 600).Returns("get_FormPageTemplateImageResource", Stub<IResource>.Create().Object);
+            var formService = Stub<IFormService>.Create().Returns(nameof(IFormService.GetFormPageTemplatesAsync), Task.FromResult<IEnumerable<IFormPageTemplate>>(new[] { page.Object }));
+            var template = Stub<IFormFieldTemplate>.Create().Returns("get_Id", "f1").Returns("get_FieldBoxes", new[] { new FormFieldTemplateFieldBox { Id = "b1" } });
+            var fields = new SourceList<BaseFormAutoFillFieldViewModel>();
+            fields.Add(new FormAutoFillCheckboxFieldViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(), Stub<IEventTracker>.Create().Object,
+                Stub<IErrorTracker>.Create().Object, template.Object, Stub<IFormFieldAutoFillBehavior>.Create().Object, false, "Yes"));
+            var viewModel = new ExternalFormAutoFillEditorControlViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(), Stub<IEventTracker>.Create().Object,
+                Stub<IErrorTracker>.Create().Object, formService.Object, FormPage, (b, t) => new FormViewerFieldBoxViewModel(b, t), fields, new EditorOptions(Stub<IForm>.Create().Object, null));
+            var webView = Stub<IFormAutoFillEditorWebViewDelegate>.Create().Returns(nameof(IWebViewDelegate.CreateLocalTempFileFromStreamAsync),
+                Task.FromResult(Stub<ILocalTempFile>.Create().Returns("get_Url", "file:///page2.png").Object));
+            var user = Stub<IUser>.Create().Returns("get_Locale", CultureInfo.GetCultureInfo("en-GB"));
+            var wrapper = new ExternalEditorFormAutoFillEditorControlWebViewWrapper(new RecordingLogger(), viewModel, webView.Object, Stub<IUserManager>.Create().Returns("get_LoggedInUser", user.Object).Object);
+
+            viewModel.Activator.Activate();
+            await wrapper.InitAsync();
+
+            var scripts = webView.Calls.Where(c => c.Name == nameof(IWebViewDelegate.EvaluateJavaScriptAsync)).Select(c => (string) c.Args[0]).ToList();
+            Assert.Contains("window.talreren.formViewer.setPages( {\"pages\":[{\"pageNumber\":2,\"imageUrl\":\"file:///page2.png\",\"size\":{\"width\":600,\"height\":0}}]} )", scripts);
+            Assert.Contains(scripts, c => c.StartsWith("window.talreren.formViewer.setFormFields( ") && c.Contains("\"b1\""));
         }
     }
 }

@@ -17,6 +17,13 @@ using Presentation.UI.Generic.Contract.WebView;
 using Presentation.UI.Generic.Extension;
 using ReactiveUI;
 using Xunit;
+using Business.Contract.Model.Form.FormStatus;
+using Presentation.UI.Generic.FormViewer.Control.ExternalEditor;
+using Presentation.ViewModel.FormViewer.Control.ExternalEditor;
+using IFieldHandler = Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler.IFormFieldInteractionHandlerDelegate;
+using FieldInteraction = Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInteractionHandler.FormFieldInteractionType;
+using Presentation.ViewModel.FormViewer.Control.ExternalEditor.HyperlinkInteractionHandler;
+using Trigger = Presentation.ViewModel.FormViewer.IComputationTrigger;
 using DynamicData;
 using Presentation.UI.Generic.FormViewer.AutoFill.Control.ExternalEditor;
 using Presentation.ViewModel.FormViewer.AutoFill;
@@ -251,6 +258,40 @@ namespace Program.Tests.Presentation.UIGeneric
             var scripts = webView.Calls.Where(c => c.Name == nameof(IWebViewDelegate.EvaluateJavaScriptAsync)).Select(c => (string) c.Args[0]).ToList();
             Assert.Contains("window.talreren.formViewer.setPages( {\"pages\":[{\"pageNumber\":2,\"imageUrl\":\"file:///page2.png\",\"size\":{\"width\":600,\"height\":0}}]} )", scripts);
             Assert.Contains(scripts, c => c.StartsWith("window.talreren.formViewer.setFormFields( ") && c.Contains("\"b1\""));
+        }
+        [Theory]
+        [InlineData(true, FieldInteraction.Primary)]
+        [InlineData(false, FieldInteraction.Secondary)]
+        public async Task AFormFieldClickedOrHoveredIsHandedToTheInteractionHandler(bool isClick, FieldInteraction expected)
+        {
+            var log = new RecordingLogger();
+            var scheduler = new ImmediateSchedulerProvider();
+            var events = Stub<IEventTracker>.Create().Object;
+            var errors = Stub<IErrorTracker>.Create().Object;
+            var template = Stub<IFormFieldTemplate>.Create().Returns("get_Id", "f1").Returns("get_FieldBoxes", new[] { new FormFieldTemplateFieldBox { Id = "b1" } });
+            var fieldService = Stub<IFormFieldService>.Create().Returns(nameof(IFormFieldService.GetFormFieldTemplatesAsync), Task.FromResult<IEnumerable<IFormFieldTemplate>>(new[] { template.Object }))
+                .Returns(nameof(IFormFieldService.ObserveFormFieldLatestHistoryAllTemplates), Observable.Return<IReadOnlyDictionary<string, IFormFieldHistory>>(new Dictionary<string, IFormFieldHistory> { ["f1"] = null }));
+            var formService = Stub<IFormService>.Create().Returns(nameof(IFormService.GetFormPageTemplatesAsync), Task.FromResult<IEnumerable<IFormPageTemplate>>(new IFormPageTemplate[0]));
+            var context = Stub<IFormContext>.Create().Returns("get_Form", Stub<IForm>.Create().Returns("get_FormTemplate", Stub<IFormTemplate>.Create().Object).Object);
+            var handler = Stub<IFieldHandler>.Create();
+            var viewModel = new ExternalEditorFormViewerControlViewModel(log, scheduler, events, errors, context.Object, Observable.Return(false), Observable.Never<Unit>(), formService.Object,
+                fieldService.Object, Observable.Return(Stub<IFormStatusHistory>.Create().Returns("get_FormStatus", Stub<IFormStatus>.Create().Object).Object), new Subject<Trigger>(), handler.Object,
+                Stub<IHyperlinkInteractionHandlerDelegate>.Create().Object, c => new FormViewerFormViewModel(log, scheduler, events, errors, c),
+                (c, t) => new FormViewerFormFieldViewModel(log, scheduler, events, errors, c, t, fieldService.Object, _ => null, (b, f) => new FormViewerFieldBoxViewModel(b, f)),
+                FormPage, st => new FormViewerFormStatusViewModel(log, scheduler, events, errors, st));
+            var clicks = new Subject<IJsMessage>();
+            var webView = Stub<IFormViewerWebViewDelegate>.Create();
+            webView.On[nameof(IWebViewDelegate.JsMessages)] = a => (string) a[0] == "FormViewerLoadCompleted" ? Observable.Return(Stub<IJsMessage>.Create().Object) : clicks;
+            var user = Stub<IUser>.Create().Returns("get_Locale", CultureInfo.GetCultureInfo("en-GB"));
+            var wrapper = new ExternalEditorFormViewerControlWebViewWrapper(log, viewModel, webView.Object, Stub<IUserManager>.Create().Returns("get_LoggedInUser", user.Object).Object);
+
+            viewModel.Activator.Activate();
+            await wrapper.InitAsync();
+            clicks.OnNext(Stub<IJsMessage>.Create().Returns("get_Data", $"{{\"formFieldTemplateId\":\"f1\",\"formFieldBoxId\":\"b1\",\"isClick\":{isClick.ToString().ToLower()}}}").Object);
+
+            var handled = handler.Call(nameof(IFieldHandler.HandleAsync));
+            Assert.Equal("b1", ((FormViewerFieldBoxViewModel) handled[1]).Id);
+            Assert.Equal(expected, handled[3]);
         }
     }
 }

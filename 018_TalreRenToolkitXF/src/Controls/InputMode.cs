@@ -9,6 +9,10 @@ namespace TalreRen.Toolkit.XF.Controls
     public enum InputMode
     {
         FreeText = 1,
-        FromSource = 2
+        FromSource = 2,
+        Entry = FreeText,
+        Simple = FreeText,
+        Autocomplete = FromSource,
+        Suggestions = FreeText | FromSource
     }
 }

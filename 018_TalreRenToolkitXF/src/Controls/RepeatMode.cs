@@ -5,6 +5,7 @@ namespace TalreRen.Toolkit.XF.Controls
     /// </summary>
     public enum RepeatMode
     {
-        Restart
+        Restart,
+        None
     }
 }

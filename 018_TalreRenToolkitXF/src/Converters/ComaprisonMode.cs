@@ -6,6 +6,8 @@ namespace TalreRen.Toolkit.XF.Converters
     public enum ComaprisonMode
     {
         Lose,
-        Ween
+        Ween,
+        Inclusive = Lose,
+        GreaterThan = Ween
     }
 }

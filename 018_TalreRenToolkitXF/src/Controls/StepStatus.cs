@@ -12,6 +12,14 @@ namespace TalreRen.Toolkit.XF.Controls
         /// <summary>
         /// The name the synchronisation converter gives the in-progress state.
         /// </summary>
-        Processing = InProgress
+        Processing = InProgress,
+        /// <summary>
+        /// The names the project item's step markers give the states.
+        /// </summary>
+        Queued = Unchecked,
+        Success = Checked,
+        Succeeded = Checked,
+        Failed = NotChecked,
+        Cancelled
     }
 }

@@ -12,15 +12,6 @@ namespace TalreRen.Forms.View.Announcement
 {
     public partial class AnnouncementListContentPage : BaseContentPage<AnnouncementListViewModel>
     {
-        #region Constructors
-
-        public AnnouncementListContentPage()
-        {
-            InitializeComponent();
-        }
-
-        #endregion Constructors
-
         #region Methods
 
         /// <summary>
@@ -40,8 +31,8 @@ namespace TalreRen.Forms.View.Announcement
                 var animationView = new LottieAnimationView();
                 // Height and width are bound rather than copied, so the animation keeps tracking
                 // the header's size after layout or rotation changes it.
-                animationView.SetBinding(HeightRequestProperty, new Binding("Height", source: HeaderContainer));
-                animationView.SetBinding(WidthRequestProperty, new Binding("Width", source: HeaderContainer));
+                animationView.SetBinding(HeightRequestProperty, new Binding("Parent.Height", source: container));
+                animationView.SetBinding(WidthRequestProperty, new Binding("Parent.Width", source: container));
                 animationView.SetValue(LottieAnimationView.RepeatModeProperty, RepeatMode.Restart);
                 // The markup extension is called from code with a null service provider, so it
                 // must not depend on XAML context to resolve the embedded stream.

@@ -1,7 +1,5 @@
 using Autofac;
 using Common.Reactive.Contract;
-using Presentation.Contract.ViewModel;
-using Presentation.Contract.ViewModel.Base;
 using Presentation.ViewModel.Announcement;
 using TalreRen.Forms.View.Base;
 using TalreRen.Toolkit.XF.Behaviors;

@@ -119,14 +119,14 @@ public partial class DiagnosticRunnerContentPage : BaseContentPage<DiagnosticRun
         var failureIcon = CreateFontImageSource("Warning", "BigImageButtonFontImageSourceStyle");
         failureIcon.SetBinding(FontImageSource.ColorProperty, new Binding("Result.Severity", converter: new SeverityToColorConverter()));
 
-        var resultImage = new Image
+        var resultImage = new Xamarin.Forms.Image
         {
             VerticalOptions = LayoutOptions.Center,
         };
         // The image stays hidden until a result exists. The Source binding picks between the two
         // prebuilt icon sources instead of creating a new source for each change.
         resultImage.SetBinding(VisualElement.IsVisibleProperty, new Binding("Result", converter: new IsNotNullOrEmptyConverter()));
-        resultImage.SetBinding(Image.SourceProperty, new Binding(
+        resultImage.SetBinding(Xamarin.Forms.Image.SourceProperty, new Binding(
             "Result.IsSuccess",
             converter: new BoolToObjectConverter { TrueObject = successIcon, FalseObject = failureIcon }));
         grid.Children.Add(resultImage, 1, 1);

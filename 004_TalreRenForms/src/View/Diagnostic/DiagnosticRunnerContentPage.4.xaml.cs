@@ -42,17 +42,18 @@ namespace TalreRen.Forms.View.Diagnostic
             {
                 switch (severity)
                 {
-                    // Info shares the warning colour, so only Error and Fail read as failures.
-                    case Severity.Info:
+                    // Low shares the warning colour, so only Error and Critical read as failures.
+                    case Severity.Low:
                         return resources.FromResources<Color>("WarningSnackbarBackgroundColor");
 
-                    case Severity.Warn:
+                    case Severity.Medium:
+                    case Severity.High:
                         return resources.FromResources<Color>("WarningSnackbarBackgroundColor");
 
                     case Severity.Error:
                         return resources.FromResources<Color>("ErrorSnackbarBackgroundColor");
 
-                    case Severity.Fail:
+                    case Severity.Critical:
                         return resources.FromResources<Color>("ErrorSnackbarBackgroundColor");
 
                     // Any other Severity value falls through to the success colour.

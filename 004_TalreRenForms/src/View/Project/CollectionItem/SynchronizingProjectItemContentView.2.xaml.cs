@@ -88,7 +88,7 @@ namespace TalreRen.Forms.View.Project.CollectionItem
             var stepsConverter = new ProjectSynchronizationStepViewModelsToProgressBarStepsConverter
             {
 	            MarkerControlTemplate = new ControlTemplate(new dm { parentValues = new object[] { this } }.LoadDataTemplate),
-	            ContentControlTemplate = new ControlTemplate(CreateSynchronizationStepTemplate().LoadTemplate)
+	            ContentControlTemplate = new ControlTemplate(CreateSynchronizationStepTemplate().CreateContent)
             };
             Resources.Add("ProjectSynchronizationStateToProgressBarStepConverter", stepsConverter);
 
@@ -195,7 +195,7 @@ namespace TalreRen.Forms.View.Project.CollectionItem
             errorIcon.SetBinding(Apply.FontIconProperty, new Binding(
 	            "ProjectSynchronizationViewModel.SynchronizationError.Icon",
 	            converter: new IFontBasedIconToFontIconConverter()));
-            var errorImage = new Image
+            var errorImage = new Xamarin.Forms.Image
             {
 	            VerticalOptions = LayoutOptions.Start,
 	            Source = errorIcon

@@ -21,16 +21,6 @@ namespace TalreRen.Forms.View.LinkField.Add
         private BottomSheetView BottomSheetView;
 
         /// <summary>
-        /// The page is abstract: ResultDataTemplate, SelectedItemDataTemplate, ResultSource and the
-        /// commands are resolved by binding with this page as source, so a derived page must supply
-        /// them.
-        /// </summary>
-        public BaseLinkExistingItemBackdropContentPage()
-        {
-            InitializeComponent();
-        }
-
-        /// <summary>
         /// Builds in code the tree a XAML file would otherwise describe. Resources are assigned
         /// before any child is created, so the header height and converter are present once
         /// children look them up.

@@ -30,7 +30,7 @@ public partial class InlineFormHistoryControlContentView : BaseContentView<Inlin
 
             // Each editor gets its own checkbox item template, built per editor, rather than
             // sharing one instance across the editors the outer template creates.
-            editor.SetValue(LinkedCheckboxesEditorContentView.ItemDataTemplateProperty, CreateCheckboxItemTemplate());
+            editor.SetValue(LinkedCheckboxesEditorContentView.ItemDataTemplateProperty, CreateCheckboxValueFieldTemplate());
 
             // The "FieldContentView" style is cast with as, so a missing or non-Style resource
             // leaves the wrapper unstyled.

@@ -1,4 +1,5 @@
 using Presentation.ViewModel.FormViewer.AutoFill.Control.InlineEditor;
+using TalreRen.Forms.Controls.Field;
 using TalreRen.Forms.Converters;
 using TalreRen.Forms.View.Base;
 using Xamarin.Forms;

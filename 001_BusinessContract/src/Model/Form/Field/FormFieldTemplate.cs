@@ -118,8 +118,8 @@ namespace Business.Contract.Model.Form.Field
         ConditionalMerge,
         MultipleChoice,
         Photo,
-        DynamicPage
-        TeammateSignature
+        DynamicPage,
+        TeammateSignature,
         ListItem,
         Equipment,
         Counter,

@@ -63,7 +63,7 @@ namespace Business.Contract.Model.Issue.Field
 		Tag,
 		TagLookup,
 		UserLookup,
-		Attachment
+		Attachment,
 		MultiSelect,
 		WorkLocation,
 		WorkLocationSelect,
@@ -78,7 +78,7 @@ namespace Business.Contract.Model.Issue.Field
 		Where,
 		WhatCause,
 		OtbjectCode,
-		ServiceSupportedArticle
+		ServiceSupportedArticle,
 		Assignee,
 		AssigneeTeam,
 		ObjectId,

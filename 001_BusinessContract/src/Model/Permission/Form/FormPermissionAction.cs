@@ -19,7 +19,7 @@ namespace Business.Contract.Model.Permission.Form
         ChangeFormStatus,
         Close,
         Share,
-        Subscribe
+        Subscribe,
         RejectForm
     }
 }

@@ -118,7 +118,17 @@ namespace Business.Contract.Model.Form.Field
         ConditionalMerge,
         MultipleChoice,
         Photo,
-        DynamicPage
+        DynamicPage,
+        TeammateSignature,
+        ListItem,
+        Equipment,
+        Counter,
+        DateEditable,
+        TimeSpan,
+        TimeEditable,
+        DateAndTimeEditable,
+        AssignedToAndCc,
+        MultiAttachment
     }
 
     /// <summary>

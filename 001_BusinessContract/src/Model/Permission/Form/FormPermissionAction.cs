@@ -18,6 +18,8 @@ namespace Business.Contract.Model.Permission.Form
         Assign,
         ChangeFormStatus,
         Close,
-        Share
+        Share,
+        Subscribe,
+        RejectForm
     }
 }

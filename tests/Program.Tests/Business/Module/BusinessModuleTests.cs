@@ -1,16 +1,19 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using ApplicationService.Contract.Device;
 using Autofac;
 using Business.Contract.Model.Form.Field;
 using Business.Contract.Model.Issue.Field;
 using Business.Contract.Service.Authentication;
+using Business.Contract.Service.Resource;
 using Business.Contract.Service.Form;
 using Business.Contract.Service.Issue;
 using Business.Contract.Service.Process;
 using Business.Contract.Service.Project;
 using Business.Contract.Service.Project.Synchronization;
 using Business.Service.ItemPercentageComplete;
+using Common.Contract;
 using Common.Http.Contract.Handler;
 using Moq;
 using Presentation.Contract.ErrorTracking;
@@ -18,6 +21,7 @@ using Presentation.Contract.Handler.Http;
 using Presentation.Contract.Helper;
 using Presentation.Contract.Manager;
 using Presentation.Contract.Provider;
+using Presentation.Helper;
 using Presentation.Module;
 using Xunit;
 
@@ -55,11 +59,12 @@ namespace Program.Tests.Business.Module
                 Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), nameof(BusinessModuleTests))).FullName;
         }
 
-        private static IContainer Build()
+        private static IContainer Build(Action<ContainerBuilder> platform = null)
         {
             var builder = new ContainerBuilder();
             foreach (var module in new Autofac.Module[] { new BusinessModule(), new CommonModule(), new CommonLoggerModule(), new CommonHttpModule(), new ApplicationServiceModule(), new PlatformModule() })
                 builder.RegisterModule(module);
+            platform?.Invoke(builder);
             return builder.Build();
         }
 
@@ -91,6 +96,33 @@ namespace Program.Tests.Business.Module
                 Mock.Of<IFormFieldTemplate>(t => t.ContentType == FormFieldTemplateContentType.Text), Mock.Of<IFormFieldHistory>(h => h.RawValue == "done")));
             Assert.Equal(0, issueEvaluator.EvaluatePercentageComplete(
                 Mock.Of<IIssueFieldTemplate>(t => t.ContentType == IssueFieldTemplateContentType.Integer), Mock.Of<IIssueFieldHistory>(h => h.RawValue == "")));
+        }
+
+        /// <summary>
+        /// The app-side resource service keeps a resource with no user in the app data folder,
+        /// under its type's folder.
+        /// </summary>
+        [Fact]
+        public async Task AppResourceIsStoredUnderItsTypeFolderAndReadsBack()
+        {
+            var root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), nameof(BusinessModuleTests), Guid.NewGuid().ToString())).FullName;
+            using var container = Build(builder =>
+            {
+                builder.RegisterInstance(Mock.Of<IAppDataStorageRootPathProvider>(p => p.GetAppDataStorageRootPath() == root));
+                builder.RegisterType<FileStorageHelper>().As<IFileStorageHelper>();
+            });
+            var resources = container.Resolve<IResourceService>();
+            var avatar = Mock.Of<IResourceDescription>(d =>
+                d.ResourceId == "user-1" && d.ResourceType == ResourceType.UserAvatar && d.ResourceFormatType == FileFormatType.Png);
+
+            using (var writer = new StreamWriter(await resources.GetResourceStreamAsync(avatar, AccessMode.Write)))
+                writer.Write("avatar pixels");
+            using (var reader = new StreamReader(await resources.GetResourceStreamAsync(avatar)))
+                Assert.Equal("avatar pixels", reader.ReadToEnd());
+
+            var file = Assert.Single(Directory.GetFiles(root, "*", SearchOption.AllDirectories));
+            Assert.Equal(Path.Combine(root, "AppData", "Resource", "UserAvatars"), Path.GetDirectoryName(file));
+            Assert.True(resources.Exists(avatar));
         }
     }
 }

@@ -19,6 +19,7 @@ namespace Business.Contract.Model.Permission.Form
         ChangeFormStatus,
         Close,
         Share,
-        RejectForm
+        RejectForm,
+        ManageSubscribers
     }
 }

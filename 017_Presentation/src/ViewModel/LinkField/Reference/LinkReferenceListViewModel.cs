@@ -106,7 +106,7 @@ namespace Presentation.ViewModel.LinkField.Reference
         private void LoadReferences()
         {
             _linkReferenceProvider.GetLinkReferences()
-                .BindToSourceList(out var linkReferences, comparer: LambdaEqualityComparer.Create<ILinkReference, string>(r => r.Id))
+                .BindToSourceList(out var linkReferences, equalityComparer: LambdaEqualityComparer.Create<ILinkReference, string>(r => r.Id))
                 .Subscribe()
                 .DisposeWith(Disposables);
 

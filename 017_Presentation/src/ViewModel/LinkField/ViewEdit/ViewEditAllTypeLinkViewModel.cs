@@ -98,6 +98,9 @@ public class ViewEditAllTypeLinkViewModel : BaseViewEditLinkViewModel {
     [Reactive]
     public InformativeMessage InformativeMessage { get; private set; }
 
+    [Reactive]
+    public string Title { get; private set; }
+
     public ReadOnlyObservableCollection<LinkTypeViewModel> ItemLinkTypes => _itemLinkTypes;
 
     public bool ShowItemLinks => LinkFieldWrapper.LinkFieldTemplate.Meta.HasItems;

@@ -131,7 +131,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
                 using (var imageWrapper = new TempFileImageWrapper(
                     result.Value,
                     result.Value.FileFormatType,
-                    Business.Contract.Model.Common.ImageSource.ImageCamera
+                    Business.Contract.Model.Common.ImageSource.Camera
                 ))
                 {
                     return await fieldValueSetter.SetFieldValueAsync(currentFieldWrapper.Form, currentFieldWrapper, allFieldWrappers, imageWrapper, DataInputInfo.Manual);

@@ -97,7 +97,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.AutoFill
             // presenting while it is still dismissing would stack navigation out of order.
             await pickerViewModel.WhenAnyValue(x => x.IsShown).Where(x => !x).FirstAsync();
             // Any action other than Save, including cancel, ends the flow with no fields copied.
-            if (pickerResult.Action != DataInputResultAction.Save)
+            if (pickerResult.Action != DataInputResultAction.Set)
             {
                 return Enumerable.Empty<FormFieldWrapper>();
             }
@@ -127,7 +127,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.AutoFill
             await _navigationService.PresentModalAsync(formPickerViewModel);
             var formPickerResult = await formPickerViewModelResultTask;
             await formPickerViewModel.WhenAnyValue(x => x.IsShown).Where(x => !x).FirstAsync();
-            if (formPickerResult.Action != DataInputResultAction.Save)
+            if (formPickerResult.Action != DataInputResultAction.Set)
             {
                 return Enumerable.Empty<FormFieldWrapper>();
             }

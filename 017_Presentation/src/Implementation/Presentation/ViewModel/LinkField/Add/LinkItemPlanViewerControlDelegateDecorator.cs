@@ -455,7 +455,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add
                 {
                     // Any result other than OK, such as a cancel, leaves the selection without
                     // opening a list.
-                    if (result.Action != global::ApplicationService.Contract.DataInput.DataInputResultAction.OK)
+                    if (result.Action != global::ApplicationService.Contract.DataInput.DataInputResultAction.Set)
                     {
                         return;
                     }

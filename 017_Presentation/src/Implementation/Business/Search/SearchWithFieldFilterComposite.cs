@@ -17,7 +17,7 @@ namespace Presentation.Implementation.Business.Search
         /// changes to the sources are not seen. An empty input gives empty lists. AddRange throws
         /// if an item exposes a null list.
         /// </summary>
-        public SearchWithFieldFilterComposite(IEnumerable<ISearchWithFieldFilter<TEntity>> searchWithFieldFilters)
+        public SearchWithFieldFilterComposite(params IEnumerable<ISearchWithFieldFilter<TEntity>> searchWithFieldFilters)
         {
             searchWithFieldFilters.AssertNotNull(nameof(searchWithFieldFilters));
 

@@ -208,7 +208,7 @@ public class ViewEditAllTypeLinkViewModel : BaseViewEditLinkViewModel {
         _linkExistingItemsCommand = ReactiveCommand.CreateFromTask(() => {
             EventTracker.UserEvent("Linking existing items");
             return _linkFieldService.LinkItemToFieldAsync(LinkFieldWrapper,
-                LinkFieldItemLinkingOptions.From(linkMode: LinkItemMode.ExistingItems));
+                LinkFieldItemLinkingOptions.From(linkItemMode: LinkItemMode.ExistingItems));
         }, canLinkExistingItem).HandleException(this);
 
         var canLinkNewItem = this.DeferObservableSubscriptionToFirstActivation(
@@ -220,7 +220,7 @@ public class ViewEditAllTypeLinkViewModel : BaseViewEditLinkViewModel {
         _linkNewItemsCommand = ReactiveCommand.CreateFromTask(() => {
             EventTracker.UserEvent("Linking new items");
             return _linkFieldService.LinkItemToFieldAsync(LinkFieldWrapper,
-                LinkFieldItemLinkingOptions.From(linkMode: LinkItemMode.NewItems));
+                LinkFieldItemLinkingOptions.From(linkItemMode: LinkItemMode.NewItems));
         }, canLinkNewItem).HandleException(this);
 
         var canLinkDocument = this.DeferObservableSubscriptionToFirstActivation(

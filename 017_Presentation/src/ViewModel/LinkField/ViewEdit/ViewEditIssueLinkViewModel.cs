@@ -207,7 +207,7 @@ namespace Presentation.ViewModel.LinkField.ViewEdit
                                 LinkFieldWrapper,
                                 LinkFieldItemLinkingOptions.From(
                                     subcategory: _subcategory,
-                                    linkingMode: LinkItemMode.ExistingItems
+                                    linkItemMode: LinkItemMode.ExistingItems
                                 ));
                     },
                     this.DeferObservableSubscriptionToFirstActivation(
@@ -228,7 +228,7 @@ namespace Presentation.ViewModel.LinkField.ViewEdit
                                 LinkFieldWrapper,
                                 LinkFieldItemLinkingOptions.From(
                                     subcategory: _subcategory,
-                                    linkingMode: LinkItemMode.NewItems
+                                    linkItemMode: LinkItemMode.NewItems
                                 ));
                     },
                     this.DeferObservableSubscriptionToFirstActivation(
@@ -240,7 +240,7 @@ namespace Presentation.ViewModel.LinkField.ViewEdit
                 .HandleException(this, true);
 
             _removeIssueLinkCommand = ReactiveCommand
-                .CreateFromTask<IssueSummaryViewModel>(vm =>
+                .CreateFromTask<IssueSummaryViewModel>((IssueSummaryViewModel vm) =>
                 {
                     // A null item completes at once without tracking an event or unlinking
                     // anything.

@@ -177,7 +177,7 @@ namespace Presentation.ViewModel.LinkField.ViewEdit
                 .DisposeWith(Disposables);
 
             _selectProcessCommand = ReactiveCommand
-                .CreateFromTask<ProcessSummaryViewModel>((vm) =>
+                .CreateFromTask<ProcessSummaryViewModel>((ProcessSummaryViewModel vm) =>
                 {
                     // A null parameter does nothing instead of throwing when the detail or event
                     // text reads vm.Context.
@@ -224,7 +224,7 @@ namespace Presentation.ViewModel.LinkField.ViewEdit
                 .HandleException(this);
 
             _removeProcessLinkCommand = ReactiveCommand
-                .CreateFromTask<ProcessSummaryViewModel>((vm) =>
+                .CreateFromTask<ProcessSummaryViewModel>((ProcessSummaryViewModel vm) =>
                 {
                     if (vm == null)
                         return Task.CompletedTask;

@@ -21,5 +21,7 @@ namespace Business.Contract.Model.Permission.Form
         Share,
         Subscribe,
         RejectForm
+        RejectForm,
+        ManageSubscribers
     }
 }

@@ -20,7 +20,6 @@ namespace Business.Contract.Model.Permission.Form
         Close,
         Share,
         Subscribe,
-        RejectForm
         RejectForm,
         ManageSubscribers
     }

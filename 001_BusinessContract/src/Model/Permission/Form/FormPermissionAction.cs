@@ -18,6 +18,9 @@ namespace Business.Contract.Model.Permission.Form
         Assign,
         ChangeFormStatus,
         Close,
-        Share
+        Share,
+        Subscribe,
+        RejectForm,
+        ManageSubscribers
     }
 }

@@ -98,6 +98,9 @@ public class ViewEditAllTypeLinkViewModel : BaseViewEditLinkViewModel {
     [Reactive]
     public InformativeMessage InformativeMessage { get; private set; }
 
+    [Reactive]
+    public string Title { get; private set; }
+
     public ReadOnlyObservableCollection<LinkTypeViewModel> ItemLinkTypes => _itemLinkTypes;
 
     public bool ShowItemLinks => LinkFieldWrapper.LinkFieldTemplate.Meta.HasItems;
@@ -205,7 +208,7 @@ public class ViewEditAllTypeLinkViewModel : BaseViewEditLinkViewModel {
         _linkExistingItemsCommand = ReactiveCommand.CreateFromTask(() => {
             EventTracker.UserEvent("Linking existing items");
             return _linkFieldService.LinkItemToFieldAsync(LinkFieldWrapper,
-                LinkFieldItemLinkingOptions.From(linkMode: LinkItemMode.ExistingItems));
+                LinkFieldItemLinkingOptions.From(linkItemMode: LinkItemMode.ExistingItems));
         }, canLinkExistingItem).HandleException(this);
 
         var canLinkNewItem = this.DeferObservableSubscriptionToFirstActivation(
@@ -217,7 +220,7 @@ public class ViewEditAllTypeLinkViewModel : BaseViewEditLinkViewModel {
         _linkNewItemsCommand = ReactiveCommand.CreateFromTask(() => {
             EventTracker.UserEvent("Linking new items");
             return _linkFieldService.LinkItemToFieldAsync(LinkFieldWrapper,
-                LinkFieldItemLinkingOptions.From(linkMode: LinkItemMode.NewItems));
+                LinkFieldItemLinkingOptions.From(linkItemMode: LinkItemMode.NewItems));
         }, canLinkNewItem).HandleException(this);
 
         var canLinkDocument = this.DeferObservableSubscriptionToFirstActivation(

@@ -141,6 +141,11 @@ namespace Presentation.Module {
         /// resolve.
         /// </summary>
         private static void LoadResolvedTypes(ContainerBuilder builder) {
+            builder.RegisterType<Implementation.Presentation.ViewModel.Feature.FeaturePreviewListViewModelDelegate>().As<ViewModel.Feature.IFeaturePreviewListViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Diagnostic.DiagnosticRunnerViewModelDelegate>().As<ViewModel.Diagnostic.IDiagnosticRunnerViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Settings.DisplaySettings.FormDisplaySettingsViewModelDelegate>().As<ViewModel.Settings.DisplaySettings.IFormDisplaySettingsViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Settings.DisplaySettings.IssueDisplaySettingsViewModelDelegate>().As<ViewModel.Settings.DisplaySettings.IIssueDisplaySettingsViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Settings.DisplaySettings.ProcessDisplaySettingsViewModelDelegate>().As<ViewModel.Settings.DisplaySettings.IProcessDisplaySettingsViewModelDelegate>();
             builder.RegisterType<ViewModel.Company.CompanyUrlViewModel>();
             builder.RegisterType<ViewModel.Project.ProjectViewModel>();
             builder.RegisterType<ViewModel.Project.ProjectSynchronizationViewModel>();

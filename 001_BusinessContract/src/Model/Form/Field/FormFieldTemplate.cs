@@ -104,7 +104,31 @@ namespace Business.Contract.Model.Form.Field
         Email,
         Tags,
         RichText,
-        HyperlinkButton
+        HyperlinkButton,
+        Barcode,
+        QrCode,
+        DocumentAdder,
+        FileAdder,
+        Document,
+        File,
+        KeyValueTable,
+        KeyValueAdder,
+        ProcessCancellationControl,
+        Instruction,
+        ConditionalMerge,
+        MultipleChoice,
+        Photo,
+        DynamicPage,
+        TeammateSignature,
+        ListItem,
+        Equipment,
+        Counter,
+        DateEditable,
+        TimeSpan,
+        TimeEditable,
+        DateAndTimeEditable,
+        AssignedToAndCc,
+        MultiAttachment
     }
 
     /// <summary>

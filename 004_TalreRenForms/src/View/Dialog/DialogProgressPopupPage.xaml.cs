@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Dialog {
-    [XamlFilePath ( "View/Dialog/DialogProgressPopupPage.xaml" )]
     public partial class DialogProgressPopupPage {
         /// <summary>
         /// Base class, view model type and bindings all come from the XAML partial.

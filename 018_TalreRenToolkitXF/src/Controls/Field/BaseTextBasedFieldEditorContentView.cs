@@ -111,5 +111,7 @@ namespace TalreRen.Toolkit.XF.Controls.Field
         }
 
         protected abstract InputView TextInputView { get; }
+
+        public System.Collections.Generic.IList<Behavior> TextInputViewBehaviors => TextInputView.Behaviors;
     }
 }

@@ -2,11 +2,9 @@ using System.Reactive.Linq;
 
 using Presentation.ViewModel.Issue;
 using Presentation.ViewModel.Issue.AddEdit.Field;
-using Presentation.ViewModel.Issue.AddEdit.Member;
 
 using ReactiveUI;
 
-using TalreRen.Forms.Contract.Service;
 using TalreRen.Forms.View.Base;
 using TalreRen.Toolkit.XF.Controls.Field;
 

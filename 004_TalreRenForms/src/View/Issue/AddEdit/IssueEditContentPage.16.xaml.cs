@@ -1,13 +1,10 @@
 using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using Common.Contract.Extension;
 using Autofac;
-using Presentation.Contract.Page;
 using Presentation.UI.Generic.Contract;
 using ReactiveUI;
 using Rg.Plugins.Popup.Extensions;
-using TalreRen.Forms.Utility;
 using Xamanimation;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
@@ -15,21 +12,16 @@ using Xamarin.Forms.Xaml;
 using Common.Contract.Collection;
 using DynamicData;
 using DynamicData.Binding;
-using Presentation.Contract.Extension;
 using Presentation.ViewModel;
 using Presentation.ViewModel.Issue;
-using TalreRen.Forms.Constants.Theme;
 using TalreRen.Forms.View.Base;
 using TalreRen.Toolkit.XF.Behaviors;
 using TalreRen.Toolkit.XF.Controls.Field;
-using TalreRen.Toolkit.XF.Controls.Modal;
 using TalreRen.Toolkit.XF.Converters;
 using TalreRen.Toolkit.XF.Resources.FontIcon;
-using SharedFieldEditorPresentation = Presentation.ViewModel.Issue.Field;
 using SharedFieldEditorView = TalreRen.Toolkit.XF.Controls.Field;
 using V = Presentation.ViewModel.Issue.AddEdit;
 using Presentation.ViewModel.Issue.AddEdit.Field;
-using Presentation.ViewModel.Issue.Model;
 using TalreRen.Toolkit.XF.Controls;
 
 namespace TalreRen.Forms.View.Issue.AddEdit

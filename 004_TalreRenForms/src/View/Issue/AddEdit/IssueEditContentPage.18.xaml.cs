@@ -11,6 +11,8 @@ using FontIcon = TalreRen.Toolkit.XF.Controls.FontIcon;
 namespace TalreRen.Forms.View.Issue.AddEdit {
     public partial class IssueEditContentPage : global::TalreRen.Forms.View.Base.BaseContentPage<global::Presentation.ViewModel.Issue.IssueEditViewModel> {
         private sealed partial class SignatureFieldDataTemplate {
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds the view tree the XAML template describes; each element's bindings resolve
             /// against the field view model it inherits.

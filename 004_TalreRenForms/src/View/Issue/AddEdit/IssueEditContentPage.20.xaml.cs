@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Presentation.UI.Generic;
-using Presentation.UI.Generic.Interface;
-using Presentation.UI.Generic.View;
 using Presentation.ViewModel.Issue;
 using Presentation.ViewModel.Issue.AddEdit.Field;
 using ReactiveUI;
@@ -98,7 +96,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit
 
             // No gesture is added when the field has no history command or the command cannot run,
             // so fields without history stay swipe-free.
-            if (issueEditFieldViewModel.ShowFieldHistoryInfoCommand is not { } command || !command.CanExecute(default))
+            if (issueEditFieldViewModel.ShowFieldHistoryInfoCommand is not System.Windows.Input.ICommand command || !command.CanExecute(default))
             {
                 return;
             }

@@ -1,14 +1,11 @@
 using System.Reactive.Disposables;
 using ReactiveUI.Fody.Helpers;
 using ReactiveUI;
-using TalreRen.Toolkit.XF.Control;
 using ReactiveUI.Validation.Contracts;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ReactiveUI.Validation.Extensions;
 using TalreRen.Forms.View.Base;
-using TalreRen.Forms.View.Gallery;
-using TalreRen.Toolkit.XF.Controls.Gallery;
 using TalreRen.Toolkit.XF.Extensions;
 using Xamarin.CommunityToolkit.Extensions;
 using Presentation.ViewModel.Issue.AddEdit.Field;

@@ -5,17 +5,12 @@ using System.Reactive;
 using System.Reactive.Linq;
 using Common.IoC.Contract;
 using Presentation;
-using Presentation.Contract.Presenter.Contextual;
 using Presentation.ViewModel.Issue;
 using Presentation.ViewModel.Issue.AddEdit.Field;
-using TalreRen.Forms.Extension;
 using TalreRen.Forms.View.Base;
 using TalreRen.Toolkit.XF.Controls.Field;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static ApplicationService.ApplicationServiceConfiguration;
-using static Presentation.PresentationConfiguration;
-using static TalreRen.Toolkit.XF.Core.Constant.DynamicResourceKeyConstants;
 
 namespace TalreRen.Forms.View.Issue.AddEdit
 {

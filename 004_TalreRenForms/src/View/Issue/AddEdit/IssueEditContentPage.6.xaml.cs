@@ -3,12 +3,7 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using TalreRen.Forms.Behaviors;
 using TalreRen.Forms.Converters;
-using TalreRen.Forms.Service.Back;
-using TalreRen.Forms.Service.Back.InternalMessage;
-using TalreRen.Forms.Utility;
 using TalreRen.Forms.View.Base;
-using TalreRen.Forms.View.Base.Card;
-using TalreRen.Forms.ViewModel.Project;
 using Common;
 using Common.Contract;
 using Common.IoC.Contract;
@@ -16,15 +11,10 @@ using Common.Reactive;
 using Common.Reactive.Contract;
 using DynamicData;
 using Presentation.ViewModel;
-using Presentation.ViewModel.Base;
-using Presentation.ViewModel.Base.CommandBar;
-using Presentation.ViewModel.Base.CommandBar.Internal;
 using Presentation.ViewModel.Issue;
 using Presentation.ViewModel.Issue.AddEdit.Field;
 using ReactiveUI;
 using TalreRen.Toolkit.XF.Controls.Field;
-using TalreRen.Toolkit.XF.Utility.Visitor.Element;
-using TalreRen.Toolkit.XF.Utility.Visitor.Element.Internal;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Binding = Xamarin.Forms.Binding;
@@ -38,17 +28,6 @@ namespace TalreRen.Forms.View.Issue.AddEdit
     public partial class IssueEditContentPage
         : BaseContentPage<IssueEditViewModel>
     {
-        #region Constructors
-
-        public IssueEditContentPage()
-            : base()
-        {
-            this.InitializeComponent();
-
-            this.DoInit();
-        }
-
-        #endregion
 
         #region Field Templates
 

@@ -1,26 +1,17 @@
 using Autofac;
-using Presentation.Contract.Mapper;
 using SkiaSharp;
 using TalreRen.Forms.Behaviors;
 using TalreRen.Forms.Converters;
-using TalreRen.Forms.Core;
-using TalreRen.Forms.Style;
 using TalreRen.Forms.View.Base;
 using System.Reactive.Disposables;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Common.mApplicationService.Contract.UserInput;
-using Presentation.UI.Generic.Contract.Mapper.Field;
 using System.Reactive.Linq;
 using Presentation.UI.Generic;
-using TalreRen.Forms.Style.Field;
-using Presentation.UI.Generic.Contract.Mapper;
 using Presentation.ViewModel.Issue;
 using Presentation.ViewModel.Issue.AddEdit.Field;
-using Presentation.XF.View.Context;
 using ReactiveUI;
-using TalreRen.Forms.View.Utility;
 using TalreRen.Toolkit.XF.Controls.Field;
 using TalreRen.Toolkit.XF.Core;
 using Xamarin.Forms.Internals;
@@ -35,11 +26,6 @@ namespace TalreRen.Forms.View.Issue.AddEdit
         private bool _initializeFromApplicationParametersCompleted;
         private bool _detectIssuePropertiesChanged;
 
-        public IssueEditContentPage()
-                : base(PageType.Modal, StatusBarStyle.LightContent, true, true)
-        {
-            InitializeComponent();
-        }
 
         private DataTemplate CreateIssueEditTextFieldDataTemplate()
         {

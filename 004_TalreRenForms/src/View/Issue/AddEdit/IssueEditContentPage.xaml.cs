@@ -9,11 +9,7 @@ using Presentation.ViewModel.Issue;
 using Presentation.ViewModel.Issue.AddEdit.Field;
 using ReactiveUI;
 using ReactiveUI.XamForms;
-using TalreRen.Forms.Control.ImagePicker;
-using TalreRen.Forms.View.BrickBreak;
-using TalreRen.Forms.View.Comment.Popup;
 using TalreRen.Toolkit.XF.Core;
-using TalreRen.Toolkit.XF.Extension;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Grid = Xamarin.Forms.Grid;
@@ -58,7 +54,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit {
                 SingleLineTextFieldDataTemplate = CreateReadOnlySingleLineFieldTemplate(),
                 MultiLineTextFieldDataTemplate = CreateReadOnlyMultiLineFieldTemplate()
             });
-            Add(typeof(IssueEditSignatureFieldViewModel), new DataTemplate(new SignatureFieldDataTemplate().LoadDataTemplate));
+            Add(typeof(IssueEditSignatureFieldViewModel), new DataTemplate(new SignatureFieldDataTemplate { parentValues = new object[] { this } }.LoadDataTemplate));
             Add(typeof(IssueEditTeamListFieldViewModel), (DataTemplate)Resources["IssueEditTeamListFieldTemplate"]);
             Add(typeof(IssueEditTextFieldViewModel), new MultiLineTextFieldDataTemplateSelector {
                 SingleLineTextFieldDataTemplate = CreateTextFieldTemplate(),

@@ -1,0 +1,43 @@
+using ApplicationService.Contract.Dialog;
+using ApplicationService.Contract.Navigation;
+using Presentation.Contract.ErrorTracking;
+using Presentation.Contract.EventTracking;
+using Presentation.Contract.Factory.Dialog;
+using Presentation.ViewModel.Issue;
+using Program.Tests.Common;
+using Program.Tests.Presentation.ViewModel;
+using TalreRen.Forms.View.Issue.AddEdit;
+using TalreRen.Toolkit.XF.Resources.i18n;
+using Xamarin.Forms;
+using Xamarin.Forms.Headless;
+using Xunit;
+
+namespace Program.Tests.Views
+{
+    public class IssueEditPageTests
+    {
+        private static T S<T>() where T : class => Stub<T>.Create().Object;
+
+        [Fact]
+        public void TheIssueEditPageBindsItsViewModel()
+        {
+            _ = new Xamarin.CommunityToolkit.Converters.VariableMultiValueConverter();
+            Headless.Init();
+            Translator.Instance.TranslatorDelegate = ResourceManagerTranslatorDelegate.From(typeof(global::Presentation.Resources.i18n.Strings));
+            // App.xaml's dimension and style dictionaries are not in the first commit; the page's keys stand in for them.
+            Application.Current = new Application();
+            foreach (var key in new[] { "ContentPageMargin", "SmallMarginTopBottom" })
+                Application.Current.Resources[key] = new Thickness(8);
+            foreach (var (key, type) in new[] { ("FooterButtonStackLayoutStyle", typeof(StackLayout)), ("OutlinedButtonStyle", typeof(Button)), ("ContainedButtonStyle", typeof(Button)) })
+                Application.Current.Resources[key] = new Style(type);
+            var viewModel = new IssueEditViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(), S<IEventTracker>(), S<IErrorTracker>(),
+                S<INavigationService>(), S<IDialogService>(), S<IDialogConfigurationFactory>(), S<IIssueEditViewModelDelegate>(),
+                S<IIssueEditViewModelComputationDelegate>(), S<IIssueNFCTagMappingDelegate>(), S<IIssueQRCodeMappingDelegate>());
+
+            var page = new IssueEditContentPage { ViewModel = viewModel };
+
+            Assert.Same(viewModel, page.BindingContext);
+            Assert.Same(viewModel.SaveCommand, ((Button)((StackLayout)page.FindByName("FooterButtonsContainer")).Children[1]).Command);
+        }
+    }
+}

@@ -3,7 +3,6 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Presentation.ViewModel.Item.Summary;
-using TalreRen.Toolkit.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

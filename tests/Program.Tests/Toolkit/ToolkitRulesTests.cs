@@ -8,7 +8,10 @@ using TalreRen.Toolkit.XF.Core;
 using TalreRen.Toolkit.XF.Effects;
 using TalreRen.Toolkit.XF.Enums;
 using TalreRen.Toolkit.XF.Extensions.Views;
+using TalreRen.Toolkit.XF.Markups;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.Forms.Xaml.Internals;
 using Xunit;
 
 namespace Program.Tests.Toolkit
@@ -76,6 +79,37 @@ namespace Program.Tests.Toolkit
 
             command.Execute(null);
             Assert.Equal(new[] { "first" }, ran);
+        }
+
+        private class Holder
+        {
+            public Command RemoveCommand { get; set; }
+        }
+
+        [Fact]
+        public void BindFollowsTheCommandsCanExecute()
+        {
+            var canRemove = false;
+            var holder = new Holder { RemoveCommand = new Command(() => { }, () => canRemove) };
+            var label = new Label { BindingContext = holder };
+            var provider = new XamlServiceProvider();
+            provider.Add(typeof(IProvideValueTarget), new SimpleValueTargetProvider(new object[] { label }, VisualElement.IsEnabledProperty, null));
+            label.SetBinding(VisualElement.IsEnabledProperty, new BindExtension { Path = "RemoveCommand.CanExecute" }.ProvideValue(provider));
+            Assert.False(label.IsEnabled);
+
+            canRemove = true;
+            holder.RemoveCommand.ChangeCanExecute();
+
+            Assert.True(label.IsEnabled);
+        }
+
+        [Theory]
+        [InlineData("12", 12)]
+        [InlineData("1.5", null)]
+        [InlineData("", null)]
+        public void TypedTextBecomesAWholeNumberOrNothing(string text, int? expected)
+        {
+            Assert.Equal(expected, new StringToIntegerConverter().Convert(text, typeof(object), null, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         [Fact]

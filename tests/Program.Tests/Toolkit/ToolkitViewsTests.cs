@@ -39,6 +39,8 @@ namespace Program.Tests.Toolkit
         [InlineData(typeof(HorizontalProgressBarWithLabel))]
         [InlineData(typeof(RoundActionButtonBottomAppBarContainer))]
         [InlineData(typeof(TalreRen.Toolkit.XF.Controls.Overlay.LoadingOverlay))]
+        [InlineData(typeof(MultiActionButton))]
+        [InlineData(typeof(MultiLineTextBasedFieldEditorContentView))]
         public void ViewsBuildTheirContent(Type viewType)
         {
             // Forms reads XAML schemas from the loaded assemblies only, so the toolkit stand-in is loaded first.

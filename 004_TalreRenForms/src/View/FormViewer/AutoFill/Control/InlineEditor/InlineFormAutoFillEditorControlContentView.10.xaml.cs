@@ -1,5 +1,4 @@
 using Presentation.ViewModel.FormViewer.AutoFill.Control.InlineEditor;
-using TalreRen.Forms.Controls.Field;
 using TalreRen.Forms.Converters;
 using TalreRen.Forms.View.Base;
 using Xamarin.Forms;

@@ -1,7 +1,5 @@
 using System.Reactive.Disposables;
 using ReactiveUI;
-using TalreRen.Forms.View.FormViewer.Base;
-using TalreRen.Forms.View.Navigation;
 using TalreRen.Toolkit.XF.Controls.Field;
 using TalreRen.Toolkit.XF.Core;
 using Xamarin.Forms;
@@ -9,7 +7,6 @@ using TalreRen.Reusable;
 
 using TalreRen.Forms.Controls.Field;
 using TalreRen.Forms.Converters;
-using static TalreRen.Toolkit.XF.Controls.PlaceholderDataContentView;
 using Presentation.ViewModel.FormViewer.AutoFill.Field;
 using TalreRen.Forms.View.Base;
 using Presentation.ViewModel.FormViewer.AutoFill.Control.InlineEditor;

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml.Internals;
 using Presentation.ViewModel;
 using Common;
 using Common.Contract;
-using Presentation.ViewModel.Contract;
 using Presentation.ViewModel.Common;
 using Presentation.ViewModel.FormViewer.AutoFill.Control.InlineEditor;
 using Presentation.ViewModel.FormViewer.AutoFill.Field;

@@ -19,11 +19,6 @@ namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
 {
     public partial class InlineFormAutoFillEditorControlContentView : BaseContentView<Presentation.ViewModel.FormViewer.AutoFill.Control.InlineEditor.InlineFormAutoFillEditorControlViewModel>
     {
-        public InlineFormAutoFillEditorControlContentView()
-        {
-            this.InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the view used for the form's creation-date field: a read-only single-line editor
         /// inside an auto-fill wrapper that keeps the field's original value.

@@ -4,26 +4,26 @@ using Presentation.ViewModel.FormViewer.AutoFill.Field;
 using Xamarin.CommunityToolkit.Extensions.Internals;
 using Xamarin.Forms;
 
-namespace TalreRen.Forms.Controls.Field;
+namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor;
 
 /// <summary>
-/// Hands a switch the copiable behavior's SetKeepOriginalValueCommand; any other behavior,
-/// including null, yields a null command.
+/// Exposes ShowNotCopiableReasonCommand only for not-copiable behaviors, so copiable fields get a
+/// null command.
 /// </summary>
-public class AutoFillBehaviorSwitchValueCommandConverter : ValueConverterExtension, IValueConverter
+public class AutoFillBehaviorCheckFieldEditabilityCommandConverter : ValueConverterExtension, IValueConverter
 {
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
-        if (value is ICopiableFormFieldAutoFillBehavior copiableFormFieldAutoFillBehavior)
+        if (value is INotCopiableFormFieldAutoFillBehavior notCopiableFormFieldAutoFillBehavior)
         {
-            return copiableFormFieldAutoFillBehavior.SetKeepOriginalValueCommand;
+            return notCopiableFormFieldAutoFillBehavior.ShowNotCopiableReasonCommand;
         }
         
         return null;
     }
     
     /// <summary>
-    /// Used only for one-way bindings; a two-way binding through this converter would throw.
+    /// One-way only; writing back through this converter throws.
     /// </summary>
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {

@@ -1,7 +1,8 @@
 using Presentation.ViewModel.FormViewer.AutoFill.Field;
+using TalreRen.Forms.Controls.Field;
 using Xamarin.Forms;
 
-namespace TalreRen.Forms.Controls.Field;
+namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor;
 
 /// <summary>
 /// Attached property that ties a field editor wrapper's KeepOriginalValue to the field's auto-fill

@@ -9,6 +9,7 @@ namespace Business.Contract.Manager.Document
         Downloaded,
         Outdated,
         DownloadInProgress,
-        NotDownloaded
+        NotDownloaded,
+        NoLatestRevision
     }
 }

@@ -246,10 +246,7 @@ namespace Presentation.ViewModel.FormViewer
 
                 // The filter is re-emitted on every cache change, so users already mentioned are
                 // hidden from the picker, including ones added or removed while it is open.
-                var userPickerViewModel = _userPickerViewModelFactory(_mentionedUserSourceCache.Connect().StartWithEmpty().Select(_ => (Func<UserOptionViewModel, bool>)(u => !_mentionedUserSourceCache.Keys.Contains(u.User.Id))), new UserPickerViewModel.UserPickerOptions(
-                    includeCurrentUser: true,
-                    includeOnlyEnabledUser: false
-                ));
+                var userPickerViewModel = _userPickerViewModelFactory(_mentionedUserSourceCache.Connect().StartWithEmpty().Select(_ => (Func<UserOptionViewModel, bool>)(u => !_mentionedUserSourceCache.Keys.Contains(u.User.Id))), UserPickerViewModel.UserPickerOptions.From());
 
                 await _navigationService.PresentModalAsync(userPickerViewModel);
 

@@ -21,6 +21,7 @@ using Business.Contract.Service.ItemPercentageComplete;
 using Business.Contract.Service.Permission.Form;
 using Business.Contract.Service.Permission.PermissionContext;
 using Business.Contract.Service.Process;
+using Business.Contract.Service.Subscriber;
 using Common.Contract.Logger;
 using Common.Extension;
 using Common.Reactive.Contract.Provider;
@@ -299,7 +300,7 @@ namespace Presentation.ViewModel.FormViewer
                     {
                         EventTracker.UserEvent("Subscribe form with self");
 
-                        var dialogResult = await _dialogService.ShowAsync(_dialogConfigurationFactory.CreateConfirmationDialog(Strings.FormViewerSubscribeFormConfirmationMessage));
+                        var dialogResult = await _dialogService.ShowAsync(_dialogConfigurationFactory.CreateConfirmationDialog(Strings.FormViewerSubscribeFormConfirmationMessage, null));
                         // Subscribes only when the confirmation dialog's "ok" button was pressed;
                         // a dismissed dialog has no clicked button and does nothing.
                         if (dialogResult.ButtonClicked?.Id == "ok")
@@ -444,16 +445,14 @@ namespace Presentation.ViewModel.FormViewer
             // Setting a terminal status closes the viewer. Status changes observed from the
             // service go to _formStatusHistorySubject and do not close it.
             _formStatusHistorySetSubject
-                .SubscribeWithExceptionHandling(async formStatusHistory =>
+                .SubscribeWithExceptionHandling(this, async formStatusHistory =>
                     {
                         if (formStatusHistory.FormStatus.IsTerminal)
                         {
                             Logger.Info("Close form viewer due to form status changed to IsTerminal.");
                             await _navigationService.PopNavigationStackAsync();
                         }
-                    },
-                    this
-                )
+                    })
                 .DisposeWith(Disposables);
 
             // WhenAnyObservable follows the current control, so rendering errors from a replaced

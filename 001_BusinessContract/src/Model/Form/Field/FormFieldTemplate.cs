@@ -128,7 +128,22 @@ namespace Business.Contract.Model.Form.Field
         TimeEditable,
         DateAndTimeEditable,
         AssignedToAndCc,
-        MultiAttachment
+        MultiAttachment,
+        AutocompleteMultipleSelect,
+        AutocompleteMultipleSelectWithAddNew,
+        AutocompleteWithAddNew,
+        MultipleFiles,
+        KeyValueTableExtended,
+        ItemContainerReaderWithAddNew,
+        ShortTextWithOption,
+        ProgressIndicator,
+        ImageWithHotspots,
+        ImageWithMarkup,
+        FormStatus,
+        AutoCalculations,
+        TimeEntry,
+        Segment,
+        InvoiceAutoCalculations
     }
 
     /// <summary>

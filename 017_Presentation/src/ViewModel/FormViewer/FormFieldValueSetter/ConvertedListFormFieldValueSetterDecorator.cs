@@ -20,6 +20,7 @@ using Common.Extension.Collection;
 using EntitySynchronizer.Contract.Entity;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.Picker;
+using ReactiveUI;
 
 namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
 {
@@ -155,10 +156,7 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
             var valuePathOptions = new ReadOnlyObservableCollection<ValuePathOption>(new ObservableCollection<ValuePathOption>(potentialMatch.Select(vp => new ValuePathOption(vp))));
             var valuePathPickerViewModel = _valuePathPickerViewModelFactory(
                 valuePathOptions, PickerViewModel.PickerOptions.From(
-                    title: Strings.FormViewerListFieldValueFinderPickerTitle,
-                    allowAdd: false,
-                    allowOptionSearch: true,
-                    allowSearchCurrentAndRecent: true
+                    title: Strings.FormViewerListFieldValueFinderPickerTitle
                 )
             );
             // The subscription is taken before presenting the modal so a choice made while it

@@ -410,7 +410,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
             IFormFieldTemplate formFieldTemplate = fieldHistory.FormFieldTemplate;
             switch (formFieldTemplate.ContentType)
             {
-                case FormFieldTemplateContentType.Autocomplete:
+                case FormFieldTemplateContentType.List:
                 case FormFieldTemplateContentType.AutocompleteMultipleSelect:
                 case FormFieldTemplateContentType.AutocompleteMultipleSelectWithAddNew:
                 case FormFieldTemplateContentType.AutocompleteWithAddNew:
@@ -419,14 +419,14 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
                 case FormFieldTemplateContentType.KeyValueTable:
                 case FormFieldTemplateContentType.KeyValueTableExtended:
                 case FormFieldTemplateContentType.RichText:
-                case FormFieldTemplateContentType.SingleLineText:
-                case FormFieldTemplateContentType.TelephoneNumber:
-                case FormFieldTemplateContentType.MultiLineText:
+                case FormFieldTemplateContentType.Text:
+                case FormFieldTemplateContentType.Tel:
+                case FormFieldTemplateContentType.TextMultiLine:
                 case FormFieldTemplateContentType.ItemContainerReaderWithAddNew:
                 case FormFieldTemplateContentType.ShortTextWithOption:
                     observableValue = fieldHistory?.RawValue;
                     break;
-                case FormFieldTemplateContentType.NumberWithSuffix:
+                case FormFieldTemplateContentType.Decimal:
                     {
                         if (_formFieldTemplateHelper.TryExtractFieldHistoryValue(formFieldTemplate, fieldHistory, out decimal? value) && value != null)
                             observableValue = value.Value;
@@ -488,7 +488,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
                         break;
                     }
 
-                case FormFieldTemplateContentType.ComputableDate:
+                case FormFieldTemplateContentType.ReadOnlyDate:
                     {
                         if (_formFieldTemplateHelper.TryExtractFieldHistoryValue(formFieldTemplate, fieldHistory, out DateTime? value))
                             observableValue = new DateWrapper(value);
@@ -496,28 +496,28 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
                         break;
                     }
 
-                case FormFieldTemplateContentType.ComputableDateTime:
+                case FormFieldTemplateContentType.ReadOnlyDateTime:
                     {
                         if (_formFieldTemplateHelper.TryExtractFieldHistoryValue(formFieldTemplate, fieldHistory, out DateTime? value))
                             observableValue = value;
 
                         break;
                     }
-                case FormFieldTemplateContentType.ComputableMeasurementWithSuffix:
+                case FormFieldTemplateContentType.ReadOnlyDecimal:
                     {
                         if (_formFieldTemplateHelper.TryExtractFieldHistoryValue(formFieldTemplate, fieldHistory, out decimal? value) && value != null)
                             observableValue = value.Value;
 
                         break;
                     }
-                case FormFieldTemplateContentType.ComputableRating:
+                case FormFieldTemplateContentType.ReadOnlyInteger:
                     {
                         if (_formFieldTemplateHelper.TryExtractFieldHistoryValue(formFieldTemplate, fieldHistory, out int? value) && value != null)
                             observableValue = value.Value;
 
                         break;
                     }
-                case FormFieldTemplateContentType.ComputableTime:
+                case FormFieldTemplateContentType.ReadOnlyTime:
                     {
                         if (_formFieldTemplateHelper.TryExtractFieldHistoryValue(formFieldTemplate, fieldHistory, out DateTime? value))
                             observableValue = new TimeWrapper(value);
@@ -636,9 +636,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
             {
                 case FormFieldTemplateContentType.Date:
                 case FormFieldTemplateContentType.DateTime:
-                case FormFieldTemplateContentType.ComputableDate:
-                case FormFieldTemplateContentType.ComputableDateTime:
-                case FormFieldTemplateContentType.ComputableTime:
+                case FormFieldTemplateContentType.ReadOnlyDate:
+                case FormFieldTemplateContentType.ReadOnlyDateTime:
+                case FormFieldTemplateContentType.ReadOnlyTime:
                 case FormFieldTemplateContentType.Time:
                     {
                         // The TryGetValue result is ignored. Validity is checked later through
@@ -648,8 +648,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
                         return SetComputedFieldValueFromCellAsync(cellValue, form, formFieldTemplate, latestFormFieldHistory, currentFormStatus, formFieldValueSetterSession);
                     }
 
-                case FormFieldTemplateContentType.NumberWithSuffix:
-                case FormFieldTemplateContentType.ComputableMeasurementWithSuffix:
+                case FormFieldTemplateContentType.Decimal:
+                case FormFieldTemplateContentType.ReadOnlyDecimal:
                     {
                         cell.TryGetValue(out ICellValue<double> cellValue);
 
@@ -657,14 +657,14 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
                     }
 
                 case FormFieldTemplateContentType.ProgressIndicator:
-                case FormFieldTemplateContentType.ComputableRating:
+                case FormFieldTemplateContentType.ReadOnlyInteger:
                     {
                         cell.TryGetValue(out ICellValue<int> cellValue);
 
                         return SetComputedFieldValueFromCellAsync(cellValue, form, formFieldTemplate, latestFormFieldHistory, currentFormStatus, formFieldValueSetterSession);
                     }
 
-                case FormFieldTemplateContentType.Autocomplete:
+                case FormFieldTemplateContentType.List:
                 case FormFieldTemplateContentType.ShortTextWithOption:
                     {
                         cell.TryGetValue(out ICellValue<string> cellValue);

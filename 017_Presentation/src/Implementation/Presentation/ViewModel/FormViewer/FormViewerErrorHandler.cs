@@ -106,9 +106,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
                                                            // Clear any warning left from an earlier failure
                                                            // before the reload starts.
                                                            formViewerViewModel.WarningMessage = null;
-                                                           formViewerViewModel.ReloadFormViewerCommand
-                                                                              .InvokeCommand(Observable.Return(
-                                                                                   Unit.Default));
+                                                           Observable.Return(Unit.Default).InvokeCommand(formViewerViewModel.ReloadFormViewerCommand);
                                                            return;
                                                        }
                                                    }
@@ -128,9 +126,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
                                                                    this._eventTracker.UserEvent($"Reloading Formviewer...");
                                                                    
                                                                    formViewerViewModel.WarningMessage = null;
-                                                                   formViewerViewModel.ReloadFormViewerCommand
-                                                                                      .InvokeCommand(Observable.Return(
-                                                                                           Unit.Default));
+                                                                   Observable.Return(Unit.Default).InvokeCommand(formViewerViewModel.ReloadFormViewerCommand);
                                                                }),
                                                            new InformativeMessageAction(
                                                                Strings.InformativeMessageDismissActionTitle,

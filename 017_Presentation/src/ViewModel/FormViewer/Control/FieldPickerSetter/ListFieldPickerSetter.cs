@@ -98,13 +98,10 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
             // PickAndSetAsync.
             this._listPickerViewModel = this._listPickerViewModelFactory
                 .Invoke(PickerWithBarcodeScanningViewModel.PickerWithBarcodeScanningOptions.From(
-                            subtitle: string.Empty,
-                            filterObservable: filterObservable,
+                            title: string.Empty,
+                            filteringObserver: filterObservable,
                             dismissObservable: this._listPickerDismissSubject.AsObservable(),
-                            barcodeScanningSubject: this._barcodeScanningSubject,
-                            dataContainsBarcodeRawValue: true,
-                            showFilter: true,
-                            showNoItemsView: true,
+                            barcodeScanningObserver: this._barcodeScanningSubject,
                             barcodeFormat: ApplicationService.Contract.Media.BarcodeFormat.OneDimension),
                         optionsForList)
                 .DisposeWith(this.Disposables);
@@ -121,7 +118,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
             // signature.
             async Task<bool> PickAndSetAsync()
             {
-                if (currentFieldWrapper.FormFieldTemplate.ContentType != FormFieldTemplateContentType.ListPickerAndText)
+                if (currentFieldWrapper.FormFieldTemplate.ContentType != FormFieldTemplateContentType.List)
                 {
                     throw new Exception("Wrong form field content type.");
                 }
@@ -139,7 +136,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
                 {
                     throw new Exception($"Preset not found for root field template {rootFormFieldTemplate.ToLogString()}");
                 }
-                else if (preset.ContentType != Business.Contract.Model.Preset.PresetContentType.TreeData)
+                else if (preset.ContentType != Business.Contract.Model.Preset.PresetContentType.List)
                 {
                     throw new Exception($"Incorrect preset content type. [Id : {preset.Id}, ContentType: {preset.ContentType}]");
                 }
@@ -149,7 +146,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
                 // Walking from the root down to this field narrows the preset one level per
                 // ancestor, using the last stored item of each ancestor as the key. For a path A
                 // -> B the list ends at preset["A"]["B"].
-                var formFieldParents = tree.GetParents(includeSelf: true);
+                var formFieldParents = tree.GetParents(true);
 
                 foreach (var parent in formFieldParents)
                 {
@@ -231,7 +228,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
                     .Where(_ => !string.IsNullOrEmpty(_))
                     .Subscribe(HandleListPickerBarcodeScanningCode);
 
-                // The path starts with the raw values of the ancestors and this field; each picked
+                // The path starts with the raw values of the ancestors; each picked
                 // option is then appended to it.
                 var valuePath = formFieldParents
                     .Select(x => x.LatestFormFieldHistory.RawValue)

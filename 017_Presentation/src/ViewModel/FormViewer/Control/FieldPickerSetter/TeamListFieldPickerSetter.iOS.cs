@@ -61,7 +61,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
         {
             // Only team-profile fields are accepted; any other content type throws instead of
             // writing an unsuitable value.
-            if (currentFieldWrapper.FormFieldTemplate.ContentType != FormFieldTemplateContentType.TeamProfile)
+            if (currentFieldWrapper.FormFieldTemplate.ContentType != FormFieldTemplateContentType.TeamList)
             {
                 throw new System.Exception(
                     "Wrong form field content type."
@@ -70,8 +70,6 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
             // Team, team-profile and user selection are all offered, so the value written can come
             // from any of the three modes.
             var viewModel = _teamPickerViewModelFactory(TeamPickerViewModel.TeamPickerOptions.From(
-                showSortSegementedControll: true,
-                allowMultipleSelection: true,
                 selectionMode: TeamPickerViewModel.SelectionMode.ByTeam |
                                TeamPickerViewModel.SelectionMode.ByTeamProfile |
                                TeamPickerViewModel.SelectionMode.ByUser
@@ -96,15 +94,15 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
                 return result.Action == DataInputResultAction.Set
                     ? (await fieldValueSetter.SetFieldValueAsync(
                         form: currentFieldWrapper.Form,
-                        formFieldWrapper: currentFieldWrapper,
-                        formFieldWrappers: allFieldWrappers,
+                        formField: currentFieldWrapper,
+                        allFormFields: allFieldWrappers,
                         value: result.Value.Option,
                         dataInputInfo: DataInputInfo.Manual
                        ))
                     : (await fieldValueSetter.ClearFieldValueAsync(
                         form: currentFieldWrapper.Form,
-                        formFieldWrapper: currentFieldWrapper,
-                        formFieldWrappers: allFieldWrappers,
+                        formField: currentFieldWrapper,
+                        allFormFields: allFieldWrappers,
                         dataInputInfo: DataInputInfo.Manual
                        ));
             }

@@ -53,10 +53,10 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
                 throw new Exception("Wrong form field content type.");
             }
 
-            // Multi-select is on and all three selection modes are combined, so one pick can mix
-            // users, teams and team profiles.
+            // All three selection modes are combined, so the pick can be a user, a team or a team
+            // profile.
             var userPickerViewModel = _userPickerViewModelFactory(
-                UserPickerViewModel.UserPickerOptions.From(isMultiOption: true, includeUserTeamRoles: true,
+                UserPickerViewModel.UserPickerOptions.From(
                     selectionMode: UserPickerViewModel.SelectionMode.ByUser |
                                    UserPickerViewModel.SelectionMode.ByTeam |
                                    UserPickerViewModel.SelectionMode.ByTeamProfile));

@@ -169,14 +169,14 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor
                                     // editable tags; any other read-only field is hidden.
                                     switch (f.FormFieldTemplate.ContentType)
                                     {
-                                        case FormFieldTemplateContentType.Photos:
-                                        case FormFieldTemplateContentType.SignaturePad:
+                                        case FormFieldTemplateContentType.Photo:
+                                        case FormFieldTemplateContentType.Signature:
                                         case FormFieldTemplateContentType.FormStatus:
                                         case FormFieldTemplateContentType.AutoCalculations:
-                                        case FormFieldTemplateContentType.BarcodeScan:
+                                        case FormFieldTemplateContentType.Barcode:
                                         case FormFieldTemplateContentType.TimeEntry:
                                         case FormFieldTemplateContentType.Segment:
-                                        case FormFieldTemplateContentType.LocationPicker:
+                                        case FormFieldTemplateContentType.Location:
                                         case FormFieldTemplateContentType.InvoiceAutoCalculations:
                                             var latestFormStatus = latestFormStatusHistory.FormStatus;
                                             return latestFormStatus.ConditionalEditing && f.FormFieldTemplate

@@ -143,8 +143,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.AutoFill
                 _formAutoFillViewModelFactory(
                     formFields,
                     new EditorOptions(
-                        form: form,
-                        formToCopyFromMaybe: formToCopyFrom),
+                        originalForm: form,
+                        formToCopyFrom: formToCopyFrom),
                     completionSubject));
             var result = await formAutoFillResult;
             // The editor is not awaited to close itself; it is popped here after it has reported

@@ -47,27 +47,29 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.FormFieldInte
             {
                 // The editor is prefilled with the current text when the field has text history;
                 // otherwise it opens empty.
-                var initialDataInputResult = formField.GetTextFormFieldHistory() is ITextFormFieldHistory formFieldValue
-                    ? DataInputResult<ITextInputResult>.Create(formFieldValue.Value)
+                var initialText = this.FieldTemplateHelper.TryExtractFieldHistoryValue(formField.FormFieldTemplate, formField.IsolationContainer.LatestFormFieldHistory, out string formFieldValue)
+                    ? formFieldValue
                     : null;
 
-                var result = await this._textInputService.AskUserForInputAsync(initialDataInputResult);
-                // Cancelling the input skips the setter; the helper's name says a cancel yields
-                // true.
-                return await result.BailOnCancelWithTrueForCanceled(async textInputResult =>
+                var result = await this._textInputService.InputTextAsync(new TextInputConfiguration.Builder { Title = formField.Property, Text = initialText }.Build());
+                // Cancelling the input skips the setter and yields true.
+                if (result.Action == DataInputResultAction.Cancel)
                 {
-                    var setter = this.FormFieldValueSetterResolver.GetFormFieldValueSetter<string>(formField.FormFieldTemplate);
-                    var created = await setter.SetFieldValueAsync(
-                        formField.Context.Form,
-                        formField.ToFormFieldWrapper(),
-                        this.WrapAllFormFields(formFields),
-                        textInputResult.TextValue,
-                        DataInputInfo.Manual);
+                    return true;
+                }
 
-                    // The setter's result is passed back so the caller knows whether a value was
-                    // written.
-                    return created;
-                });
+                var textInputResult = result.Value;
+                var setter = this.FormFieldValueSetterResolver.GetFormFieldValueSetter<string>(formField.FormFieldTemplate);
+                var created = await setter.SetFieldValueAsync(
+                    formField.Context.Form,
+                    formField.ToFormFieldWrapper(),
+                    this.WrapAllFormFields(formFields),
+                    textInputResult.Text,
+                    DataInputInfo.Manual);
+
+                // The setter's result is passed back so the caller knows whether a value was
+                // written.
+                return created;
             }
             else
             {

@@ -674,11 +674,11 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
                 var configuration = 
                     new BarcodeScanningConfiguration.Builder
                     {
-                        // Only EAN13 barcodes are scanned.
-                        BarcodeFormat = BarcodeFormat.Ean13
+                        // Only one-dimensional barcodes, such as EAN-13, are scanned.
+                        BarcodeFormat = BarcodeFormat.OneDimension
                     }.Build();
 
-                // Only EAN-13 codes are requested. The scanned text is then evaluated like typed
+                // Only one-dimensional codes are requested. The scanned text is then evaluated like typed
                 // input, so the same limits and decimal-place rules apply.
                 var result =
                     await _barcodeScanningService.ScanBarcodeAsync(configuration);
@@ -709,7 +709,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
             {
                 var configuration = new NFCScanningConfiguration.Builder
                 {
-                    Message = Observable.Return(Presentation.Resources.i18n.Strings.NFCScannerInputMethodHelperMessage)
+                    Message = Observable.Return(global::Presentation.Resources.i18n.Strings.NFCScannerInputMethodHelperMessage)
                 }.Build();
                 
                 // Only the first tag read is used. FirstOrDefaultAsync yields null if the sequence

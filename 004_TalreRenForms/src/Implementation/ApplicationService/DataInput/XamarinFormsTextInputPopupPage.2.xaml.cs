@@ -4,13 +4,11 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using ApplicationService.Contract.DataInput;
 using ApplicationService.Contract.Dialog;
-using ApplicationService.Contract.Media.Barcodes;
 using ApplicationService.Contract.Media.NFC;
 using ApplicationService.Xamarin.Forms.DataInput;
 using Presentation.Resources.i18n;
 using Rg.Plugins.Popup.Pages;
 using TalreRen.Forms.Converters;
-using TalreRen.Forms.Metadata.Attributes;
 using TalreRen.Forms.View.Base;
 using Xamarin.CommunityToolkit.Converters;
 using Xamarin.Forms;
@@ -64,6 +62,8 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
 																										 typeof ( XamarinFormsTextInputPopupPage ),
 																										 Editor.FontSizeProperty.DefaultValue );
 
+		private XamarinFormsTextInputPopupPage This_XamarinFormsTextInputPopupPage;
+
 		private void InitializeComponent ( )
 		{
 			This_XamarinFormsTextInputPopupPage = this;
@@ -77,8 +77,8 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
 
 			BoolToObjectConverter templateConverter = new BoolToObjectConverter
 			{
-				TrueObject  = new ControlTemplate ( CreateMultiLineTemplate ),
-				FalseObject = new ControlTemplate ( CreateSingleLineTemplate )
+				TrueObject  = new ControlTemplate ( CreateMultiLineTemplateContent ),
+				FalseObject = new ControlTemplate ( LoadPopupContentTemplate )
 			};
 
 			// MultiLine swaps the whole control template, so the single-line and multi-line
@@ -107,7 +107,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
 				{
 					// Source, tag and extracted text are stored before Text is set, so anything
 					// reacting to the Text change already sees the NFC source.
-					_textSource     = TextSource.TextFromNFCTag;
+					_textSource     = TextSource.NFC;
 					_nfcTag         = nfcTag;
 					_textFromNFCTag = _nfcTagDataExtractor.Extract ( nfcTag );
 

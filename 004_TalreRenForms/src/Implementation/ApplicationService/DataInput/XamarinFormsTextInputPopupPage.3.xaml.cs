@@ -1,5 +1,4 @@
 using ApplicationService.Contract.DataInput;
-using ApplicationService.Contract.DataInput.Validation;
 using ApplicationService.Xamarin.Forms.DataInput;
 using Common.Contract;
 using Common.IoC.Contract;

@@ -24,7 +24,6 @@ using TalreRen.Toolkit.XF.Extensions;
 
 using Xamarin.CommunityToolkit.Effects;
 using Xamarin.CommunityToolkit.Effects.Touch;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
@@ -189,9 +188,9 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
             // The NFC command is enabled only when the device supports NFC and the configuration
             // allows the NFCTag source; both are evaluated once, when the configuration is set.
             ScanNFCTagCommand = ReactiveCommand.Create(
-                ScanNFCTagAsync,
+                GetTextFromNFCTagAsync,
                 Observable.Return(_nfcScanningService.IsSupported &&
-                                  _configuration.AllowedSources.Contains(TextSource.NFCTag)));            
+                                  _configuration.AllowedSources.Contains(TextSource.NFC)));            
         }
 
         //
@@ -239,7 +238,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
         {
             // Once the user has edited by hand the source stays Manual until a later scan sets it
             // again.
-            if (_textSource == TextSource.Manual)
+            if (_textSource == TextSource.Keyboard)
             {
                 return;
             }
@@ -250,7 +249,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
             if (_textSource == TextSource.Barcode &&
                 Text != _textFromBarCode)
             {
-                _textSource = TextSource.Manual;
+                _textSource = TextSource.Keyboard;
             }
         }
 
@@ -278,7 +277,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
 
             // Only an NFC-sourced result carries the tag that was read, so the caller can use more
             // than the extracted text.
-            if (_textSource == TextSource.NFCTag)
+            if (_textSource == TextSource.NFC)
             {
                 textInputResult = new NFCTextInputResult()
                 {
@@ -309,7 +308,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
                 var result = await _barcodeScanningService.ScanBarcodeAsync(
                     new BarcodeScanningConfiguration.Builder
                     {
-                        BarcodeFormat = BarcodeFormat.QrCode,
+                        BarcodeFormat = BarcodeFormat.TwoDimensions,
                     }.Build());
 
                 // A null or empty scan result leaves both the text and its source unchanged.
@@ -328,73 +327,6 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
             catch (OperationCanceledException)
             {
                 // Do nothing.
-            }
-        }
-
-        private async Task ScanNFCTagAsync()
-        {
-            Page currentPage = null;
-
-            try
-            {
-                currentPage = this;
-
-                // Reading repeats until a tag yields non-empty text; only cancellation
-                // (OperationCanceledException) leaves the loop without a result.
-                while (true)
-                {
-                    // Each vibration is followed by a one second pause, before the read starts and
-                    // after a tag is read.
-                    await VibrateAsync();
-
-                    var result = await _nfcScanningService.ReadTagAsync(new NFCScanningConfiguration.Builder
-                    {
-                        PollingFrequenciesPerSecond = 1,
-                        DisplayedMessage = _configuration.NFCDialogMessage,
-                        DetectedMessage = _configuration.NFCDialogDetectedMessage
-                    }.Build());
-
-                    await VibrateAsync();
-
-                    var extractedData = _nfcTagDataExtractor.Extract(result);
-
-                    if (string.IsNullOrEmpty(extractedData))
-                    {
-                        continue;
-                    }
-
-                    // As with the barcode, the source is set before Text so the property change
-                    // sees it.
-                    _textSource = TextSource.NFCTag;
-
-                    Text = extractedData;
-                    _nfcTag = result;
-
-                    break;
-                }
-            }
-            catch (OperationCanceledException)
-            {
-                // Do nothing.
-            }
-
-            async Task VibrateAsync()
-            {
-                try
-                {
-                    // Vibration is best effort; any failure, including unsupported hardware, is
-                    // ignored so scanning goes on.
-                    Vibration.Vibrate();
-                }
-                catch (FeatureNotSupportedException)
-                {
-                }
-                catch
-                {
-                    // Do nothing.
-                }
-
-                await Task.Delay(TimeSpan.FromSeconds(1));
             }
         }
 

@@ -1,5 +1,4 @@
 using TalreRen.Forms.Controls;
-using TalreRen.Forms.Models;
 using TalreRen.Forms.View.Base;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Presentation.ViewModel.Media;
 
 namespace TalreRen.Forms.Implementation.ApplicationService.Media.PdfEditor
 {

@@ -1,11 +1,8 @@
 using ApplicationService.Contract.Media;
-using ApplicationService.Xamarin.Forms.EventArguments;
 using Autofac;
-using TalreRen.Common.Contract.Constant;
 using TalreRen.Forms.Converters;
 using TalreRen.Forms.View.Base;
 using TalreRen.Toolkit.XF.Controls;
-using TalreRen.Toolkit.XF.Popup;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

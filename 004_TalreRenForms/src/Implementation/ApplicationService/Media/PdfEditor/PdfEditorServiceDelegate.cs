@@ -7,7 +7,6 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.PdfEditor
   using System.Reactive.Linq;
   using System.Reactive.Subjects;
   using System.Threading.Tasks;
-  using Common.Contract.Reactive.ViewModel;
   using Common.Contract.Storage;
   using Common.Extension;
   using Newtonsoft.Json;
@@ -76,13 +75,13 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.PdfEditor
       Task.Run(async () =>
       {
         var annotationModes = (await RestoreFromStorageAsync()).ToList();
-        // Moves the chosen tool to the front and drops any earlier copy, so it appears once. None
+        // Moves the chosen tool to the front and drops any earlier copy, so it appears once. Unknown
         // is filtered out, and the list is cut to _historyMaxCount; with the default of 5, picking
         // Ink on [FreeText, Ink, Signature, ShapeArrow, ShapeCloud] gives [Ink, FreeText,
         // Signature, ShapeArrow, ShapeCloud].
         var result = annotationModes.Where(t => t != annotationTool)
                                     .Prepend(annotationTool)
-                                    .Where(t => t != AnnotationTool.None)
+                                    .Where(t => t != AnnotationTool.Unknown)
                                     .Take(_historyMaxCount)
                                     .ToList();
 
@@ -103,13 +102,13 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.PdfEditor
 
     public AnnotationToolSettings GetSettings(AnnotationTool annotationTool)
     {
-      // None returns default settings without touching the cache or storage.
-      if (annotationTool == AnnotationTool.None)
+      // Unknown returns default settings without touching the cache or storage.
+      if (annotationTool == AnnotationTool.Unknown)
       {
         return new AnnotationToolSettings();
       }
 
-      if (_lastUsedSettings.HasNoValue())
+      if (!_lastUsedSettings.HasValue)
       {
         // Runs the restore on the thread pool and blocks until it finishes. Every tool shares one
         // cached value, so after the first load the annotationTool argument no longer changes the
@@ -149,7 +148,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.PdfEditor
       try
       {
         return JsonConvert.DeserializeObject<IEnumerable<AnnotationTool>>(serializedText)
-                          .Where(m => m != AnnotationTool.None)
+                          .Where(m => m != AnnotationTool.Unknown)
                           .ToList();
       }
       catch

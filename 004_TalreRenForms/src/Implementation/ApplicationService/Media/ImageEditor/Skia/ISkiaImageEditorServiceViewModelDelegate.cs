@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Reactive;
-using Presentation.ViewModel.Media;
 
 namespace TalreRen.Forms.Implementation.ApplicationService.Media.ImageEditor.Skia
 {

@@ -1,6 +1,4 @@
 using ApplicationService.Contract.Media;
-using Foundation.Common.Extensions;
-using Presentation.Contract.Toolkit.Media.Xamarin.Forms;
 using ReactiveUI;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;

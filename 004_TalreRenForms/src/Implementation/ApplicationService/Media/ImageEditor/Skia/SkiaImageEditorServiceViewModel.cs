@@ -74,7 +74,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.ImageEditor.Ski
 
         private static ISet<FileFormatType> _skiaSupportedFormats = new HashSet<FileFormatType>
         {
-            FileFormatType.JPeg, FileFormatType.Gif, FileFormatType.Png, FileFormatType.Bmp
+            FileFormatType.Jpeg, FileFormatType.Gif, FileFormatType.Png, FileFormatType.Bmp
         };
 
         #endregion
@@ -499,7 +499,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.ImageEditor.Ski
         private ReadOnlyObservableCollection<StickerType> InitStickers()
         {
             _imageEditorServiceViewModelDelegate.ObservePredefinedStickers()
-                                                .BindToSourceList(out var sourceList, canBindMultipleTimes: true)
+                                                .BindToSourceList(out var sourceList)
                                                 .Subscribe()
                                                 .DisposeWith(Disposables);
 
@@ -515,7 +515,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.ImageEditor.Ski
         private ReadOnlyObservableCollection<System.Drawing.Color> InitPredefinedColors()
         {
             _imageEditorServiceViewModelDelegate.ObservePredefinedColors()
-                                                .BindToSourceList(out var sourceList, canBindMultipleTimes: true)
+                                                .BindToSourceList(out var sourceList)
                                                 .Subscribe()
                                                 .DisposeWith(Disposables);
 

@@ -1,0 +1,69 @@
+using System.Threading.Tasks;
+using ApplicationService.Contract.DataInput;
+using ApplicationService.Contract.Media;
+using ApplicationService.Contract.Media.NFC;
+using ApplicationService.Xamarin.Forms.DataInput;
+using Presentation.Contract.Extractor;
+using Program.Tests.Presentation.ViewModel;
+using TalreRen.Forms.Implementation.ApplicationService.DataInput;
+using Xamarin.Forms;
+using Xamarin.Forms.Headless;
+using Xunit;
+
+namespace Program.Tests.Views
+{
+    /// <summary>
+    /// The number input popup evaluates what is typed and returns the number on Set.
+    /// </summary>
+    public class NumberInputPopupTests
+    {
+        private static XamarinFormsNumberInputPopupPage CreatePage()
+        {
+            // Forms reads XAML schemas from the loaded assemblies only, so the toolkit stand-in is loaded first.
+            _ = new Xamarin.CommunityToolkit.Converters.VariableMultiValueConverter();
+            Headless.Init();
+            Application.Current = new Application();
+            foreach (var key in new[] { "SetClearFooterButtonStackLayoutStyle", "ClearButtonStyle", "SetButtonStyle", "ToolbarAccessoryViewStackLayoutStyle", "BarcodeAccessoryViewImageButtonStyle", "NFCAccessoryViewImageButtonStyle" })
+            {
+                Application.Current.Resources[key] = new Style(typeof(View));
+            }
+            foreach (var key in new[] { "MaterialInputBorderColor", "ValidationErrorColor", "BodyTextColor" })
+            {
+                Application.Current.Resources[key] = Color.Black;
+            }
+
+            return new XamarinFormsNumberInputPopupPage(
+                Stub<IBarcodeScanningService>.Create().Object,
+                Stub<INFCScanningService>.Create().Object,
+                Stub<IDataExtractor<INFCTag, string>>.Create().Object);
+        }
+
+        [Fact]
+        public async Task TypedExpressionIsSetAsItsNumber()
+        {
+            var page = CreatePage();
+            var service = new XamarinFormsNumberInputService<XamarinFormsNumberInputPopupPage>(() => null, () => page);
+
+            var input = service.InputDecimalAsync(new DecimalInputConfiguration.Builder { Max = 10, DecimalPlaces = 2 }.Build());
+            page.Text = "2*3,5";
+            page.SetCommand.Execute(null);
+            var result = await input;
+
+            Assert.Equal(DataInputResultAction.Set, result.Action);
+            Assert.Equal(7m, result.Value.Number);
+        }
+
+        [Fact]
+        public void ValueOverTheMaximumCannotBeSet()
+        {
+            var page = CreatePage();
+            page.SetConfiguration(new IntegerInputConfiguration.Builder { Max = 10 }.Build());
+
+            page.Text = "11";
+
+            Assert.False(page.ValueIsValid);
+            Assert.False(page.SetCommand.CanExecute(null));
+            Assert.NotNull(page.EvaluationMessage);
+        }
+    }
+}

@@ -73,6 +73,10 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
             body.Children.Add(messageLabel);
 
             var entry = new MaterialEntry { StyleId = "Entry" };
+            // Named in a scope of the frame, as in the multi-line template, so the page finds it to focus.
+            var nameScope = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(frame, nameScope);
+            ((Xamarin.Forms.Internals.INameScope)nameScope).RegisterName("Entry", entry);
             // The entry binds to this page directly, so its Text binding resolves here even inside
             // the popup content tree.
             entry.BindingContext = this;

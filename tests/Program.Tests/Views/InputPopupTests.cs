@@ -3,6 +3,7 @@ using ApplicationService.Contract.DataInput;
 using ApplicationService.Contract.Media;
 using ApplicationService.Contract.Media.NFC;
 using ApplicationService.Xamarin.Forms.DataInput;
+using Common.Contract.Storage;
 using Presentation.Contract.Extractor;
 using Program.Tests.Presentation.ViewModel;
 using TalreRen.Forms.Implementation.ApplicationService.DataInput;
@@ -13,17 +14,26 @@ using Xunit;
 namespace Program.Tests.Views
 {
     /// <summary>
-    /// The number input popup evaluates what is typed and returns the number on Set.
+    /// The number and text input popups return what is typed or scanned on Set.
     /// </summary>
-    public class NumberInputPopupTests
+    public class InputPopupTests
     {
         private static XamarinFormsNumberInputPopupPage CreatePage()
+        {
+            LoadResources();
+            return new XamarinFormsNumberInputPopupPage(
+                Stub<IBarcodeScanningService>.Create().Object,
+                Stub<INFCScanningService>.Create().Object,
+                Stub<IDataExtractor<INFCTag, string>>.Create().Object);
+        }
+
+        private static void LoadResources()
         {
             // Forms reads XAML schemas from the loaded assemblies only, so the toolkit stand-in is loaded first.
             _ = new Xamarin.CommunityToolkit.Converters.VariableMultiValueConverter();
             Headless.Init();
             Application.Current = new Application();
-            foreach (var key in new[] { "SetClearFooterButtonStackLayoutStyle", "ClearButtonStyle", "SetButtonStyle", "ToolbarAccessoryViewStackLayoutStyle", "BarcodeAccessoryViewImageButtonStyle", "NFCAccessoryViewImageButtonStyle" })
+            foreach (var key in new[] { "SetClearFooterButtonStackLayoutStyle", "ClearButtonStyle", "SetButtonStyle", "ToolbarAccessoryViewStackLayoutStyle", "BarcodeAccessoryViewImageButtonStyle", "NFCAccessoryViewImageButtonStyle", "PopupWrapperMaterialFrameStyle" })
             {
                 Application.Current.Resources[key] = new Style(typeof(View));
             }
@@ -31,11 +41,7 @@ namespace Program.Tests.Views
             {
                 Application.Current.Resources[key] = Color.Black;
             }
-
-            return new XamarinFormsNumberInputPopupPage(
-                Stub<IBarcodeScanningService>.Create().Object,
-                Stub<INFCScanningService>.Create().Object,
-                Stub<IDataExtractor<INFCTag, string>>.Create().Object);
+            Application.Current.Resources["PopupPageContentMargin"] = Application.Current.Resources["PopupPageContentPadding"] = new Thickness(0);
         }
 
         [Fact]
@@ -64,6 +70,27 @@ namespace Program.Tests.Views
             Assert.False(page.ValueIsValid);
             Assert.False(page.SetCommand.CanExecute(null));
             Assert.NotNull(page.EvaluationMessage);
+        }
+
+        [Fact]
+        public async Task ScannedTextKeepsItsSourceUntilEdited()
+        {
+            LoadResources();
+            var barcode = Stub<IBarcodeScanningService>.Create().Returns("ScanBarcodeAsync", Task.FromResult("A-17"));
+            var page = new XamarinFormsTextInputPopupPage(barcode.Object, Stub<INFCScanningService>.Create().Object,
+                Stub<IDataExtractor<INFCTag, string>>.Create().Object, Stub<IStorageService<string, string>>.Create().Object);
+            var service = new XamarinFormsTextInputService<XamarinFormsTextInputPopupPage>(() => null, () => page);
+
+            var scanned = service.InputTextAsync(new TextInputConfiguration.Builder().Build());
+            page.ScanBarcodeCommand.Execute(null);
+            page.SetCommand.Execute(null);
+            var edited = service.InputTextAsync(new TextInputConfiguration.Builder().Build());
+            page.ScanBarcodeCommand.Execute(null);
+            page.Text += "b";
+            page.SetCommand.Execute(null);
+
+            Assert.Equal((TextSource.Barcode, "A-17"), ((await scanned).Value.TextSource, (await scanned).Value.Text));
+            Assert.Equal((TextSource.Keyboard, "A-17b"), ((await edited).Value.TextSource, (await edited).Value.Text));
         }
     }
 }

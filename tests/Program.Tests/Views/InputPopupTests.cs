@@ -14,8 +14,17 @@ using Xunit;
 namespace Program.Tests.Views
 {
     /// <summary>
+    /// Run apart from the other tests, since Forms' application and popup stack are shared.
+    /// </summary>
+    [CollectionDefinition(nameof(InputPopupTests), DisableParallelization = true)]
+    public class InputPopupCollection
+    {
+    }
+
+    /// <summary>
     /// The number and text input popups return what is typed or scanned on Set.
     /// </summary>
+    [Collection(nameof(InputPopupTests))]
     public class InputPopupTests
     {
         private static XamarinFormsNumberInputPopupPage CreatePage()

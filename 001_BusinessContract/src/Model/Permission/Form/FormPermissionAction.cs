@@ -20,6 +20,7 @@ namespace Business.Contract.Model.Permission.Form
         Close,
         Share,
         Subscribe,
-        RejectForm
+        RejectForm,
+        ManageSubscribers
     }
 }

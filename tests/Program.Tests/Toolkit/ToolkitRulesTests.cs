@@ -10,9 +10,13 @@ using TalreRen.Toolkit.XF.Enums;
 using TalreRen.Toolkit.XF.Extensions.Views;
 using TalreRen.Toolkit.XF.Markups;
 using Xamarin.Forms;
+using Xamarin.Forms.Headless;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Xaml.Internals;
 using Xunit;
+
+// Forms keeps one current application and platform for the whole process: the tests take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Program.Tests.Toolkit
 {
@@ -89,6 +93,7 @@ namespace Program.Tests.Toolkit
         [Fact]
         public void BindFollowsTheCommandsCanExecute()
         {
+            Headless.Init();
             var canRemove = false;
             var holder = new Holder { RemoveCommand = new Command(() => { }, () => canRemove) };
             var label = new Label { BindingContext = holder };

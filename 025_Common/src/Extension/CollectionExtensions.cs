@@ -57,5 +57,11 @@ namespace Common.Extension
 
             return chunks.ToArray();
         }
+
+        /// <summary>
+        ///     Wraps a list in a <see cref="Common.Collection.ReadOnlyLazyConvertedList{TFrom, TTo}"/> that converts each item on first access
+        /// </summary>
+        public static IReadOnlyList<TTo> ToReadOnlyLazyConvertedList<TFrom, TTo>(this IReadOnlyList<TFrom> source, Func<TFrom, TTo> conversion) =>
+            new Common.Collection.ReadOnlyLazyConvertedList<TFrom, TTo>(source, conversion);
     }
 }

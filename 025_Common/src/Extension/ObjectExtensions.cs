@@ -55,5 +55,10 @@ namespace Common.Extension
 
         private static void ThrowExceptionWhenSourceArgumentIsNull()
             => throw new NullReferenceException("Unable to convert anonymous object to a dictionary. The source anonymous object is null.");
+
+        /// <summary>
+        ///     Passes <paramref name="self"/> to <paramref name="func"/> and returns its result
+        /// </summary>
+        public static TResult Let<T, TResult>(this T self, Func<T, TResult> func) => func(self);
     }
 }

@@ -165,7 +165,7 @@ namespace Presentation.ViewModel.LinkField.Add
                     .PlanViewerControlViewModel
                     .PlanViewerController
                     .StartAddingItem(PlanViewerItemCreationOptions
-                            .From(subcategory, canSkipCategorySelection: false, canAddMultipleItems: true));
+                            .From(subcategory));
             }, canExecuteCommand).HandleException(this);
 
             _linkExistingItemsCommand = ReactiveCommand.CreateFromTask(async () =>
@@ -347,7 +347,7 @@ namespace Presentation.ViewModel.LinkField.Add
                     .ToObservable()
                     .Subscribe(drawingContext =>
                     {
-                        _planViewerNavigationService.NavigateTo(drawingContext.Drawing, drawingContext.Location, Contract.Service.PlanViewer.Action.Undefined);
+                        _planViewerNavigationService.NavigateTo(drawingContext.Drawing, drawingContext.Location, Contract.Service.PlanViewer.Action.None);
 
                         _drawingContextRestored = true;
                     });

@@ -154,7 +154,7 @@ namespace Presentation.ViewModel.LinkField.Reference
 				var linkReference = result.Value.Option;
 				EventTracker.UserEvent($"Link reference selected: {linkReference.ParentItem.ToLogString()}, [{linkReference.ParentFieldTemplate.ToLogString()}]");
 				
-				await NavigationService.PresentModalAsync(() => _issueDetailViewModelFactory(new IssueContext { Drawing = linkReference.Drawing, Location = linkReference.Location, Issue = linkReference.ParentItem }, IssueDetailViewModel.IssueDetailOptions.From(showLinkReferences: true, showLatestComments: true)));
+				await NavigationService.PresentModalAsync(() => _issueDetailViewModelFactory(new IssueContext { Drawing = linkReference.Drawing, Location = linkReference.Location, Issue = linkReference.ParentItem }, IssueDetailViewModel.IssueDetailOptions.From()));
 			}
 		}
 		

@@ -250,7 +250,7 @@ namespace Presentation.ViewModel.LinkField.ViewEdit
                     }
 
                     EventTracker.UserEvent($"Remove link of {vm.Context.Issue}");
-                    return LinkFieldWrapper.LinkFieldController.UnlinkIssuesAsync(vm.Context.Issue);
+                    return LinkFieldWrapper.LinkFieldController.UnlinkIssuesAsync(new[] { vm.Context.Issue });
                 }, this.WhenAnyObservable(x => x.LinkFieldWrapper.IsEditable))
                 .HandleException(this, true);
         }

@@ -230,7 +230,7 @@ namespace Presentation.ViewModel.LinkField.ViewEdit
                         return Task.CompletedTask;
 
                     EventTracker.UserEvent($"Remove link of {vm.Context.Process}");
-                    return LinkFieldWrapper.LinkFieldController.UnlinkProcessesAsync(vm.Context.Process);
+                    return LinkFieldWrapper.LinkFieldController.UnlinkProcessesAsync(new[] { vm.Context.Process });
                 },
                 this.WhenAnyObservable(x => x.LinkFieldWrapper.IsEditable))
                 .HandleException(this);

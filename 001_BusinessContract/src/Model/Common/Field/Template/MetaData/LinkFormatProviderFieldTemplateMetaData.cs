@@ -18,6 +18,8 @@ namespace Business.Contract.Model.Common.Field.Template.MetaData
 
         Separate,
 
-        Blank
+        Blank,
+
+        DirectedToView
     }
 }

@@ -26,7 +26,7 @@ namespace Program.Tests.Presentation.ViewModel
         /// Builds T from its first constructor: given values by type, optional ones left at their default,
         /// interfaces as stubs, delegates answering default, the rest null.
         /// </summary>
-        private static T New<T>(params object[] given) => (T)New(typeof(T), given);
+        internal static T New<T>(params object[] given) => (T)New(typeof(T), given);
 
         private static object New(Type type, object[] given) => type.GetConstructors()[0].Invoke(type.GetConstructors()[0].GetParameters()
             .Select(p => given.FirstOrDefault(p.ParameterType.IsInstanceOfType)

@@ -54,7 +54,10 @@ namespace Presentation.Module
 
             
 
-            builder.RegisterType<PlanViewerControlViewModel>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
+            // The placement mode is read from the feature flag once, when the view model is built.
+            builder.RegisterType<PlanViewerControlViewModel>().AsSelf()
+                .WithParameter((p, c) => p.ParameterType == typeof(IObservable<PlanViewerControlViewModel.PlacementMode>), (_, c) => Observable.Return(c.Resolve<IFeatureFlagProvider>().PlanViewerTapPlacementEnabled ? PlanViewerControlViewModel.PlacementMode.DragAndTap : PlanViewerControlViewModel.PlacementMode.Drag))
+                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
             builder.RegisterType<PlanViewerNavigationService>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
 
             // Gets the same lazy app-version Func as the about menu.
@@ -94,6 +97,13 @@ namespace Presentation.Module
             builder
                 .RegisterType<MainSideMenuItemProvider>()
                 .AsSelf()
+                .WithParameter((p, c) => p.ParameterType == typeof(IEnumerable<IMenuItemsProvider>), (p, c) => new IMenuItemsProvider[] {
+                    c.Resolve<PasscodeGeneratorMenuItemsProvider>(),
+                    c.Resolve<SupportMenuItemsProvider>(),
+                    c.Resolve<ToolsMenuItemsProvider>(),
+                    c.Resolve<AboutMenuItemsProvider>(),
+                    c.Resolve<SignoutMenuItemsProvider>()
+                })
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.App);
             builder
                 .RegisterLazyDecorator<IMenuItemProvider, MainSideMenuItemProvider, LazyMenuItemProviderDecorator>(lazyInstance => new LazyMenuItemProviderDecorator(lazyInstance))
@@ -259,6 +269,10 @@ namespace Presentation.Module
             // the "fm-no-drag" key and is not registered as the default IPlanViewerFeatureManager.
             builder.Register(c => new LambdaPlanViewerFeatureManager(_ => true))
                 .Keyed<IPlanViewerFeatureManager>("fm-no-drag")
+                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
+
+            // The default manager enables every feature, as the plan viewer control delegate does.
+            builder.Register<IPlanViewerFeatureManager>(c => new LambdaPlanViewerFeatureManager(_ => true))
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
         }
     }

@@ -58,7 +58,7 @@ namespace TalreRen.Forms.Resource
                 { "CheckboxCross", MaterialDesignIconsHelper.FromCode("mdi-close") },
                 {
                     "CheckboxNA",
-                    new FontBasedIcon(FontBasedIconFontType.None, Strings.PassFailNaFieldNa, null)
+                    new FontBasedIcon(FontBasedIconFontType.Unknown, Strings.PassFailNaFieldNa, null)
                 },
                 { "CheckForUpdate", IcoFontHelper.FromCode("icofont-refresh") },
                 { "CheckMark", IcoFontHelper.FromCode("icofont-check-alt") },

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Internals;
 
 using Presentation.UI.Generic.Contract.ImageViewer;
-using Presentation.UI.Generic.DocumentPreview;
 using Presentation.ViewModel.DocumentPreview;
 using TalreRen.Forms.View.Base;
 using System.Reactive;

@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Internals;
 
-using Presentation.UI.Generic.DocumentPreview;
 using Presentation.ViewModel.DocumentPreview;
 using TalreRen.Forms.View.Base;
 using System.Reactive;
@@ -16,6 +15,7 @@ using Common.Contract.Logger;
 using Syncfusion.SfPdfViewer.XForms;
 
 using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using System.IO;
 using TalreRen.Forms.Extensions;
 

@@ -31,7 +31,7 @@ namespace TalreRen.Forms.View.Picker
         /// </summary>
         public override IObservable<bool> SearchInProgress =>
             this.WhenAnyObservable(x => x.ViewModel.UnifiedSearchViewModel.State)
-                .Select(s => s == BaseUnifiedSearchViewModel.SearchState.Searching);
+                .Select(s => s == BaseUnifiedSearchViewModel.SearchState.InProgress);
 
         public static readonly BindableProperty ViewModelProperty = BindableProperty.Create(nameof(ViewModel),
             typeof(TViewModel), typeof(BaseUnifiedSearchPickerBaseBackdropContentPage), null, BindingMode.OneWay,
@@ -69,7 +69,7 @@ namespace TalreRen.Forms.View.Picker
             // Any search state other than None folds the filter panel away, so starting a search
             // hides the filters.
             this.WhenAnyObservable(x => x.ViewModel.UnifiedSearchViewModel.State)
-                .Where(s => s != BaseUnifiedSearchViewModel.SearchState.None).Subscribe(s => { IsExpanded = false; })
+                .Where(s => s != BaseUnifiedSearchViewModel.SearchState.Iddle).Subscribe(s => { IsExpanded = false; })
                 .DisposeWith(disposables);
 
             var throttleDuration = Application.Current.FromResources<TimeSpan>(

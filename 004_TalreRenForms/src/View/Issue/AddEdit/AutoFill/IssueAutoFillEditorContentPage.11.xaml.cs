@@ -11,8 +11,6 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill
 {
     public partial class IssueAutoFillEditorContentPage : BaseContentPage<IssueAutoFillEditorViewModel>
     {
-        public IssueAutoFillEditorContentPage() => InitializeComponent();
-
         /// <summary>
         /// Builds the per-item template for date fields in code. Each call of the factory creates
         /// fresh converters, editor and wrapper, so no view instance is shared between list items.

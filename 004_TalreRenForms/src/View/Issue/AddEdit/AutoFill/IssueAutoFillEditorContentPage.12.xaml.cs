@@ -1,10 +1,8 @@
 using Autofac;
 using Presentation.ViewModel.Issue.AddEdit.AutoFill;
 using Presentation.ViewModel.Issue.AddEdit.AutoFill.Field;
-using Presentation.Contract.Composition;
 using ReactiveUI;
 using TalreRen.Forms.Controls.Field;
-using TalreRen.Forms.Converters.IssueAutoFill;
 using TalreRen.Forms.View.Base;
 using TalreRen.Toolkit.XF.Controls.Field;
 using Xamarin.Forms;

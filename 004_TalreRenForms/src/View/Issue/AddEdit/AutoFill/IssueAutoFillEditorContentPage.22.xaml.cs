@@ -76,12 +76,12 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill
             }
         }
 
-        private sealed partial class FieldDataTemplate
+        private sealed partial class TeamListFieldTemplate
         {
             internal object[] parentValues;
             internal IssueAutoFillEditorContentPage root;
 
-            public FieldDataTemplate()
+            public TeamListFieldTemplate()
             {
             }
         }

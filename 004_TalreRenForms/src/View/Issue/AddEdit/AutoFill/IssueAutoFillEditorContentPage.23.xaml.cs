@@ -1,7 +1,6 @@
 using Presentation.ViewModel.Issue.AddEdit.AutoFill;
 using Presentation.ViewModel.Issue.AddEdit.AutoFill.Field;
 using TalreRen.Forms.Controls.Field;
-using TalreRen.Forms.Services;
 using TalreRen.Forms.View.Base;
 using TalreRen.Toolkit.XF.Controls.Field;
 using Xamarin.Forms;

@@ -6,10 +6,6 @@ using Xamarin.Forms.Xaml;
 namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
     public partial class IssueAutoFillEditorContentPage : BaseContentPage<
         IssueAutoFillEditorViewModel> {
-        public IssueAutoFillEditorContentPage() {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Built once per page. Each cell it produces binds by property name to its own item, so
         /// the item type must expose FieldLabel, IsMandatory, Value and IsEditable. A ViewCell root

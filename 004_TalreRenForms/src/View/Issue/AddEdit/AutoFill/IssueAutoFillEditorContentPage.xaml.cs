@@ -50,10 +50,10 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
 
             AddResourceTemplate("SingleLineListFieldDataTemplate", parents => new ks { parentValues = parents, root = this }.LoadDataTemplate);
             AddResourceTemplate("MultiLineListFieldDataTemplate", parents => LoadDataTemplate);
-            AddResourceTemplate("SingleLineReadOnlyTextFieldDataTemplate", parents => CreateReadOnlyTextFieldTemplate().LoadTemplate);
-            AddResourceTemplate("MultiLineReadOnlyTextFieldDataTemplate", parents => CreateMultiLineReadOnlyTextFieldTemplate().LoadTemplate);
+            AddResourceTemplate("SingleLineReadOnlyTextFieldDataTemplate", parents => CreateReadOnlyTextFieldTemplate().CreateContent);
+            AddResourceTemplate("MultiLineReadOnlyTextFieldDataTemplate", parents => CreateMultiLineReadOnlyTextFieldTemplate().CreateContent);
             AddResourceTemplate("SingleLineTextFieldDataTemplate", parents => CreateSingleLineFieldView<IssueAutoFillTextFieldViewModel>);
-            AddResourceTemplate("MultiLineTextFieldDataTemplate", parents => CreateTextFieldTemplate().LoadTemplate);
+            AddResourceTemplate("MultiLineTextFieldDataTemplate", parents => CreateTextFieldTemplate().CreateContent);
 
             SetValue(SafeAreaInsetEffect.InsetsProperty, SafeAreaInsets.Left | SafeAreaInsets.Right | SafeAreaInsets.Bottom);
             SetValue(KeyboardResizingEffect.KeyboardResizingEffectProperty, true);
@@ -111,28 +111,28 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
                 fieldSelector.TypedDataTemplates.Add(entry);
             }
 
-            AddTypedTemplate(typeof(IssueAutoFillCreatedDateFieldViewModel), parents => CreateCreatedDateFieldTemplate().LoadTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillCreatedDateFieldViewModel), parents => CreateCreatedDateFieldTemplate().CreateContent);
             AddTypedTemplate(typeof(IssueAutoFillCreatedByTeamFieldViewModel), parents => LoadCreatedByTeamFieldTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillCreatedByUserFieldViewModel), parents => CreateCreatedByUserFieldTemplate().LoadTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillDateFieldViewModel), parents => CreateDateFieldDataTemplate().LoadTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillDateTimeFieldViewModel), parents => CreateDateTimeFieldTemplate().LoadTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillCreatedByUserFieldViewModel), parents => CreateCreatedByUserFieldTemplate().CreateContent);
+            AddTypedTemplate(typeof(IssueAutoFillDateFieldViewModel), parents => CreateDateFieldDataTemplate().CreateContent);
+            AddTypedTemplate(typeof(IssueAutoFillDateTimeFieldViewModel), parents => CreateDateTimeFieldTemplate().CreateContent);
             AddTypedTemplate(typeof(IssueAutoFillDecimalFieldViewModel), parents => new le().LoadDataTemplate);
             AddTypedTemplate(typeof(IssueAutoFillImageFieldViewModel), parents => new ImageFieldEditorTemplate().LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillIntegerFieldViewModel), parents => CreateIntegerFieldTemplate().LoadTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillLinkFieldViewModel), parents => CreateLinkFieldDataTemplate().LoadTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillIntegerFieldViewModel), parents => CreateIntegerFieldTemplate().CreateContent);
+            AddTypedTemplate(typeof(IssueAutoFillLinkFieldViewModel), parents => CreateLinkFieldDataTemplate().CreateContent);
             AddMultiLineTemplate(typeof(IssueAutoFillListFieldViewModel), "SingleLineListFieldDataTemplate", "MultiLineListFieldDataTemplate");
             AddTypedTemplate(typeof(IssueAutoFillPassFailNaFieldViewModel), parents => new li().LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillReadOnlyDateFieldViewModel), parents => CreateReadOnlyDateFieldTemplate().LoadTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillReadOnlyDecimalFieldViewModel), parents => CreateReadOnlyDecimalFieldTemplate().LoadTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillReadOnlyDateFieldViewModel), parents => CreateReadOnlyDateFieldTemplate().CreateContent);
+            AddTypedTemplate(typeof(IssueAutoFillReadOnlyDecimalFieldViewModel), parents => CreateReadOnlyDecimalFieldTemplate().CreateContent);
             AddTypedTemplate(typeof(IssueAutoFillReadOnlyImageFieldViewModel), parents => new ReadOnlyImageFieldTemplate().LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillReadOnlyIntegerFieldViewModel), parents => CreateReadOnlyIntegerFieldTemplate().LoadTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillReadOnlyTimeFieldViewModel), parents => CreateReadOnlyTimeFieldTemplate().LoadTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillReadOnlyIntegerFieldViewModel), parents => CreateReadOnlyIntegerFieldTemplate().CreateContent);
+            AddTypedTemplate(typeof(IssueAutoFillReadOnlyTimeFieldViewModel), parents => CreateReadOnlyTimeFieldTemplate().CreateContent);
             AddMultiLineTemplate(typeof(IssueAutoFillReadOnlyTextFieldViewModel), "SingleLineReadOnlyTextFieldDataTemplate", "MultiLineReadOnlyTextFieldDataTemplate");
-            AddTypedTemplate(typeof(IssueAutoFillSignatureFieldViewModel), parents => CreateSignatureFieldTemplate().LoadTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillTeamListFieldViewModel), parents => new TeamListFieldTemplate().LoadDataTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillSignatureFieldViewModel), parents => CreateSignatureFieldTemplate().CreateContent);
+            AddTypedTemplate(typeof(IssueAutoFillTeamListFieldViewModel), parents => new TeamListFieldTemplate { parentValues = parents, root = this }.LoadDataTemplate);
             AddMultiLineTemplate(typeof(IssueAutoFillTextFieldViewModel), "SingleLineTextFieldDataTemplate", "MultiLineTextFieldDataTemplate");
             AddTypedTemplate(typeof(IssueAutoFillTimeFieldViewModel), parents => new lr().LoadDataTemplate);
-            AddTypedTemplate(typeof(IssueAutoFillUserListFieldViewModel), parents => CreateUserListFieldTemplate().LoadTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillUserListFieldViewModel), parents => CreateUserListFieldTemplate().CreateContent);
 
             BindableLayout.SetItemTemplateSelector(fieldsLayout, fieldSelector);
             scrollView.Content = fieldsLayout;

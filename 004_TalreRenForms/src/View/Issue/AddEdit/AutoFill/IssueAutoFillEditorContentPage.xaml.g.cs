@@ -48,13 +48,6 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
             return _output;
         }
         
-        private static void eew(global::Presentation.ViewModel.Issue.AddEdit.AutoFill.IssueAutoFillEditorViewModel _, bool __) {
-            var _value = _;
-            if ((!object.ReferenceEquals(_, null))) {
-                _value.IsLoading = __;
-            }
-        }
-        
         private static object? eex(global::Presentation.ViewModel.Issue.AddEdit.AutoFill.IssueAutoFillEditorViewModel _) {
             return _;
         }
@@ -66,13 +59,6 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
                 _output = (_value.Title, true);
             }
             return _output;
-        }
-        
-        private static void eez(global::Presentation.ViewModel.Issue.AddEdit.AutoFill.IssueAutoFillEditorViewModel _, string __) {
-            var _value = _;
-            if ((!object.ReferenceEquals(_, null))) {
-                _value.Title = __;
-            }
         }
         
         private static object? efa(global::Presentation.ViewModel.Issue.AddEdit.AutoFill.IssueAutoFillEditorViewModel _) {
@@ -127,13 +113,6 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
             return _output;
         }
         
-        private static void efi(global::Presentation.ViewModel.Issue.AddEdit.AutoFill.IssueAutoFillEditorViewModel _, bool __) {
-            var _value = _;
-            if ((!object.ReferenceEquals(_, null))) {
-                _value.AllFieldsShown = __;
-            }
-        }
-        
         private static object? efj(global::Presentation.ViewModel.Issue.AddEdit.AutoFill.IssueAutoFillEditorViewModel _) {
             return _;
         }
@@ -145,13 +124,6 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
                 _output = (_value.AllFieldsShown, true);
             }
             return _output;
-        }
-        
-        private static void efl(global::Presentation.ViewModel.Issue.AddEdit.AutoFill.IssueAutoFillEditorViewModel _, bool __) {
-            var _value = _;
-            if ((!object.ReferenceEquals(_, null))) {
-                _value.AllFieldsShown = __;
-            }
         }
         
         private static object? efm(global::Presentation.ViewModel.Issue.AddEdit.AutoFill.IssueAutoFillEditorViewModel _) {

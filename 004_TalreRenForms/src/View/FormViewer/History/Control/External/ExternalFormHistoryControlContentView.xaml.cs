@@ -15,7 +15,6 @@ using Xamarin.CommunityToolkit.UI.Views;
 
 namespace TalreRen.Forms.View.FormViewer.History.Control.External
 {
-    [XamlFilePath("View/FormViewer/History/Control/External/ExternalFormHistoryControlContentView.xaml")]
     public partial class ExternalFormHistoryControlContentView : BaseContentView<ExternalFormHistoryControlViewModel>,
         IFormHistoryControlView
     {

@@ -87,7 +87,7 @@ namespace TalreRen.Forms.View.LinkField.Add
                            vm
                               .WhenAnyObservable(x => x.State))
                .Switch()
-               .Select(s => s == BaseUnifiedSearchViewModel.SearchState.Requested);
+               .Select(s => s == BaseUnifiedSearchViewModel.SearchState.InProgress);
 
         public TViewModel ViewModel
         {

@@ -12,7 +12,6 @@ using Presentation.ViewModel.FormViewer.Control.ExternalEditor;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using AndroidApplication = Xamarin.Forms.PlatformConfiguration.AndroidSpecific.Application;
-using AndroidElement = Xamarin.Forms.PlatformConfiguration.AndroidSpecific.Element;
 using WindowSoftInputModeAdjust = Xamarin.Forms.PlatformConfiguration.AndroidSpecific.WindowSoftInputModeAdjust;
 
 namespace TalreRen.Forms.View.FormViewer.Control.ExternalEditor

@@ -9,19 +9,7 @@ using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using TalreRen.Forms.View.Base;
-using TalreRen.Forms.View.Template;
-using TalreRen.Forms.View.Template.IssueOccurrence;
-using TalreRen.Forms.View.Template.Canvas;
-using TalreRen.Forms.View.Template.IssueSummary;
-using TalreRen.Forms.View.Report;
-using TalreRen.Toolkit.XF.View.Converter;
-using Business.Contract.Interface.Factory.Issue;
-using Business.Contract.Interface.Context;
 using Presentation.ViewModel.Issue.Detail;
-using Presentation.UI.Generic.Contract.State;
-using Common.IoC.Contract.Name;
-using Common.IoC.Contract.Resolution;
-using Common.Reactive.Contract.State;
 
 namespace TalreRen.Forms.View.Issue.Detail
 {

@@ -6,8 +6,6 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
-using Presentation.Contract.Status;
-using Presentation.Contract.Util;
 using Presentation.ViewModel.Issue.Detail;
 using Presentation.ViewModel.Issue.Detail.Field;
 using ReactiveUI;

@@ -1,6 +1,5 @@
 namespace TalreRen.Forms.View.Issue.Detail;
 
-using Presentation.UI.Generic.Contract.Abstract;
 using TalreRen.Forms.View.Base;
 using Presentation.ViewModel.Issue.Detail;
 using Xamarin.Forms;

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using ApplicationService.Contract.Navigation;
 using ApplicationService.Navigation.Resolver;
 using ApplicationService.Xamarin.Forms.View.Activator;
-using Presentation.Contract.Application;
 using Presentation.ViewModel.LinkField.Add;
 using Presentation.ViewModel.PlanViewer;
 using ReactiveUI;

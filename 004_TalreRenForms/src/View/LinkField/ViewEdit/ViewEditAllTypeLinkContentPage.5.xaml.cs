@@ -1,14 +1,10 @@
 using System.Reactive.Disposables;
-using Common.Reactive.Contract.RXObjectExtension;
-using Presentation.UI.Contract.Presenter.Base;
-using Presentation.ViewModel.Base;
 using Presentation.ViewModel.LinkField.ViewEdit;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using ReactiveUI.PlatformExtension.RXObjectExtension;
 using TalreRen.Forms.Converters;
 using TalreRen.Forms.View.Base;
-using TalreRen.Forms.ViewModel.LinkField.ViewEdit;
 using TalreRen.Toolkit.XF.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

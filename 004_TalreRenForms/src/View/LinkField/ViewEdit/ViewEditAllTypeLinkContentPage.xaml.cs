@@ -1,6 +1,5 @@
 using Common.IoC.Contract;
 using Presentation.Contract;
-using Presentation.UI.Generic.Xamarin.Forms;
 using Presentation.ViewModel.LinkField.ViewEdit;
 using TalreRen.Forms.View.Base;
 using Xamarin.Forms;

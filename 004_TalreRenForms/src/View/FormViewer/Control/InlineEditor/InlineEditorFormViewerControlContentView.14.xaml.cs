@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using Business.Contract.ViewModel.FormViewer.FormSubmission;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
 using ReactiveUI;
 using TalreRen.Forms.View.Base;

@@ -1,11 +1,6 @@
-using Business.Contract.Event.FormElement;
-using Common.Contract.Event;
-using Common.Contract.IoC;
-using Common.Contract.Reactive;
 using DynamicData.Binding;
 using Presentation.ViewModel.FormViewer;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor;
-using Presentation.ViewModel.FormViewer.Control.InlineEditor.CAPRequestModel;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
 using ReactiveUI.Validation.Contracts;
 using ReactiveUI.Validation.Extensions;

@@ -9,7 +9,6 @@ using Presentation.ViewModel.FormViewer.Control.InlineEditor;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
 using TalreRen.Forms.View.Base;
 using TalreRen.Forms.Converters;
-using TalreRen.Toolkit.XF.Core.ContentView;
 using Xamarin.CommunityToolkit.Behaviors;
 using TalreRen.Forms.Behaviors;
 using TalreRen.Toolkit.XF.Controls.Field;

@@ -4,17 +4,10 @@ using ReactiveUI;
 using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms;
 using Presentation.ViewModel.Common;
-using Presentation.ViewModel.FormViewer.Control.Common;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
-using Presentation.ViewModel.FormViewer.Control.InlineEditor.Item.Field;
-using Presentation.ViewModel.FormViewer.Control.InlineEditor.Item.Field.Notes;
-using Presentation.ViewModel.FormViewer.Control.InlineEditor.Item.Field.PassFailNa;
-using Presentation.ViewModel.FormViewer.Control.InlineEditor.Item.Field.YesNo;
-using Presentation.ViewModel.SearchField;
 using TalreRen.Forms.Converters;
 using TalreRen.Forms.View.Base;
-using TalreRen.Forms.View.FormViewer.Control.PassFailNa;
 using TalreRen.Toolkit.XF.Controls;
 using Switch = TalreRen.Toolkit.XF.Controls.Switch;
 

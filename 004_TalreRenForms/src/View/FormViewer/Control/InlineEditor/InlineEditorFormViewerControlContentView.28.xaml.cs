@@ -1,10 +1,6 @@
-using Presentation.Contract.UI.FormViewer.Control.InlineEditor;
-using Presentation.Contract.UI.FormViewer.Control.InlineEditor.Field;
-using Presentation.Contract.UI.FormViewer.Control.InlineEditor.Field.Section;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
 using TalreRen.Forms.View.Base;
-using TalreRen.Forms.View.FormViewer.Control.Base;
 using TalreRen.Toolkit.XF.Controls.Field;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -2,10 +2,8 @@ using TalreRen.Forms.View.Base;
 using Xamarin.Forms.Xaml;
 
 using Presentation.ViewModel.FormViewer.Control.InlineEditor;
-using TalreRen.Common.IoC;
 using Xamarin.Forms;
 using Presentation.ViewModel;
-using Presentation.ViewModel.FormViewer.Group;
 using Xamarin.Forms.Internals;
 
 namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor

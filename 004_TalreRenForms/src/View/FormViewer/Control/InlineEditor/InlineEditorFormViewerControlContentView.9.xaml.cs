@@ -1,4 +1,3 @@
-using Presentation.ViewModel.FormViewer.Control.Field;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
 using TalreRen.Forms.View.Base;

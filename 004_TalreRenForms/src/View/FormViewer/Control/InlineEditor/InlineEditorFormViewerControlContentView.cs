@@ -1,10 +1,7 @@
-using Presentation.UI.Generic.Contract.Library;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
 using ReactiveUI;
-using TalreRen.Forms.Adapter.Images.Contract;
 using TalreRen.Forms.View.Base;
-using TalreRen.Forms.View.Resource.ImageViewer;
 using TalreRen.Toolkit.XF.Controls.Field;
 using System.Reactive.Disposables;
 using Xamarin.Forms;

@@ -1,5 +1,6 @@
 using ApplicationService.DataInput;
 using ApplicationService.Resources.i18n;
+using Strings = ApplicationService.Resources.i18n.Strings;
 using Business.Contract.Model.Common.Field.History;
 using Business.Contract.Model.Common.Field.History.MetaData;
 using Business.Contract.Model.Form.Field;

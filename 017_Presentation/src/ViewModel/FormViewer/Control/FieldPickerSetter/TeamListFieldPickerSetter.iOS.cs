@@ -59,7 +59,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
 
         public override async Task<bool> PickAndSetAsync(FormFieldWrapper currentFieldWrapper, System.Collections.Generic.IEnumerable<FormFieldWrapper> allFieldWrappers)
         {
-            // Only team-profile fields are accepted; any other content type throws instead of
+            // Only team-list fields are accepted; any other content type throws instead of
             // writing an unsuitable value.
             if (currentFieldWrapper.FormFieldTemplate.ContentType != FormFieldTemplateContentType.TeamList)
             {

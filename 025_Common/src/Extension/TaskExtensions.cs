@@ -13,6 +13,8 @@ namespace Common.Extension
             {
                 throw new TimeoutException();
             }
+
+            await task.ConfigureAwait(false);
         }
 
         public static async Task<T> AwaitWithTimeout<T>(this Task<T> task, TimeSpan timeout)

@@ -11,6 +11,7 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
     {
         private sealed partial class nn
         {
+            internal object[] parentValues;
             private const string BindingContextHolderName = "This_FormViewerInlineIntegerFieldBindingContextHolder";
 
             /// <summary>

@@ -48,7 +48,7 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 					nameof(FormViewerInlineLinkedCheckboxesFieldViewModel.CheckboxViewModel.IsChecked));
 				// IsEnabled and the tap command bind through the field view, so every box is
 				// locked or unlocked together with the form.
-				checkbox.SetBinding(VisualElement.IsEnabledProperty,
+				checkbox.SetBinding(Xamarin.Forms.VisualElement.IsEnabledProperty,
 					new Binding("ViewModel.IsEditable", source: linkedCheckboxesFieldView));
 				checkbox.SetBinding(TouchEffect.CommandProperty,
 					new Binding("ViewModel.ToggleCheckboxCommand", source: linkedCheckboxesFieldView));

@@ -9,7 +9,6 @@ using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
 using TalreRen.Forms.Converters;
 using TalreRen.Forms.View.Base;
 using TalreRen.Toolkit.XF.Controls;
-using Switch = TalreRen.Toolkit.XF.Controls.Switch;
 
 namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 {

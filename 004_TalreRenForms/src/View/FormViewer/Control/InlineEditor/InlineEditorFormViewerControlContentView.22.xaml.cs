@@ -13,11 +13,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
         InlineEditorFormViewerControlContentView : BaseContentView<InlineEditorFormViewerControlViewModel>,
             IFormViewerControlView
     {
-        public InlineEditorFormViewerControlContentView()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Lets derived views supply the view model at construction.
         /// </summary>

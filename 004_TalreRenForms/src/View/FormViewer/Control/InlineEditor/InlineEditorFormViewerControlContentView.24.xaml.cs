@@ -8,7 +8,7 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 {
-    public partial class InlineEditorFormViewerControlContentView : global::TalreRen.Forms.View.Base.BaseContentView<global::Presentation.ViewModel.FormViewer.Control.InlineEditor.InlineEditorFormViewerControlViewModel>, global::Presentation.IView.FormViewer.Control.IFormViewerControlView
+    public partial class InlineEditorFormViewerControlContentView : global::TalreRen.Forms.View.Base.BaseContentView<global::Presentation.ViewModel.FormViewer.Control.InlineEditor.InlineEditorFormViewerControlViewModel>, global::TalreRen.Forms.View.FormViewer.Control.IFormViewerControlView
     {
         /// <summary>
         /// Builds in code a field view whose binding paths expect a

@@ -35,7 +35,7 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
         /// Wraps the editor in a card styled by FieldContentViewStyleKey; the bindings resolve
         /// against the BindingContext inherited from the card.
         /// </summary>
-        private View CreateReadOnlyFieldContentView(View fieldEditor)
+        private Xamarin.Forms.View CreateReadOnlyFieldContentView(Xamarin.Forms.View fieldEditor)
         {
             var fieldContentView = new BaseContentView<FormViewerInlineReadOnlyTextFieldViewModel>();
             fieldContentView.Style = FindStyle(FieldContentViewStyleKey);

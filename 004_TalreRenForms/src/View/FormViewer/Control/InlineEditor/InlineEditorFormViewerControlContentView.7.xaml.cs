@@ -8,12 +8,10 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 	using global::System.Threading;
 	using global::System.Threading.Tasks;
 	using global::Business.Contract;
-	using global::Business.Contract.Attribute;
 	using global::Common.Reactive;
 	using global::Presentation.ViewModel;
 	using global::Presentation.ViewModel.FormViewer.Control.InlineEditor;
 	using global::Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
-	using global::TalreRen.Forms.Services.InlineEditor.Attribute.Factory;
 	using global::TalreRen.Forms.View.Base;
 	using global::TalreRen.Forms.View.FormViewer.Control;
 	using global::TalreRen.Toolkit.XF.Core;

@@ -50,7 +50,7 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor {
 			Add(typeof(FormViewerInlineDrawingFieldViewModel), new DataTemplate(LoadDrawingFieldTemplate));
 			Add(typeof(FormViewerInlineExternalReferenceFieldViewModel), new DataTemplate(LoadExternalReferenceFieldTemplate));
 			Add(typeof(FormViewerInlineImageFieldViewModel), new DataTemplate(new nm().LoadDataTemplate));
-			Add(typeof(FormViewerInlineIntegerFieldViewModel), new DataTemplate(new nn().LoadDataTemplate));
+			Add(typeof(FormViewerInlineIntegerFieldViewModel), new DataTemplate(new nn { parentValues = new object[] { this } }.LoadDataTemplate));
 			Add(typeof(FormViewerInlineLinkedCheckboxesFieldViewModel), CreateLinkedCheckboxesFieldTemplate());
 			Add(typeof(FormViewerInlineLinkFieldViewModel), CreateInlineLinkFieldTemplate());
 			Add(typeof(FormViewerInlineListFieldViewModel), new MultiLineTextFieldDataTemplateSelector {

@@ -16,7 +16,6 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
     using global::TalreRen.Toolkit.XF.Core;
     using global::System.Reactive.Subjects;
     using global::System.Threading.Tasks;
-    using global::Common.Extensions;
     using global::ReactiveUI;
     using global::TalreRen.Toolkit.XF.Behaviors;
     using global::Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;

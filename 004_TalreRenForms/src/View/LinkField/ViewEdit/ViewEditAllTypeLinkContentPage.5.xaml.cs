@@ -2,7 +2,6 @@ using System.Reactive.Disposables;
 using Presentation.ViewModel.LinkField.ViewEdit;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
-using ReactiveUI.PlatformExtension.RXObjectExtension;
 using TalreRen.Forms.Converters;
 using TalreRen.Forms.View.Base;
 using TalreRen.Toolkit.XF.Controls;

@@ -22,6 +22,8 @@ namespace Xamarin.Forms.Headless
             }
 
             _initialized = true;
+            // DependencyService looks for the XAML resource loader in the assemblies loaded at its start.
+            _ = typeof(Xaml.Extensions).Assembly;
             Device.PlatformServices = new HeadlessPlatformServices();
             DependencyService.Register<ISystemResourcesProvider, HeadlessSystemResourcesProvider>();
             Locator.CurrentMutable.Register(() => new ActivationForViewFetcher(), typeof(IActivationForViewFetcher));

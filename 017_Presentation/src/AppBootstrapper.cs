@@ -58,8 +58,9 @@ namespace Presentation
             foreach (var module in _modules.Concat(platformSpecificModule))
                 containerBuilder.RegisterModule(module);
 
+            // The app-wide scope the registrations of ContainerLifetime.App live in.
             _container = new AutofacComponentContextContainerAdapter(
-                containerBuilder.Build());
+                containerBuilder.Build().BeginLifetimeScope(ContainerLifetime.App));
             return _container;
         }
 

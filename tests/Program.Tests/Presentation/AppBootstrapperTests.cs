@@ -80,6 +80,8 @@ namespace Program.Tests.Presentation
             Assert.NotNull(container.Resolve<Func<AuthenticationUserNameViewModel>>()());
             Assert.NotNull(container.Resolve<AuthenticationPasscodeViewModel>());
             Assert.NotNull(container.Resolve<ProjectListViewModel>());
+            // Each project row takes the delegate that lives in the app-wide scope.
+            Assert.NotNull(container.Resolve<IProjectViewModelDelegate>());
         }
     }
 }

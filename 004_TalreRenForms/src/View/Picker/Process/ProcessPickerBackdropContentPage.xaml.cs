@@ -4,7 +4,7 @@ using Presentation.ViewModel.Process.Summary;
 using TalreRen.Forms.View.Process.CollectionItem;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using TalreRen.Toolkit.XF.Extension;
+using TalreRen.Toolkit.XF.Extensions;
 using TalreRen.Toolkit.XF.Controls;
 using System.Reactive.Linq;
 using ReactiveUI;

@@ -13,7 +13,6 @@ using TalreRen.Forms.View.Base;
 using Splat;
 using Xamarin.Forms;
 using IViewActivatorResolver = ApplicationService.Navigation.Resolver.IViewActivatorResolver;
-using IViewActivatorResolverExtensions = TalreRen.Forms.Extensions.IViewActivatorResolverExtensions;
 
 namespace TalreRen.Forms.View.PlanViewer.Detail
 {

@@ -1,7 +1,6 @@
 using System.Reactive.Disposables;
 using Presentation.ViewModel;
 using Presentation.ViewModel.PlanViewer.SummaryList;
-using Presentation.ViewModel.Project.Summary;
 using ReactiveUI;
 using TalreRen.Forms.Controls.Menu;
 using TalreRen.Forms.View.Base;

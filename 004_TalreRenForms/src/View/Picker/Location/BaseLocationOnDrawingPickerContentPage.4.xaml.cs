@@ -7,10 +7,6 @@ using ReactiveUI;
 using Xamarin.CommunityToolkit.Helpers;
 using TalreRen.Toolkit.XF.Controls;
 using ReactiveUI.Fody.Helpers;
-using TalreRen.Forms.Resources.Padding;
-using TalreRen.Forms.Resources.Styles;
-using TalreRen.Forms.Resources.Icons;
-using TalreRen.Toolkit.XF.Converter;
 
 namespace TalreRen.Forms.View.Picker.Location
 {

@@ -46,7 +46,7 @@ namespace TalreRen.Forms.View.UnifiedSearch.FieldData.Issue {
                 grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
                 grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
                 
-                var icon = new Image();
+                var icon = new Xamarin.Forms.Image();
                 Grid.SetRow(icon, 0);
                 Grid.SetColumn(icon, 0);
                 // Spans both rows so the icon stays beside the date and message, centred

@@ -3,7 +3,6 @@ namespace TalreRen.Forms.View.Document.CollectionItem
     using System.Collections.Generic;
     using System.Reactive.Disposables;
     using System.Reactive.Linq;
-    using ApplicationService.XamarinForms;
     using ReactiveUI;
     using SkiaSharp;
     using TalreRen.Forms.Converters;
@@ -120,7 +119,7 @@ namespace TalreRen.Forms.View.Document.CollectionItem
             grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
-            var formatIcon = new Image();
+            var formatIcon = new Xamarin.Forms.Image();
             Grid.SetColumn(formatIcon, 0);
             Grid.SetRow(formatIcon, 0);
             Grid.SetRowSpan(formatIcon, 5);

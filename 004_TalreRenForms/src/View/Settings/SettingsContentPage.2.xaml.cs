@@ -9,7 +9,6 @@ using System.Reactive.Concurrency;
 using System.Diagnostics.CodeAnalysis;
 using System.Reactive.Disposables;
 
-using Presentation.UI.Generic.Contract.Service;
 
 using TalreRen.Forms.View.Base;
 using Presentation.ViewModel.Settings;
@@ -26,6 +25,6 @@ namespace TalreRen.Forms.View.Settings
         /// typeof must name this class, or another page's markup would load.
         /// </summary>
         private void __InitComponentRuntime() 
-            => Extensions.LoadFromXaml(this, typeof(SettingsContentPage));
+            => global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(SettingsContentPage));
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Disposables;
+using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Autofac;
 using Autofac.Core;
@@ -18,6 +19,7 @@ using Presentation.Module;
 using Presentation.ViewModel.Authentication;
 using Presentation.ViewModel.Project;
 using ApplicationService.Contract.Navigation;
+using ReactiveUI;
 using IContainer = Common.IoC.Contract.IContainer;
 
 namespace Presentation
@@ -26,6 +28,8 @@ namespace Presentation
     {
         private IContainer _container;
         private readonly SerialDisposable _initializationSerialDisposable;
+        private readonly SerialDisposable _userScopeSerialDisposable = new SerialDisposable();
+        private readonly SerialDisposable _projectScopeSerialDisposable = new SerialDisposable();
 
         private readonly Autofac.Module[] _modules = {
             new BusinessModule(),
@@ -59,9 +63,34 @@ namespace Presentation
                 containerBuilder.RegisterModule(module);
 
             // The app-wide scope the registrations of ContainerLifetime.App live in.
-            _container = new AutofacComponentContextContainerAdapter(
-                containerBuilder.Build().BeginLifetimeScope(ContainerLifetime.App));
+            var appScope = containerBuilder.Build().BeginLifetimeScope(ContainerLifetime.App);
+            _container = new AutofacComponentContextContainerAdapter(appScope);
+            BeginScopes(appScope);
             return _container;
+        }
+
+        /// <summary>
+        /// Begins the User scope when a user signs in and ends it at sign-out, and within it a
+        /// Project scope for each opened project, ended when the project closes. Container follows
+        /// the innermost scope begun.
+        /// </summary>
+        private void BeginScopes(ILifetimeScope appScope)
+        {
+            ILifetimeScope userScope = null;
+            appScope.Resolve<IUserManager>().WhenAnyValue(m => m.LoggedInUser).Select(u => u != null).DistinctUntilChanged()
+                .Subscribe(signedIn =>
+                {
+                    _projectScopeSerialDisposable.Disposable = null;
+                    _userScopeSerialDisposable.Disposable = userScope = signedIn ? appScope.BeginLifetimeScope(ContainerLifetime.User) : null;
+                    _container = new AutofacComponentContextContainerAdapter(userScope ?? appScope);
+                });
+            appScope.Resolve<IProjectManager>().WhenAnyValue(m => m.CurrentProject)
+                .Subscribe(project =>
+                {
+                    var projectScope = project == null || userScope == null ? null : userScope.BeginLifetimeScope(ContainerLifetime.Project);
+                    _projectScopeSerialDisposable.Disposable = projectScope;
+                    _container = new AutofacComponentContextContainerAdapter(projectScope ?? userScope ?? appScope);
+                });
         }
 
         /// <summary>

@@ -148,6 +148,11 @@ namespace Presentation.Module {
             builder.RegisterType<Implementation.Presentation.ViewModel.Settings.DisplaySettings.ProcessDisplaySettingsViewModelDelegate>().As<ViewModel.Settings.DisplaySettings.IProcessDisplaySettingsViewModelDelegate>();
             builder.RegisterType<ViewModel.Company.CompanyUrlViewModel>();
             builder.RegisterType<ViewModel.Project.ProjectViewModel>();
+            builder.RegisterType<ViewModel.Project.LaunchPad.UserViewModel>();
+            builder.RegisterType<ViewModel.Project.LaunchPad.SynchronizedProjectViewModel>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Project.LaunchPad.SynchronizedProjectViewModelDelegate>().As<ViewModel.Project.LaunchPad.ISynchronizedProjectViewModelDelegate>();
+            builder.RegisterType<ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver>();
+            builder.RegisterLazyDecorator<ViewModel.FormViewer.FormFieldValueSetter.IFormFieldValueSetterResolver, ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver, Implementation.Presentation.ViewModel.FormViewer.FormFieldValueSetter.LazyFormFieldValueSetterResolverDecorator>(new ViewModelRegistrationHandlers().CreateLazyFormFieldValueSetterResolver);
             builder.RegisterType<ViewModel.Project.ProjectSynchronizationViewModel>();
             builder.RegisterType<ViewModel.Project.ProjectSynchronizationStepViewModel>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectSynchronizationViewModelStateManager>().As<Implementation.Presentation.ViewModel.Project.IProjectSynchronizationViewModelStateManager>().SingleInstance();

@@ -5,11 +5,15 @@ using System.Linq;
 using System.Reflection;
 using ApplicationService.Contract.Clipboard;
 using Autofac;
+using Business.Contract.Model.Project;
+using Business.Contract.Model.User;
 using Moq;
 using Presentation;
+using Presentation.Contract.Manager;
 using Presentation.Contract.Provider;
 using Presentation.ViewModel.Authentication;
 using Presentation.ViewModel.Project;
+using Presentation.ViewModel.Project.LaunchPad;
 using Xunit;
 
 namespace Program.Tests.Presentation
@@ -82,6 +86,19 @@ namespace Program.Tests.Presentation
             Assert.NotNull(container.Resolve<ProjectListViewModel>());
             // Each project row takes the delegate that lives in the app-wide scope.
             Assert.NotNull(container.Resolve<IProjectViewModelDelegate>());
+        }
+
+        [Fact]
+        public void SignInAndOpenProjectBeginTheScopesTheLaunchPadResolvesIn()
+        {
+            var bootstrapper = new AppBootstrapper();
+            var container = bootstrapper.InitIoc(new Autofac.Module[] { new PlatformModule() });
+            var (user, project) = (Mock.Of<IUser>(u => u.Id == "u"), Mock.Of<IProject>(p => p.Id == "p"));
+
+            container.Resolve<IUserManager>().LoggedInUser = user;
+            container.Resolve<IProjectManager>().CurrentProject = project;
+
+            Assert.NotNull(bootstrapper.Container.Resolve<Func<IUser, IProject, ProjectLaunchPadViewModel>>()(user, project));
         }
     }
 }

@@ -120,9 +120,9 @@ namespace TalreRen.Forms.View.DashboardViewer
             zoomButton.Source = CreateFontImageSource("NavigationBarFontImageSourceStyle", "Zoom");
 
             var showZoomPopupBehavior = new ShowPopupOnClickBehavior();
-            showZoomPopupBehavior.SetValue(ShowPopupOnClickBehavior.ClickStragetyProperty, ClickStragety.Clicked);
+            showZoomPopupBehavior.SetValue(ShowPopupOnClickBehavior.ClickStragetyProperty, ClickStragety.Command);
             showZoomPopupBehavior.AnchorView = zoomButton;
-            showZoomPopupBehavior.SetValue(ShowPopupOnClickBehavior.RelativeDisplayToAnchorViewProperty, RelativeDisplay.Below);
+            showZoomPopupBehavior.SetValue(ShowPopupOnClickBehavior.RelativeDisplayToAnchorViewProperty, RelativeDisplay.Bottom);
 
             var zoomPopup = new BasePopupPage();
             var zoomLayout = new StackLayout

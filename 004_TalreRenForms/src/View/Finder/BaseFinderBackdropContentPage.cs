@@ -14,7 +14,6 @@ namespace TalreRen.Forms.View.Finder
     using FFImageLoading.Svg.Forms;
     using Forms.Extensions;
     using Forms.View.Base;
-    using Forms.View.Common;
     using Forms.View.UnifiedSearch;
     using Presentation.ViewModel.Finder;
     using Presentation.ViewModel.UnifiedSearch;
@@ -44,7 +43,7 @@ namespace TalreRen.Forms.View.Finder
 
         public override IObservable<bool> SearchInProgress =>
             this.WhenAnyObservable(x => x.ViewModel.UnifiedSearchViewModel.State).Select(s =>
-                s == BaseUnifiedSearchViewModel.SearchState.Searching);
+                s == BaseUnifiedSearchViewModel.SearchState.InProgress);
 
         public static readonly BindableProperty ViewModelProperty =
             BindableProperty.Create(nameof(ViewModel), typeof(TViewModel),

@@ -9,5 +9,13 @@ namespace TalreRen.Forms.Controls.WebView
         public DashboardViewerWebView()
         {
         }
+
+        /// <summary>
+        /// Drops the loaded page once the page has taken this web view out of its layout.
+        /// </summary>
+        public void Dispose()
+        {
+            Source = null;
+        }
     }
 }

@@ -10,6 +10,8 @@ using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
+using Image = Xamarin.Forms.Image;
+using VariableMultiValueConverter = TalreRen.Toolkit.XF.Converters.VariableMultiValueConverter;
 
 namespace TalreRen.Forms.View.DashboardViewer
 {

@@ -25,8 +25,8 @@ namespace TalreRen.Forms.View.DashboardViewer
 
         // The elements InitializeComponent builds and names.
         private DashboardViewerContentPage This_DashboardViewerContentPage;
-        private ImageButton ZoomNavigationBarImageButton;
-        private AbsoluteLayout WebViewContainer;
+        private XamarinForms.ImageButton ZoomNavigationBarImageButton;
+        private XamarinForms.AbsoluteLayout WebViewContainer;
 
         public DashboardViewerContentPage()
         {
@@ -99,7 +99,7 @@ namespace TalreRen.Forms.View.DashboardViewer
             this.WebViewContainer.Children.Insert(0, this._dashboardViewerWebView);
             // The web view is visible only while ErrorMessage is null or empty, so it is hidden
             // whenever an error is shown.
-            this._dashboardViewerWebView.SetBinding(XamarinForms.VisualElement.IsVisibleProperty, "ErrorMessage", converter: new Xamarin.CommunityToolkit.Converters.IsNullOrEmptyConverter());
+            this._dashboardViewerWebView.SetBinding(XamarinForms.VisualElement.IsVisibleProperty, new XamarinForms.Binding("ErrorMessage", converter: new Xamarin.CommunityToolkit.Converters.IsNullOrEmptyConverter()));
             Disposable.Create(() =>
                 {
                     this.WebViewContainer.Children.Remove(_dashboardViewerWebView);

@@ -10,6 +10,8 @@ using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
+using Image = Xamarin.Forms.Image;
+using VariableMultiValueConverter = TalreRen.Toolkit.XF.Converters.VariableMultiValueConverter;
 
 namespace TalreRen.Forms.View.DashboardViewer
 {
@@ -120,9 +122,9 @@ namespace TalreRen.Forms.View.DashboardViewer
             zoomButton.Source = CreateFontImageSource("NavigationBarFontImageSourceStyle", "Zoom");
 
             var showZoomPopupBehavior = new ShowPopupOnClickBehavior();
-            showZoomPopupBehavior.SetValue(ShowPopupOnClickBehavior.ClickStragetyProperty, ClickStragety.Clicked);
+            showZoomPopupBehavior.SetValue(ShowPopupOnClickBehavior.ClickStragetyProperty, ClickStragety.Command);
             showZoomPopupBehavior.AnchorView = zoomButton;
-            showZoomPopupBehavior.SetValue(ShowPopupOnClickBehavior.RelativeDisplayToAnchorViewProperty, RelativeDisplay.Below);
+            showZoomPopupBehavior.SetValue(ShowPopupOnClickBehavior.RelativeDisplayToAnchorViewProperty, RelativeDisplay.Bottom);
 
             var zoomPopup = new BasePopupPage();
             var zoomLayout = new StackLayout

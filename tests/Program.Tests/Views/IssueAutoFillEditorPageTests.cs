@@ -25,7 +25,7 @@ namespace Program.Tests.Views
             _ = new Xamarin.CommunityToolkit.Converters.VariableMultiValueConverter();
             Headless.Init();
             Translator.Instance.TranslatorDelegate = ResourceManagerTranslatorDelegate.From(typeof(global::Presentation.Resources.i18n.Strings));
-            // App.xaml's dimension and style dictionaries are not in the first commit; the page's keys stand in for them.
+            // App (and so its dictionaries) is not built yet; the page's keys stand in for them.
             Application.Current = new Application();
             foreach (var key in new[] { "ContentPageMargin", "SmallMarginTopBottom" })
                 Application.Current.Resources[key] = new Thickness(8);

@@ -153,6 +153,12 @@ namespace Presentation.Module {
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.LaunchPad.SynchronizedProjectViewModelDelegate>().As<ViewModel.Project.LaunchPad.ISynchronizedProjectViewModelDelegate>();
             builder.RegisterType<ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver>();
             builder.RegisterLazyDecorator<ViewModel.FormViewer.FormFieldValueSetter.IFormFieldValueSetterResolver, ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver, Implementation.Presentation.ViewModel.FormViewer.FormFieldValueSetter.LazyFormFieldValueSetterResolverDecorator>(new ViewModelRegistrationHandlers().CreateLazyFormFieldValueSetterResolver);
+            // The setters the resolver takes, each also as the typed setter a converted-value decorator wraps.
+            builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly).InNamespaceOf<ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver>()
+                .Where(t => t.Name.EndsWith("FormFieldValueSetter")).AsSelf().AsImplementedInterfaces();
+            builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly).InNamespaceOf<ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver>()
+                .Where(t => t.Name.StartsWith("Converted") && t.Name.EndsWith("FormFieldValueSetterDecorator")).AsSelf();
+            builder.RegisterType<ViewModel.FormViewer.FormFieldValueSetter.FormFieldServiceFormFieldValueSetterSession>().As<ViewModel.FormViewer.FormFieldValueSetter.IFormFieldValueSetterSession>();
             builder.RegisterType<ViewModel.Project.ProjectSynchronizationViewModel>();
             builder.RegisterType<ViewModel.Project.ProjectSynchronizationStepViewModel>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectSynchronizationViewModelStateManager>().As<Implementation.Presentation.ViewModel.Project.IProjectSynchronizationViewModelStateManager>().SingleInstance();

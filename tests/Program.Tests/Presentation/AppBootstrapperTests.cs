@@ -99,6 +99,7 @@ namespace Program.Tests.Presentation
             container.Resolve<IProjectManager>().CurrentProject = project;
 
             Assert.NotNull(bootstrapper.Container.Resolve<Func<IUser, IProject, ProjectLaunchPadViewModel>>()(user, project));
+            Assert.NotNull(bootstrapper.Container.Resolve<global::Presentation.ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver>());
         }
     }
 }

@@ -153,13 +153,7 @@ using ApplicationService.Xamarin.Forms.View.Activator;
 using TalreRen.Forms.View.Settings.DisplaySettings;
 using Presentation.UI.Generic.Contract.DashboardViewer;
 using Presentation.UI.Generic.Contract.FormTemplateViewer;
-using Presentation.UI.Generic.Contract.FormViewer.AutoFill.Control;
-using Presentation.UI.Generic.Contract.FormViewer.Control;
-using Presentation.UI.Generic.Contract.FormViewer.History.Control;
 using Presentation.UI.Generic.Contract.PlanViewer;
-using Presentation.UI.Generic.FormViewer.AutoFill.Control.InlineEditor;
-using Presentation.UI.Generic.FormViewer.Control.InlineEditor;
-using Presentation.UI.Generic.FormViewer.History.Control.Inline;
 using Presentation.UI.Generic.PlanViewer;
 using Xamarin.Forms;
 

@@ -1,3 +1,4 @@
+using System.Windows.Input;
 using Xamarin.Forms;
 
 namespace TalreRen.Forms.Controls
@@ -11,6 +12,8 @@ namespace TalreRen.Forms.Controls
 
         public static readonly BindableProperty TintColorProperty = BindableProperty.Create(nameof(TintColor), typeof(Color), typeof(StatusLabel), Color.White);
 
+        public static readonly BindableProperty OnTappedCommandProperty = BindableProperty.Create(nameof(OnTappedCommand), typeof(ICommand), typeof(StatusLabel));
+
         public StatusLabel()
         {
             HasShadow = false;
@@ -19,6 +22,10 @@ namespace TalreRen.Forms.Controls
             titleLabel.SetBinding(Label.TextProperty, new Binding(nameof(Title), source: this));
             titleLabel.SetBinding(Label.TextColorProperty, new Binding(nameof(TintColor), source: this));
             Content = titleLabel;
+            // A tap on the status runs OnTappedCommand.
+            var tap = new TapGestureRecognizer();
+            tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(OnTappedCommand), source: this));
+            GestureRecognizers.Add(tap);
         }
 
         public string Title
@@ -31,6 +38,12 @@ namespace TalreRen.Forms.Controls
         {
             get => (Color)GetValue(TintColorProperty);
             set => SetValue(TintColorProperty, value);
+        }
+
+        public ICommand OnTappedCommand
+        {
+            get => (ICommand)GetValue(OnTappedCommandProperty);
+            set => SetValue(OnTappedCommandProperty, value);
         }
     }
 }

@@ -12,20 +12,6 @@ namespace TalreRen.Forms.View.Issue.Detail
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class IssueDetailContentPage : BaseWithBannerContentPage<IssueDetailViewModel>
     {
-        protected override void OnViewModelChanging()
-        {
-            // Banner and content both unhook before the view model is swapped; binding below runs
-            // in the same order.
-            OnBannerChanging();
-            OnContentChanging();
-        }
-
-        protected override void OnBindViewModel(CompositeDisposable d)
-        {
-            OnBindBanner(d);
-            OnBindContent(d);
-        }
-
         private DataTemplate CreateWarningFieldTemplate()
         {
             return new DataTemplate(() =>

@@ -14,12 +14,6 @@ namespace TalreRen.Forms.View.Issue.Detail
 {
     public partial class IssueDetailContentPage : BaseWithBannerContentPage<IssueDetailViewModel>
     {
-        public IssueDetailContentPage(IssueDetailViewModel _ViewModel) :
-            base(_ViewModel, nameof(Issue), null)
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreatePassFailNaFieldTemplate()
         {
             // The factory runs once per rendered item, so every field gets its own control and

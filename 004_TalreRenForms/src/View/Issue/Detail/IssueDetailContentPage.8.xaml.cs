@@ -14,11 +14,6 @@ namespace TalreRen.Forms.View.Issue.Detail
 {
 	public partial class IssueDetailContentPage : BaseWithBannerContentPage<IssueDetailViewModel>
 	{
-		        public IssueDetailContentPage ()
-		{
-			InitializeComponent ();
-		}
-
 		private DataTemplate CreateIssueCommentTemplate (CollectionView collectionView)
 		{
 			return new DataTemplate (() =>

@@ -38,7 +38,7 @@ public partial class IssueDetailContentPage : BaseWithBannerContentPage<IssueDet
         var overlap = new ContentView
         {
             HorizontalOptions = LayoutOptions.FillAndExpand,
-            Content = new Image
+            Content = new Xamarin.Forms.Image
             {
                 HeightRequest = StaticResource<double>("BodyContentEmbeddedPlanViewerOverlapHeight"),
                 HorizontalOptions = LayoutOptions.Center,

@@ -93,7 +93,7 @@ public partial class IssueDetailContentPage : BaseWithBannerContentPage<IssueDet
 			// NotEqualConverter result on PercentageComplete is true.
 			var progressBarVisibility = new MultiBinding
 			{
-				Converter = new VariableMultiValueConverter { ConditionType = MultiBindingCondition.All }
+				Converter = new Xamarin.CommunityToolkit.Converters.VariableMultiValueConverter { ConditionType = MultiBindingCondition.All }
 			};
 			progressBarVisibility.Bindings.Add(new Binding("PercentageCompleteIsLoading", converter: new InvertedBoolConverter()));
 			progressBarVisibility.Bindings.Add(new Binding("PercentageComplete", converter: new NotEqualConverter()));

@@ -27,6 +27,15 @@ namespace TalreRen.Forms.View.Issue.Detail
         public IssueDetailContentPage()
         {
             InitializeComponent();
+            // The carousel's pages, each in a card: the issue's fields, its comments and its
+            // status history.
+            CarouselView.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            CarouselView.ItemsSource = new[]
+            {
+                new ControlTemplate(new IssueDetailTemplate { root = this }.LoadDataTemplate),
+                (ControlTemplate)Resources["CommentsTemplate"],
+                new ControlTemplate(CreateIssueHistoryTemplate().CreateContent)
+            };
         }
 
         /// <summary>
@@ -165,7 +174,7 @@ namespace TalreRen.Forms.View.Issue.Detail
         {
             // The handle's top edge sits at the container's requested height.
             AbsoluteLayout.SetLayoutBounds(DraggingHandleContentView, new Rectangle(0, PlanViewerContainer.HeightRequest, 1, AbsoluteLayout.AutoSize));
-            AbsoluteLayout.SetLayoutFlags(DraggingHandleContentView, AbsoluteLayoutFlags.YProportional);
+            AbsoluteLayout.SetLayoutFlags(DraggingHandleContentView, AbsoluteLayoutFlags.WidthProportional);
         }
 
         private IDisposable InitWebView(Presentation.ViewModel.PlanViewer.Control.PlanViewerControlViewModel planViewerControlViewModel)

@@ -51,7 +51,7 @@ namespace TalreRen.Forms.View.Process.Detail
             nameof(PlanViewerContainerMaxHeightRatio),
             typeof(double),
             typeof(ProcessDetailContentPage),
-            0.0);
+            0.5);
         public double PlanViewerContainerMaxHeightRatio
         {
             get => (double)GetValue(PlanViewerContainerMaxHeightRatioProperty);

@@ -98,5 +98,12 @@ namespace Xamarin.CommunityToolkit.UI.Views
         }
 
         public void Shutter() => MediaCaptureFailed?.Invoke(this, "No camera is available.");
+
+        public bool VideoStabilization { get; set; }
+
+        /// <summary>
+        /// There is no camera here, so the view never becomes available.
+        /// </summary>
+        public bool IsAvailable => false;
     }
 }

@@ -16,7 +16,6 @@ using CameraView = TalreRen.Forms.Controls.CameraView;
 
 namespace TalreRen.Forms.Implementation.ApplicationService.Media
 {
-    [XamlFilePath("Implementation/ApplicationService/Media/CameraServiceContentPage.xaml")]
     public partial class CameraServiceContentPage : BaseContentPage<CameraServiceViewModel>, ICameraService, IServiceProvider<ICameraService>
     {
         private bool _cameraViewCloningInProgress = false;

@@ -1,12 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
+using ApplicationService.Contract.File;
 using ApplicationService.Contract.Media;
 using ApplicationService.File;
 using Common.Contract.Storage;
 using Program.Tests.Common;
 using Program.Tests.Presentation.ViewModel;
+using ReactiveUI;
 using Syncfusion.SfPdfViewer.XForms;
 using TalreRen.Forms.Controls.Menu;
 using TalreRen.Forms.Implementation.ApplicationService.Media;
@@ -36,23 +40,37 @@ namespace Program.Tests.Views
                     Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary().LoadFromXaml(reader.ReadToEnd()));
         }
 
-        [Fact]
-        public async Task ThePdfEditorSavesTheOpenedFileAfterAToolIsChosen()
+        private static async Task<(PdfEditorServiceContentPage Page, string Pdf, Task<ITempFile> Edited)> OpenPdfEditor(string history)
         {
             StartForms();
             var files = new FileService(Path.Combine(Path.GetTempPath(), "ProgramTests", Guid.NewGuid().ToString()));
             var pdf = Path.Combine(files.RootDirectory, "plan.pdf");
             File.WriteAllText(pdf, "%PDF-1.4\n%%EOF\n");
-            var provider = new NavigationPageServiceProvider<PdfEditorServiceContentPage, IPdfEditorService>(new PdfEditorServiceContentPage(
-                new RecordingLogger(), files, new PdfEditorServiceDelegate(Stub<IStorageService<string, string>>.Create().Object)));
+            var storage = Stub<IStorageService<string, string>>.Create();
+            storage.On["ContainsAsync"] = a => Task.FromResult((string)a[0] == "lastPdfAnnotationToolStorageKey");
+            storage.Returns("RestoreAsync", Task.FromResult(history));
+            // As the registration builds it; the service then adds it to the navigation stack and shows it.
+            var provider = new NavigationPageServiceProvider<PdfEditorServiceContentPage, IPdfEditorService>(
+                new PdfEditorServiceContentPage(new RecordingLogger(), files, new PdfEditorServiceDelegate(storage.Object)));
+            var page = (PdfEditorServiceContentPage)provider.CurrentPage;
+            // The last used tools are listed once the stored history has been read.
+            var listed = page.ViewModel.WhenAnyValue(v => v.AnnotationTools).FirstAsync(t => t?.Count() == 6).Timeout(TimeSpan.FromSeconds(5)).ToTask();
             provider.OnWillBeAddedToNavigationStack();
             ((IPageController)provider).SendAppearing();
-            var page = (PdfEditorServiceContentPage)provider.CurrentPage;
+            await listed;
+            return (page, pdf, provider.GetService().EditAsync(new PdfDocumentEditingConfiguration.Builder { Title = "Plan", FilePath = pdf }.Build()));
+        }
 
-            var edited = provider.GetService().EditAsync(new PdfDocumentEditingConfiguration.Builder { Title = "Plan", FilePath = pdf }.Build());
-            var sheet = (BottomSheetView)page.FindByName("ToolbarBottomSheetView");
-            var groups = (StackLayout)((ScrollView)sheet.SheetContentView).Content;
-            var tool = (ImageButton)((FlexLayout)((StackLayout)groups.Children[0]).Children[1]).Children[0];
+        private static ImageButton[] ToolButtons(PdfEditorServiceContentPage page, int group) =>
+            ((FlexLayout)((StackLayout)((StackLayout)((ScrollView)((BottomSheetView)page.FindByName("ToolbarBottomSheetView")).SheetContentView).Content).Children[group]).Children[1])
+                .Children.Cast<ImageButton>().ToArray();
+
+        [Fact]
+        public async Task ThePdfEditorSavesTheOpenedFileAfterAToolIsChosen()
+        {
+            var (page, pdf, edited) = await OpenPdfEditor("[\"Ink\"]");
+
+            var tool = ToolButtons(page, 0)[0];
             tool.Command.Execute(tool.CommandParameter);
             var save = (Button)((NavigationPageToolbar)NavigationPage.GetTitleView(page)).RightToolbarViews[0];
             save.Command.Execute(null);
@@ -61,6 +79,18 @@ namespace Program.Tests.Views
                 (page.ViewModel.CurrentAnnotationTool.AnnotationTool, ((SfPdfViewer)page.FindByName("PdfViewer")).AnnotationMode, page.ViewModel.ToolbarMode));
             using (var saved = await edited.WaitAsync(TimeSpan.FromSeconds(5)))
                 Assert.Equal(File.ReadAllText(pdf), File.ReadAllText(saved.FilePath));
+        }
+
+        [Fact]
+        public async Task ThePdfEditorListsOnlyAllowedToolsCancelsOnBackAndFailsOnAMissingFile()
+        {
+            var (page, _, edited) = await OpenPdfEditor("[\"Popup\",\"ShapeLine\"]");
+
+            // Popup is not an allowed tool, so the last used group holds the line alone.
+            Assert.Equal(new[] { AnnotationTool.ShapeLine }, ToolButtons(page, 0).Select(b => ((PdfAnnotationTool)b.CommandParameter).AnnotationTool));
+            page.SendBackButtonPressed();
+            await Assert.ThrowsAnyAsync<OperationCanceledException>(() => edited);
+            await Assert.ThrowsAsync<FileNotFoundException>(() => page.EditAsync(new PdfDocumentEditingConfiguration.Builder { FilePath = "missing.pdf" }.Build()));
         }
 
         [Fact]

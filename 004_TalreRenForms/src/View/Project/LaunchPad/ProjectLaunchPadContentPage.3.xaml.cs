@@ -28,8 +28,8 @@ namespace TalreRen.Forms.View.Project.LaunchPad {
             var displayTypeConverter = new MultiConverter {
                 new EqualConverter(),
                 new BoolToObjectConverter {
-                    TrueObject = new ControlTemplate(CreateFeatureGroupGridContent),
-                    FalseObject = new ControlTemplate(CreateFeatureGroupListContent)
+                    TrueObject = new ControlTemplate(CreateFeatureItemsLayout),
+                    FalseObject = new ControlTemplate(() => CreateFeatureGroupTemplate().CreateContent())
                 }
             };
 

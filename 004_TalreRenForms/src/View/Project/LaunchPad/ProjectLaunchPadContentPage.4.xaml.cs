@@ -20,8 +20,8 @@ namespace TalreRen.Forms.View.Project.LaunchPad
                 BindableLayout.ItemsSourceProperty,
                 new Binding("BindingContext.FeatureItems", source: RelativeBindingSource.TemplatedParent));
 
-            // The template calls CreateFeatureItemView once for each feature item.
-            BindableLayout.SetItemTemplate(featureItemsLayout, new DataTemplate(CreateFeatureItemView));
+            // The template calls LoadFeatureItemTemplate once for each feature item.
+            BindableLayout.SetItemTemplate(featureItemsLayout, new DataTemplate(LoadFeatureItemTemplate));
 
             return featureItemsLayout;
         }

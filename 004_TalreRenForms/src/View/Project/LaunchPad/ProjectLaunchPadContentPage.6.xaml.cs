@@ -15,34 +15,6 @@ namespace TalreRen.Forms.View.Project.LaunchPad
 {
     public partial class ProjectLaunchPadContentPage : BaseContentPage<ProjectLaunchPadViewModel>
     {
-        /// <summary>
-        /// Resolves the view model from the Splat locator, so the page works only after that type
-        /// is registered there.
-        /// </summary>
-        public ProjectLaunchPadContentPage()
-        {
-            InitializeComponent();
-
-            ViewModel = Locator.Current.GetService<ProjectLaunchPadViewModel>();
-
-            // Resolves the view model a second time for bindings; whether this yields the same
-            // instance as ViewModel depends on how the type is registered.
-            BindingContext = Locator.Current.GetService<ProjectLaunchPadViewModel>();
-
-            //Subscribe to messages from the view model:
-            SubscribeToMessages();
-        }
-
-        private void SubscribeToMessages()
-        {
-            // Every value pushed on the subject pops this page, regardless of which feature
-            // command fired.
-            ViewModel.FeatureCommandSubject.Subscribe(_ =>
-            {
-                this.Navigation.PopAsync();
-            });
-        }
-
         //Template for a feature group: lists the group's feature items.
         private DataTemplate CreateFeatureGroupTemplate()
         {
@@ -55,18 +27,18 @@ namespace TalreRen.Forms.View.Project.LaunchPad
                     Spacing = 0d
                 };
 
-                // Sets the holder's context to its own inherited BindingContext, which is the
-                // feature group item.
-                featureListContextHolder.SetBinding(BindingContextProperty, new Binding("BindingContext", source: RelativeBindingSource.Self));
+                // Sets the holder's context to its templated parent's BindingContext, which is the
+                // feature group item (a control template's content inherits none).
+                featureListContextHolder.SetBinding(BindingContextProperty, new Binding("BindingContext", source: RelativeBindingSource.TemplatedParent));
                 featureListContextHolder.SetBinding(BindableLayout.ItemsSourceProperty, new Binding(nameof(FeatureGroupViewModel.FeatureItems)));
-                BindableLayout.SetItemTemplate(featureListContextHolder, CreateFeatureItemTemplate());
+                BindableLayout.SetItemTemplate(featureListContextHolder, CreateFeatureItemTemplate(featureListContextHolder));
 
                 return featureListContextHolder;
             });
         }
 
         //Template for a single feature item: an expander with a header and detail content.
-        private DataTemplate CreateFeatureItemTemplate()
+        private DataTemplate CreateFeatureItemTemplate(StackLayout featureListContextHolder)
         {
             return new DataTemplate(() =>
             {
@@ -86,10 +58,10 @@ namespace TalreRen.Forms.View.Project.LaunchPad
                 // The cast throws if the key is absent from both dictionaries or holds a
                 // non-double value.
                 header.HeightRequest = (double)FindStaticResource("ListFeatureItemHeight");
-                BindableLayout.SetItemTemplate(header, CreateFeatureItemHeaderTemplate());
+                BindableLayout.SetItemTemplate(header, CreateFeatureListItemTemplate(featureListItemExpander, featureListContextHolder));
 
                 featureListItemExpander.Header = header;
-                featureListItemExpander.ContentTemplate = CreateFeatureItemContentTemplate();
+                featureListItemExpander.ContentTemplate = CreateFeatureSubItemsTemplate();
 
                 return featureListItemExpander;
             });

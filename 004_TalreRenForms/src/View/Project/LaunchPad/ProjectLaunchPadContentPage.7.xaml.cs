@@ -1,35 +1,18 @@
 using Presentation.ViewModel.Project.LaunchPad;
 using Presentation.ViewModel.Project.LaunchPad.Feature;
-using Presentation.ViewModel.Project.LaunchPad.Feature.BasicMenu;
-using Presentation.ViewModel.Project.LaunchPad.Feature.Technical;
 using TalreRen.Forms.View.Base;
-using TalreRen.Forms.View.Project.LaunchPad.Exceptions;
-using TalreRen.Forms.View.Project.LaunchPad.Feature;
-using TalreRen.Forms.View.Project.LaunchPad.Feature.BasicMenu;
-using TalreRen.Forms.View.Project.LaunchPad.Feature.Technical;
 using TalreRen.Toolkit.XF.Converters;
 using TalreRen.Toolkit.XF.Core;
-using TalreRen.Toolkit.XF.CustomControl;
 using System.Reactive.Disposables;
 using System.Reactive.Threading.Tasks;
 using Xamarin.CommunityToolkit.Converters;
 using Xamarin.CommunityToolkit.Helpers;
+using VariableMultiValueConverter = Xamarin.CommunityToolkit.Converters.VariableMultiValueConverter;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.Project.LaunchPad {
     public partial class ProjectLaunchPadContentPage : BaseContentPage<ProjectLaunchPadViewModel> {
-        #region Constructor
-
-
-        public ProjectLaunchPadContentPage() {
-            InitializeComponent();
-            ViewModel = new ProjectLaunchPadViewModel();
-
-        }
-
-        #endregion
-
         #region Templates
 
         /// <summary>

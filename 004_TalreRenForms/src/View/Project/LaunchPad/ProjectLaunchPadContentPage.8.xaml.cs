@@ -10,11 +10,6 @@ namespace TalreRen.Forms.View.Project.LaunchPad
     {
         private const string ListFeatureItemHeightKey = "ListFeatureItemHeight";
 
-        public ProjectLaunchPadContentPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateFeatureSubItemsTemplate()
         {
             return new DataTemplate(() =>

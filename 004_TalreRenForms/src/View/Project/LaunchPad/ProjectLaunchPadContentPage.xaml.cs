@@ -1,12 +1,6 @@
 using Autofac;
 using Presentation.ViewModel.Project.LaunchPad;
-using TalreRen.Forms.Dependency.Contract;
 using TalreRen.Forms.View.Base;
-using TalreRen.Localization.Contract;
-using TalreRen.Toolkit.XF.Behaviors.Tilt;
-using TalreRen.Toolkit.XF.Components.Feature;
-using TalreRen.Toolkit.XF.Enum;
-using TalreRen.Toolkit.XF.Extensions.GIS;
 using System.Reactive.Disposables;
 using Xamanimation;
 using Xamarin.CommunityToolkit.UI.Views.Options;
@@ -27,6 +21,8 @@ namespace TalreRen.Forms.View.Project.LaunchPad {
       // Must run first: it builds the controls declared in the XAML file, and any code touching
       // them before this call would find them unset.
       InitializeComponent();
+      BindableLayout.SetItemTemplate(InformativeMessageContainer, CreateInformativeMessageTemplate());
+      BindableLayout.SetItemTemplate(FeatureGroupContainer, new DataTemplate(CreateFeatureGroupView));
     }
   }
 }

@@ -21,6 +21,7 @@ namespace TalreRen.Forms.View.Project.LaunchPad {
       // Must run first: it builds the controls declared in the XAML file, and any code touching
       // them before this call would find them unset.
       InitializeComponent();
+      // The messages and feature groups the XAML lists take the templates the pieces build.
       BindableLayout.SetItemTemplate(InformativeMessageContainer, CreateInformativeMessageTemplate());
       BindableLayout.SetItemTemplate(FeatureGroupContainer, new DataTemplate(CreateFeatureGroupView));
     }

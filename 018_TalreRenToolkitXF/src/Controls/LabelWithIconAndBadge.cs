@@ -24,5 +24,27 @@ namespace TalreRen.Toolkit.XF.Controls
             get => (string)GetValue(BadgeTextProperty);
             set => SetValue(BadgeTextProperty, value);
         }
+
+        /// <summary>
+        /// When true, the icon is hidden while Icon is null, so the text starts where the icon
+        /// would be.
+        /// </summary>
+        public static readonly BindableProperty HideIconIfNullProperty =
+            BindableProperty.Create(nameof(HideIconIfNull), typeof(bool), typeof(LabelWithIconAndBadge), false);
+
+        public bool HideIconIfNull
+        {
+            get => (bool)GetValue(HideIconIfNullProperty);
+            set => SetValue(HideIconIfNullProperty, value);
+        }
+
+        protected override void OnPropertyChanged(string propertyName = null)
+        {
+            base.OnPropertyChanged(propertyName);
+            if (propertyName == IconProperty.PropertyName || propertyName == HideIconIfNullProperty.PropertyName)
+            {
+                ((StackLayout)Content).Children[0].IsVisible = !(HideIconIfNull && Icon == null);
+            }
+        }
     }
 }

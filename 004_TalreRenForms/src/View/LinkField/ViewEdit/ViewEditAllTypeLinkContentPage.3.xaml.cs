@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.LinkField.ViewEdit
 {
-    [XamlFilePath("View/LinkField/ViewEdit/ViewEditAllTypeLinkContentPage.xaml")]
     public partial class ViewEditAllTypeLinkContentPage : BaseWithBannerContentPage<ViewEditAllTypeLinkViewModel>
     {
         /// <summary>

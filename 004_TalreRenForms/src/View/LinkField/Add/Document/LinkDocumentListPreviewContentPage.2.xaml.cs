@@ -83,16 +83,13 @@ namespace TalreRen.Forms.View.LinkField.Add.Document
             CarouselView = new TalreRen.Forms.Controls.CarouselView();
             Grid.SetRow(CarouselView, 0);
             CarouselView.SetValue(CarouselViewControl.OrientationProperty, CarouselViewOrientation.Horizontal);
-            CarouselView.SetValue(VisualElement.VerticalOptionsProperty, LayoutOptions.FillAndExpand);
+            CarouselView.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, LayoutOptions.FillAndExpand);
             CarouselView.SetBinding(CarouselViewControl.ItemsSourceProperty, "Documents");
             CarouselView.SetValue(CarouselViewControl.InfiniteScrollingProperty, false);
             CarouselView.SetValue(CarouselViewControl.ShowIndicatorsProperty, false);
             CarouselView.InterPageSpacing = carouselInterPageSpacing;
 
-            var documentTemplateLoader = new DocumentPreviewTemplate();
-            var documentTemplate = new DataTemplate(documentTemplateLoader.LoadDataTemplate);
-            documentTemplateLoader.parentValues = new object[] { documentTemplate, CarouselView, contentGrid, this };
-            documentTemplateLoader.root = this;
+            var documentTemplate = new DataTemplate(CreateDocumentPreviewView);
             CarouselView.SetValue(CarouselViewControl.ItemTemplateProperty, documentTemplate);
             contentGrid.Children.Add(CarouselView);
 
@@ -122,10 +119,7 @@ namespace TalreRen.Forms.View.LinkField.Add.Document
             indicatorLayout.Spacing = FindStaticResource<double>("CustomIndicatorViewSpacing");
             indicatorLayout.Margin = new Thickness(1);
 
-            var indicatorTemplateLoader = new DocumentIndicatorTemplate();
-            var indicatorTemplate = new DataTemplate(indicatorTemplateLoader.LoadDataTemplate);
-            indicatorTemplateLoader.parentValues = new object[] { indicatorTemplate, indicatorLayout, indicatorScrollView, contentGrid, this };
-            indicatorTemplateLoader.root = this;
+            var indicatorTemplate = CreateIndicatorTemplate();
             BindableLayout.SetItemTemplate(indicatorLayout, indicatorTemplate);
 
             indicatorScrollView.Content = indicatorLayout;

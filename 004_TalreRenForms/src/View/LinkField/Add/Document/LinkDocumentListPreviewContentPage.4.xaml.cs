@@ -162,8 +162,8 @@ public partial class LinkDocumentListPreviewContentPage : BaseWithBannerContentP
         // Action cells are picked by the exact type of the view model. The TableView path uses
         // cells and the stack path below uses views, so a new action type has to be registered in
         // both selectors.
-        actionTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(UserEnabledDocumentActionViewModel), new DataTemplate(CreateUserEnabledDocumentActionCell)));
-        actionTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(UserInteractionDocumentActionViewModel), new DataTemplate(CreateUserInteractionDocumentActionCell)));
+        actionTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(UserEnabledDocumentActionViewModel), CreateUserEnabledActionItemTemplate()));
+        actionTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(UserInteractionDocumentActionViewModel), CreateUserInteractionDocumentActionTemplate()));
 
         var actionsBehavior = new TableViewItemsSourceBehavior
         {
@@ -198,8 +198,8 @@ public partial class LinkDocumentListPreviewContentPage : BaseWithBannerContentP
         actionsHeaderLabel.SetBinding(Label.TextProperty, Translate("LinkFieldAddDocumentLinkDocumentPreviewListViewDocumentActionsSectionTitle"));
 
         var actionTemplateSelector = new TypedDataTemplateSelector();
-        actionTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(UserEnabledDocumentActionViewModel), new DataTemplate(CreateUserEnabledDocumentActionView)));
-        actionTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(UserInteractionDocumentActionViewModel), new DataTemplate(CreateUserInteractionDocumentActionView)));
+        actionTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(UserEnabledDocumentActionViewModel), new DataTemplate(() => ((ViewCell)CreateUserEnabledActionItemTemplate().CreateContent()).View)));
+        actionTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(UserInteractionDocumentActionViewModel), new DataTemplate(LoadUserInteractionDocumentActionView)));
 
         var actionsLayout = new StackLayout();
         actionsLayout.SetBinding(BindableLayout.ItemsSourceProperty, "DocumentActions");
@@ -261,18 +261,12 @@ public partial class LinkDocumentListPreviewContentPage : BaseWithBannerContentP
     }
 
     /// <summary>
-    /// Calling ProvideValue with a null service provider works only while TranslateExtension does
-    /// not need services. The returned binding keeps the text in step with the translation source.
-    /// </summary>
-    private static BindingBase Translate(string key) =>
-        ((IMarkupExtension<BindingBase>)new TranslateExtension { Text = key }).ProvideValue(null);
-
-    /// <summary>
     /// Resources on this page take precedence over application resources. If neither has the key,
-    /// the application dictionary indexer throws. A value of the wrong type makes the cast throw.
+    /// the application dictionary indexer throws. A value of the wrong type makes the cast throw;
+    /// an OnIdiom page value gives its value for this idiom.
     /// </summary>
     private T FindResource<T>(string key) =>
         Resources != null && Resources.TryGetValue(key, out var value)
-            ? (T)value
+            ? value is OnIdiom<T> idiom ? idiom : (T)value
             : (T)Application.Current.Resources[key];
 }

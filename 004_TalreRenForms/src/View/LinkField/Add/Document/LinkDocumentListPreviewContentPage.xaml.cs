@@ -6,6 +6,8 @@ namespace TalreRen.Forms.View.LinkField.Add.Document
 {
 	public partial class LinkDocumentListPreviewContentPage : BaseWithBannerContentPage<LinkDocumentListPreviewViewModel>
 	{
+		private TalreRen.Forms.Controls.CarouselView CarouselView;
+
 		/// <summary>
 		/// Page for previewing linked documents; the generic base supplies the banner and binds
 		/// LinkDocumentListPreviewViewModel.

@@ -26,12 +26,13 @@ namespace Program.Tests.Views
         private readonly LinkFieldWrapper _field;
 
         /// <summary>
-        /// Starts Forms headless with the app's dictionaries, and a link field of an issue that takes
+        /// Starts Forms headless with the app's light theme and dictionaries, and a link field of an issue that takes
         /// items and documents.
         /// </summary>
         public LinkPageTests()
         {
             IssueEditPageTests.StartForms();
+            Application.Current.Resources.MergedDictionaries.Add(new TalreRen.Forms.Resource.Theme.LightTheme());
             foreach (var name in new[] { "Colors", "Dimensions", "Fonts", "Styles" })
                 using (var reader = new System.IO.StreamReader(typeof(LinkDocumentListPreviewContentPage).Assembly.GetManifestResourceStream($"TalreRen.Forms.src.Resource.{name}.xaml")))
                     Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary().LoadFromXaml(reader.ReadToEnd()));
@@ -51,14 +52,19 @@ namespace Program.Tests.Views
         private static T Named<T>(Element page, string name) => (T)page.FindByName(name);
 
         [Fact]
-        public void TheAllTypeLinkPageTitlesItselfFromTheFieldKinds()
+        public void TappingTheDocumentRowOfTheAllTypeLinkPageOpensTheDocumentLinks()
         {
-            var viewModel = New<ViewEditAllTypeLinkViewModel>(_field);
-
+            var navigation = Stub<INavigationService>.Create();
+            var viewModel = New<ViewEditAllTypeLinkViewModel>(_field, navigation.Object);
             var page = Show<ViewEditAllTypeLinkViewModel, ViewEditAllTypeLinkContentPage>(viewModel);
+            var documents = Named<StackLayout>(page, "DocumentLinkTypesLayout");
+            var documentType = New<DocumentLinkTypeViewModel>();
+
+            var row = (View)BindableLayout.GetItemTemplateSelector(documents).SelectTemplate(documentType, documents).CreateContent();
+            ((TapGestureRecognizer)row.GestureRecognizers[0]).Command.Execute(documentType);
 
             Assert.Equal(viewModel.Title, ((NavigationPageToolbar)NavigationPage.GetTitleView(page)).Title);
-            Assert.True(Named<StackLayout>(page, "DocumentLinkTypesLayout").IsVisible);
+            Assert.Contains(navigation.Calls, c => c.Name == "PresentModalAsync");
         }
 
         [Fact]
@@ -94,6 +100,7 @@ namespace Program.Tests.Views
             var toolbar = (NavigationPageToolbar)NavigationPage.GetTitleView(page);
             Assert.Same(viewModel.LinkDocumentsCommand, ((Button)toolbar.RightToolbarViews[0]).Command);
             Assert.False(((Grid)page.PageContent).Children[1].IsVisible);
+            Assert.IsType<TalreRen.Forms.View.Base.BaseContentView<LinkDocumentPreviewViewModel>>(((TalreRen.Forms.Controls.CarouselView)((Grid)page.PageContent).Children[0]).ItemTemplate.CreateContent());
         }
     }
 }

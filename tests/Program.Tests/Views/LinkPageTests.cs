@@ -10,6 +10,7 @@ using Presentation.ViewModel.LinkField;
 using Presentation.ViewModel.LinkField.Add.Document;
 using Presentation.ViewModel.LinkField.ViewEdit;
 using Program.Tests.Presentation.ViewModel;
+using TalreRen.Forms.View.Issue.CollectionItem;
 using TalreRen.Forms.View.LinkField.Add.Document;
 using TalreRen.Forms.View.LinkField.ViewEdit;
 using TalreRen.Toolkit.XF.Controls;
@@ -26,8 +27,8 @@ namespace Program.Tests.Views
         private readonly LinkFieldWrapper _field;
 
         /// <summary>
-        /// Starts Forms headless with the app's light theme and dictionaries, and a link field of an issue that takes
-        /// items and documents.
+        /// Starts Forms headless with the app's light theme and dictionaries, and a link field of an
+        /// issue that takes items and documents.
         /// </summary>
         public LinkPageTests()
         {
@@ -68,16 +69,24 @@ namespace Program.Tests.Views
         }
 
         [Fact]
-        public void TheIssueAndProcessLinkPagesOfferTheirNewLinkCommands()
+        public void AnIssueRowOfTheIssueLinkPageSelectsThroughThePage()
         {
-            var issueViewModel = New<ViewEditIssueLinkViewModel>(_field);
-            var processViewModel = New<ViewEditProcessLinkViewModel>(_field);
+            var viewModel = New<ViewEditIssueLinkViewModel>(_field);
+            var page = Show<ViewEditIssueLinkViewModel, ViewEditIssueLinkContentPage>(viewModel);
 
-            var issuePage = Show<ViewEditIssueLinkViewModel, ViewEditIssueLinkContentPage>(issueViewModel);
-            var processPage = Show<ViewEditProcessLinkViewModel, ViewEditProcessLinkContentPage>(processViewModel);
+            var row = (SwipeView)((CollectionView)((Grid)page.Content).Children[0]).ItemTemplate.CreateContent();
 
-            Assert.Same(issueViewModel.LinkNewIssuesCommand, ((ImageButton)Named<StackLayout>(issuePage, "FloatingActionButtonContainer").Children[1]).Command);
-            Assert.Same(processViewModel.LinkNewProcessesCommand, ((ImageButton)Named<StackLayout>(processPage, "FloatingActionButtonContainer").Children[1]).Command);
+            Assert.Same(viewModel.SelectIssueCommand, ((IssueSummaryCollectionItemContentView)row.Content).ItemSelectedCommand);
+        }
+
+        [Fact]
+        public void TheProcessLinkPageOffersItsNewLinkCommand()
+        {
+            var viewModel = New<ViewEditProcessLinkViewModel>(_field);
+
+            var page = Show<ViewEditProcessLinkViewModel, ViewEditProcessLinkContentPage>(viewModel);
+
+            Assert.Same(viewModel.LinkNewProcessesCommand, ((ImageButton)Named<StackLayout>(page, "FloatingActionButtonContainer").Children[1]).Command);
         }
 
         [Fact]

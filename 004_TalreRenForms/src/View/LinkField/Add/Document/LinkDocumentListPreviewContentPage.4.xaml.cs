@@ -163,7 +163,7 @@ public partial class LinkDocumentListPreviewContentPage : BaseWithBannerContentP
         // cells and the stack path below uses views, so a new action type has to be registered in
         // both selectors.
         actionTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(UserEnabledDocumentActionViewModel), CreateUserEnabledActionItemTemplate()));
-        actionTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(UserInteractionDocumentActionViewModel), CreateUserInteractionDocumentActionTemplate()));
+        actionTemplateSelector.TypedDataTemplates.Add(new DictionaryEntry(typeof(UserInteractionDocumentActionViewModel), new DataTemplate(() => new ViewCell { View = (Xamarin.Forms.View)LoadUserInteractionDocumentActionView() })));
 
         var actionsBehavior = new TableViewItemsSourceBehavior
         {

@@ -27,7 +27,7 @@ namespace Program.Tests.Presentation
         /// <summary>
         /// The platform services the Android head registers, as mocks.
         /// </summary>
-        private class PlatformModule : Autofac.Module
+        internal class PlatformModule : Autofac.Module
         {
             private static readonly string[] Services =
             {

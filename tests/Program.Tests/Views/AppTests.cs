@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ApplicationService.Contract.Navigation;
+using ApplicationService.Navigation.ViewActivator;
+using Autofac;
+using Autofac.Core;
+using Business.Contract.Model.Project;
+using Business.Contract.Model.User;
+using Moq;
+using Presentation.Contract.Manager;
+using Program.Tests.Presentation;
+using Program.Tests.Presentation.ViewModel;
+using TalreRen.Forms;
+using TalreRen.Forms.Controls;
+using Xamarin.Forms;
+using Xamarin.Forms.Headless;
+using Xunit;
+
+namespace Program.Tests.Views
+{
+    [Collection(nameof(InputPopupTests))]
+    public class AppTests
+    {
+        [Fact]
+        public void TheAppStartsOnItsLaunchScreen()
+        {
+            Headless.Init();
+
+            var app = new App();
+
+            Assert.IsType<LaunchScreenContentPage>(((NavigationPage)app.MainPage).CurrentPage);
+        }
+
+        /// <summary>
+        /// Each page the ViewModule maps is made by its activator, in the scopes the app begins,
+        /// over a view model the container builds (the parameters only a caller passes are mocks).
+        /// </summary>
+        [Fact]
+        public void EachViewModulePageIsCreatedWithItsViewModelBound()
+        {
+            Headless.Init();
+            var app = new App(new[] { new AppBootstrapperTests.PlatformModule() });
+            var container = app.AppBootstrapper.Container;
+            var (user, project) = (Mock.Of<IUser>(u => u.Id == "u"), Mock.Of<IProject>(p => p.Id == "p"));
+            container.Resolve<IUserManager>().LoggedInUser = user;
+            container.Resolve<IProjectManager>().CurrentProject = project;
+            var scope = app.AppBootstrapper.Container.Resolve<ILifetimeScope>();
+            var caller = new ResolvedParameter((p, c) => !c.IsRegistered(p.ParameterType), (p, c) => Given(p.ParameterType));
+            var failures = new List<string>();
+
+            foreach (var activatorType in scope.ComponentRegistry.Registrations.SelectMany(r => r.Services).OfType<TypedService>()
+                         .Select(s => s.ServiceType).Where(t => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(IViewActivator<>)).Distinct())
+            {
+                var viewModelType = activatorType.GetGenericArguments()[0];
+                var run = System.Threading.Tasks.Task.Run(() =>
+                {
+                    var viewModel = scope.Resolve(viewModelType, caller);
+                    var activator = (global::ApplicationService.Xamarin.Forms.View.Activator.XamarinPageViewActivator)scope.Resolve(activatorType);
+                    activatorType.GetMethod("Activate").Invoke(activator, new[] { viewModel });
+                    if (!ReferenceEquals(viewModel, activator.Page.BindingContext))
+                        failures.Add($"{viewModelType.Name}: not bound");
+                });
+                try
+                {
+                    if (!run.Wait(5000))
+                        failures.Add($"{viewModelType.Name}: hangs");
+                }
+                catch (Exception e)
+                {
+                    var x = e;
+                    while (x.InnerException != null)
+                        x = x.InnerException;
+                    failures.Add($"{viewModelType.Name}: {x.GetType().Name} {x.Message.Split('\n')[0]}");
+                }
+            }
+
+            Assert.True(failures.Count == 0, string.Join("\n", failures));
+        }
+
+        private static object Given(Type type)
+        {
+            var generic = type.IsGenericType ? type.GetGenericTypeDefinition() : null;
+            var argument = generic != null ? type.GenericTypeArguments[0] : null;
+            if (generic == typeof(IObservable<>) || generic == typeof(IObserver<>))
+                return Activator.CreateInstance(typeof(System.Reactive.Subjects.Subject<>).MakeGenericType(argument));
+            if (generic == typeof(System.Collections.ObjectModel.ReadOnlyObservableCollection<>))
+                return Activator.CreateInstance(type, Activator.CreateInstance(typeof(System.Collections.ObjectModel.ObservableCollection<>).MakeGenericType(argument)));
+            if (generic == typeof(IEnumerable<>))
+                return Array.CreateInstance(argument, 0);
+            if (type.IsInterface)
+                return typeof(Stub<>).MakeGenericType(type).GetProperty("Object").GetValue(typeof(Stub<>).MakeGenericType(type).GetMethod("Create").Invoke(null, null));
+            if (type == typeof(string))
+                return "p";
+            if (type.IsValueType)
+                return Activator.CreateInstance(type);
+            // A class only a caller passes (a wrapper, an options object): made from its widest constructor.
+            var constructor = type.IsAbstract || typeof(Delegate).IsAssignableFrom(type) ? null
+                : type.GetConstructors().OrderByDescending(c => c.GetParameters().Length).FirstOrDefault();
+            return constructor?.Invoke(constructor.GetParameters().Select(p => Given(p.ParameterType)).ToArray());
+        }
+    }
+}

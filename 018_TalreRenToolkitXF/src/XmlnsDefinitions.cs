@@ -1,4 +1,5 @@
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 // The toolkit's XAML schema: one xmlns for the namespaces that hold its views, behaviors,
 // effects, converters and markup extensions.
@@ -12,3 +13,6 @@ using Xamarin.Forms;
 [assembly: XmlnsDefinition("http://talreren.co.uk/schemas/2022/toolkit", "TalreRen.Toolkit.XF.Resources.Animation")]
 [assembly: XmlnsDefinition("http://talreren.co.uk/schemas/2022/toolkit", "TalreRen.Toolkit.XF.Resources.FontIcon")]
 [assembly: XmlnsDefinition("http://talreren.co.uk/schemas/2022/toolkit", "TalreRen.Toolkit.XF.Resources.i18n")]
+
+// The toolkit's XAML is compiled at build time (XamlC), as TalreRen.Forms' is.
+[assembly: XamlCompilation(XamlCompilationOptions.Compile)]

@@ -11,7 +11,7 @@ namespace TalreRen.Toolkit.XF.Converters
     /// </summary>
     public class VariableMultiValueConverter : Xamarin.CommunityToolkit.Converters.VariableMultiValueConverter, IMultiValueConverter
     {
-        public BoolToObjectConverter BoolToObjectConverter { get; set; }
+        public IValueConverter BoolToObjectConverter { get; set; }
 
         public new object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {

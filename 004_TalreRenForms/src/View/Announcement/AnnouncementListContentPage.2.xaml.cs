@@ -110,7 +110,7 @@ namespace TalreRen.Forms.View.Announcement
                 return value;
             // Falls back to the application-wide dictionary when the page's own Resources lack the
             // key; an absent key there throws rather than returning null.
-            return global::Xamarin.Forms.Application.Current.Resources[key];
+            return global::Xamarin.Forms.Application.Current.Resources.Get(key);
         }
 
         private static BindingBase Translate(string key)

@@ -255,7 +255,7 @@ namespace TalreRen.Forms.View.DashboardViewer
                 return value;
             }
 
-            return Application.Current.Resources[key];
+            return Application.Current.Resources.Get(key);
         }
 
         private FontImageSource CreateFontImageSource(string styleKey, string iconName)

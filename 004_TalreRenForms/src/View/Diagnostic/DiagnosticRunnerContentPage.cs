@@ -49,16 +49,16 @@ public partial class DiagnosticRunnerContentPage : BaseContentPage<DiagnosticRun
             ((IMarkupExtension<BindingBase>)new TranslateExtension { Text = "DiagnosticRunnerPageTitle" }).ProvideValue(null));
 
         // Standard 'Go Back' image button
-        var backButton = new ImageButton { Style = (Xamarin.Forms.Style)Application.Current.Resources["NavigationPageToolbarBackButtonImageButtonStyle"] };
+        var backButton = new ImageButton { Style = (Xamarin.Forms.Style)Application.Current.Resources.Get("NavigationPageToolbarBackButtonImageButtonStyle") };
         backButton.SetBinding(ImageButton.CommandProperty, new Binding(nameof(DiagnosticRunnerViewModel.BackCommand)));
         navigationPageToolbar.LeftToolbarViews.Add(backButton);
 
         // Add RunAll Command
-        var runAllButton = new ImageButton { Style = (Xamarin.Forms.Style)Application.Current.Resources["NavigationPageToolbarImageButtonStyle"] };
+        var runAllButton = new ImageButton { Style = (Xamarin.Forms.Style)Application.Current.Resources.Get("NavigationPageToolbarImageButtonStyle") };
         runAllButton.SetBinding(ImageButton.CommandProperty, new Binding(nameof(DiagnosticRunnerViewModel.RunAllCommand)));
         var runAllImageSource = new FontImageSource();
         runAllImageSource.SetValue(Apply.FontIconProperty, ((IMarkupExtension)new FontIconRegistryExtension { IconName = "RunDiagnostic" }).ProvideValue(null));
-        runAllImageSource.SetValue(Apply.StyleProperty, Application.Current.Resources["NavigationBarFontImageSourceStyle"]);
+        runAllImageSource.SetValue(Apply.StyleProperty, Application.Current.Resources.Get("NavigationBarFontImageSourceStyle"));
         runAllButton.Source = runAllImageSource;
         var activityIndicatorBehavior = new ReplaceWithActivityIndicatorBehavior();
         activityIndicatorBehavior.SetBinding(ReplaceWithActivityIndicatorBehavior.ShowActivityIndicatorProperty, new Binding("RunAllCommand.IsExecuting"));

@@ -72,7 +72,7 @@ namespace TalreRen.Forms.View.Announcement
                 return (T)value;
             }
 
-            return (T)Application.Current.Resources[key];
+            return (T)Application.Current.Resources.Get(key);
         }
 
         #endregion Methods

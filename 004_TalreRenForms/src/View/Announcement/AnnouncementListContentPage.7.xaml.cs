@@ -59,7 +59,7 @@ namespace TalreRen.Forms.View.Announcement
             // the key. Its indexer throws KeyNotFoundException when the key is missing there too,
             // and a null Application.Current yields null, which the casts to Color or double in
             // the template then fail on.
-            return Xamarin.Forms.Application.Current?.Resources[key];
+            return Xamarin.Forms.Application.Current?.Resources.Get(key);
         }
     }
 }

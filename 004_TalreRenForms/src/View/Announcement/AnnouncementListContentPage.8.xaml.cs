@@ -65,7 +65,7 @@ namespace TalreRen.Forms.View.Announcement
 
             // A key missing from both dictionaries throws here, and a value of another type fails
             // the cast.
-            return (T)Application.Current.Resources[key];
+            return (T)Application.Current.Resources.Get(key);
         }
     }
 }

@@ -19,13 +19,13 @@ namespace TalreRen.Forms.View.Announcement
 			// The icon comes from the font icon registry by name, calling the markup extension
 			// directly with no service provider.
 			iconSource.SetValue(Apply.FontIconProperty, ((IMarkupExtension) new FontIconRegistryExtension { IconName = "Alert" }).ProvideValue(null));
-			iconSource.Color = (Xamarin.Forms.Color) Xamarin.Forms.Application.Current.Resources["MDOnErrorColor"];
-			iconSource.Size = (double) Xamarin.Forms.Application.Current.Resources["HeaderImageFontIconImageSourceSize"];
+			iconSource.Color = (Xamarin.Forms.Color) Xamarin.Forms.Application.Current.Resources.Get("MDOnErrorColor");
+			iconSource.Size = (double) Xamarin.Forms.Application.Current.Resources.Get("HeaderImageFontIconImageSourceSize");
 
 			return
 				new Grid
 				{
-					BackgroundColor = (Xamarin.Forms.Color) Xamarin.Forms.Application.Current.Resources["MDErrorColor"],
+					BackgroundColor = (Xamarin.Forms.Color) Xamarin.Forms.Application.Current.Resources.Get("MDErrorColor"),
 					VerticalOptions = LayoutOptions.FillAndExpand,
 
 					Children =
@@ -36,7 +36,7 @@ namespace TalreRen.Forms.View.Announcement
 							// rendered icon beyond its layout size.
 							VerticalOptions = LayoutOptions.FillAndExpand,
 							HorizontalOptions = LayoutOptions.FillAndExpand,
-							Scale = (double) Xamarin.Forms.Application.Current.Resources["HeaderImageScale"],
+							Scale = (double) Xamarin.Forms.Application.Current.Resources.Get("HeaderImageScale"),
 
 							Source = iconSource
 						}

@@ -194,6 +194,6 @@ public partial class DiagnosticRunnerContentPage : BaseContentPage<DiagnosticRun
             return value;
         }
 
-        return Application.Current.Resources[key];
+        return Application.Current.Resources.Get(key);
     }
 }

@@ -161,7 +161,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
                 return value;
             }
 
-            return Xamarin.Forms.Application.Current.Resources[key];
+            return Xamarin.Forms.Application.Current.Resources.Get(key);
         }
     }
 }

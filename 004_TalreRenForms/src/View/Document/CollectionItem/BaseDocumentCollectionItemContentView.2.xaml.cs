@@ -20,7 +20,7 @@ namespace TalreRen.Forms.View.Document.CollectionItem
 
         private static T GetApplicationResource<T>(string key)
         {
-            var value = Application.Current.Resources[key];
+            var value = Application.Current.Resources.Get(key);
             // OnPlatform<T> converts implicitly to the value for the running platform, so
             // resources declared per platform and plain resources both work. Any other type makes
             // the cast throw.

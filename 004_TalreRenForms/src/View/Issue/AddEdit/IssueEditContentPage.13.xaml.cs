@@ -61,7 +61,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit
             {
                 return value;
             }
-            return Application.Current.Resources[key];
+            return Application.Current.Resources.Get(key);
         }
 
         #endregion

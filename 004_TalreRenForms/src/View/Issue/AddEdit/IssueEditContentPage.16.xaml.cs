@@ -84,7 +84,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit
                 return value;
             }
 
-            return Application.Current.Resources[key];
+            return Application.Current.Resources.Get(key);
         }
 
         private static object ProvideFontIcon(string iconName)

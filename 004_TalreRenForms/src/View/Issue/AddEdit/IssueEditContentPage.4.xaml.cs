@@ -67,7 +67,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit
             // and a missing key there throws rather than returning null.
             return this.Resources != null && this.Resources.TryGetValue(IssueFieldContainerStyleKey, out var style)
                 ? (Style)style
-                : (Style)Application.Current?.Resources[IssueFieldContainerStyleKey];
+                : (Style)Application.Current?.Resources.Get(IssueFieldContainerStyleKey);
         }
 
         #endregion

@@ -89,7 +89,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit
 
             // Reached when the page has no such key; the indexer throws if the application lacks
             // it too, so a misspelt key fails when the template is instantiated.
-            return Xamarin.Forms.Application.Current.Resources[key];
+            return Xamarin.Forms.Application.Current.Resources.Get(key);
         }
 
         #endregion

@@ -22,13 +22,13 @@ namespace TalreRen.Forms.View.Issue.Detail
 
             var textLabelWithIcon = new LabelWithIcon
             {
-                Style = (Style)Application.Current.Resources["FieldLabelWithIconStyle"]
+                Style = (Style)Application.Current.Resources.Get("FieldLabelWithIconStyle")
             };
             textLabelWithIcon.SetBinding(LabelWithIcon.TextProperty, new Binding("Text"));
             textLabelWithIcon.SetBinding(LabelWithIcon.IconProperty,
                 new Binding("Icon", converter: new IFontBasedIconToFontIconConverter()));
             // MaxLines comes from a shared resource so long field text is not cut short.
-            textLabelWithIcon.MaxLines = (int)Application.Current.Resources["LabelUnlimitedLineCount"];
+            textLabelWithIcon.MaxLines = (int)Application.Current.Resources.Get("LabelUnlimitedLineCount");
             // The tooltip is switched on only when the Tooltip text is neither null nor empty, so
             // fields without one show no tooltip.
             textLabelWithIcon.SetBinding(TooltipEffect.HasTooltipProperty,
@@ -39,7 +39,7 @@ namespace TalreRen.Forms.View.Issue.Detail
 
             var labelStyle = new Style(typeof(Label))
             {
-                BasedOn = (Style)Application.Current.Resources["BodyLabelStyle"]
+                BasedOn = (Style)Application.Current.Resources.Get("BodyLabelStyle")
             };
             labelStyle.Setters.Add(new Setter
             {
@@ -54,7 +54,7 @@ namespace TalreRen.Forms.View.Issue.Detail
             labelStyle.Setters.Add(new Setter
             {
                 Property = TextAutoLinkEffect.UnderlineLinkProperty,
-                Value = Application.Current.Resources["UnderlineHyperlink"]
+                Value = Application.Current.Resources.Get("UnderlineHyperlink")
             });
 
             var clickListener = new CommandLinkClickListener();

@@ -25,7 +25,7 @@ public partial class IssueDetailContentPage : BaseWithBannerContentPage<IssueDet
 
             // Falls back to application resources when the page has no matching key; a key missing
             // from both throws, and a value of another type fails the cast.
-            return (T)Application.Current.Resources[key];
+            return (T)Application.Current.Resources.Get(key);
         }
 
         var iconSource = new FontImageSource();

@@ -135,7 +135,7 @@ public partial class IssueDetailContentPage : BaseWithBannerContentPage<IssueDet
 
 			// The application dictionary is indexed directly, so a key missing from both
 			// dictionaries throws instead of returning null.
-			return Application.Current.Resources[key];
+			return Application.Current.Resources.Get(key);
 		}
 	}
 }

@@ -88,7 +88,7 @@ namespace TalreRen.Forms.View.Issue.History
             if (Resources != null && Resources.TryGetValue(key, out var value))
                 return value;
 
-            return Application.Current?.Resources[key];
+            return Application.Current?.Resources.Get(key);
         }
     }
 }

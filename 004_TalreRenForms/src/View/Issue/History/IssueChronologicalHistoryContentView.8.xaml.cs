@@ -23,7 +23,7 @@ namespace TalreRen.Forms.View.Issue.History
 					FontAttributes = FontAttributes.Bold,
 					VerticalOptions = LayoutOptions.Center,
 					LineBreakMode = LineBreakMode.WordWrap,
-					MaxLines = (int)Application.Current.Resources["LabelUnlimitedLineCount"],
+					MaxLines = (int)Application.Current.Resources.Get("LabelUnlimitedLineCount"),
 				};
 				label1.SetBinding(Label.TextProperty, new Binding("FieldTemplateProperty"));
 				stack.Children.Add(label1);
@@ -33,13 +33,13 @@ namespace TalreRen.Forms.View.Issue.History
 					StyleId = "TextLabel",
 					VerticalOptions = LayoutOptions.Center,
 					LineBreakMode = LineBreakMode.WordWrap,
-					MaxLines = (int)Application.Current.Resources["LabelUnlimitedLineCount"],
+					MaxLines = (int)Application.Current.Resources.Get("LabelUnlimitedLineCount"),
 				};
 				label2.SetBinding(Label.TextProperty, new Binding("Value"));
 				// Only URLs in the value are turned into links.
 				label2.SetValue(Toolkit.XF.Effects.TextAutoLinkEffect.LinkTypeProperty, Toolkit.XF.Effects.LinkType.Url);
 				label2.SetDynamicResource(Toolkit.XF.Effects.TextAutoLinkEffect.LinkTextColorProperty, "HyperlinkTextColor");
-				label2.SetValue(Toolkit.XF.Effects.TextAutoLinkEffect.UnderlineLinkProperty, (bool)Application.Current.Resources["UnderlineHyperlink"]);
+				label2.SetValue(Toolkit.XF.Effects.TextAutoLinkEffect.UnderlineLinkProperty, (bool)Application.Current.Resources.Get("UnderlineHyperlink"));
 				var clicker = new Toolkit.XF.Effects.CommandLinkClickListener();
 				// The listener is not part of the visual tree, so it would not inherit the entry's
 				// binding context; binding it to the label's BindingContext lets

@@ -290,7 +290,7 @@ namespace TalreRen.Forms.View.LinkField.Add
             // Reads only the application-level dictionary, not this page's Resources, so keys such
             // as "HeaderContainerViewHeight" added locally are never found here. A missing key
             // throws KeyNotFoundException during construction.
-            return Application.Current.Resources[key];
+            return Application.Current.Resources.Get(key);
         }
     }
 }

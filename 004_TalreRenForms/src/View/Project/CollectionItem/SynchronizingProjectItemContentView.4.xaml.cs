@@ -101,7 +101,7 @@ namespace TalreRen.Forms.View.Project.CollectionItem
                 }
                 // When there is no current application this returns null, and the double casts in
                 // LoadDataTemplate then throw.
-                return Application.Current?.Resources[key];
+                return Application.Current?.Resources.Get(key);
             }
         }
     }

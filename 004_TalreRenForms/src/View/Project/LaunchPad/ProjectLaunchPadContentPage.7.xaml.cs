@@ -95,7 +95,7 @@ namespace TalreRen.Forms.View.Project.LaunchPad {
             if (Resources != null && Resources.TryGetValue(key, out var value)) {
                 return value;
             }
-            return Application.Current.Resources[key];
+            return Application.Current.Resources.Get(key);
         }
 
         #endregion

@@ -54,7 +54,7 @@ namespace TalreRen.Forms.View.Project.LaunchPad
                 return value;
             }
 
-            return Application.Current.Resources[key];
+            return Application.Current.Resources.Get(key);
         }
     }
 }

@@ -83,7 +83,7 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 
                 // This is the last resort. A missing key throws here, and a value that is not a
                 // Style fails the cast.
-                return (Style)Application.Current.Resources[key];
+                return (Style)Application.Current.Resources.Get(key);
             }
         }
     }

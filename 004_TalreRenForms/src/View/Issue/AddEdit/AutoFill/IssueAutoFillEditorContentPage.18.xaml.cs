@@ -49,7 +49,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill
                 var checkboxView = new PassFailNACheckboxView
                 {
                     VerticalOptions = LayoutOptions.Center,
-                    Margin = (Thickness)Application.Current.Resources["SmallMarginLeftRight"],
+                    Margin = (Thickness)Application.Current.Resources.Get("SmallMarginLeftRight"),
                 };
                 // The checkbox takes the wrapper's binding context explicitly, so its Value,
                 // FieldLabel and IsMandatory bindings resolve against the same field view model
@@ -86,7 +86,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill
                             new Binding("FieldLabel"),
                             new Binding(
                                 "IsMandatory",
-                                converter: (IValueConverter)Application.Current.Resources["IsMandatoryConverter"]
+                                converter: (IValueConverter)Application.Current.Resources.Get("IsMandatoryConverter")
                             ),
                         },
                     }

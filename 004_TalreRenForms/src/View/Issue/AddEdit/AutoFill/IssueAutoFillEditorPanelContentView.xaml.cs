@@ -66,6 +66,6 @@ public partial class IssueAutoFillEditorContentPage : BaseContentPage<IssueAutoF
             return (T)value;
         }
 
-        return (T)Application.Current.Resources[key];
+        return (T)Application.Current.Resources.Get(key);
     }
 }

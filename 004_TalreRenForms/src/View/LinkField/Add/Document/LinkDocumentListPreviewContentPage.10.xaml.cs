@@ -84,7 +84,7 @@ namespace TalreRen.Forms.View.LinkField.Add.Document
                 return value;
             }
 
-            return Application.Current.Resources[key];
+            return Application.Current.Resources.Get(key);
         }
     }
 }

@@ -268,5 +268,5 @@ public partial class LinkDocumentListPreviewContentPage : BaseWithBannerContentP
     private T FindResource<T>(string key) =>
         Resources != null && Resources.TryGetValue(key, out var value)
             ? value is OnIdiom<T> idiom ? idiom : (T)value
-            : (T)Application.Current.Resources[key];
+            : (T)Application.Current.Resources.Get(key);
 }

@@ -82,6 +82,6 @@ public partial class LinkDocumentListPreviewContentPage
         }
 
         // Throws if the key is absent from the application resources too.
-        return (Thickness)Application.Current.Resources[key];
+        return (Thickness)Application.Current.Resources.Get(key);
     }
 }

@@ -48,7 +48,7 @@ namespace TalreRen.Forms.View.UnifiedSearch.FieldData.Issue
                 return (double)value;
             }
 
-            return (double)Application.Current.Resources["PickerOptionRowHeight"];
+            return (double)Application.Current.Resources.Get("PickerOptionRowHeight");
         }
     }
 }

@@ -75,7 +75,7 @@ namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
                 return value;
             }
 
-            return Application.Current.Resources[key];
+            return Application.Current.Resources.Get(key);
         }
     }
 }

@@ -7,7 +7,6 @@ using TalreRen.Forms.View.Base;
 
 namespace TalreRen.Forms.View.Issue.History;
 
-[Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Skip)] // not yet compiled: see the xamlc report
 public partial class IssueChronologicalHistoryContentView : BaseContentView<IssueChronologicalHistoryViewModel>
 {
     /// <summary>

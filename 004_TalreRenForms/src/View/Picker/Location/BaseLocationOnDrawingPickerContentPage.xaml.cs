@@ -13,7 +13,6 @@ using Xamarin.Forms;
 
 namespace TalreRen.Forms.View.Picker.Location
 {
-    [Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Skip)] // not yet compiled: see the xamlc report
     public partial class BaseLocationOnDrawingPickerContentPage : BaseContentPage<ILocationOnDrawingPickerViewModel>
     {
         public Func<PlanViewerControlViewModel, IPlanViewerWebViewDelegate, PlanViewerWebViewWrapper> PlanViewerWebViewWrapperFactory { get; set; }

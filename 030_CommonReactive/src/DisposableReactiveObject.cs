@@ -26,8 +26,8 @@ namespace Common.Reactive
         protected virtual void Dispose(bool disposing)
         {
             // Guarded so repeated calls release the subscriptions only once. The finalizer path
-            // also disposes them, because the disposing flag is never checked.
-            if (!this._disposedValue)
+            // leaves them: disposing them there ran their handlers on the finalizer thread.
+            if (!this._disposedValue && disposing)
             {
                 this._disposables?.Dispose();
                 this._disposables?.Clear();

@@ -2,16 +2,12 @@ using System;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using Presentation.Api.Navigation;
 using Presentation.UI.Generic.Contract.PlanViewer;
 using Presentation.UI.Generic.PlanViewer.Control;
-using Presentation.ViewModel.LocalNavigationComponent;
 using Presentation.ViewModel.PlanViewer;
 using ReactiveUI;
-using TalreRen.Forms.Base;
 using TalreRen.Forms.Controls.WebView;
 using TalreRen.Forms.Manager;
-using TalreRen.Forms.Toolkit.Controls;
 using TalreRen.Forms.View.Base;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -82,10 +78,10 @@ namespace TalreRen.Forms.View.PlanViewer
             }
             // For example, a navigation bar whose bottom is at 80 gives a top padding of 105.
             return _wrapper.SetDrawingPaddingAsync(
-                leftPaddingInDp: 25, 
-                topPaddingInDp: 25+ FloatingNavigationBarContainer.Bounds.Bottom, 
-                rightPaddingInDp: 25, 
-                bottomPaddingInDp: 25+ AddItemFloatingActionButton.Bounds.Top);
+                left: 25, 
+                top: 25+ FloatingNavigationBarContainer.Bounds.Bottom, 
+                right: 25, 
+                bottom: 25+ AddItemFloatingActionButton.Bounds.Top);
         }
     }
 }

@@ -4,23 +4,13 @@ using Presentation.UI.Generic.Contract;
 using Presentation.ViewModel.PlanViewer;
 using ReactiveUI;
 using TalreRen.Forms.View.Base;
-using TalreRen.Forms.Common;
 using TalreRen.Forms.Behaviors;
-using TalreRen.Forms.CommonInternal;
-using TalreRen.Forms.Common.Controls.MultiActionButton;
-using TalreRen.Forms.Core;
-using TalreRen.Forms.Extension.ReactiveUI;
 using TalreRen.Forms.Manager;
-using TalreRen.Forms.Resources;
 using TalreRen.Forms.View.PlanViewer.Toolbar;
 using TalreRen.Toolkit.XF.Controls.Menu;
 using TalreRen.Forms.Controls.Menu;
 using Xamarin.Forms;
-using TalreRen.Forms.Extension.Xamarin.Forms;
-using TalreRen.Toolkit.XF.Base.Controls.Menu;
-using TalreRen.Toolkit.XF.Core.Converters;
 using TalreRen.Toolkit.XF.Extensions;
-using TalreRen.Forms.Extension.TalreRen.Toolkit;
 
 namespace TalreRen.Forms.View.PlanViewer
 {

@@ -13,7 +13,6 @@ using Math = System.Math;
 using Xamarin.CommunityToolkit.UI.Views;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using ApplicationService.Contract.Navigation.Components.LocationNavigation;
 using ReactiveUI;
 using Rg.Plugins.Popup.Extensions;
 using TalreRen.Forms.Controls.Menu;
@@ -23,7 +22,6 @@ using TalreRen.Forms.Manager;
 using TalreRen.Toolkit.XF.Controls;
 using TalreRen.Toolkit.XF.Extensions;
 using TalreRen.Toolkit.XF.Extensions.Views;
-using TalreRen.Toolkit.XF.Models.Overlay;
 using Presentation.UI.Generic.Contract.PlanViewer;
 using Presentation.UI.Generic.PlanViewer.Control;
 using Presentation.ViewModel.Common.LocalNavigation;
@@ -139,7 +137,7 @@ namespace TalreRen.Forms.View.PlanViewer
                 .Subscribe(x =>
                 {
                     var (vm, mode) = x;
-                    if (mode != PlanViewerViewModel.PlanViewerMode.Search)
+                    if (mode != PlanViewerViewModel.PlanViewerMode.Searching)
                     {
                         // Leaving search mode deactivates the current search view model.
                         // Disposable.Create runs its action only once, so a repeated non-search
@@ -170,7 +168,7 @@ namespace TalreRen.Forms.View.PlanViewer
                     {
                         // Highlights and selection are cleared on close only in root mode, so
                         // other modes keep their selection. The async call is not awaited.
-                        if (_wrapper != null && _wrapper.ViewModel.Mode == PlanViewerControlViewModel.PlanViewerMode.Root)
+                        if (_wrapper != null && _wrapper.ViewModel.Mode == PlanViewerControlViewModel.PlanViewerMode.Browsing)
                         {
                             _wrapper
                                 .RemoveHighlightedAndSelectedObjectsAsync();
@@ -200,7 +198,7 @@ namespace TalreRen.Forms.View.PlanViewer
                 .ObserveOn(RxApp.MainThreadScheduler)
                 .Subscribe((mode) =>
                 {
-                    BottomSheetView.IsExpanded = mode != PlanViewerViewModel.PlanViewerMode.Root;
+                    BottomSheetView.IsExpanded = mode != PlanViewerViewModel.PlanViewerMode.Browsing;
                 })
                 .DisposeWith(disposables);
         }

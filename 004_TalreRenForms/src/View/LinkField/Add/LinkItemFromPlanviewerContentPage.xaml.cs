@@ -98,13 +98,13 @@ namespace TalreRen.Forms.View.LinkField.Add
             this.WhenAnyValue(x => x.ViewModel.PlanViewerViewModel)
                 .Subscribe(planViewerVm =>
                 {
-                    planViewerVm.WhenAnyValue(x => x.Mode)
+                    planViewerVm.WhenAnyValue(x => x.PlanViewerControlViewModel.Mode)
                         .Subscribe(mode =>
                         {
                             // In selection mode the peek height follows the sheet content's Y
                             // position, so the collapsed sheet shows exactly its header. In any
                             // other mode the sheet is hidden entirely.
-                            if (mode == PlanViewerViewModel.PlanViewerMode.SelectionMode)
+                            if (mode == Presentation.ViewModel.PlanViewer.Control.PlanViewerControlViewModel.PlanViewerMode.Selection)
                             {
                                 LayoutWithBottomSheetView.SetBinding(LayoutWithBottomSheetView.BottomSheetPeekHeightProperty,
                                     new Binding("BottomSheetView.SheetContentView.Parent.Y", source: RelativeBindingSource.Self));

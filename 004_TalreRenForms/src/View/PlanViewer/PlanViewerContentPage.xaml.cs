@@ -49,6 +49,17 @@ namespace TalreRen.Forms.View.PlanViewer
             // Closing the left side view closes whichever side menu is open.
             CloseLeftSideViewCommand = new Command(() => { SideMenuView.State = Xamarin.CommunityToolkit.UI.Views.SideMenuState.NoSideMenu; });
             InitializeComponent();
+
+            // The search results' group headers and cells are built in code.
+            SearchResultListView.GroupHeaderTemplate = CreateListViewHeaderTemplate();
+            SearchResultListView.ItemTemplate = new TalreRen.Toolkit.XF.Core.TypedDataTemplateSelector
+            {
+                TypedDataTemplates =
+                {
+                    new System.Collections.DictionaryEntry(typeof(DrawingSearchResultItemViewModel), CreateDrawingSearchResultItemTemplate()),
+                    new System.Collections.DictionaryEntry(typeof(LocationSearchResultItemViewModel), CreateLocationSearchResultItemTemplate())
+                }
+            };
         }
 
         #region Bindable properties

@@ -40,7 +40,8 @@ namespace Program.Tests.Views
     {
         /// <summary>
         /// Starts Forms with the app's resource dictionaries and builds a plan viewer view model over
-        /// stubs whose issue templates never arrive, so its legend stays empty.
+        /// stubs that shows the given legend. The tests dispose the view models they activate, since a
+        /// view model finalized while bound would raise its changes on released bindings.
         /// </summary>
         private static PlanViewerViewModel StartWithPlanViewer(PlanViewerLegendViewModel legend)
         {
@@ -59,23 +60,24 @@ namespace Program.Tests.Views
         private static XamarinPageViewActivator<PlanViewerViewModel, PlanViewerContentPage> PlanViewerActivator() =>
             new(() => new PlanViewerContentPage { PlanViewerLegendContentViewFactory = () => new PlanViewerLegendContentView() }, ActivationStrategy.ReuseInstances);
 
-        private static T Show<T>(T page) where T : Page
+        private static void Show(TalreRen.Forms.View.Base.BaseContentPage page)
         {
-            ((TalreRen.Forms.View.Base.BaseContentPage)(object)page).OnWillBeAddedToNavigationStack();
+            page.OnWillBeAddedToNavigationStack();
             page.SendAppearing();
-            return page;
         }
 
         [Fact]
         public void ThePlanViewerPageShowsTheLegendItsViewModelAsksFor()
         {
+            // Its issue templates never arrive, so the legend stays empty.
             var legend = New<PlanViewerLegendViewModel>(Stub<IIssueService>.Create().Returns(nameof(IIssueService.GetAllCurrentIssueTemplateInfoAsync),
                 new TaskCompletionSource<IEnumerable<IIssueTemplateInfoAggregate>>().Task).Object);
-            var viewModel = StartWithPlanViewer(legend);
+            using var viewModel = StartWithPlanViewer(legend);
             var activator = PlanViewerActivator();
 
             ((IViewActivator<PlanViewerViewModel>)activator).Activate(viewModel);
-            var page = Show((PlanViewerContentPage)activator.Page);
+            var page = (PlanViewerContentPage)activator.Page;
+            Show(page);
             viewModel.DisplayLegendCommand.Execute().Subscribe();
 
             Assert.Same(viewModel, page.BindingContext);
@@ -87,7 +89,7 @@ namespace Program.Tests.Views
         public void TheLinkFromPlanViewerPageEmbedsThePlanViewerAndAddsThroughItsOwnViewModel()
         {
             var planViewer = StartWithPlanViewer(null);
-            var viewModel = New<LinkItemFromPlanViewerViewModel>(new LinkFieldWrapper(null, Stub<ILocationContextResolver>.Create()
+            using var viewModel = New<LinkItemFromPlanViewerViewModel>(new LinkFieldWrapper(null, Stub<ILocationContextResolver>.Create()
                     .Returns(nameof(ILocationContextResolver.ResolveItemContextAsync), new TaskCompletionSource<ILocationContext>().Task).Object, null, null, null, null),
                 new Func<ILinkItemPlanViewerEventListener, LinkFieldWrapper, IPlanViewerNavigationService, ISubcategory, ILocalNavigationComponentWithNavigationService, PlanViewerViewModel>((l, w, n, s, c) => planViewer),
                 new Func<SelectedItemsViewModel>(() => New<SelectedItemsViewModel>(New<LocalNavigationComponentWithNavigationService>())),

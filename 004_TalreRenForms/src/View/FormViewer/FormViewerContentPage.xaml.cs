@@ -26,6 +26,11 @@ namespace TalreRen.Forms.View.FormViewer
         private const string _percentageCompleteContainerFadeInAnimationId = "fadeInAnimation";
         private const string _percentageCompleteProgressAnimationId = "progressAnimation";
         private const string _percentageCompleteContainerFadeOutAnimationId = "fadeOutAnimation";
+        /// <summary>
+        /// How long the progress bar stays fully visible after the last progress value before its
+        /// 250 ms fade-out starts.
+        /// </summary>
+        private static readonly TimeSpan _percentageCompleteShowingDuration = TimeSpan.FromSeconds(4);
         
         #endregion
 
@@ -140,7 +145,7 @@ namespace TalreRen.Forms.View.FormViewer
                 containerView.AbortAnimation(_percentageCompleteContainerFadeOutAnimationId);
                 containerView.AbortAnimation(_percentageCompleteContainerFadeInAnimationId);
                 
-                // Delay before the fade-in starts: 1 ms when the bar is already fully shown, 50 ms
+                // Length of the fade-in: 1 ms when the bar is already fully shown, 50 ms
                 // when it is partly faded, and 250 ms when it is fully hidden.
                 var timeoutMultiplier = containerView.Opacity >= 1d ? 1 : (containerView.Opacity > 0 ? 50 : 250);
                 int fadeInDuration = timeoutMultiplier;
@@ -158,16 +163,16 @@ namespace TalreRen.Forms.View.FormViewer
                 {
                     { 0, fadeInOutKeyFrame, new Animation(v => { }, 0, 1) },
                     { fadeInOutKeyFrame, 1, new Animation(v => containerView.Opacity = v, 1, 0) },
-                }, length: 16, delay: (uint) (showingDuration + fadeOutDuration));
+                }, rate: 16, length: (uint) (showingDuration + fadeOutDuration));
                 
                 // The bar is already fully shown, so no fade-in is needed and only the fill is
-                // animated, after a 500 ms pause.
+                // animated, over 500 ms.
                 if (containerView.Opacity == 1d)
                 {
                     var progressBar = PercentageCompleteProgressBar;
                     progressBar.AbortAnimation(_percentageCompleteProgressAnimationId);
                     progressBar.Animate(_percentageCompleteProgressAnimationId, new Animation(p => progressBar.Percentage = (float)p, progressBar.Percentage, progress.Value / 100),
-                        length: 16, easing: Easing.SinIn,delay: 500);
+                        rate: 16, length: 500, easing: Easing.SinIn);
                     return;
                 }
 
@@ -184,9 +189,9 @@ namespace TalreRen.Forms.View.FormViewer
                     {
                         progressBar.AbortAnimation(_percentageCompleteProgressAnimationId);
                         progressBar.Animate(_percentageCompleteProgressAnimationId, new Animation(p => progressBar.Percentage = (float)p , progressBar.Percentage, progress.Value / 100),
-                            length: 16, delay: 250);
+                            rate: 16, length: 250);
                     }
-                }, containerView.Opacity, 1), length: 16, delay: (uint)fadeInDuration);
+                }, containerView.Opacity, 1), rate: 16, length: (uint)fadeInDuration);
             }).DisposeWith(disposables);
         }
         
@@ -209,7 +214,7 @@ namespace TalreRen.Forms.View.FormViewer
         }
 
         /// <summary>
-        /// Any interaction with the editor hides the progress bar, fading it out after 100 ms from
+        /// Any interaction with the editor hides the progress bar, fading it out over 100 ms from
         /// its current opacity.
         /// </summary>
         private void ControlOnIsInteractedWith(object sender, EventArgs e)
@@ -218,7 +223,7 @@ namespace TalreRen.Forms.View.FormViewer
             // The abort uses the same id as the timed fade-out, so an interaction replaces a
             // scheduled hide rather than running alongside it.
             containerView.AbortAnimation(_percentageCompleteContainerFadeOutAnimationId);
-            containerView.Animate(_percentageCompleteContainerFadeOutAnimationId, new Animation(v => containerView.Opacity = v, containerView.Opacity, 0), length: 16, delay: 100);
+            containerView.Animate(_percentageCompleteContainerFadeOutAnimationId, new Animation(v => containerView.Opacity = v, containerView.Opacity, 0), rate: 16, length: 100);
         }
 
         #endregion

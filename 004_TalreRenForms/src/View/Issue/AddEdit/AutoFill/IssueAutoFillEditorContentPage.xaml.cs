@@ -123,6 +123,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
             AddMultiLineTemplate(typeof(IssueAutoFillListFieldViewModel), "SingleLineListFieldDataTemplate", "MultiLineListFieldDataTemplate");
             AddTypedTemplate(typeof(IssueAutoFillPassFailNaFieldViewModel), parents => new li().LoadDataTemplate);
             AddTypedTemplate(typeof(IssueAutoFillReadOnlyDateFieldViewModel), parents => CreateReadOnlyDateFieldTemplate().CreateContent);
+            AddTypedTemplate(typeof(IssueAutoFillReadOnlyDateTimeFieldViewModel), parents => CreateReadOnlyDateTimeFieldView);
             AddTypedTemplate(typeof(IssueAutoFillReadOnlyDecimalFieldViewModel), parents => CreateReadOnlyDecimalFieldTemplate().CreateContent);
             AddTypedTemplate(typeof(IssueAutoFillReadOnlyImageFieldViewModel), parents => new ReadOnlyImageFieldTemplate().LoadDataTemplate);
             AddTypedTemplate(typeof(IssueAutoFillReadOnlyIntegerFieldViewModel), parents => CreateReadOnlyIntegerFieldTemplate().CreateContent);
@@ -216,6 +217,24 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
             wrapper.FieldContentView = fieldEditor;
 
             return new BaseContentView<TField> { Content = wrapper };
+        }
+
+        /// <summary>
+        /// A read-only date-time field: its preformatted value in a read-only editor inside the auto-fill wrapper,
+        /// which keeps the original value.
+        /// </summary>
+        private object CreateReadOnlyDateTimeFieldView() {
+            var wrapper = new AutoFillFieldEditorWrapperContentView { IsReadOnly = true, KeepOriginalValue = true };
+            wrapper.SetBinding(AutoFillFieldEditorWrapperContentView.CheckFieldEditabilityCommandProperty, new Binding("Behavior", converter: new AutoFillBehaviorCheckFieldEditabilityCommandConverter()));
+
+            var fieldEditor = new SingleLineTextBasedFieldEditorContentView { IsReadOnly = true };
+            fieldEditor.SetBinding(BindingContextProperty, new Binding("BindingContext", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(AutoFillFieldEditorWrapperContentView))));
+            fieldEditor.SetBinding(BaseTextBasedFieldEditorContentView.ReadOnlyTextProperty, "Value");
+            fieldEditor.SetBinding(BaseTextBasedFieldEditorContentView.FieldLabelProperty, "FieldLabel");
+            fieldEditor.SetBinding(BaseTextBasedFieldEditorContentView.IsMandatoryProperty, "IsMandatory");
+            wrapper.FieldContentView = fieldEditor;
+
+            return new BaseContentView<IssueAutoFillReadOnlyDateTimeFieldViewModel> { Content = wrapper };
         }
 
         private sealed partial class ks {

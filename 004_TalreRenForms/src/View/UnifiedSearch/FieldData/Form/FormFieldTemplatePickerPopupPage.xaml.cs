@@ -7,9 +7,9 @@ using Presentation.ViewModel.FormTemplateViewer;
 using Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Form;
 using ReactiveUI;
 using Rg.Plugins.Popup.Contracts;
-using TalreRen.Forms.Command;
 using TalreRen.Forms.View.Base;
 using TalreRen.Toolkit.XF.Controls;
+using TalreRen.Toolkit.XF.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -19,21 +19,6 @@ namespace TalreRen.Forms.View.UnifiedSearch.FieldData.Form {
         private CompositeDisposable  _disposables;
         private FormTemplateViewerWebViewWrapper _wrapper;
         private Controls.WebView.FormTemplateViewerWebView _formTemplateViewerWebView;
-
-        // The elements InitializeComponent builds and names.
-        private FormFieldTemplatePickerPopupPage This_FormFieldTemplatePickerPopupPage;
-        private BackdropContentView BackdropContentView;
-        private CollectionView FormTemplateCollectionView;
-        private ContentView WebViewContainer;
-
-        /// <summary>
-        /// Loads a form template item with the elements around it, for resource and name look-ups.
-        /// </summary>
-        private sealed partial class cc
-        {
-            internal object[] parentValues;
-            internal FormFieldTemplatePickerPopupPage root;
-        }
         
         public FormFieldTemplatePickerPopupPage() {
             InitializeComponent();
@@ -132,7 +117,7 @@ namespace TalreRen.Forms.View.UnifiedSearch.FieldData.Form {
 
         public class PickerPageViewHandler : IPopupViewHandler {
             public void AddPopupView(Rg.Plugins.Popup.Pages.PopupPage page) {
-                var xfNavigationContainer = Xamarin.Forms.Application.Current?.GetTopContextPage();
+                var xfNavigationContainer = Xamarin.Forms.Application.Current?.GetCurrentPage();
                 if (xfNavigationContainer == null) {
                     return;
                 }
@@ -148,7 +133,7 @@ namespace TalreRen.Forms.View.UnifiedSearch.FieldData.Form {
             }
 
             public void RemovePopupView(Rg.Plugins.Popup.Pages.PopupPage page) {
-                var xfNavigationContainer = Xamarin.Forms.Application.Current?.GetTopContextPage();
+                var xfNavigationContainer = Xamarin.Forms.Application.Current?.GetCurrentPage();
                 if (xfNavigationContainer == null) {
                     return;
                 }

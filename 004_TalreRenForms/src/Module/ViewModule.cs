@@ -262,7 +262,11 @@ namespace TalreRen.Forms.Module
             builder.RegisterType<ExternalEditorFormViewerControlContentView>().PropertiesAutowired((p, _) =>
                 p.Name == nameof(ExternalEditorFormViewerControlContentView.ExternalEditorFormViewerControlWebViewWrapperFactory));
             builder.RegisterType<InlineEditorFormViewerControlContentView>();
-// APPTEST-HACK removed: RegisterContentPageActivator<FormViewerViewModel, FormViewerContentPage>(builder, (page, c) =>
+            RegisterContentPageActivator<FormViewerViewModel, FormViewerContentPage>(builder, (page, c) =>
+            {
+                page.ExternalEditorFormViewerControlContentViewFactory = c.Resolve<Func<ExternalEditorFormViewerControlContentView>>();
+                page.InlineEditorFormViewerControlContentViewFactory = c.Resolve<Func<InlineEditorFormViewerControlContentView>>();
+            });
 
             RegisterContentPageActivator<FormViewerFormStatusHistoryViewModel, FormViewerFormStatusHistoryPopupPage>(builder);
             RegisterContentPageActivator<FormViewerFormCommentHistoryViewModel, FormViewerFormCommentHistoryPopupPage>(builder);
@@ -305,7 +309,10 @@ namespace TalreRen.Forms.Module
             RegisterContentPageActivator<LinkExistingProcessViewModel, LinkExistingProcessBackdropContentPage>(builder);
             RegisterContentPageActivator<SelectedIssueListViewModel, SelectedIssueListContentPage>(builder);
             RegisterContentPageActivator<SelectedProcessListViewModel, SelectedProcessListContentPage>(builder);
-// APPTEST-HACK removed: RegisterContentPageActivator<LinkItemFromPlanViewerViewModel, LinkItemFromPlanViewerContentPage>(builder, (page, c) =>
+            RegisterContentPageActivator<LinkItemFromPlanViewerViewModel, LinkItemFromPlanViewerContentPage>(builder, (page, c) =>
+            {
+                page.ViewActivatorResolver = c.Resolve<IViewActivatorResolver>();
+            });
             RegisterContentPageActivator<ViewEditAllTypeLinkViewModel, ViewEditAllTypeLinkContentPage>(builder);
             RegisterContentPageActivator<ViewEditIssueLinkViewModel, ViewEditIssueLinkContentPage>(builder);
             RegisterContentPageActivator<ViewEditProcessLinkViewModel, ViewEditProcessLinkContentPage>(builder);
@@ -457,7 +464,12 @@ namespace TalreRen.Forms.Module
             // The plan viewer page receives the wrapper factory, the legend view factory and the
             // activator resolver. The legend view can then reach the live wrapper through
             // IPlanViewerLegendImageProvider.
-// APPTEST-HACK removed: RegisterContentPageActivator<PlanViewerViewModel, PlanViewerContentPage>(builder, (page, c) =>
+            RegisterContentPageActivator<PlanViewerViewModel, PlanViewerContentPage>(builder, (page, c) =>
+            {
+                page.PlanViewerWebViewWrapperFactory = c.Resolve<Func<PlanViewerControlViewModel, IPlanViewerWebViewDelegate, PlanViewerWebViewWrapper>>();
+                page.PlanViewerLegendContentViewFactory = c.Resolve<Func<PlanViewerLegendContentView>>();
+                page.ViewActivatorResolver = c.Resolve<IViewActivatorResolver>();
+            });
             RegisterContentPageActivator<ProjectLaunchPadViewModel, ProjectLaunchPadContentPage>(builder);
             RegisterContentPageActivator<ProjectListViewModel, ProjectListContentPage>(builder);
             RegisterContentPageActivator<ConfirmAddingProcessViewModel, ConfirmAddingProcessPopupPage>(builder);
@@ -487,7 +499,10 @@ namespace TalreRen.Forms.Module
             builder.RegisterType<FormTemplateViewerWebViewWrapper>();
             // The form template picker builds its template viewer wrapper from the template viewer
             // view model and the delegate, both matched by type.
-// APPTEST-HACK removed: RegisterContentPageActivator<FormFieldTemplatePickerViewModel, FormFieldTemplatePickerPopupPage>(builder, (page, c) =>
+            RegisterContentPageActivator<FormFieldTemplatePickerViewModel, FormFieldTemplatePickerPopupPage>(builder, (page, c) =>
+            {
+                page.FormTemplateViewerWebViewWrapperFactory = c.Resolve<Func<FormTemplateViewerViewModel, IFormTemplateViewerWebViewDelegate, FormTemplateViewerWebViewWrapper>>();
+            });
             RegisterContentPageActivator<ManagePersistedUnifiedSearchFiltersStatesViewModel, ManagePersistedUnifiedSearchFiltersStatesPopupPage>(builder);
             RegisterContentPageActivator<NameUnifiedSearchFiltersStateViewModel, NameUnifiedSearchFiltersStatePopupPage>(builder);
         }

@@ -1,10 +1,8 @@
 using System;
 using System.Reactive.Disposables;
-using Presentation.Contract.UI.Generic.FormViewer.AutoFill.Control.InlineEditor;
 using Presentation.ViewModel.FormViewer.AutoFill.Control.InlineEditor;
 using Presentation.ViewModel.FormViewer.AutoFill.Field;
 using ReactiveUI;
-using TalreRen.Forms.CustomContentSections.Base;
 using TalreRen.Forms.View.Base;
 using Xamarin.CommunityToolkit.Extensions.Internals;
 using Xamarin.CommunityToolkit.UI.Views;

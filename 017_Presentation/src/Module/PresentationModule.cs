@@ -1,6 +1,9 @@
 namespace Presentation.Module
 {
     using System;
+    using Business.Contract.Model.Project;
+    using Business.Contract.Model.User;
+    using Presentation.ViewModel.Project.LaunchPad;
     using System.Collections.Generic;
     using System.Globalization;
     using System.Linq;
@@ -226,7 +229,7 @@ namespace Presentation.Module
 
             builder.RegisterType<IssueDisplayFieldTemplateHelper>()
                    .As<IIssueDisplayFieldTemplateHelper>()
-                   .SingleInstance();
+                   .InstancePerMatchingLifetimeScope(ContainerLifetime.App);
 
             builder.RegisterType<IssueHeaderDisplayFieldTemplateHelper>()
                    .As<IIssueHeaderDisplayFieldTemplateHelper>()
@@ -1150,8 +1153,14 @@ namespace Presentation.Module
                    .As<IProjectConsistencyCheckService>();
 
             // The concrete loader is a single instance. The lazy decorator below therefore defers
-            // its creation without ever creating a second copy.
+            // its creation without ever creating a second copy. Being app-wide, it builds the
+            // launch pad through the bootstrapper's container, which is in the opened project's scope.
             builder.RegisterType<ProjectLoaderService>()
+                   .WithParameter((p, c) => p.ParameterType == typeof(Func<IUser, IProject, ProjectLaunchPadViewModel>), (p, c) =>
+                   {
+                       var bootstrapper = c.Resolve<AppBootstrapper>();
+                       return new Func<IUser, IProject, ProjectLaunchPadViewModel>((u, pr) => bootstrapper.Container.Resolve<Func<IUser, IProject, ProjectLaunchPadViewModel>>()(u, pr));
+                   })
                    .SingleInstance();
             // IProjectLoaderService consumers get the lazy decorator. Resolving
             // ProjectLoaderService by its concrete type skips the lazy wrapper.

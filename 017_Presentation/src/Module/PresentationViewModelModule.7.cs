@@ -92,8 +92,8 @@ namespace Presentation.Module
                 .WithParameter((p, c) => p.ParameterType == typeof(string), (_, c) => "M")
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.App);
             
-            // Menu item providers are wrapped lazily. This decorator lives for the whole app,
-            // while the ListItemProviderMenuItemProvider below is registered at Project scope.
+            // Menu item providers are wrapped lazily. The provider and its decorator live in the
+            // Project scope, where the Project and User scoped menu item providers it takes live.
             builder
                 .RegisterType<MainSideMenuItemProvider>()
                 .AsSelf()
@@ -104,30 +104,16 @@ namespace Presentation.Module
                     c.Resolve<AboutMenuItemsProvider>(),
                     c.Resolve<SignoutMenuItemsProvider>()
                 })
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.App);
+                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
             builder
                 .RegisterLazyDecorator<IMenuItemProvider, MainSideMenuItemProvider, LazyMenuItemProviderDecorator>(lazyInstance => new LazyMenuItemProviderDecorator(lazyInstance))
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.App);
+                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
 
             builder
                 .RegisterType<PasscodeGeneratorMenuItemsProvider>()
                 .AsSelf()
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
 
-            // The Func<Task> handed to RefreshAccessToken resolves another RefreshAccessToken
-            // lazily, at call time rather than at construction, so that building the instance does
-            // not recurse into itself. The Uri passed is a fixed placeholder argument.
-            builder
-                .RegisterType<RefreshAccessToken>()
-                .AsSelf()
-                .WithParameter((p, c) => p.ParameterType == typeof(Func<Task>),
-                    (p, c) => {
-                        // The component context is captured here so the lambda can resolve later,
-                        // after this registration callback has already returned.
-                        var componentContext = c.Resolve<IComponentContext>();
-                        return new Func<Task>(() => componentContext.Resolve<RefreshAccessToken>().RefreshAccessTokenTaskFactory(new Uri("file://dummy-rui"), null));
-                    })
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
             
             // Wraps any plan-viewer delegate with a filter view model. Each call produces a new
             // decorator, and nothing is cached.

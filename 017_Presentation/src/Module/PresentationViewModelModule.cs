@@ -163,6 +163,8 @@ namespace Presentation.Module {
             builder.RegisterType<ViewModel.Project.ProjectSynchronizationStepViewModel>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectSynchronizationViewModelStateManager>().As<Implementation.Presentation.ViewModel.Project.IProjectSynchronizationViewModelStateManager>().SingleInstance();
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectViewModelDelegate>().As<ViewModel.Project.IProjectViewModelDelegate>();
+            // The item view models the screens build through their Func factories.
+            builder.RegisterSource(new Autofac.Features.ResolveAnything.AnyConcreteTypeNotAlreadyRegisteredSource(t => t.Namespace.StartsWith("Presentation.ViewModel")));
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectSynchronizationViewModelDelegate>().As<ViewModel.Project.IProjectSynchronizationViewModelDelegate>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Authentication.UsernameDataExtractor>().As<ViewModel.Authentication.IUsernameDataExtractor>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Picker.Team.TeamPickerViewModelDelegate>().As<ViewModel.Picker.Team.ITeamPickerViewModelDelegate>();

@@ -52,7 +52,7 @@ namespace Program.Tests.Presentation
                 "IProjectSynchronizationReportingService", "IShareService", "ISignatureInputService",
                 "ISkiaImageEditorServiceViewModelDelegate", "ISnackbarMessageService", "ISystemUIStyleService",
                 "ITextInputService", "IToastMessageService", "IVideoService", "IViewActivatorResolver",
-                "IWebAuthenticationService", "IWebViewAssetLoaderProvider", "IWebViewConfigurationProvider"
+                "IWebAuthenticationService", "IWebViewAssetLoaderProvider", "IWebViewConfigurationProvider", "ILocalNotificationService", "IPushNotificationService"
             };
 
             protected override void Load(ContainerBuilder builder)

@@ -164,16 +164,16 @@ namespace Presentation.Implementation.Presentation.Service.Project
                         var observableUnsynchronized = _projectService.ObserveUnsynchronizedChanges(project).FirstOrDefaultAsync();
                         var projectUnsynchronized = await observableUnsynchronized;
 
+                        // Set before the launch pad, the background reloads and the team prompt
+                        // run, so anything they build or trigger sees the new project as current.
+                        // The catch block resets it to null on any failure further on.
+                        _projectManager.CurrentProject = project;
+
                         var pushLaunchPadTask = _navigationService.PushToNavigationStackAsync<ProjectLaunchPadViewModel>(() =>
                         {
                             return _projectLaunchPadViewModelFactory.Invoke(
                                 loggedInUser, project);
                         }, true);
-
-                        // Set before the background reloads and the team prompt run, so anything
-                        // they trigger sees the new project as current. The catch block resets it
-                        // to null on any failure further on.
-                        _projectManager.CurrentProject = project;
 
                         // Load both the permissions and the automation rules, but don't wait for those to complete
                         _ = Task.WhenAll(

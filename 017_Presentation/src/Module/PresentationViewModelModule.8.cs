@@ -76,10 +76,10 @@ namespace Presentation.Module
                             });
                         });
                     }));
-            // PlanViewerNavigationService is exposed as a single shared instance. The lambda
-            // resolves the concrete type, so that type needs its own registration elsewhere, and
-            // this one must not resolve itself.
-            builder.Register(c => c.Resolve<PlanViewerNavigationService>()).SingleInstance();
+            // PlanViewerNavigationService is exposed as its interface, the one shared instance of
+            // its scope. The lambda resolves the concrete type, which has its own registration
+            // elsewhere, so this one is not registered as the concrete type and does not resolve itself.
+            builder.Register<Contract.Service.PlanViewer.IPlanViewerNavigationService>(c => c.Resolve<PlanViewerNavigationService>());
 
             // PlanViewerSearchViewModel takes two IInputMethod<string> parameters, so the matching
             // is done by parameter name as well as type. Renaming either constructor parameter

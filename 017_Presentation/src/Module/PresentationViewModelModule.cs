@@ -163,8 +163,18 @@ namespace Presentation.Module {
             builder.RegisterType<ViewModel.Project.ProjectSynchronizationStepViewModel>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectSynchronizationViewModelStateManager>().As<Implementation.Presentation.ViewModel.Project.IProjectSynchronizationViewModelStateManager>().SingleInstance();
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectViewModelDelegate>().As<ViewModel.Project.IProjectViewModelDelegate>();
-            // The item view models the screens build through their Func factories.
-            builder.RegisterSource(new Autofac.Features.ResolveAnything.AnyConcreteTypeNotAlreadyRegisteredSource(t => t.Namespace.StartsWith("Presentation.ViewModel")));
+            // The item view models and launch pad factories the screens build through their Func factories.
+            builder.RegisterSource(new Autofac.Features.ResolveAnything.AnyConcreteTypeNotAlreadyRegisteredSource(t => t.Assembly == typeof(PresentationViewModelModule).Assembly && t.Namespace.Contains("ViewModel")));
+            // The delegates, services and converters the screens take that no piece registers.
+            foreach (var type in new[] {
+                typeof(Implementation.Presentation.ViewModel.DashboardViewer.DashboardViewerViewModelDelegate), typeof(Implementation.Presentation.ViewModel.Demo.RequestForDemoDelegate),
+                typeof(Implementation.Presentation.ViewModel.DocumentPreview.DocumentPreviewErrorHandler), typeof(ViewModel.FormViewer.Control.FieldPickerSetter.FieldPickerSetterProvider),
+                typeof(Implementation.Presentation.ViewModel.LinkField.Add.Document.DocumentLinker), typeof(Implementation.Presentation.ViewModel.PlanViewer.PlanViewerSearchViewModelDelegate),
+                typeof(Implementation.Presentation.ViewModel.UnifiedSearch.FieldData.FieldDataOperatorFontBasedIconConverter), typeof(Implementation.Presentation.ViewModel.UnifiedSearch.FieldData.FieldTypeFontBasedIconConverter),
+                typeof(Implementation.Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Form.FormFieldTemplateConverter), typeof(Implementation.Presentation.ViewModel.LinkField.Form.FormLinkFieldTemplateConverter),
+                typeof(Implementation.Presentation.ViewModel.LinkField.Issue.IssueLinkFieldTemplateConverter), typeof(Implementation.Presentation.ViewModel.Project.LaunchPad.Feature.ProjectLaunchPadFeatureGroupProvider) })
+                builder.RegisterType(type).AsImplementedInterfaces();
+            builder.RegisterGeneric(typeof(Implementation.Presentation.ViewModel.UnifiedSearch.FieldData.FieldDataFilterBuilderComposer<>));
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectSynchronizationViewModelDelegate>().As<ViewModel.Project.IProjectSynchronizationViewModelDelegate>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Authentication.UsernameDataExtractor>().As<ViewModel.Authentication.IUsernameDataExtractor>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Picker.Team.TeamPickerViewModelDelegate>().As<ViewModel.Picker.Team.ITeamPickerViewModelDelegate>();

@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Reactive.Subjects;
 using Autofac;
+using Autofac.Core;
+using Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Persistence;
+using Presentation.ViewModel.UnifiedSearch.Persistence;
 using Presentation.Contract.Sorter;
 using Business.Contract.Model.Category;
 using Business.Contract.Service.Drawing;
@@ -57,7 +60,8 @@ namespace Presentation.Module
                             TypedParameter.From<Presentation.ViewModel.UnifiedSearch.IUnifiedSearchFilterProvider>(new LambdaUnifiedSearchFilterProviderInterceptor(filterProvider, filterDecorator))
                         );
                     });
-                });
+                })
+            .WithParameter(FiltersStatePersisterProvider("unified_search_issue_storage.json", "UnifiedSearchIssueSubcategoryStorage"));
 
             builder
             .Register<Func<IObservable<IEnumerable<Presentation.ViewModel.Picker.Item.Profile.BaseItemProfileOptionViewModel>>, ItemProfilePickerViewModel.PickerOptions?, Presentation.ViewModel.Picker.Item.Profile.ItemProfilePickerViewModel>>(c =>
@@ -188,7 +192,8 @@ namespace Presentation.Module
                             TypedParameter.From<Presentation.ViewModel.UnifiedSearch.IUnifiedSearchFilterProvider>(new LambdaUnifiedSearchFilterProviderInterceptor(filterProvider, filterDecorator))
                         );
                     });
-                });
+                })
+            .WithParameter(FiltersStatePersisterProvider("unified_search_process_storage.json", "UnifiedSearchProcessSubcategoryStorage"));
 
             // Each sorter is matched by the exact closed generic parameter type. A constructor
             // parameter declared with any other element type would fall back to ordinary
@@ -315,5 +320,21 @@ namespace Presentation.Module
                     (p, c) => c.Resolve<UserOptionPickerSorter>()
                 );
         }
+
+        /// <summary>
+        /// A lazily created file-backed filter state persister, so nothing touches the file
+        /// provider until the filter state is first used. A null subcategory uses the default
+        /// file, any other "{Id}_storage.json" inside the folder, so issue and process filter
+        /// states never share a file.
+        /// </summary>
+        private static ResolvedParameter FiltersStatePersisterProvider(string defaultFile, string folder) => new ResolvedParameter(
+            (p, c) => p.ParameterType == typeof(IUnifiedSearchFiltersStatePersisterProvider),
+            (p, c) =>
+            {
+                var componentContext = c.Resolve<IComponentContext>();
+                return new LazyUnifiedSearchFiltersStatePersisterProviderDecorator(new Lazy<IUnifiedSearchFiltersStatePersisterProvider>(() =>
+                    componentContext.Resolve<FileUnifiedSearchFiltersStatePersisterProvider>(TypedParameter.From(new Func<ISubcategory, string>(s =>
+                        s == null ? defaultFile : System.IO.Path.Combine(folder, $"{s.Id}_storage.json"))))));
+            });
     }
 }

@@ -31,6 +31,20 @@ namespace Presentation.Module
     public partial class PresentationViewModelModule : Autofac.Module
     {
         /// <summary>
+        /// Registers the issue auto-fill, status and comment factories the methods below build.
+        /// </summary>
+        private void Load4(ContainerBuilder builder)
+        {
+            builder.Register(CreateIssueAutoFillServiceFactory);
+            builder.Register(CreateMultiIssueAutoFillServiceFactory);
+            builder.Register(CreateAddIssueStatusViewModelDelegateFactory);
+            builder.Register(CreateAddIssueStatusViewModelFactory);
+            builder.Register(CreateFieldViewModelAddIssueStatusViewModelFactory);
+            builder.Register(CreateMultiIssueAddIssueStatusViewModelFactory);
+            builder.Register(CreateIssueCommentViewModelFactory);
+        }
+
+        /// <summary>
         /// Creates one auto-fill service for a single issue by reusing the multi-issue service with
         /// a one-element list.
         /// </summary>

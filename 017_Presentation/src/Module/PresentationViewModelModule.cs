@@ -30,6 +30,7 @@ namespace Presentation.Module {
             LoadScreens(builder);
             LoadResolvedTypes(builder);
             Load3(builder);
+            Load4(builder);
             Load5(builder);
             Load6(builder);
             Load7(builder);
@@ -172,7 +173,11 @@ namespace Presentation.Module {
                 typeof(Implementation.Presentation.ViewModel.LinkField.Add.Document.DocumentLinker), typeof(Implementation.Presentation.ViewModel.PlanViewer.PlanViewerSearchViewModelDelegate),
                 typeof(Implementation.Presentation.ViewModel.UnifiedSearch.FieldData.FieldDataOperatorFontBasedIconConverter), typeof(Implementation.Presentation.ViewModel.UnifiedSearch.FieldData.FieldTypeFontBasedIconConverter),
                 typeof(Implementation.Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Form.FormFieldTemplateConverter), typeof(Implementation.Presentation.ViewModel.LinkField.Form.FormLinkFieldTemplateConverter),
-                typeof(Implementation.Presentation.ViewModel.LinkField.Issue.IssueLinkFieldTemplateConverter), typeof(Implementation.Presentation.ViewModel.Project.LaunchPad.Feature.ProjectLaunchPadFeatureGroupProvider) })
+                typeof(Implementation.Presentation.ViewModel.LinkField.Issue.IssueLinkFieldTemplateConverter), typeof(Implementation.Presentation.ViewModel.Project.LaunchPad.Feature.ProjectLaunchPadFeatureGroupProvider),
+                typeof(Implementation.Presentation.ViewModel.DashboardViewer.DashboardViewerErrorHandler), typeof(Implementation.Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Form.FormFieldTemplateFieldTypeConverter),
+                typeof(Implementation.Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Issue.IssueFieldTemplateConverter), typeof(Implementation.Presentation.ViewModel.LinkField.Issue.IssueLinkFieldHistoryConverter),
+                typeof(Implementation.Presentation.ViewModel.LinkField.Form.FormLinkFieldHistoryConverter), typeof(Implementation.Presentation.ViewModel.Project.LaunchPad.Message.ProjectLaunchPadInformativeMessageProvider),
+                typeof(Implementation.Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Issue.IssueFieldTemplateContentTypeConverter), typeof(Implementation.Presentation.ViewModel.Project.LaunchPad.Shortcut.ProjectLaunchPadShortcutProvider) })
                 builder.RegisterType(type).AsImplementedInterfaces();
             builder.RegisterGeneric(typeof(Implementation.Presentation.ViewModel.UnifiedSearch.FieldData.FieldDataFilterBuilderComposer<>));
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectSynchronizationViewModelDelegate>().As<ViewModel.Project.IProjectSynchronizationViewModelDelegate>();

@@ -296,7 +296,8 @@ namespace Presentation.Module
             // The base directory is passed as a Func, not a string. It is read on each call, so it
             // follows the user and project current at that moment, not at construction.
             builder
-                .RegisterType<FileUnifiedSearchFiltersStatePersisterProvider>()
+                .RegisterType<JsonFileUnifiedSearchFiltersStatePersister>()
+                .As<IUnifiedSearchFiltersStatePersister>()
                 .WithParameter(new ResolvedParameter(
                     (p, c) => p.ParameterType == typeof(Func<string>),
                     (p, c) =>

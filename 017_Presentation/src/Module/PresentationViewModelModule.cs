@@ -164,7 +164,8 @@ namespace Presentation.Module {
             builder.RegisterType<ViewModel.Project.ProjectSynchronizationStepViewModel>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectSynchronizationViewModelStateManager>().As<Implementation.Presentation.ViewModel.Project.IProjectSynchronizationViewModelStateManager>().SingleInstance();
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectViewModelDelegate>().As<ViewModel.Project.IProjectViewModelDelegate>();
-            // The item view models and launch pad factories the screens build through their Func factories.
+            // The item view models, pickers, wrappers and launch pad factories the screens build through
+            // their Func factories.
             builder.RegisterSource(new Autofac.Features.ResolveAnything.AnyConcreteTypeNotAlreadyRegisteredSource(t => t.Assembly == typeof(PresentationViewModelModule).Assembly && t.Namespace.Contains("ViewModel")));
             // The delegates, services and converters the screens take that no piece registers.
             foreach (var type in new[] {
@@ -177,9 +178,21 @@ namespace Presentation.Module {
                 typeof(Implementation.Presentation.ViewModel.DashboardViewer.DashboardViewerErrorHandler), typeof(Implementation.Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Form.FormFieldTemplateFieldTypeConverter),
                 typeof(Implementation.Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Issue.IssueFieldTemplateConverter), typeof(Implementation.Presentation.ViewModel.LinkField.Issue.IssueLinkFieldHistoryConverter),
                 typeof(Implementation.Presentation.ViewModel.LinkField.Form.FormLinkFieldHistoryConverter), typeof(Implementation.Presentation.ViewModel.Project.LaunchPad.Message.ProjectLaunchPadInformativeMessageProvider),
-                typeof(Implementation.Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Issue.IssueFieldTemplateContentTypeConverter), typeof(Implementation.Presentation.ViewModel.Project.LaunchPad.Shortcut.ProjectLaunchPadShortcutProvider) })
+                typeof(Implementation.Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Issue.IssueFieldTemplateContentTypeConverter), typeof(Implementation.Presentation.ViewModel.Project.LaunchPad.Shortcut.ProjectLaunchPadShortcutProvider),
+                typeof(Implementation.Presentation.ViewModel.FormViewer.AutoFill.FormAutoFillEditorViewModelDelegate),
+                typeof(Implementation.Presentation.ViewModel.FormViewer.AutoFill.FormAutoFillErrorHandler), typeof(ViewModel.FormViewer.FormViewerDelegate),
+                typeof(Implementation.Presentation.ViewModel.UnifiedSearch.Persistence.FilterViewModelValueCollectorAndRestorer) })
                 builder.RegisterType(type).AsImplementedInterfaces();
             builder.RegisterGeneric(typeof(Implementation.Presentation.ViewModel.UnifiedSearch.FieldData.FieldDataFilterBuilderComposer<>));
+            builder.RegisterGeneric(typeof(Implementation.Presentation.ViewModel.LinkField.Add.EventTrackerLinkItemSelectedListener<>)).As(typeof(ViewModel.LinkField.Add.ILinkItemSelectedListener<>));
+            // The form and issue link field lists the factories resolve by name, each sorting by its own comparer.
+            foreach (var (kind, comparer) in new (string, IComparer<ViewModel.LinkField.ILinkFieldTemplate>)[] {
+                ("Form", new Implementation.Presentation.ViewModel.LinkField.Form.FormLinkFieldTemplateComparer()), ("Issue", new Implementation.Presentation.ViewModel.LinkField.Issue.IssueLinkFieldTemplateComparer()) })
+            {
+                builder.RegisterType<Implementation.Presentation.ViewModel.LinkField.LinkFieldWrapperComparer>().Named<IComparer<ViewModel.LinkField.LinkFieldWrapper>>(kind + "LinkFieldWrapperComparer").WithParameter(TypedParameter.From(comparer));
+                builder.RegisterType<ViewModel.LinkField.LinkFieldListViewModel>().Named<ViewModel.LinkField.LinkFieldListViewModel>(kind + "LinkFieldListViewModel")
+                    .WithParameter((p, c) => p.ParameterType == typeof(IComparer<ViewModel.LinkField.LinkFieldWrapper>), (p, c) => c.ResolveNamed<IComparer<ViewModel.LinkField.LinkFieldWrapper>>(kind + "LinkFieldWrapperComparer"));
+            }
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectSynchronizationViewModelDelegate>().As<ViewModel.Project.IProjectSynchronizationViewModelDelegate>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Authentication.UsernameDataExtractor>().As<ViewModel.Authentication.IUsernameDataExtractor>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Picker.Team.TeamPickerViewModelDelegate>().As<ViewModel.Picker.Team.ITeamPickerViewModelDelegate>();

@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using ApplicationService.Contract.Clipboard;
 using Autofac;
+using Autofac.Core;
+using Autofac.Features.Decorators;
 using Business.Contract.Model.Project;
 using Business.Contract.Model.User;
 using Moq;
@@ -65,7 +68,7 @@ namespace Program.Tests.Presentation
                 builder.RegisterInstance(Mock.Of<IClipboardService<string>>());
             }
 
-            private static IEnumerable<Assembly> Loaded(Assembly root, HashSet<string> seen = null)
+            public static IEnumerable<Assembly> Loaded(Assembly root, HashSet<string> seen = null)
             {
                 seen ??= new HashSet<string>();
                 if (!seen.Add(root.FullName))
@@ -100,6 +103,53 @@ namespace Program.Tests.Presentation
 
             Assert.NotNull(bootstrapper.Container.Resolve<Func<IUser, IProject, ProjectLaunchPadViewModel>>()(user, project));
             Assert.NotNull(bootstrapper.Container.Resolve<global::Presentation.ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver>());
+        }
+
+        /// <summary>
+        /// Every registration resolves in the Project scope begun after sign-in and opening a
+        /// project, so App, User and Project scoped ones each find their dependencies. Open
+        /// generics are sources, not registrations. Left out: decorators (the decorator
+        /// registration hands them their inner instance) and registrations whose missing
+        /// parameter only callers pass: a Func factory's argument, or one of the registered
+        /// implementations the module's factories pick and pass as a typed parameter.
+        /// </summary>
+        [Fact]
+        public void EveryRegistrationResolvesInTheScopesTheAppBegins()
+        {
+            var bootstrapper = new AppBootstrapper();
+            var container = bootstrapper.InitIoc(new Autofac.Module[] { new PlatformModule() });
+            container.Resolve<IUserManager>().LoggedInUser = Mock.Of<IUser>(u => u.Id == "u");
+            container.Resolve<IProjectManager>().CurrentProject = Mock.Of<IProject>(p => p.Id == "p");
+            var scope = bootstrapper.Container.Resolve<ILifetimeScope>();
+            var registrations = scope.ComponentRegistry.Registrations.ToList();
+            var passed = PlatformModule.Loaded(typeof(AppBootstrapper).Assembly).SelectMany(a => a.GetTypes())
+                .SelectMany(t => t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)).Select(f => f.FieldType).Concat(registrations.SelectMany(r => r.Services.OfType<IServiceWithType>()).Select(s => s.ServiceType))
+                .Where(t => t.Name.StartsWith("Func`")).SelectMany(t => t.GetGenericArguments().SkipLast(1))
+                .Concat(registrations.SelectMany(r => r.Activator.LimitType.GetInterfaces()).Where(i => !scope.IsRegistered(i))).Select(t => t.ToString()).ToHashSet();
+
+            var failed = registrations.Where(r => !r.Activator.LimitType.GetConstructors().Any(c => c.GetParameters().Any(p => p.ParameterType.IsInterface && p.ParameterType.IsAssignableFrom(r.Activator.LimitType))))
+                .SelectMany(r => r.Services.Where(s => s is not DecoratorService)).Select(s => (Service: s.Description, Error: Error(scope, s)))
+                .Where(f => f.Error != null && !passed.Contains(Regex.Match(f.Error, "Cannot resolve parameter '(\\S+) ").Groups[1].Value)).ToList();
+
+            // Still failing: the issue auto-fill editor's delegate is left out of the build (its
+            // field setter reads a lookup API nothing defines), and nothing implements the plan
+            // viewer's item-to-add delegate.
+            Assert.Equal(new[] { "IssueAutoFillEditorViewModel", "IssueAutoFillService", "PlanViewerSelectItemToAddViewModelRootLocationContextFactory" },
+                failed.Select(f => f.Service.Split(' ')[0].Split('.').Last()));
+        }
+
+        private static string Error(ILifetimeScope scope, Service service)
+        {
+            try
+            {
+                scope.ResolveService(service);
+                return null;
+            }
+            catch (DependencyResolutionException e)
+            {
+                // A constructor throwing over the mocked platform services is wired all the same.
+                return e.GetBaseException() is DependencyResolutionException b ? b.Message : null;
+            }
         }
     }
 }

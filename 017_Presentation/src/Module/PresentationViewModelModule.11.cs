@@ -33,7 +33,7 @@ namespace Presentation.Module
         private void Load11(ContainerBuilder builder)
         {
             builder
-            .RegisterType<IssueUnifiedSearchViewModel>()
+            .RegisterType<Presentation.ViewModel.Picker.Issue.IssuePickerViewModel>()
             .WithParameter(
                 (p, c) => p.ParameterType == typeof(Func<ISubcategory, Func<IEnumerable<Presentation.ViewModel.UnifiedSearch.Filter.FilterViewModel>, IEnumerable<Presentation.ViewModel.UnifiedSearch.Filter.FilterViewModel>>, IIssueUnifiedSearchViewModelDelegate, IssueUnifiedSearchViewModel>),
                 (p, c) =>
@@ -60,8 +60,8 @@ namespace Presentation.Module
                             TypedParameter.From<Presentation.ViewModel.UnifiedSearch.IUnifiedSearchFilterProvider>(new LambdaUnifiedSearchFilterProviderInterceptor(filterProvider, filterDecorator))
                         );
                     });
-                })
-            .WithParameter(FiltersStatePersisterProvider("unified_search_issue_storage.json", "UnifiedSearchIssueSubcategoryStorage"));
+                });
+            builder.RegisterType<IssueUnifiedSearchViewModel>().WithParameter(FiltersStatePersisterProvider("unified_search_issue_storage.json", "UnifiedSearchIssueSubcategoryStorage"));
 
             builder
             .Register<Func<IObservable<IEnumerable<Presentation.ViewModel.Picker.Item.Profile.BaseItemProfileOptionViewModel>>, ItemProfilePickerViewModel.PickerOptions?, Presentation.ViewModel.Picker.Item.Profile.ItemProfilePickerViewModel>>(c =>
@@ -174,7 +174,7 @@ namespace Presentation.Module
             });
 
             builder
-            .RegisterType<ProcessUnifiedSearchViewModel>()
+            .RegisterType<Presentation.ViewModel.Picker.Process.ProcessPickerViewModel>()
             .WithParameter(
                 (p, c) => p.ParameterType == typeof(Func<ISubcategory, Func<IEnumerable<Presentation.ViewModel.UnifiedSearch.Filter.FilterViewModel>, IEnumerable<Presentation.ViewModel.UnifiedSearch.Filter.FilterViewModel>>, IProcessUnifiedSearchViewModelDelegate, ProcessUnifiedSearchViewModel>),
                 (p, c) =>
@@ -192,8 +192,8 @@ namespace Presentation.Module
                             TypedParameter.From<Presentation.ViewModel.UnifiedSearch.IUnifiedSearchFilterProvider>(new LambdaUnifiedSearchFilterProviderInterceptor(filterProvider, filterDecorator))
                         );
                     });
-                })
-            .WithParameter(FiltersStatePersisterProvider("unified_search_process_storage.json", "UnifiedSearchProcessSubcategoryStorage"));
+                });
+            builder.RegisterType<ProcessUnifiedSearchViewModel>().WithParameter(FiltersStatePersisterProvider("unified_search_process_storage.json", "UnifiedSearchProcessSubcategoryStorage"));
 
             // Each sorter is matched by the exact closed generic parameter type. A constructor
             // parameter declared with any other element type would fall back to ordinary

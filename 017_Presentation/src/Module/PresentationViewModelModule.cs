@@ -154,11 +154,13 @@ namespace Presentation.Module {
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.LaunchPad.SynchronizedProjectViewModelDelegate>().As<ViewModel.Project.LaunchPad.ISynchronizedProjectViewModelDelegate>();
             builder.RegisterType<ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver>();
             builder.RegisterLazyDecorator<ViewModel.FormViewer.FormFieldValueSetter.IFormFieldValueSetterResolver, ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver, Implementation.Presentation.ViewModel.FormViewer.FormFieldValueSetter.LazyFormFieldValueSetterResolverDecorator>(new ViewModelRegistrationHandlers().CreateLazyFormFieldValueSetterResolver);
-            // The setters the resolver takes, each also as the typed setter a converted-value decorator wraps.
+            // The form and issue setters the resolvers take, each also as the typed setter a converted-value decorator wraps.
             builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly).InNamespaceOf<ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver>()
                 .Where(t => t.Name.EndsWith("FormFieldValueSetter")).AsSelf().AsImplementedInterfaces();
             builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly).InNamespaceOf<ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver>()
                 .Where(t => t.Name.StartsWith("Converted") && t.Name.EndsWith("FormFieldValueSetterDecorator")).AsSelf();
+            builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly).InNamespaceOf<ViewModel.Issue.AddEdit.IssueFieldValueSetter.IssueFieldValueSetterResolver>()
+                .Where(t => t.Name.EndsWith("IssueFieldValueSetter")).AsSelf().AsImplementedInterfaces();
             builder.RegisterType<ViewModel.FormViewer.FormFieldValueSetter.FormFieldServiceFormFieldValueSetterSession>().As<ViewModel.FormViewer.FormFieldValueSetter.IFormFieldValueSetterSession>();
             builder.RegisterType<ViewModel.Project.ProjectSynchronizationViewModel>();
             builder.RegisterType<ViewModel.Project.ProjectSynchronizationStepViewModel>();
@@ -167,22 +169,22 @@ namespace Presentation.Module {
             // The item view models, pickers, wrappers and launch pad factories the screens build through
             // their Func factories.
             builder.RegisterSource(new Autofac.Features.ResolveAnything.AnyConcreteTypeNotAlreadyRegisteredSource(t => t.Assembly == typeof(PresentationViewModelModule).Assembly && t.Namespace.Contains("ViewModel")));
-            // The delegates, services and converters the screens take that no piece registers.
-            foreach (var type in new[] {
-                typeof(Implementation.Presentation.ViewModel.DashboardViewer.DashboardViewerViewModelDelegate), typeof(Implementation.Presentation.ViewModel.Demo.RequestForDemoDelegate),
-                typeof(Implementation.Presentation.ViewModel.DocumentPreview.DocumentPreviewErrorHandler), typeof(ViewModel.FormViewer.Control.FieldPickerSetter.FieldPickerSetterProvider),
-                typeof(Implementation.Presentation.ViewModel.LinkField.Add.Document.DocumentLinker), typeof(Implementation.Presentation.ViewModel.PlanViewer.PlanViewerSearchViewModelDelegate),
-                typeof(Implementation.Presentation.ViewModel.UnifiedSearch.FieldData.FieldDataOperatorFontBasedIconConverter), typeof(Implementation.Presentation.ViewModel.UnifiedSearch.FieldData.FieldTypeFontBasedIconConverter),
-                typeof(Implementation.Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Form.FormFieldTemplateConverter), typeof(Implementation.Presentation.ViewModel.LinkField.Form.FormLinkFieldTemplateConverter),
-                typeof(Implementation.Presentation.ViewModel.LinkField.Issue.IssueLinkFieldTemplateConverter), typeof(Implementation.Presentation.ViewModel.Project.LaunchPad.Feature.ProjectLaunchPadFeatureGroupProvider),
-                typeof(Implementation.Presentation.ViewModel.DashboardViewer.DashboardViewerErrorHandler), typeof(Implementation.Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Form.FormFieldTemplateFieldTypeConverter),
-                typeof(Implementation.Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Issue.IssueFieldTemplateConverter), typeof(Implementation.Presentation.ViewModel.LinkField.Issue.IssueLinkFieldHistoryConverter),
-                typeof(Implementation.Presentation.ViewModel.LinkField.Form.FormLinkFieldHistoryConverter), typeof(Implementation.Presentation.ViewModel.Project.LaunchPad.Message.ProjectLaunchPadInformativeMessageProvider),
-                typeof(Implementation.Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Issue.IssueFieldTemplateContentTypeConverter), typeof(Implementation.Presentation.ViewModel.Project.LaunchPad.Shortcut.ProjectLaunchPadShortcutProvider),
-                typeof(Implementation.Presentation.ViewModel.FormViewer.AutoFill.FormAutoFillEditorViewModelDelegate),
-                typeof(Implementation.Presentation.ViewModel.FormViewer.AutoFill.FormAutoFillErrorHandler), typeof(ViewModel.FormViewer.FormViewerDelegate),
-                typeof(Implementation.Presentation.ViewModel.UnifiedSearch.Persistence.FilterViewModelValueCollectorAndRestorer) })
-                builder.RegisterType(type).AsImplementedInterfaces();
+            // The delegates, services, handlers and converters the screens take that no piece registers.
+            var unregistered = new[] {
+                "DashboardViewerViewModelDelegate", "RequestForDemoDelegate", "DocumentPreviewErrorHandler", "FieldPickerSetterProvider",
+                "DocumentLinker", "PlanViewerSearchViewModelDelegate", "FieldDataOperatorFontBasedIconConverter", "FieldTypeFontBasedIconConverter",
+                "FormFieldTemplateConverter", "FormLinkFieldTemplateConverter", "IssueLinkFieldTemplateConverter",
+                "ProjectLaunchPadFeatureGroupProvider", "DashboardViewerErrorHandler", "FormFieldTemplateFieldTypeConverter",
+                "IssueFieldTemplateConverter", "IssueLinkFieldHistoryConverter", "FormLinkFieldHistoryConverter",
+                "ProjectLaunchPadInformativeMessageProvider", "IssueFieldTemplateContentTypeConverter", "ProjectLaunchPadShortcutProvider",
+                "FormAutoFillEditorViewModelDelegate", "FormAutoFillErrorHandler", "FormViewerDelegate", "FilterViewModelValueCollectorAndRestorer",
+                "FormAutoFillService", "FormNFCTagMappingDelegate", "FormQRCodeMappingDelegate", "FormViewerComputationDelegate",
+                "FormViewerErrorHandler", "IssueDetailViewModelDelegate", "IssueEditViewModelComputationDelegate", "IssueNFCTagMappingDelegate",
+                "IssueQRCodeMappingDelegate", "FormAggregatedHistoryErrorHandler", "FormAggregatedHistoryViewModelDelegate",
+                "IssueAggregatedHistoryViewModelDelegate", "IssueChronologicalHistoryViewModelDelegate", "FormFieldInteractionHandlerDelegate",
+                "HyperlinkInteractionHandlerDelegate", "InlineEditorFormViewerDelegate", "InlineFormHistoryControlViewModelDelegate",
+                "ExternalFormHistoryControlViewModelDelegate", "IssueFieldValueSetterResolver" };
+            builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly).Where(t => unregistered.Contains(t.Name)).AsImplementedInterfaces();
             builder.RegisterGeneric(typeof(Implementation.Presentation.ViewModel.UnifiedSearch.FieldData.FieldDataFilterBuilderComposer<>));
             builder.RegisterGeneric(typeof(Implementation.Presentation.ViewModel.LinkField.Add.EventTrackerLinkItemSelectedListener<>)).As(typeof(ViewModel.LinkField.Add.ILinkItemSelectedListener<>));
             // The form and issue link field lists the factories resolve by name, each sorting by its own comparer.

@@ -42,7 +42,7 @@ namespace Presentation.Module
         {
             // Each resolved Func builds a fresh placeholder provider per call and wraps it in the
             // snackbar warning decorator. The resource view model therefore never receives the
-            // undecorated provider, and no two view models share one.
+            // undecorated provider, and no two view models share one. The plan viewer takes it by name.
             builder
                 .Register(c =>
                 {
@@ -59,7 +59,9 @@ namespace Presentation.Module
 
                         return resourceViewModelFactory(r, placeholderProviderDecorator);
                     });
-                });
+                })
+                .AsSelf()
+                .Named<Func<IResource, ViewModel.Resource.ResourceViewModel>>("SnackbarWarningPlaceholderProviderResourceViewModelFactory");
 
             // One tracker for the whole container, so every consumer writes through the same
             // logger instance.

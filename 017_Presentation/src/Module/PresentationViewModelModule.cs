@@ -45,6 +45,7 @@ namespace Presentation.Module {
         /// per resolve. The pieces' registrations come after, so theirs stay the defaults.
         /// </summary>
         private static void LoadScreens(ContainerBuilder builder) {
+            var handlers = new ViewModelRegistrationHandlers();
             builder.RegisterGeneric(typeof(ViewModel.Picker.GroupedPickerViewModel<>));
             builder.RegisterGeneric(typeof(ViewModel.Picker.PickerViewModel<>));
             builder.RegisterType<ViewModel.About.Credit.CreditListViewModel>();
@@ -75,14 +76,14 @@ namespace Presentation.Module {
             builder.RegisterType<ViewModel.FormViewer.FormViewerAddFormCommentViewModel>();
             builder.RegisterType<ViewModel.FormViewer.FormViewerFormCommentHistoryViewModel>();
             builder.RegisterType<ViewModel.FormViewer.FormViewerFormStatusHistoryViewModel>();
-            builder.RegisterType<ViewModel.FormViewer.FormViewerViewModel>();
+            builder.RegisterType<ViewModel.FormViewer.FormViewerViewModel>().WithParameter(handlers.IsLinkFieldListAndReferenceListFactoryParameter, handlers.CreateLinkFieldListAndReferenceListFactory);
             builder.RegisterType<ViewModel.FormViewer.History.FormAggregatedHistoryViewModel>();
             builder.RegisterType<ViewModel.FormViewer.History.FormHistoryViewModel>();
             builder.RegisterType<ViewModel.Issue.AddEdit.AutoFill.IssueAutoFillEditorViewModel>();
             builder.RegisterType<ViewModel.Issue.AddIssueStatusViewModel>();
             builder.RegisterType<ViewModel.Issue.Detail.AddIssueCommentViewModel>();
             builder.RegisterType<ViewModel.Issue.Detail.IssueCommentMentionedUserListViewModel>();
-            builder.RegisterType<ViewModel.Issue.Detail.IssueDetailViewModel>();
+            builder.RegisterType<ViewModel.Issue.Detail.IssueDetailViewModel>().WithParameter(IsLinkFieldListAndReferenceListFactoryParameter, CreateLinkFieldListAndReferenceListFactory);
             builder.RegisterType<ViewModel.Issue.History.IssueAggregatedHistoryViewModel>();
             builder.RegisterType<ViewModel.Issue.History.IssueChronologicalHistoryViewModel>();
             builder.RegisterType<ViewModel.Issue.IssueEditViewModel>();
@@ -166,6 +167,9 @@ namespace Presentation.Module {
             builder.RegisterType<ViewModel.Project.ProjectSynchronizationStepViewModel>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectSynchronizationViewModelStateManager>().As<Implementation.Presentation.ViewModel.Project.IProjectSynchronizationViewModelStateManager>().SingleInstance();
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectViewModelDelegate>().As<ViewModel.Project.IProjectViewModelDelegate>();
+            // The form viewer's editor and history controls, picked by mode.
+            builder.Register(new ViewModelRegistrationHandlers().CreateFormViewerControlViewModelFactory);
+            builder.Register(new ViewModelRegistrationHandlers().CreateFormHistoryControlViewModelFactory);
             // The item view models, pickers, wrappers and launch pad factories the screens build through
             // their Func factories.
             builder.RegisterSource(new Autofac.Features.ResolveAnything.AnyConcreteTypeNotAlreadyRegisteredSource(t => t.Assembly == typeof(PresentationViewModelModule).Assembly && t.Namespace.Contains("ViewModel")));

@@ -187,7 +187,8 @@ namespace Presentation.Module {
                 "IssueQRCodeMappingDelegate", "FormAggregatedHistoryErrorHandler", "FormAggregatedHistoryViewModelDelegate",
                 "IssueAggregatedHistoryViewModelDelegate", "IssueChronologicalHistoryViewModelDelegate", "FormFieldInteractionHandlerDelegate",
                 "HyperlinkInteractionHandlerDelegate", "InlineEditorFormViewerDelegate", "InlineFormHistoryControlViewModelDelegate",
-                "ExternalFormHistoryControlViewModelDelegate", "IssueFieldValueSetterResolver" };
+                "ExternalFormHistoryControlViewModelDelegate", "IssueFieldValueSetterResolver", "IssueEditFieldViewModelDelegate",
+                "IssueFieldContentTypeFontBasedIconConverter" };
             builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly).Where(t => unregistered.Contains(t.Name)).AsImplementedInterfaces();
             builder.RegisterGeneric(typeof(Implementation.Presentation.ViewModel.UnifiedSearch.FieldData.FieldDataFilterBuilderComposer<>));
             builder.RegisterGeneric(typeof(Implementation.Presentation.ViewModel.LinkField.Add.EventTrackerLinkItemSelectedListener<>)).As(typeof(ViewModel.LinkField.Add.ILinkItemSelectedListener<>));

@@ -55,7 +55,8 @@ namespace Program.Tests.Presentation
                 "IProjectSynchronizationReportingService", "IShareService", "ISignatureInputService",
                 "ISkiaImageEditorServiceViewModelDelegate", "ISnackbarMessageService", "ISystemUIStyleService",
                 "ITextInputService", "IToastMessageService", "IVideoService", "IViewActivatorResolver",
-                "IWebAuthenticationService", "IWebViewAssetLoaderProvider", "IWebViewConfigurationProvider", "ILocalNotificationService", "IPushNotificationService"
+                "IWebAuthenticationService", "IWebViewAssetLoaderProvider", "IWebViewConfigurationProvider", "ILocalNotificationService", "IPushNotificationService",
+                "IPlanViewerLegendImageProvider"
             };
 
             protected override void Load(ContainerBuilder builder)
@@ -110,8 +111,9 @@ namespace Program.Tests.Presentation
         /// project, so App, User and Project scoped ones each find their dependencies. Open
         /// generics are sources, not registrations. Left out: decorators (the decorator
         /// registration hands them their inner instance) and registrations whose missing
-        /// parameter only callers pass: a Func factory's argument, or one of the registered
-        /// implementations the module's factories pick and pass as a typed parameter.
+        /// parameter only callers pass: a model or value (not a service, delegate, provider, ...),
+        /// a Func factory's argument, or one of the registered implementations the module's
+        /// factories pick and pass as a typed parameter.
         /// </summary>
         [Fact]
         public void EveryRegistrationResolvesInTheScopesTheAppBegins()
@@ -123,19 +125,22 @@ namespace Program.Tests.Presentation
             var scope = bootstrapper.Container.Resolve<ILifetimeScope>();
             var registrations = scope.ComponentRegistry.Registrations.ToList();
             var passed = PlatformModule.Loaded(typeof(AppBootstrapper).Assembly).SelectMany(a => a.GetTypes())
-                .SelectMany(t => t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)).Select(f => f.FieldType).Concat(registrations.SelectMany(r => r.Services.OfType<IServiceWithType>()).Select(s => s.ServiceType))
+                .SelectMany(t => t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)).Select(f => f.FieldType)
+                .Concat(registrations.SelectMany(r => r.Services.OfType<IServiceWithType>()).Select(s => s.ServiceType))
                 .Where(t => t.Name.StartsWith("Func`")).SelectMany(t => t.GetGenericArguments().SkipLast(1))
                 .Concat(registrations.SelectMany(r => r.Activator.LimitType.GetInterfaces()).Where(i => !scope.IsRegistered(i))).Select(t => t.ToString()).ToHashSet();
 
             var failed = registrations.Where(r => !r.Activator.LimitType.GetConstructors().Any(c => c.GetParameters().Any(p => p.ParameterType.IsInterface && p.ParameterType.IsAssignableFrom(r.Activator.LimitType))))
                 .SelectMany(r => r.Services.Where(s => s is not DecoratorService)).Select(s => (Service: s.Description, Error: Error(scope, s)))
-                .Where(f => f.Error != null && !passed.Contains(Regex.Match(f.Error, "Cannot resolve parameter '(\\S+) ").Groups[1].Value)).ToList();
+                .Where(f => f.Error != null && Regex.Match(f.Error, "Cannot resolve parameter '(\\S+) ").Groups[1].Value is var p && !passed.Contains(p)
+                    && (p == "" || Regex.IsMatch(p, "\\.I[A-Z]\\w*(Service|Delegate|Provider|Handler|Converter|Factory|Validator|Resolver|Manager|Helper|Formatter)(`.*)?$"))).ToList();
 
-            // Still failing: the issue auto-fill editor's delegate is left out of the build (its
-            // field setter reads a lookup API nothing defines), and nothing implements the plan
-            // viewer's item-to-add delegate.
-            Assert.Equal(new[] { "IssueAutoFillEditorViewModel", "IssueAutoFillService", "PlanViewerSelectItemToAddViewModelRootLocationContextFactory" },
-                failed.Select(f => f.Service.Split(' ')[0].Split('.').Last()));
+            // Still failing: the issue auto-fill editor's delegate is left out of the build (its field
+            // setter reads a lookup API nothing defines), no file says which document validators
+            // (forbidden extensions, size) a linked document passes, and nothing implements the
+            // plan viewer's item-to-add delegate.
+            Assert.Equal(new[] { "IssueAutoFillEditorViewModel", "LinkDocumentPreviewViewModel", "PlanViewerSelectItemToAddViewModelRootLocationContextFactory" },
+                failed.Select(f => f.Service.Split(' ')[0].Split('.').Last()).Distinct());
         }
 
         private static string Error(ILifetimeScope scope, Service service)

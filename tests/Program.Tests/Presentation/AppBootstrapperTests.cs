@@ -133,7 +133,7 @@ namespace Program.Tests.Presentation
             var failed = registrations.Where(r => !r.Activator.LimitType.GetConstructors().Any(c => c.GetParameters().Any(p => p.ParameterType.IsInterface && p.ParameterType.IsAssignableFrom(r.Activator.LimitType))))
                 .SelectMany(r => r.Services.Where(s => s is not DecoratorService)).Select(s => (Service: s.Description, Error: Error(scope, s)))
                 .Where(f => f.Error != null && Regex.Match(f.Error, "Cannot resolve parameter '(\\S+) ").Groups[1].Value is var p && !passed.Contains(p)
-                    && (p == "" || Regex.IsMatch(p, "\\.I[A-Z]\\w*(Service|Delegate|Provider|Handler|Converter|Factory|Validator|Resolver|Manager|Helper|Formatter)(`.*)?$"))).ToList();
+                    && (p == "" || Regex.IsMatch(p, "[.+]I[A-Z]\\w*(Service|Delegate|Provider|Handler|Converter|Factory|Validator|Resolver|Manager|Helper|Formatter)(`.*)?$"))).ToList();
 
             // Still failing: the issue auto-fill editor's delegate is left out of the build (its field
             // setter reads a lookup API nothing defines), no file says which document validators

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
 using ApplicationService.Contract.Navigation;
 using ApplicationService.Navigation.ViewActivator;
 using Autofac;
@@ -10,7 +12,6 @@ using Business.Contract.Model.User;
 using Moq;
 using Presentation.Contract.Manager;
 using Program.Tests.Presentation;
-using Program.Tests.Presentation.ViewModel;
 using TalreRen.Forms;
 using TalreRen.Forms.Controls;
 using Xamarin.Forms;
@@ -43,6 +44,7 @@ namespace Program.Tests.Views
             var app = new App(new[] { new AppBootstrapperTests.PlatformModule() });
             var container = app.AppBootstrapper.Container;
             var (user, project) = (Mock.Of<IUser>(u => u.Id == "u"), Mock.Of<IProject>(p => p.Id == "p"));
+            Mock.Get(container.Resolve<global::Presentation.Contract.Helper.IFileStorageHelper>()).SetReturnsDefault(System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), nameof(AppTests))).FullName);
             container.Resolve<IUserManager>().LoggedInUser = user;
             container.Resolve<IProjectManager>().CurrentProject = project;
             var scope = app.AppBootstrapper.Container.Resolve<ILifetimeScope>();
@@ -78,6 +80,33 @@ namespace Program.Tests.Views
             Assert.True(failures.Count == 0, string.Join("\n", failures));
         }
 
+        /// <summary>What a caller passes where a parameter names a wider interface (a link field's parent and template).</summary>
+        private static readonly Dictionary<Type, Type> Passed = new Dictionary<Type, Type>
+        {
+            [typeof(global::Business.Contract.Model.IEntity)] = typeof(global::Business.Contract.Model.Issue.IIssue),
+            [typeof(global::Presentation.ViewModel.LinkField.ILinkFieldTemplate)] = typeof(global::Presentation.ViewModel.LinkField.ILinkFieldTemplate<global::Business.Contract.Model.Issue.Field.IIssueFieldTemplate>)
+        };
+
+        /// <summary>
+        /// An interface only a caller passes: each member answers, once, with a value made as for a
+        /// parameter (a finished task of one for a task), not null, as the caller's own object would.
+        /// </summary>
+        public class Caller : DispatchProxy
+        {
+            private readonly Dictionary<MethodInfo, object> _answers = new Dictionary<MethodInfo, object>();
+
+            protected override object Invoke(MethodInfo method, object[] args)
+            {
+                var type = method.ReturnType;
+                lock (_answers)
+                    return _answers.TryGetValue(method, out var answer) ? answer : _answers[method] =
+                        type == typeof(void) ? null : type == typeof(Task) ? Task.CompletedTask
+                        : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Task<>)
+                            ? typeof(Task).GetMethod(nameof(Task.FromResult)).MakeGenericMethod(type.GenericTypeArguments).Invoke(null, new[] { Given(type.GenericTypeArguments[0]) })
+                        : Given(type);
+            }
+        }
+
         private static object Given(Type type)
         {
             var generic = type.IsGenericType ? type.GetGenericTypeDefinition() : null;
@@ -89,7 +118,7 @@ namespace Program.Tests.Views
             if (generic == typeof(IEnumerable<>))
                 return Array.CreateInstance(argument, 0);
             if (type.IsInterface)
-                return typeof(Stub<>).MakeGenericType(type).GetProperty("Object").GetValue(typeof(Stub<>).MakeGenericType(type).GetMethod("Create").Invoke(null, null));
+                return DispatchProxy.Create(Passed.TryGetValue(type, out var passed) ? passed : type, typeof(Caller));
             if (type == typeof(string))
                 return "p";
             if (type.IsValueType)

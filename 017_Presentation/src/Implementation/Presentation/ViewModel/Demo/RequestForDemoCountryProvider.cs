@@ -25,7 +25,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Demo {
         public RequestForDemoCountryProvider() {
             _countries = new Lazy<IEnumerable<RequestForDemoViewModel.ICountry>>(() =>
                 CultureInfo.GetCultures(CultureTypes.SpecificCultures)
-                           .Select(ci => new RegionInfo(ci.LCID))
+                           .Select(ci => new RegionInfo(ci.Name))
                            .DistinctBy(ri => ri.EnglishName)
                            .Select(ri => {
                                // Regions that the phone library or RegionInfo cannot handle are

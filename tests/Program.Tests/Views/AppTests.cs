@@ -48,7 +48,11 @@ namespace Program.Tests.Views
             container.Resolve<IUserManager>().LoggedInUser = user;
             container.Resolve<IProjectManager>().CurrentProject = project;
             var scope = app.AppBootstrapper.Container.Resolve<ILifetimeScope>();
-            var caller = new ResolvedParameter((p, c) => !c.IsRegistered(p.ParameterType), (p, c) => Given(p.ParameterType));
+            // A caller passes what nothing registers, and the classes (not factories) no registration names, or lists of them.
+            var named = scope.ComponentRegistry.Registrations.SelectMany(r => r.Services).OfType<TypedService>().Select(s => s.ServiceType).ToHashSet();
+            bool ByCaller(Type t) => t.IsClass && !typeof(Delegate).IsAssignableFrom(t) && !named.Contains(t)
+                || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(IEnumerable<>) && ByCaller(t.GenericTypeArguments[0]);
+            var caller = new ResolvedParameter((p, c) => !c.IsRegistered(p.ParameterType) || ByCaller(p.ParameterType), (p, c) => Given(p.ParameterType));
             var failures = new List<string>();
 
             foreach (var activatorType in scope.ComponentRegistry.Registrations.SelectMany(r => r.Services).OfType<TypedService>()
@@ -60,7 +64,9 @@ namespace Program.Tests.Views
                     var viewModel = scope.Resolve(viewModelType, caller);
                     var activator = (global::ApplicationService.Xamarin.Forms.View.Activator.XamarinPageViewActivator)scope.Resolve(activatorType);
                     activatorType.GetMethod("Activate").Invoke(activator, new[] { viewModel });
-                    if (!ReferenceEquals(viewModel, activator.Page.BindingContext))
+                    // A proxy page binds what it shows of the view model it is for.
+                    if (!ReferenceEquals(viewModel, activator.Page.BindingContext)
+                        && !ReferenceEquals(viewModel, typeof(ReactiveUI.IViewFor<>).MakeGenericType(viewModelType).GetProperty("ViewModel").GetValue(activator.Page)))
                         failures.Add($"{viewModelType.Name}: not bound");
                 });
                 try

@@ -188,8 +188,10 @@ namespace Presentation.Module {
                 "IssueAggregatedHistoryViewModelDelegate", "IssueChronologicalHistoryViewModelDelegate", "FormFieldInteractionHandlerDelegate",
                 "HyperlinkInteractionHandlerDelegate", "InlineEditorFormViewerDelegate", "InlineFormHistoryControlViewModelDelegate",
                 "ExternalFormHistoryControlViewModelDelegate", "IssueFieldValueSetterResolver", "IssueEditFieldViewModelDelegate",
-                "IssueFieldContentTypeFontBasedIconConverter" };
+                "IssueFieldContentTypeFontBasedIconConverter", "PlanViewerErrorHandler", "FormTemplateViewerErrorHandler", "PlanViewerController" };
             builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly).Where(t => unregistered.Contains(t.Name)).AsImplementedInterfaces();
+            // The screen-local page stack a plan viewer, a link list or a location detail screen navigates in.
+            builder.RegisterType<Implementation.Presentation.ViewModel.Common.LocalNavigation.LocalNavigationComponentWithNavigationService>().As<ViewModel.Common.LocalNavigation.ILocalNavigationComponentWithNavigationService>();
             builder.RegisterGeneric(typeof(Implementation.Presentation.ViewModel.UnifiedSearch.FieldData.FieldDataFilterBuilderComposer<>));
             builder.RegisterGeneric(typeof(Implementation.Presentation.ViewModel.LinkField.Add.EventTrackerLinkItemSelectedListener<>)).As(typeof(ViewModel.LinkField.Add.ILinkItemSelectedListener<>));
             // The form and issue link field lists the factories resolve by name, each sorting by its own comparer.

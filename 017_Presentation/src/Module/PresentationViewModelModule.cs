@@ -188,8 +188,18 @@ namespace Presentation.Module {
                 "IssueAggregatedHistoryViewModelDelegate", "IssueChronologicalHistoryViewModelDelegate", "FormFieldInteractionHandlerDelegate",
                 "HyperlinkInteractionHandlerDelegate", "InlineEditorFormViewerDelegate", "InlineFormHistoryControlViewModelDelegate",
                 "ExternalFormHistoryControlViewModelDelegate", "IssueFieldValueSetterResolver", "IssueEditFieldViewModelDelegate",
-                "IssueFieldContentTypeFontBasedIconConverter", "PlanViewerErrorHandler", "FormTemplateViewerErrorHandler", "PlanViewerController" };
+                "IssueFieldContentTypeFontBasedIconConverter", "PlanViewerErrorHandler", "FormTemplateViewerErrorHandler", "PlanViewerController", "PlanViewerSelectItemToAddViewModelDelegate", "DocumentActionProvider" };
             builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly).Where(t => unregistered.Contains(t.Name)).AsImplementedInterfaces();
+            // A document picked for a link field passes the size, image-content and file-type checks
+            // (the forbidden-extension check takes a list no file gives).
+            builder.RegisterType<Implementation.Presentation.ViewModel.LinkField.Add.Document.DocumentValidator.CompositeDocumentValidator>().As<ViewModel.LinkField.Add.Document.IDocumentValidator>()
+                .WithParameter((p, c) => p.ParameterType == typeof(IEnumerable<ViewModel.LinkField.Add.Document.IDocumentValidator>), (p, c) => new ViewModel.LinkField.Add.Document.IDocumentValidator[] {
+                    c.Resolve<Implementation.Presentation.ViewModel.LinkField.Add.Document.DocumentValidator.FileSizeDocumentValidator>(),
+                    c.Resolve<Implementation.Presentation.ViewModel.LinkField.Add.Document.DocumentValidator.NsfwImageDocumentValidator>(),
+                    c.Resolve<Implementation.Presentation.ViewModel.LinkField.Add.Document.DocumentValidator.UnknownFileTypeDocumentValidator>() });
+            // The actions a picked document offers (preview, markup, compression, encoding, delete).
+            builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly).AssignableTo<Implementation.Presentation.ViewModel.LinkField.Add.Document.DocumentAction.IDocumentActionFactory>()
+                .As<Implementation.Presentation.ViewModel.LinkField.Add.Document.DocumentAction.IDocumentActionFactory>();
             // The screen-local page stack a plan viewer, a link list or a location detail screen navigates in.
             builder.RegisterType<Implementation.Presentation.ViewModel.Common.LocalNavigation.LocalNavigationComponentWithNavigationService>().As<ViewModel.Common.LocalNavigation.ILocalNavigationComponentWithNavigationService>();
             builder.RegisterGeneric(typeof(Implementation.Presentation.ViewModel.UnifiedSearch.FieldData.FieldDataFilterBuilderComposer<>));

@@ -136,10 +136,8 @@ namespace Program.Tests.Presentation
                     && (p == "" || Regex.IsMatch(p, "[.+]I[A-Z]\\w*(Service|Delegate|Provider|Handler|Converter|Factory|Validator|Resolver|Manager|Helper|Formatter)(`.*)?$"))).ToList();
 
             // Still failing: the issue auto-fill editor's delegate is left out of the build (its field
-            // setter reads a lookup API nothing defines), no file says which document validators
-            // (forbidden extensions, size) a linked document passes, and nothing implements the
-            // plan viewer's item-to-add delegate.
-            Assert.Equal(new[] { "IssueAutoFillEditorViewModel", "LinkDocumentPreviewViewModel", "PlanViewerSelectItemToAddViewModelRootLocationContextFactory" },
+            // setter reads a lookup API nothing defines).
+            Assert.Equal(new[] { "IssueAutoFillEditorViewModel" },
                 failed.Select(f => f.Service.Split(' ')[0].Split('.').Last()).Distinct());
         }
 

@@ -48,11 +48,11 @@ namespace TalreRen.Toolkit.XF.Behaviors
         }
 
         /// <summary>
-        /// Every mode other than Appearing restores the colour and style captured at attach time.
+        /// Every mode other than applying the current customization (on appearing) restores the colour and style captured at attach time.
         /// </summary>
         protected override void UpdateStatusBar(UpdateMode mode)
         {
-            if (mode == UpdateMode.Appearing)
+            if (mode == UpdateMode.ApplyCurrentCustomization)
                 UpdateStatusBar(StatusBarColor, StatusBarStyle);
             else
                 UpdateStatusBar(_originalStatusBarColor, _originalStatusBarStyle);

@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Reactive.Subjects;
 using Autofac;
+using Autofac.Core;
+using Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Persistence;
+using Presentation.ViewModel.UnifiedSearch.Persistence;
 using Presentation.Contract.Sorter;
 using Business.Contract.Model.Category;
 using Business.Contract.Service.Drawing;
@@ -30,7 +33,7 @@ namespace Presentation.Module
         private void Load11(ContainerBuilder builder)
         {
             builder
-            .RegisterType<IssueUnifiedSearchViewModel>()
+            .RegisterType<Presentation.ViewModel.Picker.Issue.IssuePickerViewModel>()
             .WithParameter(
                 (p, c) => p.ParameterType == typeof(Func<ISubcategory, Func<IEnumerable<Presentation.ViewModel.UnifiedSearch.Filter.FilterViewModel>, IEnumerable<Presentation.ViewModel.UnifiedSearch.Filter.FilterViewModel>>, IIssueUnifiedSearchViewModelDelegate, IssueUnifiedSearchViewModel>),
                 (p, c) =>
@@ -58,6 +61,7 @@ namespace Presentation.Module
                         );
                     });
                 });
+            builder.RegisterType<IssueUnifiedSearchViewModel>().WithParameter(FiltersStatePersisterProvider("unified_search_issue_storage.json", "UnifiedSearchIssueSubcategoryStorage"));
 
             builder
             .Register<Func<IObservable<IEnumerable<Presentation.ViewModel.Picker.Item.Profile.BaseItemProfileOptionViewModel>>, ItemProfilePickerViewModel.PickerOptions?, Presentation.ViewModel.Picker.Item.Profile.ItemProfilePickerViewModel>>(c =>
@@ -170,7 +174,7 @@ namespace Presentation.Module
             });
 
             builder
-            .RegisterType<ProcessUnifiedSearchViewModel>()
+            .RegisterType<Presentation.ViewModel.Picker.Process.ProcessPickerViewModel>()
             .WithParameter(
                 (p, c) => p.ParameterType == typeof(Func<ISubcategory, Func<IEnumerable<Presentation.ViewModel.UnifiedSearch.Filter.FilterViewModel>, IEnumerable<Presentation.ViewModel.UnifiedSearch.Filter.FilterViewModel>>, IProcessUnifiedSearchViewModelDelegate, ProcessUnifiedSearchViewModel>),
                 (p, c) =>
@@ -189,6 +193,7 @@ namespace Presentation.Module
                         );
                     });
                 });
+            builder.RegisterType<ProcessUnifiedSearchViewModel>().WithParameter(FiltersStatePersisterProvider("unified_search_process_storage.json", "UnifiedSearchProcessSubcategoryStorage"));
 
             // Each sorter is matched by the exact closed generic parameter type. A constructor
             // parameter declared with any other element type would fall back to ordinary
@@ -315,5 +320,21 @@ namespace Presentation.Module
                     (p, c) => c.Resolve<UserOptionPickerSorter>()
                 );
         }
+
+        /// <summary>
+        /// A lazily created file-backed filter state persister, so nothing touches the file
+        /// provider until the filter state is first used. A null subcategory uses the default
+        /// file, any other "{Id}_storage.json" inside the folder, so issue and process filter
+        /// states never share a file.
+        /// </summary>
+        private static ResolvedParameter FiltersStatePersisterProvider(string defaultFile, string folder) => new ResolvedParameter(
+            (p, c) => p.ParameterType == typeof(IUnifiedSearchFiltersStatePersisterProvider),
+            (p, c) =>
+            {
+                var componentContext = c.Resolve<IComponentContext>();
+                return new LazyUnifiedSearchFiltersStatePersisterProviderDecorator(new Lazy<IUnifiedSearchFiltersStatePersisterProvider>(() =>
+                    componentContext.Resolve<FileUnifiedSearchFiltersStatePersisterProvider>(TypedParameter.From(new Func<ISubcategory, string>(s =>
+                        s == null ? defaultFile : System.IO.Path.Combine(folder, $"{s.Id}_storage.json"))))));
+            });
     }
 }

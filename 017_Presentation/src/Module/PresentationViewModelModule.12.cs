@@ -42,7 +42,7 @@ namespace Presentation.Module
         {
             // Each resolved Func builds a fresh placeholder provider per call and wraps it in the
             // snackbar warning decorator. The resource view model therefore never receives the
-            // undecorated provider, and no two view models share one.
+            // undecorated provider, and no two view models share one. The plan viewer takes it by name.
             builder
                 .Register(c =>
                 {
@@ -59,7 +59,9 @@ namespace Presentation.Module
 
                         return resourceViewModelFactory(r, placeholderProviderDecorator);
                     });
-                });
+                })
+                .AsSelf()
+                .Named<Func<IResource, ViewModel.Resource.ResourceViewModel>>("SnackbarWarningPlaceholderProviderResourceViewModelFactory");
 
             // One tracker for the whole container, so every consumer writes through the same
             // logger instance.
@@ -296,7 +298,8 @@ namespace Presentation.Module
             // The base directory is passed as a Func, not a string. It is read on each call, so it
             // follows the user and project current at that moment, not at construction.
             builder
-                .RegisterType<FileUnifiedSearchFiltersStatePersisterProvider>()
+                .RegisterType<JsonFileUnifiedSearchFiltersStatePersister>()
+                .As<IUnifiedSearchFiltersStatePersister>()
                 .WithParameter(new ResolvedParameter(
                     (p, c) => p.ParameterType == typeof(Func<string>),
                     (p, c) =>

@@ -30,6 +30,7 @@ namespace Presentation.Module {
             LoadScreens(builder);
             LoadResolvedTypes(builder);
             Load3(builder);
+            Load4(builder);
             Load5(builder);
             Load6(builder);
             Load7(builder);
@@ -44,6 +45,7 @@ namespace Presentation.Module {
         /// per resolve. The pieces' registrations come after, so theirs stay the defaults.
         /// </summary>
         private static void LoadScreens(ContainerBuilder builder) {
+            var handlers = new ViewModelRegistrationHandlers();
             builder.RegisterGeneric(typeof(ViewModel.Picker.GroupedPickerViewModel<>));
             builder.RegisterGeneric(typeof(ViewModel.Picker.PickerViewModel<>));
             builder.RegisterType<ViewModel.About.Credit.CreditListViewModel>();
@@ -74,14 +76,14 @@ namespace Presentation.Module {
             builder.RegisterType<ViewModel.FormViewer.FormViewerAddFormCommentViewModel>();
             builder.RegisterType<ViewModel.FormViewer.FormViewerFormCommentHistoryViewModel>();
             builder.RegisterType<ViewModel.FormViewer.FormViewerFormStatusHistoryViewModel>();
-            builder.RegisterType<ViewModel.FormViewer.FormViewerViewModel>();
+            builder.RegisterType<ViewModel.FormViewer.FormViewerViewModel>().WithParameter(handlers.IsLinkFieldListAndReferenceListFactoryParameter, handlers.CreateLinkFieldListAndReferenceListFactory);
             builder.RegisterType<ViewModel.FormViewer.History.FormAggregatedHistoryViewModel>();
             builder.RegisterType<ViewModel.FormViewer.History.FormHistoryViewModel>();
             builder.RegisterType<ViewModel.Issue.AddEdit.AutoFill.IssueAutoFillEditorViewModel>();
             builder.RegisterType<ViewModel.Issue.AddIssueStatusViewModel>();
             builder.RegisterType<ViewModel.Issue.Detail.AddIssueCommentViewModel>();
             builder.RegisterType<ViewModel.Issue.Detail.IssueCommentMentionedUserListViewModel>();
-            builder.RegisterType<ViewModel.Issue.Detail.IssueDetailViewModel>();
+            builder.RegisterType<ViewModel.Issue.Detail.IssueDetailViewModel>().WithParameter(IsLinkFieldListAndReferenceListFactoryParameter, CreateLinkFieldListAndReferenceListFactory);
             builder.RegisterType<ViewModel.Issue.History.IssueAggregatedHistoryViewModel>();
             builder.RegisterType<ViewModel.Issue.History.IssueChronologicalHistoryViewModel>();
             builder.RegisterType<ViewModel.Issue.IssueEditViewModel>();
@@ -153,16 +155,63 @@ namespace Presentation.Module {
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.LaunchPad.SynchronizedProjectViewModelDelegate>().As<ViewModel.Project.LaunchPad.ISynchronizedProjectViewModelDelegate>();
             builder.RegisterType<ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver>();
             builder.RegisterLazyDecorator<ViewModel.FormViewer.FormFieldValueSetter.IFormFieldValueSetterResolver, ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver, Implementation.Presentation.ViewModel.FormViewer.FormFieldValueSetter.LazyFormFieldValueSetterResolverDecorator>(new ViewModelRegistrationHandlers().CreateLazyFormFieldValueSetterResolver);
-            // The setters the resolver takes, each also as the typed setter a converted-value decorator wraps.
+            // The form and issue setters the resolvers take, each also as the typed setter a converted-value decorator wraps.
             builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly).InNamespaceOf<ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver>()
                 .Where(t => t.Name.EndsWith("FormFieldValueSetter")).AsSelf().AsImplementedInterfaces();
             builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly).InNamespaceOf<ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver>()
                 .Where(t => t.Name.StartsWith("Converted") && t.Name.EndsWith("FormFieldValueSetterDecorator")).AsSelf();
+            builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly).InNamespaceOf<ViewModel.Issue.AddEdit.IssueFieldValueSetter.IssueFieldValueSetterResolver>()
+                .Where(t => t.Name.EndsWith("IssueFieldValueSetter")).AsSelf().AsImplementedInterfaces();
             builder.RegisterType<ViewModel.FormViewer.FormFieldValueSetter.FormFieldServiceFormFieldValueSetterSession>().As<ViewModel.FormViewer.FormFieldValueSetter.IFormFieldValueSetterSession>();
             builder.RegisterType<ViewModel.Project.ProjectSynchronizationViewModel>();
             builder.RegisterType<ViewModel.Project.ProjectSynchronizationStepViewModel>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectSynchronizationViewModelStateManager>().As<Implementation.Presentation.ViewModel.Project.IProjectSynchronizationViewModelStateManager>().SingleInstance();
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectViewModelDelegate>().As<ViewModel.Project.IProjectViewModelDelegate>();
+            // The form viewer's editor and history controls, picked by mode.
+            builder.Register(new ViewModelRegistrationHandlers().CreateFormViewerControlViewModelFactory);
+            builder.Register(new ViewModelRegistrationHandlers().CreateFormHistoryControlViewModelFactory);
+            // The item view models, pickers, wrappers and launch pad factories the screens build through
+            // their Func factories.
+            builder.RegisterSource(new Autofac.Features.ResolveAnything.AnyConcreteTypeNotAlreadyRegisteredSource(t => t.Assembly == typeof(PresentationViewModelModule).Assembly && t.Namespace.Contains("ViewModel")));
+            // The delegates, services, handlers and converters the screens take that no piece registers.
+            var unregistered = new[] {
+                "DashboardViewerViewModelDelegate", "RequestForDemoDelegate", "DocumentPreviewErrorHandler", "FieldPickerSetterProvider",
+                "DocumentLinker", "PlanViewerSearchViewModelDelegate", "FieldDataOperatorFontBasedIconConverter", "FieldTypeFontBasedIconConverter",
+                "FormFieldTemplateConverter", "FormLinkFieldTemplateConverter", "IssueLinkFieldTemplateConverter",
+                "ProjectLaunchPadFeatureGroupProvider", "DashboardViewerErrorHandler", "FormFieldTemplateFieldTypeConverter",
+                "IssueFieldTemplateConverter", "IssueLinkFieldHistoryConverter", "FormLinkFieldHistoryConverter",
+                "ProjectLaunchPadInformativeMessageProvider", "IssueFieldTemplateContentTypeConverter", "ProjectLaunchPadShortcutProvider",
+                "FormAutoFillEditorViewModelDelegate", "FormAutoFillErrorHandler", "FormViewerDelegate", "FilterViewModelValueCollectorAndRestorer",
+                "FormAutoFillService", "FormNFCTagMappingDelegate", "FormQRCodeMappingDelegate", "FormViewerComputationDelegate",
+                "FormViewerErrorHandler", "IssueDetailViewModelDelegate", "IssueEditViewModelComputationDelegate", "IssueNFCTagMappingDelegate",
+                "IssueQRCodeMappingDelegate", "FormAggregatedHistoryErrorHandler", "FormAggregatedHistoryViewModelDelegate",
+                "IssueAggregatedHistoryViewModelDelegate", "IssueChronologicalHistoryViewModelDelegate", "FormFieldInteractionHandlerDelegate",
+                "HyperlinkInteractionHandlerDelegate", "InlineEditorFormViewerDelegate", "InlineFormHistoryControlViewModelDelegate",
+                "ExternalFormHistoryControlViewModelDelegate", "IssueFieldValueSetterResolver", "IssueEditFieldViewModelDelegate",
+                "IssueFieldContentTypeFontBasedIconConverter", "PlanViewerErrorHandler", "FormTemplateViewerErrorHandler", "PlanViewerController", "PlanViewerSelectItemToAddViewModelDelegate", "DocumentActionProvider" };
+            builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly).Where(t => unregistered.Contains(t.Name)).AsImplementedInterfaces();
+            // A document picked for a link field passes the size, image-content and file-type checks
+            // (the forbidden-extension check takes a list no file gives).
+            builder.RegisterType<Implementation.Presentation.ViewModel.LinkField.Add.Document.DocumentValidator.CompositeDocumentValidator>().As<ViewModel.LinkField.Add.Document.IDocumentValidator>()
+                .WithParameter((p, c) => p.ParameterType == typeof(IEnumerable<ViewModel.LinkField.Add.Document.IDocumentValidator>), (p, c) => new ViewModel.LinkField.Add.Document.IDocumentValidator[] {
+                    c.Resolve<Implementation.Presentation.ViewModel.LinkField.Add.Document.DocumentValidator.FileSizeDocumentValidator>(),
+                    c.Resolve<Implementation.Presentation.ViewModel.LinkField.Add.Document.DocumentValidator.NsfwImageDocumentValidator>(),
+                    c.Resolve<Implementation.Presentation.ViewModel.LinkField.Add.Document.DocumentValidator.UnknownFileTypeDocumentValidator>() });
+            // The actions a picked document offers (preview, markup, compression, encoding, delete).
+            builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly).AssignableTo<Implementation.Presentation.ViewModel.LinkField.Add.Document.DocumentAction.IDocumentActionFactory>()
+                .As<Implementation.Presentation.ViewModel.LinkField.Add.Document.DocumentAction.IDocumentActionFactory>();
+            // The screen-local page stack a plan viewer, a link list or a location detail screen navigates in.
+            builder.RegisterType<Implementation.Presentation.ViewModel.Common.LocalNavigation.LocalNavigationComponentWithNavigationService>().As<ViewModel.Common.LocalNavigation.ILocalNavigationComponentWithNavigationService>();
+            builder.RegisterGeneric(typeof(Implementation.Presentation.ViewModel.UnifiedSearch.FieldData.FieldDataFilterBuilderComposer<>));
+            builder.RegisterGeneric(typeof(Implementation.Presentation.ViewModel.LinkField.Add.EventTrackerLinkItemSelectedListener<>)).As(typeof(ViewModel.LinkField.Add.ILinkItemSelectedListener<>));
+            // The form and issue link field lists the factories resolve by name, each sorting by its own comparer.
+            foreach (var (kind, comparer) in new (string, IComparer<ViewModel.LinkField.ILinkFieldTemplate>)[] {
+                ("Form", new Implementation.Presentation.ViewModel.LinkField.Form.FormLinkFieldTemplateComparer()), ("Issue", new Implementation.Presentation.ViewModel.LinkField.Issue.IssueLinkFieldTemplateComparer()) })
+            {
+                builder.RegisterType<Implementation.Presentation.ViewModel.LinkField.LinkFieldWrapperComparer>().Named<IComparer<ViewModel.LinkField.LinkFieldWrapper>>(kind + "LinkFieldWrapperComparer").WithParameter(TypedParameter.From(comparer));
+                builder.RegisterType<ViewModel.LinkField.LinkFieldListViewModel>().Named<ViewModel.LinkField.LinkFieldListViewModel>(kind + "LinkFieldListViewModel")
+                    .WithParameter((p, c) => p.ParameterType == typeof(IComparer<ViewModel.LinkField.LinkFieldWrapper>), (p, c) => c.ResolveNamed<IComparer<ViewModel.LinkField.LinkFieldWrapper>>(kind + "LinkFieldWrapperComparer"));
+            }
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.ProjectSynchronizationViewModelDelegate>().As<ViewModel.Project.IProjectSynchronizationViewModelDelegate>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Authentication.UsernameDataExtractor>().As<ViewModel.Authentication.IUsernameDataExtractor>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Picker.Team.TeamPickerViewModelDelegate>().As<ViewModel.Picker.Team.ITeamPickerViewModelDelegate>();
@@ -234,6 +283,9 @@ namespace Presentation.Module {
             builder.RegisterType<ViewModel.Issue.Detail.IssueCommentViewModel>();
             builder.RegisterType<ViewModel.PlanViewer.PlanViewerNavigationViewModel>();
             builder.RegisterType<ViewModel.UnifiedSearch.Filter.FieldData.FieldDataConditionViewModel>();
+            builder.RegisterGeneric(typeof(ViewModel.Picker.MultiPickerViewModel<>));
+            builder.RegisterGeneric(typeof(ViewModel.SelectableItemViewModelWrapper<>));
+            builder.Register(new ViewModelRegistrationHandlers().CreateFormHistoryControlViewModelFactory);
             // The view models screens make through Func factories in their constructors (rows,
             // cards, sub-screens), as themselves where nothing above registered them.
             builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly)

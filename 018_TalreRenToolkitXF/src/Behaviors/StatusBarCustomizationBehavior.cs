@@ -48,7 +48,7 @@ namespace TalreRen.Toolkit.XF.Behaviors
         }
 
         /// <summary>
-        /// Every mode other than ApplyCurrentCustomization restores the colour and style captured at attach time.
+        /// Every mode other than applying the current customization (on appearing) restores the colour and style captured at attach time.
         /// </summary>
         protected override void UpdateStatusBar(UpdateMode mode)
         {

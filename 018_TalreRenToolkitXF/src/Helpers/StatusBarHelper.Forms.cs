@@ -3,8 +3,8 @@ using Xamarin.Forms;
 namespace TalreRen.Toolkit.XF.Helpers
 {
     /// <summary>
-    /// Stands in for the Android head's StatusBarHelper where no window exists: it keeps the last
-    /// colour and style applied.
+    /// Stands in for the Android head's StatusBarHelper where there is no device status bar: the
+    /// colour and style set are kept, and read back as the last ones set.
     /// </summary>
     static class StatusBarHelper
     {

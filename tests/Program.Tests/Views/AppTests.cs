@@ -37,7 +37,7 @@ namespace Program.Tests.Views
         /// Each page the ViewModule maps is made by its activator, in the scopes the app begins,
         /// over a view model the container builds (the parameters only a caller passes are mocks).
         /// </summary>
-        [Fact(Skip = "issue 8: the pages this walk lists are being mended")]
+        [Fact]
         public void EachViewModulePageIsCreatedWithItsViewModelBound()
         {
             Headless.Init();

@@ -9,7 +9,6 @@ namespace TalreRen.Forms.View.Debug;
 /// <summary>
 /// This page allows the user to view recorded logs
 /// </summary>
-[XamlCompilation(XamlCompilationOptions.Skip)] // until 017's LogRecordViewModel has the Level its log list binds (i7)
 public partial class LogRecordingSessionViewerContentPage :
     BaseContentPage<LogRecordingSessionViewerViewModel>
 {

@@ -47,6 +47,8 @@ namespace Presentation.ViewModel.Debug
 
             internal LogRecord Record => _logRecord;
 
+            public LogLevel Level => _logRecord.Level;
+
             public string Log => _logRecord.Log;
         }
 

@@ -23,6 +23,13 @@ namespace Program.Tests.Views
     [Collection(nameof(InputPopupTests))]
     public class AppTests
     {
+        /// <summary>Starts Forms headless with the app itself: its translations and resource dictionaries.</summary>
+        internal static App StartApp()
+        {
+            Headless.Init();
+            return new App();
+        }
+
         [Fact]
         public void TheAppStartsOnItsLaunchScreen()
         {

@@ -26,7 +26,7 @@ namespace Program.Tests.Views
         [Fact]
         public void ThePasscodeTypedInThePageReachesItsViewModel()
         {
-            ProjectLaunchPadPageTests.StartFormsWithAppResources();
+            AppTests.StartApp();
             Application.Current.Resources["CommandSucceededButtonDataTemplate"] = new DataTemplate(typeof(Label));
             var viewModel = new AuthenticationPasscodeViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(), S<IEventTracker>(), S<IErrorTracker>(),
                 S<IConstantProvider>(), S<INavigationService>(), S<IAuthenticationService>(), S<ISnackbarMessageService>(), S<ISnackbarMessageConfigurationFactory>());

@@ -16,13 +16,7 @@ namespace Program.Tests.Views
         [Fact]
         public void TheZoomButtonOpensItsPopupByCommand()
         {
-            _ = new Xamarin.CommunityToolkit.Converters.VariableMultiValueConverter();
-            Headless.Init();
-            Application.Current = new Application();
-            var forms = typeof(MenuPopupPage).Assembly;
-            foreach (var name in new[] { "Theme.DarkTheme", "Colors", "Dimensions", "Fonts", "Styles" })
-                using (var reader = new System.IO.StreamReader(forms.GetManifestResourceStream($"TalreRen.Forms.src.Resource.{name}.xaml")))
-                    Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary().LoadFromXaml(reader.ReadToEnd()));
+            AppTests.StartApp();
 
             var page = new DashboardViewerContentPage();
 

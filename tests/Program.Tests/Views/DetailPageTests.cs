@@ -60,13 +60,7 @@ namespace Program.Tests.Views
         /// </summary>
         private static TPage Activate<TViewModel, TPage>(TViewModel viewModel) where TViewModel : class, INavigableViewModel where TPage : Page, ReactiveUI.IViewFor<TViewModel>, new()
         {
-            _ = new Xamarin.CommunityToolkit.Converters.VariableMultiValueConverter();
-            Headless.Init();
-            Translator.Instance.TranslatorDelegate = ResourceManagerTranslatorDelegate.From(typeof(global::Presentation.Resources.i18n.Strings));
-            Application.Current = new Application();
-            foreach (var name in new[] { "Colors", "Dimensions", "Fonts", "Styles" })
-                using (var reader = new System.IO.StreamReader(typeof(MenuPopupPage).Assembly.GetManifestResourceStream($"TalreRen.Forms.src.Resource.{name}.xaml")))
-                    Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary().LoadFromXaml(reader.ReadToEnd()));
+            AppTests.StartApp();
             var activator = new XamarinPageViewActivator<TViewModel, TPage>(() => new TPage(), ActivationStrategy.LazyInitAndReplaceNavigationStack);
             var page = (TPage)activator.Page;
             ((IViewActivator<TViewModel>)activator).Activate(viewModel);

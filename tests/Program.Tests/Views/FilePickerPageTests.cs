@@ -29,14 +29,7 @@ namespace Program.Tests.Views
         [Fact]
         public void TheFilePickerPageSortsThroughItsViewModel()
         {
-            _ = new Xamarin.CommunityToolkit.Converters.VariableMultiValueConverter();
-            Headless.Init();
-            Application.Current = new Application();
-            // The app's resource dictionaries, as App.xaml merges them.
-            var forms = typeof(MenuPopupPage).Assembly;
-            foreach (var name in new[] { "Colors", "Dimensions", "Fonts", "Styles" })
-                using (var reader = new System.IO.StreamReader(forms.GetManifestResourceStream($"TalreRen.Forms.src.Resource.{name}.xaml")))
-                    Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary().LoadFromXaml(reader.ReadToEnd()));
+            AppTests.StartApp();
             var viewModel = new FilePickerViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(), S<IEventTracker>(), S<IErrorTracker>(),
                 S<IConstantProvider>(), S<INavigationService>(), new ReadOnlyObservableCollection<IFileOptionViewModel>(new ObservableCollection<IFileOptionViewModel>()));
             var activator = new XamarinPageViewActivator<FilePickerViewModel, FilePickerContentPage>(() => new FilePickerContentPage(), ActivationStrategy.ReuseInstances);

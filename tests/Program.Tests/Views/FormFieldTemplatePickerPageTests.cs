@@ -24,7 +24,7 @@ namespace Program.Tests.Views
         [Fact]
         public void ThePickerShowsTheTemplateViewerOnTheStackAndCancelsOnABackgroundTap()
         {
-            FormViewerPageTests.StartFormsWithAppResources();
+            AppTests.StartApp();
             var formService = Stub<IFormService>.Create().Returns("GetAllFormTemplateInfoAsync", Task.FromResult(Enumerable.Empty<IFormTemplateInfoAggregate>()));
             var picked = Stub<IObserver<IFormFieldTemplate>>.Create();
             var viewModel = new FormFieldTemplatePickerViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(), Stub<IEventTracker>.Create().Object,

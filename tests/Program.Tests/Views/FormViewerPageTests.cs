@@ -35,24 +35,10 @@ namespace Program.Tests.Views
     {
         private static T S<T>() where T : class => Stub<T>.Create().Object;
 
-        /// <summary>
-        /// Starts Forms headless with the app's translations and resource dictionaries, as App.xaml merges them.
-        /// </summary>
-        internal static void StartFormsWithAppResources()
-        {
-            _ = new Xamarin.CommunityToolkit.Converters.VariableMultiValueConverter();
-            Headless.Init();
-            Translator.Instance.TranslatorDelegate = ResourceManagerTranslatorDelegate.From(typeof(global::Presentation.Resources.i18n.Strings));
-            Application.Current = new Application();
-            foreach (var name in new[] { "Theme.DarkTheme", "Colors", "Dimensions", "Fonts", "Styles" })
-                using (var reader = new System.IO.StreamReader(typeof(MenuPopupPage).Assembly.GetManifestResourceStream($"TalreRen.Forms.src.Resource.{name}.xaml")))
-                    Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary().LoadFromXaml(reader.ReadToEnd()));
-        }
-
         [Fact]
         public void TheFormViewerPageShowsTheInlineEditorOfItsForm()
         {
-            StartFormsWithAppResources();
+            AppTests.StartApp();
             var form = Stub<IForm>.Create().Returns("get_FormTemplate", Stub<IFormTemplate>.Create().Returns("get_Title", "Daily check").Object);
             var permissions = Stub<IConfigurableGlobalPermissionContext>.Create();
             permissions.Returns("With", permissions.Object);

@@ -29,28 +29,11 @@ namespace Program.Tests.Views
     {
         private static XamarinFormsNumberInputPopupPage CreatePage()
         {
-            LoadResources();
+            AppTests.StartApp();
             return new XamarinFormsNumberInputPopupPage(
                 Stub<IBarcodeScanningService>.Create().Object,
                 Stub<INFCScanningService>.Create().Object,
                 Stub<IDataExtractor<INFCTag, string>>.Create().Object);
-        }
-
-        private static void LoadResources()
-        {
-            // Forms reads XAML schemas from the loaded assemblies only, so the toolkit stand-in is loaded first.
-            _ = new Xamarin.CommunityToolkit.Converters.VariableMultiValueConverter();
-            Headless.Init();
-            Application.Current = new Application();
-            foreach (var key in new[] { "SetClearFooterButtonStackLayoutStyle", "ClearButtonStyle", "SetButtonStyle", "ToolbarAccessoryViewStackLayoutStyle", "BarcodeAccessoryViewImageButtonStyle", "NFCAccessoryViewImageButtonStyle", "PopupWrapperMaterialFrameStyle" })
-            {
-                Application.Current.Resources[key] = new Style(typeof(View));
-            }
-            foreach (var key in new[] { "MaterialInputBorderColor", "ValidationErrorColor", "BodyTextColor" })
-            {
-                Application.Current.Resources[key] = Color.Black;
-            }
-            Application.Current.Resources["PopupPageContentMargin"] = Application.Current.Resources["PopupPageContentPadding"] = new Thickness(0);
         }
 
         [Fact]
@@ -84,7 +67,7 @@ namespace Program.Tests.Views
         [Fact]
         public async Task ScannedTextKeepsItsSourceUntilEdited()
         {
-            LoadResources();
+            AppTests.StartApp();
             var barcode = Stub<IBarcodeScanningService>.Create().Returns("ScanBarcodeAsync", Task.FromResult("A-17"));
             var page = new XamarinFormsTextInputPopupPage(barcode.Object, Stub<INFCScanningService>.Create().Object,
                 Stub<IDataExtractor<INFCTag, string>>.Create().Object, Stub<IStorageService<string, string>>.Create().Object);

@@ -20,8 +20,7 @@ namespace Program.Tests.Views
         [Fact]
         public void TheAutoFillEditorPageIsBuiltInCodeAndBindsItsViewModel()
         {
-            IssueEditPageTests.StartForms(("NavigationBarFontImageSourceStyle", typeof(FontImageSource)), ("NavigationPageToolbarBackButtonImageButtonStyle", typeof(ImageButton)),
-                ("SmallFloatingActionImageButtonStyle", typeof(ImageButton)));
+            AppTests.StartApp();
             Application.Current.Resources["ContentPageLoadingViewDataTemplate"] = new DataTemplate(() => new ContentView());
             var viewModel = new IssueAutoFillEditorViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(), S<IEventTracker>(), S<IErrorTracker>(),
                 S<IIssueAutoFillEditorViewModelDelegate>(), new List<BaseIssueEditFieldViewModel>(), S<IIssue>(), S<IObserver<IEnumerable<BaseIssueEditFieldViewModel>>>());

@@ -19,26 +19,10 @@ namespace Program.Tests.Views
     {
         private static T S<T>() where T : class => Stub<T>.Create().Object;
 
-        /// <summary>
-        /// Starts Forms headless with the app's translations and the keys the issue pages use, plus
-        /// the styles given. App (and so its dictionaries) is not built yet; these keys stand in for them.
-        /// </summary>
-        internal static void StartForms(params (string Key, System.Type Type)[] styles)
-        {
-            _ = new Xamarin.CommunityToolkit.Converters.VariableMultiValueConverter();
-            Headless.Init();
-            Translator.Instance.TranslatorDelegate = ResourceManagerTranslatorDelegate.From(typeof(global::Presentation.Resources.i18n.Strings));
-            Application.Current = new Application();
-            foreach (var key in new[] { "ContentPageMargin", "SmallMarginTopBottom" })
-                Application.Current.Resources[key] = new Thickness(8);
-            foreach (var (key, type) in new[] { ("FooterButtonStackLayoutStyle", typeof(StackLayout)), ("OutlinedButtonStyle", typeof(Button)), ("ContainedButtonStyle", typeof(Button)) }.Concat(styles))
-                Application.Current.Resources[key] = new Style(type);
-        }
-
         [Fact]
         public void TheIssueEditPageBindsItsViewModel()
         {
-            StartForms();
+            AppTests.StartApp();
             var viewModel = new IssueEditViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(), S<IEventTracker>(), S<IErrorTracker>(),
                 S<INavigationService>(), S<IDialogService>(), S<IDialogConfigurationFactory>(), S<IIssueEditViewModelDelegate>(),
                 S<IIssueEditViewModelComputationDelegate>(), S<IIssueNFCTagMappingDelegate>(), S<IIssueQRCodeMappingDelegate>());

@@ -27,16 +27,12 @@ namespace Program.Tests.Views
         private readonly LinkFieldWrapper _field;
 
         /// <summary>
-        /// Starts Forms headless with the app's light theme and dictionaries, and a link field of an
+        /// Starts the app headless, and a link field of an
         /// issue that takes items and documents.
         /// </summary>
         public LinkPageTests()
         {
-            IssueEditPageTests.StartForms();
-            Application.Current.Resources.MergedDictionaries.Add(new TalreRen.Forms.Resource.Theme.LightTheme());
-            foreach (var name in new[] { "Colors", "Dimensions", "Fonts", "Styles" })
-                using (var reader = new System.IO.StreamReader(typeof(LinkDocumentListPreviewContentPage).Assembly.GetManifestResourceStream($"TalreRen.Forms.src.Resource.{name}.xaml")))
-                    Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary().LoadFromXaml(reader.ReadToEnd()));
+            AppTests.StartApp();
             var meta = Stub<ILinkFormatProviderFieldTemplateMetaData>.Create().Returns("get_HasItems", true).Returns("get_HasDocuments", true).Object;
             var template = Stub<ILinkFieldTemplate<IIssueFieldTemplate>>.Create().Returns("get_Meta", meta).Returns("get_Template", Stub<IIssueFieldTemplate>.Create().Object).Object;
             _field = new LinkFieldWrapper(Stub<IIssue>.Create().Object, null, template, null, Observable.Never<ILinkFieldHistory>(), Observable.Return(true));

@@ -30,19 +30,9 @@ namespace Program.Tests.Views
     [Collection(nameof(InputPopupTests))]
     public class MediaServicePageTests
     {
-        private static void StartForms()
-        {
-            _ = new Xamarin.CommunityToolkit.Converters.VariableMultiValueConverter();
-            Headless.Init();
-            Application.Current = new Application();
-            foreach (var name in new[] { "Colors", "Dimensions", "Fonts", "Styles" })
-                using (var reader = new StreamReader(typeof(MenuPopupPage).Assembly.GetManifestResourceStream($"TalreRen.Forms.src.Resource.{name}.xaml")))
-                    Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary().LoadFromXaml(reader.ReadToEnd()));
-        }
-
         private static async Task<(PdfEditorServiceContentPage Page, string Pdf, Task<ITempFile> Edited)> OpenPdfEditor(string history)
         {
-            StartForms();
+            AppTests.StartApp();
             var files = new FileService(Path.Combine(Path.GetTempPath(), "ProgramTests", Guid.NewGuid().ToString()));
             var pdf = Path.Combine(files.RootDirectory, "plan.pdf");
             File.WriteAllText(pdf, "%PDF-1.4\n%%EOF\n");
@@ -96,7 +86,7 @@ namespace Program.Tests.Views
         [Fact]
         public void TheCameraPageShowsItsControlsOverTheCameraView()
         {
-            StartForms();
+            AppTests.StartApp();
             var page = new CameraServiceContentPage(Stub<IImageService>.Create().Object);
             page.ViewModel.CameraView = new TalreRen.Forms.Controls.CameraView();
 

@@ -45,10 +45,7 @@ namespace Program.Tests.Views
         /// </summary>
         private static PlanViewerViewModel StartWithPlanViewer(PlanViewerLegendViewModel legend)
         {
-            IssueEditPageTests.StartForms();
-            foreach (var name in new[] { "Colors", "Dimensions", "Fonts", "Styles" })
-                using (var reader = new System.IO.StreamReader(typeof(PlanViewerContentPage).Assembly.GetManifestResourceStream($"TalreRen.Forms.src.Resource.{name}.xaml")))
-                    Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary().LoadFromXaml(reader.ReadToEnd()));
+            AppTests.StartApp();
             var navigation = New<LocalNavigationComponentWithNavigationService>();
             return New<PlanViewerViewModel>(navigation, New<PlanViewerNavigationViewModel>(), New<PlanViewerSearchViewModel>(), New<PlanViewerFilterViewModel>(),
                 new Func<PlanViewerFilterViewModel, PlanViewerControlViewModel>(_ => New<PlanViewerControlViewModel>(navigation, Observable.Never<PlanViewerControlViewModel.PlacementMode>(),

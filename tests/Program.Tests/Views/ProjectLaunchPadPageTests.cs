@@ -34,27 +34,12 @@ namespace Program.Tests.Views
     {
         private static T S<T>() where T : class => Stub<T>.Create().Object;
 
-        /// <summary>
-        /// Starts Forms headless with the app's translations and resource dictionaries, as App.xaml merges them.
-        /// </summary>
-        internal static void StartFormsWithAppResources()
-        {
-            _ = new Xamarin.CommunityToolkit.Converters.VariableMultiValueConverter();
-            Headless.Init();
-            Translator.Instance.TranslatorDelegate = ResourceManagerTranslatorDelegate.From(typeof(global::Presentation.Resources.i18n.Strings));
-            Application.Current = new Application();
-            Application.Current.Resources.MergedDictionaries.Add(new LightTheme());
-            foreach (var name in new[] { "Colors", "Dimensions", "Fonts", "Styles" })
-                using (var reader = new StreamReader(typeof(LightTheme).Assembly.GetManifestResourceStream($"TalreRen.Forms.src.Resource.{name}.xaml")))
-                    Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary().LoadFromXaml(reader.ReadToEnd()));
-        }
-
         [Theory]
         [InlineData(FeatureGroupDisplayType.List)]
         [InlineData(FeatureGroupDisplayType.Grid)]
         public void TheLaunchPadShowsItsFeaturesAndATapRunsOne(FeatureGroupDisplayType displayType)
         {
-            StartFormsWithAppResources();
+            AppTests.StartApp();
             var ran = 0;
             var item = new FeatureItemViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(), S<IEventTracker>(), S<IErrorTracker>(),
                 "Forms", MaterialDesignIconsHelper.FromCode("mdi-file"), ReactiveCommand.Create(() => { ran++; }));

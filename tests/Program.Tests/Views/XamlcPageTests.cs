@@ -18,8 +18,7 @@ namespace Program.Tests.Views
     {
         public XamlcPageTests()
         {
-            Headless.Init();
-            _ = new App();
+            AppTests.StartApp();
         }
 
         [Fact]

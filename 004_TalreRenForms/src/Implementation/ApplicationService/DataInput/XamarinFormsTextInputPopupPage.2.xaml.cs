@@ -68,7 +68,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
 		{
 			This_XamarinFormsTextInputPopupPage = this;
 
-			this.Padding = ( Thickness ) Application.Current.Resources [ "PopupPageContentMargin" ];
+			this.Padding = ( Thickness ) Application.Current.Resources.Get ( "PopupPageContentMargin" );
 
 			// Tapping outside the popup runs the same CancelCommand as the cancel button, so
 			// dismissing by background tap is treated as a cancel.

@@ -1,0 +1,60 @@
+using System.Linq;
+using System.Reflection;
+using Presentation.Resources.i18n;
+using Xunit;
+
+namespace Program.Tests.Presentation
+{
+    /// <summary>
+    /// Every text the Strings class reads ships, and each one formats with the arguments its
+    /// callers pass: one, unless the key is named below.
+    /// </summary>
+    public class StringsTests
+    {
+        private const string TwoArguments =
+            "AddProcessMultiInstancesViewTitle ApplicationCompatibilityCheckingUpdateRequiredDialogMessage "
+            + "DocumentDownloaderServiceDocumentDownloadDialogMessage "
+            + "DocumentRepositoryDocumentBrowserDownloadMessage FieldEditNumberWithMaxRangeMessage "
+            + "FieldEditNumberWithMinRangeMessage IssueDetailViewCreatedByUserTitle "
+            + "IssueEditAddIssueMultiInstancesViewTitle IssueFinderWithSubcategoryResultCountMessage "
+            + "ItemServiceItemCreationInProgressMessage ItemServiceMultiItemCreationInProgressMessage "
+            + "LinkFieldLinkExistingIssueResultCountPluralFormMessage "
+            + "LinkFieldLinkExistingIssueResultCountSingularFormMessage "
+            + "LinkFieldLinkExistingIssueSelectedCountPluralFormMessage "
+            + "LinkFieldLinkExistingIssueSelectedCountSingularFormMessage "
+            + "LinkFieldLinkExistingIssueWithSubcategoryResultCountMessage "
+            + "LinkFieldLinkExistingIssueWithSubcategorySelectedCountMessage "
+            + "LinkFieldLinkExistingProcessResultCountPluralFormMessage "
+            + "LinkFieldLinkExistingProcessResultCountSingularFormMessage "
+            + "LinkFieldLinkExistingProcessSelectedCountPluralFormMessage "
+            + "LinkFieldLinkExistingProcessSelectedCountSingularFormMessage "
+            + "LinkFieldLinkExistingProcessWithSubcategoryResultCountMessage "
+            + "LinkFieldLinkExistingProcessWithSubcategorySelectedCountMessage "
+            + "LinkFieldLinkItemFromPlanViewerItemWithSubcategorySelectedCountMessage "
+            + "LinkFieldViewEditIssueLinkWithSubcategoryViewTitle "
+            + "LinkFieldViewEditProcessLinkWithSubcategoryViewTitle ProcessDetailViewCreatedByUserTitle "
+            + "ProcessFinderWithSubcategoryResultCountMessage ProjectLastSynchronizationDateMessage "
+            + "ProjectSynchronizationDataDownloadStepProcessedChunkCountOverTotalMessage "
+            + "ProjectSynchronizationResourceDownloadProcessedResourceCountMessage";
+
+        private const string ThreeArguments =
+            "AndroidLowMemoryForegroundServiceNotificationMessage FieldEditNumberWithMinAndMaxRangeMessage";
+
+        [Fact]
+        public void EveryKeyHasATextThatItsCallersCanFormat()
+        {
+            var texts = typeof(Strings).GetProperties(BindingFlags.Public | BindingFlags.Static)
+                .Where(p => p.PropertyType == typeof(string))
+                .ToDictionary(p => p.Name, p => (string)p.GetValue(null));
+
+            Assert.Equal(1039, texts.Count);
+            foreach (var (key, text) in texts)
+            {
+                Assert.False(string.IsNullOrWhiteSpace(text), key);
+                var arguments = ThreeArguments.Split(' ').Contains(key) ? 3 : TwoArguments.Split(' ').Contains(key) ? 2 : 1;
+                if (text.Contains('{'))
+                    string.Format(text, new object[arguments]);
+            }
+        }
+    }
+}

@@ -66,8 +66,14 @@ namespace Program.Tests.Views
                 (p, c) => Made(p.ParameterType) ? c.Resolve(p.ParameterType, caller) : Given(p.ParameterType));
             var failures = new List<string>();
 
+            // The open generic pickers' pages, over one option type of the program.
+            var option = typeof(global::Presentation.ViewModel.Picker.PickerViewModel<>).Assembly.GetTypes()
+                .First(t => t.IsClass && !t.IsAbstract && !t.IsGenericType && typeof(global::Presentation.ViewModel.Picker.IOptionViewModel).IsAssignableFrom(t));
+            var pickers = new[] { typeof(global::Presentation.ViewModel.Picker.PickerViewModel<>), typeof(global::Presentation.ViewModel.Picker.PickerWithBarcodeScanningViewModel<>),
+                typeof(global::Presentation.ViewModel.Picker.MultiPickerViewModel<>), typeof(global::Presentation.ViewModel.Picker.GroupedPickerViewModel<>) }
+                .Select(t => typeof(IViewActivator<>).MakeGenericType(t.MakeGenericType(option)));
             foreach (var activatorType in scope.ComponentRegistry.Registrations.SelectMany(r => r.Services).OfType<TypedService>()
-                         .Select(s => s.ServiceType).Where(t => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(IViewActivator<>)).Distinct())
+                         .Select(s => s.ServiceType).Where(t => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(IViewActivator<>)).Concat(pickers).Distinct())
             {
                 var viewModelType = activatorType.GetGenericArguments()[0];
                 var run = System.Threading.Tasks.Task.Run(() =>

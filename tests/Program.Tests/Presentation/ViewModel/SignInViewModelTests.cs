@@ -38,7 +38,9 @@ namespace Program.Tests.Presentation.ViewModel
             input.Returns("get_Data", Observable.Return<(IInputMethod<string>, string)>((input.Object, userName)));
             var vm = new AuthenticationUserNameViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(),
                 Stub<IEventTracker>.Create().Object, Stub<IErrorTracker>.Create().Object, _oauth.Object, _authentication.Object,
-                _navigation.Object, Stub<IConstantProvider>.Create().Object, Stub<IWebAuthenticationService>.Create().Object, input.Object,
+                // The message clears a typing pause after the name changes: here the login comes first.
+                _navigation.Object, Stub<IConstantProvider>.Create().Returns("get_TextInputFilteringThrottleTimeSpan", TimeSpan.FromHours(1)).Object,
+                Stub<IWebAuthenticationService>.Create().Object, input.Object,
                 (type, name) => { _passwordScreen = (type, name); return null; },
                 () => { _approvalScreens++; return null; }, () => { _passcodeScreens++; return null; });
             vm.Activator.Activate();

@@ -283,13 +283,6 @@ namespace Presentation.Module {
             builder.RegisterType<ViewModel.Issue.Detail.IssueCommentViewModel>();
             builder.RegisterType<ViewModel.PlanViewer.PlanViewerNavigationViewModel>();
             builder.RegisterType<ViewModel.UnifiedSearch.Filter.FieldData.FieldDataConditionViewModel>();
-            builder.RegisterGeneric(typeof(ViewModel.Picker.MultiPickerViewModel<>));
-            builder.RegisterGeneric(typeof(ViewModel.SelectableItemViewModelWrapper<>));
-            builder.Register(new ViewModelRegistrationHandlers().CreateFormHistoryControlViewModelFactory);
-            // The view models screens make through Func factories in their constructors (rows,
-            // cards, sub-screens), as themselves where nothing above registered them.
-            builder.RegisterAssemblyTypes(typeof(PresentationViewModelModule).Assembly)
-                .Where(t => t.Name.EndsWith("ViewModel")).AsSelf().PreserveExistingDefaults();
         }
 
 		/// <summary>

@@ -1,5 +1,4 @@
 using Presentation.ViewModel.FormViewer.AutoFill.Field;
-using TalreRen.Forms.View.FormViewer.AutoFill.Field;
 using TalreRen.Toolkit.XF.Controls.Field;
 using TalreRen.Forms.View.Base;
 using TalreRen.Forms.Controls.Field;

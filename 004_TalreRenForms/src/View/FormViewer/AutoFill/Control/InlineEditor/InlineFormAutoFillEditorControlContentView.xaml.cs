@@ -4,7 +4,6 @@ namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
     using System.Collections;
     using Presentation.ViewModel.FormViewer.AutoFill.Control.InlineEditor;
     using Presentation.ViewModel.FormViewer.AutoFill.Field;
-    using TalreRen.Forms.View.FormViewer.AutoFill.Field;
     using TalreRen.Toolkit.XF.Core;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;

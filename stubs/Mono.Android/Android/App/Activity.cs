@@ -1,0 +1,82 @@
+// Stands in for Android.App.Activity: a screen whose lifecycle the host (stubs/AndroidHost) drives by calling
+// its callbacks; what is set on it is kept, and RunOnUiThread runs on the Forms main-thread dispatcher.
+using System;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+
+namespace Android.App
+{
+    public partial class Activity : Android.Views.ContextThemeWrapper
+    {
+        public virtual Intent Intent { get; set; } = new Intent();
+
+        public bool IsFinishing { get; private set; }
+
+        public bool IsDestroyed { get; private set; }
+
+        public Result ResultCode { get; private set; } = Result.Canceled;
+
+        public Intent ResultData { get; private set; }
+
+        public virtual Application Application { get; set; }
+
+        protected virtual void OnCreate(Bundle savedInstanceState)
+        {
+        }
+
+        protected virtual void OnStart()
+        {
+        }
+
+        protected virtual void OnResume()
+        {
+        }
+
+        protected virtual void OnPause()
+        {
+        }
+
+        protected virtual void OnStop()
+        {
+        }
+
+        protected virtual void OnDestroy()
+        {
+            IsDestroyed = true;
+        }
+
+        protected virtual void OnNewIntent(Intent intent)
+        {
+        }
+
+        protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data)
+        {
+        }
+
+        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
+        {
+        }
+
+        public virtual void OnBackPressed() => Finish();
+
+        public virtual void Finish() => IsFinishing = true;
+
+        public void SetResult(Result resultCode) => ResultCode = resultCode;
+
+        public void SetResult(Result resultCode, Intent data)
+        {
+            ResultCode = resultCode;
+            ResultData = data;
+        }
+
+        public void RunOnUiThread(Action action) => Xamarin.Forms.Device.BeginInvokeOnMainThread(action);
+    }
+
+    public enum Result
+    {
+        Canceled = 0,
+        FirstUser = 1,
+        Ok = -1
+    }
+}

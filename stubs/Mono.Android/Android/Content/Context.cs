@@ -1,0 +1,75 @@
+// Stands in for Android.Content.Context and ContextWrapper: the app's folders lie under the data folder
+// (Android.OS.Environment.DataDirectory), shared preferences are files there, and the system services are the
+// stand-ins the head asks for.
+using System;
+using System.Collections.Generic;
+
+namespace Android.Content
+{
+    public partial class Context : Java.Lang.Object
+    {
+        private static readonly Dictionary<string, SharedPreferences> _sharedPreferences = new Dictionary<string, SharedPreferences>();
+
+        public virtual Java.IO.File FilesDir => Android.OS.Environment.Folder("files");
+
+        public virtual Java.IO.File CacheDir => Android.OS.Environment.Folder("cache");
+
+        public virtual Java.IO.File GetExternalFilesDir(string type) =>
+            Android.OS.Environment.Folder(System.IO.Path.Combine("external", "files", type ?? string.Empty));
+
+        public virtual Java.IO.File ExternalCacheDir => Android.OS.Environment.Folder(System.IO.Path.Combine("external", "cache"));
+
+        public virtual Java.IO.File GetDir(string name, FileCreationMode mode) => Android.OS.Environment.Folder("app_" + name);
+
+        public virtual string PackageName => "com.talreren.program";
+
+        public virtual Context ApplicationContext => Android.App.Application.Context;
+
+        /// <summary>
+        /// The preferences kept under the name, one file a name under the data folder's shared_prefs.
+        /// </summary>
+        public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode)
+        {
+            lock (_sharedPreferences)
+            {
+                if (!_sharedPreferences.TryGetValue(name, out var preferences))
+                {
+                    preferences = new SharedPreferences(System.IO.Path.Combine(Android.OS.Environment.Folder("shared_prefs").Path, name + ".xml"));
+                    _sharedPreferences[name] = preferences;
+                }
+                return preferences;
+            }
+        }
+
+        public virtual void StartActivity(Intent intent)
+        {
+            StartedActivities.Add(intent);
+        }
+
+        /// <summary>
+        /// The intents started from this context, in order (nothing opens them here).
+        /// </summary>
+        public IList<Intent> StartedActivities { get; } = new List<Intent>();
+    }
+
+    public partial class ContextWrapper : Context
+    {
+        public ContextWrapper()
+        {
+        }
+
+        public ContextWrapper(Context baseContext)
+        {
+            BaseContext = baseContext;
+        }
+
+        public Context BaseContext { get; private set; }
+    }
+
+    public enum FileCreationMode
+    {
+        Private = 0,
+        Append = 32768,
+        MultiProcess = 4
+    }
+}

@@ -1,0 +1,16 @@
+// Stands in for Java.Lang.Object, the base of every Android type bound from Java: a plain .NET object here.
+using System;
+
+namespace Java.Lang
+{
+    public partial class Object : IDisposable
+    {
+        public IntPtr Handle => IntPtr.Zero;
+
+        public virtual void Dispose()
+        {
+        }
+
+        public override string ToString() => GetType().Name;
+    }
+}

@@ -1,0 +1,56 @@
+// Stands in for Xamarin.Essentials' MainThread: the main thread is the Forms dispatcher's
+// (Xamarin.Forms.Device); before Forms has its platform services, the calling thread is the main thread.
+using System;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+
+namespace Xamarin.Essentials
+{
+    public static partial class MainThread
+    {
+        public static bool IsMainThread => Device.PlatformServices == null || !Device.IsInvokeRequired;
+
+        public static void BeginInvokeOnMainThread(Action action)
+        {
+            if (Device.PlatformServices == null)
+            {
+                action();
+                return;
+            }
+            Device.BeginInvokeOnMainThread(action);
+        }
+
+        public static Task InvokeOnMainThreadAsync(Action action) =>
+            InvokeOnMainThreadAsync(() =>
+            {
+                action();
+                return true;
+            });
+
+        public static Task<T> InvokeOnMainThreadAsync<T>(Func<T> func)
+        {
+            var completion = new TaskCompletionSource<T>();
+            BeginInvokeOnMainThread(() =>
+            {
+                try
+                {
+                    completion.TrySetResult(func());
+                }
+                catch (Exception e)
+                {
+                    completion.TrySetException(e);
+                }
+            });
+            return completion.Task;
+        }
+
+        public static Task InvokeOnMainThreadAsync(Func<Task> funcTask) =>
+            InvokeOnMainThreadAsync(async () =>
+            {
+                await funcTask().ConfigureAwait(false);
+                return true;
+            });
+
+        public static Task<T> InvokeOnMainThreadAsync<T>(Func<Task<T>> funcTask) => InvokeOnMainThreadAsync<Task<T>>(funcTask).Unwrap();
+    }
+}

@@ -58,7 +58,7 @@ public class AppCenterCrashReportingService : ICrashReportingService, IDisposabl
     {
         // Throws unless App Center was configured first, because the crash callbacks below are
         // attached to it.
-        if (!AppCenter.Configured)
+        if (!global::Microsoft.AppCenter.AppCenter.Configured)
         {
             throw new Exception("App center should be initialized first");
         }
@@ -117,7 +117,7 @@ public class AppCenterCrashReportingService : ICrashReportingService, IDisposabl
 
     public void SetUserId(string userId)
     {
-        AppCenter.SetUserId(userId);
+        global::Microsoft.AppCenter.AppCenter.SetUserId(userId);
     }
 
     private class ErrorReportAdapter : IErrorReport

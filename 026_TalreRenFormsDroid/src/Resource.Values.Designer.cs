@@ -1,7 +1,8 @@
 #pragma warning disable 1591
 
 // The ids of the head's own resources that its code names and the designer pieces lack, numbered after
-// theirs in each type (app_name as the support chat library numbers it); the resources ship under Resources/.
+// theirs in each type (the layouts after those of 012, app_name as the support chat library numbers it); the
+// resources ship under src/Resources/.
 namespace TalreRen.Forms.Droid
 {
 	public partial class Resource
@@ -17,11 +18,11 @@ namespace TalreRen.Forms.Droid
 
 		public partial class Layout
 		{
-			// aapt resource value: 0x7f0c0000
-			public const int Tabbar = 2131492864;
+			// aapt resource value: 0x7f0c0009
+			public const int Tabbar = 2131492873;
 
-			// aapt resource value: 0x7f0c0001
-			public const int Toolbar = 2131492865;
+			// aapt resource value: 0x7f0c000a
+			public const int Toolbar = 2131492874;
 		}
 
 		public partial class String

@@ -5,10 +5,7 @@ namespace TalreRen.RDrive.Synchronization.Contract
 
     public interface ISynchronizationRemoteDataManager
     {
-        /// <summary>
-        /// Null, the default, applies no filter.
-        /// </summary>
-        IEnumerable<ResourceType> GetResourceTypeFilter() => null;
+        IEnumerable<ResourceType> GetResourceTypeFilter();
 
         /// <summary>
         /// A false result leaves pull chunking unset.

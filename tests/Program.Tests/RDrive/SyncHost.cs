@@ -76,6 +76,7 @@ namespace Program.Tests.RDrive
         public void OnPullResourcesDownloadStarted() => Log.Add("download started");
         public void OnPullResourcesDownloadProgress(ResourceDownloadTransferProgress transferProgress) => Downloads.Add(transferProgress);
         public void OnPullResourcesDownloadStopped() => Log.Add("download stopped");
+        public IEnumerable<ResourceType> GetResourceTypeFilter() => null;
         public bool TryGetPullDataConfig(out IPullDataConfiguration pullDataConfiguration) { pullDataConfiguration = null; return false; }
         public bool TryGetResourceDownloadConfig(out IResourceDownloadConfiguration resourceDownloadConfiguration) { resourceDownloadConfiguration = DownloadConfig; return DownloadConfig != null; }
         public Task HandlePushDataResultAsync(SyncPushResultDTO result) => Done("push result " + result.SyncedDate.Year);

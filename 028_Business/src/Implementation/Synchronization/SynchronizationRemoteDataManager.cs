@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Business.Contract.Service.Project.Synchronization;
 using TalreRen.RDrive.Synchronization.Contract;
 
@@ -12,6 +14,23 @@ namespace Business.Implementation.Synchronization
         {
             _options = options;
             _synchronizationSessionOptions = synchronizationSessionOptions;
+        }
+
+        /// <summary>
+        /// Offline keeps every resource on the device (no filter); basic online downloads the
+        /// drawings only and full online none, the others being loaded when opened.
+        /// </summary>
+        public IEnumerable<ResourceType> GetResourceTypeFilter()
+        {
+            switch (_options.SynchronizationMode)
+            {
+                case ProjectSynchronizationMode.BasicOnlineMode:
+                    return new[] { ResourceType.DrawingImage };
+                case ProjectSynchronizationMode.FullOnlineMode:
+                    return Enumerable.Empty<ResourceType>();
+                default:
+                    return null;
+            }
         }
 
         /// <summary>

@@ -3,6 +3,9 @@ namespace Presentation.Implementation.Presentation.Service.PushAuthentication
     using global::Business.Contract.Service.Authentication;
     using Common;
     using global::Common.Extension;
+    using System;
+    using System.Collections.Generic;
+    using System.Text;
     using System.Threading.Tasks;
 
     /// <summary>
@@ -11,8 +14,8 @@ namespace Presentation.Implementation.Presentation.Service.PushAuthentication
     public class PushAuthenticationApprovalService : global::Presentation.Contract.Service.PushAuthentication.IPushAuthenticationApprovalService
     {
         /// <summary>
-        /// Only the authentication service is used for approval; the other two dependencies are
-        /// checked for null and stored but not used here.
+        /// The authentication service approves; the other two give the device's part of an
+        /// approval request.
         /// </summary>
         private readonly IAuthenticationService _authenticationService;
         private readonly IDeviceRegistrationService _deviceRegistrationService;
@@ -42,6 +45,23 @@ namespace Presentation.Implementation.Presentation.Service.PushAuthentication
         public async Task Approve(string authenticationAttemptId)
         {
             await _authenticationService.ApprovePushAuthenticationAsync(authenticationAttemptId);
+        }
+
+        /// <summary>
+        /// Gets the approval request of a push authentication attempt: the attempt id with this
+        /// device's registration id and its signature of the attempt id.
+        /// </summary>
+        /// <returns>The approval request details.</returns>
+        /// <param name="authenticationAttemptId">Authentication attempt identifier.</param>
+        public Dictionary<string, string> GetApprovalRequest(string authenticationAttemptId)
+        {
+            var signature = _hardwareBasedDeviceSignatureService.SignAsync(Encoding.UTF8.GetBytes(authenticationAttemptId)).GetAwaiter().GetResult();
+            return new Dictionary<string, string>
+            {
+                { "AuthenticationAttemptId", authenticationAttemptId },
+                { "DeviceRegistrationId", _deviceRegistrationService.GetDeviceRegistrationIdAsync().GetAwaiter().GetResult() },
+                { "Base64EncodedSignature", Convert.ToBase64String(signature) }
+            };
         }
     }
 }

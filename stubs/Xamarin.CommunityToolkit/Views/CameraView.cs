@@ -1,6 +1,7 @@
 // Stands in for Xamarin.CommunityToolkit's CameraView and its options and event args. There is no
-// camera here: a shutter press reports that capture failed.
+// camera here: a photo shutter press captures a blank JPEG of the view's size; video capture fails.
 using System;
+using SkiaSharp;
 using Xamarin.Forms;
 
 namespace Xamarin.CommunityToolkit.UI.Views
@@ -97,7 +98,20 @@ namespace Xamarin.CommunityToolkit.UI.Views
             set => SetValue(IsBusyProperty, value);
         }
 
-        public void Shutter() => MediaCaptureFailed?.Invoke(this, "No camera is available.");
+        public void Shutter()
+        {
+            if (CaptureMode == CameraCaptureMode.Video)
+            {
+                MediaCaptureFailed?.Invoke(this, "No camera is available.");
+                return;
+            }
+
+            using (var bitmap = new SKBitmap(Math.Max(1, (int)Width), Math.Max(1, (int)Height)))
+            {
+                bitmap.Erase(SKColors.White);
+                MediaCaptured?.Invoke(this, new MediaCapturedEventArgs(imageData: bitmap.Encode(SKEncodedImageFormat.Jpeg, 70).ToArray()));
+            }
+        }
 
         public bool VideoStabilization { get; set; }
 

@@ -1,8 +1,14 @@
 // Stands in for Syncfusion's SfPdfViewer. It renders no pages here: it holds the loaded document,
-// the annotation mode and settings the editor sets, and saves the document back as it was loaded.
+// the annotation mode and settings the editor sets, and the annotations added and removed (an ink
+// session ended with its strokes kept adds one ink stroke across the first page, as no hand draws
+// here), with their undo and redo; saving writes the ink into the document with PDFsharp.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
+using PdfSharp.Drawing;
+using PdfSharp.Pdf.IO;
 using Syncfusion.XForms.PDFViewer;
 using Xamarin.Forms;
 
@@ -14,6 +20,10 @@ namespace Syncfusion.SfPdfViewer.XForms
             BindableProperty.Create(nameof(IsToolbarVisible), typeof(bool), typeof(SfPdfViewer), true);
 
         private MemoryStream _document;
+        private readonly List<IAnnotation> _annotations = new List<IAnnotation>();
+        // Each change is the annotation and whether it was added (true) or removed.
+        private readonly Stack<(IAnnotation Annotation, bool Added)> _undo = new Stack<(IAnnotation, bool)>();
+        private readonly Stack<(IAnnotation Annotation, bool Added)> _redo = new Stack<(IAnnotation, bool)>();
 
         public event DocumentLoadedEventHandler DocumentLoaded;
         public event EventHandler<PasswordErrorOccurredEventArgs> PasswordErrorOccurred;
@@ -59,12 +69,9 @@ namespace Syncfusion.SfPdfViewer.XForms
 
         public bool EnableFormFilling { get; set; } = true;
 
-        /// <summary>
-        /// No annotation is drawn here, so there is never anything to undo or redo.
-        /// </summary>
-        public bool CanUndo => false;
+        public bool CanUndo => _undo.Count > 0;
 
-        public bool CanRedo => false;
+        public bool CanRedo => _redo.Count > 0;
 
         /// <summary>
         /// Reads the whole document and tells DocumentLoaded.
@@ -80,28 +87,69 @@ namespace Syncfusion.SfPdfViewer.XForms
         {
             _document = null;
             SelectedAnnotation = null;
+            _annotations.Clear();
+            _undo.Clear();
+            _redo.Clear();
         }
 
         /// <summary>
-        /// A copy of the loaded document; null when none is loaded.
+        /// A copy of the loaded document with the kept ink drawn on its first page; null when none
+        /// is loaded. Without annotations the bytes are those loaded.
         /// </summary>
-        public Task<Stream> SaveDocumentAsync() =>
-            Task.FromResult<Stream>(_document == null ? null : new MemoryStream(_document.ToArray()));
-
-        public void PerformUndo()
+        public Task<Stream> SaveDocumentAsync()
         {
+            if (_document == null || _annotations.Count == 0)
+                return Task.FromResult<Stream>(_document == null ? null : new MemoryStream(_document.ToArray()));
+
+            var saved = new MemoryStream();
+            using (var document = PdfReader.Open(new MemoryStream(_document.ToArray()), PdfDocumentOpenMode.Modify))
+            {
+                var page = document.Pages[0];
+                using (var graphics = XGraphics.FromPdfPage(page))
+                {
+                    foreach (var ink in _annotations.OfType<InkAnnotation>())
+                    {
+                        var color = ink.Settings.Color;
+                        var pen = new XPen(XColor.FromArgb((int)(color.A * 255), (int)(color.R * 255), (int)(color.G * 255), (int)(color.B * 255)), ink.Settings.Thickness);
+                        graphics.DrawLine(pen, 0, 0, page.Width.Point, page.Height.Point);
+                    }
+                }
+                document.Save(saved, false);
+            }
+            saved.Position = 0;
+            return Task.FromResult<Stream>(saved);
         }
 
-        public void PerformRedo()
-        {
-        }
+        public void PerformUndo() => Revert(_undo, _redo);
+
+        public void PerformRedo() => Revert(_redo, _undo);
 
         /// <summary>
         /// Ends the ink being drawn, keeping or dropping its strokes, and leaves ink mode.
         /// </summary>
-        public void EndInkSession(bool saveInk) => AnnotationMode = AnnotationMode.None;
+        public void EndInkSession(bool saveInk)
+        {
+            if (saveInk && AnnotationMode == AnnotationMode.Ink)
+            {
+                var ink = new InkAnnotation();
+                ink.Settings.Color = AnnotationSettings.Ink.Color;
+                ink.Settings.Thickness = AnnotationSettings.Ink.Thickness;
+                Change(ink, true);
+                InkAdded?.Invoke(ink, new InkAddedEventArgs());
+            }
+            AnnotationMode = AnnotationMode.None;
+        }
 
         public void RemoveAnnotation(IAnnotation annotation)
+        {
+            DeselectAnnotation(annotation);
+            if (_annotations.Contains(annotation))
+            {
+                Change(annotation, false);
+            }
+        }
+
+        public void DeselectAnnotation(IAnnotation annotation)
         {
             if (SelectedAnnotation == annotation)
             {
@@ -109,7 +157,37 @@ namespace Syncfusion.SfPdfViewer.XForms
             }
         }
 
-        public void DeselectAnnotation(IAnnotation annotation) => RemoveAnnotation(annotation);
+        private void Change(IAnnotation annotation, bool added)
+        {
+            Apply(annotation, added);
+            _undo.Push((annotation, added));
+            _redo.Clear();
+            TellUndoRedo();
+        }
+
+        private void Revert(Stack<(IAnnotation Annotation, bool Added)> from, Stack<(IAnnotation Annotation, bool Added)> to)
+        {
+            if (from.Count == 0)
+                return;
+            var (annotation, added) = from.Pop();
+            Apply(annotation, !added);
+            to.Push((annotation, !added));
+            TellUndoRedo();
+        }
+
+        private void Apply(IAnnotation annotation, bool added)
+        {
+            if (added)
+                _annotations.Add(annotation);
+            else
+                _annotations.Remove(annotation);
+        }
+
+        private void TellUndoRedo()
+        {
+            CanUndoModified?.Invoke(this, new CanUndoModifiedEventArgs { CanUndo = CanUndo });
+            CanRedoModified?.Invoke(this, new CanRedoModifiedEventArgs { CanRedo = CanRedo });
+        }
 
         public void EditFreeTextAnnotation()
         {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using ApplicationService.Contract.File;
 using ApplicationService.Contract.Media;
 using ApplicationService.File;
@@ -35,7 +36,11 @@ namespace Program.Tests.Views
             AppTests.StartApp();
             var files = new FileService(Path.Combine(Path.GetTempPath(), "ProgramTests", Guid.NewGuid().ToString()));
             var pdf = Path.Combine(files.RootDirectory, "plan.pdf");
-            File.WriteAllText(pdf, "%PDF-1.4\n%%EOF\n");
+            using (var document = new PdfSharp.Pdf.PdfDocument())
+            {
+                document.AddPage();
+                document.Save(pdf);
+            }
             var storage = Stub<IStorageService<string, string>>.Create();
             storage.On["ContainsAsync"] = a => Task.FromResult((string)a[0] == "lastPdfAnnotationToolStorageKey");
             storage.Returns("RestoreAsync", Task.FromResult(history));
@@ -69,6 +74,25 @@ namespace Program.Tests.Views
                 (page.ViewModel.CurrentAnnotationTool.AnnotationTool, ((SfPdfViewer)page.FindByName("PdfViewer")).AnnotationMode, page.ViewModel.ToolbarMode));
             using (var saved = await edited.WaitAsync(TimeSpan.FromSeconds(5)))
                 Assert.Equal(File.ReadAllText(pdf), File.ReadAllText(saved.FilePath));
+        }
+
+        [Fact]
+        public async Task ThePdfEditorUndoesAndRedoesAnAppliedInkAndSavesItIntoTheFile()
+        {
+            var (page, pdf, edited) = await OpenPdfEditor("[\"Ink\"]");
+            var tool = ToolButtons(page, 0)[0];
+            tool.Command.Execute(tool.CommandParameter);
+            ICommand apply = page.ViewModel.ApplyAnnotationCommand, undo = page.ViewModel.UndoCommand, redo = page.ViewModel.RedoCommand;
+
+            apply.Execute(null);
+            undo.Execute(null);
+            Assert.False(undo.CanExecute(null));
+            redo.Execute(null);
+            Assert.True(undo.CanExecute(null));
+            page.ViewModel.SaveDocumentCommand.Execute().Subscribe();
+
+            using (var saved = await edited.WaitAsync(TimeSpan.FromSeconds(5)))
+                Assert.True(new FileInfo(saved.FilePath).Length > new FileInfo(pdf).Length);
         }
 
         [Fact]

@@ -14,9 +14,11 @@ using Common.IoC.Contract;
 using Common.Logger;
 using Presentation.Contract.Manager;
 using Presentation.Contract.Initializer;
+using Presentation.Contract.Provider;
 using Presentation.Contract.Service.Announcement;
 using Presentation.Module;
 using Presentation.ViewModel.Authentication;
+using Presentation.ViewModel.Onboarding;
 using Presentation.ViewModel.Project;
 using ApplicationService.Contract.Navigation;
 using ReactiveUI;
@@ -136,13 +138,23 @@ namespace Presentation
                         break;
                 }
 
+                // The review replaces the launch screen and returns once the list is closed, so
+                // the first page comes after it; acknowledged announcements are not shown again.
+                if (await announcementService.ShouldReviewAnnouncementsAsync())
+                    await announcementService.ReviewAnnouncementsAsync();
+
                 var userService = Container.Resolve<IUserService>();
                 var user = await userService.GetLastLoggedInUserAsync();
                 var navigationService = Container.Resolve<INavigationService>();
                 // A cached user with a null or empty Id counts as signed out.
                 if (user == null || string.IsNullOrEmpty(user.Id))
                 {
-                    await navigationService.NavigateToAsync(Container.Resolve<Func<AuthenticationCompanyUrlViewModel>>(), true);
+                    // A signed-out user starts on onboarding when the platform has features to
+                    // show; its login leads on to the company URL page.
+                    if (Container.Resolve<IOnboardingFeatureProvider>().OnboardingFeatures.Any())
+                        await navigationService.NavigateToAsync(Container.Resolve<Func<OnboardingViewModel>>(), true);
+                    else
+                        await navigationService.NavigateToAsync(Container.Resolve<Func<AuthenticationCompanyUrlViewModel>>(), true);
                 }
                 else
                 {

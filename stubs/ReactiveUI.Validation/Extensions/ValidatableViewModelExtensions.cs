@@ -33,7 +33,8 @@ namespace ReactiveUI.Validation.Extensions
             viewModel.ValidationRule(viewModelProperty, isPropertyValid, _ => message);
 
         /// <summary>
-        /// A rule on the property whose validity the observable yields.
+        /// A rule on the property whose validity the observable yields, checked again each time
+        /// the property changes.
         /// </summary>
         public static ValidationHelper ValidationRule<TViewModel, TViewModelProperty>(
             this TViewModel viewModel,
@@ -41,7 +42,7 @@ namespace ReactiveUI.Validation.Extensions
             IObservable<bool> viewModelObservable,
             string message)
             where TViewModel : class, IReactiveObject, IValidatableViewModel =>
-            viewModel.ValidationRule(viewModelObservable, message);
+            viewModel.ValidationRule(viewModel.WhenAnyValue(viewModelProperty).CombineLatest(viewModelObservable, (_, valid) => valid), message);
 
         /// <summary>
         /// A rule whose validity the observable yields; valid until it yields.

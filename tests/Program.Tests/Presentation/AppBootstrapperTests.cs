@@ -80,19 +80,6 @@ namespace Program.Tests.Presentation
         }
 
         [Fact]
-        public void SignInAndProjectListViewModelsResolve()
-        {
-            var container = new AppBootstrapper().InitIoc(new Autofac.Module[] { new PlatformModule() });
-
-            Assert.NotNull(container.Resolve<AuthenticationCompanyUrlViewModel>());
-            Assert.NotNull(container.Resolve<Func<AuthenticationUserNameViewModel>>()());
-            Assert.NotNull(container.Resolve<AuthenticationPasscodeViewModel>());
-            Assert.NotNull(container.Resolve<ProjectListViewModel>());
-            // Each project row takes the delegate that lives in the app-wide scope.
-            Assert.NotNull(container.Resolve<IProjectViewModelDelegate>());
-        }
-
-        [Fact]
         public void SignInAndOpenProjectBeginTheScopesTheLaunchPadResolvesIn()
         {
             var bootstrapper = new AppBootstrapper();

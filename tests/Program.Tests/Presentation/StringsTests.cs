@@ -1,13 +1,14 @@
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Presentation.Resources.i18n;
 using Xunit;
 
 namespace Program.Tests.Presentation
 {
     /// <summary>
-    /// Every text the Strings class reads ships, and each one formats with the arguments its
-    /// callers pass: one, unless the key is named below.
+    /// Every text the Strings class reads ships, and each one with placeholders has as many as
+    /// the arguments its callers pass: one, unless the key is named below.
     /// </summary>
     public class StringsTests
     {
@@ -18,16 +19,8 @@ namespace Program.Tests.Presentation
             + "FieldEditNumberWithMinRangeMessage IssueDetailViewCreatedByUserTitle "
             + "IssueEditAddIssueMultiInstancesViewTitle IssueFinderWithSubcategoryResultCountMessage "
             + "ItemServiceItemCreationInProgressMessage ItemServiceMultiItemCreationInProgressMessage "
-            + "LinkFieldLinkExistingIssueResultCountPluralFormMessage "
-            + "LinkFieldLinkExistingIssueResultCountSingularFormMessage "
-            + "LinkFieldLinkExistingIssueSelectedCountPluralFormMessage "
-            + "LinkFieldLinkExistingIssueSelectedCountSingularFormMessage "
             + "LinkFieldLinkExistingIssueWithSubcategoryResultCountMessage "
             + "LinkFieldLinkExistingIssueWithSubcategorySelectedCountMessage "
-            + "LinkFieldLinkExistingProcessResultCountPluralFormMessage "
-            + "LinkFieldLinkExistingProcessResultCountSingularFormMessage "
-            + "LinkFieldLinkExistingProcessSelectedCountPluralFormMessage "
-            + "LinkFieldLinkExistingProcessSelectedCountSingularFormMessage "
             + "LinkFieldLinkExistingProcessWithSubcategoryResultCountMessage "
             + "LinkFieldLinkExistingProcessWithSubcategorySelectedCountMessage "
             + "LinkFieldLinkItemFromPlanViewerItemWithSubcategorySelectedCountMessage "
@@ -52,8 +45,13 @@ namespace Program.Tests.Presentation
             {
                 Assert.False(string.IsNullOrWhiteSpace(text), key);
                 var arguments = ThreeArguments.Split(' ').Contains(key) ? 3 : TwoArguments.Split(' ').Contains(key) ? 2 : 1;
-                if (text.Contains('{'))
+                // The placeholders {0}..{n-1}, n being the arguments the callers pass.
+                var placeholders = Regex.Matches(text, @"\{(\d+)").Select(m => int.Parse(m.Groups[1].Value) + 1).DefaultIfEmpty(0).Max();
+                if (placeholders > 0 || arguments > 1)
+                {
+                    Assert.True(placeholders == arguments, key);
                     string.Format(text, new object[arguments]);
+                }
             }
         }
     }

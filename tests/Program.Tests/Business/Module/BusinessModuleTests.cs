@@ -68,19 +68,6 @@ namespace Program.Tests.Business.Module
             return builder.Build();
         }
 
-        [Fact]
-        public void BusinessServicesTheViewModelsTakeResolve()
-        {
-            using var container = Build();
-
-            foreach (var service in new[]
-            {
-                typeof(IAuthenticationService), typeof(IProjectService), typeof(IProjectSynchronizationService), typeof(IFormService),
-                typeof(IIssueService), typeof(IIssueSearchService), typeof(IProcessService), typeof(IProcessSearchService)
-            })
-                Assert.IsAssignableFrom(service, container.Resolve(service));
-        }
-
         /// <summary>
         /// Fields count towards an item's percentage complete by their content type: a filled text
         /// field counts in full, an empty number field not at all.

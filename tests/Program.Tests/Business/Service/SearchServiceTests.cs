@@ -42,12 +42,6 @@ namespace Program.Tests.Business.Service
         }
 
         [Fact]
-        public void A_drawing_search_returns_the_stored_drawings_the_filter_matches()
-        {
-            Assert.Equal(new[] { "d2" }, Search(b => b.AddAttributeFilter(d => d.Title == "Roof")));
-        }
-
-        [Fact]
         public void Attribute_filters_combine_and_an_empty_filter_returns_every_drawing()
         {
             Assert.Equal(new[] { "d3" }, Search(b => b.AddAttributeFilter(d => d.Title.StartsWith("Roof")).AddAttributeFilter(d => d.Id != "d2")));

@@ -57,13 +57,13 @@ namespace Program.Tests.Presentation.ViewModel
         }
 
         [Fact]
-        public void ProjectWithDrawingsShowsNoMessage()
+        public async Task ProjectWithDrawingsGetsNoMessageOnceTheyAreLoaded()
         {
-            var vm = LaunchPad(S<IDrawingAggregate>());
+            var drawingService = Stub<IDrawingService>.Create().Returns("GetAllDrawingsAsync", Task.FromResult(new[] { S<IDrawingAggregate>() }.AsEnumerable()));
 
-            Thread.Sleep(400);
+            var loaded = await new ProjectHasNoDrawingProjectLaunchPadInformativeMessageFactory(drawingService.Object).CreateObservableItems(S<IUser>(), S<IProject>()).Take(2);
 
-            Assert.Empty(vm.InformativeMessages);
+            Assert.Empty(loaded);
         }
 
         [Fact]

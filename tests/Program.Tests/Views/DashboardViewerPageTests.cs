@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Threading.Tasks;
+using Rg.Plugins.Popup.Services;
 using TalreRen.Forms.Controls.Menu;
 using TalreRen.Forms.View.DashboardViewer;
 using TalreRen.Toolkit.XF.Behaviors;
@@ -14,14 +16,18 @@ namespace Program.Tests.Views
     public class DashboardViewerPageTests
     {
         [Fact]
-        public void TheZoomButtonOpensItsPopupByCommand()
+        public async Task TheZoomButtonOpensItsPopupByCommand()
         {
             AppTests.StartApp();
 
             var page = new DashboardViewerContentPage();
 
             var zoom = ((NavigationPageToolbar)NavigationPage.GetTitleView(page)).RightToolbarViews.OfType<ImageButton>().Single(b => b.Behaviors.OfType<ShowPopupOnClickBehavior>().Any());
-            Assert.NotNull(zoom.Command);
+            var popup = zoom.Behaviors.OfType<ShowPopupOnClickBehavior>().Single().PopupPage;
+            zoom.Command.Execute(null);
+
+            Assert.Contains(popup, PopupNavigation.Instance.PopupStack);
+            await PopupNavigation.Instance.RemovePageAsync(popup);
         }
     }
 }

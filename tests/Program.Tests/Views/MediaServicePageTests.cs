@@ -8,6 +8,7 @@ using System.Windows.Input;
 using ApplicationService.Contract.File;
 using ApplicationService.Contract.Media;
 using ApplicationService.File;
+using Common.Contract;
 using Common.Contract.Storage;
 using Program.Tests.Common;
 using Program.Tests.Presentation.ViewModel;
@@ -21,6 +22,7 @@ using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Headless;
 using Xamarin.Forms.Xaml;
+using SkiaSharp;
 using Xunit;
 
 namespace Program.Tests.Views
@@ -119,6 +121,27 @@ namespace Program.Tests.Views
 
             Assert.Equal(CameraFlashMode.On, page.ViewModel.CameraView.FlashMode);
             Assert.Same(page.ViewModel.CancelCommand, ((ImageButton)((ContentView)page.FindByName("FloatingCancelButtonContainer")).Content).Command);
+        }
+
+        [Fact]
+        public async Task TheCameraPageTakesAPictureOfItsViewAndSavesItToTheGallery()
+        {
+            var app = AppTests.StartApp();
+            var page = new CameraServiceContentPage(Stub<IImageService>.Create().Object);
+            await app.MainPage.Navigation.PushModalAsync(page);
+            var taken = page.TakePictureAsync(new PhotoCaptureConfiguration.Builder { SaveToAlbum = true }.Build());
+            var cameraView = await page.ViewModel.WhenAnyValue(v => v.CameraView).FirstAsync(v => v != null).Timeout(TimeSpan.FromSeconds(5));
+            cameraView.Layout(new Rectangle(0, 0, 40, 30));
+
+            page.ViewModel.TakePhotoCommand.Execute().Subscribe();
+
+            using (var photo = await taken.WaitAsync(TimeSpan.FromSeconds(5)))
+            using (var bitmap = SKBitmap.Decode(photo.GetStream()))
+                Assert.Equal((40, 30, FileFormatType.Jpeg), (bitmap.Width, bitmap.Height, photo.FileFormatType));
+            var dataFolder = Environment.GetEnvironmentVariable("PROGRAM_DATA_DIR");
+            var gallery = Path.Combine(string.IsNullOrEmpty(dataFolder) ? Path.Combine(Path.GetTempPath(), "Program") : dataFolder, "external", "Pictures");
+            Assert.Contains(Directory.GetFiles(gallery), f => File.GetLastWriteTimeUtc(f) > DateTime.UtcNow.AddSeconds(-10));
+            Assert.DoesNotContain(page, app.MainPage.Navigation.ModalStack);
         }
     }
 }

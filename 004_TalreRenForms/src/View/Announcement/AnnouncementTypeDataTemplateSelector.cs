@@ -21,15 +21,15 @@ namespace TalreRen.Forms.View.Announcement
 
 		protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
 		{
-			// A non-announcement item, a null item or an unlisted type gets an empty template
-			// rather than null.
+			// A non-announcement item, a null item or an unlisted type gets an empty view rather
+			// than null (a template with nothing to load throws when its content is made).
 			return (item as AnnouncementViewModel)?.AnnouncementType switch
 			{
 				AnnouncementType.NewFeature => NewFeatureItemTemplate,
 				AnnouncementType.Information => InformationItemTemplate,
 				AnnouncementType.Warning => WarningItemTemplate,
 				AnnouncementType.Critical => CriticalItemTemplate,
-				_ => new DataTemplate()
+				_ => new DataTemplate(typeof(ContentView))
 			};
 		}
 

@@ -21,6 +21,44 @@ namespace Android.App
 
         public virtual Application Application { get; set; }
 
+        public Android.Views.Window Window { get; } = new Android.Views.Window();
+
+        public Android.Views.LayoutInflater LayoutInflater => new Android.Views.LayoutInflater(this);
+
+        /// <summary>
+        /// The view set as content (SetContentView), where the activity's views are found.
+        /// </summary>
+        public Android.Views.View ContentView { get; private set; }
+
+        public virtual void SetContentView(int layoutResID) => SetContentView(LayoutInflater.Inflate(layoutResID, null, false));
+
+        public virtual void SetContentView(Android.Views.View view)
+        {
+            ContentView = view;
+            Window.DecorView = view;
+        }
+
+        public T FindViewById<T>(int id) where T : Android.Views.View => ContentView?.FindViewById(id) as T;
+
+        /// <summary>
+        /// Android's part, for the host that runs the activity: the lifecycle callbacks in their order.
+        /// </summary>
+        public void PerformCreate(Bundle savedInstanceState) => OnCreate(savedInstanceState);
+
+        public void PerformStart() => OnStart();
+
+        public void PerformResume() => OnResume();
+
+        public void PerformPause() => OnPause();
+
+        public void PerformStop() => OnStop();
+
+        public void PerformDestroy() => OnDestroy();
+
+        public void PerformNewIntent(Intent intent) => OnNewIntent(intent);
+
+        public void PerformActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
+
         protected virtual void OnCreate(Bundle savedInstanceState)
         {
         }
@@ -70,7 +108,7 @@ namespace Android.App
             ResultData = data;
         }
 
-        public void RunOnUiThread(Action action) => Xamarin.Forms.Device.BeginInvokeOnMainThread(action);
+        public void RunOnUiThread(Action action) => new Handler(Looper.MainLooper).Post(action);
     }
 
     public enum Result

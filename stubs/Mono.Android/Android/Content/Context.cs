@@ -8,7 +8,54 @@ namespace Android.Content
 {
     public partial class Context : Java.Lang.Object
     {
+        public const string InputMethodService = "input_method";
+        public const string NotificationService = "notification";
+        public const string AlarmService = "alarm";
+        public const string ClipboardService = "clipboard";
+        public const string LocationService = "location";
+        public const string ActivityService = "activity";
+        public const string VibratorService = "vibrator";
+        public const string WindowService = "window";
+        public const string LayoutInflaterService = "layout_inflater";
+
         private static readonly Dictionary<string, SharedPreferences> _sharedPreferences = new Dictionary<string, SharedPreferences>();
+        private static readonly Dictionary<string, Java.Lang.Object> _systemServices = new Dictionary<string, Java.Lang.Object>();
+        private static readonly Android.Content.Res.Resources _resources = new Android.Content.Res.Resources();
+
+        /// <summary>
+        /// The app's resources (one set for every context).
+        /// </summary>
+        public virtual Android.Content.Res.Resources Resources => _resources;
+
+        public virtual Android.Content.Res.Resources.Theme Theme { get; } = new Android.Content.Res.Resources.Theme();
+
+        /// <summary>
+        /// The system service of the name, one for the whole app, made on first use by the stand-in that
+        /// registered a factory for it (see <see cref="RegisterSystemService"/>); null where none stands in.
+        /// </summary>
+        public virtual Java.Lang.Object GetSystemService(string name)
+        {
+            lock (_systemServices)
+            {
+                if (!_systemServices.TryGetValue(name, out var service) && SystemServiceFactories.TryGetValue(name, out var factory))
+                {
+                    service = factory(this);
+                    _systemServices[name] = service;
+                }
+                return service;
+            }
+        }
+
+        /// <summary>
+        /// The factories of the system services that stand in, by service name.
+        /// </summary>
+        internal static readonly Dictionary<string, Func<Context, Java.Lang.Object>> SystemServiceFactories = new Dictionary<string, Func<Context, Java.Lang.Object>>
+        {
+            [InputMethodService] = _ => new Android.Views.InputMethods.InputMethodManager(),
+            [NotificationService] = _ => new Android.App.NotificationManager(),
+            [AlarmService] = _ => new Android.App.AlarmManager(),
+            [LayoutInflaterService] = c => new Android.Views.LayoutInflater(c),
+        };
 
         public virtual Java.IO.File FilesDir => Android.OS.Environment.Folder("files");
 

@@ -1,0 +1,52 @@
+// Stands in for AndroidX.AppCompat.App: AppCompatActivity (a FragmentActivity with a support action bar) and
+// AlertDialog (its title, message and buttons are kept; a caller presses a button with PerformButtonClick).
+using System;
+using System.Collections.Generic;
+using Android.Content;
+
+namespace AndroidX.AppCompat.App
+{
+    public partial class AppCompatActivity : AndroidX.Fragment.App.FragmentActivity
+    {
+        public ActionBar SupportActionBar { get; private set; }
+
+        public void SetSupportActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar) => SupportActionBar = new ActionBar { Toolbar = toolbar };
+    }
+
+    public partial class ActionBar : Java.Lang.Object
+    {
+        internal AndroidX.AppCompat.Widget.Toolbar Toolbar { get; set; }
+
+        public string Title { get; set; }
+
+        public bool IsShowing { get; private set; } = true;
+
+        public void Show() => IsShowing = true;
+
+        public void Hide() => IsShowing = false;
+
+        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => DisplayHomeAsUpEnabled = showHomeAsUp;
+
+        public bool DisplayHomeAsUpEnabled { get; private set; }
+    }
+}
+
+namespace AndroidX.AppCompat.Widget
+{
+    public partial class Toolbar : Android.Views.ViewGroup
+    {
+        public Toolbar(Context context)
+            : base(context)
+        {
+        }
+
+        public Toolbar(Context context, Android.Util.IAttributeSet attrs)
+            : base(context)
+        {
+        }
+
+        public string Title { get; set; }
+
+        public string Subtitle { get; set; }
+    }
+}

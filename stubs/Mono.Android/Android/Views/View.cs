@@ -1,0 +1,265 @@
+// Stands in for Android.Views.View and ViewGroup: a view keeps its id, text-free state (visibility, enabled,
+// focus, tag, layout parameters) and children; a caller fires a click with PerformClick. Nothing is drawn.
+using System;
+using System.Collections.Generic;
+using Android.Content;
+
+namespace Android.Views
+{
+    public partial class View : Java.Lang.Object
+    {
+        public View(Context context)
+        {
+            Context = context;
+        }
+
+        public View(Context context, Android.Util.IAttributeSet attrs)
+            : this(context)
+        {
+        }
+
+        public Context Context { get; }
+
+        public virtual int Id { get; set; } = -1;
+
+        public Java.Lang.Object Tag { get; set; }
+
+        public virtual ViewStates Visibility { get; set; } = ViewStates.Visible;
+
+        public virtual bool Enabled { get; set; } = true;
+
+        public bool HasFocus { get; private set; }
+
+        public bool Focusable { get; set; } = true;
+
+        public IViewParent Parent { get; internal set; }
+
+        public ViewGroup.LayoutParams LayoutParameters { get; set; }
+
+        public int PaddingLeft { get; private set; }
+
+        public int PaddingTop { get; private set; }
+
+        public int PaddingRight { get; private set; }
+
+        public int PaddingBottom { get; private set; }
+
+        public float Alpha { get; set; } = 1;
+
+        public int Width { get; set; }
+
+        public int Height { get; set; }
+
+        public Android.Graphics.Drawables.Drawable Background { get; set; }
+
+        public Android.Content.Res.Resources Resources => Context?.Resources ?? Android.App.Application.Context.Resources;
+
+        public event EventHandler Click;
+
+        public event EventHandler<FocusChangeEventArgs> FocusChange;
+
+        public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
+
+        public virtual View FindViewById(int id) => Id == id ? this : null;
+
+        public virtual bool PerformClick()
+        {
+            if (!Enabled || Click == null)
+            {
+                return false;
+            }
+            Click(this, EventArgs.Empty);
+            return true;
+        }
+
+        public bool RequestFocus()
+        {
+            SetFocus(true);
+            return true;
+        }
+
+        public void ClearFocus() => SetFocus(false);
+
+        public void SetPadding(int left, int top, int right, int bottom)
+        {
+            PaddingLeft = left;
+            PaddingTop = top;
+            PaddingRight = right;
+            PaddingBottom = bottom;
+        }
+
+        public virtual void SetBackgroundColor(Android.Graphics.Color color) => Background = new Android.Graphics.Drawables.ColorDrawable(color);
+
+        public bool Post(Action action) => new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(action);
+
+        public void Invalidate()
+        {
+        }
+
+        public void RequestLayout()
+        {
+        }
+
+        public IBinder WindowToken => null;
+
+        private void SetFocus(bool hasFocus)
+        {
+            if (HasFocus == hasFocus)
+            {
+                return;
+            }
+            HasFocus = hasFocus;
+            FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus));
+        }
+
+        public partial class FocusChangeEventArgs : EventArgs
+        {
+            public FocusChangeEventArgs(bool hasFocus)
+            {
+                HasFocus = hasFocus;
+            }
+
+            public bool HasFocus { get; }
+        }
+    }
+
+    public partial interface IViewParent
+    {
+    }
+
+    /// <summary>
+    /// Stands in for Android.OS.IBinder where a window token is asked for: there is no window here.
+    /// </summary>
+    public partial interface IBinder
+    {
+    }
+
+    public partial class ViewGroup : View, IViewParent
+    {
+        private readonly List<View> _children = new List<View>();
+
+        public ViewGroup(Context context)
+            : base(context)
+        {
+        }
+
+        public ViewGroup(Context context, Android.Util.IAttributeSet attrs)
+            : base(context)
+        {
+        }
+
+        public int ChildCount => _children.Count;
+
+        public View GetChildAt(int index) => index >= 0 && index < _children.Count ? _children[index] : null;
+
+        public virtual void AddView(View child) => AddView(child, _children.Count);
+
+        public virtual void AddView(View child, int index)
+        {
+            if (child.Parent != null)
+            {
+                throw new Java.Lang.IllegalStateException("The specified child already has a parent. You must call removeView() on the child's parent first.");
+            }
+            _children.Insert(index < 0 ? _children.Count : index, child);
+            child.Parent = this;
+        }
+
+        public virtual void AddView(View child, LayoutParams layoutParams)
+        {
+            child.LayoutParameters = layoutParams;
+            AddView(child);
+        }
+
+        public virtual void RemoveView(View child)
+        {
+            if (_children.Remove(child))
+            {
+                child.Parent = null;
+            }
+        }
+
+        public virtual void RemoveAllViews()
+        {
+            foreach (var child in _children)
+            {
+                child.Parent = null;
+            }
+            _children.Clear();
+        }
+
+        public override View FindViewById(int id)
+        {
+            var found = base.FindViewById(id);
+            foreach (var child in _children)
+            {
+                found ??= child.FindViewById(id);
+            }
+            return found;
+        }
+
+        public partial class LayoutParams : Java.Lang.Object
+        {
+            public const int MatchParent = -1;
+            public const int WrapContent = -2;
+
+            public LayoutParams(int width, int height)
+            {
+                Width = width;
+                Height = height;
+            }
+
+            public int Width { get; set; }
+
+            public int Height { get; set; }
+        }
+
+        public partial class MarginLayoutParams : LayoutParams
+        {
+            public MarginLayoutParams(int width, int height)
+                : base(width, height)
+            {
+            }
+
+            public int LeftMargin { get; set; }
+
+            public int TopMargin { get; set; }
+
+            public int RightMargin { get; set; }
+
+            public int BottomMargin { get; set; }
+
+            public void SetMargins(int left, int top, int right, int bottom)
+            {
+                LeftMargin = left;
+                TopMargin = top;
+                RightMargin = right;
+                BottomMargin = bottom;
+            }
+        }
+    }
+
+    public enum ViewStates
+    {
+        Visible = 0,
+        Invisible = 4,
+        Gone = 8
+    }
+
+    [Flags]
+    public enum GravityFlags
+    {
+        NoGravity = 0,
+        CenterHorizontal = 1,
+        Left = 3,
+        Right = 5,
+        CenterVertical = 16,
+        Top = 48,
+        Bottom = 80,
+        Center = 17,
+        Start = 8388611,
+        End = 8388613,
+        FillHorizontal = 7,
+        FillVertical = 112,
+        Fill = 119
+    }
+}

@@ -15,7 +15,7 @@ namespace ApplicationService.Android.Extension
         /// <param name="context">The context.</param>
         /// <param name="theme">The theme.</param>
         /// <returns>The <see cref="Drawable"/>.</returns>
-        public static Drawable ToDrawable(this int resourceId, Context context, Resources.Theme theme = null)
+        public static Drawable ToDrawable(this int resourceId, Context context, global::Android.Content.Res.Resources.Theme theme = null)
         {
             context.AssertNotNull(nameof(context));
 

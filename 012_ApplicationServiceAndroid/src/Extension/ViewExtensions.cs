@@ -169,7 +169,7 @@ namespace ApplicationService.Android.Extension
       // Respond to keyboard pops up/down events to adjust the position of the accessory view so it always is displayed above the keyboard.
       Observable.Merge(
                   Observable
-                    .FromEventPattern<EventHandler<View.LayoutChangeEventArgs>, View.LayoutChangeEventArgs>(h => rootContentView.LayoutChange += h, h => rootContentView.LayoutChange -= h)
+                    .FromEventPattern<EventHandler<global::Android.Views.View.LayoutChangeEventArgs>, global::Android.Views.View.LayoutChangeEventArgs>(h => rootContentView.LayoutChange += h, h => rootContentView.LayoutChange -= h)
                     .Select(ev => Unit.Default),
                   heartBeatInterval
                  )
@@ -273,7 +273,7 @@ namespace ApplicationService.Android.Extension
     /// <param name="horizontalGravity">The horizontal alignment for the barcode scanning button. Determines on which side of the keyboard the button will appear.</param>
     /// <returns>An IDisposable that, when disposed, removes the barcode scanning button and event subscriptions from the text input control.</returns>
     /// <exception cref="ArgumentNullException">Thrown if textInput, barcodeScanningService, or textPropertySetter is null.</exception>
-    public static IDisposable AttachBarcodeScanningButtonAsKeyboardInputAccessoryView<TTextInput>(this TTextInput textInput, FragmentActivity parentActivity, IObservable<bool> hasFocusObservable, IBarcodeScanningService barcodeScanningService, Action<TTextInput, String> textPropertySetter, Func<string, string>? barcodeScanningConversionHandler = null, BarcodeFormat barcodeFormat = BarcodeFormat.DefaultFormat, GravityFlags horizontalGravity = GravityFlags.Right)
+    public static IDisposable AttachBarcodeScanningButtonAsKeyboardInputAccessoryView<TTextInput>(this TTextInput textInput, FragmentActivity parentActivity, IObservable<bool> hasFocusObservable, IBarcodeScanningService barcodeScanningService, Action<TTextInput, String> textPropertySetter, Func<string, string>? barcodeScanningConversionHandler = null, BarcodeFormat barcodeFormat = BarcodeFormat.All, GravityFlags horizontalGravity = GravityFlags.Right)
       where TTextInput : global::Android.Views.View
     {
       barcodeScanningService.AssertNotNull(nameof(barcodeScanningService));
@@ -332,7 +332,7 @@ namespace ApplicationService.Android.Extension
     /// <param name="horizontalGravity">The horizontal alignment for the barcode scanning button. Determines on which side of the keyboard the button will appear.</param>
     /// <returns>An IDisposable that, when disposed, removes the barcode scanning button and event subscriptions from the text input control.</returns>
     /// <exception cref="ArgumentNullException">Thrown if textInput or barcodeScanningService is null.</exception>
-    public static IDisposable AttachBarcodeScanningButtonAsKeyboardInputAccessoryView<TTextInput>(this TTextInput textInput, FragmentActivity parentActivity, IObservable<bool> hasFocusObservable, IBarcodeScanningService barcodeScanningService, Expression<Func<TTextInput,string>> textPropertySelector, Func<string, string>? barcodeScanningConversionHandler = null, BarcodeFormat barcodeFormat = BarcodeFormat.DefaultFormat, GravityFlags horizontalGravity = GravityFlags.Right)
+    public static IDisposable AttachBarcodeScanningButtonAsKeyboardInputAccessoryView<TTextInput>(this TTextInput textInput, FragmentActivity parentActivity, IObservable<bool> hasFocusObservable, IBarcodeScanningService barcodeScanningService, Expression<Func<TTextInput,string>> textPropertySelector, Func<string, string>? barcodeScanningConversionHandler = null, BarcodeFormat barcodeFormat = BarcodeFormat.All, GravityFlags horizontalGravity = GravityFlags.Right)
       where TTextInput : global::Android.Views.View
     {
       // Delegates to the setter overload. The selector is applied through BindTo, which writes the
@@ -362,12 +362,12 @@ namespace ApplicationService.Android.Extension
       /// The same view instance is reused for each new fragment, so it must be detached from the
       /// old dialog (see OnDismiss) before it can be shown again.
       /// </summary>
-      private readonly View _contentView;
+      private readonly global::Android.Views.View _contentView;
       private readonly GravityFlags _gravity;
       private SoftInput _originalSoftInput;
 
 
-      public KeyboardToolbarDialogFragment(global::Android.Views.Window parentWindow, View contentView, GravityFlags gravity)
+      public KeyboardToolbarDialogFragment(global::Android.Views.Window parentWindow, global::Android.Views.View contentView, GravityFlags gravity)
       {
         _parentWindow = parentWindow;
         _contentView = contentView;
@@ -447,7 +447,7 @@ namespace ApplicationService.Android.Extension
         // get the natural height.
         if (_contentView.MeasuredHeight == 0)
         {
-          _contentView.Measure(View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified), View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified));
+          _contentView.Measure(global::Android.Views.View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified), global::Android.Views.View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified));
         }
 
         ///compute the target position of our little static dialog above the keyboard 

@@ -66,7 +66,7 @@ public class AndroidLocalNotificationService : ILocalNotificationService
         => _openedNotificationSubject.AsObservable();
 
     private global::Android.Content.Context Context
-        => Application.Context;
+        => global::Android.App.Application.Context;
 
     private AndroidX.Core.App.NotificationManagerCompat NotificationManager
         => AndroidX.Core.App.NotificationManagerCompat.From(Context);

@@ -74,7 +74,7 @@ public class DecimalInputDialogFragment : DataInputBaseDialogFragment<INumberInp
     {
         base.OnStart();
 
-        if (this.Configuration.AllowedSources.Contains(NumberSource.QR) &&
+        if (this.Configuration.AllowedSources.Contains(NumberSource.Barcode) &&
             this._barcodeScanningService is { })
         {
             // Add "scan" button to keyboard accessory view
@@ -82,7 +82,7 @@ public class DecimalInputDialogFragment : DataInputBaseDialogFragment<INumberInp
                     this.Activity,
                     this._barcodeScanningService,
                     text => this.QRCodeScanningHandler(text),
-                    BarcodeFormat.QrCode,
+                    BarcodeFormat.TwoDimensions,
                     GravityFlags.Right)
                 .DisposeWith(this.Disposables);
         }
@@ -175,7 +175,7 @@ public class DecimalInputDialogFragment : DataInputBaseDialogFragment<INumberInp
     private string QRCodeScanningHandler(string text)
     {
         _latestScannedText = text;
-        _latestNumberSource = NumberSource.QR;
+        _latestNumberSource = NumberSource.Barcode;
 
         // Remembering the scanned text lets OnTextChanged ignore the echo when the scanned text is
         // written into the field.
@@ -188,7 +188,7 @@ public class DecimalInputDialogFragment : DataInputBaseDialogFragment<INumberInp
     {
         string newText = new string(args.Text.ToArray());
         // A text change equal to the last scan came from the scan itself and must not overwrite
-        // NumberSource.QR.
+        // NumberSource.Barcode.
         if (newText == _latestScannedText)
         {
             // We don't handle the text changed event caused by the QRCodeScanningHandler callback.
@@ -198,7 +198,7 @@ public class DecimalInputDialogFragment : DataInputBaseDialogFragment<INumberInp
         _latestScannedText = "";
         // Any other edit clears the scan marker, so the next identical scan is processed again and
         // the source reverts to typed input.
-        _latestNumberSource = NumberSource.Renter;
+        _latestNumberSource = NumberSource.Keyboard;
 
         this._evaluationResult.Value = this._expressionEvaluator.Parse(newText.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture); // Change the decimal point of the typed input to use "." as the input has been parsed as number
     }

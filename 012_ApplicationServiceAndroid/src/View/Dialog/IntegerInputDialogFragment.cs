@@ -70,7 +70,7 @@ public class IntegerInputDialogFragment : DataInputBaseDialogFragment<INumberInp
     {
         base.OnStart();
 
-        if (this.Configuration.AllowedSources.Contains(NumberSource.QR) &&
+        if (this.Configuration.AllowedSources.Contains(NumberSource.Barcode) &&
             this._barcodeScanningService is { })
         {
             // Add "scan" button to keyboard accessory view
@@ -78,7 +78,7 @@ public class IntegerInputDialogFragment : DataInputBaseDialogFragment<INumberInp
                     this.Activity,
                     this._barcodeScanningService,
                     text => this.QRCodeScanningHandler(text),
-                    BarcodeFormat.QrCode,
+                    BarcodeFormat.TwoDimensions,
                     GravityFlags.Right)
                 .DisposeWith(this.Disposables);
         }
@@ -167,7 +167,7 @@ public class IntegerInputDialogFragment : DataInputBaseDialogFragment<INumberInp
     private string QRCodeScanningHandler(string text)
     {
         this._latestScannedText = text;
-        this._latestNumberSource = NumberSource.QR;
+        this._latestNumberSource = NumberSource.Barcode;
 
         // Remembering the scanned text lets OnTextChanged ignore the echo when the scanned text is
         // written into the field.
@@ -180,7 +180,7 @@ public class IntegerInputDialogFragment : DataInputBaseDialogFragment<INumberInp
     {
         string newText = new string(args.Text.ToArray());
         // A text change equal to the last scan came from the scan itself and must not overwrite
-        // NumberSource.QR.
+        // NumberSource.Barcode.
         if (newText == _latestScannedText)
         {
             // We don't handle the text changed event caused by the QRCodeScanningHandler callback.
@@ -189,7 +189,7 @@ public class IntegerInputDialogFragment : DataInputBaseDialogFragment<INumberInp
 
         _latestScannedText = "";
         // Any other edit clears the scan marker and marks the value as typed.
-        _latestNumberSource = NumberSource.Renter;
+        _latestNumberSource = NumberSource.Keyboard;
 
         this._evaluationResult.Value = this._expressionEvaluator.Parse(newText);
     }

@@ -66,14 +66,14 @@ namespace ApplicationService.Android.View.Dialog
 
             // The scan button appears only when QR is an allowed source and a scanning service was
             // passed in.
-            if (Configuration.AllowedSources.Contains(TextSource.QRCode) && _barcodeScanningService is not null)
+            if (Configuration.AllowedSources.Contains(TextSource.Barcode) && _barcodeScanningService is not null)
             {
                 _editText
                     .AttachBarcodeScanningButtonAsKeyboardInputAccessoryView(
                         this.Activity,
                         _barcodeScanningService,
                         QRCodeScanningHandler,
-                        Contract.Media.BarcodeFormat.QRCode,
+                        Contract.Media.BarcodeFormat.TwoDimensions,
                         GravityFlags.Right)
                     .DisposeWith(Disposables);
             }
@@ -125,7 +125,7 @@ namespace ApplicationService.Android.View.Dialog
             // Recorded before the scanned text reaches the EditText, so the TextChanged it causes
             // can be recognised and ignored.
             _latestScannedText = text;
-            _latestTextSource = TextSource.QRCode;
+            _latestTextSource = TextSource.Barcode;
             return text;
         }
 
@@ -139,7 +139,7 @@ namespace ApplicationService.Android.View.Dialog
             }
 
             _latestScannedText = string.Empty;
-            _latestTextSource = TextSource.UserInput;
+            _latestTextSource = TextSource.Keyboard;
         }
 
         protected override ITextInputResult GetValue()

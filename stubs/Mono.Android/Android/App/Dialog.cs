@@ -37,6 +37,10 @@ namespace Android.App
 
         public void SetCancelable(bool flag) => Cancelable = flag;
 
+        public bool CanceledOnTouchOutside { get; private set; } = true;
+
+        public void SetCanceledOnTouchOutside(bool cancel) => CanceledOnTouchOutside = cancel;
+
         public void SetOnKeyListener(IDialogInterfaceOnKeyListener onKeyListener) => KeyListener = onKeyListener;
 
         public virtual void Show() => IsShowing = true;

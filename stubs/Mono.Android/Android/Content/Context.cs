@@ -29,6 +29,12 @@ namespace Android.Content
 
         public virtual Android.Content.Res.Resources.Theme Theme { get; } = new Android.Content.Res.Resources.Theme();
 
+        public Android.OS.Looper MainLooper => Android.OS.Looper.MainLooper;
+
+        public virtual Android.Views.Display Display => new Android.Views.Display();
+
+        public virtual ContentResolver ContentResolver { get; } = new ContentResolver();
+
         /// <summary>
         /// The system service of the name, one for the whole app, made on first use by the stand-in that
         /// registered a factory for it (see <see cref="RegisterSystemService"/>); null where none stands in.
@@ -55,6 +61,8 @@ namespace Android.Content
             [NotificationService] = _ => new Android.App.NotificationManager(),
             [AlarmService] = _ => new Android.App.AlarmManager(),
             [LayoutInflaterService] = c => new Android.Views.LayoutInflater(c),
+            [WindowService] = _ => new Android.Views.WindowManager(),
+            [ClipboardService] = _ => new ClipboardManager(),
         };
 
         public virtual Java.IO.File FilesDir => Android.OS.Environment.Folder("files");

@@ -27,6 +27,10 @@ namespace Android.Graphics
 
         public static Color Red => new Color(255, 0, 0);
 
+        public static Color LightGray => new Color(0xCC, 0xCC, 0xCC);
+
+        public static Color Gray => new Color(0x88, 0x88, 0x88);
+
         public static Color Transparent => new Color(0, 0, 0, 0);
 
         public byte A { get; set; }

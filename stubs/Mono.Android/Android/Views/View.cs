@@ -54,6 +54,43 @@ namespace Android.Views
 
         public Android.Content.Res.Resources Resources => Context?.Resources ?? Android.App.Application.Context.Resources;
 
+        public View RootView
+        {
+            get
+            {
+                var view = this;
+                while (view.Parent is View parent)
+                {
+                    view = parent;
+                }
+                return view;
+            }
+        }
+
+        public int MeasuredHeight { get; private set; }
+
+        public int MeasuredWidth { get; private set; }
+
+        /// <summary>
+        /// Nothing is laid out here: a measure keeps the exact sizes asked for, else zero.
+        /// </summary>
+        public void Measure(int widthMeasureSpec, int heightMeasureSpec)
+        {
+            MeasuredWidth = MeasureSpec.GetSize(widthMeasureSpec);
+            MeasuredHeight = MeasureSpec.GetSize(heightMeasureSpec);
+        }
+
+        /// <summary>
+        /// The whole phone-sized screen (see Android.Util.DisplayMetrics).
+        /// </summary>
+        public void GetWindowVisibleDisplayFrame(Android.Graphics.Rect outRect)
+        {
+            var metrics = new Android.Util.DisplayMetrics();
+            outRect.Set(0, 0, metrics.WidthPixels, metrics.HeightPixels);
+        }
+
+        public event EventHandler<LayoutChangeEventArgs> LayoutChange;
+
         public event EventHandler Click;
 
         public event EventHandler<FocusChangeEventArgs> FocusChange;
@@ -110,6 +147,17 @@ namespace Android.Views
             }
             HasFocus = hasFocus;
             FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus));
+        }
+
+        public partial class LayoutChangeEventArgs : EventArgs
+        {
+        }
+
+        public static partial class MeasureSpec
+        {
+            public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => (size & 0x3FFFFFFF) | (int)mode;
+
+            public static int GetSize(int measureSpec) => measureSpec & 0x3FFFFFFF;
         }
 
         public partial class FocusChangeEventArgs : EventArgs
@@ -238,6 +286,13 @@ namespace Android.Views
         }
     }
 
+    public enum MeasureSpecMode
+    {
+        Unspecified = 0,
+        Exactly = 1073741824,
+        AtMost = -2147483648
+    }
+
     public enum ViewStates
     {
         Visible = 0,
@@ -260,6 +315,8 @@ namespace Android.Views
         End = 8388613,
         FillHorizontal = 7,
         FillVertical = 112,
-        Fill = 119
+        Fill = 119,
+        HorizontalGravityMask = 7,
+        VerticalGravityMask = 112
     }
 }

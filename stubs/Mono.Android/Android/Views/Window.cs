@@ -8,7 +8,13 @@ namespace Android.Views
     {
         private readonly HashSet<WindowFeatures> _features = new HashSet<WindowFeatures>();
 
-        public WindowManagerLayoutParams Attributes { get; } = new WindowManagerLayoutParams();
+        public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
+
+        public Android.Graphics.Drawables.Drawable BackgroundDrawable { get; private set; }
+
+        public void SetGravity(GravityFlags gravity) => Attributes.Gravity = gravity;
+
+        public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable) => BackgroundDrawable = drawable;
 
         public View DecorView { get; set; }
 
@@ -39,6 +45,12 @@ namespace Android.Views
         public SoftInput SoftInputMode { get; set; }
 
         public WindowManagerFlags Flags { get; set; }
+
+        public GravityFlags Gravity { get; set; }
+
+        public int X { get; set; }
+
+        public int Y { get; set; }
     }
 
     public enum WindowFeatures
@@ -65,7 +77,9 @@ namespace Android.Views
     [Flags]
     public enum WindowManagerFlags
     {
+        DimBehind = 2,
         NotFocusable = 8,
+        NotTouchModal = 32,
         NotTouchable = 16,
         KeepScreenOn = 128,
         Fullscreen = 1024,

@@ -66,6 +66,14 @@ namespace Android.Widget
             : base(context)
         {
         }
+
+        public new partial class LayoutParams : Android.Views.ViewGroup.MarginLayoutParams
+        {
+            public LayoutParams(int width, int height)
+                : base(width, height)
+            {
+            }
+        }
     }
 
     public partial class ScrollView : FrameLayout

@@ -37,6 +37,8 @@ namespace Android.Widget
 
         public string Hint { get; set; }
 
+        public Android.Text.Method.IKeyListener KeyListener { get; set; }
+
         public InputTypes InputType { get; set; } = InputTypes.ClassText;
 
         public int MinLines { get; private set; }
@@ -132,6 +134,8 @@ namespace Android.Widget
         public Android.Graphics.Drawables.Drawable Drawable { get; private set; }
 
         public void SetImageDrawable(Android.Graphics.Drawables.Drawable drawable) => Drawable = drawable;
+
+        public void SetImageResource(int resId) => Drawable = Resources.GetDrawable(resId, null);
     }
 
     public partial class ImageButton : ImageView

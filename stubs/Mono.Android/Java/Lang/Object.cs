@@ -3,7 +3,7 @@ using System;
 
 namespace Java.Lang
 {
-    public partial class Object : IDisposable
+    public partial class Object : IDisposable, Android.Runtime.IJavaObject
     {
         public IntPtr Handle => IntPtr.Zero;
 

@@ -39,6 +39,13 @@ namespace Android.Content.Res
         public Android.Graphics.Color GetColor(int id, Theme theme) => Android.Graphics.Color.ParseColor(ResolveText(GetValue("color", id)));
 
         /// <summary>
+        /// Nothing is drawn here: a drawable resource is its id and name.
+        /// </summary>
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id, Theme theme) => new Android.Graphics.Drawables.ResourceDrawable(id, NameOf("drawable", id));
+
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id) => GetDrawable(id, null);
+
+        /// <summary>
         /// The id that a resource of the kind has under the name (0 where there is none), as on Android.
         /// </summary>
         public int GetIdentifier(string name, string defType, string defPackage)

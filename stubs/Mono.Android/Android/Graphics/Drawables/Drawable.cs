@@ -8,6 +8,22 @@ namespace Android.Graphics.Drawables
         public virtual void SetTint(int tintColor) => TintColor = new Color(tintColor);
     }
 
+    /// <summary>
+    /// A drawable of the app's resources, by its id and name.
+    /// </summary>
+    public partial class ResourceDrawable : Drawable
+    {
+        public ResourceDrawable(int id, string name)
+        {
+            Id = id;
+            Name = name;
+        }
+
+        public int Id { get; }
+
+        public string Name { get; }
+    }
+
     public partial class ColorDrawable : Drawable
     {
         public ColorDrawable(Color color)

@@ -1,5 +1,6 @@
 // Stands in for Xamarin.Essentials' MainThread: the main thread is the Forms dispatcher's
-// (Xamarin.Forms.Device); before Forms has its platform services, the calling thread is the main thread.
+// (Xamarin.Forms.Device), through the Mono.Android stand-in's main looper; before Forms has its platform services,
+// the calling thread is the main thread.
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -8,17 +9,9 @@ namespace Xamarin.Essentials
 {
     public static partial class MainThread
     {
-        public static bool IsMainThread => Device.PlatformServices == null || !Device.IsInvokeRequired;
+        public static bool IsMainThread => !Android.OS.Looper.HasDispatcher || !Device.IsInvokeRequired;
 
-        public static void BeginInvokeOnMainThread(Action action)
-        {
-            if (Device.PlatformServices == null)
-            {
-                action();
-                return;
-            }
-            Device.BeginInvokeOnMainThread(action);
-        }
+        public static void BeginInvokeOnMainThread(Action action) => new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(action);
 
         public static Task InvokeOnMainThreadAsync(Action action) =>
             InvokeOnMainThreadAsync(() =>

@@ -12,9 +12,27 @@ namespace Android.OS
 
         public static Looper MyLooper() => MainLooper;
 
+        /// <summary>
+        /// Whether Forms has its platform services (and so a main-thread dispatcher).
+        /// </summary>
+        public static bool HasDispatcher
+        {
+            get
+            {
+                try
+                {
+                    return Xamarin.Forms.Device.PlatformServices != null;
+                }
+                catch (InvalidOperationException)
+                {
+                    return false;
+                }
+            }
+        }
+
         internal static void Post(Action action)
         {
-            if (Xamarin.Forms.Device.PlatformServices == null)
+            if (!HasDispatcher)
             {
                 action();
                 return;

@@ -1,0 +1,72 @@
+using System;
+using System.Threading.Tasks;
+using Android.App;
+using Android.Widget;
+using AndroidX.AppCompat.App;
+using AndroidX.Fragment.App;
+using ApplicationService.Android.DataInput;
+using ApplicationService.Android.Helper;
+using ApplicationService.Contract.DataInput;
+using Program.Tests.Common;
+using Xunit;
+using Resource = global::ApplicationService.Android.Resource;
+
+namespace Program.Tests.Android
+{
+    /// <summary>
+    /// The Android data-input dialogs: each inflates its layout over the current activity and returns what was typed.
+    /// </summary>
+    public class AndroidDataInputTests
+    {
+        private class ShownActivity : IActivityManager
+        {
+            public IObservable<Activity> CreatedActivities => null;
+            public IObservable<Activity> DestroyedActivities => null;
+            public Activity CurrentActivity { get; } = new AppCompatActivity();
+        }
+
+        private static global::Android.Views.View Dialog(IActivityManager activities) =>
+            ((FragmentActivity)activities.CurrentActivity).SupportFragmentManager.FindFragmentByTag("dataInputPicker").View;
+
+        [Fact]
+        public async Task TheTextDialogReturnsWhatWasTyped()
+        {
+            var activities = new ShownActivity();
+            var service = new AndroidTextInputService(new RecordingLogger(), activities, () => "Clear", () => "Set");
+
+            var input = service.InputTextAsync(new TextInputConfiguration.Builder { Text = "Crack", Title = "Note" }.Build());
+            var dialog = Dialog(activities);
+            var editText = dialog.FindViewById<EditText>(Resource.Id.editText);
+            var typedOver = editText.Text;
+            editText.Text = "Crack in beam B2";
+            dialog.FindViewById<Button>(Resource.Id.dialogSetButton).PerformClick();
+            var result = await input;
+
+            Assert.Equal("Crack", typedOver);
+            Assert.Equal(DataInputResultAction.Set, result.Action);
+            Assert.Equal("Crack in beam B2", result.Value.Text);
+            Assert.Equal(TextSource.Keyboard, result.Value.TextSource);
+        }
+
+        [Fact]
+        public async Task TheIntegerDialogSetsTheEvaluatedNumberAndRefusesAnEmptyEntry()
+        {
+            var activities = new ShownActivity();
+            var service = new AndroidNumberInputService(new RecordingLogger(), activities, () => "Clear", () => "Set");
+
+            var input = service.InputIntegerAsync(new IntegerInputConfiguration.Builder { Min = 0, Max = 10, Title = "Floors" }.Build());
+            var dialog = Dialog(activities);
+            var setButton = dialog.FindViewById<Button>(Resource.Id.dialogSetButton);
+            var emptySet = setButton.PerformClick();
+            var emptyShows = dialog.FindViewById<TextView>(Resource.Id.numberInputDialogevaluationResultTextView).Text;
+            dialog.FindViewById<EditText>(Resource.Id.textInputEditText).Text = "3*2";
+            setButton.PerformClick();
+            var result = await input;
+
+            Assert.False(emptySet);
+            Assert.Equal("-", emptyShows);
+            Assert.Equal(6, result.Value.Number);
+            Assert.Equal(NumberSource.Keyboard, result.Value.NumberSource);
+        }
+    }
+}

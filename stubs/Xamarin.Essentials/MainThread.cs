@@ -9,9 +9,9 @@ namespace Xamarin.Essentials
 {
     public static partial class MainThread
     {
-        public static bool IsMainThread => !Android.OS.Looper.HasDispatcher || !Device.IsInvokeRequired;
+        public static bool IsMainThread => !global::Android.OS.Looper.HasDispatcher || !Device.IsInvokeRequired;
 
-        public static void BeginInvokeOnMainThread(Action action) => new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(action);
+        public static void BeginInvokeOnMainThread(Action action) => new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(action);
 
         public static Task InvokeOnMainThreadAsync(Action action) =>
             InvokeOnMainThreadAsync(() =>

@@ -7,7 +7,7 @@ namespace Xamarin.Essentials
 {
     public static partial class Preferences
     {
-        private static ISharedPreferences Store => Android.App.Application.Context.GetSharedPreferences("xamarinessentials", FileCreationMode.Private);
+        private static ISharedPreferences Store => global::Android.App.Application.Context.GetSharedPreferences("xamarinessentials", FileCreationMode.Private);
 
         public static bool ContainsKey(string key) => Store.Contains(key);
 
@@ -22,7 +22,7 @@ namespace Xamarin.Essentials
 
     public static partial class SecureStorage
     {
-        private static ISharedPreferences Store => Android.App.Application.Context.GetSharedPreferences("xamarinessentials.securestorage", FileCreationMode.Private);
+        private static ISharedPreferences Store => global::Android.App.Application.Context.GetSharedPreferences("xamarinessentials.securestorage", FileCreationMode.Private);
 
         public static Task<string> GetAsync(string key) => Task.FromResult(Store.GetString(key, null));
 

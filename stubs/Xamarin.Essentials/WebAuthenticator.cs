@@ -22,7 +22,7 @@ namespace Xamarin.Essentials
     /// <summary>
     /// The activity the browser returns to on Android.
     /// </summary>
-    public partial class WebAuthenticatorCallbackActivity : Android.App.Activity
+    public partial class WebAuthenticatorCallbackActivity : global::Android.App.Activity
     {
     }
 }

@@ -20,7 +20,7 @@ public class AndroidApplicationLifecycleManager : IApplicationLifecycleManager
     {
         contextProvider.AssertNotNull(nameof(contextProvider));
         _contextProvider = contextProvider;
-        _applicationStateSubject = new BehaviorSubject<ApplicationState>(ApplicationState.Unknown);
+        _applicationStateSubject = new BehaviorSubject<ApplicationState>(Contract.Application.ApplicationState.Unknown);
 
         // ProcessLifecycleOwner.Get() is bugged with "You should call setCurrentState(Lifecycle.State.STARTED)"
         // if LifecycleObserver is registered outside of main thread
@@ -53,13 +53,13 @@ public class AndroidApplicationLifecycleManager : IApplicationLifecycleManager
         private ApplicationState Convert(Lifecycle.Event @event)
         {
             if (@event == null)
-                return ApplicationState.Unknown;
+                return Contract.Application.ApplicationState.Unknown;
 
             // Only ON_STOP means Background; every other event, including ON_DESTROY and ON_PAUSE,
             // counts as Foreground.
             return @event.Name() == "ON_STOP"
-                ? ApplicationState.Background
-                : ApplicationState.Foreground;
+                ? Contract.Application.ApplicationState.Background
+                : Contract.Application.ApplicationState.Foreground;
         }
     }
 }

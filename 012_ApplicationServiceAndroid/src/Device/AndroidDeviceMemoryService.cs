@@ -22,7 +22,7 @@ namespace ApplicationService.Android.Device
 
         public static AndroidDeviceMemoryService Instance => _instance ??= new AndroidDeviceMemoryService();
 
-        private Context Context => Application.Context;
+        private Context Context => global::Android.App.Application.Context;
 
         #endregion
 

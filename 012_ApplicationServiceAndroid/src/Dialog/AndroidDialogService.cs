@@ -63,22 +63,22 @@ namespace ApplicationService.Android.Dialog
             // buttons under Auto become a list, not a neutral button.
             var type = dialogConfiguration.Type is DialogConfiguration.DialogType.Auto
                 ? dialogConfiguration.Buttons.Count() <= 2
-                    ? DialogConfiguration.DialogType.Normal
-                    : DialogConfiguration.DialogType.Table
+                    ? DialogConfiguration.DialogType.RequireAcknowledgement
+                    : DialogConfiguration.DialogType.OptionPicker
                 : dialogConfiguration.Type;
 
             // A table dialog shows its buttons as list items, and an alert dialog with a message
             // does not show its item list, so the message is left out.
-            if (type != DialogConfiguration.DialogType.Table)
+            if (type != DialogConfiguration.DialogType.OptionPicker)
             {
                 dialogBuilder.SetMessage(dialogConfiguration.Message);
             }
 
             switch (type)
             {
-                case DialogConfiguration.DialogType.None:
+                case DialogConfiguration.DialogType.Unknown:
                     throw new Exception($"Cannot render a dialog with type {type}");
-                case DialogConfiguration.DialogType.Normal:
+                case DialogConfiguration.DialogType.RequireAcknowledgement:
                 {
                     // Normal dialogs map the first three buttons to positive, negative and
                     // neutral; any further buttons are not shown.
@@ -115,7 +115,7 @@ namespace ApplicationService.Android.Dialog
                     break;
                 }
 
-                case DialogConfiguration.DialogType.Table:
+                case DialogConfiguration.DialogType.OptionPicker:
                 {
                     // The clicked index maps straight back into Buttons, so the titles array must
                     // keep the same order as Buttons.
@@ -140,7 +140,7 @@ namespace ApplicationService.Android.Dialog
                 dialog.SetCanceledOnTouchOutside(dialogConfiguration.IsDismissable);
                 dialog.SetOnKeyListener(new OnKeyListener(dialogConfiguration.IsDismissable));
 
-                if (type == DialogConfiguration.DialogType.Table)
+                if (type == DialogConfiguration.DialogType.OptionPicker)
                 {
                     var listView = dialog.ListView;
                     var adapter =

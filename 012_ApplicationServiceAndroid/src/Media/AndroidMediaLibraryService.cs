@@ -117,7 +117,7 @@ namespace ApplicationService.Android.Media
                 StartActivityForResult(intent, _mediaPickerId);
             }
 
-            protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+            protected override void OnActivityResult(int requestCode, global::Android.App.Result resultCode, Intent data)
             {
                 if (requestCode == _mediaPickerId && resultCode == Result.Ok)
                 {

@@ -11,8 +11,8 @@ namespace ApplicationService.Android.Media
     /// </summary>
     public interface IFileProviderHelper
     {
-        global::Android.Net.Uri GetUriForFile(Context context, File sharedFile);
+        global::Android.Net.Uri GetUriForFile(Context context, global::Java.IO.File sharedFile);
 
-        File GetInternalSharedFileFolder(Context context);
+        global::Java.IO.File GetInternalSharedFileFolder(Context context);
     }
 }

@@ -24,7 +24,7 @@ public class AndroidSystemUIStyleService : ISystemUIStyleService
 
   private AndroidSystemUIStyleService(Func<global::Android.Content.Context?>? contextProvider = null)
   {
-    _contextProvider = contextProvider ?? (() => Application.Context);
+    _contextProvider = contextProvider ?? (() => global::Android.App.Application.Context);
     if (AndroidOSBuild.VERSION.SdkInt >= AndroidBuildVersionCodes.Froyo)
     {
       _refreshValueSubject = new Subject<Unit>();

@@ -29,6 +29,10 @@ namespace Android.App
 
         public event EventHandler DismissEvent;
 
+        public IDialogInterfaceOnDismissListener DismissListener { get; private set; }
+
+        public void SetOnDismissListener(IDialogInterfaceOnDismissListener listener) => DismissListener = listener;
+
         public IDialogInterfaceOnKeyListener KeyListener { get; private set; }
 
         public bool RequestWindowFeature(int featureId) => Window.RequestFeature((Android.Views.WindowFeatures)featureId);
@@ -53,6 +57,7 @@ namespace Android.App
             }
             IsShowing = false;
             DismissEvent?.Invoke(this, EventArgs.Empty);
+            DismissListener?.OnDismiss(this);
         }
 
         public virtual void Cancel() => Dismiss();
@@ -71,6 +76,31 @@ namespace Android.Content
     public partial interface IDialogInterfaceOnKeyListener
     {
         bool OnKey(IDialogInterface dialog, Android.Views.Keycode keyCode, Android.Views.KeyEvent e);
+    }
+
+    public enum DialogButtonType
+    {
+        Positive = -1,
+        Negative = -2,
+        Neutral = -3
+    }
+
+    public partial interface IDialogInterfaceOnDismissListener
+    {
+        void OnDismiss(IDialogInterface dialog);
+    }
+
+    /// <summary>
+    /// The button or item of a dialog that was clicked.
+    /// </summary>
+    public partial class DialogClickEventArgs : EventArgs
+    {
+        public DialogClickEventArgs(int which)
+        {
+            Which = which;
+        }
+
+        public int Which { get; }
     }
 
     public partial interface IDialogInterfaceOnClickListener

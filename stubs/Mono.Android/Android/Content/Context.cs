@@ -35,6 +35,8 @@ namespace Android.Content
 
         public virtual ContentResolver ContentResolver { get; } = new ContentResolver();
 
+        public virtual Android.Content.PM.PackageManager PackageManager { get; } = new Android.Content.PM.PackageManager();
+
         /// <summary>
         /// The system service of the name, one for the whole app, made on first use by the stand-in that
         /// registered a factory for it (see <see cref="RegisterSystemService"/>); null where none stands in.
@@ -63,6 +65,8 @@ namespace Android.Content
             [LayoutInflaterService] = c => new Android.Views.LayoutInflater(c),
             [WindowService] = _ => new Android.Views.WindowManager(),
             [ClipboardService] = _ => new ClipboardManager(),
+            [LocationService] = _ => new Android.Locations.LocationManager(),
+            [ActivityService] = _ => new Android.App.ActivityManager(),
         };
 
         public virtual Java.IO.File FilesDir => Android.OS.Environment.Folder("files");
@@ -119,6 +123,17 @@ namespace Android.Content
         }
 
         public Context BaseContext { get; private set; }
+    }
+
+    public enum TrimMemory
+    {
+        RunningModerate = 5,
+        RunningLow = 10,
+        RunningCritical = 15,
+        UiHidden = 20,
+        Background = 40,
+        Moderate = 60,
+        Complete = 80
     }
 
     public enum FileCreationMode

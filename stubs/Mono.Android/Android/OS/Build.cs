@@ -22,11 +22,13 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
+        Froyo = 8,
         Lollipop = 21,
         M = 23,
         N = 24,
         O = 26,
         P = 28,
+        Pie = 28,
         Q = 29,
         R = 30,
         S = 31,

@@ -46,6 +46,10 @@ namespace Android.Views
 
         public float Alpha { get; set; } = 1;
 
+        public float TranslationX { get; set; }
+
+        public float TranslationY { get; set; }
+
         public int Width { get; set; }
 
         public int Height { get; set; }

@@ -3,5 +3,41 @@ namespace Android.Content.PM
 {
     public partial class PackageManager : Java.Lang.Object
     {
+        /// <summary>
+        /// The app's own package (the version of the entry assembly); no other package is installed.
+        /// </summary>
+        public PackageInfo GetPackageInfo(string packageName, int flags)
+        {
+            if (packageName != Android.App.Application.Context.PackageName)
+            {
+                throw new NameNotFoundException(packageName);
+            }
+            var version = (System.Reflection.Assembly.GetEntryAssembly() ?? typeof(PackageManager).Assembly).GetName().Version ?? new System.Version(1, 0, 0);
+            return new PackageInfo
+            {
+                PackageName = packageName,
+                VersionName = $"{version.Major}.{version.Minor}.{System.Math.Max(version.Build, 0)}",
+                VersionCode = System.Math.Max(version.Revision, 0) + 1
+            };
+        }
+
+        public partial class NameNotFoundException : Java.Lang.Exception
+        {
+            public NameNotFoundException(string name)
+                : base(name)
+            {
+            }
+        }
+    }
+
+    public partial class PackageInfo : Java.Lang.Object
+    {
+        public string PackageName { get; set; }
+
+        public string VersionName { get; set; }
+
+        public int VersionCode { get; set; }
+
+        public long LongVersionCode => VersionCode;
     }
 }

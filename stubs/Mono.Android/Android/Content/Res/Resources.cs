@@ -219,11 +219,26 @@ namespace Android.Content.Res
         }
     }
 
+    [Flags]
+    public enum UiMode
+    {
+        TypeNormal = 1,
+        NightUndefined = 0,
+        NightNo = 16,
+        NightYes = 32,
+        NightMask = 48
+    }
+
     /// <summary>
     /// Stands in for Android.Content.Res.Configuration: the host's culture.
     /// </summary>
     public partial class Configuration : Java.Lang.Object
     {
+        /// <summary>
+        /// The host shows no night mode.
+        /// </summary>
+        public UiMode UiMode { get; set; } = UiMode.TypeNormal | UiMode.NightNo;
+
         public Java.Util.Locale Locale => new Java.Util.Locale(CultureInfo.CurrentUICulture.Name);
     }
 }

@@ -4,12 +4,8 @@ using Android.Content;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
-using Com.Freshchat.Consumer.Sdk.Consumer;
-using Com.Freshchat.Consumer.Sdk.Consumer.Model;
 using Java.Interop;
 using Java.Lang;
-using Java.Util;
-using Java.Util.Functions;
 
 namespace Com.Freshchat.Consumer.Sdk.Activity
 {

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Collections.Generic;
 using Java.Interop;
 using Java.Lang;
-using Java.Util;
 
 namespace Com.Freshchat.Consumer.Sdk.Beans.Config
 {
@@ -71,7 +70,7 @@ namespace Com.Freshchat.Consumer.Sdk.Beans.Config
 
 		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.freshchat.consumer.sdk.beans.config']/class[@name='ConversationConfig']/constructor[@name='ConversationConfig' and count(parameter)=0]"
 		[Register (".ctor", "()V", "")]
-		public ConversationConfig ()
+		public unsafe ConversationConfig ()
 			: base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// When a managed subclass is being created from the Java side, the handle is already

@@ -56,7 +56,7 @@ namespace Com.Freshchat.Consumer.Sdk.Beans.Config
 
 		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.freshchat.consumer.sdk.beans.config']/class[@name='CsatConfig']/constructor[@name='CsatConfig' and count(parameter)=0]"
 		[Register (".ctor", "()V", "")]
-		public CsatConfig ()
+		public unsafe CsatConfig ()
 			: base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// Skips creating a Java object when the handle was already set by a Java-side

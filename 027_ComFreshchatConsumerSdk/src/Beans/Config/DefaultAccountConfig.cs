@@ -58,7 +58,7 @@ namespace Com.Freshchat.Consumer.Sdk.Beans.Config
 
 		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.freshchat.consumer.sdk.beans.config']/class[@name='DefaultAccountConfig']/constructor[@name='DefaultAccountConfig' and count(parameter)=0]"
 		[Register (".ctor", "()V", "")]
-		public DefaultAccountConfig ()
+		public unsafe DefaultAccountConfig ()
 			: base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// Skips creating a Java object when a Java-side construction of a subclass has already

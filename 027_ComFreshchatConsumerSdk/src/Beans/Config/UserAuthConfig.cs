@@ -2,8 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using Android.OS;
 using Android.Runtime;
-using Com.Freshchat.Consumer.Sdk.Beans.Notifications;
-using Com.Freshchat.Consumer.Sdk.Model;
 using Java.Interop;
 using Java.Lang;
 

@@ -55,7 +55,7 @@ namespace Com.Freshchat.Consumer.Sdk.Beans.Fragment {
 		}
 
 		[Register (".ctor", "()V", "")]
-		public FileFragment () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe FileFragment () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// A subclass may have already created the Java peer through the base chain; creating a
 			// second instance here would orphan that handle.

@@ -1,8 +1,5 @@
 using Android.Runtime;
-using Com.Freshchat.Consumer.Sdk.Beans.Action;
 using Com.Freshchat.Consumer.Sdk.Beans.Fragment;
-using Com.Freshchat.Consumer.Sdk.Beans.Reply;
-using Com.Freshchat.Consumer.Sdk.Beans.User;
 using Java.Interop;
 using Java.Lang;
 using System;

@@ -6,10 +6,8 @@ using Java.Interop;
 
 namespace Com.Telmelor.Balloon
 {
-	[global::Android.Runtime.Register ("com/telmelor/balloon/Balloon", DoNotGenerateAcw=true)]
 	public sealed partial class Balloon : global::Java.Lang.Object, global::AndroidX.Lifecycle.IDefaultLifecycleObserver {
 
-		[global::Android.Runtime.Register ("com/telmelor/balloon/Balloon$Builder", DoNotGenerateAcw=true)]
 		public sealed partial class Builder : global::Java.Lang.Object {
 
 			// Metadata.xml XPath method reference: path="/api/package[@name='com.telmelor.balloon']/class[@name='Balloon.Builder']/method[@name='setBalloonAnimation' and count(parameter)=1 and parameter[1][@type='com.telmelor.balloon.BalloonAnimation']]"

@@ -72,7 +72,7 @@ namespace Com.Telmelor.Balloon {
 			}
 		}
 
-		public global::Com.Telmelor.Balloon.Balloon? Balloon {
+		public unsafe global::Com.Telmelor.Balloon.Balloon? Balloon {
 			[global::Android.Runtime.Register ("getBalloon", "()Lcom/telmelor/balloon/Balloon;", "")]
 			get {
 				const string __id = "getBalloon.()Lcom/telmelor/balloon/Balloon;";
@@ -83,7 +83,7 @@ namespace Com.Telmelor.Balloon {
 			}
 		}
 
-		public global::Com.Telmelor.Balloon.BalloonPlacement? Placement {
+		public unsafe global::Com.Telmelor.Balloon.BalloonPlacement? Placement {
 			[global::Android.Runtime.Register ("getPlacement", "()Lcom/telmelor/balloon/BalloonPlacement;", "")]
 			get {
 				const string __id = "getPlacement.()Lcom/telmelor/balloon/BalloonPlacement;";

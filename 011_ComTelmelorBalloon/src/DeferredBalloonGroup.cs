@@ -73,7 +73,7 @@ namespace Com.Telmelor.Balloon {
 			}
 		}
 
-		public global::System.Collections.Generic.IList<global::Com.Telmelor.Balloon.DeferredBalloon?>? Balloons {
+		public unsafe global::System.Collections.Generic.IList<global::Com.Telmelor.Balloon.DeferredBalloon?>? Balloons {
 			[global::Android.Runtime.Register ("getBalloons", "()Ljava/util/List;", "")]
 			get {
 				const string __id = "getBalloons.()Ljava/util/List;";
@@ -84,7 +84,7 @@ namespace Com.Telmelor.Balloon {
 			}
 		}
 
-		public bool DismissSequentially {
+		public unsafe bool DismissSequentially {
 			[global::Android.Runtime.Register ("getDismissSequentially", "()Z", "")]
 			get {
 				const string __id = "getDismissSequentially.()Z";

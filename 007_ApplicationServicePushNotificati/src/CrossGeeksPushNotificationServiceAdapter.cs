@@ -92,7 +92,7 @@ namespace ApplicationService.PushNotification.Native.Service
                 // are dropped.
                 if (pushNotification == null)
                     return;
-                onNewNotification(Notification<IPushNotification>.From(NotificationState.Received, pushNotification));
+                onNewNotification(Notification<IPushNotification>.From(NotificationState.Displayed, pushNotification));
             };
             _crossGeeksPushNotificationService.OnNotificationOpened += (s, e) =>
             {

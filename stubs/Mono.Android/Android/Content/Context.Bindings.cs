@@ -29,6 +29,7 @@ namespace Android.Content
 
     public partial class Intent : Java.Lang.Object
     {
+        public Android.OS.Bundle Extras { get; set; }
     }
 
     /// <summary>

@@ -4,7 +4,6 @@ namespace ApplicationService.Support.Freshchat {
 	
 	
 	/// <summary>Resource designer</summary>
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.2.120")]
 	public partial class Resource {
 		
 		public partial class String {

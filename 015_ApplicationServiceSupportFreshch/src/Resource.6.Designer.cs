@@ -1,7 +1,6 @@
 #pragma warning disable 1591
 
 namespace ApplicationService.Support.Freshchat {
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.2.120")]
 	public partial class Resource {
 		
 		public partial class Styleable {

@@ -2,7 +2,6 @@
 
 namespace ApplicationService.Support.Freshchat
 {
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.2.120")]
     public partial class Resource
     {
         public partial class Attribute

@@ -1,6 +1,9 @@
 // Stands in for the JNI constructors of Android.Content's Context, ContextWrapper and BroadcastReceiver and for
-// Intent, as bound libraries name them: a peer made from a handle of the stand-in's Java side.
+// Intent, as bound libraries name them: a peer made from a handle of the stand-in's Java side. Receivers registered
+// with a context get the broadcasts sent with an action their filter names.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Android.Runtime;
 
 namespace Android.Content
@@ -14,6 +17,50 @@ namespace Android.Content
         protected Context(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
+
+        private static readonly List<(BroadcastReceiver Receiver, IntentFilter Filter)> _receivers = new List<(BroadcastReceiver, IntentFilter)>();
+
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
+        {
+            lock (_receivers)
+            {
+                _receivers.Add((receiver, filter));
+            }
+            return null;
+        }
+
+        public virtual void UnregisterReceiver(BroadcastReceiver receiver)
+        {
+            lock (_receivers)
+            {
+                _receivers.RemoveAll(r => r.Receiver == receiver);
+            }
+        }
+
+        /// <summary>
+        /// Hands the intent to each registered receiver whose filter names its action, at once.
+        /// </summary>
+        public virtual void SendBroadcast(Intent intent)
+        {
+            List<BroadcastReceiver> receivers;
+            lock (_receivers)
+            {
+                receivers = _receivers.Where(r => r.Filter.HasAction(intent.Action)).Select(r => r.Receiver).ToList();
+            }
+            receivers.ForEach(r => r.OnReceive(this, intent));
+        }
+    }
+
+    public partial class IntentFilter : Java.Lang.Object
+    {
+        private readonly List<string> _actions = new List<string>();
+
+        public IntentFilter(string action)
+        {
+            _actions.Add(action);
+        }
+
+        public bool HasAction(string action) => _actions.Contains(action);
     }
 
     public partial class ContextWrapper : Context
@@ -29,6 +76,13 @@ namespace Android.Content
 
     public partial class Intent : Java.Lang.Object
     {
+        public Intent(string action)
+        {
+            Action = action;
+        }
+
+        public string Action { get; set; }
+
         public Android.OS.Bundle Extras { get; set; }
     }
 

@@ -454,14 +454,16 @@ namespace Com.Telmelor.Balloon
 		public sealed partial class Builder : global::Java.Lang.Object
 		{
 			/// <summary>
-			/// The class reference is read from the same shared member table that this nested type
-			/// uses for all of its calls.
+			/// The class reference is read from the builder's own member table, which all of its
+			/// calls use.
 			/// </summary>
 			internal static new IntPtr class_ref {
 				get {
 					return _members.JniPeerType.PeerReference.Handle;
 				}
 			}
+
+			static readonly JniPeerMembers _members = new XAPeerMembers ("com/telmelor/balloon/Balloon$Builder", typeof (Builder));
 
 			[global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
 			[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]

@@ -8,6 +8,10 @@ namespace Android.Views
 {
     public partial class View : Java.Lang.Object
     {
+        public View(Android.Content.Context context)
+        {
+        }
+
         protected View(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }

@@ -495,7 +495,8 @@ namespace Java.Interop
                 {
                     target.Fields[name.Substring(3)] = arguments[0];
                 }
-                else if (property != null && target.Fields.TryGetValue(property, out var kept))
+                var key = property ?? (receiver == null ? name + signature : null);
+                if (key != null && !name.StartsWith("set") && target.Fields.TryGetValue(key, out var kept))
                 {
                     return kept is JavaObject javaObject ? javaObject.Value : kept;
                 }
@@ -503,11 +504,10 @@ namespace Java.Interop
                 {
                     return null;
                 }
-                if (receiver != null && (returnType == "L" + receiver.ClassName + ";" || returnType == "L" + typeName + ";"))
+                if (receiver != null && returnType == "L" + receiver.ClassName + ";")
                 {
                     return receiver.Value;
                 }
-                var key = property ?? (receiver == null ? name + signature : null);
                 var result = DefaultOf(returnType, !returnType.StartsWith("Ljava/"));
                 if (key != null && result != null)
                 {

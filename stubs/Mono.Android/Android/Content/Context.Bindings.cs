@@ -1,5 +1,5 @@
-// Stands in for the JNI constructors of Android.Content's Context, ContextWrapper and BroadcastReceiver and for
-// Intent, as bound libraries name them: a peer made from a handle of the stand-in's Java side. Receivers registered
+// Stands in for the JNI constructors of Android.Content's Context, ContextWrapper and BroadcastReceiver, as bound
+// libraries name them: a peer made from a handle of the stand-in's Java side. Receivers registered
 // with a context get the broadcasts sent with an action their filter names.
 using System;
 using System.Collections.Generic;
@@ -65,25 +65,9 @@ namespace Android.Content
 
     public partial class ContextWrapper : Context
     {
-        public ContextWrapper()
-        {
-        }
-
         protected ContextWrapper(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
-    }
-
-    public partial class Intent : Java.Lang.Object
-    {
-        public Intent(string action)
-        {
-            Action = action;
-        }
-
-        public string Action { get; set; }
-
-        public Android.OS.Bundle Extras { get; set; }
     }
 
     /// <summary>

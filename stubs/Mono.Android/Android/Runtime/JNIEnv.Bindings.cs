@@ -9,13 +9,6 @@ using Java.Interop;
 
 namespace Android.Runtime
 {
-    public enum JniHandleOwnership
-    {
-        DoNotTransfer = 0,
-        TransferLocalRef = 1,
-        TransferGlobalRef = 2
-    }
-
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Method | AttributeTargets.Constructor | AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false)]
     public sealed partial class RegisterAttribute : Attribute
     {
@@ -191,13 +184,6 @@ namespace Android.Runtime
         }
 
         public static string LookupTypeMapping(string[] mappings, string javaType) => null;
-    }
-
-    public static partial class ResourceIdManager
-    {
-        public static void UpdateIdValues()
-        {
-        }
     }
 
     public static partial class CharSequence

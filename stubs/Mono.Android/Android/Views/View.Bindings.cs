@@ -32,10 +32,6 @@ namespace Android.Views
 
     public partial class ContextThemeWrapper : Android.Content.ContextWrapper
     {
-        public ContextThemeWrapper()
-        {
-        }
-
         protected ContextThemeWrapper(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }

@@ -11,12 +11,8 @@ namespace Java.Lang
     {
         private IntPtr _handle;
 
-        /// <summary>
-        /// A peer created on the .NET side gets its Java object here; a bound type's constructor makes its own.
-        /// </summary>
         public Object()
         {
-            _handle = new JniRuntime.JavaObject(JniRuntime.ClassNameOf(GetType()), this).Handle;
         }
 
         public Object(IntPtr handle, JniHandleOwnership transfer)
@@ -25,9 +21,20 @@ namespace Java.Lang
         }
 
         /// <summary>
-        /// The handle of this peer's Java object on the stand-in's Java side.
+        /// The handle of this peer's Java object on the stand-in's Java side; a peer created on the .NET side gets
+        /// its Java object when its handle is first asked for (a bound type's constructor then makes none).
         /// </summary>
-        public IntPtr Handle => _handle;
+        public IntPtr Handle
+        {
+            get
+            {
+                if (_handle == IntPtr.Zero)
+                {
+                    _handle = new JniRuntime.JavaObject(JniRuntime.ClassNameOf(GetType()), this).Handle;
+                }
+                return _handle;
+            }
+        }
 
         public JniObjectReference PeerReference => new JniObjectReference(Handle);
 
@@ -54,11 +61,6 @@ namespace Java.Lang
 
         protected virtual void Dispose(bool disposing)
         {
-        }
-
-        public virtual void Dispose()
-        {
-            Dispose(true);
         }
 
         public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => JniRuntime.GetObject<T>(handle);

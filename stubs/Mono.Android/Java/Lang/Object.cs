@@ -5,8 +5,6 @@ namespace Java.Lang
 {
     public partial class Object : IDisposable
     {
-        public IntPtr Handle => IntPtr.Zero;
-
         public virtual void Dispose()
         {
         }

@@ -37,13 +37,11 @@ namespace Kotlin.Jvm.Functions
     [Register("kotlin/jvm/functions/Function0", "", "Kotlin.Jvm.Functions.IFunction0Invoker")]
     public partial interface IFunction0 : IJavaObject
     {
-        Java.Lang.Object Invoke();
     }
 
     [Register("kotlin/jvm/functions/Function2", "", "Kotlin.Jvm.Functions.IFunction2Invoker")]
     public partial interface IFunction2 : IJavaObject
     {
-        Java.Lang.Object Invoke(Java.Lang.Object p0, Java.Lang.Object p1);
     }
 }
 

@@ -36,14 +36,28 @@ namespace Program.Tests.Android
             public IDictionary<string, string> MetaData { get; } = new Dictionary<string, string>();
         }
 
+        private class ChatMessageInterceptor : IMessageInterceptor
+        {
+            public bool Handle(RemoteMessage remoteMessage) => remoteMessage.Data.ContainsKey("chat");
+        }
+
+        private static AndroidCrossGeeksPushNotificationServiceAdapter NewPushNotificationService() =>
+            new AndroidCrossGeeksPushNotificationServiceAdapter(new NullLogger(), Plugin.PushNotification.CrossPushNotification.Current, data => new PushNotification { Payload = data }, () => new global::Android.App.Activity());
+
+        private static void Receive(string key, string value)
+        {
+            var message = new Bundle();
+            message.PutString(key, value);
+            new FirebaseMessagingServiceInterceptor().OnMessageReceived(new RemoteMessage(message));
+        }
+
         private static IEnumerable<JniInvocation> CallsOf(string name, object receiver = null) =>
             JniRuntime.Invocations.Where(i => i.Name == name && (receiver == null || i.Receiver == receiver));
 
         [Fact]
         public void PushNotificationReceivedWhileRunningReachesTheServiceWithItsData()
         {
-            var context = new global::Android.App.Activity();
-            var service = new AndroidCrossGeeksPushNotificationServiceAdapter(new NullLogger(), Plugin.PushNotification.CrossPushNotification.Current, data => new PushNotification { Payload = data }, () => context);
+            var service = NewPushNotificationService();
             var received = new List<Notification<IPushNotification>>();
             service.Notifications.Subscribe(received.Add);
 
@@ -56,6 +70,36 @@ namespace Program.Tests.Android
             Assert.Equal(NotificationState.Displayed, notification.State);
             Assert.Equal("Issue assigned", notification.PushNotification.Title);
             Assert.Equal("Crack in wall B2", notification.PushNotification.Body);
+        }
+
+        [Fact]
+        public void MessageClaimedByAnInterceptorIsNotHandledAsNotification()
+        {
+            var service = NewPushNotificationService();
+            var received = new List<Notification<IPushNotification>>();
+            service.Notifications.Subscribe(received.Add);
+            FirebaseMessagingServiceInterceptor.AddInterceptor(new ChatMessageInterceptor());
+
+            Receive("chat", "Hello from support");
+            Receive("title", "Form submitted");
+
+            Assert.Equal("Form submitted", Assert.Single(received).PushNotification.Title);
+        }
+
+        [Fact]
+        public async Task RegisteringMakesADeviceTokenThatUnregisteringTakesBack()
+        {
+            var service = NewPushNotificationService();
+            string token = null;
+            service.DeviceToken.Subscribe(t => token = t);
+
+            await service.RegisterAsync();
+            Assert.False(string.IsNullOrEmpty(token));
+            Assert.True(await service.IsRegisteredAsync());
+
+            await service.UnregisterAsync();
+            Assert.Null(token);
+            Assert.False(await service.IsRegisteredAsync());
         }
 
         [Fact]

@@ -56,10 +56,6 @@ namespace Android.Runtime
         public XAPeerMembers(string jniPeerTypeName, Type managedPeerType) : base(jniPeerTypeName, managedPeerType)
         {
         }
-
-        public XAPeerMembers(string jniPeerTypeName, Type managedPeerType, bool isInterface) : base(jniPeerTypeName, managedPeerType)
-        {
-        }
     }
 
     public partial struct JValue
@@ -79,8 +75,6 @@ namespace Android.Runtime
     public static partial class JNIEnv
     {
         public static IntPtr NewString(string text) => JniRuntime.NewHandle(text);
-
-        public static IntPtr NewString(Java.Lang.ICharSequence text) => JniRuntime.NewHandle(text?.ToString());
 
         public static string GetString(IntPtr value, JniHandleOwnership transfer) => JniRuntime.ValueOf(value)?.ToString();
 
@@ -107,8 +101,6 @@ namespace Android.Runtime
             Array.Copy(items, typed, items.Length);
             return typed;
         }
-
-        public static IntPtr NewArray<T>(T[] array) => JniRuntime.NewHandle(array);
 
         public static IntPtr StartCreateInstance(string jniClassName, string signature, params JValue[] parameters) =>
             new JniRuntime.JavaObject(jniClassName).Handle;
@@ -191,8 +183,6 @@ namespace Android.Runtime
         public static IntPtr ToLocalJniHandle(string value) => JniRuntime.NewHandle(value);
 
         public static IntPtr ToLocalJniHandle(Java.Lang.ICharSequence value) => JniRuntime.NewHandle(value?.ToString());
-
-        public static IntPtr ToLocalJniHandle(IEnumerable<char> value) => JniRuntime.NewHandle(value == null ? null : new string(value.ToArray()));
     }
 
     /// <summary>

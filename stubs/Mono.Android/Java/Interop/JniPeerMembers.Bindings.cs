@@ -183,10 +183,6 @@ namespace Java.Interop
             public int GetInt32Value(string encodedMember, IJavaPeerable self) => JniRuntime.As<int>(Get(encodedMember, self));
             public JniObjectReference GetObjectValue(string encodedMember, IJavaPeerable self) => JniRuntime.Reference(Get(encodedMember, self));
             public void SetValue(string encodedMember, IJavaPeerable self, int value) => Set(encodedMember, self, value);
-            public void SetValue(string encodedMember, IJavaPeerable self, bool value) => Set(encodedMember, self, value);
-            public void SetValue(string encodedMember, IJavaPeerable self, long value) => Set(encodedMember, self, value);
-            public void SetValue(string encodedMember, IJavaPeerable self, float value) => Set(encodedMember, self, value);
-            public void SetValue(string encodedMember, IJavaPeerable self, double value) => Set(encodedMember, self, value);
             public void SetValue(string encodedMember, IJavaPeerable self, JniObjectReference value) => Set(encodedMember, self, JniRuntime.ValueOf(value.Handle));
         }
 
@@ -204,8 +200,6 @@ namespace Java.Interop
             /// </summary>
             public JniObjectReference GetObjectValue(string encodedMember) =>
                 JniRuntime.Reference(JniRuntime.GetField(JniRuntime.ClassOf(_members.JniPeerTypeName), encodedMember));
-
-            public int GetInt32Value(string encodedMember) => JniRuntime.As<int>(JniRuntime.GetField(JniRuntime.ClassOf(_members.JniPeerTypeName), encodedMember));
         }
     }
 

@@ -21,13 +21,18 @@ namespace Android.Views
         }
     }
 
-    public abstract partial class ViewGroup : View
+    public partial class ViewGroup : View
     {
         protected ViewGroup(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
 
-        protected abstract void OnLayout(bool changed, int l, int t, int r, int b);
+        /// <summary>
+        /// Lays out the children; nothing is laid out here, a bound layout overrides it.
+        /// </summary>
+        protected virtual void OnLayout(bool changed, int l, int t, int r, int b)
+        {
+        }
     }
 
     public partial class ContextThemeWrapper : Android.Content.ContextWrapper

@@ -10,10 +10,6 @@ namespace Android.Widget
         protected GridView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
-
-        protected override void OnLayout(bool changed, int l, int t, int r, int b)
-        {
-        }
     }
 
     public partial class SeekBar : Android.Views.View

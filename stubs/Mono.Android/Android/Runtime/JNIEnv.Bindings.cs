@@ -17,18 +17,11 @@ namespace Android.Runtime
             Name = name;
         }
 
-        public RegisterAttribute(string name, string signature, string connector)
+        public RegisterAttribute(string name, string signature, string connector) : this(name)
         {
-            Name = name;
-            Signature = signature;
-            Connector = connector;
         }
 
         public string Name { get; }
-
-        public string Signature { get; set; }
-
-        public string Connector { get; set; }
 
         public bool DoNotGenerateAcw { get; set; }
 

@@ -564,9 +564,7 @@ namespace Java.Interop
             {
                 return type;
             }
-            var connector = type.GetCustomAttributes(typeof(Android.Runtime.RegisterAttribute), false).OfType<Android.Runtime.RegisterAttribute>().FirstOrDefault()?.Connector;
-            return (string.IsNullOrEmpty(connector) ? null : type.Assembly.GetType(connector))
-                ?? type.Assembly.GetType(type.FullName + "Invoker")
+            return type.Assembly.GetType(type.FullName + "Invoker")
                 ?? type.Assembly.GetTypes().FirstOrDefault(t => t.Name == type.Name + "Invoker" && type.IsAssignableFrom(t))
                 ?? type;
         }

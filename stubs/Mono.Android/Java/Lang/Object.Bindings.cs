@@ -70,26 +70,29 @@ namespace Java.Lang
 
     public partial class Throwable : System.Exception, IJavaObject
     {
-        private readonly Object _peer;
+        private Object _peer;
 
         public Throwable()
         {
-            _peer = new Object();
         }
 
         public Throwable(string message) : base(message)
         {
-            _peer = new Object();
         }
 
         public Throwable(IntPtr handle, JniHandleOwnership transfer)
         {
-            _peer = new Object(handle, transfer);
+            SetHandle(handle, transfer);
         }
 
-        public IntPtr Handle => _peer.Handle;
+        /// <summary>
+        /// An exception's Java object is held by a plain peer beside it (an exception can't derive from Object).
+        /// </summary>
+        private Object Peer => _peer ?? (_peer = new Object());
 
-        protected void SetHandle(IntPtr value, JniHandleOwnership transfer) => _peer.Bind(value, transfer);
+        public IntPtr Handle => Peer.Handle;
+
+        protected void SetHandle(IntPtr value, JniHandleOwnership transfer) => Peer.Bind(value, transfer);
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         public virtual JniPeerMembers JniPeerMembers => null;

@@ -8,12 +8,6 @@ namespace Android.App
     {
     }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
-    public sealed partial class ServiceAttribute : Attribute
-    {
-        public bool Exported { get; set; }
-    }
-
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed partial class IntentFilterAttribute : Attribute
     {

@@ -72,14 +72,6 @@ namespace Java.Lang
     {
         private Object _peer;
 
-        public Throwable()
-        {
-        }
-
-        public Throwable(string message) : base(message)
-        {
-        }
-
         public Throwable(IntPtr handle, JniHandleOwnership transfer)
         {
             SetHandle(handle, transfer);
@@ -113,14 +105,6 @@ namespace Java.Lang
 
     public partial class Exception : Throwable
     {
-        public Exception()
-        {
-        }
-
-        public Exception(string message) : base(message)
-        {
-        }
-
         protected Exception(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer)
         {
         }
@@ -129,10 +113,6 @@ namespace Java.Lang
     public partial class RuntimeException : Exception
     {
         public RuntimeException()
-        {
-        }
-
-        public RuntimeException(string message) : base(message)
         {
         }
 
@@ -152,15 +132,4 @@ namespace Java.Lang
     {
     }
 
-    public sealed partial class String : Object, ICharSequence
-    {
-        private readonly string _value;
-
-        public String(string value)
-        {
-            _value = value;
-        }
-
-        public override string ToString() => _value;
-    }
 }

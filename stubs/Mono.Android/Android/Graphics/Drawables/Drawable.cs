@@ -3,6 +3,10 @@ namespace Android.Graphics.Drawables
 {
     public abstract partial class Drawable : Java.Lang.Object
     {
+        protected Drawable()
+        {
+        }
+
         public Color? TintColor { get; private set; }
 
         public virtual void SetTint(int tintColor) => TintColor = new Color(tintColor);

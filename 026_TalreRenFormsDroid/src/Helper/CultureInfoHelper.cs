@@ -2,7 +2,6 @@ using System.Globalization;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using AndroidX.Core.OS;
 
 namespace TalreRen.Forms.Droid.Helper
 {

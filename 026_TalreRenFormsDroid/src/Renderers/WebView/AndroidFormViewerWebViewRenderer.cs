@@ -1,6 +1,5 @@
 using Android.Content;
 using ApplicationService.Android.Extension;
-using ApplicationService.Android.WebView;
 using Common.Extension;
 using Java.Lang;
 using Presentation.UI.Generic.Contract.FormViewer;

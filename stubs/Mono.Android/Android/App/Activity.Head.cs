@@ -1,20 +1,45 @@
-// Stands in for Android.App.Activity: the calls through which Instrumentation runs its lifecycle callbacks.
-using Android.OS;
+// Stands in for the callbacks Android.App.Activity takes from the system that the head overrides: configuration
+// and memory changes, and touches before the views get them.
+using Android.Content;
+using Android.Content.Res;
+using Android.Views;
 
 namespace Android.App
 {
     public partial class Activity
     {
-        internal void PerformCreate(Bundle savedInstanceState) => OnCreate(savedInstanceState);
+        public virtual void OnConfigurationChanged(Configuration newConfig)
+        {
+        }
 
-        internal void PerformStart() => OnStart();
+        public virtual void OnTrimMemory(TrimMemory level)
+        {
+        }
 
-        internal void PerformResume() => OnResume();
+        public virtual void OnLowMemory()
+        {
+        }
 
-        internal void PerformPause() => OnPause();
+        /// <summary>
+        /// Whether the touch was used: no view takes one here.
+        /// </summary>
+        public virtual bool DispatchTouchEvent(MotionEvent ev) => false;
+    }
 
-        internal void PerformStop() => OnStop();
+    [System.AttributeUsage(System.AttributeTargets.Class)]
+    public sealed partial class ApplicationAttribute : System.Attribute
+    {
+    }
 
-        internal void PerformDestroy() => OnDestroy();
+    public sealed partial class ActivityAttribute
+    {
+        public bool HardwareAccelerated { get; set; }
+    }
+}
+
+namespace Android.Views
+{
+    public sealed partial class MotionEvent : Java.Lang.Object
+    {
     }
 }

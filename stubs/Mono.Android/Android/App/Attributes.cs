@@ -53,23 +53,6 @@ namespace Android.Content
         public string Name { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed partial class IntentFilterAttribute : Attribute
-    {
-        public IntentFilterAttribute(string[] actions)
-        {
-            Actions = actions;
-        }
-
-        public string[] Actions { get; }
-
-        public string[] Categories { get; set; }
-
-        public string DataScheme { get; set; }
-
-        public string DataHost { get; set; }
-    }
-
     /// <summary>
     /// Stands in for Android.Content.BroadcastReceiver: a caller hands it an intent with OnReceive.
     /// </summary>

@@ -22,6 +22,7 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
+        Kitkat = 19,
         Froyo = 8,
         Lollipop = 21,
         M = 23,

@@ -15,6 +15,6 @@ namespace Android.Views
 
         public int ThemeResId { get; private set; }
 
-        public virtual void SetTheme(int resid) => ThemeResId = resid;
+        public override void SetTheme(int resid) => ThemeResId = resid;
     }
 }

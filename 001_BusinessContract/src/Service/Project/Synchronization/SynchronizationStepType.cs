@@ -26,6 +26,14 @@ namespace Business.Contract.Service.Project.Synchronization
 
         DataProjection,
 
-        Restore
+        Restore,
+
+        Failing,
+
+        Failed,
+
+        Succeeding,
+
+        Succeeded
     }
 }

@@ -23,7 +23,7 @@ namespace TalreRen.Forms.Droid.Implementation.ApplicationService.Support
         /// The base class subscribes to this stream to receive external and restore id pairs from
         /// the service.
         /// </summary>
-        protected override IObservable<(string externalId, string restoreId)> RestoreId => FreshchatMessengerSupportService.RestoreId;
+        protected override IObservable<(string ExternalId, string RestoreId)> RestoreId => FreshchatMessengerSupportService.RestoreId;
 
         protected override void SetUserExternalId(string externalId, string restoreId)
         {

@@ -13,13 +13,11 @@ using Presentation.Contract.Service.Project;
 using TalreRen.Forms.Droid.Helper;
 using Android.App;
 using Android.Widget;
-using FFImageLoading.Extensions;
 using Presentation.Extension;
 using Common.Contract.Logger;
 using ReactiveUI;
 using System.Reactive.Disposables;
 using Task = System.Threading.Tasks.Task;
-using Common.Contract.ApplicationLifecycle;
 using ApplicationService.Contract.Message;
 
 namespace TalreRen.Forms.Droid.Implementation.Presentation.Service.Project

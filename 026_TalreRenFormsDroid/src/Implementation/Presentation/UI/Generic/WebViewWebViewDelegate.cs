@@ -551,12 +551,12 @@ namespace TalreRen.Forms.Droid.Implementation.Presentation.UI.Generic
 
         private class LocalTempFileAdapter : ILocalTempFile
         {
-            private readonly ApplicationService.Contract.File.ITempFile _tempFile;
+            private readonly global::ApplicationService.Contract.File.ITempFile _tempFile;
             private readonly string _url;
             private readonly bool _exposeAsDataURL;
 
             public LocalTempFileAdapter(
-                ApplicationService.Contract.File.ITempFile tempFile,
+                global::ApplicationService.Contract.File.ITempFile tempFile,
                 string url,
                 bool exposeAsDataURL = false)
             {

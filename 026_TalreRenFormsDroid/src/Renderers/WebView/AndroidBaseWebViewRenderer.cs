@@ -31,6 +31,22 @@ namespace TalreRen.Forms.Droid.Renderers.WebView
         }
 
         //---------------------------------------------------
+        // Xamarin lifecycle
+        //---------------------------------------------------
+
+        protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.WebView> e)
+        {
+            base.OnElementChanged(e);
+
+            // The web view's delegate is made over this renderer's native web view, and flows out
+            // to the bound view model.
+            if (e.NewElement is TWebView webView)
+            {
+                webView.WebviewDelegate = CreateWebViewDelegate();
+            }
+        }
+
+        //---------------------------------------------------
         // BaseAndroidWebViewRenderer abstract
         //---------------------------------------------------
 

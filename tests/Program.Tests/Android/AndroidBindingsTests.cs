@@ -118,6 +118,20 @@ namespace Program.Tests.Android
         }
 
         [Fact]
+        public async Task HelpArticlesOpenForTheUserTheRestoreIdNames()
+        {
+            var context = new global::Android.App.Activity();
+            var service = new AndroidFreshchatFAQSupportService(() => context);
+
+            service.SetRestoreId("restore-5");
+            await service.DisplayAsync();
+
+            Assert.True(service.IsDisplayed);
+            Assert.Contains(CallsOf("identifyUser"), i => (string)i.Arguments[1] == "restore-5");
+            Assert.Contains(CallsOf("showFAQs"), i => i.Arguments[0] == context);
+        }
+
+        [Fact]
         public void BalloonTooltipIsBuiltAndShownForItsView()
         {
             var context = new global::Android.App.Activity();

@@ -37,21 +37,6 @@ namespace Android.App
 
         public string Name { get; set; }
     }
-}
-
-namespace Android.Content
-{
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed partial class BroadcastReceiverAttribute : Attribute
-    {
-        public bool Enabled { get; set; }
-
-        public bool Exported { get; set; }
-
-        public string Label { get; set; }
-
-        public string Name { get; set; }
-    }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed partial class IntentFilterAttribute : Attribute
@@ -68,6 +53,21 @@ namespace Android.Content
         public string DataScheme { get; set; }
 
         public string DataHost { get; set; }
+    }
+}
+
+namespace Android.Content
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed partial class BroadcastReceiverAttribute : Attribute
+    {
+        public bool Enabled { get; set; }
+
+        public bool Exported { get; set; }
+
+        public string Label { get; set; }
+
+        public string Name { get; set; }
     }
 
     /// <summary>

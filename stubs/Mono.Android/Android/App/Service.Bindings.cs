@@ -1,27 +1,8 @@
-// Stands in for Android.App.Service and the [Service] and [IntentFilter] attributes that declare one: a service is
-// created and called by whoever plays the platform; nothing starts it here.
-using System;
-
+// Stands in for Android.App.Service: a service is created and called by whoever plays the platform; nothing starts
+// it here.
 namespace Android.App
 {
     public abstract partial class Service : Android.Content.ContextWrapper
     {
-    }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
-    public sealed partial class ServiceAttribute : Attribute
-    {
-        public bool Exported { get; set; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed partial class IntentFilterAttribute : Attribute
-    {
-        public IntentFilterAttribute(string[] actions)
-        {
-            Actions = actions;
-        }
-
-        public string[] Actions { get; }
     }
 }

@@ -82,7 +82,5 @@ namespace Android.Content
         protected BroadcastReceiver(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
-
-        public abstract void OnReceive(Context context, Intent intent);
     }
 }

@@ -31,6 +31,10 @@ namespace Android.Graphics.Drawables
 {
     public partial class Drawable : Java.Lang.Object
     {
+        protected Drawable()
+        {
+        }
+
         protected Drawable(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }

@@ -9,25 +9,6 @@ using Java.Interop;
 
 namespace Android.Runtime
 {
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Method | AttributeTargets.Constructor | AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false)]
-    public sealed partial class RegisterAttribute : Attribute
-    {
-        public RegisterAttribute(string name)
-        {
-            Name = name;
-        }
-
-        public RegisterAttribute(string name, string signature, string connector) : this(name)
-        {
-        }
-
-        public string Name { get; }
-
-        public bool DoNotGenerateAcw { get; set; }
-
-        public int ApiSince { get; set; }
-    }
-
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public sealed partial class AnnotationAttribute : Attribute
     {

@@ -8,10 +8,6 @@ namespace Android.Views
 {
     public partial class View : Java.Lang.Object
     {
-        public View(Android.Content.Context context)
-        {
-        }
-
         protected View(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }

@@ -1,6 +1,6 @@
 // Stands in for the JNI side of Java.Lang.Object and of the Java.Lang types bound libraries name (Throwable,
-// Exception, RuntimeException, Enum, String, ICharSequence): a peer names its object on the stand-in's Java side
-// (Java.Interop.JniRuntime) by its Handle; nothing reaches a Java VM.
+// Exception and RuntimeException made from a handle, Enum, ICharSequence as a Java object): a peer names its object
+// on the stand-in's Java side (Java.Interop.JniRuntime) by its Handle; nothing reaches a Java VM.
 using System;
 using Android.Runtime;
 using Java.Interop;
@@ -72,14 +72,6 @@ namespace Java.Lang
     {
         private Object _peer;
 
-        public Throwable()
-        {
-        }
-
-        public Throwable(string message) : base(message)
-        {
-        }
-
         public Throwable(IntPtr handle, JniHandleOwnership transfer)
         {
             SetHandle(handle, transfer);
@@ -113,14 +105,6 @@ namespace Java.Lang
 
     public partial class Exception : Throwable
     {
-        public Exception()
-        {
-        }
-
-        public Exception(string message) : base(message)
-        {
-        }
-
         protected Exception(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer)
         {
         }
@@ -128,22 +112,7 @@ namespace Java.Lang
 
     public partial class RuntimeException : Exception
     {
-        public RuntimeException()
-        {
-        }
-
-        public RuntimeException(string message) : base(message)
-        {
-        }
-
         protected RuntimeException(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer)
-        {
-        }
-    }
-
-    public abstract partial class Enum : Object
-    {
-        protected Enum(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer)
         {
         }
     }
@@ -152,15 +121,10 @@ namespace Java.Lang
     {
     }
 
-    public sealed partial class String : Object, ICharSequence
+    public abstract partial class Enum : Object
     {
-        private readonly string _value;
-
-        public String(string value)
+        protected Enum(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer)
         {
-            _value = value;
         }
-
-        public override string ToString() => _value;
     }
 }

@@ -31,10 +31,6 @@ namespace Android.Graphics.Drawables
 {
     public partial class Drawable : Java.Lang.Object
     {
-        protected Drawable()
-        {
-        }
-
         protected Drawable(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }

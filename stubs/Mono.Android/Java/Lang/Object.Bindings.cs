@@ -1,6 +1,6 @@
 // Stands in for the JNI side of Java.Lang.Object and of the Java.Lang types bound libraries name (Throwable,
-// Exception and RuntimeException made from a handle, Enum, ICharSequence as a Java object): a peer names its object
-// on the stand-in's Java side (Java.Interop.JniRuntime) by its Handle; nothing reaches a Java VM.
+// Exception, RuntimeException, Enum, String, ICharSequence): a peer names its object on the stand-in's Java side
+// (Java.Interop.JniRuntime) by its Handle; nothing reaches a Java VM.
 using System;
 using Android.Runtime;
 using Java.Interop;
@@ -112,13 +112,13 @@ namespace Java.Lang
 
     public partial class RuntimeException : Exception
     {
+        public RuntimeException()
+        {
+        }
+
         protected RuntimeException(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer)
         {
         }
-    }
-
-    public partial interface ICharSequence : IJavaObject
-    {
     }
 
     public abstract partial class Enum : Object
@@ -127,4 +127,9 @@ namespace Java.Lang
         {
         }
     }
+
+    public partial interface ICharSequence : IJavaObject
+    {
+    }
+
 }

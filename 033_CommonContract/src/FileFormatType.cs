@@ -40,8 +40,10 @@ namespace Common.Contract
         Zip,
         Document,
         Adaptable,
+        Image,
         Jpeg = Jpg,
         M4A = M4a,
         Mpg = Mpeg,
+        SVG = Svg,
     }
 }

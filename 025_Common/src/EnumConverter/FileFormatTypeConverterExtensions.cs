@@ -10,8 +10,8 @@ namespace Common.EnumConverter
         public static string ToExtension(this FileFormatType fileFormatType)
             => FileFormatTypeConverter.ToExtension(fileFormatType);
 
-        public static string ToMimeType(this FileFormatType fileFormatType)
-            => FileFormatTypeConverter.ToMimeType(fileFormatType);
+        public static string ToMimeType(this FileFormatType fileFormatType, string defaultMime = "application/octet-stream")
+            => FileFormatTypeConverter.ToMimeType(fileFormatType, defaultMime);
 
         public static FileFormatType FromExtension(this string extension)
             => FileFormatTypeConverter.FromExtension(extension);

@@ -460,7 +460,7 @@ namespace TalreRen.Forms.Droid.Module
                                                         }
                                                     },
                                                     {
-                                                        SnackbarType.Information,
+                                                        SnackbarType.Info,
                                                         new SnackbarTypeTheme
                                                         {
                                                             TextColor = Application.Current.FromResources<Xamarin.Forms.Color>("InfoSnackbarTextColor").ToAndroid(),
@@ -553,9 +553,9 @@ namespace TalreRen.Forms.Droid.Module
                    .Named<ISignatureInputService>("platform-specific")
                    .SingleInstance();
 
-            // The predicate always returns false, so this decorator is never applied, and
-            // ISignatureInputService resolves to the undecorated service.
-            builder.RegisterDecorator<ApplicationService.DataInput.AutoCompressSignatureInputServiceDecorator, ApplicationService.Contract.DataInput.ISignatureInputService>(ctx => false);
+            // ISignatureInputService resolves to the undecorated service: the auto-compressing
+            // decorator (registered here with a predicate that was always false) is written against
+            // another form of the data-input API and stays out of the build.
 
             builder.Register(c =>
                    {
@@ -717,7 +717,7 @@ namespace TalreRen.Forms.Droid.Module
                                                             // registration delegate has returned, and the
                                                             // temporary context c must not be used once that
                                                             // happens.
-                                                            Settings settings = await componentContext.Resolve<ISettingsService>().GetSettingsAsync();
+                                                            Presentation.Contract.Service.Settings.Settings settings = await componentContext.Resolve<ISettingsService>().GetSettingsAsync();
 
                                                             useInAppCameraService = useInAppCameraService || settings.UseInAppCameraService;
                                                         }
@@ -770,9 +770,9 @@ namespace TalreRen.Forms.Droid.Module
             builder.RegisterType<PermissionCheckMediaLibraryServiceDecorator>()
                    .WithParameters(new[]
                                    {
-                                       TypedParameter.From(PermissionRequestStrategy.AlwaysRequest),
-                                       TypedParameter.From(PermissionHandlingStrategy.PreCheckAndRequest),
-                                       TypedParameter.From(PermissionNotGrantedResultStrategy.ReturnUserGestureFailureResult)
+                                       TypedParameter.From(PermissionRequestStrategy.Always),
+                                       TypedParameter.From(PermissionHandlingStrategy.PromptAppSettingsRedirection),
+                                       TypedParameter.From(PermissionNotGrantedResultStrategy.Default)
                                    })
                    .SingleInstance();
             // Wraps the registered IMediaLibraryService by passing the inner instance to the
@@ -865,7 +865,7 @@ namespace TalreRen.Forms.Droid.Module
             builder.Register(c => new DispatcherDevicePermissionService(
                                       new Dictionary<ApplicationService.Contract.Permission.Permission, IDevicePermissionService>
                                       {
-                                          { ApplicationService.Contract.Permission.Permission.Notification, c.Resolve<AndroidDevicePermissionService>() }
+                                          { ApplicationService.Contract.Permission.Permission.PushNotifications, c.Resolve<AndroidDevicePermissionService>() }
                                       },
                                       new XamarinEssentialsDevicePermissionServiceAdapter())
                   )

@@ -83,7 +83,7 @@ namespace ApplicationService.Android.Media
                     // The photo file is deleted only after the gallery save has read it.
                     try
                     {
-                        File.Delete(photoFile.Path);
+                        System.IO.File.Delete(photoFile.Path);
                     }
                     catch (Exception e)
                     {
@@ -183,17 +183,17 @@ namespace ApplicationService.Android.Media
                     {
                         new DialogButton("photo")
                         {
-                            Style = DialogButton.DialogButtonStyle.Positive,
+                            Style = DialogButton.DialogButtonStyle.Normal,
                             Title = Strings.CameraServiceCaptureMediaDialogPhotoOptionTitle
                         },
                         new DialogButton("video")
                         {
-                            Style = DialogButton.DialogButtonStyle.Positive,
+                            Style = DialogButton.DialogButtonStyle.Normal,
                             Title = Strings.CameraServiceCaptureMediaDialogVideoOptionTitle
                         }
                     },
                     IsDismissable = true,
-                    Type = DialogConfiguration.DialogType.List
+                    Type = DialogConfiguration.DialogType.OptionPicker
                 }.Build());
 
                 // Dismissing the dialog with no button chosen cancels the operation.

@@ -6,5 +6,5 @@ public class AndroidGooglePlayAppStoreService : IAppStoreService
 {
     public string AppStoreName => "Google playStore";
 
-    public DistributionChannel DistributionChannel => DistributionChannel.Other;
+    public DistributionChannel DistributionChannel => DistributionChannel.Unknown;
 }

@@ -80,7 +80,7 @@ public class AndroidGooglePlayApplicationUpdaterService : IApplicationUpdaterSer
 
         // With no capture groups, Groups holds only the whole match, so this tests whether the
         // pattern matched.
-        if (match.Groups.Count == 1 && match.Groups.FirstOrDefault()!.Success)
+        if (match.Groups.Count == 1 && match.Groups.Cast<Group>().FirstOrDefault()!.Success)
         {
             version = match.Value.
                 Replace("[", "").Replace("]", "").
@@ -91,7 +91,7 @@ public class AndroidGooglePlayApplicationUpdaterService : IApplicationUpdaterSer
         match = Regex.Match(htmlContent, "<div[^>]*>Current Version</div>" +
             @"<span[^>]*><div[^>]*><span[^>]*>(.*?)<");
 
-        if (match.Groups.Count == 1 && match.Groups.FirstOrDefault()!.Success)
+        if (match.Groups.Count == 1 && match.Groups.Cast<Group>().FirstOrDefault()!.Success)
         {
             // Example: this Value still contains the surrounding HTML tags, since the whole match
             // is taken, not the captured text.

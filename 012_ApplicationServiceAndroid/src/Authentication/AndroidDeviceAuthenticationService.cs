@@ -2,7 +2,6 @@ namespace ApplicationService.Android.Authentication;
 
 using global::Android.App;
 using global::Android.Content;
-using global::Android.Hardware;
 using global::Android.Runtime;
 using global::AndroidX.Biometric;
 using global::AndroidX.Core.Content;
@@ -52,7 +51,7 @@ public class AndroidDeviceAuthenticationService: IDeviceAuthenticationService
 
         // Passcode alone still shows the biometric prompt, because the device credential is only
         // allowed in addition to biometrics, as the warning above says.
-        if (authenticationModes.Contains(AuthenticationMode.Default)
+        if (authenticationModes.Contains(AuthenticationMode.Biometric)
             || authenticationModes.Contains(AuthenticationMode.Passcode))
         {
             // The prompt needs a FragmentActivity; the cast throws if the current activity is
@@ -98,7 +97,7 @@ public class AndroidDeviceAuthenticationService: IDeviceAuthenticationService
         
         if (biometricManager.CanAuthenticate() == BiometricManager.BiometricSuccess)
         {
-            supportedModes.Add(AuthenticationMode.Default);
+            supportedModes.Add(AuthenticationMode.Biometric);
         }
         
         var systemService = context.GetSystemService(Context.KeyguardService);

@@ -56,7 +56,7 @@ namespace ApplicationService.Android.Message
             /// </summary>
             public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => _contentView;
 
-            public override Dialog OnCreateDialog(Bundle savedInstanceState)
+            public override global::Android.App.Dialog OnCreateDialog(Bundle savedInstanceState)
             {
                 var dialog = base.OnCreateDialog(savedInstanceState);
                 dialog.RequestWindowFeature((int)WindowFeatures.NoTitle);
@@ -223,16 +223,16 @@ namespace ApplicationService.Android.Message
             var viewGravity = GravityFlags.NoGravity;
             viewGravity |= displayConfiguration.VerticalOptions switch
             {
-                HUDConfiguration.PositionOptions.Top => GravityFlags.Top,
+                HUDConfiguration.PositionOptions.Start => GravityFlags.Top,
                 HUDConfiguration.PositionOptions.Center => GravityFlags.CenterVertical,
-                HUDConfiguration.PositionOptions.Bottom => GravityFlags.Bottom,
+                HUDConfiguration.PositionOptions.End => GravityFlags.Bottom,
                 _ => GravityFlags.NoGravity,
             };
             viewGravity |= displayConfiguration.HorizontalOptions switch
             {
-                HUDConfiguration.PositionOptions.Left => GravityFlags.Left,
+                HUDConfiguration.PositionOptions.Start => GravityFlags.Left,
                 HUDConfiguration.PositionOptions.Center => GravityFlags.CenterHorizontal,
-                HUDConfiguration.PositionOptions.Right => GravityFlags.Right,
+                HUDConfiguration.PositionOptions.End => GravityFlags.Right,
                 _ => GravityFlags.NoGravity,
             };
 

@@ -3,6 +3,24 @@ using System;
 
 namespace Android.App
 {
+    /// <summary>
+    /// Stands in for Android.App.KeyguardManager: the host has no lock screen.
+    /// </summary>
+    public partial class KeyguardManager : Java.Lang.Object
+    {
+        public bool IsDeviceSecure => false;
+
+        public bool IsKeyguardSecure => false;
+    }
+
+    /// <summary>
+    /// Stands in for the platform's own fragment manager (Android.App.FragmentManager), which the app names only
+    /// beside AndroidX's.
+    /// </summary>
+    public partial class FragmentManager : Java.Lang.Object
+    {
+    }
+
     public partial class ActivityManager : Java.Lang.Object
     {
         public void GetMemoryInfo(MemoryInfo outInfo)

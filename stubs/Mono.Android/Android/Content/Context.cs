@@ -17,6 +17,7 @@ namespace Android.Content
         public const string VibratorService = "vibrator";
         public const string WindowService = "window";
         public const string LayoutInflaterService = "layout_inflater";
+        public const string KeyguardService = "keyguard";
 
         private static readonly Dictionary<string, SharedPreferences> _sharedPreferences = new Dictionary<string, SharedPreferences>();
         private static readonly Dictionary<string, Java.Lang.Object> _systemServices = new Dictionary<string, Java.Lang.Object>();
@@ -67,6 +68,7 @@ namespace Android.Content
             [ClipboardService] = _ => new ClipboardManager(),
             [LocationService] = _ => new Android.Locations.LocationManager(),
             [ActivityService] = _ => new Android.App.ActivityManager(),
+            [KeyguardService] = _ => new Android.App.KeyguardManager(),
         };
 
         public virtual Java.IO.File FilesDir => Android.OS.Environment.Folder("files");

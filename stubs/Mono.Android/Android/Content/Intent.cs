@@ -174,6 +174,17 @@ namespace Android.Content
     }
 
     /// <summary>
+    /// Thrown where no app answers an intent that is started.
+    /// </summary>
+    public partial class ActivityNotFoundException : Java.Lang.RuntimeException
+    {
+        public ActivityNotFoundException(string message)
+            : base(message)
+        {
+        }
+    }
+
+    /// <summary>
     /// Stands in for Android.Content.ComponentName: the package and class an intent resolves to.
     /// </summary>
     public partial class ComponentName : Java.Lang.Object

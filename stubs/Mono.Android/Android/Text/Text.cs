@@ -65,6 +65,20 @@ namespace Android.Text
             _text.Append(text);
             return this;
         }
+
+        public SpannableStringBuilder Append(ICharSequence text)
+        {
+            var start = _text.Length;
+            _text.Append(text.ToString());
+            if (text is SpannableString spannable)
+            {
+                foreach (var span in spannable.Spans)
+                {
+                    Spans.Add((span.Span, span.Start + start, span.End + start, span.Flags));
+                }
+            }
+            return this;
+        }
     }
 
     public partial class TextChangedEventArgs : EventArgs
@@ -131,6 +145,19 @@ namespace Android.Text.Style
         }
 
         public int ForegroundColor { get; }
+    }
+
+    public partial class AbsoluteSizeSpan : Java.Lang.Object
+    {
+        public AbsoluteSizeSpan(int size, bool dip)
+        {
+            Size = size;
+            Dip = dip;
+        }
+
+        public int Size { get; }
+
+        public bool Dip { get; }
     }
 
     public partial class RelativeSizeSpan : Java.Lang.Object

@@ -133,6 +133,18 @@ namespace Android.Views
 
         public bool Post(Action action) => new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(action);
 
+        /// <summary>
+        /// Puts the view last among its parent's children (drawn on top).
+        /// </summary>
+        public void BringToFront()
+        {
+            if (Parent is ViewGroup parent)
+            {
+                parent.RemoveView(this);
+                parent.AddView(this);
+            }
+        }
+
         public void Invalidate()
         {
         }

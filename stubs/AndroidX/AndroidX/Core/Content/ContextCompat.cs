@@ -8,6 +8,8 @@ namespace AndroidX.Core.Content
     {
         public static Android.Graphics.Color GetColor(Context context, int id) => context.Resources.GetColor(id, context.Theme);
 
+        public static Java.Util.Concurrent.IExecutor GetMainExecutor(Context context) => new Java.Util.Concurrent.MainExecutor();
+
         public static int CheckSelfPermission(Context context, string permission) => (int)Android.Content.PM.Permission.Granted;
     }
 }

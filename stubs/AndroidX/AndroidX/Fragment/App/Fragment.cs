@@ -221,6 +221,8 @@ namespace AndroidX.Fragment.App
 
         public FragmentTransaction AddToBackStack(string name) => this;
 
+        public FragmentTransaction DisallowAddToBackStack() => this;
+
         public FragmentTransaction SetReorderingAllowed(bool reorderingAllowed) => this;
 
         public int Commit()
@@ -232,6 +234,8 @@ namespace AndroidX.Fragment.App
         public int CommitAllowingStateLoss() => Commit();
 
         public void CommitNow() => Run();
+
+        public void CommitNowAllowingStateLoss() => Run();
 
         private void Run()
         {
@@ -257,6 +261,8 @@ namespace AndroidX.Fragment.App
         public virtual Android.App.Dialog OnCreateDialog(Bundle savedInstanceState) => new Android.App.Dialog(Activity);
 
         public void Show(FragmentManager manager, string tag) => manager.BeginTransaction().Add(this, tag).Commit();
+
+        public int Show(FragmentTransaction transaction, string tag) => transaction.Add(this, tag).Commit();
 
         public virtual void Dismiss()
         {

@@ -24,6 +24,27 @@ namespace Android.Graphics.Drawables
         public string Name { get; }
     }
 
+    public partial class GradientDrawable : Drawable
+    {
+        public Color Color { get; private set; }
+
+        public int StrokeWidth { get; private set; }
+
+        public Color StrokeColor { get; private set; }
+
+        public float CornerRadius { get; set; }
+
+        public void SetColor(int argb) => Color = new Color(argb);
+
+        public void SetStroke(int width, int color)
+        {
+            StrokeWidth = width;
+            StrokeColor = new Color(color);
+        }
+
+        public void SetCornerRadius(float radius) => CornerRadius = radius;
+    }
+
     public partial class ColorDrawable : Drawable
     {
         public ColorDrawable(Color color)

@@ -14,7 +14,7 @@ namespace Java.Util.Concurrent
 
 namespace Java.Lang
 {
-    public partial interface IRunnable
+    public partial interface IRunnable : Android.Runtime.IJavaObject
     {
         void Run();
     }

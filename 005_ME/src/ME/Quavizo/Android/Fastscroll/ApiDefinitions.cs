@@ -143,7 +143,7 @@ namespace ME.Quavizo.Android.Fastscroll
             }
         }
 
-        protected override int ScrollX {
+        protected override unsafe int ScrollX {
             [Register("getScrollX", "()I", "GetGetScrollXHandler")]
             get {
                 return _members.InstanceMethods.InvokeAbstractInt32Method("getScrollX.()I", this, null);

@@ -123,7 +123,7 @@ namespace ApplicationService.Android.Extension
     /// <param name="barcodeFormat">Specifies the barcode format to recognize during scanning. Defaults to BarcodeFormat.DefaultFormat.</param>
     /// <param name="horizontalGravity">The horizontal gravity flag specifying where the accessory view should appear above the keyboard. Defaults to GravityFlags.  Right.</param>
     /// <returns>An IDisposable that, when disposed, removes the barcode scanning button accessory view from the SearchView.</returns>
-    public static IDisposable AttachBarcodeScanningButtonAsKeyboardInputAccessoryView(this SearchView searchView, FragmentActivity parentActivity, IBarcodeScanningService barcodeScanningService, Func<string, string>? barcodeScanningConversionHandler = null, BarcodeFormat barcodeFormat = BarcodeFormat.DefaultFormat, GravityFlags horizontalGravity = GravityFlags.Right)
+    public static IDisposable AttachBarcodeScanningButtonAsKeyboardInputAccessoryView(this SearchView searchView, FragmentActivity parentActivity, IBarcodeScanningService barcodeScanningService, Func<string, string>? barcodeScanningConversionHandler = null, BarcodeFormat barcodeFormat = BarcodeFormat.All, GravityFlags horizontalGravity = GravityFlags.Right)
     {
       // SetQuery with false only fills the query and does not submit it.
       return searchView.AttachBarcodeScanningButtonAsKeyboardInputAccessoryView(parentActivity, searchView.FocusObservable(), barcodeScanningService, (searchView_, value) => searchView_.SetQuery(value, false), barcodeScanningConversionHandler, barcodeFormat, horizontalGravity);
@@ -184,7 +184,7 @@ namespace ApplicationService.Android.Extension
     /// <param name="barcodeFormat">Specifies the barcode format to recognize during scanning. Defaults to BarcodeFormat.DefaultFormat.</param>
     /// <param name="horizontalGravity">The horizontal gravity flag specifying where the accessory view should appear above the keyboard. Defaults to GravityFlags.  Right.</param>
     /// <returns>An IDisposable that, when disposed, removes the barcode scanning button accessory view from the SearchView.</returns>
-    public static IDisposable AttachBarcodeScanningButtonAsKeyboardInputAccessoryView(this global::Android.Widget.SearchView searchView, FragmentActivity parentActivity, IBarcodeScanningService barcodeScanningService, Func<string, string>? barcodeScanningConversionHandler = null, BarcodeFormat barcodeFormat = BarcodeFormat.DefaultFormat, GravityFlags horizontalGravity = GravityFlags.Right)
+    public static IDisposable AttachBarcodeScanningButtonAsKeyboardInputAccessoryView(this global::Android.Widget.SearchView searchView, FragmentActivity parentActivity, IBarcodeScanningService barcodeScanningService, Func<string, string>? barcodeScanningConversionHandler = null, BarcodeFormat barcodeFormat = BarcodeFormat.All, GravityFlags horizontalGravity = GravityFlags.Right)
     {
       // Fills the query without submitting, as in the AndroidX version.
       return searchView.AttachBarcodeScanningButtonAsKeyboardInputAccessoryView(parentActivity, searchView.FocusObservable(), barcodeScanningService, (searchView_, value) => searchView_.SetQuery(value, false), barcodeScanningConversionHandler, barcodeFormat, horizontalGravity);

@@ -398,7 +398,7 @@ public class AndroidDevicePermissionService : IDevicePermissionService
           results.Add(global::Android.Manifest.Permission.WriteExternalStorage);
         break;
 
-      case DevicePermission.Notification:
+      case DevicePermission.PushNotifications:
         // https://developer.android.com/develop/ui/views/notifications/notification-permission
         // https://developer.android.com/about/versions/13/behavior-changes-13#notification-permission
 

@@ -98,6 +98,25 @@ namespace Android.App
 
         public virtual void OnBackPressed() => Finish();
 
+        /// <summary>
+        /// The options menu the activity made last (InvalidateOptionsMenu makes it anew).
+        /// </summary>
+        public Android.Views.IMenu OptionsMenu { get; private set; }
+
+        public virtual bool OnCreateOptionsMenu(Android.Views.IMenu menu) => false;
+
+        public virtual bool OnOptionsItemSelected(Android.Views.IMenuItem item) => false;
+
+        public virtual void InvalidateOptionsMenu()
+        {
+            var menu = new Android.Views.Menu();
+            OptionsMenu = OnCreateOptionsMenu(menu) ? menu : null;
+        }
+
+        public virtual void OnSaveInstanceState(Bundle outState, PersistableBundle outPersistentState)
+        {
+        }
+
         public virtual void Finish() => IsFinishing = true;
 
         public void SetResult(Result resultCode) => ResultCode = resultCode;

@@ -30,6 +30,10 @@ namespace Android.Content
 
         public virtual Android.Content.Res.Resources.Theme Theme { get; } = new Android.Content.Res.Resources.Theme();
 
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id) => Resources.GetDrawable(id, Theme);
+
+        public Android.Graphics.Color GetColor(int id) => Resources.GetColor(id, Theme);
+
         public Android.OS.Looper MainLooper => Android.OS.Looper.MainLooper;
 
         public virtual Android.Views.Display Display => new Android.Views.Display();
@@ -37,6 +41,8 @@ namespace Android.Content
         public virtual ContentResolver ContentResolver { get; } = new ContentResolver();
 
         public virtual Android.Content.PM.PackageManager PackageManager { get; } = new Android.Content.PM.PackageManager();
+
+        public virtual Android.Content.PM.ApplicationInfo ApplicationInfo { get; } = new Android.Content.PM.ApplicationInfo();
 
         /// <summary>
         /// The system service of the name, one for the whole app, made on first use by the stand-in that

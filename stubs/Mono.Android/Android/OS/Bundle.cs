@@ -89,6 +89,18 @@ namespace Android.OS
     }
 
     /// <summary>
+    /// Stands in for Android.OS.PersistableBundle: a bundle kept across restarts of the device.
+    /// </summary>
+    public sealed partial class PersistableBundle : Java.Lang.Object
+    {
+        private readonly Dictionary<string, string> _strings = new Dictionary<string, string>();
+
+        public void PutString(string key, string value) => _strings[key] = value;
+
+        public string GetString(string key) => _strings.TryGetValue(key, out var value) ? value : null;
+    }
+
+    /// <summary>
     /// Stands in for Android.OS.IParcelable: a value a bundle can carry.
     /// </summary>
     public partial interface IParcelable

@@ -165,6 +165,11 @@ namespace Android.Views
             FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus));
         }
 
+        public partial interface IOnFocusChangeListener : Android.Runtime.IJavaObject
+        {
+            void OnFocusChange(View v, bool hasFocus);
+        }
+
         public partial class LayoutChangeEventArgs : EventArgs
         {
         }

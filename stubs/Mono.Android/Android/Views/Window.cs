@@ -92,10 +92,75 @@ namespace Android.Views
     public partial interface IMenuItem
     {
         int ItemId { get; }
+
+        string TitleFormatted { get; }
+
+        IMenuItem SetShowAsActionFlags(ShowAsAction actionEnum);
+
+        IMenuItem SetIcon(Android.Graphics.Drawables.Drawable icon);
+
+        Android.Graphics.Drawables.Drawable Icon { get; }
+
+        bool IsEnabled { get; }
+
+        IMenuItem SetEnabled(bool enabled);
     }
 
     public partial interface IMenu
     {
+        IMenuItem Add(string title);
+    }
+
+    /// <summary>
+    /// A menu keeping the items added to it.
+    /// </summary>
+    public partial class Menu : Java.Lang.Object, IMenu
+    {
+        public System.Collections.Generic.IList<IMenuItem> Items { get; } = new System.Collections.Generic.List<IMenuItem>();
+
+        public IMenuItem Add(string title)
+        {
+            var item = new MenuItem(Items.Count, title);
+            Items.Add(item);
+            return item;
+        }
+
+        private sealed class MenuItem : Java.Lang.Object, IMenuItem
+        {
+            public MenuItem(int itemId, string title)
+            {
+                ItemId = itemId;
+                TitleFormatted = title;
+            }
+
+            public int ItemId { get; }
+
+            public string TitleFormatted { get; }
+
+            public ShowAsAction ShowAsAction { get; private set; }
+
+            public Android.Graphics.Drawables.Drawable Icon { get; private set; }
+
+            public IMenuItem SetShowAsActionFlags(ShowAsAction actionEnum)
+            {
+                ShowAsAction = actionEnum;
+                return this;
+            }
+
+            public IMenuItem SetIcon(Android.Graphics.Drawables.Drawable icon)
+            {
+                Icon = icon;
+                return this;
+            }
+
+            public bool IsEnabled { get; private set; } = true;
+
+            public IMenuItem SetEnabled(bool enabled)
+            {
+                IsEnabled = enabled;
+                return this;
+            }
+        }
     }
 
     public enum ShowAsAction

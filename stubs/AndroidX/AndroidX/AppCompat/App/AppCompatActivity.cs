@@ -10,6 +10,8 @@ namespace AndroidX.AppCompat.App
     {
         public ActionBar SupportActionBar { get; private set; }
 
+        public virtual bool OnSupportNavigateUp() => false;
+
         public void SetSupportActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar) => SupportActionBar = new ActionBar { Toolbar = toolbar };
     }
 
@@ -48,5 +50,27 @@ namespace AndroidX.AppCompat.Widget
         public string Title { get; set; }
 
         public string Subtitle { get; set; }
+    }
+}
+
+namespace AndroidX.AppCompat.Widget
+{
+    /// <summary>
+    /// Stands in for AndroidX's SearchView: the query set (by code or typed) and its focus listener are kept.
+    /// </summary>
+    public partial class SearchView : Android.Widget.LinearLayout
+    {
+        public SearchView(Context context)
+            : base(context)
+        {
+        }
+
+        public string Query { get; private set; } = string.Empty;
+
+        public Android.Views.View.IOnFocusChangeListener QueryTextFocusChangeListener { get; private set; }
+
+        public void SetQuery(string query, bool submit) => Query = query ?? string.Empty;
+
+        public void SetOnQueryTextFocusChangeListener(Android.Views.View.IOnFocusChangeListener listener) => QueryTextFocusChangeListener = listener;
     }
 }

@@ -30,6 +30,8 @@ namespace AndroidX.Fragment.App
 
         public FragmentManager ParentFragmentManager { get; internal set; }
 
+        public Fragment ParentFragment { get; internal set; }
+
         public Android.Content.Res.Resources Resources => Activity?.Resources ?? Android.App.Application.Context.Resources;
 
         public FragmentActivity RequireActivity() => Activity ?? throw new Java.Lang.IllegalStateException($"Fragment {this} not attached to an activity.");
@@ -153,7 +155,35 @@ namespace AndroidX.Fragment.App
 
         public Fragment FindFragmentById(int id) => _fragments.LastOrDefault(f => f.Id == id);
 
+        public const int PopBackStackInclusive = 1;
+
+        private readonly List<(string Name, List<Fragment> Added)> _backStack = new List<(string, List<Fragment>)>();
+
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
+
+        public int BackStackEntryCount => _backStack.Count;
+
+        /// <summary>
+        /// Pops the back stack down to the entry of the name (and it too with PopBackStackInclusive), removing the
+        /// fragments those entries added.
+        /// </summary>
+        public bool PopBackStackImmediate(string name, int flags)
+        {
+            var index = _backStack.FindLastIndex(e => e.Name == name);
+            if (index < 0)
+            {
+                return false;
+            }
+            var from = (flags & PopBackStackInclusive) != 0 ? index : index + 1;
+            for (var i = _backStack.Count - 1; i >= from; i--)
+            {
+                _backStack[i].Added.ForEach(Remove);
+                _backStack.RemoveAt(i);
+            }
+            return true;
+        }
+
+        internal void PushBackStack(string name, List<Fragment> added) => _backStack.Add((name, added));
 
         public bool ExecutePendingTransactions() => false;
 
@@ -182,6 +212,9 @@ namespace AndroidX.Fragment.App
     {
         private readonly FragmentManager _manager;
         private readonly List<System.Action> _operations = new List<System.Action>();
+        private readonly List<Fragment> _added = new List<Fragment>();
+        private string _backStackName;
+        private bool _addsToBackStack;
 
         internal FragmentTransaction(FragmentManager manager)
         {
@@ -195,6 +228,7 @@ namespace AndroidX.Fragment.App
         public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
         {
             _operations.Add(() => _manager.Add(containerViewId, fragment, tag));
+            _added.Add(fragment);
             return this;
         }
 
@@ -210,6 +244,7 @@ namespace AndroidX.Fragment.App
                 }
                 _manager.Add(containerViewId, fragment, tag);
             });
+            _added.Add(fragment);
             return this;
         }
 
@@ -219,7 +254,12 @@ namespace AndroidX.Fragment.App
             return this;
         }
 
-        public FragmentTransaction AddToBackStack(string name) => this;
+        public FragmentTransaction AddToBackStack(string name)
+        {
+            _backStackName = name;
+            _addsToBackStack = true;
+            return this;
+        }
 
         public FragmentTransaction DisallowAddToBackStack() => this;
 
@@ -242,6 +282,10 @@ namespace AndroidX.Fragment.App
             foreach (var operation in _operations)
             {
                 operation();
+            }
+            if (_addsToBackStack)
+            {
+                _manager.PushBackStack(_backStackName, _added);
             }
         }
     }

@@ -1,4 +1,7 @@
 // Stands in for Android.Content.PM.PackageManager: no other apps are installed here.
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Android.Content.PM
 {
     public partial class PackageManager : Java.Lang.Object
@@ -6,6 +9,8 @@ namespace Android.Content.PM
         /// <summary>
         /// The app's own package (the version of the entry assembly); no other package is installed.
         /// </summary>
+        public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => GetPackageInfo(packageName, (int)flags);
+
         public PackageInfo GetPackageInfo(string packageName, int flags)
         {
             if (packageName != Android.App.Application.Context.PackageName)
@@ -39,5 +44,25 @@ namespace Android.Content.PM
         public int VersionCode { get; set; }
 
         public long LongVersionCode => VersionCode;
+
+        /// <summary>
+        /// The app asks for every permission the platform names (Android.Manifest.Permission).
+        /// </summary>
+        public IList<string> RequestedPermissions { get; } = typeof(Android.Manifest.Permission)
+            .GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)
+            .Select(f => (string)f.GetValue(null))
+            .ToList();
+    }
+
+    [System.Flags]
+    public enum PackageInfoFlags
+    {
+        Activities = 1,
+        Permissions = 4096
+    }
+
+    public partial class ApplicationInfo : Java.Lang.Object
+    {
+        public Android.OS.BuildVersionCodes TargetSdkVersion { get; set; } = Android.OS.BuildVersionCodes.Tiramisu;
     }
 }

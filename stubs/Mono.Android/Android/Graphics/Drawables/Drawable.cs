@@ -10,6 +10,13 @@ namespace Android.Graphics.Drawables
         public Color? TintColor { get; private set; }
 
         public virtual void SetTint(int tintColor) => TintColor = new Color(tintColor);
+
+        /// <summary>
+        /// Drawables share no state here, so a drawable is already its own mutable copy.
+        /// </summary>
+        public virtual Drawable Mutate() => this;
+
+        public virtual int Alpha { get; set; } = 255;
     }
 
     /// <summary>

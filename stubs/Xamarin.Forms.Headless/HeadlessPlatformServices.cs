@@ -97,7 +97,27 @@ namespace Xamarin.Forms.Headless
         {
             private Timer _timer;
 
-            protected override void EnableTimer() => _timer = new Timer(_ => SendSignals(), null, 16, 16);
+            private readonly object _signalling = new object();
+
+            /// <summary>
+            /// A tick that comes while the last one still runs is skipped: the timer's callbacks may overlap, and an
+            /// animation signalled twice at once finishes twice.
+            /// </summary>
+            protected override void EnableTimer() => _timer = new Timer(_ =>
+            {
+                if (!Monitor.TryEnter(_signalling))
+                {
+                    return;
+                }
+                try
+                {
+                    SendSignals();
+                }
+                finally
+                {
+                    Monitor.Exit(_signalling);
+                }
+            }, null, 16, 16);
 
             protected override void DisableTimer()
             {

@@ -94,10 +94,10 @@ namespace ApplicationService.Android.Media
 
                 // With no extra given, both flags are set, so QR-type and one-dimensional formats
                 // are all enabled.
-                var format = (BarcodeFormat)Intent.GetIntExtra(_intentExtraCodeTypeKey, (int)(BarcodeFormat.DataMatrix | BarcodeFormat.QRCode));
+                var format = (BarcodeFormat)Intent.GetIntExtra(_intentExtraCodeTypeKey, (int)(BarcodeFormat.OneDimension | BarcodeFormat.TwoDimensions));
 
                 // The QRCode flag enables every two-dimensional format, not only QR.
-                if (format.HasFlag(BarcodeFormat.QRCode))
+                if (format.HasFlag(BarcodeFormat.TwoDimensions))
                 {
                     possibleFormats.Add(ZXing.BarcodeFormat.QR_CODE);
                     possibleFormats.Add(ZXing.BarcodeFormat.DATA_MATRIX);
@@ -106,7 +106,7 @@ namespace ApplicationService.Android.Media
                 }
 
                 // The DataMatrix flag maps to the one-dimensional formats, not to Data Matrix.
-                if (format.HasFlag(BarcodeFormat.DataMatrix))
+                if (format.HasFlag(BarcodeFormat.OneDimension))
                 {
                     possibleFormats.Add(ZXing.BarcodeFormat.All_1D);
                 }

@@ -45,7 +45,7 @@ namespace TalreRen.Forms.View.Base
         public BaseTabbedPage()
         {
             Title = "";
-            On<Android>().SetToolbarPlacement(ToolbarPlacement.Bottom);
+            On<Xamarin.Forms.PlatformConfiguration.Android>().SetToolbarPlacement(ToolbarPlacement.Bottom);
             On<iOS>().SetTranslucencyMode(TranslucencyMode.Opaque);
             Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, HasNavigationBar);
             Xamarin.Forms.NavigationPage.SetHasBackButton(this, false);

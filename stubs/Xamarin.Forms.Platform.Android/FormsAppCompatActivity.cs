@@ -1,0 +1,133 @@
+// Stands in for Xamarin.Forms' FormsAppCompatActivity: LoadApplication makes the app current and shows its main
+// page (and each page shown after it: a new main page, a popup), and the activity's lifecycle starts, sends to
+// sleep and resumes the app.
+using System;
+using System.ComponentModel;
+using Android.OS;
+using AndroidX.AppCompat.App;
+using AColor = Android.Graphics.Color;
+using FormsApplication = Xamarin.Forms.Application;
+
+namespace Xamarin.Forms.Platform.Android
+{
+    public class FormsAppCompatActivity : AppCompatActivity
+    {
+        private FormsApplication _application;
+        private bool _started;
+        private bool _sleeping;
+
+        /// <summary>
+        /// The layout of the tab bar the app's tabbed pages show.
+        /// </summary>
+        public static int TabLayoutResource { get; set; }
+
+        /// <summary>
+        /// The layout of the toolbar the app's navigation pages show.
+        /// </summary>
+        public static int ToolbarResource { get; set; }
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+        }
+
+        protected void LoadApplication(FormsApplication application)
+        {
+            if (application == null)
+            {
+                throw new ArgumentNullException(nameof(application));
+            }
+
+            if (_application != null)
+            {
+                _application.PropertyChanged -= OnApplicationPropertyChanged;
+                _application.PageAppearing -= OnPageAppearing;
+            }
+
+            FormsApplication.Current = application;
+            _application = application;
+            application.PropertyChanged += OnApplicationPropertyChanged;
+            application.PageAppearing += OnPageAppearing;
+            ShowMainPage();
+        }
+
+        public void SetStatusBarColor(AColor color) => Window.SetStatusBarColor(color);
+
+        protected override void OnStart()
+        {
+            base.OnStart();
+            if (!_started)
+            {
+                _started = true;
+                _application?.SendStart();
+            }
+        }
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+            if (_sleeping)
+            {
+                _sleeping = false;
+                _application?.SendResume();
+            }
+        }
+
+        protected override void OnPause()
+        {
+            base.OnPause();
+        }
+
+        protected override void OnStop()
+        {
+            base.OnStop();
+            if (_started && !_sleeping)
+            {
+                _sleeping = true;
+                _application?.SendSleep();
+            }
+        }
+
+        protected override void OnDestroy()
+        {
+            if (_application != null)
+            {
+                _application.PropertyChanged -= OnApplicationPropertyChanged;
+                _application.PageAppearing -= OnPageAppearing;
+                if (_application.MainPage != null)
+                {
+                    Platform.DisposeRenderer(_application.MainPage);
+                }
+            }
+
+            base.OnDestroy();
+        }
+
+        private void OnApplicationPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(FormsApplication.MainPage))
+            {
+                ShowMainPage();
+            }
+        }
+
+        /// <summary>
+        /// The main page is the activity's content; the one it replaces loses its renderers.
+        /// </summary>
+        private void ShowMainPage()
+        {
+            var page = _application.MainPage;
+            if (ContentView is IVisualElementRenderer current && current.Element != page)
+            {
+                Platform.DisposeRenderer(current.Element);
+            }
+
+            SetContentView(page == null ? null : Platform.ShowPage(page, this).View);
+        }
+
+        /// <summary>
+        /// A page appearing outside the main page's tree (a popup) gets its renderers.
+        /// </summary>
+        private void OnPageAppearing(object sender, Page page) => Platform.ShowPage(page, this);
+    }
+}

@@ -1,0 +1,24 @@
+// Stands in for Xamarin.Forms.Material's Android part: the theme wrapper of its contexts and the material frame
+// renderer.
+using Android.Content;
+using Android.Views;
+using Xamarin.Forms.Platform.Android;
+
+namespace Xamarin.Forms.Material.Android
+{
+    public class MaterialContextThemeWrapper : ContextThemeWrapper
+    {
+        public MaterialContextThemeWrapper(Context context)
+            : base(context, 0)
+        {
+        }
+    }
+
+    public class MaterialFrameRenderer : VisualElementRenderer<Frame>
+    {
+        public MaterialFrameRenderer(Context context)
+            : base(context)
+        {
+        }
+    }
+}

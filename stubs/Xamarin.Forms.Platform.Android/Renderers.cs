@@ -1,0 +1,7 @@
+// Stands in for the renderers Xamarin.Forms' Android platform exports for its own elements.
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+[assembly: ExportRenderer(typeof(VisualElement), typeof(DefaultRenderer))]
+[assembly: ExportRenderer(typeof(Page), typeof(PageRenderer))]
+[assembly: ExportRenderer(typeof(Label), typeof(LabelRenderer))]

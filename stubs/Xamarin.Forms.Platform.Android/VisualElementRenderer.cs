@@ -1,0 +1,273 @@
+// Stands in for the renderer bases of Xamarin.Forms' Android platform: a renderer is an Android view group that is
+// given its element, tells its subclass of the element and of its property changes, attaches the element's effects
+// to itself and renders the element's children as its own child views. Nothing is drawn.
+using System;
+using System.ComponentModel;
+using System.Linq;
+using Android.Content;
+using Android.Views;
+using AView = Android.Views.View;
+
+namespace Xamarin.Forms.Platform.Android
+{
+    /// <summary>
+    /// Stands in for FormsViewGroup, the view group under every Forms renderer.
+    /// </summary>
+    public abstract class FormsViewGroup : ViewGroup
+    {
+        protected FormsViewGroup(Context context)
+            : base(context)
+        {
+        }
+    }
+
+    public abstract class VisualElementRenderer<TElement> : FormsViewGroup, IVisualElementRenderer, IEffectControlProvider
+        where TElement : VisualElement
+    {
+        private bool _disposed;
+
+        protected VisualElementRenderer(Context context)
+            : base(context)
+        {
+        }
+
+        public TElement Element { get; private set; }
+
+        VisualElement IVisualElementRenderer.Element => Element;
+
+        public AView View => this;
+
+        /// <summary>
+        /// Whether the element's children are rendered as child views of this one.
+        /// </summary>
+        protected bool AutoPackage { get; set; } = true;
+
+        public event EventHandler<ElementChangedEventArgs<TElement>> ElementChanged;
+
+        void IVisualElementRenderer.SetElement(VisualElement element) => SetElement((TElement)element);
+
+        public void SetElement(TElement element)
+        {
+            var oldElement = Element;
+            if (oldElement != null)
+            {
+                oldElement.PropertyChanged -= OnElementPropertyChanged;
+                oldElement.ChildAdded -= OnChildAdded;
+                oldElement.ChildRemoved -= OnChildRemoved;
+                if (AutoPackage)
+                {
+                    foreach (var child in ((IElementController)oldElement).LogicalChildren.OfType<VisualElement>())
+                    {
+                        RemoveChild(child);
+                    }
+                }
+            }
+
+            Element = element;
+            if (element != null)
+            {
+                element.PropertyChanged += OnElementPropertyChanged;
+                if (AutoPackage)
+                {
+                    element.ChildAdded += OnChildAdded;
+                    element.ChildRemoved += OnChildRemoved;
+                    foreach (var child in ((IElementController)element).LogicalChildren.OfType<VisualElement>())
+                    {
+                        AddChild(child);
+                    }
+                }
+            }
+
+            OnElementChanged(new ElementChangedEventArgs<TElement>(oldElement, element));
+            EffectUtilities.RegisterEffectControlProvider(this, oldElement, element);
+        }
+
+        protected virtual void OnElementChanged(ElementChangedEventArgs<TElement> e) => ElementChanged?.Invoke(this, e);
+
+        protected virtual void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+        }
+
+        void IEffectControlProvider.RegisterEffect(Effect effect)
+        {
+            if (effect is PlatformEffect platformEffect)
+            {
+                OnRegisterEffect(platformEffect);
+            }
+        }
+
+        protected virtual void OnRegisterEffect(PlatformEffect effect)
+        {
+            effect.SetContainer(this);
+        }
+
+        /// <summary>
+        /// Lays the view out where its element's bounds place it, in pixels.
+        /// </summary>
+        public void UpdateLayout()
+        {
+            if (Element == null)
+            {
+                return;
+            }
+
+            var bounds = Element.Bounds;
+            Layout((int)Context.ToPixels(bounds.X), (int)Context.ToPixels(bounds.Y), (int)Context.ToPixels(bounds.Right), (int)Context.ToPixels(bounds.Bottom));
+        }
+
+        protected override void OnLayout(bool changed, int l, int t, int r, int b)
+        {
+            if (Element == null)
+            {
+                return;
+            }
+
+            foreach (var child in ((IElementController)Element).LogicalChildren.OfType<VisualElement>())
+            {
+                Platform.GetRenderer(child)?.UpdateLayout();
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && !_disposed)
+            {
+                _disposed = true;
+                if (Element != null)
+                {
+                    SetElement(null);
+                }
+            }
+
+            base.Dispose(disposing);
+        }
+
+        private void OnChildAdded(object sender, ElementEventArgs e)
+        {
+            if (e.Element is VisualElement child)
+            {
+                AddChild(child);
+            }
+        }
+
+        private void OnChildRemoved(object sender, ElementEventArgs e)
+        {
+            if (e.Element is VisualElement child)
+            {
+                RemoveChild(child);
+            }
+        }
+
+        private void AddChild(VisualElement child)
+        {
+            var renderer = Platform.GetRenderer(child);
+            if (renderer == null)
+            {
+                renderer = Platform.CreateRendererWithContext(child, Context);
+                Platform.SetRenderer(child, renderer);
+            }
+
+            if (renderer.View.Parent == null)
+            {
+                AddView(renderer.View);
+            }
+        }
+
+        private void RemoveChild(VisualElement child)
+        {
+            var renderer = Platform.GetRenderer(child);
+            if (renderer != null)
+            {
+                RemoveView(renderer.View);
+                Platform.DisposeRenderer(child);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Stands in for ViewRenderer: a renderer whose element is shown by one native control, its child view.
+    /// </summary>
+    public abstract class ViewRenderer<TView, TNativeView> : VisualElementRenderer<TView>
+        where TView : View
+        where TNativeView : AView
+    {
+        protected ViewRenderer(Context context)
+            : base(context)
+        {
+            AutoPackage = false;
+        }
+
+        public TNativeView Control { get; private set; }
+
+        protected virtual TNativeView CreateNativeControl() => default;
+
+        protected void SetNativeControl(TNativeView control)
+        {
+            if (Control != null)
+            {
+                RemoveView(Control);
+            }
+
+            Control = control;
+            if (control != null)
+            {
+                AddView(control);
+            }
+        }
+
+        protected override void OnRegisterEffect(PlatformEffect effect)
+        {
+            base.OnRegisterEffect(effect);
+            effect.SetControl(Control);
+        }
+    }
+
+    /// <summary>
+    /// Stands in for the renderer of elements that export none (layouts and the like): a view group of their
+    /// children.
+    /// </summary>
+    public class DefaultRenderer : VisualElementRenderer<VisualElement>
+    {
+        public DefaultRenderer(Context context)
+            : base(context)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Stands in for the page renderer: the page's view group.
+    /// </summary>
+    public class PageRenderer : VisualElementRenderer<Page>
+    {
+        public PageRenderer(Context context)
+            : base(context)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Stands in for the Android platform's effect: attached to the renderer's container and control.
+    /// </summary>
+    public abstract class PlatformEffect : PlatformEffect<ViewGroup, AView>
+    {
+    }
+
+    public static class EffectUtilities
+    {
+        /// <summary>
+        /// Makes the renderer the effect control provider of its new element, in place of the old one's.
+        /// </summary>
+        public static void RegisterEffectControlProvider(IEffectControlProvider self, IElementController oldElement, IElementController newElement)
+        {
+            if (oldElement != null && oldElement.EffectControlProvider == self)
+            {
+                oldElement.EffectControlProvider = null;
+            }
+
+            if (newElement != null)
+            {
+                newElement.EffectControlProvider = self;
+            }
+        }
+    }
+}

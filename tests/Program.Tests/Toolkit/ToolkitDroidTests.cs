@@ -1,0 +1,44 @@
+using Android.Graphics.Drawables;
+using Android.OS;
+using TalreRen.Toolkit.XF.Effects;
+using TalreRen.Toolkit.XF.Platforms.Droid;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+namespace Program.Tests.Toolkit
+{
+    /// <summary>
+    /// The toolkit's Android renderers and effects on the Forms platform stand-in.
+    /// </summary>
+    public class ToolkitDroidTests
+    {
+        private class ToolkitActivity : FormsAppCompatActivity
+        {
+            public void Start(Application application)
+            {
+                OnCreate(null);
+                Initializer.Init(this, null);
+                LoadApplication(application);
+                OnStart();
+                OnResume();
+            }
+        }
+
+        [Fact]
+        public void CornerRadiusEffectShapesTheNativeViewOfTheShownPage()
+        {
+            var activity = new ToolkitActivity();
+            Initializer.Init(activity, null);
+            var box = new BoxView { BackgroundColor = Color.Red };
+            box.Effects.Add(new CornerRadiusEffect());
+
+            activity.Start(new Application { MainPage = new ContentPage { Content = box } });
+            CornerRadiusEffect.SetCornerRadius(box, new CornerRadius(8));
+
+            var shape = (GradientDrawable)Platform.GetRenderer(box).View.Background;
+            Assert.Equal(activity.ToPixels(8), shape.CornerRadii[0]);
+            Assert.Equal(Color.Red.ToAndroid().ToArgb(), shape.Color.DefaultColor);
+        }
+    }
+}

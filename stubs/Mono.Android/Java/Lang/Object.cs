@@ -9,6 +9,7 @@ namespace Java.Lang
 
         public virtual void Dispose()
         {
+            Dispose(true);
         }
 
         public override string ToString() => GetType().Name;

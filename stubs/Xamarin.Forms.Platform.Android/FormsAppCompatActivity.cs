@@ -4,6 +4,7 @@
 using System;
 using System.ComponentModel;
 using Android.OS;
+using Android.Widget;
 using AndroidX.AppCompat.App;
 using AColor = Android.Graphics.Color;
 using FormsApplication = Xamarin.Forms.Application;
@@ -26,9 +27,13 @@ namespace Xamarin.Forms.Platform.Android
         /// </summary>
         public static int ToolbarResource { get; set; }
 
+        /// <summary>
+        /// The window gets its decor view, the frame around the app's content.
+        /// </summary>
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            Window.DecorView ??= new FrameLayout(this);
         }
 
         protected void LoadApplication(FormsApplication application)

@@ -1,4 +1,4 @@
-// Stands in for Android.Text's Html, ISpanned and TextUtils: HTML read as the text it shows (tags dropped, line
+// Stands in for Android.Text's Html and TextUtils: HTML read as the text it shows (tags dropped, line
 // breaks kept, entities decoded); no styling is kept.
 using System.Net;
 using System.Text.RegularExpressions;
@@ -6,22 +6,6 @@ using Java.Lang;
 
 namespace Android.Text
 {
-    public partial interface ISpanned : ICharSequence
-    {
-    }
-
-    public partial class SpannedString : Object, ISpanned
-    {
-        private readonly string _text;
-
-        public SpannedString(string text)
-        {
-            _text = text;
-        }
-
-        public override string ToString() => _text;
-    }
-
     public static partial class Html
     {
         public static ISpanned FromHtml(string source) => FromHtml(source, FromHtmlOptions.ModeLegacy);
@@ -30,7 +14,7 @@ namespace Android.Text
         {
             var text = Regex.Replace(source ?? string.Empty, @"<\s*br\s*/?\s*>|</\s*(p|div|li|h[1-6])\s*>", "\n", RegexOptions.IgnoreCase);
             text = Regex.Replace(text, "<[^>]*>", string.Empty);
-            return new SpannedString(WebUtility.HtmlDecode(text).Trim('\n'));
+            return new SpannableString(WebUtility.HtmlDecode(text).Trim('\n'));
         }
     }
 

@@ -1,27 +1,10 @@
-// Stands in for Android.Views.View and ViewGroup (the Forms platform's pieces): a view keeps its context,
-// background, layout parameters and place; a group keeps its children in order. Nothing is drawn.
-using System.Collections.Generic;
-using Android.Content;
-using Android.Graphics.Drawables;
-
+// Stands in for Android.Views.View (the Forms platform's pieces): a view keeps where it is laid out in its parent
+// and gives its place on the screen from there, and the system bar flags set on it.
 namespace Android.Views
 {
-    public partial class View : Java.Lang.Object
+    public partial class View
     {
-        public View(Context context)
-        {
-            Context = context;
-        }
-
-        public Context Context { get; }
-
-        public IViewParent Parent { get; internal set; }
-
-        public virtual Drawable Background { get; set; }
-
-        public void SetBackground(Drawable background) => Background = background;
-
-        public ViewGroup.LayoutParams LayoutParameters { get; set; }
+        public StatusBarVisibility SystemUiVisibility { get; set; }
 
         public int Left { get; private set; }
 
@@ -30,6 +13,8 @@ namespace Android.Views
         public int Right { get; private set; }
 
         public int Bottom { get; private set; }
+
+        public void SetBackground(Android.Graphics.Drawables.Drawable background) => Background = background;
 
         /// <summary>
         /// Places the view inside its parent and lays out its content.
@@ -65,72 +50,10 @@ namespace Android.Views
         }
     }
 
-    public partial interface IViewParent
+    [System.Flags]
+    public enum StatusBarVisibility
     {
-    }
-
-    public abstract partial class ViewGroup : View, IViewParent
-    {
-        private readonly List<View> _children = new List<View>();
-
-        protected ViewGroup(Context context)
-            : base(context)
-        {
-        }
-
-        public int ChildCount => _children.Count;
-
-        public View GetChildAt(int index) => index >= 0 && index < _children.Count ? _children[index] : null;
-
-        public virtual void AddView(View child) => AddView(child, -1);
-
-        public virtual void AddView(View child, int index)
-        {
-            _children.Insert(index < 0 ? _children.Count : index, child);
-            child.Parent = this;
-        }
-
-        public virtual void AddView(View child, LayoutParams layoutParams)
-        {
-            child.LayoutParameters = layoutParams;
-            AddView(child);
-        }
-
-        public virtual void RemoveView(View child)
-        {
-            if (_children.Remove(child))
-            {
-                child.Parent = null;
-            }
-        }
-
-        public virtual void RemoveAllViews()
-        {
-            foreach (var child in _children)
-            {
-                child.Parent = null;
-            }
-
-            _children.Clear();
-        }
-
-        protected abstract override void OnLayout(bool changed, int l, int t, int r, int b);
-
-        public partial class LayoutParams : Java.Lang.Object
-        {
-            public const int MatchParent = -1;
-
-            public const int WrapContent = -2;
-
-            public LayoutParams(int width, int height)
-            {
-                Width = width;
-                Height = height;
-            }
-
-            public int Width { get; set; }
-
-            public int Height { get; set; }
-        }
+        Visible = 0,
+        LightStatusBar = 8192
     }
 }

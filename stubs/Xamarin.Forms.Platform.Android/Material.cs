@@ -1,7 +1,8 @@
 // Stands in for Xamarin.Forms.Material's Android part: the theme wrapper of its contexts and the material frame
-// renderer.
+// renderer (a card view holding the frame's content).
 using Android.Content;
 using Android.Views;
+using Google.Android.Material.Card;
 using Xamarin.Forms.Platform.Android;
 
 namespace Xamarin.Forms.Material.Android
@@ -19,6 +20,10 @@ namespace Xamarin.Forms.Material.Android
         public MaterialFrameRenderer(Context context)
             : base(context)
         {
+            Control = new MaterialCardView(context);
+            AddView(Control);
         }
+
+        protected MaterialCardView Control { get; }
     }
 }

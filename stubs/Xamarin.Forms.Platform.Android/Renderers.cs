@@ -5,3 +5,4 @@ using Xamarin.Forms.Platform.Android;
 [assembly: ExportRenderer(typeof(VisualElement), typeof(DefaultRenderer))]
 [assembly: ExportRenderer(typeof(Page), typeof(PageRenderer))]
 [assembly: ExportRenderer(typeof(Label), typeof(LabelRenderer))]
+[assembly: ExportRenderer(typeof(SearchBar), typeof(SearchBarRenderer))]

@@ -86,6 +86,21 @@ namespace Xamarin.Forms.Platform.Android
 
         protected virtual void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            if (e.PropertyName == VisualElement.BackgroundColorProperty.PropertyName)
+            {
+                UpdateBackgroundColor();
+            }
+        }
+
+        /// <summary>
+        /// The element's background colour becomes the view's.
+        /// </summary>
+        protected virtual void UpdateBackgroundColor()
+        {
+            if (Element != null && !Element.BackgroundColor.IsDefault)
+            {
+                SetBackgroundColor(Element.BackgroundColor.ToAndroid());
+            }
         }
 
         void IEffectControlProvider.RegisterEffect(Effect effect)
@@ -187,7 +202,7 @@ namespace Xamarin.Forms.Platform.Android
     /// <summary>
     /// Stands in for ViewRenderer: a renderer whose element is shown by one native control, its child view.
     /// </summary>
-    public abstract class ViewRenderer<TView, TNativeView> : VisualElementRenderer<TView>
+    public abstract class ViewRenderer<TView, TNativeView> : VisualElementRenderer<TView>, AView.IOnFocusChangeListener
         where TView : View
         where TNativeView : AView
     {
@@ -220,6 +235,12 @@ namespace Xamarin.Forms.Platform.Android
             base.OnRegisterEffect(effect);
             effect.SetControl(Control);
         }
+
+        /// <summary>
+        /// The control's focus becomes the element's.
+        /// </summary>
+        void AView.IOnFocusChangeListener.OnFocusChange(AView v, bool hasFocus) =>
+            ((IVisualElementController)Element)?.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, hasFocus);
     }
 
     /// <summary>

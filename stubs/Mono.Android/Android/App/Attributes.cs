@@ -113,7 +113,9 @@ namespace Android.Content.PM
         Sensor = 4,
         Nosensor = 5,
         FullSensor = 10,
-        Locked = 14
+        Locked = 14,
+        SensorLandscape = 6,
+        SensorPortrait = 7
     }
 }
 

@@ -117,7 +117,8 @@ namespace Android.Text
         NumberFlagDecimal = 8192,
         TextFlagMultiLine = 131072,
         TextFlagNoSuggestions = 524288,
-        TextVariationPassword = 128
+        TextVariationPassword = 128,
+        NumberVariationNormal = 0
     }
 }
 

@@ -110,6 +110,7 @@ namespace Android.Views
             }
             HasFocus = hasFocus;
             FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus));
+            OnFocusChanged(hasFocus, FocusSearchDirection.Forward, null);
         }
 
         public partial class FocusChangeEventArgs : EventArgs
@@ -260,6 +261,7 @@ namespace Android.Views
         End = 8388613,
         FillHorizontal = 7,
         FillVertical = 112,
-        Fill = 119
+        Fill = 119,
+        HorizontalGravityMask = 7
     }
 }

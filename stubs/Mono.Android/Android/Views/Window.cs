@@ -8,7 +8,7 @@ namespace Android.Views
     {
         private readonly HashSet<WindowFeatures> _features = new HashSet<WindowFeatures>();
 
-        public WindowManagerLayoutParams Attributes { get; } = new WindowManagerLayoutParams();
+        public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
 
         public View DecorView { get; set; }
 
@@ -65,7 +65,9 @@ namespace Android.Views
     [Flags]
     public enum WindowManagerFlags
     {
+        DimBehind = 2,
         NotFocusable = 8,
+        NotTouchModal = 32,
         NotTouchable = 16,
         KeepScreenOn = 128,
         Fullscreen = 1024,
@@ -116,6 +118,7 @@ namespace Android.Views
     {
         Back = 4,
         Enter = 66,
-        Tab = 61
+        Tab = 61,
+        Del = 67
     }
 }

@@ -1,11 +1,16 @@
-// Stands in for Android.Widget.TextView (the Forms platform's pieces): the ellipsis and the auto-size configuration
-// set are kept.
+// Stands in for Android.Widget.TextView (the Forms platform's pieces): the ellipsis, auto-size configuration, text
+// size unit, typeface, shadow, autofill hints and link settings set are kept; a caller fires an editor action
+// (OnEditorAction). Nothing is drawn.
+using System;
 using Android.Text;
+using Android.Views.InputMethods;
 
 namespace Android.Widget
 {
     public partial class TextView
     {
+        private string[] _autofillHints;
+
         public TextUtils.TruncateAt Ellipsize { get; set; }
 
         /// <summary>
@@ -16,5 +21,117 @@ namespace Android.Widget
 
         public void SetAutoSizeTextTypeUniformWithConfiguration(int autoSizeMinTextSize, int autoSizeMaxTextSize, int autoSizeStepGranularity, int unit) =>
             AutoSizeTextConfiguration = new[] { autoSizeMinTextSize, autoSizeMaxTextSize, autoSizeStepGranularity, unit };
+
+        public Android.Graphics.Typeface Typeface { get; set; }
+
+        public Android.Util.ComplexUnitType TextSizeUnit { get; private set; } = Android.Util.ComplexUnitType.Sp;
+
+        public void SetTextSize(Android.Util.ComplexUnitType unit, float size)
+        {
+            TextSizeUnit = unit;
+            TextSize = size;
+        }
+
+        public Android.Content.Res.ColorStateList TextColors { get; private set; }
+
+        public void SetTextColor(Android.Content.Res.ColorStateList colors)
+        {
+            TextColors = colors;
+            SetTextColor(new Android.Graphics.Color(colors.DefaultColor));
+        }
+
+        public void SetText(string text, BufferType type) => SetText(new Java.Lang.String(text), type);
+
+        public void SetLines(int lines)
+        {
+            SetMinLines(lines);
+            SetMaxLines(lines);
+        }
+
+        public (float Radius, float Dx, float Dy, Android.Graphics.Color Color) ShadowLayer { get; private set; }
+
+        public void SetShadowLayer(float radius, float dx, float dy, Android.Graphics.Color color) => ShadowLayer = (radius, dx, dy, color);
+
+        public string[] GetAutofillHints() => _autofillHints;
+
+        public void SetAutofillHints(params string[] autofillHints) => _autofillHints = autofillHints;
+
+        public event EventHandler<EditorActionEventArgs> EditorAction;
+
+        /// <summary>
+        /// The keyboard's action key (Done, Search...) pressed on the text view; true when a handler took it.
+        /// </summary>
+        public bool OnEditorAction(ImeAction actionCode)
+        {
+            var args = new EditorActionEventArgs(true, actionCode, null);
+            EditorAction?.Invoke(this, args);
+            return EditorAction != null && args.Handled;
+        }
+
+        public partial class EditorActionEventArgs : EventArgs
+        {
+            public EditorActionEventArgs(bool handled, ImeAction actionId, Android.Views.KeyEvent e)
+            {
+                Handled = handled;
+                ActionId = actionId;
+                Event = e;
+            }
+
+            public bool Handled { get; set; }
+
+            public ImeAction ActionId { get; }
+
+            public Android.Views.KeyEvent Event { get; }
+        }
+    }
+
+    public partial class ImageView
+    {
+        public Android.Graphics.Color? ColorFilter { get; private set; }
+
+        public void SetColorFilter(Android.Graphics.Color color) => ColorFilter = color;
+    }
+
+    public partial class RelativeLayout
+    {
+        public new partial class LayoutParams : Android.Views.ViewGroup.MarginLayoutParams
+        {
+            public LayoutParams(int w, int h)
+                : base(w, h)
+            {
+            }
+        }
+    }
+}
+
+namespace Android.Views.InputMethods
+{
+    public enum ImeAction
+    {
+        Unspecified = 0,
+        None = 1,
+        Go = 2,
+        Search = 3,
+        Send = 4,
+        Next = 5,
+        Done = 6
+    }
+}
+
+namespace Android.Util
+{
+    public enum ComplexUnitType
+    {
+        Px = 0,
+        Dip = 1,
+        Sp = 2
+    }
+}
+
+namespace Android.Graphics
+{
+    public partial class Typeface : Java.Lang.Object
+    {
+        public static Typeface Default { get; } = new Typeface();
     }
 }

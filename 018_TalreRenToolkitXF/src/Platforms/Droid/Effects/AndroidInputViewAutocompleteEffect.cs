@@ -8,7 +8,6 @@ using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Essentials;
 using TalreRen.Toolkit.XF.Effects;
-using TalreRen.Toolkit.XF.Interfaces;
 using TalreRen.Toolkit.XF.Platforms.Droid.Extensions;
 using TalreRen.Toolkit.XF.Platforms.Droid.Helpers;
 

@@ -51,11 +51,11 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Effects
 
             switch (args.PropertyName)
             {
-                case nameof(ShadowEffect.Radius):
-                case nameof(ShadowEffect.Opacity):
-                case nameof(ShadowEffect.OffsetX):
-                case nameof(ShadowEffect.OffsetY):
-                case nameof(ShadowEffect.Color):
+                case "Radius":
+                case "Opacity":
+                case "OffsetX":
+                case "OffsetY":
+                case "Color":
                 // Size, background and corner changes alter the outline, so the shadow is rebuilt
                 // for them as well as for shadow properties.
                 case nameof(VisualElement.Width):

@@ -21,7 +21,7 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Renderers
 
         private MaterialFrame MaterialFrame => Element as MaterialFrame;
 
-        [Preserve(Conditional = true)]
+        [Xamarin.Forms.Internals.Preserve(Conditional = true)]
         public AndroidMaterialFameRenderer(Context context) : base(XamarinFormsMaterialThemeManager.WrapContextIfNeeded(context))
         {
         }

@@ -1,9 +1,15 @@
-// Stands in for Android.Graphics.Drawables' Drawable and GradientDrawable: a shape keeps its kind, colour and
-// corner radii. Nothing is drawn.
+// Stands in for Android.Graphics.Drawables' GradientDrawable (a shape keeps its kind, colour and corner radii) and
+// BitmapDrawable (the bitmap it shows). Nothing is drawn.
 namespace Android.Graphics.Drawables
 {
-    public abstract partial class Drawable : Java.Lang.Object
+    public partial class BitmapDrawable : Drawable
     {
+        public BitmapDrawable(Android.Content.Res.Resources res, Bitmap bitmap)
+        {
+            Bitmap = bitmap;
+        }
+
+        public Bitmap Bitmap { get; }
     }
 
     public partial class GradientDrawable : Drawable

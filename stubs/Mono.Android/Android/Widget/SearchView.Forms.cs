@@ -1,0 +1,54 @@
+// Stands in for Android.Widget's SearchView (its query text, and the listener told when its query field gains or
+// loses focus) and AbsListView (a list that tells its scroll state changes).
+using System;
+using Android.Content;
+
+namespace Android.Widget
+{
+    public partial class SearchView : LinearLayout
+    {
+        public SearchView(Context context)
+            : base(context)
+        {
+        }
+
+        public Android.Views.View.IOnFocusChangeListener QueryTextFocusChangeListener { get; private set; }
+
+        public void SetOnQueryTextFocusChangeListener(Android.Views.View.IOnFocusChangeListener listener) => QueryTextFocusChangeListener = listener;
+    }
+
+    public abstract partial class AbsListView : Android.Views.ViewGroup
+    {
+        protected AbsListView(Context context)
+            : base(context)
+        {
+        }
+
+        public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
+
+        /// <summary>
+        /// Tells the ScrollStateChanged handlers of the list's new scroll state.
+        /// </summary>
+        public void SetScrollState(ScrollState scrollState) => ScrollStateChanged?.Invoke(this, new ScrollStateChangedEventArgs(this, scrollState));
+
+        public partial class ScrollStateChangedEventArgs : EventArgs
+        {
+            public ScrollStateChangedEventArgs(AbsListView view, ScrollState scrollState)
+            {
+                View = view;
+                ScrollState = scrollState;
+            }
+
+            public AbsListView View { get; }
+
+            public ScrollState ScrollState { get; }
+        }
+    }
+
+    public enum ScrollState
+    {
+        Idle = 0,
+        TouchScroll = 1,
+        Fling = 2
+    }
+}

@@ -122,12 +122,12 @@ namespace Xamarin.Forms.Platform.Android
         private void ShowMainPage()
         {
             var page = _application.MainPage;
-            if (ContentView is IVisualElementRenderer current && current.Element != page)
+            var current = ContentView as IVisualElementRenderer;
+            SetContentView(page == null ? null : Platform.ShowPage(page, this).View);
+            if (current?.Element != null && current.Element != page)
             {
                 Platform.DisposeRenderer(current.Element);
             }
-
-            SetContentView(page == null ? null : Platform.ShowPage(page, this).View);
         }
 
         /// <summary>

@@ -2,6 +2,7 @@
 // given its element, tells its subclass of the element and of its property changes, attaches the element's effects
 // to itself and renders the element's children as its own child views. Nothing is drawn.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Android.Content;
@@ -52,14 +53,11 @@ namespace Xamarin.Forms.Platform.Android
             if (oldElement != null)
             {
                 oldElement.PropertyChanged -= OnElementPropertyChanged;
-                oldElement.ChildAdded -= OnChildAdded;
-                oldElement.ChildRemoved -= OnChildRemoved;
+                oldElement.ChildAdded -= OnChildrenChanged;
+                oldElement.ChildRemoved -= OnChildrenChanged;
                 if (AutoPackage)
                 {
-                    foreach (var child in ((IElementController)oldElement).LogicalChildren.OfType<VisualElement>())
-                    {
-                        RemoveChild(child);
-                    }
+                    PackageChildren(Enumerable.Empty<VisualElement>());
                 }
             }
 
@@ -69,12 +67,9 @@ namespace Xamarin.Forms.Platform.Android
                 element.PropertyChanged += OnElementPropertyChanged;
                 if (AutoPackage)
                 {
-                    element.ChildAdded += OnChildAdded;
-                    element.ChildRemoved += OnChildRemoved;
-                    foreach (var child in ((IElementController)element).LogicalChildren.OfType<VisualElement>())
-                    {
-                        AddChild(child);
-                    }
+                    element.ChildAdded += OnChildrenChanged;
+                    element.ChildRemoved += OnChildrenChanged;
+                    PackageChildren(ShownChildren(element));
                 }
             }
 
@@ -89,6 +84,10 @@ namespace Xamarin.Forms.Platform.Android
             if (e.PropertyName == VisualElement.BackgroundColorProperty.PropertyName)
             {
                 UpdateBackgroundColor();
+            }
+            else if (AutoPackage && e.PropertyName == nameof(IPageContainer<Page>.CurrentPage))
+            {
+                PackageChildren(ShownChildren(Element));
             }
         }
 
@@ -157,44 +156,49 @@ namespace Xamarin.Forms.Platform.Android
             base.Dispose(disposing);
         }
 
-        private void OnChildAdded(object sender, ElementEventArgs e)
-        {
-            if (e.Element is VisualElement child)
-            {
-                AddChild(child);
-            }
-        }
+        /// <summary>
+        /// The children shown: a navigation or tabbed page shows its current page only, other elements all their
+        /// children.
+        /// </summary>
+        private static IEnumerable<VisualElement> ShownChildren(VisualElement element) =>
+            element is IPageContainer<Page> pageContainer
+                ? new[] { pageContainer.CurrentPage }.Where(page => page != null)
+                : ((IElementController)element).LogicalChildren.OfType<VisualElement>();
 
-        private void OnChildRemoved(object sender, ElementEventArgs e)
-        {
-            if (e.Element is VisualElement child)
-            {
-                RemoveChild(child);
-            }
-        }
+        private void OnChildrenChanged(object sender, ElementEventArgs e) => PackageChildren(ShownChildren(Element));
 
-        private void AddChild(VisualElement child)
+        /// <summary>
+        /// The child views become the renderers of the children shown: the others' views are removed (their
+        /// renderers disposed once the element has left), the new ones' renderers created and added.
+        /// </summary>
+        private void PackageChildren(IEnumerable<VisualElement> shown)
         {
-            var renderer = Platform.GetRenderer(child);
-            if (renderer == null)
+            var children = shown.ToList();
+            for (var i = ChildCount - 1; i >= 0; i--)
             {
-                renderer = Platform.CreateRendererWithContext(child, Context);
-                Platform.SetRenderer(child, renderer);
+                if (GetChildAt(i) is IVisualElementRenderer renderer && !children.Contains(renderer.Element))
+                {
+                    RemoveView(renderer.View);
+                    if (Element == null || !((IElementController)Element).LogicalChildren.Contains(renderer.Element))
+                    {
+                        Platform.DisposeRenderer(renderer.Element);
+                    }
+                }
             }
 
-            if (renderer.View.Parent == null)
+            foreach (var child in children)
             {
-                AddView(renderer.View);
-            }
-        }
+                var renderer = Platform.GetRenderer(child);
+                if (renderer == null)
+                {
+                    renderer = Platform.CreateRendererWithContext(child, Context);
+                    Platform.SetRenderer(child, renderer);
+                }
 
-        private void RemoveChild(VisualElement child)
-        {
-            var renderer = Platform.GetRenderer(child);
-            if (renderer != null)
-            {
-                RemoveView(renderer.View);
-                Platform.DisposeRenderer(child);
+                if (renderer.View.Parent == null)
+                {
+                    AddView(renderer.View);
+                }
             }
         }
     }
@@ -244,6 +248,17 @@ namespace Xamarin.Forms.Platform.Android
     }
 
     /// <summary>
+    /// Stands in for the plain ViewRenderer: a view's renderer over any native view.
+    /// </summary>
+    public abstract class ViewRenderer : ViewRenderer<View, AView>
+    {
+        protected ViewRenderer(Context context)
+            : base(context)
+        {
+        }
+    }
+
+    /// <summary>
     /// Stands in for the renderer of elements that export none (layouts and the like): a view group of their
     /// children.
     /// </summary>
@@ -256,13 +271,25 @@ namespace Xamarin.Forms.Platform.Android
     }
 
     /// <summary>
-    /// Stands in for the page renderer: the page's view group.
+    /// Stands in for the page renderer: the page's view group; the page appears while the view is in a window.
     /// </summary>
     public class PageRenderer : VisualElementRenderer<Page>
     {
         public PageRenderer(Context context)
             : base(context)
         {
+        }
+
+        protected override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+            ((IPageController)Element)?.SendAppearing();
+        }
+
+        protected override void OnDetachedFromWindow()
+        {
+            ((IPageController)Element)?.SendDisappearing();
+            base.OnDetachedFromWindow();
         }
     }
 

@@ -28,17 +28,24 @@ namespace Program.Tests.Toolkit
         [Fact]
         public void CornerRadiusEffectShapesTheNativeViewOfTheShownPage()
         {
+            var current = Application.Current;
             var activity = new ToolkitActivity();
             Initializer.Init(activity, null);
             var box = new BoxView { BackgroundColor = Color.Red };
             box.Effects.Add(new CornerRadiusEffect());
+            try
+            {
+                activity.Start(new Application { MainPage = new ContentPage { Content = box } });
+                CornerRadiusEffect.SetCornerRadius(box, new CornerRadius(8));
 
-            activity.Start(new Application { MainPage = new ContentPage { Content = box } });
-            CornerRadiusEffect.SetCornerRadius(box, new CornerRadius(8));
-
-            var shape = (GradientDrawable)Platform.GetRenderer(box).View.Background;
-            Assert.Equal(activity.ToPixels(8), shape.CornerRadii[0]);
-            Assert.Equal(Color.Red.ToAndroid().ToArgb(), shape.Color.DefaultColor);
+                var shape = (GradientDrawable)Platform.GetRenderer(box).View.Background;
+                Assert.Equal(activity.ToPixels(8), shape.CornerRadii[0]);
+                Assert.Equal(Color.Red.ToAndroid().ToArgb(), shape.Color.DefaultColor);
+            }
+            finally
+            {
+                Application.Current = current;
+            }
         }
     }
 }

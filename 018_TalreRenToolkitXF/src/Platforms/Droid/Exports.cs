@@ -24,6 +24,7 @@ using Xamarin.Forms;
 [assembly: ExportEffect(typeof(AndroidRemoveUnderlineEditorEffect), "RemoveUnderlineEditorEffect")]
 [assembly: ExportEffect(typeof(AndroidScrollListenerEffect), "ScrollListenerEffect")]
 [assembly: ExportEffect(typeof(AndroidShadowEffect), "ShadowEffect")]
+[assembly: ExportEffect(typeof(AndroidTextAutoLinkEffect), "TextAutoLinkEffect")]
 [assembly: ExportEffect(typeof(AndroidTextSizingListenerEffect), "TextSizingListenerEffect")]
 
 // The toolkit's controls that have an Android renderer of their own; the carousel's replaces the plugin's.

@@ -34,6 +34,8 @@ namespace Android.App
 
         public virtual void SetContentView(Android.Views.View view)
         {
+            ContentView?.DispatchDetachedFromWindow();
+            view?.DispatchAttachedToWindow();
             ContentView = view;
             Window.DecorView = view;
         }

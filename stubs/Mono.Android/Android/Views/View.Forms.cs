@@ -239,6 +239,50 @@ namespace Android.Views
         }
         public StatusBarVisibility SystemUiVisibility { get; set; }
 
+        public bool IsAttachedToWindow { get; private set; }
+
+        /// <summary>
+        /// The view and the views it holds join a window (an activity's content).
+        /// </summary>
+        internal void DispatchAttachedToWindow()
+        {
+            if (IsAttachedToWindow)
+            {
+                return;
+            }
+
+            IsAttachedToWindow = true;
+            OnAttachedToWindow();
+            for (var i = 0; this is ViewGroup group && i < group.ChildCount; i++)
+            {
+                group.GetChildAt(i).DispatchAttachedToWindow();
+            }
+        }
+
+        internal void DispatchDetachedFromWindow()
+        {
+            if (!IsAttachedToWindow)
+            {
+                return;
+            }
+
+            for (var i = 0; this is ViewGroup group && i < group.ChildCount; i++)
+            {
+                group.GetChildAt(i).DispatchDetachedFromWindow();
+            }
+
+            IsAttachedToWindow = false;
+            OnDetachedFromWindow();
+        }
+
+        protected virtual void OnAttachedToWindow()
+        {
+        }
+
+        protected virtual void OnDetachedFromWindow()
+        {
+        }
+
         public int Left { get; private set; }
 
         public int Top { get; private set; }

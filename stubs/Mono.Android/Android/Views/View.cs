@@ -163,6 +163,10 @@ namespace Android.Views
             }
             _children.Insert(index < 0 ? _children.Count : index, child);
             child.Parent = this;
+            if (IsAttachedToWindow)
+            {
+                child.DispatchAttachedToWindow();
+            }
         }
 
         public virtual void AddView(View child, LayoutParams layoutParams)
@@ -175,6 +179,7 @@ namespace Android.Views
         {
             if (_children.Remove(child))
             {
+                child.DispatchDetachedFromWindow();
                 child.Parent = null;
             }
         }
@@ -183,6 +188,7 @@ namespace Android.Views
         {
             foreach (var child in _children)
             {
+                child.DispatchDetachedFromWindow();
                 child.Parent = null;
             }
             _children.Clear();

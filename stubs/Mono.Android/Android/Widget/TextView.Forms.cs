@@ -56,6 +56,29 @@ namespace Android.Widget
 
         public void SetAutofillHints(params string[] autofillHints) => _autofillHints = autofillHints;
 
+        public Android.Text.Util.MatchOptions AutoLinkMask { get; set; }
+
+        public bool LinksClickable { get; set; } = true;
+
+        public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
+
+        public Android.Graphics.Color LinkTextColor { get; private set; }
+
+        public void SetLinkTextColor(Android.Graphics.Color color) => LinkTextColor = color;
+
+        public int TotalPaddingLeft => PaddingLeft;
+
+        public int TotalPaddingTop => PaddingTop;
+
+        public Android.Text.Layout Layout => new Android.Text.Layout(Text.Length);
+
+        /// <summary>
+        /// A touch on the text goes to the movement method first, then to the view's Touch handlers.
+        /// </summary>
+        public override bool DispatchTouchEvent(Android.Views.MotionEvent e) =>
+            (MovementMethod != null && TextFormatted is Android.Text.ISpannable spannable && MovementMethod.OnTouchEvent(this, spannable, e))
+            || base.DispatchTouchEvent(e);
+
         public event EventHandler<EditorActionEventArgs> EditorAction;
 
         /// <summary>

@@ -4,9 +4,11 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using ApplicationService.Contract.File;
 using ApplicationService.Contract.Media;
 using ApplicationService.File;
+using Common.Contract;
 using Common.Contract.Storage;
 using Program.Tests.Common;
 using Program.Tests.Presentation.ViewModel;
@@ -20,6 +22,7 @@ using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Headless;
 using Xamarin.Forms.Xaml;
+using SkiaSharp;
 using Xunit;
 
 namespace Program.Tests.Views
@@ -35,7 +38,11 @@ namespace Program.Tests.Views
             AppTests.StartApp();
             var files = new FileService(Path.Combine(Path.GetTempPath(), "ProgramTests", Guid.NewGuid().ToString()));
             var pdf = Path.Combine(files.RootDirectory, "plan.pdf");
-            File.WriteAllText(pdf, "%PDF-1.4\n%%EOF\n");
+            using (var document = new PdfSharp.Pdf.PdfDocument())
+            {
+                document.AddPage();
+                document.Save(pdf);
+            }
             var storage = Stub<IStorageService<string, string>>.Create();
             storage.On["ContainsAsync"] = a => Task.FromResult((string)a[0] == "lastPdfAnnotationToolStorageKey");
             storage.Returns("RestoreAsync", Task.FromResult(history));
@@ -72,6 +79,25 @@ namespace Program.Tests.Views
         }
 
         [Fact]
+        public async Task ThePdfEditorUndoesAndRedoesAnAppliedInkAndSavesItIntoTheFile()
+        {
+            var (page, pdf, edited) = await OpenPdfEditor("[\"Ink\"]");
+            var tool = ToolButtons(page, 0)[0];
+            tool.Command.Execute(tool.CommandParameter);
+            ICommand apply = page.ViewModel.ApplyAnnotationCommand, undo = page.ViewModel.UndoCommand, redo = page.ViewModel.RedoCommand;
+
+            apply.Execute(null);
+            undo.Execute(null);
+            Assert.False(undo.CanExecute(null));
+            redo.Execute(null);
+            Assert.True(undo.CanExecute(null));
+            page.ViewModel.SaveDocumentCommand.Execute().Subscribe();
+
+            using (var saved = await edited.WaitAsync(TimeSpan.FromSeconds(5)))
+                Assert.True(new FileInfo(saved.FilePath).Length > new FileInfo(pdf).Length);
+        }
+
+        [Fact]
         public async Task ThePdfEditorListsOnlyAllowedToolsCancelsOnBackAndFailsOnAMissingFile()
         {
             var (page, _, edited) = await OpenPdfEditor("[\"Popup\",\"ShapeLine\"]");
@@ -95,6 +121,27 @@ namespace Program.Tests.Views
 
             Assert.Equal(CameraFlashMode.On, page.ViewModel.CameraView.FlashMode);
             Assert.Same(page.ViewModel.CancelCommand, ((ImageButton)((ContentView)page.FindByName("FloatingCancelButtonContainer")).Content).Command);
+        }
+
+        [Fact]
+        public async Task TheCameraPageTakesAPictureOfItsViewAndSavesItToTheGallery()
+        {
+            var app = AppTests.StartApp();
+            var page = new CameraServiceContentPage(Stub<IImageService>.Create().Object);
+            await app.MainPage.Navigation.PushModalAsync(page);
+            var taken = page.TakePictureAsync(new PhotoCaptureConfiguration.Builder { SaveToAlbum = true }.Build());
+            var cameraView = await page.ViewModel.WhenAnyValue(v => v.CameraView).FirstAsync(v => v != null).Timeout(TimeSpan.FromSeconds(5));
+            cameraView.Layout(new Rectangle(0, 0, 40, 30));
+
+            page.ViewModel.TakePhotoCommand.Execute().Subscribe();
+
+            using (var photo = await taken.WaitAsync(TimeSpan.FromSeconds(5)))
+            using (var bitmap = SKBitmap.Decode(photo.GetStream()))
+                Assert.Equal((40, 30, FileFormatType.Jpeg), (bitmap.Width, bitmap.Height, photo.FileFormatType));
+            var dataFolder = Environment.GetEnvironmentVariable("PROGRAM_DATA_DIR");
+            var gallery = Path.Combine(string.IsNullOrEmpty(dataFolder) ? Path.Combine(Path.GetTempPath(), "Program") : dataFolder, "external", "Pictures");
+            Assert.Contains(Directory.GetFiles(gallery), f => File.GetLastWriteTimeUtc(f) > DateTime.UtcNow.AddSeconds(-10));
+            Assert.DoesNotContain(page, app.MainPage.Navigation.ModalStack);
         }
     }
 }

@@ -1,33 +1,13 @@
-// Stands in for Android.Graphics' Rect, Outline and Bitmap: plain values, kept.
+// Stands in for Android.Graphics' Rect, Outline and Bitmap (the Forms platform's pieces): plain values, kept.
 namespace Android.Graphics
 {
-    public partial class Rect : Java.Lang.Object
+    public partial class Rect
     {
         public Rect()
         {
         }
 
         public Rect(int left, int top, int right, int bottom) => Set(left, top, right, bottom);
-
-        public int Left { get; set; }
-
-        public int Top { get; set; }
-
-        public int Right { get; set; }
-
-        public int Bottom { get; set; }
-
-        public int Width() => Right - Left;
-
-        public int Height() => Bottom - Top;
-
-        public void Set(int left, int top, int right, int bottom)
-        {
-            Left = left;
-            Top = top;
-            Right = right;
-            Bottom = bottom;
-        }
 
         public bool Contains(int x, int y) => Left < Right && Top < Bottom && x >= Left && x < Right && y >= Top && y < Bottom;
     }
@@ -47,8 +27,12 @@ namespace Android.Graphics
         }
     }
 
-    public partial class Bitmap : Java.Lang.Object
+    public partial class Bitmap
     {
+        public Bitmap()
+        {
+        }
+
         public int Width { get; set; }
 
         public int Height { get; set; }

@@ -39,24 +39,6 @@ namespace Android.Views
 
         public bool ClipToOutline { get; set; }
 
-        public int MeasuredWidth { get; private set; }
-
-        public int MeasuredHeight { get; private set; }
-
-        public View RootView
-        {
-            get
-            {
-                var view = this;
-                while (view.Parent is View parent)
-                {
-                    view = parent;
-                }
-
-                return view;
-            }
-        }
-
         public float X { get; private set; }
 
         public float Y { get; private set; }
@@ -95,8 +77,6 @@ namespace Android.Views
 
         public event EventHandler<ScrollChangeEventArgs> ScrollChange;
 
-        public event EventHandler<LayoutChangeEventArgs> LayoutChange;
-
         protected virtual void OnFocusChanged(bool gainFocus, FocusSearchDirection direction, Android.Graphics.Rect previouslyFocusedRect) =>
             OnFocusChangeListener?.OnFocusChange(this, gainFocus);
 
@@ -129,21 +109,6 @@ namespace Android.Views
         public int ScrollX { get; private set; }
 
         public int ScrollY { get; private set; }
-
-        public void Measure(int widthMeasureSpec, int heightMeasureSpec)
-        {
-            MeasuredWidth = Right - Left;
-            MeasuredHeight = Bottom - Top;
-        }
-
-        /// <summary>
-        /// The part of the screen the view's window shows: the whole display.
-        /// </summary>
-        public void GetWindowVisibleDisplayFrame(Android.Graphics.Rect outRect)
-        {
-            var metrics = Resources.DisplayMetrics;
-            outRect.Set(0, 0, metrics.WidthPixels, metrics.HeightPixels);
-        }
 
         /// <summary>
         /// The view's bounds on the screen; false while it is not visible.
@@ -231,11 +196,6 @@ namespace Android.Views
             public int Right { get; }
 
             public int Bottom { get; }
-        }
-
-        public static partial class MeasureSpec
-        {
-            public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => size | (int)mode;
         }
         public StatusBarVisibility SystemUiVisibility { get; set; }
 
@@ -358,12 +318,5 @@ namespace Android.Views
         Up = 33,
         Right = 66,
         Down = 130
-    }
-
-    public enum MeasureSpecMode
-    {
-        Unspecified = 0,
-        Exactly = 1073741824,
-        AtMost = -2147483648
     }
 }

@@ -10,6 +10,12 @@ namespace Android.Views
 
         public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
 
+        public Android.Graphics.Drawables.Drawable BackgroundDrawable { get; private set; }
+
+        public void SetGravity(GravityFlags gravity) => Attributes.Gravity = gravity;
+
+        public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable) => BackgroundDrawable = drawable;
+
         public View DecorView { get; set; }
 
         public bool HasFeature(WindowFeatures feature) => _features.Contains(feature);
@@ -39,6 +45,12 @@ namespace Android.Views
         public SoftInput SoftInputMode { get; set; }
 
         public WindowManagerFlags Flags { get; set; }
+
+        public GravityFlags Gravity { get; set; }
+
+        public int X { get; set; }
+
+        public int Y { get; set; }
     }
 
     public enum WindowFeatures

@@ -114,17 +114,6 @@ namespace Android.Widget
 
         public void SetColorFilter(Android.Graphics.Color color) => ColorFilter = color;
     }
-
-    public partial class RelativeLayout
-    {
-        public new partial class LayoutParams : Android.Views.ViewGroup.MarginLayoutParams
-        {
-            public LayoutParams(int w, int h)
-                : base(w, h)
-            {
-            }
-        }
-    }
 }
 
 namespace Android.Views.InputMethods
@@ -148,13 +137,5 @@ namespace Android.Util
         Px = 0,
         Dip = 1,
         Sp = 2
-    }
-}
-
-namespace Android.Graphics
-{
-    public partial class Typeface : Java.Lang.Object
-    {
-        public static Typeface Default { get; } = new Typeface();
     }
 }

@@ -3,10 +3,8 @@ using System;
 
 namespace Java.Lang
 {
-    public partial class Object : IDisposable
+    public partial class Object : IDisposable, Android.Runtime.IJavaObject
     {
-        public IntPtr Handle => IntPtr.Zero;
-
         public virtual void Dispose()
         {
             Dispose(true);

@@ -39,6 +39,13 @@ namespace Android.Content.Res
         public Android.Graphics.Color GetColor(int id, Theme theme) => Android.Graphics.Color.ParseColor(ResolveText(GetValue("color", id)));
 
         /// <summary>
+        /// Nothing is drawn here: a drawable resource is its id and name.
+        /// </summary>
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id, Theme theme) => new Android.Graphics.Drawables.ResourceDrawable(id, NameOf("drawable", id));
+
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id) => GetDrawable(id, null);
+
+        /// <summary>
         /// The id that a resource of the kind has under the name (0 where there is none), as on Android.
         /// </summary>
         public int GetIdentifier(string name, string defType, string defPackage)
@@ -212,11 +219,26 @@ namespace Android.Content.Res
         }
     }
 
+    [Flags]
+    public enum UiMode
+    {
+        TypeNormal = 1,
+        NightUndefined = 0,
+        NightNo = 16,
+        NightYes = 32,
+        NightMask = 48
+    }
+
     /// <summary>
     /// Stands in for Android.Content.Res.Configuration: the host's culture.
     /// </summary>
     public partial class Configuration : Java.Lang.Object
     {
+        /// <summary>
+        /// The host shows no night mode.
+        /// </summary>
+        public UiMode UiMode { get; set; } = UiMode.TypeNormal | UiMode.NightNo;
+
         public Java.Util.Locale Locale => new Java.Util.Locale(CultureInfo.CurrentUICulture.Name);
     }
 }

@@ -40,7 +40,7 @@ namespace Program.Tests.Toolkit
 
                 var shape = (GradientDrawable)Platform.GetRenderer(box).View.Background;
                 Assert.Equal(activity.ToPixels(8), shape.CornerRadii[0]);
-                Assert.Equal(Color.Red.ToAndroid().ToArgb(), shape.Color.DefaultColor);
+                Assert.Equal(Color.Red.ToAndroid().ToArgb(), shape.Color.ToArgb());
             }
             finally
             {

@@ -30,11 +30,8 @@ namespace Android.Graphics
     public partial class Bitmap
     {
         public Bitmap()
+            : this(new SkiaSharp.SKBitmap())
         {
         }
-
-        public int Width { get; set; }
-
-        public int Height { get; set; }
     }
 }

@@ -121,11 +121,6 @@ namespace Android.Views
             return Visibility == ViewStates.Visible;
         }
 
-        public partial interface IOnFocusChangeListener
-        {
-            void OnFocusChange(View v, bool hasFocus);
-        }
-
         public partial interface IOnClickListener
         {
             void OnClick(View v);

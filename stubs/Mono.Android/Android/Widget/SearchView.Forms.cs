@@ -1,22 +1,9 @@
-// Stands in for Android.Widget's SearchView (its query text, and the listener told when its query field gains or
-// loses focus) and AbsListView (a list that tells its scroll state changes).
+// Stands in for Android.Widget's AbsListView (a list that tells its scroll state changes).
 using System;
 using Android.Content;
 
 namespace Android.Widget
 {
-    public partial class SearchView : LinearLayout
-    {
-        public SearchView(Context context)
-            : base(context)
-        {
-        }
-
-        public Android.Views.View.IOnFocusChangeListener QueryTextFocusChangeListener { get; private set; }
-
-        public void SetOnQueryTextFocusChangeListener(Android.Views.View.IOnFocusChangeListener listener) => QueryTextFocusChangeListener = listener;
-    }
-
     public abstract partial class AbsListView : Android.Views.ViewGroup
     {
         protected AbsListView(Context context)

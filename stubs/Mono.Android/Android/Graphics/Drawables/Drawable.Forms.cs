@@ -1,4 +1,4 @@
-// Stands in for Android.Graphics.Drawables' GradientDrawable (a shape keeps its kind, colour and corner radii) and
+// Stands in for Android.Graphics.Drawables' GradientDrawable (a shape keeps its kind and corner radii; its colour is the plain piece's) and
 // BitmapDrawable (the bitmap it shows). Nothing is drawn.
 namespace Android.Graphics.Drawables
 {
@@ -16,15 +16,11 @@ namespace Android.Graphics.Drawables
     {
         public ShapeType Shape { get; private set; }
 
-        public Android.Content.Res.ColorStateList Color { get; private set; }
-
         public float[] CornerRadii { get; private set; }
 
         public void SetShape(ShapeType shape) => Shape = shape;
 
-        public void SetColor(Android.Content.Res.ColorStateList colorStateList) => Color = colorStateList;
-
-        public void SetColor(int argb) => Color = Android.Content.Res.ColorStateList.ValueOf(new Android.Graphics.Color(argb));
+        public void SetColor(Android.Content.Res.ColorStateList colorStateList) => Color = new Android.Graphics.Color(colorStateList.DefaultColor);
 
         public void SetCornerRadii(float[] radii) => CornerRadii = radii;
     }

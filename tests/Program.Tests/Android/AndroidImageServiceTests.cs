@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Threading.Tasks;
+using ApplicationService.Android.File;
 using ApplicationService.Android.Media;
 using Common.Contract;
 using ApplicationService.File;
@@ -11,7 +13,7 @@ using Xunit;
 namespace Program.Tests.Android
 {
     /// <summary>
-    /// The Android image service samples a photo down through the platform's bitmap decoder.
+    /// The Android image and thumbnail services work through the platform's bitmap decoder.
     /// </summary>
     public class AndroidImageServiceTests
     {
@@ -26,6 +28,19 @@ namespace Program.Tests.Android
             using var sampled = service.Downsample(photo, 100);
 
             Assert.Equal(new Size(200, 150), service.GetImageSize(sampled));
+        }
+
+        [Fact]
+        public async Task AnImageThumbnailFillsItsSquare()
+        {
+            var files = new FileService(Path.Combine(Path.GetTempPath(), "ProgramTests", Guid.NewGuid().ToString()));
+            using var bitmap = new SKBitmap(400, 200);
+            using var photo = new MemoryStream(bitmap.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray());
+
+            using var thumbnail = await new AndroidFileThumbnailService(files).GenerateThumbnailAsync(photo, FileFormatType.Jpeg, new Size(100, 100));
+
+            using var decoded = SKBitmap.Decode(thumbnail);
+            Assert.Equal((100, 100), (decoded.Width, decoded.Height));
         }
     }
 }

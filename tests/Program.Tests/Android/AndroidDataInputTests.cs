@@ -9,12 +9,14 @@ using ApplicationService.Android.Helper;
 using ApplicationService.Contract.DataInput;
 using Program.Tests.Common;
 using Xunit;
+using SkiaSharp;
+using Xamarin.Controls;
 using Resource = global::ApplicationService.Android.Resource;
 
 namespace Program.Tests.Android
 {
     /// <summary>
-    /// The Android data-input dialogs: each inflates its layout over the current activity and returns what was typed.
+    /// The Android data-input dialogs: each shows over the current activity and returns what was typed or signed.
     /// </summary>
     public class AndroidDataInputTests
     {
@@ -67,6 +69,23 @@ namespace Program.Tests.Android
             Assert.Equal("-", emptyShows);
             Assert.Equal(6, result.Value.Number);
             Assert.Equal(NumberSource.Keyboard, result.Value.NumberSource);
+        }
+
+        [Fact]
+        public async Task TheSignatureDialogGivesTheSignedStrokesAsAnImageOfTheConfiguredSize()
+        {
+            var activities = new ShownActivity();
+            var service = new AndroidSignatureInputService(new RecordingLogger(), activities, () => "Clear", () => "Set");
+
+            var input = service.InputSignatureAsync(new SignatureInputConfiguration.Builder { SignaturePadWidth = 600, SignaturePadHeight = 300, PathWidth = 4 }.Build());
+            var dialog = Dialog(activities);
+            var pad = (SignaturePadView)((global::Android.Views.ViewGroup)dialog.FindViewById(Resource.Id.dialogContainerLinearLayout)).GetChildAt(0);
+            pad.AddStroke(new System.Drawing.PointF(10, 10), new System.Drawing.PointF(200, 120));
+            dialog.FindViewById<Button>(Resource.Id.dialogSetButton).PerformClick();
+            var result = await input;
+
+            using var image = SKBitmap.Decode(result.Value);
+            Assert.Equal((600, 300), (image.Width, image.Height));
         }
     }
 }

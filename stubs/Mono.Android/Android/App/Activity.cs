@@ -25,6 +25,8 @@ namespace Android.App
 
         public Android.Views.LayoutInflater LayoutInflater => new Android.Views.LayoutInflater(this);
 
+        public Android.Views.IWindowManager WindowManager => (Android.Views.IWindowManager)GetSystemService(WindowService);
+
         /// <summary>
         /// The view set as content (SetContentView), where the activity's views are found.
         /// </summary>

@@ -13,7 +13,10 @@ namespace Android.Graphics
             SKBitmap = bitmap;
         }
 
-        internal SKBitmap SKBitmap { get; private set; }
+        /// <summary>
+        /// The pixels (SkiaSharp's bitmap) that stand-ins draw on.
+        /// </summary>
+        public SKBitmap SKBitmap { get; private set; }
 
         public int Width => SKBitmap.Width;
 

@@ -34,7 +34,27 @@ namespace Android.Views
 
         public IViewParent Parent { get; internal set; }
 
-        public ViewGroup.LayoutParams LayoutParameters { get; set; }
+        private ViewGroup.LayoutParams _layoutParameters;
+
+        /// <summary>
+        /// Nothing is measured here: a view given an exact width or height in its layout parameters takes it.
+        /// </summary>
+        public ViewGroup.LayoutParams LayoutParameters
+        {
+            get => _layoutParameters;
+            set
+            {
+                _layoutParameters = value;
+                if (value?.Width >= 0)
+                {
+                    Width = value.Width;
+                }
+                if (value?.Height >= 0)
+                {
+                    Height = value.Height;
+                }
+            }
+        }
 
         public int PaddingLeft { get; private set; }
 

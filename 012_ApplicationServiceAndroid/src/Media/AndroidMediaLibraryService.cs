@@ -119,7 +119,7 @@ namespace ApplicationService.Android.Media
 
             protected override void OnActivityResult(int requestCode, global::Android.App.Result resultCode, Intent data)
             {
-                if (requestCode == _mediaPickerId && resultCode == Result.Ok)
+                if (requestCode == _mediaPickerId && resultCode == global::Android.App.Result.Ok)
                 {
                     try
                     {

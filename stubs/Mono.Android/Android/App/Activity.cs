@@ -101,6 +101,16 @@ namespace Android.App
         public virtual void OnBackPressed() => Finish();
 
         /// <summary>
+        /// No other app answers here (there is no gallery, camera or picker), so the activity hears back on the
+        /// main looper that the request was cancelled.
+        /// </summary>
+        public virtual void StartActivityForResult(Intent intent, int requestCode)
+        {
+            StartedActivities.Add(intent);
+            new Handler(Looper.MainLooper).Post(() => OnActivityResult(requestCode, Result.Canceled, null));
+        }
+
+        /// <summary>
         /// The options menu the activity made last (InvalidateOptionsMenu makes it anew).
         /// </summary>
         public Android.Views.IMenu OptionsMenu { get; private set; }

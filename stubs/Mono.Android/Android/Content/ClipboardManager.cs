@@ -38,7 +38,14 @@ namespace Android.Content
                 Text = text;
             }
 
+            public Item(Android.Net.Uri uri)
+            {
+                Uri = uri;
+            }
+
             public string Text { get; }
+
+            public Android.Net.Uri Uri { get; }
         }
     }
 

@@ -63,6 +63,8 @@ namespace Android.Content
 
         public Bundle Extras => _extras == null ? null : new Bundle(_extras);
 
+        public ClipData ClipData { get; set; }
+
         public bool HasExtra(string name) => _extras?.ContainsKey(name) == true;
 
         public Intent SetAction(string action)

@@ -14,6 +14,8 @@ namespace Java.Lang
 
         public static implicit operator int(Integer value) => value._value;
 
+        public static explicit operator Integer(int value) => new Integer(value);
+
         public override string ToString() => _value.ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 }

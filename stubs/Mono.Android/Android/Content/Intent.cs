@@ -6,7 +6,7 @@ using Android.OS;
 
 namespace Android.Content
 {
-    public partial class Intent : Java.Lang.Object
+    public partial class Intent : Java.Lang.Object, IParcelable
     {
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionEdit = "android.intent.action.EDIT";

@@ -51,10 +51,10 @@ namespace Android.Graphics
             SKBitmap = null;
         }
 
-        public override void Dispose()
+        protected override void Dispose(bool disposing)
         {
             Recycle();
-            base.Dispose();
+            base.Dispose(disposing);
         }
 
         public enum CompressFormat

@@ -5,9 +5,7 @@ namespace Java.Lang
 {
     public partial class Object : IDisposable, Android.Runtime.IJavaObject
     {
-        public virtual void Dispose()
-        {
-        }
+        public virtual void Dispose() => Dispose(true);
 
         public override string ToString() => GetType().Name;
     }

@@ -26,6 +26,13 @@ namespace Android.Content.PM
             };
         }
 
+        /// <summary>
+        /// No other app is installed here, so no activity answers an intent.
+        /// </summary>
+        public IList<ResolveInfo> QueryIntentActivities(Intent intent, int flags) => new List<ResolveInfo>();
+
+        public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) => QueryIntentActivities(intent, (int)flags);
+
         public partial class NameNotFoundException : Java.Lang.Exception
         {
             public NameNotFoundException(string name)
@@ -58,7 +65,12 @@ namespace Android.Content.PM
     public enum PackageInfoFlags
     {
         Activities = 1,
+        MetaData = 128,
         Permissions = 4096
+    }
+
+    public partial class ResolveInfo : Java.Lang.Object
+    {
     }
 
     public partial class ApplicationInfo : Java.Lang.Object

@@ -6,7 +6,7 @@ using Android.OS;
 
 namespace Android.Content
 {
-    public partial class Intent : Java.Lang.Object
+    public partial class Intent : Java.Lang.Object, IParcelable
     {
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionEdit = "android.intent.action.EDIT";
@@ -62,6 +62,8 @@ namespace Android.Content
         public ICollection<string> Categories { get; } = new List<string>();
 
         public Bundle Extras => _extras == null ? null : new Bundle(_extras);
+
+        public ClipData ClipData { get; set; }
 
         public bool HasExtra(string name) => _extras?.ContainsKey(name) == true;
 

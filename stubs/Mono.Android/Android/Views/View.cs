@@ -133,6 +133,18 @@ namespace Android.Views
 
         public bool Post(Action action) => new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(action);
 
+        /// <summary>
+        /// Puts the view last among its parent's children (drawn on top).
+        /// </summary>
+        public void BringToFront()
+        {
+            if (Parent is ViewGroup parent)
+            {
+                parent.RemoveView(this);
+                parent.AddView(this);
+            }
+        }
+
         public void Invalidate()
         {
         }
@@ -152,6 +164,11 @@ namespace Android.Views
             HasFocus = hasFocus;
             FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus));
             OnFocusChanged(hasFocus, FocusSearchDirection.Forward, null);
+        }
+
+        public partial interface IOnFocusChangeListener : Android.Runtime.IJavaObject
+        {
+            void OnFocusChange(View v, bool hasFocus);
         }
 
         public partial class LayoutChangeEventArgs : EventArgs

@@ -11,6 +11,7 @@ using Xamarin.Forms;
 [assembly: ExportEffect(typeof(AndroidCaptureTouchEventOutsideBoundsEffect), "CaptureTouchEventOutsideBoundsEffect")]
 [assembly: ExportEffect(typeof(AndroidCollectionViewItemReorderingEffect), "CollectionViewItemReorderingEffect")]
 [assembly: ExportEffect(typeof(AndroidCornerRadiusEffect), "CornerRadiusEffect")]
+[assembly: ExportEffect(typeof(AndroidGroupingJumpListEffect), "GroupingJumpListEffect")]
 [assembly: ExportEffect(typeof(AndroidInputViewAutocompleteEffect), "InputViewAutocompleteEffect")]
 [assembly: ExportEffect(typeof(AndroidInputViewCustomKeyboardEffect), "InputViewCustomKeyboardEffect")]
 [assembly: ExportEffect(typeof(AndroidInputViewKeyboardAccessoryViewEffect), "InputViewKeyboardAccessoryViewEffect")]

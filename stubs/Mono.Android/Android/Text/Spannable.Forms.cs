@@ -1,5 +1,5 @@
 // Stands in for Android.Text's ISpannable (text whose spans can be looked up, moved and removed), Selection,
-// TextPaint and Layout, and Java.Lang.Class: a spannable string keeps its spans; nothing is drawn, so a layout has
+// TextPaint and Layout: a spannable string keeps its spans; nothing is drawn, so a layout has
 // one line of one-pixel characters.
 using System.Linq;
 using Java.Lang;
@@ -67,20 +67,5 @@ namespace Android.Text
         public int GetLineForVertical(int vertical) => 0;
 
         public int GetOffsetForHorizontal(int line, float horiz) => System.Math.Max(0, System.Math.Min(_length, (int)horiz));
-    }
-}
-
-namespace Java.Lang
-{
-    public sealed partial class Class : Object
-    {
-        private Class(System.Type type)
-        {
-            Type = type;
-        }
-
-        public System.Type Type { get; }
-
-        public static Class FromType(System.Type type) => new Class(type);
     }
 }

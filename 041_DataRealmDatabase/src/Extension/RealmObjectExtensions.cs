@@ -8,11 +8,17 @@ namespace Data.RealmDatabase.Extension
     {
         /// <summary>
         /// A copy of <paramref name="realmObject"/> that no realm holds, to be read outside the
-        /// Realm thread: its values, its links (the same objects) and the items of its lists.
+        /// Realm thread: its values, its links (the same objects) and the items of its lists; null
+        /// for null.
         /// </summary>
         public static T Clone<T>(this T realmObject)
             where T : RealmObject, new()
         {
+            if (realmObject == null)
+            {
+                return null;
+            }
+
             var clone = new T();
             foreach (var property in typeof(T).GetProperties().Where(p => p.DeclaringType != typeof(RealmObject) && p.GetIndexParameters().Length == 0))
             {

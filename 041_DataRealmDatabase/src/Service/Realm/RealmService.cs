@@ -43,10 +43,12 @@ namespace Data.RealmDatabase.Service.Realm
 
         public Task ExecuteInRealmThreadAsync(Action<Realms.Realm> action)
         {
+            // A typed null: a bare one would also convert to Task<object> and pick the overload
+            // that awaits it.
             return ExecuteInRealmThreadAsync<object>(realm =>
             {
                 action(realm);
-                return null;
+                return (object)null;
             });
         }
 

@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Serialization;
+using System.Threading.Tasks;
+using Azure.Storage.Blobs.Models;
+using CoreWebApi.Sync;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http.Json;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Server
+{
+	/// <summary>
+	/// The company server the program talks to, in small: the REST routes of 043 and the sync
+	/// routes of 016, over what the seed folder beside it holds. It listens where its settings say
+	/// (appsettings.json's Urls, or --urls) and starts azurite for the resource blobs.
+	/// </summary>
+	public static class Program
+	{
+		public static async Task Main(string[] args)
+		{
+			var builder = WebApplication.CreateBuilder(args);
+			builder.Services.Configure<JsonOptions>(options => options.SerializerOptions.Converters.Add(new JsonStringEnumConverter()));
+			var app = builder.Build();
+
+			var store = new Store(Path.Combine(app.Environment.ContentRootPath, "Seed"));
+			using var blobs = new BlobStorage(app.Environment.ContentRootPath);
+			await UploadSeedResourcesAsync(store, blobs);
+
+			AuthenticationRoutes.Map(app, store);
+			ProjectRoutes.Map(app, store, blobs);
+			SynchronizationRoutes.Map(app, store, blobs);
+
+			await app.RunAsync();
+		}
+
+		/// <summary>
+		/// Puts each seed resource file (Seed/projects/CODE/resources/TYPE/ID.ext) in its project's
+		/// blob container, where pulls read it.
+		/// </summary>
+		private static async Task UploadSeedResourcesAsync(Store store, BlobStorage blobs)
+		{
+			foreach (var project in store.Projects)
+			{
+				await blobs.CreateContainerAsync(project.Code);
+				foreach (var resource in project.Data.Resources)
+				{
+					var folder = Path.Combine(store.SeedFolder, "projects", project.Code, "resources", resource.ResourceType.ToString());
+					var file = Directory.Exists(folder) ? Directory.GetFiles(folder, resource.Id + ".*").FirstOrDefault() : null;
+					if (file == null)
+						continue;
+					using var stream = File.OpenRead(file);
+					await blobs.Blob(project.Code, BlobStorage.BlobName(resource.ResourceType, resource.Id, resource.MimeType))
+						.UploadAsync(stream, new BlobUploadOptions { HttpHeaders = new BlobHttpHeaders { ContentType = resource.MimeType } });
+				}
+			}
+		}
+	}
+}

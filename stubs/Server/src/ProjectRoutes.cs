@@ -1,0 +1,75 @@
+using System;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Azure.Storage.Sas;
+using CoreWebApi.Sync;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+
+namespace Server
+{
+	/// <summary>
+	/// The routes about the signed-in user's projects (043's RestApiRoutes): the project list,
+	/// their permissions, automation rules, documents, resource URLs, dashboards and push
+	/// registrations. A project answers only to its members.
+	/// </summary>
+	public static class ProjectRoutes
+	{
+		public static void Map(WebApplication app, Store store, BlobStorage blobs)
+		{
+			var signedIn = app.MapSignedIn(store);
+
+			signedIn.MapGet("/api/users/{userId}/projects", (string userId, HttpContext context) =>
+			{
+				var user = context.SignedInUser();
+				if (userId != user.Id)
+					return Results.Forbid();
+				return Results.Json(store.Projects.Where(p => p.Members.Contains(user.Id)).Select(p => new
+				{
+					p.Id, p.Code, p.DisplayName, p.Language, p.TimeZone, p.SyncedDate, p.CreatedDate, current = true, logoUrl = (string)null, p.Tags
+				}));
+			});
+
+			var project = signedIn.MapGroup("/api/{projectCode}");
+			project.AddEndpointFilter(async (context, next) =>
+			{
+				var code = (string)context.HttpContext.Request.RouteValues["projectCode"];
+				return store.ProjectOf(context.HttpContext.SignedInUser(), code) == null ? Results.NotFound() : await next(context);
+			});
+
+			project.MapGet("/permissions", (string projectCode, HttpContext context) => store.ProjectOf(context.SignedInUser(), projectCode).Permissions);
+
+			project.MapGet("/automation-rules", (string projectCode, HttpContext context) => store.ProjectOf(context.SignedInUser(), projectCode).AutomationRules);
+
+			project.MapGet("/documents/{documentId}", (string projectCode, string documentId, HttpContext context) =>
+			{
+				var data = store.ProjectOf(context.SignedInUser(), projectCode).Pull().Upsert;
+				var resource = data.Documents.Where(d => d.Id == documentId).Join(data.Resources, d => d.DocumentResourceId, r => r.Id, (d, r) => r).FirstOrDefault();
+				return resource == null
+					? Results.NotFound()
+					: Results.Json(new { fileDownloadLink = blobs.SasUrl(projectCode, BlobStorage.BlobName(resource.ResourceType, resource.Id, resource.MimeType), BlobSasPermissions.Read) });
+			});
+
+			project.MapGet("/resources/preset-urls", (string projectCode) =>
+				Enum.GetValues<ResourceType>().ToDictionary(type => type.ToString(), type => blobs.ReadUrlTemplate(projectCode, type)));
+
+			project.MapGet("/dashboards/access-token", () => new { accessToken = Store.NewToken() });
+
+			signedIn.MapPost("/api/push-notifications/projects", (JsonObject registration, HttpContext context) =>
+				Register(store, "projects", registration));
+
+			signedIn.MapPost("/api/push-notifications/authentication", (JsonObject registration, HttpContext context) =>
+				Register(store, "authentication", registration));
+		}
+
+		/// <summary>
+		/// Keeps a device's push registration, one of each kind a device, and gives it back.
+		/// </summary>
+		private static JsonObject Register(Store store, string kind, JsonObject registration)
+		{
+			lock (store.PushRegistrations)
+				store.PushRegistrations[(kind, (string)registration["installationId"])] = registration.DeepClone();
+			return registration;
+		}
+	}
+}

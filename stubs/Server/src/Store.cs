@@ -1,0 +1,222 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Text.Json.Serialization;
+using CoreWebApi.Models.Interface;
+using CoreWebApi.Sync;
+
+namespace Server
+{
+	/// <summary>
+	/// Everything the server knows, in memory: the company, its users with their passwords, the
+	/// projects with their members and synced entities, and the tokens handed out at sign-in.
+	/// Loaded from the seed folder at start; pushes and registrations change it until the server stops.
+	/// </summary>
+	public class Store
+	{
+		public static readonly JsonSerializerOptions Json = new JsonSerializerOptions(JsonSerializerDefaults.Web)
+		{
+			Converters = { new JsonStringEnumConverter() }
+		};
+
+		private readonly object _lock = new object();
+		private readonly Dictionary<string, (string UserId, DateTimeOffset Expires)> _accessTokens = new Dictionary<string, (string, DateTimeOffset)>();
+		private readonly Dictionary<string, string> _refreshTokens = new Dictionary<string, string>();
+
+		public Store(string seedFolder)
+		{
+			SeedFolder = seedFolder;
+			Company = Read<JsonObject>("company.json");
+			Users = Read<List<User>>("users.json");
+			Projects = Read<List<Project>>("projects.json");
+			foreach (var project in Projects)
+			{
+				project.Data = Read<SyncPullUpsertDTO>(Path.Combine("projects", project.Code, "data.json"));
+				project.Permissions = Read<JsonObject>(Path.Combine("projects", project.Code, "permissions.json"));
+				project.AutomationRules = Read<JsonArray>(Path.Combine("projects", project.Code, "automation-rules.json"));
+			}
+		}
+
+		public string SeedFolder { get; }
+
+		public JsonObject Company { get; }
+
+		public List<User> Users { get; }
+
+		public List<Project> Projects { get; }
+
+		public Dictionary<string, JsonNode> Devices { get; } = new Dictionary<string, JsonNode>();
+
+		public Dictionary<(string Kind, string InstallationId), JsonNode> PushRegistrations { get; } = new Dictionary<(string, string), JsonNode>();
+
+		public Dictionary<string, List<JsonNode>> SupportConfigurations { get; } = new Dictionary<string, List<JsonNode>>();
+
+		public TimeSpan AccessTokenLifetime { get; } = TimeSpan.FromHours(1);
+
+		private T Read<T>(string path) => JsonSerializer.Deserialize<T>(File.ReadAllText(Path.Combine(SeedFolder, path)), Json);
+
+		public User FindUser(string userName) =>
+			Users.FirstOrDefault(u => string.Equals(u.UserName, userName, StringComparison.OrdinalIgnoreCase) || string.Equals(u.Email, userName, StringComparison.OrdinalIgnoreCase));
+
+		/// <summary>
+		/// The user whose password this is, or null.
+		/// </summary>
+		public User CheckPassword(string userName, string password)
+		{
+			var user = FindUser(userName);
+			return user != null && user.Password == password ? user : null;
+		}
+
+		/// <summary>
+		/// The access and refresh tokens of a new session of the user.
+		/// </summary>
+		public (string AccessToken, string RefreshToken) BeginSession(User user)
+		{
+			var accessToken = NewToken();
+			var refreshToken = NewToken();
+			lock (_lock)
+			{
+				_accessTokens[accessToken] = (user.Id, DateTimeOffset.UtcNow + AccessTokenLifetime);
+				_refreshTokens[refreshToken] = user.Id;
+			}
+			return (accessToken, refreshToken);
+		}
+
+		/// <summary>
+		/// The user a refresh token was given to, which it is then spent for, or null.
+		/// </summary>
+		public User SpendRefreshToken(string refreshToken, string userId)
+		{
+			lock (_lock)
+			{
+				if (refreshToken == null || !_refreshTokens.TryGetValue(refreshToken, out var owner) || (userId != null && owner != userId))
+					return null;
+				_refreshTokens.Remove(refreshToken);
+				return Users.First(u => u.Id == owner);
+			}
+		}
+
+		/// <summary>
+		/// The user a live access token was given to, or null.
+		/// </summary>
+		public User UserOfAccessToken(string accessToken)
+		{
+			lock (_lock)
+				return accessToken != null && _accessTokens.TryGetValue(accessToken, out var session) && session.Expires > DateTimeOffset.UtcNow
+					? Users.First(u => u.Id == session.UserId)
+					: null;
+		}
+
+		public Project ProjectOf(User user, string projectCode) =>
+			Projects.FirstOrDefault(p => p.Code == projectCode && p.Members.Contains(user.Id));
+
+		public static string NewToken() => Convert.ToHexString(RandomNumberGenerator.GetBytes(24)).ToLowerInvariant();
+
+		public class User
+		{
+			public string Id { get; set; }
+			public string UserName { get; set; }
+			public string Password { get; set; }
+			public string DisplayName { get; set; }
+			public string Email { get; set; }
+			public DateTimeOffset CreatedDate { get; set; }
+			public string Locale { get; set; }
+		}
+
+		public class Project
+		{
+			private readonly object _lock = new object();
+
+			public string Id { get; set; }
+			public string Code { get; set; }
+			public string DisplayName { get; set; }
+			public string Language { get; set; }
+			public string TimeZone { get; set; }
+			public DateTimeOffset CreatedDate { get; set; }
+			public List<string> Tags { get; set; } = new List<string>();
+			public List<string> Members { get; set; } = new List<string>();
+
+			[JsonIgnore]
+			public SyncPullUpsertDTO Data { get; set; }
+
+			[JsonIgnore]
+			public JsonObject Permissions { get; set; }
+
+			[JsonIgnore]
+			public JsonArray AutomationRules { get; set; }
+
+			[JsonIgnore]
+			public DateTimeOffset? SyncedDate { get; private set; }
+
+			/// <summary>
+			/// What the project holds now, as one pull.
+			/// </summary>
+			public SyncPullDTO Pull()
+			{
+				lock (_lock)
+				{
+					var upsert = new SyncPullUpsertDTO();
+					foreach (var property in typeof(SyncPullUpsertDTO).GetProperties())
+						((IList)property.GetValue(upsert)).GetType().GetMethod("AddRange").Invoke(property.GetValue(upsert), new[] { property.GetValue(Data) });
+					return new SyncPullDTO { Upsert = upsert };
+				}
+			}
+
+			/// <summary>
+			/// Stores what a device sent, each entity over the one of its id, stamped with the time
+			/// the server got it; a new issue or process without a number gets the next one.
+			/// </summary>
+			public SyncPushResultDTO Push(SyncPushDTO push)
+			{
+				var now = DateTime.UtcNow;
+				lock (_lock)
+				{
+					foreach (var property in typeof(SyncPushDTO).GetProperties())
+					{
+						var target = typeof(SyncPullUpsertDTO).GetProperty(PullListName(property.Name));
+						var stored = (IList)target.GetValue(Data);
+						foreach (var entity in ((IEnumerable)property.GetValue(push)).Cast<ISyncedEntity>())
+						{
+							Stamp(entity, now);
+							if (entity is SyncIssueDTO { Number: <= 0 } issue)
+								issue.Number = Data.Issues.Select(i => i.Number).DefaultIfEmpty().Max() + 1;
+							if (entity is SyncProcessDTO { Number: <= 0 } process)
+								process.Number = Data.Processes.Select(p => p.Number).DefaultIfEmpty().Max() + 1;
+							var index = stored.Cast<ISyncedEntity>().ToList().FindIndex(e => e.Id == entity.Id);
+							if (index >= 0)
+								stored[index] = entity;
+							else
+								stored.Add(entity);
+						}
+					}
+					SyncedDate = now;
+				}
+				return new SyncPushResultDTO { SyncedDate = now, Locations = push.Locations, Issues = push.Issues, Processes = push.Processes };
+			}
+
+			/// <summary>
+			/// The pull list a push list goes to: the push names the participants and linked
+			/// documents otherwise.
+			/// </summary>
+			private static string PullListName(string pushListName) => pushListName switch
+			{
+				nameof(SyncPushDTO.IssueParticipants) => nameof(SyncPullUpsertDTO.IssueUserParticipants),
+				nameof(SyncPushDTO.FormParticipants) => nameof(SyncPullUpsertDTO.FormUserParticipants),
+				nameof(SyncPushDTO.ProcessParticipants) => nameof(SyncPullUpsertDTO.ProcessUserParticipants),
+				nameof(SyncPushDTO.LinkedDocuments) => nameof(SyncPullUpsertDTO.Documents),
+				_ => pushListName
+			};
+
+			private static void Stamp(ISyncedEntity entity, DateTime now)
+			{
+				foreach (var name in new[] { "SyncedDate", "ReceivedDate" })
+					entity.GetType().GetProperty(name)?.SetValue(entity, now);
+			}
+		}
+	}
+}

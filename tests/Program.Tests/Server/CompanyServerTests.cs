@@ -119,7 +119,10 @@ namespace Program.Tests.Server
 
         private static async Task<IProject> DownloadAsync(Device device)
         {
-            var project = (await device.Resolve<IProjectService>().ObserveProjects().FirstAsync()).Single().Project;
+            // The sign-in lists the projects in the background.
+            var projects = device.Resolve<IProjectService>().ObserveProjects();
+            Eventually(() => projects.FirstAsync().Wait().Any());
+            var project = projects.FirstAsync().Wait().Single().Project;
             var handle = await device.Resolve<IProjectSynchronizationService>().BeginSynchronizeProjectAsync(project, new SynchronizationOptions { SynchronizationMode = ProjectSynchronizationMode.OfflineMode });
             Eventually(() => handle.Status != SynchronizationStatus.NotStarted && handle.Status != SynchronizationStatus.Running, 60);
             Assert.True(handle.Status == SynchronizationStatus.SucceededPerfectly, handle.GetSynchronizationException()?.ToString());
@@ -140,7 +143,10 @@ namespace Program.Tests.Server
 
             var projectList = device.Resolve<ProjectListViewModel>();
             Eventually(() => projectList.Projects.Count > 0);
-            Assert.Equal(new[] { "Harbour Tower" }, projectList.Projects.Select(p => { p.Activator.Activate(); return p.ProjectDisplayName; }));
+            var row = Assert.Single(projectList.Projects);
+            row.Activator.Activate();
+            Eventually(() => row.ProjectDisplayName != null);
+            Assert.Equal("Harbour Tower", row.ProjectDisplayName);
 
             var project = await DownloadAsync(device);
 

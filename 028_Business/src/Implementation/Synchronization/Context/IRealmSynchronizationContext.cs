@@ -13,8 +13,9 @@ namespace Business.Implementation.Synchronization.Context
         UnsyncedRealmEntities UnsyncedRealmEntities { get; set; }
 
         /// <summary>
-        /// Read-only by default; pass false to open a write transaction.
+        /// Writes by default, as every caller does (the pulled data, the push result, the
+        /// resource states); pass true only to read.
         /// </summary>
-        Task ExecuteInRealmThreadAsync(System.Action<Realm> block, bool readOnly = true);
+        Task ExecuteInRealmThreadAsync(System.Action<Realm> block, bool readOnly = false);
     }
 }

@@ -139,6 +139,9 @@ namespace Business.Service.Project.Synchronization
 					}
 					finally
 					{
+						// A first download deletes the project's data and its context before
+						// pulling, so the attempt is marked in the context that holds this run.
+						projectContext = _projectContextProvider.GetProjectContext(targetProjectUser, targetProject);
 						// Runs even when the sync throws; the handle stays Running until the
 						// outer finally.
 						_logger.Debug($"Synchronization for User {targetProjectUser.Id}/ Project {targetProject.Code},{targetProject.Id} [SUCCESSFUL]");

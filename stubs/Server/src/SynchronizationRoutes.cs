@@ -11,6 +11,7 @@ using MessagePack;
 using MessagePack.Resolvers;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Logging;
 
 namespace Server
 {
@@ -88,6 +89,8 @@ namespace Server
 				await context.Request.Body.CopyToAsync(body);
 				var push = MessagePackSerializer.Deserialize<SyncPushDTO>(body.ToArray(), _messagePackOptions);
 				var result = store.ProjectOf(context.SignedInUser(), projectCode).Push(push);
+				app.Logger.LogInformation("{User} pushed to {Project}: {Counts}", context.SignedInUser().UserName, projectCode,
+					string.Join(", ", typeof(SyncPushDTO).GetProperties().Select(p => (p.Name, Count: ((System.Collections.ICollection)p.GetValue(push)).Count)).Where(c => c.Count > 0).Select(c => c.Count + " " + c.Name)));
 				return Results.Bytes(MessagePackSerializer.Serialize(result, _messagePackOptions), MessagePackContentType);
 			});
 

@@ -129,6 +129,15 @@ namespace Program.Tests.Server
             return project;
         }
 
+        /// <summary>
+        /// Opens the project as its row in the list does, and waits for the team the user works in.
+        /// </summary>
+        private static async Task OpenAsync(Device device, IProject project)
+        {
+            await device.Resolve<IProjectLoaderService>().LoadProjectAsync(project);
+            Eventually(() => device.Resolve<IUserManager>().SelectedTeam != null);
+        }
+
         private static void Eventually(Func<bool> condition, int seconds = 10)
         {
             var watch = Stopwatch.StartNew();
@@ -179,7 +188,7 @@ namespace Program.Tests.Server
         {
             var alice = await SignedInAsync(Alice, AlicePassword);
             var project = await DownloadAsync(alice);
-            alice.Resolve<IProjectManager>().CurrentProject = project;
+            await OpenAsync(alice, project);
             var drawing = (await alice.Resolve<IDrawingService>().GetAllDrawingsAsync()).Single().Drawing;
             var location = (await alice.Resolve<ILocationService>().GetAllLocationsAsync()).First().RootEntity;
             var profile = (await alice.Resolve<IIssueService>().GetCreatableIssueProfilesAggregateAsync()).First().IssueProfile;
@@ -188,7 +197,7 @@ namespace Program.Tests.Server
 
             var bruno = await SignedInAsync(Bruno, BrunoPassword);
             var brunoProject = await DownloadAsync(bruno);
-            bruno.Resolve<IProjectManager>().CurrentProject = brunoProject;
+            await OpenAsync(bruno, brunoProject);
 
             var pulled = await bruno.Resolve<IIssueService>().GetIssueFromIdAsync(issue.Id);
             Assert.Equal(issue.Id, pulled.Issue.Id);

@@ -11,6 +11,7 @@ namespace Data.RealmDatabase.Model.Project
 
         public DateTimeOffset? LastSynchronizationStartingDate { get; set; }
 
+        [PrimaryKey]
         public string ProjectId { get; set; }
     }
 }

@@ -4,6 +4,7 @@ namespace Data.RealmDatabase.Model.Project
 {
     public class RealmRevokedProject : RealmObject
     {
+        [PrimaryKey]
         public string ProjectId { get; set; }
     }
 }

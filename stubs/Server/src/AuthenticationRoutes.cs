@@ -3,9 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text.Json.Nodes;
+using System.Text.Json.Serialization;
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
+using Microsoft.Extensions.Logging;
+using OtpNet;
 
 namespace Server
 {
@@ -52,20 +56,84 @@ namespace Server
 			app.MapPost("/api/authentication/refresh-token", (Credentials credentials) =>
 				SignIn(store, store.SpendRefreshToken(credentials.RefreshToken, credentials.UserId)));
 
+			// The second factor: the password opens an attempt, which a passcode (the TOTP of one of
+			// the user's registered devices, or the code sent by e-mail) or the approval of a
+			// registered device completes.
+			app.MapPost("/api/authentication/attempts", (Credentials credentials) =>
+			{
+				var user = store.CheckPassword(credentials.UserName, credentials.Password);
+				if (user == null)
+					return Refused();
+				var attempt = store.BeginAttempt(user);
+				return Results.Json(new { attempt.Id, hasRegisteredDevice = store.DevicesOf(user).Any() });
+			});
+
+			app.MapPost("/api/authentication/attempts/{attemptId}/push", (string attemptId, ILogger<Store> logger) =>
+			{
+				var attempt = store.FindAttempt(attemptId);
+				if (attempt == null)
+					return Results.NotFound();
+				// No push service here: the request shows in the server's log.
+				logger.LogInformation("Sign-in of {User} waits for the approval of one of their devices (attempt {Attempt})", attempt.User.UserName, attempt.Id);
+				return Results.NoContent();
+			});
+
+			app.MapPost("/api/authentication/attempts/{attemptId}/email-otp", (string attemptId, ILogger<Store> logger) =>
+			{
+				var attempt = store.FindAttempt(attemptId);
+				if (attempt == null)
+					return Results.NotFound();
+				attempt.EmailCode = RandomNumberGenerator.GetInt32(1000000).ToString("D6");
+				// No mail here: the code shows in the server's log.
+				logger.LogInformation("Sign-in code for {Email}: {Code}", attempt.User.Email, attempt.EmailCode);
+				return Results.NoContent();
+			});
+
+			app.MapPost("/api/authentication/attempts/{attemptId}/passcode", (string attemptId, Passcode passcode) =>
+			{
+				var attempt = store.FindAttempt(attemptId);
+				var valid = attempt != null && passcode.Value != null && (passcode.Value == attempt.EmailCode
+					|| store.DevicesOf(attempt.User).Any(d => new Totp(Base32Encoding.ToBytes((string)d["totpSecret"])).VerifyTotp(passcode.Value, out _, VerificationWindow.RfcSpecifiedNetworkDelay)));
+				return valid ? SignIn(store, store.EndAttempt(attemptId)) : Refused();
+			});
+
+			app.MapGet("/api/authentication/attempts/{attemptId}/push/approval", async (string attemptId, HttpContext context) =>
+			{
+				var attempt = store.FindAttempt(attemptId);
+				if (attempt == null)
+					return Results.NotFound();
+				var approved = await Task.WhenAny(attempt.Approval.Task, Task.Delay(TimeSpan.FromMinutes(2), context.RequestAborted));
+				return approved == attempt.Approval.Task ? SignIn(store, store.EndAttempt(attemptId)) : Results.StatusCode(StatusCodes.Status408RequestTimeout);
+			});
+
 			var signedIn = app.MapSignedIn(store);
 
-			signedIn.MapGet("/api/devices/totp-configuration", () =>
-				new { secret = Base32(RandomNumberGenerator.GetBytes(20)), size = 6, step = 30, mode = "Sha1" });
+			signedIn.MapPost("/api/authentication/attempts/{attemptId}/push/approval", (string attemptId, JsonObject approval, HttpContext context) =>
+			{
+				var attempt = store.FindAttempt(attemptId);
+				var user = context.SignedInUser();
+				if (attempt == null || attempt.User != user || !store.DevicesOf(user).Any(d => (string)d["id"] == (string)approval["deviceRegistrationId"]))
+					return Results.NotFound();
+				attempt.Approval.TrySetResult(true);
+				return Results.NoContent();
+			});
 
+			signedIn.MapGet("/api/devices/totp-configuration", () =>
+				new { secret = Base32Encoding.ToString(KeyGeneration.GenerateRandomKey(20)), size = 6, step = 30, mode = "Sha1" });
+
+			// A device registers with the secret it was given and its first code from it.
 			signedIn.MapPost("/api/devices", (JsonObject device, HttpContext context) =>
 			{
+				var secret = (string)device["totpSecret"];
+				if (secret == null || !new Totp(Base32Encoding.ToBytes(secret)).VerifyTotp((string)device["totp"] ?? string.Empty, out _, VerificationWindow.RfcSpecifiedNetworkDelay))
+					return Results.BadRequest(new { message = "The code does not match the secret." });
 				device["id"] = Store.NewToken();
 				device["createdDate"] = DateTimeOffset.UtcNow;
 				lock (store.Devices)
 					store.Devices[(string)device["id"]] = device;
 				var answer = device.DeepClone();
 				device["userId"] = context.SignedInUser().Id;
-				return answer;
+				return Results.Json(answer);
 			});
 
 			signedIn.MapDelete("/api/devices/{registrationId}", (string registrationId, HttpContext context) =>
@@ -114,19 +182,18 @@ namespace Server
 
 		private static IResult Refused() => Results.Json(new { message = "The user name or password is incorrect." }, statusCode: StatusCodes.Status401Unauthorized);
 
-		private static string Base32(byte[] bytes)
-		{
-			const string alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZ234567";
-			var bits = string.Concat(bytes.Select(b => Convert.ToString(b, 2).PadLeft(8, '0')));
-			return string.Concat(Enumerable.Range(0, bits.Length / 5).Select(i => alphabet[Convert.ToInt32(bits.Substring(i * 5, 5), 2)]));
-		}
-
 		private class Credentials
 		{
 			public string UserName { get; set; }
 			public string Password { get; set; }
 			public string RefreshToken { get; set; }
 			public string UserId { get; set; }
+		}
+
+		private class Passcode
+		{
+			[JsonPropertyName("passcode")]
+			public string Value { get; set; }
 		}
 	}
 }

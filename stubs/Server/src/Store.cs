@@ -7,6 +7,7 @@ using System.Security.Cryptography;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.Json.Serialization;
+using System.Threading.Tasks;
 using CoreWebApi.Models.Interface;
 using CoreWebApi.Sync;
 
@@ -27,6 +28,7 @@ namespace Server
 		private readonly object _lock = new object();
 		private readonly Dictionary<string, (string UserId, DateTimeOffset Expires)> _accessTokens = new Dictionary<string, (string, DateTimeOffset)>();
 		private readonly Dictionary<string, string> _refreshTokens = new Dictionary<string, string>();
+		private readonly Dictionary<string, Attempt> _attempts = new Dictionary<string, Attempt>();
 
 		public Store(string seedFolder)
 		{
@@ -112,6 +114,38 @@ namespace Server
 					: null;
 		}
 
+		/// <summary>
+		/// The registered devices of the user.
+		/// </summary>
+		public List<JsonNode> DevicesOf(User user)
+		{
+			lock (Devices)
+				return Devices.Values.Where(d => (string)d["userId"] == user.Id).ToList();
+		}
+
+		public Attempt BeginAttempt(User user)
+		{
+			var attempt = new Attempt { Id = NewToken(), User = user };
+			lock (_lock)
+				_attempts[attempt.Id] = attempt;
+			return attempt;
+		}
+
+		public Attempt FindAttempt(string attemptId)
+		{
+			lock (_lock)
+				return attemptId != null && _attempts.TryGetValue(attemptId, out var attempt) ? attempt : null;
+		}
+
+		/// <summary>
+		/// The user of an attempt, which it then closes, or null.
+		/// </summary>
+		public User EndAttempt(string attemptId)
+		{
+			lock (_lock)
+				return _attempts.Remove(attemptId, out var attempt) ? attempt.User : null;
+		}
+
 		public Project ProjectOf(User user, string projectCode) =>
 			Projects.FirstOrDefault(p => p.Code == projectCode && p.Members.Contains(user.Id));
 
@@ -126,6 +160,17 @@ namespace Server
 			public string Email { get; set; }
 			public DateTimeOffset CreatedDate { get; set; }
 			public string Locale { get; set; }
+		}
+
+		/// <summary>
+		/// A sign-in whose password was right, waiting for its second factor.
+		/// </summary>
+		public class Attempt
+		{
+			public string Id { get; set; }
+			public User User { get; set; }
+			public string EmailCode { get; set; }
+			public TaskCompletionSource<bool> Approval { get; } = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
 		}
 
 		public class Project

@@ -28,8 +28,6 @@ using Presentation.ViewModel.Common.InputMethod;
 using Presentation.ViewModel.Project;
 using Presentation.ViewModel.Project.LaunchPad;
 using Program.Tests.Presentation;
-using Program.Tests.Presentation.ViewModel;
-using Common.Reactive.Contract.Provider;
 using Xamarin.Forms.Headless;
 using Xunit;
 using IContainer = Common.IoC.Contract.IContainer;
@@ -97,10 +95,7 @@ namespace Program.Tests.Server
                 .Callback<AuthenticationUserNamePasswordViewModel, bool>((screen, dispose) => passwordScreen = screen).Returns(Task.CompletedTask);
             var input = new Mock<IInputMethod<string>>();
             input.Setup(i => i.Data).Returns(Observable.Return((input.Object, userName)));
-            // The typed name reaches the screen on the main thread, which the served Xamarin.Essentials
-            // can't tell off a device: here it is the test's.
-            var userNameScreen = device.Resolve<ILifetimeScope>().Resolve<AuthenticationUserNameViewModel>(
-                new TypedParameter(typeof(IInputMethod<string>), input.Object), new TypedParameter(typeof(ISchedulerProvider), new ImmediateSchedulerProvider()));
+            var userNameScreen = device.Resolve<ILifetimeScope>().Resolve<AuthenticationUserNameViewModel>(new TypedParameter(typeof(IInputMethod<string>), input.Object));
             userNameScreen.Activator.Activate();
             await userNameScreen.LoginCommand.Execute();
             passwordScreen.Activator.Activate();

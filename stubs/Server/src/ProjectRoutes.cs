@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using Azure.Storage.Sas;
 using CoreWebApi.Sync;
@@ -50,8 +51,11 @@ namespace Server
 					: Results.Json(new { fileDownloadLink = blobs.SasUrl(projectCode, BlobStorage.BlobName(resource.ResourceType, resource.Id, resource.MimeType), BlobSasPermissions.Read) });
 			});
 
+			// The URL of each resource a device downloads by itself, by type (camelCase); linked
+			// documents only go up from devices.
 			project.MapGet("/resources/preset-urls", (string projectCode) =>
-				Enum.GetValues<ResourceType>().ToDictionary(type => type.ToString(), type => blobs.ReadUrlTemplate(projectCode, type)));
+				Enum.GetValues<ResourceType>().Where(type => type != ResourceType.LinkedDocument)
+					.ToDictionary(type => JsonNamingPolicy.CamelCase.ConvertName(type.ToString()), type => blobs.ReadUrlTemplate(projectCode, type)));
 
 			project.MapGet("/dashboards/access-token", () => new { accessToken = Store.NewToken() });
 

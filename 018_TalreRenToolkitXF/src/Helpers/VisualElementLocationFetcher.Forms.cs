@@ -3,13 +3,13 @@ using Xamarin.Forms;
 
 namespace TalreRen.Toolkit.XF.Helpers
 {
-    /// <summary>
-    /// Stands in for the Android head's VisualElementLocationFetcher where no native view exists:
-    /// the location is the sum of the laid-out offsets of the view and its parents.
-    /// </summary>
-    static class VisualElementLocationFetcher
+    static partial class VisualElementLocationFetcher
     {
-        public static PointF GetCoordinatesOnScreen(VisualElement view)
+        /// <summary>
+        /// Where the view has no native view (it is not on a shown page), its location is the sum
+        /// of the laid-out offsets of the view and its parents.
+        /// </summary>
+        static PointF GetLayoutCoordinates(VisualElement view)
         {
             double x = 0, y = 0;
             for (Element element = view; element is VisualElement visual; element = element.Parent)

@@ -6,11 +6,11 @@ using Xamarin.Forms.Platform.Android;
 
 namespace TalreRen.Toolkit.XF.Helpers
 {
-    static class VisualElementLocationFetcher
+    static partial class VisualElementLocationFetcher
     {
         public static PointF GetCoordinatesOnScreen(VisualElement view)
         {
-            return GetNativeCoordinatesOnScreen(view);
+            return Platform.GetRenderer(view) == null ? GetLayoutCoordinates(view) : GetNativeCoordinatesOnScreen(view);
         }
 
         public static PointF GetNativeCoordinatesOnScreen(VisualElement view)

@@ -133,6 +133,18 @@ namespace Android.Views
 
         public bool Post(Action action) => new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(action);
 
+        /// <summary>
+        /// Puts the view last among its parent's children (drawn on top).
+        /// </summary>
+        public void BringToFront()
+        {
+            if (Parent is ViewGroup parent)
+            {
+                parent.RemoveView(this);
+                parent.AddView(this);
+            }
+        }
+
         public void Invalidate()
         {
         }
@@ -151,6 +163,12 @@ namespace Android.Views
             }
             HasFocus = hasFocus;
             FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus));
+            OnFocusChanged(hasFocus, FocusSearchDirection.Forward, null);
+        }
+
+        public partial interface IOnFocusChangeListener : Android.Runtime.IJavaObject
+        {
+            void OnFocusChange(View v, bool hasFocus);
         }
 
         public partial class LayoutChangeEventArgs : EventArgs
@@ -214,6 +232,10 @@ namespace Android.Views
             }
             _children.Insert(index < 0 ? _children.Count : index, child);
             child.Parent = this;
+            if (IsAttachedToWindow)
+            {
+                child.DispatchAttachedToWindow();
+            }
         }
 
         public virtual void AddView(View child, LayoutParams layoutParams)
@@ -226,6 +248,7 @@ namespace Android.Views
         {
             if (_children.Remove(child))
             {
+                child.DispatchDetachedFromWindow();
                 child.Parent = null;
             }
         }
@@ -234,6 +257,7 @@ namespace Android.Views
         {
             foreach (var child in _children)
             {
+                child.DispatchDetachedFromWindow();
                 child.Parent = null;
             }
             _children.Clear();

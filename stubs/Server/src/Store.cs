@@ -201,15 +201,30 @@ namespace Server
 			/// <summary>
 			/// What the project holds now, as one pull.
 			/// </summary>
-			public SyncPullDTO Pull()
+			public SyncPullDTO Pull() => Pull(int.MaxValue).Single();
+
+			/// <summary>
+			/// What the project holds now, in pulls of at most <paramref name="maxChunkSize"/>
+			/// entities each, the lists in their order (the order the device resolves them in).
+			/// </summary>
+			public IEnumerable<SyncPullDTO> Pull(int maxChunkSize)
 			{
+				var chunks = new List<SyncPullDTO> { new SyncPullDTO() };
+				var size = 0;
 				lock (_lock)
 				{
-					var upsert = new SyncPullUpsertDTO();
 					foreach (var property in typeof(SyncPullUpsertDTO).GetProperties())
-						((IList)property.GetValue(upsert)).GetType().GetMethod("AddRange").Invoke(property.GetValue(upsert), new[] { property.GetValue(Data) });
-					return new SyncPullDTO { Upsert = upsert };
+						foreach (var entity in (IList)property.GetValue(Data))
+						{
+							if (size++ == maxChunkSize)
+							{
+								chunks.Add(new SyncPullDTO());
+								size = 1;
+							}
+							((IList)property.GetValue(chunks[^1].Upsert)).Add(entity);
+						}
 				}
+				return chunks;
 			}
 
 			/// <summary>

@@ -94,8 +94,13 @@ namespace Server
 				return Results.Bytes(MessagePackSerializer.Serialize(result, _messagePackOptions), MessagePackContentType);
 			});
 
+			// One MessagePack message a chunk, one after the other.
 			synchronization.MapGet("/{sessionId}/pull-session", (string projectCode, string sessionId, HttpContext context) =>
-				Results.Bytes(MessagePackSerializer.Serialize(store.ProjectOf(context.SignedInUser(), projectCode).Pull(), _messagePackOptions), MessagePackContentType));
+			{
+				var maxChunkSize = int.TryParse(context.Request.Headers["MESSAGE-PACK-MAX-CHUNK-SIZE"], out var size) && size > 0 ? size : int.MaxValue;
+				var chunks = store.ProjectOf(context.SignedInUser(), projectCode).Pull(maxChunkSize);
+				return Results.Bytes(chunks.SelectMany(chunk => MessagePackSerializer.Serialize(chunk, _messagePackOptions)).ToArray(), MessagePackContentType);
+			});
 
 			synchronization.MapGet("/{sessionId}/pull-session/resources/config", (string projectCode, string sessionId) =>
 				new { pageSize = 20, retryCount = 3 });

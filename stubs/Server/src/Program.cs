@@ -36,24 +36,27 @@ namespace Server
 		}
 
 		/// <summary>
-		/// Puts each seed resource file (Seed/projects/CODE/resources/TYPE/ID.ext) in its project's
-		/// blob container, where pulls read it.
+		/// Puts each project's seed resource files (Seed/projects/CODE/resources/TYPE/ID.ext) in its
+		/// blob container, where pulls read them.
 		/// </summary>
 		private static async Task UploadSeedResourcesAsync(Store store, BlobStorage blobs)
 		{
 			foreach (var project in store.Projects)
+				await UploadSeedResourcesAsync(store, blobs, project);
+		}
+
+		public static async Task UploadSeedResourcesAsync(Store store, BlobStorage blobs, Store.Project project)
+		{
+			await blobs.CreateContainerAsync(project.Code);
+			foreach (var resource in project.Data.Resources)
 			{
-				await blobs.CreateContainerAsync(project.Code);
-				foreach (var resource in project.Data.Resources)
-				{
-					var folder = Path.Combine(store.SeedFolder, "projects", project.Code, "resources", resource.ResourceType.ToString());
-					var file = Directory.Exists(folder) ? Directory.GetFiles(folder, resource.Id + ".*").FirstOrDefault() : null;
-					if (file == null)
-						continue;
-					using var stream = File.OpenRead(file);
-					await blobs.Blob(project.Code, BlobStorage.BlobName(resource.ResourceType, resource.Id, resource.MimeType))
-						.UploadAsync(stream, new BlobUploadOptions { HttpHeaders = new BlobHttpHeaders { ContentType = resource.MimeType } });
-				}
+				var folder = Path.Combine(store.SeedFolder, "projects", project.SeedCode, "resources", resource.ResourceType.ToString());
+				var file = Directory.Exists(folder) ? Directory.GetFiles(folder, resource.Id + ".*").FirstOrDefault() : null;
+				if (file == null)
+					continue;
+				using var stream = File.OpenRead(file);
+				await blobs.Blob(project.Code, BlobStorage.BlobName(resource.ResourceType, resource.Id, resource.MimeType))
+					.UploadAsync(stream, new BlobUploadOptions { HttpHeaders = new BlobHttpHeaders { ContentType = resource.MimeType } });
 			}
 		}
 	}

@@ -25,7 +25,7 @@ namespace Server
 				var user = context.SignedInUser();
 				if (userId != user.Id)
 					return Results.Forbid();
-				return Results.Json(store.Projects.Where(p => p.Members.Contains(user.Id)).Select(p => new
+				return Results.Json(store.ProjectsOf(user).Select(p => new
 				{
 					p.Id, p.Code, p.DisplayName, p.Language, p.TimeZone, p.SyncedDate, p.CreatedDate, current = true, logoUrl = (string)null, p.Tags
 				}));
@@ -58,6 +58,23 @@ namespace Server
 					.ToDictionary(type => JsonNamingPolicy.CamelCase.ConvertName(type.ToString()), type => blobs.ReadUrlTemplate(projectCode, type)));
 
 			project.MapGet("/dashboards/access-token", () => new { accessToken = Store.NewToken() });
+
+			app.MapPost("/api/demo/requests", async (JsonObject request, HttpContext context) =>
+			{
+				var email = (string)request["emailAddress"];
+				if (string.IsNullOrWhiteSpace(email))
+					return Results.BadRequest(new { message = "An e-mail address is needed." });
+				var (user, demo) = store.CreateDemo((string)request["name"], email);
+				if (user == null)
+					return Results.Conflict(new { message = "This e-mail address has an account already." });
+				await Program.UploadSeedResourcesAsync(store, blobs, demo);
+				return Results.Json(new
+				{
+					companyURL = $"{context.Request.Scheme}://{context.Request.Host}/",
+					user = new { emailAddress = user.Email, password = user.Password },
+					project = new { demo.Id, demo.Code }
+				});
+			});
 
 			signedIn.MapPost("/api/push-notifications/projects", (JsonObject registration, HttpContext context) =>
 				Register(store, "projects", registration));

@@ -38,6 +38,7 @@ namespace Server
 			Projects = Read<List<Project>>("projects.json");
 			foreach (var project in Projects)
 			{
+				project.SeedCode = project.Code;
 				project.Data = Read<SyncPullUpsertDTO>(Path.Combine("projects", project.Code, "data.json"));
 				project.Permissions = Read<JsonObject>(Path.Combine("projects", project.Code, "permissions.json"));
 				project.AutomationRules = Read<JsonArray>(Path.Combine("projects", project.Code, "automation-rules.json"));
@@ -62,8 +63,11 @@ namespace Server
 
 		private T Read<T>(string path) => JsonSerializer.Deserialize<T>(File.ReadAllText(Path.Combine(SeedFolder, path)), Json);
 
-		public User FindUser(string userName) =>
-			Users.FirstOrDefault(u => string.Equals(u.UserName, userName, StringComparison.OrdinalIgnoreCase) || string.Equals(u.Email, userName, StringComparison.OrdinalIgnoreCase));
+		public User FindUser(string userName)
+		{
+			lock (_lock)
+				return Users.FirstOrDefault(u => string.Equals(u.UserName, userName, StringComparison.OrdinalIgnoreCase) || string.Equals(u.Email, userName, StringComparison.OrdinalIgnoreCase));
+		}
 
 		/// <summary>
 		/// The user whose password this is, or null.
@@ -146,8 +150,44 @@ namespace Server
 				return _attempts.Remove(attemptId, out var attempt) ? attempt.User : null;
 		}
 
-		public Project ProjectOf(User user, string projectCode) =>
-			Projects.FirstOrDefault(p => p.Code == projectCode && p.Members.Contains(user.Id));
+		/// <summary>
+		/// A demo account: a new user (the e-mail address as user name, a new password) and a new
+		/// project made from the seed's first one as the seed folder holds it, with the user in its
+		/// first team. Null when the address is taken.
+		/// </summary>
+		public (User User, Project Project) CreateDemo(string name, string email)
+		{
+			var seed = Read<List<Project>>("projects.json")[0];
+			lock (_lock)
+			{
+				if (FindUser(email) != null)
+					return (null, null);
+				var user = new User { Id = "u-" + NewToken().Substring(0, 12), UserName = email, Email = email, DisplayName = name ?? email, Password = NewToken().Substring(0, 16), CreatedDate = DateTimeOffset.UtcNow, Locale = "en-US" };
+				var number = Projects.Count;
+				var project = new Project
+				{
+					Id = seed.Id + "-demo-" + number, Code = seed.Code + "-DEMO-" + number, DisplayName = seed.DisplayName + " (demo)", Language = seed.Language, TimeZone = seed.TimeZone,
+					CreatedDate = DateTimeOffset.UtcNow, Tags = seed.Tags, Members = { user.Id }, SeedCode = seed.Code,
+					Data = Read<SyncPullUpsertDTO>(Path.Combine("projects", seed.Code, "data.json")),
+					Permissions = Read<JsonObject>(Path.Combine("projects", seed.Code, "permissions.json")),
+					AutomationRules = Read<JsonArray>(Path.Combine("projects", seed.Code, "automation-rules.json"))
+				};
+				var team = project.Data.Teams[0];
+				project.Data.Users.Add(new SyncUserDTO { Id = user.Id, DisplayName = user.DisplayName, Email = user.Email, DefaultTeamId = team.Id, Locale = user.Locale, Current = true, CreatedDate = user.CreatedDate.UtcDateTime });
+				project.Data.TeamUsers.Add(new SyncTeamUserDTO { Id = "tu-" + user.Id, UserId = user.Id, TeamId = team.Id, CreatedDate = user.CreatedDate.UtcDateTime });
+				Users.Add(user);
+				Projects.Add(project);
+				return (user, project);
+			}
+		}
+
+		public Project ProjectOf(User user, string projectCode) => ProjectsOf(user).FirstOrDefault(p => p.Code == projectCode);
+
+		public List<Project> ProjectsOf(User user)
+		{
+			lock (_lock)
+				return Projects.Where(p => p.Members.Contains(user.Id)).ToList();
+		}
 
 		public static string NewToken() => Convert.ToHexString(RandomNumberGenerator.GetBytes(24)).ToLowerInvariant();
 
@@ -185,6 +225,12 @@ namespace Server
 			public DateTimeOffset CreatedDate { get; set; }
 			public List<string> Tags { get; set; } = new List<string>();
 			public List<string> Members { get; set; } = new List<string>();
+
+			/// <summary>
+			/// The seed project whose resource files this one holds.
+			/// </summary>
+			[JsonIgnore]
+			public string SeedCode { get; set; }
 
 			[JsonIgnore]
 			public SyncPullUpsertDTO Data { get; set; }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Text;
 using System.Text.Json.Nodes;
 using System.Text.Json.Serialization;
 using System.Threading.Tasks;
@@ -108,12 +109,16 @@ namespace Server
 
 			var signedIn = app.MapSignedIn(store);
 
+			// A registered device of the same user approves, signing the attempt id with its key.
 			signedIn.MapPost("/api/authentication/attempts/{attemptId}/push/approval", (string attemptId, JsonObject approval, HttpContext context) =>
 			{
 				var attempt = store.FindAttempt(attemptId);
 				var user = context.SignedInUser();
-				if (attempt == null || attempt.User != user || !store.DevicesOf(user).Any(d => (string)d["id"] == (string)approval["deviceRegistrationId"]))
+				var device = store.DevicesOf(user).FirstOrDefault(d => (string)d["id"] == (string)approval["deviceRegistrationId"]);
+				if (attempt == null || attempt.User != user || device == null)
 					return Results.NotFound();
+				if (!SignedBy((string)device["devicePublicKey"], attemptId, (string)approval["base64EncodedSignature"]))
+					return Results.Json(new { message = "The approval is not signed by the device." }, statusCode: StatusCodes.Status403Forbidden);
 				attempt.Approval.TrySetResult(true);
 				return Results.NoContent();
 			});
@@ -178,6 +183,24 @@ namespace Server
 				user.Id, user.DisplayName, user.Email, user.CreatedDate, user.Locale, avatarUrl = (string)null,
 				accessToken, refreshToken, expiresIn = (int)store.AccessTokenLifetime.TotalSeconds
 			});
+		}
+
+		/// <summary>
+		/// Whether the signature (SHA-256 with ECDSA, DER) of the text's UTF-8 bytes is the one of
+		/// the PEM public key's private key.
+		/// </summary>
+		private static bool SignedBy(string publicKeyPem, string text, string base64Signature)
+		{
+			try
+			{
+				using var key = ECDsa.Create();
+				key.ImportFromPem(publicKeyPem);
+				return key.VerifyData(Encoding.UTF8.GetBytes(text), Convert.FromBase64String(base64Signature), HashAlgorithmName.SHA256, DSASignatureFormat.Rfc3279DerSequence);
+			}
+			catch (Exception e) when (e is ArgumentException || e is FormatException || e is CryptographicException)
+			{
+				return false;
+			}
 		}
 
 		private static IResult Refused() => Results.Json(new { message = "The user name or password is incorrect." }, statusCode: StatusCodes.Status401Unauthorized);

@@ -24,7 +24,7 @@ namespace Server
 			{
 				var user = context.SignedInUser();
 				if (userId != user.Id)
-					return Results.Forbid();
+					return Results.Json(new { message = "Only your own projects are listed." }, statusCode: StatusCodes.Status403Forbidden);
 				return Results.Json(store.ProjectsOf(user).Select(p => new
 				{
 					p.Id, p.Code, p.DisplayName, p.Language, p.TimeZone, p.SyncedDate, p.CreatedDate, current = true, logoUrl = (string)null, p.Tags

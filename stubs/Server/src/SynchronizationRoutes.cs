@@ -32,7 +32,8 @@ namespace Server
 
 		public static void Map(WebApplication app, Store store, BlobStorage blobs)
 		{
-			var sessions = new Dictionary<string, JsonObject>();
+			// The project code of each session handed out.
+			var sessions = new Dictionary<string, string>();
 			var synchronization = app.MapSignedIn(store).MapGroup("/api/{projectCode}/synchronization");
 			synchronization.AddEndpointFilter(async (context, next) =>
 			{
@@ -41,7 +42,7 @@ namespace Server
 				if (store.ProjectOf(context.HttpContext.SignedInUser(), code) == null)
 					return Results.NotFound();
 				lock (sessions)
-					if (sessionId != null && !(sessions.TryGetValue(sessionId, out var session) && (string)session["projectCode"] == code))
+					if (sessionId != null && !(sessions.TryGetValue(sessionId, out var sessionCode) && sessionCode == code))
 						return Results.NotFound();
 				return await next(context);
 			});
@@ -61,7 +62,7 @@ namespace Server
 					["sessionMetaData"] = new JsonObject { ["clientMeta"] = request["meta"]?["clientMeta"]?.DeepClone(), ["serverMeta"] = new JsonObject() }
 				};
 				lock (sessions)
-					sessions[(string)session["id"]] = new JsonObject { ["projectCode"] = projectCode };
+					sessions[(string)session["id"]] = projectCode;
 				return session;
 			});
 

@@ -1,5 +1,5 @@
 // Stands in for the callbacks Android.App.Activity takes from the system that the head overrides: configuration
-// and memory changes, and touches before the views get them.
+// and memory changes.
 using Android.Content;
 using Android.Content.Res;
 using Android.Views;
@@ -19,11 +19,6 @@ namespace Android.App
         public virtual void OnLowMemory()
         {
         }
-
-        /// <summary>
-        /// Whether the touch was used: no view takes one here.
-        /// </summary>
-        public virtual bool DispatchTouchEvent(MotionEvent ev) => false;
     }
 
     [System.AttributeUsage(System.AttributeTargets.Class)]

@@ -25,6 +25,8 @@ namespace Android.App
 
         public Android.Views.LayoutInflater LayoutInflater => new Android.Views.LayoutInflater(this);
 
+        public Android.Views.IWindowManager WindowManager => (Android.Views.IWindowManager)GetSystemService(WindowService);
+
         /// <summary>
         /// The view set as content (SetContentView), where the activity's views are found.
         /// </summary>
@@ -34,6 +36,8 @@ namespace Android.App
 
         public virtual void SetContentView(Android.Views.View view)
         {
+            ContentView?.DispatchDetachedFromWindow();
+            view?.DispatchAttachedToWindow();
             ContentView = view;
             Window.DecorView = view;
         }
@@ -97,6 +101,35 @@ namespace Android.App
         }
 
         public virtual void OnBackPressed() => Finish();
+
+        /// <summary>
+        /// No other app answers here (there is no gallery, camera or picker), so the activity hears back on the
+        /// main looper that the request was cancelled.
+        /// </summary>
+        public virtual void StartActivityForResult(Intent intent, int requestCode)
+        {
+            StartedActivities.Add(intent);
+            new Handler(Looper.MainLooper).Post(() => OnActivityResult(requestCode, Result.Canceled, null));
+        }
+
+        /// <summary>
+        /// The options menu the activity made last (InvalidateOptionsMenu makes it anew).
+        /// </summary>
+        public Android.Views.IMenu OptionsMenu { get; private set; }
+
+        public virtual bool OnCreateOptionsMenu(Android.Views.IMenu menu) => false;
+
+        public virtual bool OnOptionsItemSelected(Android.Views.IMenuItem item) => false;
+
+        public virtual void InvalidateOptionsMenu()
+        {
+            var menu = new Android.Views.Menu();
+            OptionsMenu = OnCreateOptionsMenu(menu) ? menu : null;
+        }
+
+        public virtual void OnSaveInstanceState(Bundle outState, PersistableBundle outPersistentState)
+        {
+        }
 
         public virtual void Finish() => IsFinishing = true;
 

@@ -83,17 +83,10 @@ namespace Android.Media
 
 namespace Android.Graphics
 {
-    public sealed partial class Bitmap : Java.Lang.Object
-    {
-        internal Bitmap()
-        {
-        }
-    }
-
     /// <summary>
     /// Nothing is decoded here: a bitmap of a resource is a plain bitmap.
     /// </summary>
-    public static partial class BitmapFactory
+    public partial class BitmapFactory
     {
         public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) => new Bitmap();
     }

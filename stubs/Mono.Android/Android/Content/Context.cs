@@ -17,6 +17,7 @@ namespace Android.Content
         public const string VibratorService = "vibrator";
         public const string WindowService = "window";
         public const string LayoutInflaterService = "layout_inflater";
+        public const string KeyguardService = "keyguard";
 
         private static readonly Dictionary<string, SharedPreferences> _sharedPreferences = new Dictionary<string, SharedPreferences>();
         private static readonly Dictionary<string, Java.Lang.Object> _systemServices = new Dictionary<string, Java.Lang.Object>();
@@ -29,6 +30,10 @@ namespace Android.Content
 
         public virtual Android.Content.Res.Resources.Theme Theme { get; } = new Android.Content.Res.Resources.Theme();
 
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id) => Resources.GetDrawable(id, Theme);
+
+        public Android.Graphics.Color GetColor(int id) => Resources.GetColor(id, Theme);
+
         public Android.OS.Looper MainLooper => Android.OS.Looper.MainLooper;
 
         public virtual Android.Views.Display Display => new Android.Views.Display();
@@ -36,6 +41,8 @@ namespace Android.Content
         public virtual ContentResolver ContentResolver { get; } = new ContentResolver();
 
         public virtual Android.Content.PM.PackageManager PackageManager { get; } = new Android.Content.PM.PackageManager();
+
+        public virtual Android.Content.PM.ApplicationInfo ApplicationInfo { get; } = new Android.Content.PM.ApplicationInfo();
 
         /// <summary>
         /// The system service of the name, one for the whole app, made on first use by the stand-in that
@@ -67,6 +74,7 @@ namespace Android.Content
             [ClipboardService] = _ => new ClipboardManager(),
             [LocationService] = _ => new Android.Locations.LocationManager(),
             [ActivityService] = _ => new Android.App.ActivityManager(),
+            [KeyguardService] = _ => new Android.App.KeyguardManager(),
         };
 
         public virtual Java.IO.File FilesDir => Android.OS.Environment.Folder("files");

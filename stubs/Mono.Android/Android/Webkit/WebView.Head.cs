@@ -1,18 +1,13 @@
-// Stands in for Android.Webkit's WebView and what it is set up with (settings, clients, script interfaces):
-// nothing is loaded or drawn and no script runs. A URL loaded is kept and its page reported finished to the
-// client; a script evaluated gives its callback no value.
+// Stands in for what Android.Webkit's WebView is set up with (settings, clients, script interfaces): nothing is
+// loaded or drawn and no script runs; a script evaluated gives its callback no value.
 using System;
 using System.Collections.Generic;
 using Android.Content;
 
 namespace Android.Webkit
 {
-    public partial class WebView : Android.Views.View
+    public partial class WebView
     {
-        public WebView(Context context) : base(context)
-        {
-        }
-
         public static bool WebContentsDebuggingEnabled { get; private set; }
 
         public WebSettings Settings { get; } = new WebSettings();
@@ -26,8 +21,6 @@ namespace Android.Webkit
         /// </summary>
         public IDictionary<string, Java.Lang.Object> JavascriptInterfaces { get; } = new Dictionary<string, Java.Lang.Object>();
 
-        public string Url { get; private set; }
-
         public int InitialScale { get; private set; }
 
         public static void SetWebContentsDebuggingEnabled(bool enabled) => WebContentsDebuggingEnabled = enabled;
@@ -39,12 +32,6 @@ namespace Android.Webkit
         public void AddJavascriptInterface(Java.Lang.Object @object, string name) => JavascriptInterfaces[name] = @object;
 
         public void SetInitialScale(int scaleInPercent) => InitialScale = scaleInPercent;
-
-        public void LoadUrl(string url)
-        {
-            Url = url;
-            WebViewClient?.OnPageFinished(this, url);
-        }
 
         public void EvaluateJavascript(string script, IValueCallback resultCallback) => resultCallback?.OnReceiveValue(null);
     }

@@ -1,20 +1,17 @@
-// Stands in for Java.IO's IOException and FileNotFoundException.
+// Stands in for the Java.IO members the head uses besides: an I/O exception without a message (the network
+// exceptions' base) and a file input stream opened on a file.
 namespace Java.IO
 {
-    public partial class IOException : Java.Lang.Exception
+    public partial class IOException
     {
-        public IOException()
-        {
-        }
-
-        public IOException(string message) : base(message)
+        public IOException() : base(null)
         {
         }
     }
 
-    public partial class FileNotFoundException : IOException
+    public partial class FileInputStream
     {
-        public FileNotFoundException(string message) : base(message)
+        public FileInputStream(File file) : this(file.Path)
         {
         }
     }

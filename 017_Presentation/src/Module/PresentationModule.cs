@@ -612,7 +612,16 @@ namespace Presentation.Module
                    .As<IAppInitializer>()
                    .SingleInstance();
 
+            // The computation of a created issue edits it through the single-issue delegate of its
+            // context (nothing registers the delegate contract the initializer's factory names).
             builder.RegisterType<IssueComputationOnCreationAppInitializer>()
+                   .WithParameter(new Autofac.Core.ResolvedParameter(
+                       (p, c) => p.ParameterType == typeof(System.Func<global::Presentation.Contract.Context.IIssueContext, global::Presentation.ViewModel.Issue.IIssueEditViewModelDelegate>),
+                       (p, c) =>
+                       {
+                           var delegateFactory = c.Resolve<System.Func<global::Presentation.Contract.Context.IIssueContext, Implementation.Presentation.ViewModel.Issue.AddEdit.SingleIssueIssueEditViewModelDelegate>>();
+                           return new System.Func<global::Presentation.Contract.Context.IIssueContext, global::Presentation.ViewModel.Issue.IIssueEditViewModelDelegate>(context => delegateFactory(context));
+                       }))
                    .As<IAppInitializer>()
                    .SingleInstance();
 

@@ -228,11 +228,7 @@ namespace Presentation.Module {
             builder.RegisterType<Implementation.Presentation.ViewModel.Issue.AddEdit.MultiIssueAddIssueStatusViewModelDelegate>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Issue.AddEdit.MultiIssueIssueEditViewModelDelegate>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Issue.AddEdit.SingleIssueAddIssueStatusViewModelDelegate>();
-            // The single-issue delegate is the one an issue's own context is given (the computation of a
-            // created issue asks for it by its contract).
-            builder.RegisterType<Implementation.Presentation.ViewModel.Issue.AddEdit.SingleIssueIssueEditViewModelDelegate>()
-                   .AsSelf()
-                   .As<global::Presentation.ViewModel.Issue.IIssueEditViewModelDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.Issue.AddEdit.SingleIssueIssueEditViewModelDelegate>();
             builder.RegisterType<Implementation.Presentation.ViewModel.ItemAssignee.FormAssigneeService>();
             builder.RegisterType<Implementation.Presentation.ViewModel.ItemAssignee.IssueAssigneeService>();
             builder.RegisterType<Implementation.Presentation.ViewModel.ItemController.IssueControllerService>();

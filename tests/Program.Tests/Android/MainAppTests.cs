@@ -1,16 +1,24 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autofac;
 using System.IO;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.Runtime;
+using Program.Tests.Presentation;
 using Program.Tests.Views;
+using TalreRen.Forms;
 using TalreRen.Forms.Droid;
+using TalreRen.Forms.Droid.Initializer;
+using TalreRen.Forms.Droid.Module;
 using ReactiveUI;
 using TalreRen.Forms.View.Authentication;
 using TalreRen.Forms.View.Onboarding;
 using Xamarin.Forms;
+using Xamarin.Forms.Headless;
 using Xunit;
 using Application = Xamarin.Forms.Application;
 
@@ -52,6 +60,28 @@ namespace Program.Tests.Android
             instrumentation.CallActivityOnPause(mainActivity);
             instrumentation.CallActivityOnStop(mainActivity);
             instrumentation.CallActivityOnDestroy(mainActivity);
+        }
+
+        /// <summary>
+        /// Every registration of the app with the head's platform modules, as MainApp makes it,
+        /// resolves in the scopes the app begins (the registration walk of AppBootstrapperTests, in
+        /// place of its mocked platform services), once the head's bootstrapper initializers have
+        /// run as MainActivity runs them.
+        /// </summary>
+        [Fact]
+        public void EveryRegistrationOfTheHeadsModulesResolvesInTheScopesTheAppBegins()
+        {
+            Headless.Init();
+            var bootstrapper = new App(new Autofac.Module[]
+            {
+                new AndroidApplicationModule(), new AndroidNotificationModule(), new MainAppModule(new MainApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer))
+            }).AppBootstrapper;
+            foreach (var initializer in bootstrapper.Container.Resolve<IEnumerable<IBoostrapperAppInitializer>>().OrderByDescending(i => i.Priority))
+                initializer.Init();
+
+            // Not there besides the auto-fill editor's: the plan legend image provider is the plan
+            // viewer shown, and none is.
+            Assert.Equal(new[] { "IssueAutoFillEditorViewModel", "IPlanViewerLegendImageProvider" }, AppBootstrapperTests.Unresolved(bootstrapper, typeof(MainApp)));
         }
 
         /// <summary>The page the app shows once one matches, or the last one shown after 30 seconds.</summary>

@@ -106,12 +106,25 @@ namespace Program.Tests.Presentation
         public void EveryRegistrationResolvesInTheScopesTheAppBegins()
         {
             var bootstrapper = new AppBootstrapper();
-            var container = bootstrapper.InitIoc(new Autofac.Module[] { new PlatformModule() });
+            bootstrapper.InitIoc(new Autofac.Module[] { new PlatformModule() });
+
+            // Still failing: the issue auto-fill editor's delegate is left out of the build (its field
+            // setter reads a lookup API nothing defines).
+            Assert.Equal(new[] { "IssueAutoFillEditorViewModel" }, Unresolved(bootstrapper, typeof(AppBootstrapper)));
+        }
+
+        /// <summary>
+        /// The services of the registrations that don't resolve in the Project scope (as the test
+        /// above tells them), the root's assemblies giving the factories' arguments.
+        /// </summary>
+        internal static IEnumerable<string> Unresolved(AppBootstrapper bootstrapper, Type root)
+        {
+            var container = bootstrapper.Container;
             container.Resolve<IUserManager>().LoggedInUser = Mock.Of<IUser>(u => u.Id == "u");
             container.Resolve<IProjectManager>().CurrentProject = Mock.Of<IProject>(p => p.Id == "p");
             var scope = bootstrapper.Container.Resolve<ILifetimeScope>();
             var registrations = scope.ComponentRegistry.Registrations.ToList();
-            var passed = PlatformModule.Loaded(typeof(AppBootstrapper).Assembly).SelectMany(a => a.GetTypes())
+            var passed = PlatformModule.Loaded(root.Assembly).SelectMany(a => a.GetTypes())
                 .SelectMany(t => t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)).Select(f => f.FieldType)
                 .Concat(registrations.SelectMany(r => r.Services.OfType<IServiceWithType>()).Select(s => s.ServiceType))
                 .Where(t => t.Name.StartsWith("Func`")).SelectMany(t => t.GetGenericArguments().SkipLast(1))
@@ -122,10 +135,7 @@ namespace Program.Tests.Presentation
                 .Where(f => f.Error != null && Regex.Match(f.Error, "Cannot resolve parameter '(\\S+) ").Groups[1].Value is var p && !passed.Contains(p)
                     && (p == "" || Regex.IsMatch(p, "[.+]I[A-Z]\\w*(Service|Delegate|Provider|Handler|Converter|Factory|Validator|Resolver|Manager|Helper|Formatter)(`.*)?$"))).ToList();
 
-            // Still failing: the issue auto-fill editor's delegate is left out of the build (its field
-            // setter reads a lookup API nothing defines).
-            Assert.Equal(new[] { "IssueAutoFillEditorViewModel" },
-                failed.Select(f => f.Service.Split(' ')[0].Split('.').Last()).Distinct());
+            return failed.Select(f => f.Service.Split(' ')[0].Split('.').Last()).Distinct().ToList();
         }
 
         private static string Error(ILifetimeScope scope, Service service)

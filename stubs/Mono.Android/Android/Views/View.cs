@@ -183,6 +183,7 @@ namespace Android.Views
             }
             HasFocus = hasFocus;
             FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus));
+            OnFocusChanged(hasFocus, FocusSearchDirection.Forward, null);
         }
 
         public partial interface IOnFocusChangeListener : Android.Runtime.IJavaObject
@@ -251,6 +252,10 @@ namespace Android.Views
             }
             _children.Insert(index < 0 ? _children.Count : index, child);
             child.Parent = this;
+            if (IsAttachedToWindow)
+            {
+                child.DispatchAttachedToWindow();
+            }
         }
 
         public virtual void AddView(View child, LayoutParams layoutParams)
@@ -263,6 +268,7 @@ namespace Android.Views
         {
             if (_children.Remove(child))
             {
+                child.DispatchDetachedFromWindow();
                 child.Parent = null;
             }
         }
@@ -271,6 +277,7 @@ namespace Android.Views
         {
             foreach (var child in _children)
             {
+                child.DispatchDetachedFromWindow();
                 child.Parent = null;
             }
             _children.Clear();

@@ -195,6 +195,7 @@ namespace Android.Views
     {
         Back = 4,
         Enter = 66,
-        Tab = 61
+        Tab = 61,
+        Del = 67
     }
 }

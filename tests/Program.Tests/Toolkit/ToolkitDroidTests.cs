@@ -11,6 +11,7 @@ namespace Program.Tests.Toolkit
     /// <summary>
     /// The toolkit's Android renderers and effects on the Forms platform stand-in.
     /// </summary>
+    [Collection(nameof(Views.InputPopupTests))]
     public class ToolkitDroidTests
     {
         private class ToolkitActivity : FormsAppCompatActivity

@@ -15,6 +15,7 @@ using Xunit;
 
 namespace Program.Tests.Views
 {
+    [Collection(nameof(InputPopupTests))]
     public class IssueEditPageTests
     {
         private static T S<T>() where T : class => Stub<T>.Create().Object;

@@ -59,7 +59,7 @@ namespace ApplicationService.Android.Dialog
                 .SetTitle(dialogConfiguration.Title)
                 .SetOnDismissListener(new OnDismissListener(() => { tcs.TrySetResult(new DialogResult()); }));
 
-            // Auto picks Normal for up to two buttons and Table for three or more, so three
+            // Auto picks RequireAcknowledgement for up to two buttons and OptionPicker for three or more, so three
             // buttons under Auto become a list, not a neutral button.
             var type = dialogConfiguration.Type is DialogConfiguration.DialogType.Auto
                 ? dialogConfiguration.Buttons.Count() <= 2
@@ -80,7 +80,7 @@ namespace ApplicationService.Android.Dialog
                     throw new Exception($"Cannot render a dialog with type {type}");
                 case DialogConfiguration.DialogType.RequireAcknowledgement:
                 {
-                    // Normal dialogs map the first three buttons to positive, negative and
+                    // Acknowledgement dialogs map the first three buttons to positive, negative and
                     // neutral; any further buttons are not shown.
                     var positiveButton = dialogConfiguration.Buttons.FirstOrDefault();
                     if (positiveButton is not null)

@@ -120,7 +120,7 @@ namespace ApplicationService.Android.Extension
     /// <param name="parentActivity">The FragmentActivity that hosts the SearchView. Used to manage the lifecycle and UI context of the barcode scanning process. Cannot be null.</param>
     /// <param name="barcodeScanningService">The service responsible for initiating and handling barcode scan operations. Cannot be null.</param>
     /// <param name="barcodeScanningConversionHandler">An optional function that transforms the scanned barcode string before it is set in the SearchView. If null, the scanned value is used as-is.</param>
-    /// <param name="barcodeFormat">Specifies the barcode format to recognize during scanning. Defaults to BarcodeFormat.DefaultFormat.</param>
+    /// <param name="barcodeFormat">Specifies the barcode format to recognize during scanning. Defaults to BarcodeFormat.All.</param>
     /// <param name="horizontalGravity">The horizontal gravity flag specifying where the accessory view should appear above the keyboard. Defaults to GravityFlags.  Right.</param>
     /// <returns>An IDisposable that, when disposed, removes the barcode scanning button accessory view from the SearchView.</returns>
     public static IDisposable AttachBarcodeScanningButtonAsKeyboardInputAccessoryView(this SearchView searchView, FragmentActivity parentActivity, IBarcodeScanningService barcodeScanningService, Func<string, string>? barcodeScanningConversionHandler = null, BarcodeFormat barcodeFormat = BarcodeFormat.All, GravityFlags horizontalGravity = GravityFlags.Right)
@@ -181,7 +181,7 @@ namespace ApplicationService.Android.Extension
     /// <param name="parentActivity">The FragmentActivity that hosts the SearchView. Used to manage the lifecycle and display of UI components. Cannot be null.</param>
     /// <param name="barcodeScanningService">The service responsible for performing barcode scanning operations. Cannot be null.</param>
     /// <param name="barcodeScanningConversionHandler">An optional function that transforms the scanned barcode string before it is set in the SearchView. If null, the scanned value is used as-is.</param>
-    /// <param name="barcodeFormat">Specifies the barcode format to recognize during scanning. Defaults to BarcodeFormat.DefaultFormat.</param>
+    /// <param name="barcodeFormat">Specifies the barcode format to recognize during scanning. Defaults to BarcodeFormat.All.</param>
     /// <param name="horizontalGravity">The horizontal gravity flag specifying where the accessory view should appear above the keyboard. Defaults to GravityFlags.  Right.</param>
     /// <returns>An IDisposable that, when disposed, removes the barcode scanning button accessory view from the SearchView.</returns>
     public static IDisposable AttachBarcodeScanningButtonAsKeyboardInputAccessoryView(this global::Android.Widget.SearchView searchView, FragmentActivity parentActivity, IBarcodeScanningService barcodeScanningService, Func<string, string>? barcodeScanningConversionHandler = null, BarcodeFormat barcodeFormat = BarcodeFormat.All, GravityFlags horizontalGravity = GravityFlags.Right)

@@ -96,7 +96,7 @@ namespace ApplicationService.Android.Media
                 // are all enabled.
                 var format = (BarcodeFormat)Intent.GetIntExtra(_intentExtraCodeTypeKey, (int)(BarcodeFormat.OneDimension | BarcodeFormat.TwoDimensions));
 
-                // The QRCode flag enables every two-dimensional format, not only QR.
+                // The TwoDimensions flag enables every two-dimensional format, not only QR.
                 if (format.HasFlag(BarcodeFormat.TwoDimensions))
                 {
                     possibleFormats.Add(ZXing.BarcodeFormat.QR_CODE);
@@ -105,7 +105,7 @@ namespace ApplicationService.Android.Media
                     possibleFormats.Add(ZXing.BarcodeFormat.PDF_417);
                 }
 
-                // The DataMatrix flag maps to the one-dimensional formats, not to Data Matrix.
+                // The OneDimension flag maps to the one-dimensional formats.
                 if (format.HasFlag(BarcodeFormat.OneDimension))
                 {
                     possibleFormats.Add(ZXing.BarcodeFormat.All_1D);

@@ -1,6 +1,5 @@
 using Android.Content;
 using ApplicationService.Android.Extension;
-using ApplicationService.Android.WebView;
 using Common.Extension;
 using Java.Lang;
 using Presentation.UI.Generic.Contract.WebView;
@@ -29,6 +28,22 @@ namespace TalreRen.Forms.Droid.Renderers.WebView
         public AndroidBaseWebViewRenderer(Context context) : base(context)
         {
 
+        }
+
+        //---------------------------------------------------
+        // Xamarin lifecycle
+        //---------------------------------------------------
+
+        protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.WebView> e)
+        {
+            base.OnElementChanged(e);
+
+            // The web view's delegate is made over this renderer's native web view, and flows out
+            // to the bound view model.
+            if (e.NewElement is TWebView webView)
+            {
+                webView.WebviewDelegate = CreateWebViewDelegate();
+            }
         }
 
         //---------------------------------------------------

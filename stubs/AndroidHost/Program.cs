@@ -19,6 +19,8 @@ namespace AndroidHost
 
             var mainApp = new MainApp(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
             System.Environment.SetEnvironmentVariable("HOME", mainApp.FilesDir.Path);
+            // .NET's personal folder (the app's files on Android) is Documents under the home folder here.
+            System.IO.Directory.CreateDirectory(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal, System.Environment.SpecialFolderOption.DoNotVerify));
             System.Environment.SetEnvironmentVariable("TMPDIR", mainApp.CacheDir.Path);
             instrumentation.CallApplicationOnCreate(mainApp);
 
@@ -49,6 +51,9 @@ namespace AndroidHost
             instrumentation.CallActivityOnPause(mainActivity);
             instrumentation.CallActivityOnStop(mainActivity);
             instrumentation.CallActivityOnDestroy(mainActivity);
+
+            // The app's process ends with its last activity (the app's timers and workers with it).
+            System.Environment.Exit(0);
         }
     }
 }

@@ -28,7 +28,7 @@ public class AndroidDateTimeInputService : BaseInputService, IDateTimeInputServi
         {
             case DateTimeInputMode.Date:
             case DateTimeInputMode.DateTime:
-            case DateTimeInputMode.DateTimeWithSeconds:
+            case DateTimeInputMode.DateTimeWithoutYear:
                 // Date modes get the dialog that uses the storage service, which is resolved
                 // lazily.
                 return new DateTimeInputDialogFragment(ActivityManager, configuration, ClearButtonTitleProvider, SetButtonTitleProvider,

@@ -38,8 +38,9 @@ namespace Program.Tests.Android
         [Fact]
         public async Task TheProgramStartsThroughMainAppAndMainActivityOnTheSignIn()
         {
-            // The app's files (its database among them) lie in its home folder, a new one here.
-            Environment.SetEnvironmentVariable("HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), nameof(MainAppTests), Guid.NewGuid().ToString("N"))).FullName);
+            // The app's files (its database among them) lie in its personal folder, a new one here.
+            Environment.SetEnvironmentVariable("HOME", Path.Combine(Path.GetTempPath(), nameof(MainAppTests), Guid.NewGuid().ToString("N")));
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
             var instrumentation = new Instrumentation();
             var mainApp = new MainApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
             instrumentation.CallApplicationOnCreate(mainApp);

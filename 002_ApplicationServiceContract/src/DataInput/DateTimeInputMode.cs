@@ -24,5 +24,10 @@ namespace ApplicationService.Contract.DataInput
         /// Select date and time, however the year will be removed.
         /// </summary>
         DateTimeWithoutYear,
+
+        /// <summary>
+        /// Select date and time with seconds.
+        /// </summary>
+        DateTimeWithSeconds,
     }
 }

@@ -13,6 +13,8 @@ namespace ApplicationService.Contract.Media.NFC
 
         FeliCa = 3,
 
-        Mifare = 4
+        Mifare = 4,
+
+        Content = 5
     }
 }

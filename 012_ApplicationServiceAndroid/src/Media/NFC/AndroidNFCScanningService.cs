@@ -82,7 +82,7 @@ namespace ApplicationService.Android.Media.NFC
 				var tempTagObserver = Observer.Create<INFCTag>(tag =>
 				{
 					// Only non-Content tags count as a successful scan.
-					hadSuccessfulScanning |= (tag.TagType != Contract.Media.NFC.NFCTagType.Content);
+					hadSuccessfulScanning |= (tag.TagType != Contract.Media.NFC.TagType.Content);
 					tagObserver.OnNext(tag);
 				});
 				
@@ -91,7 +91,7 @@ namespace ApplicationService.Android.Media.NFC
 				this.SetSessionWrapperForScanningSession(scanningSessionId, configuration, tempTagObserver);
 
 				var intent = new Intent(_contextProvider(), typeof(NFCScanningActivity));
-				intent.PutExtra(NFCScanningActivity.ScanningSessionIdExtraKey, scanningSessionId);
+				intent.PutExtra(NFCScanningActivity.ScanningSessionIdIntentExtraStringKey, scanningSessionId);
 				intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
 				_contextProvider().StartActivity(intent);
 

@@ -237,14 +237,14 @@ namespace ApplicationService.Android.Media.NFC
             // The checks are ordered: NfcV wins over Mifare, Mifare over NfcA, B or IsoDep, then
             // FeliCa; a tag that lists several techs gets the first match.
             var tagType = techList.Contains(nfcV)
-                ? Contract.Media.NFC.TagType.Iso15693
+                ? Contract.Media.NFC.TagType.ISO15693
                 : techList.Contains(mifareClassic)
                   || techList.Contains(mifareUltralight)
                     ? Contract.Media.NFC.TagType.Mifare
                     : techList.Contains(nfcA)
                       || techList.Contains(nfcB)
                       || techList.Contains(isoDep)
-                        ? Contract.Media.NFC.TagType.NfcAOrB
+                        ? Contract.Media.NFC.TagType.ISO7816
                         : techList.Contains(nfcF)
                             ? Contract.Media.NFC.TagType.FeliCa
                             : Contract.Media.NFC.TagType.Unknown;

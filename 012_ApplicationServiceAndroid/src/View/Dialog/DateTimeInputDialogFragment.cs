@@ -134,8 +134,8 @@ namespace ApplicationService.Android.View.Dialog
                 _modeButtonToggleGroup.Visibility = ViewStates.Gone;
 
                 if (Configuration.InputMode == DateTimeInputMode.Date ||
-                    Configuration.InputMode == DateTimeInputMode.Date_Time_Minutes ||
-                    Configuration.InputMode == DateTimeInputMode.Date_Time_Seconds)
+                    Configuration.InputMode == DateTimeInputMode.DateTime ||
+                    Configuration.InputMode == DateTimeInputMode.DateTimeWithSeconds)
                 {
                     _modeButtonToggleGroup.Visibility = ViewStates.Visible;
 

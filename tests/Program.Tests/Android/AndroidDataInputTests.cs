@@ -7,7 +7,9 @@ using AndroidX.Fragment.App;
 using ApplicationService.Android.DataInput;
 using ApplicationService.Android.Helper;
 using ApplicationService.Contract.DataInput;
+using Common.Contract.Storage;
 using Program.Tests.Common;
+using Program.Tests.Presentation.ViewModel;
 using Xunit;
 using SkiaSharp;
 using Xamarin.Controls;
@@ -69,6 +71,27 @@ namespace Program.Tests.Android
             Assert.Equal("-", emptyShows);
             Assert.Equal(6, result.Value.Number);
             Assert.Equal(NumberSource.Keyboard, result.Value.NumberSource);
+        }
+
+        [Fact]
+        public async Task TheDateTimeDialogReturnsThePickedDayAndTime()
+        {
+            var activities = new ShownActivity();
+            var storage = Stub<IStorageService<string, string>>.Create().Returns("ContainsAsync", Task.FromResult(false));
+            var service = new AndroidDateTimeInputService(new RecordingLogger(), activities, new Lazy<IStorageService<string, string>>(() => storage.Object), () => "Clear", () => "Set");
+
+            var input = service.PickDateTimeAsync(new DateTimeInputConfiguration.Builder { InputMode = DateTimeInputMode.DateTime, PresetValue = new DateTime(2026, 3, 14, 8, 0, 0) }.Build());
+            var dialog = Dialog(activities);
+            var spinner = dialog.FindViewById<DatePicker>(Resource.Id.spinnerDatePicker);
+            var preset = spinner.DateTime;
+            spinner.DateTime = new DateTime(2026, 5, 2);
+            var timePicker = dialog.FindViewById<TimePicker>(Resource.Id.timePicker);
+            (timePicker.Hour, timePicker.Minute) = (9, 30);
+            dialog.FindViewById<Button>(Resource.Id.dialogSetButton).PerformClick();
+            var result = await input;
+
+            Assert.Equal(new DateTime(2026, 3, 14), preset);
+            Assert.Equal(new DateTime(2026, 5, 2, 9, 30, 0), result.Value);
         }
 
         [Fact]

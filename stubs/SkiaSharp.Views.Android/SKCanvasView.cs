@@ -1,11 +1,11 @@
-// Stands in for SkiaSharp.Views.Android's SKCanvasView: invalidated, it draws in memory at its size (when it
-// has one), raising PaintSurface with the surface; nothing reaches a screen.
+// Stands in for SkiaSharp.Views.Android's SKCanvasView and its paint event args: an Android view whose
+// PaintSurface handlers would draw it; nothing is drawn here, so the event is not raised.
 using System;
 using Android.Content;
 
 namespace SkiaSharp.Views.Android
 {
-    public class SKPaintSurfaceEventArgs : EventArgs
+    public partial class SKPaintSurfaceEventArgs : EventArgs
     {
         public SKPaintSurfaceEventArgs(SKSurface surface, SKImageInfo info)
         {
@@ -18,25 +18,13 @@ namespace SkiaSharp.Views.Android
         public SKImageInfo Info { get; }
     }
 
-    public class SKCanvasView : global::Android.Views.View
+    public partial class SKCanvasView : global::Android.Views.View
     {
-        public SKCanvasView(Context context) : base(context)
+        public SKCanvasView(Context context)
+            : base(context)
         {
         }
 
         public event EventHandler<SKPaintSurfaceEventArgs> PaintSurface;
-
-        public new void Invalidate()
-        {
-            base.Invalidate();
-            if (Width <= 0 || Height <= 0)
-            {
-                return;
-            }
-
-            var info = new SKImageInfo(Width, Height);
-            using var surface = SKSurface.Create(info);
-            PaintSurface?.Invoke(this, new SKPaintSurfaceEventArgs(surface, info));
-        }
     }
 }

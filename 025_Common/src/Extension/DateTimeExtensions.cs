@@ -8,10 +8,10 @@ namespace Common.Extension
     public static class DateTimeExtensions
     {
         /// <summary>
-        ///     The time from the Unix epoch (1970-01-01 UTC) to the date; a date of unspecified kind counts as UTC.
+        ///     Returns the time from the Unix epoch (1970-01-01 00:00:00) to the given value, the value's kind not regarded.
         /// </summary>
-        /// <param name="dateTime">The date</param>
+        /// <param name="dateTime">To be measured value</param>
         public static TimeSpan ToUnixEpoch(this DateTime dateTime)
-            => (dateTime.Kind == DateTimeKind.Local ? dateTime.ToUniversalTime() : dateTime) - DateTime.UnixEpoch;
+            => dateTime - DateTime.UnixEpoch;
     }
 }

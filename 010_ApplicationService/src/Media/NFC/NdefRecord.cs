@@ -4,8 +4,8 @@ namespace ApplicationService.Media.NFC
     using ApplicationService.Contract.Media.NFC;
 
     /// <summary>
-    /// An NDEF record as a tag holds it; a well-known text record (no URI, no MIME type) gives its
-    /// message and language code from its payload (status byte, language code, text).
+    /// One NDEF record as read from a tag: its type format, URI, MIME type and payload, stored as given; Message is
+    /// the payload read as UTF-8 text. The external type and language are not read, so they stay null.
     /// </summary>
     public class NdefRecord : INdefRecord
     {
@@ -15,28 +15,16 @@ namespace ApplicationService.Media.NFC
             this.Uri = uri;
             this.MimeType = mimeType;
             this.Payload = payload;
-
-            if (typeFormat == NdefTypeFormat.WellKnown && uri == null && payload?.Length > 0)
-            {
-                // Bit 7 of the status byte tells UTF-16 from UTF-8, its low six bits the length of
-                // the language code that follows it.
-                var languageCodeLength = payload[0] & 0x3F;
-                var encoding = (payload[0] & 0x80) != 0 ? Encoding.BigEndianUnicode : Encoding.UTF8;
-                if (1 + languageCodeLength <= payload.Length)
-                {
-                    this.LanguageCode = Encoding.ASCII.GetString(payload, 1, languageCodeLength);
-                    this.Message = encoding.GetString(payload, 1 + languageCodeLength, payload.Length - 1 - languageCodeLength);
-                }
-            }
+            this.Message = payload == null ? null : Encoding.UTF8.GetString(payload);
         }
 
         public NdefTypeFormat TypeFormat { get; }
 
         public string MimeType { get; }
 
-        public string ExternalDomain => null;
+        public string ExternalDomain { get; }
 
-        public string ExternalType => null;
+        public string ExternalType { get; }
 
         public byte[] Payload { get; }
 

@@ -81,8 +81,8 @@ namespace ApplicationService.Android.Media.NFC
 				bool hadSuccessfulScanning = false;
 				var tempTagObserver = Observer.Create<INFCTag>(tag =>
 				{
-					// Only tags of a known type count as a successful scan.
-					hadSuccessfulScanning |= (tag.TagType != Contract.Media.NFC.TagType.Unknown);
+					// Only non-Content tags count as a successful scan.
+					hadSuccessfulScanning |= (tag.TagType != Contract.Media.NFC.TagType.Content);
 					tagObserver.OnNext(tag);
 				});
 				

@@ -135,7 +135,7 @@ namespace ApplicationService.Android.View.Dialog
 
                 if (Configuration.InputMode == DateTimeInputMode.Date ||
                     Configuration.InputMode == DateTimeInputMode.DateTime ||
-                    Configuration.InputMode == DateTimeInputMode.DateTimeWithoutYear)
+                    Configuration.InputMode == DateTimeInputMode.DateTimeWithSeconds)
                 {
                     _modeButtonToggleGroup.Visibility = ViewStates.Visible;
 

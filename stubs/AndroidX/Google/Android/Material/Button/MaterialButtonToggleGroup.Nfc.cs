@@ -1,5 +1,5 @@
-// Stands in for the button-checked event's arguments as the date dialog reads them (P1: whether the button
-// is checked).
+// Stands in for the bound argument name P1 of the toggle group's ButtonChecked event, read by the date-time
+// dialog as whether the button is checked.
 namespace Google.Android.Material.Button
 {
     public partial class MaterialButtonToggleGroup

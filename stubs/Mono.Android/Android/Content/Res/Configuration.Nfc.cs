@@ -1,4 +1,4 @@
-// Stands in for Android.Content.Res.Configuration's orientation: the host's one screen is upright.
+// Stands in for Android.Content.Res.Configuration.Orientation: the host screen is portrait unless set otherwise.
 namespace Android.Content.Res
 {
     public partial class Configuration

@@ -1,7 +1,5 @@
-// Stands in for NativeMedia's MediaGallery: the device gallery is the Pictures (or Movies) folder
-// under the app's data folder, the one the PROGRAM_DATA_DIR environment variable names, else
-// "Program" under the temp folder.
-using System;
+// Stands in for NativeMedia's MediaGallery: the device gallery is the public Pictures (or Movies)
+// folder of the Android stand-in, under the app's data folder.
 using System.IO;
 using System.Threading.Tasks;
 
@@ -33,13 +31,9 @@ namespace NativeMedia
             return Task.CompletedTask;
         }
 
-        private static string Folder(MediaFileType type)
-        {
-            var dataFolder = Environment.GetEnvironmentVariable("PROGRAM_DATA_DIR");
-            var folder = Path.Combine(string.IsNullOrEmpty(dataFolder) ? Path.Combine(Path.GetTempPath(), "Program") : dataFolder,
-                "external", type == MediaFileType.Video ? "Movies" : "Pictures");
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
+        private static string Folder(MediaFileType type) =>
+            Android.OS.Environment.GetExternalStoragePublicDirectory(type == MediaFileType.Video
+                ? Android.OS.Environment.DirectoryMovies
+                : Android.OS.Environment.DirectoryPictures).Path;
     }
 }

@@ -138,8 +138,7 @@ namespace Program.Tests.Views
             using (var photo = await taken.WaitAsync(TimeSpan.FromSeconds(5)))
             using (var bitmap = SKBitmap.Decode(photo.GetStream()))
                 Assert.Equal((40, 30, FileFormatType.Jpeg), (bitmap.Width, bitmap.Height, photo.FileFormatType));
-            var dataFolder = Environment.GetEnvironmentVariable("PROGRAM_DATA_DIR");
-            var gallery = Path.Combine(string.IsNullOrEmpty(dataFolder) ? Path.Combine(Path.GetTempPath(), "Program") : dataFolder, "external", "Pictures");
+            var gallery = global::Android.OS.Environment.GetExternalStoragePublicDirectory(global::Android.OS.Environment.DirectoryPictures).Path;
             Assert.Contains(Directory.GetFiles(gallery), f => File.GetLastWriteTimeUtc(f) > DateTime.UtcNow.AddSeconds(-10));
             Assert.DoesNotContain(page, app.MainPage.Navigation.ModalStack);
         }

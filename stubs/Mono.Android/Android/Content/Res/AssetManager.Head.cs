@@ -1,24 +1,11 @@
 // Stands in for Android.Content.Res.AssetManager and Context.Assets: an asset is a file a part ships as an
 // embedded resource named Assets/<path>; one no part ships is not found.
-using System;
-using System.Linq;
-
 namespace Android.Content.Res
 {
     public partial class AssetManager : Java.Lang.Object
     {
-        public System.IO.Stream Open(string fileName)
-        {
-            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic))
-            {
-                var stream = assembly.GetManifestResourceStream("Assets/" + fileName);
-                if (stream != null)
-                {
-                    return stream;
-                }
-            }
-            throw new Java.IO.FileNotFoundException(fileName);
-        }
+        public System.IO.Stream Open(string fileName) =>
+            Resources.OpenShipped("Assets/" + fileName) ?? throw new Java.IO.FileNotFoundException(fileName);
     }
 }
 

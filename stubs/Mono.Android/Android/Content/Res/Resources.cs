@@ -91,16 +91,19 @@ namespace Android.Content.Res
         internal static XElement ReadLayout(int id)
         {
             var name = NameOf("layout", id);
-            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic))
-            {
-                using var stream = assembly.GetManifestResourceStream($"Resources/layout/{name}.xml");
-                if (stream != null)
-                {
-                    return XDocument.Load(stream).Root;
-                }
-            }
-            throw new NotFoundException($"Resources/layout/{name}.xml is shipped by no part.");
+            using var stream = OpenShipped($"Resources/layout/{name}.xml")
+                ?? throw new NotFoundException($"Resources/layout/{name}.xml is shipped by no part.");
+            return XDocument.Load(stream).Root;
         }
+
+        /// <summary>
+        /// The file a part ships as an embedded resource of the name, or null where none does.
+        /// </summary>
+        internal static System.IO.Stream OpenShipped(string name) =>
+            AppDomain.CurrentDomain.GetAssemblies()
+                .Where(a => !a.IsDynamic)
+                .Select(a => a.GetManifestResourceStream(name))
+                .FirstOrDefault(stream => stream != null);
 
         /// <summary>
         /// The view class a layout element names: a class of the name in Android.Widget or Android.Views, else in the

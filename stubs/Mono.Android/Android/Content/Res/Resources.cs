@@ -116,17 +116,7 @@ namespace Android.Content.Res
             var name = elementName.Substring(dot + 1);
             var candidates = AppDomain.CurrentDomain.GetAssemblies()
                 .Where(a => !a.IsDynamic)
-                .SelectMany(a =>
-                {
-                    try
-                    {
-                        return a.GetTypes();
-                    }
-                    catch (ReflectionTypeLoadException e)
-                    {
-                        return e.Types.Where(t => t != null).ToArray();
-                    }
-                })
+                .SelectMany(LoadableTypes)
                 .Where(t => t.Name == name && typeof(Android.Views.View).IsAssignableFrom(t) && !t.IsAbstract)
                 .ToList();
             return candidates.FirstOrDefault(t => package == null && (t.Namespace == "Android.Widget" || t.Namespace == "Android.Views"))
@@ -179,16 +169,7 @@ namespace Android.Content.Res
                 {
                     continue;
                 }
-                Type[] types;
-                try
-                {
-                    types = assembly.GetTypes();
-                }
-                catch (ReflectionTypeLoadException e)
-                {
-                    types = e.Types.Where(t => t != null).ToArray();
-                }
-                foreach (var kindType in types.Where(t => t.DeclaringType?.Name == "Resource"))
+                foreach (var kindType in LoadableTypes(assembly).Where(t => t.DeclaringType?.Name == "Resource"))
                 {
                     var kind = char.ToLowerInvariant(kindType.Name[0]) + kindType.Name.Substring(1);
                     foreach (var field in kindType.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(int)))
@@ -206,6 +187,21 @@ namespace Android.Content.Res
                         _values[(element.Name.LocalName, (string)element.Attribute("name"))] = element.Value;
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// The types of the assembly that load (those that name an assembly the host lacks are passed over).
+        /// </summary>
+        private static Type[] LoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null).ToArray();
             }
         }
 

@@ -57,8 +57,8 @@ namespace Program.Tests.Views
             var scope = app.AppBootstrapper.Container.Resolve<ILifetimeScope>();
             // A caller passes what nothing registers, and the classes (not factories) no registration names, or lists of them.
             var named = scope.ComponentRegistry.Registrations.SelectMany(r => r.Services).OfType<TypedService>().Select(s => s.ServiceType).ToHashSet();
-            // A view model (or view-model delegate) a screen takes is one its caller made, over the caller's own values.
-            bool Made(Type t) => (t.IsClass && t.Name.EndsWith("ViewModel") || t.Name.EndsWith("ViewModelDelegate")) && named.Contains(t);
+            // A view model a screen takes is one its caller made, over the caller's own values.
+            bool Made(Type t) => t.IsClass && t.Name.EndsWith("ViewModel") && named.Contains(t);
             bool ByCaller(Type t) => t.IsClass && !typeof(Delegate).IsAssignableFrom(t) && !named.Contains(t)
                 || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(IEnumerable<>) && (ByCaller(t.GenericTypeArguments[0]) || Made(t.GenericTypeArguments[0]));
             ResolvedParameter caller = null;

@@ -1,12 +1,19 @@
 // Stands in for Android.App.Dialog and Android.Content.IDialogInterface: a dialog keeps its title, window and
-// whether it shows; Dismiss hides it and tells its dismiss listener.
+// whether it shows; the dialogs showing are kept (Shown), as the screen shows them to the user; Dismiss hides it
+// and tells its dismiss listener.
 using System;
+using System.Collections.Generic;
 using Android.Content;
 
 namespace Android.App
 {
     public partial class Dialog : Java.Lang.Object, IDialogInterface
     {
+        /// <summary>
+        /// The dialogs showing now, the last shown last.
+        /// </summary>
+        public static IList<Dialog> Shown { get; } = new List<Dialog>();
+
         public Dialog(Context context)
         {
             Context = context;
@@ -47,7 +54,17 @@ namespace Android.App
 
         public void SetOnKeyListener(IDialogInterfaceOnKeyListener onKeyListener) => KeyListener = onKeyListener;
 
-        public virtual void Show() => IsShowing = true;
+        public virtual void Show()
+        {
+            lock (Shown)
+            {
+                if (!IsShowing)
+                {
+                    Shown.Add(this);
+                }
+                IsShowing = true;
+            }
+        }
 
         public virtual void Dismiss()
         {
@@ -56,6 +73,10 @@ namespace Android.App
                 return;
             }
             IsShowing = false;
+            lock (Shown)
+            {
+                Shown.Remove(this);
+            }
             DismissEvent?.Invoke(this, EventArgs.Empty);
             DismissListener?.OnDismiss(this);
         }

@@ -1,6 +1,6 @@
 // Stands in for AndroidX.AppCompat.App.AlertDialog: its title, message, buttons and items are kept; a caller
-// presses a button (GetButton(...).PerformClick()) or an item (ListView.PerformItemClick), which runs its handler
-// and dismisses the dialog, as on Android.
+// finds it shown (Dialog.Shown) and presses a button (GetButton(...).PerformClick()) or an item
+// (ListView.PerformItemClick), which runs its handler and dismisses the dialog, as on Android.
 using System;
 using System.Collections.Generic;
 using Android.Content;

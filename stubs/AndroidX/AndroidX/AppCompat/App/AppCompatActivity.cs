@@ -1,5 +1,5 @@
-// Stands in for AndroidX.AppCompat.App: AppCompatActivity (a FragmentActivity with a support action bar) and
-// AlertDialog (its title, message and buttons are kept; a caller presses a button with PerformButtonClick).
+// Stands in for AndroidX.AppCompat: AppCompatActivity (a FragmentActivity with a support action bar), the
+// toolbar and the search view. AlertDialog is in AlertDialog.cs.
 using System;
 using System.Collections.Generic;
 using Android.Content;

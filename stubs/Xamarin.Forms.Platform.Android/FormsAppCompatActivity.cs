@@ -1,6 +1,6 @@
 // Stands in for Xamarin.Forms' FormsAppCompatActivity: LoadApplication makes the app current and shows its main
-// page (and each page shown after it: a new main page, a popup), and the activity's lifecycle starts, sends to
-// sleep and resumes the app.
+// page (and each page shown after it: a new main page, a modal page, a popup), and the activity's lifecycle
+// starts, sends to sleep and resumes the app.
 using System;
 using System.ComponentModel;
 using Android.OS;
@@ -14,6 +14,7 @@ namespace Xamarin.Forms.Platform.Android
     public class FormsAppCompatActivity : AppCompatActivity
     {
         private FormsApplication _application;
+        private Platform _platform;
         private bool _started;
         private bool _sleeping;
 
@@ -51,6 +52,8 @@ namespace Xamarin.Forms.Platform.Android
 
             FormsApplication.Current = application;
             _application = application;
+            _platform = new Platform(this);
+            application.NavigationProxy.Inner = _platform;
             application.PropertyChanged += OnApplicationPropertyChanged;
             application.PageAppearing += OnPageAppearing;
             ShowMainPage();
@@ -117,12 +120,14 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         /// <summary>
-        /// The main page is the activity's content; the one it replaces loses its renderers.
+        /// The main page is the activity's content; the one it replaces loses its renderers, and the modals shown
+        /// over it go.
         /// </summary>
         private void ShowMainPage()
         {
             var page = _application.MainPage;
             var current = ContentView as IVisualElementRenderer;
+            _platform.RemoveModals();
             SetContentView(page == null ? null : Platform.ShowPage(page, this).View);
             if (current?.Element != null && current.Element != page)
             {

@@ -34,12 +34,26 @@ namespace Android.App
 
         public virtual void SetContentView(int layoutResID) => SetContentView(LayoutInflater.Inflate(layoutResID, null, false));
 
+        /// <summary>
+        /// The content joins the window's decor view, a frame in the window that also holds the views added over
+        /// the content (Window.AddContentView); the content it replaces leaves the window.
+        /// </summary>
         public virtual void SetContentView(Android.Views.View view)
         {
-            ContentView?.DispatchDetachedFromWindow();
-            view?.DispatchAttachedToWindow();
+            if (!(Window.DecorView is Android.Widget.FrameLayout decor))
+            {
+                Window.DecorView = decor = new Android.Widget.FrameLayout(this);
+            }
+            decor.DispatchAttachedToWindow();
+            if (ContentView != null)
+            {
+                decor.RemoveView(ContentView);
+            }
             ContentView = view;
-            Window.DecorView = view;
+            if (view != null)
+            {
+                decor.AddView(view, 0);
+            }
         }
 
         public T FindViewById<T>(int id) where T : Android.Views.View => ContentView?.FindViewById(id) as T;

@@ -1,5 +1,5 @@
 // Stands in for the Realm .NET SDK, which is not served here; written from the callers in the
-// parts: a database held in memory per database path.
+// parts: a database held in memory per database path and kept in its file.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +13,7 @@ namespace Realms
 {
     /// <summary>
     /// One open database. Objects added to it are managed: queries return those same instances,
-    /// and they stay in the database for the process lifetime or until removed.
+    /// and they stay in the database (its file) until removed.
     /// </summary>
     public sealed class Realm : IDisposable
     {
@@ -42,8 +42,9 @@ namespace Realms
         internal RealmStore Store { get; }
 
         /// <summary>
-        /// Opens the database of <paramref name="config"/>. A database kept at an older schema
-        /// version runs the configuration's migration callback first.
+        /// Opens the database of <paramref name="config"/>, read from its file when not held. A
+        /// database kept at an older schema version runs the configuration's migration callback
+        /// first.
         /// </summary>
         public static Realm GetInstance(RealmConfigurationBase config)
         {
@@ -51,10 +52,20 @@ namespace Realms
             var realm = new Realm(config, store);
             lock (store)
             {
+                foreach (var obj in store.ReadFile())
+                {
+                    _managers.AddOrUpdate(obj, realm);
+                    AdoptEmbedded((IRealmObjectBase)obj);
+                }
+
                 if (store.SchemaVersion < config.SchemaVersion
                     && config is RealmConfiguration configuration && configuration.MigrationCallback != null)
                 {
-                    realm.Write(() => configuration.MigrationCallback(new Migration(new Realm(config, store), realm), store.SchemaVersion));
+                    realm.Write(() =>
+                    {
+                        configuration.MigrationCallback(new Migration(new Realm(config, store), realm), store.SchemaVersion);
+                        store.SchemaVersion = config.SchemaVersion;
+                    });
                 }
 
                 store.SchemaVersion = Math.Max(store.SchemaVersion, config.SchemaVersion);

@@ -27,7 +27,7 @@ namespace Realms
         public Type[] Schema { get; set; }
 
         /// <summary>
-        /// Kept with the configuration; the database is held in memory, unencrypted.
+        /// Kept with the configuration; the database is held unencrypted.
         /// </summary>
         public byte[] EncryptionKey { get; set; }
     }
@@ -51,7 +51,7 @@ namespace Realms
         public MigrationCallbackDelegate MigrationCallback { get; set; }
 
         /// <summary>
-        /// Kept with the configuration; a database held in memory is never compacted.
+        /// Kept with the configuration; the database's file is never compacted.
         /// </summary>
         public Func<ulong, ulong, bool> ShouldCompactOnLaunch { get; set; }
     }
@@ -88,6 +88,7 @@ namespace Realms
 
         public void Commit()
         {
+            _realm.Store.WriteFile();
             End();
             _realm.Store.RaiseCommitted();
         }

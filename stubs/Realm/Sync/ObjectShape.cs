@@ -53,6 +53,11 @@ namespace Realms.Sync
 
         public PropertyInfo Key { get; }
 
+        /// <summary>
+        /// The stored fields, in the order <see cref="Read"/> gives their values.
+        /// </summary>
+        public IReadOnlyList<FieldInfo> Fields => _fields;
+
         public static ObjectShape Of(Type type) => _shapes.GetOrAdd(type, t => new ObjectShape(t));
 
         /// <summary>

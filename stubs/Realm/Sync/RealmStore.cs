@@ -1,5 +1,5 @@
 // Stands in for the Realm .NET SDK, which is not served here; written from the callers in the
-// parts: the in-memory data behind one database path.
+// parts: the data behind one database path, held in memory and written to its file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,15 +10,18 @@ using System.Threading;
 namespace Realms.Sync
 {
     /// <summary>
-    /// The objects of one database path. Every <see cref="Realm"/> opened on the path shares them,
-    /// and they live as long as the process, or until the database is deleted.
+    /// The objects of one database path. Every <see cref="Realm"/> opened on the path shares them
+    /// while a realm or an object of the path is held; each committed write transaction writes them
+    /// to the path's file, which the next store of the path reads.
     /// </summary>
     internal sealed class RealmStore
     {
-        private static readonly Dictionary<string, RealmStore> _stores = new Dictionary<string, RealmStore>();
+        private static readonly Dictionary<string, WeakReference<RealmStore>> _stores = new Dictionary<string, WeakReference<RealmStore>>();
         private static readonly ConditionalWeakTable<object, RealmStore> _owners = new ConditionalWeakTable<object, RealmStore>();
 
         private readonly object _lock = new object();
+        private string _path;
+        private bool _read;
         private Dictionary<Type, List<object>> _objects = new Dictionary<Type, List<object>>();
         private Dictionary<(Type, object), object> _keys = new Dictionary<(Type, object), object>();
 
@@ -42,9 +45,10 @@ namespace Realms.Sync
         {
             lock (_stores)
             {
-                if (!_stores.TryGetValue(path, out var store))
+                if (!_stores.TryGetValue(path, out var held) || !held.TryGetTarget(out var store))
                 {
-                    _stores[path] = store = new RealmStore { SchemaVersion = schemaVersion };
+                    store = new RealmStore { SchemaVersion = schemaVersion, _path = path };
+                    _stores[path] = new WeakReference<RealmStore>(store);
                     var directory = Path.GetDirectoryName(Path.GetFullPath(path));
                     Directory.CreateDirectory(directory);
                     if (!File.Exists(path))
@@ -72,6 +76,34 @@ namespace Realms.Sync
         public static RealmStore OwnerOf(object obj) => obj != null && _owners.TryGetValue(obj, out var store) ? store : null;
 
         public void RaiseCommitted() => Committed?.Invoke();
+
+        /// <summary>
+        /// Reads the objects of the path's file into the store, the first time only, and returns
+        /// them.
+        /// </summary>
+        public List<object> ReadFile()
+        {
+            lock (_lock)
+            {
+                var schemaVersion = SchemaVersion;
+                var objects = _read ? new List<object>() : RealmFile.Read(_path, ref schemaVersion);
+                _read = true;
+                SchemaVersion = schemaVersion;
+                objects.ForEach(Insert);
+                return objects;
+            }
+        }
+
+        /// <summary>
+        /// Writes the objects held to the path's file.
+        /// </summary>
+        public void WriteFile()
+        {
+            lock (_lock)
+            {
+                RealmFile.Write(_path, SchemaVersion, _objects.Values.Where(o => o.Any()).ToList());
+            }
+        }
 
         public IList<Type> Types()
         {

@@ -38,29 +38,12 @@ namespace Program.Tests.Android
         [Fact]
         public async Task TheProgramStartsThroughMainAppAndMainActivityOnTheSignIn()
         {
-            // The app's files (its database among them) lie in its personal folder, a new one here.
-            Environment.SetEnvironmentVariable("HOME", Path.Combine(Path.GetTempPath(), nameof(MainAppTests), Guid.NewGuid().ToString("N")));
-            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
-            var instrumentation = new Instrumentation();
-            var mainApp = new MainApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
-            instrumentation.CallApplicationOnCreate(mainApp);
-            var mainActivity = new MainActivity
-            {
-                Application = mainApp,
-                Intent = new Intent(mainApp, typeof(MainActivity)).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher)
-            };
+            using var program = RunningProgram.Start();
 
-            instrumentation.CallActivityOnCreate(mainActivity, null);
-            instrumentation.CallActivityOnStart(mainActivity);
-            instrumentation.CallActivityOnResume(mainActivity);
+            var onboarding = await program.ShownAsync<OnboardingContentPage>();
+            await program.TapAsync(onboarding.ViewModel.LoginCommand);
 
-            var onboarding = Assert.IsType<OnboardingContentPage>(await ShownAsync(p => p is OnboardingContentPage));
-            await onboarding.ViewModel.LoginCommand.Execute();
-
-            Assert.IsType<AuthenticationCompanyUrlContentPage>(await ShownAsync(p => p is AuthenticationCompanyUrlContentPage));
-            instrumentation.CallActivityOnPause(mainActivity);
-            instrumentation.CallActivityOnStop(mainActivity);
-            instrumentation.CallActivityOnDestroy(mainActivity);
+            await program.ShownAsync<AuthenticationCompanyUrlContentPage>();
         }
 
         /// <summary>
@@ -83,15 +66,6 @@ namespace Program.Tests.Android
             // Not there besides the auto-fill editor's: the plan legend image provider is the plan
             // viewer shown, and none is.
             Assert.Equal(new[] { "IssueAutoFillEditorViewModel", "IPlanViewerLegendImageProvider" }, AppBootstrapperTests.Unresolved(bootstrapper, typeof(MainApp)));
-        }
-
-        /// <summary>The page the app shows once one matches, or the last one shown after 30 seconds.</summary>
-        private static async Task<Page> ShownAsync(Func<Page, bool> match)
-        {
-            Page Shown() => Application.Current.MainPage is NavigationPage navigationPage ? navigationPage.CurrentPage : Application.Current.MainPage;
-            for (var i = 0; i < 300 && !match(Shown()); i++)
-                await Task.Delay(100);
-            return Shown();
         }
     }
 }

@@ -10,13 +10,13 @@ using System.Threading;
 namespace Realms.Sync
 {
     /// <summary>
-    /// The objects of one database path. Every <see cref="Realm"/> opened on the path shares them
-    /// while a realm or an object of the path is held; each committed write transaction writes them
-    /// to the path's file, which the next store of the path reads.
+    /// The objects of one database path. Every <see cref="Realm"/> opened on the path shares them,
+    /// and they live as long as the process, or until the database is deleted; each committed write
+    /// transaction writes them to the path's file, which the path's store of the next process reads.
     /// </summary>
     internal sealed class RealmStore
     {
-        private static readonly Dictionary<string, WeakReference<RealmStore>> _stores = new Dictionary<string, WeakReference<RealmStore>>();
+        private static readonly Dictionary<string, RealmStore> _stores = new Dictionary<string, RealmStore>();
         private static readonly ConditionalWeakTable<object, RealmStore> _owners = new ConditionalWeakTable<object, RealmStore>();
 
         private readonly object _lock = new object();
@@ -45,10 +45,9 @@ namespace Realms.Sync
         {
             lock (_stores)
             {
-                if (!_stores.TryGetValue(path, out var held) || !held.TryGetTarget(out var store))
+                if (!_stores.TryGetValue(path, out var store))
                 {
-                    store = new RealmStore { SchemaVersion = schemaVersion, _path = path };
-                    _stores[path] = new WeakReference<RealmStore>(store);
+                    _stores[path] = store = new RealmStore { SchemaVersion = schemaVersion, _path = path };
                     var directory = Path.GetDirectoryName(Path.GetFullPath(path));
                     Directory.CreateDirectory(directory);
                     if (!File.Exists(path))

@@ -75,7 +75,11 @@ namespace Data.RealmDatabase
                 return valueMapping.FindRealmEntity(Expression.Lambda<Func<object>>(Expression.Convert(node, typeof(object))).Compile()());
             }
 
-            return base.VisitMember(node);
+            // A read through a mapped entity's own property reaches the Realm type's property of that name.
+            var expression = Visit(node.Expression);
+            return expression != null && expression.Type != node.Expression.Type
+                ? Expression.Property(expression, node.Member.Name)
+                : node.Update(expression);
         }
 
         protected override Expression VisitBinary(BinaryExpression node)

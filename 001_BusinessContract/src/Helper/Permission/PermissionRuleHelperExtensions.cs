@@ -1,6 +1,8 @@
 namespace Business.Contract.Helper.Permission
 {
     using System;
+    using System.Collections.Generic;
+    using System.Linq;
     using Model;
     using Model.Permission;
 
@@ -15,14 +17,16 @@ namespace Business.Contract.Helper.Permission
         }
 
         /// <summary>
-        /// Entities that are not of the rule's entity type do not pass.
+        /// The rule's options filter the entities the action offers (statuses, profiles, teams), each
+        /// read as its own type.
         /// </summary>
         public static Func<IEntity, bool> MakeFilter<TEntity, TActionType, TContext>(this IPermissionRuleOptionHelper helper, IPermissionRule<TEntity, TActionType> rule, TContext context)
             where TEntity : IEntity where TActionType : struct
         {
-            var filter = helper.Evaluate<TEntity, TContext>(rule.Options, context);
+            var evaluate = typeof(IPermissionRuleOptionHelper).GetMethods()
+                .Single(m => m.Name == nameof(IPermissionRuleOptionHelper.Evaluate) && m.GetParameters()[0].ParameterType == typeof(IEnumerable<IPermissionRuleOption>));
 
-            return e => e is TEntity entity && filter(entity);
+            return e => (bool)((Delegate)evaluate.MakeGenericMethod(e.GetType(), typeof(TContext)).Invoke(helper, new object[] { rule.Options, context })).DynamicInvoke(e);
         }
     }
 }

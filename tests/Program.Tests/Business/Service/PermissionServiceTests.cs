@@ -60,7 +60,7 @@ namespace Program.Tests.Business.Service
         };
 
         private static IDrawingPermissionRule Rule(params IPermissionRuleCondition[] conditions) =>
-            Fake.Of<IDrawingPermissionRule>(("Action", DrawingPermissionAction.CreateLocation), ("Conditions", conditions), ("Options", new IPermissionRuleOption[] { new Option("d1") }));
+            Fake.Of<IDrawingPermissionRule>(("Action", DrawingPermissionAction.CreateLocation), ("Conditions", conditions), ("Options", new IPermissionRuleOption[] { new Option<IDrawing>(d => d.Id == "d1") }));
 
         [Fact]
         public void An_action_is_allowed_for_the_user_a_rule_names_and_refused_to_others()
@@ -127,6 +127,22 @@ namespace Program.Tests.Business.Service
             Assert.False(Allowed(IssuePermissionAction.Reopen, false));
         }
 
+        [Fact]
+        public void An_issue_rules_options_filter_the_statuses_it_offers()
+        {
+            var rules = new Subject<IEnumerable<IIssuePermissionRule>>();
+            var service = Create<IIssuePermissionService>("Issue.IssuePermissionService", rules);
+            rules.OnNext(new[] { Fake.Of<IIssuePermissionRule>(("Action", IssuePermissionAction.ChangeStatus), ("Conditions", new IPermissionRuleCondition[0]),
+                ("Options", new IPermissionRuleOption[] { new Option<IIssueStatus>(s => s.Sort > 0) })) });
+
+            Func<IIssueStatus, bool> filter = null;
+            using (service.ActionOptionFilter<IIssueStatus>(IssuePermissionAction.ChangeStatus, Context("u1")).Subscribe(f => filter = f))
+            {
+                Assert.True(filter(Fake.Of<IIssueStatus>(("Sort", 2))));
+                Assert.False(filter(Fake.Of<IIssueStatus>(("Sort", 0))));
+            }
+        }
+
         private class Condition<TContext> : IPermissionRuleCondition<TContext> where TContext : IPermissionContext
         {
             private readonly Func<TContext, bool> _matches;
@@ -134,12 +150,12 @@ namespace Program.Tests.Business.Service
             public IObservable<bool> Evaluate(TContext context) => Observable.Return(_matches(context));
         }
 
-        private class Option : IPermissionRuleOption<IDrawing>
+        private class Option<TEntity> : IPermissionRuleOption<TEntity> where TEntity : global::Business.Contract.Model.IEntity
         {
-            private readonly string _id;
-            public Option(string id) => _id = id;
-            public string Label => _id;
-            public bool Evaluate(IDrawing entity) => entity.Id == _id;
+            private readonly Func<TEntity, bool> _offers;
+            public Option(Func<TEntity, bool> offers) => _offers = offers;
+            public string Label => null;
+            public bool Evaluate(TEntity entity) => _offers(entity);
         }
 
         private class NullLogger : ILogger

@@ -171,7 +171,7 @@ namespace Server
 		}
 
 		/// <summary>
-		/// The signed-in user with the tokens of a new session, or 401 when no user matched.
+		/// The signed-in user with the tokens of a new session, or refused when no user matched.
 		/// </summary>
 		private static IResult SignIn(Store store, Store.User user)
 		{
@@ -203,7 +203,11 @@ namespace Server
 			}
 		}
 
-		private static IResult Refused() => Results.Json(new { message = "The user name or password is incorrect." }, statusCode: StatusCodes.Status401Unauthorized);
+		/// <summary>
+		/// 400, as an OAuth token endpoint refuses a grant: the app reads any 4xx of a sign-in route as
+		/// wrong credentials, and a 401 as an expired session (its "Authentication required" dialog).
+		/// </summary>
+		private static IResult Refused() => Results.Json(new { message = "The user name or password is incorrect." }, statusCode: StatusCodes.Status400BadRequest);
 
 		private class Credentials
 		{

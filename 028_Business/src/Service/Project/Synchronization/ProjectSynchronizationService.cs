@@ -151,6 +151,7 @@ namespace Business.Service.Project.Synchronization
 					// sync finishes without throwing; any failure here goes to the catch blocks
 					// and the attempt is recorded as unsuccessful.
 					await MarkProjectAsDownloadedAsync(projectContext, synchronizationStartingDate, DateTimeOffset.Now);
+					_projectLocalStateListener.OnProjectStateChanged(targetProject, LocalState.Synchronized);
 
 					await MarkSynchronizationSessionAttemptAsSucessful(projectContext, synchronizationHandle);
 

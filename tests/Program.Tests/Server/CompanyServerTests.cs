@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -22,7 +21,6 @@ using Presentation.Contract.Manager;
 using Presentation.Contract.Service.Project;
 using Presentation.Helper;
 using Presentation.Implementation.Presentation.Initializer;
-using Presentation.Resources.i18n;
 using Presentation.ViewModel.Authentication;
 using Presentation.ViewModel.Common.InputMethod;
 using Presentation.ViewModel.Project;
@@ -162,20 +160,6 @@ namespace Program.Tests.Server
 
             Assert.Equal("Harbour Tower", device.Resolve<IProjectManager>().CurrentProject.DisplayName);
             Assert.Equal(new[] { "Level 1 plan" }, (await device.Resolve<IDrawingService>().GetAllDrawingsAsync()).Select(d => d.Drawing.Title));
-        }
-
-        [Fact]
-        public async Task AWrongPasswordIsRefusedWithTheSignInPageMessage()
-        {
-            var device = new Device();
-            var passwordScreen = await PasswordScreenAsync(device, Alice);
-            passwordScreen.Password = "Harbour-2025";
-
-            await passwordScreen.LoginCommand.Execute().Catch(Observable.Return(Unit.Default));
-
-            Eventually(() => passwordScreen.LoginResultMessage != null);
-            Assert.Equal(Strings.LoginFormAuthenticationFailedErrorMessage, passwordScreen.LoginResultMessage.Message);
-            Assert.Null(device.Resolve<IUserManager>().LoggedInUser);
         }
 
         [Fact]

@@ -115,7 +115,11 @@ namespace TalreRen.Forms.View.DashboardViewer
                 .CombineLatest(this.WhenAnyValue(x => x.ViewModel))
                 .Where(d => d.Item1 != null && d.Item2 != null)
                 .Take(1)
-                .Subscribe(dx => this._wrapper = this.DashboardViewerWebViewWrapperFactory(dx.Item2, dx.Item1))
+                .Subscribe(async dx =>
+                {
+                    this._wrapper = this.DashboardViewerWebViewWrapperFactory(dx.Item2, dx.Item1);
+                    await this._wrapper.InitAsync();
+                })
                 .DisposeWith(compositeDisposable);
 
             return compositeDisposable;

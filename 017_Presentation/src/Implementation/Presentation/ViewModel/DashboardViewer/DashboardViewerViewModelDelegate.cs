@@ -77,7 +77,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.DashboardViewer
             
             return new DashboardViewerParameter()
             {
-                ApiBaseUrl = apiAddress + "/api",
+                ApiBaseUrl = apiAddress.TrimEnd('/') + "/api",
                 DashboardAccessToken = dashboardToken,
                 OAuthClientId = _oauthConfigProvider.OAuthClientId,
                 CurrentProject = new ProjectWrapper

@@ -140,7 +140,13 @@ namespace Program.Tests.Android
 
             if (element is ListView listView)
             {
-                children = children.Concat(((IEnumerable)listView.TemplatedItems).Cast<Element>());
+                var items = (Xamarin.Forms.ITemplatedItemsList<Cell>)listView.TemplatedItems;
+                children = children.Concat(listView.IsGroupingEnabled ? Enumerable.Range(0, items.Count).SelectMany(i => items.GetGroup(i)) : items);
+            }
+
+            if (element is TableView tableView)
+            {
+                children = children.Concat(tableView.Root.SelectMany(section => section));
             }
 
             foreach (var child in children.Where(c => c != null).Distinct())
@@ -244,6 +250,7 @@ namespace Program.Tests.Android
             await TapAsync(userNamePage.ViewModel.LoginCommand);
             var passwordPage = await ShownAsync<AuthenticationUserNamePasswordContentPage>();
             Type(password, e => e is Entry { IsPassword: true });
+            await Task.Delay(1000);
             await TapAsync(passwordPage.ViewModel.LoginCommand);
             return await ShownAsync<ProjectListContentPage>();
         }

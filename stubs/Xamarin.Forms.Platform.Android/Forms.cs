@@ -1,5 +1,6 @@
-// Stands in for Xamarin.Forms.Forms of the Android platform: Init gives Forms the headless platform services and
-// registers the renderers, cells, image source handlers, effects and fonts that the loaded assemblies export.
+// Stands in for Xamarin.Forms.Forms of the Android platform: Init gives Forms the headless platform services, the
+// phone idiom and the device's screen, and registers the renderers, cells, image source handlers, effects and fonts
+// that the loaded assemblies export.
 using Android.Content;
 using Android.OS;
 using Xamarin.Forms.Internals;
@@ -29,6 +30,8 @@ namespace Xamarin.Forms
                 }
 
                 Headless.Headless.Init();
+                Device.SetIdiom(TargetIdiom.Phone);
+                Device.Info = new AndroidDeviceInfo();
                 Registrar.RegisterAll(new[]
                 {
                     typeof(ExportRendererAttribute),
@@ -38,6 +41,19 @@ namespace Xamarin.Forms
                 IsInitialized = true;
             }
         }
+    }
+
+    /// <summary>
+    /// The device's screen as the platform tells Forms of it: one phone in portrait, 1080 x 2340 pixels at a density
+    /// of 2.75 (the display Xamarin.Essentials' stand-in gives).
+    /// </summary>
+    internal class AndroidDeviceInfo : DeviceInfo
+    {
+        public override Size PixelScreenSize => new Size(1080, 2340);
+
+        public override Size ScaledScreenSize => new Size(1080 / ScalingFactor, 2340 / ScalingFactor);
+
+        public override double ScalingFactor => 2.75;
     }
 
     /// <summary>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Android.App;
@@ -29,8 +28,6 @@ namespace Program.Tests.Android
     /// </summary>
     public sealed class RunningProgram : IDisposable
     {
-        private static readonly ConditionalWeakTable<object, View> _itemViews = new();
-
         private readonly Instrumentation _instrumentation = new();
         private readonly MainActivity _mainActivity;
 
@@ -106,8 +103,8 @@ namespace Program.Tests.Android
 
         /// <summary>
         /// The elements of the page on top, with its toolbar items and title view, the gesture
-        /// recognizers and behaviors of each view, and the items of its collection and list views
-        /// made from their templates, as the platform makes them.
+        /// recognizers and behaviors of each view, with the items the platform made for its
+        /// collection views and the cells of its list and table views.
         /// </summary>
         public IReadOnlyList<BindableObject> Views => Walk(Top).ToList();
 
@@ -133,11 +130,6 @@ namespace Program.Tests.Android
                 }
             }
 
-            if (element is ItemsView itemsView && itemsView.ItemsSource != null)
-            {
-                children = children.Concat(itemsView.ItemsSource.Cast<object>().Select(item => _itemViews.GetValue(item, _ => ItemView(itemsView, item))));
-            }
-
             if (element is ListView listView)
             {
                 var items = (Xamarin.Forms.ITemplatedItemsList<Cell>)listView.TemplatedItems;
@@ -156,15 +148,6 @@ namespace Program.Tests.Android
                     yield return descendant;
                 }
             }
-        }
-
-        private static View ItemView(ItemsView itemsView, object item)
-        {
-            var template = itemsView.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, itemsView) : itemsView.ItemTemplate;
-            var view = (View)template?.CreateContent() ?? new Label { Text = item?.ToString() };
-            view.BindingContext = item;
-            view.Parent = itemsView;
-            return view;
         }
 
         /// <summary>Types the text into the visible entry of the page on top that matches (the only one, if no match is given).</summary>

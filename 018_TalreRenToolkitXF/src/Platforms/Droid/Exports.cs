@@ -28,6 +28,7 @@ using Xamarin.Forms;
 [assembly: ExportEffect(typeof(AndroidTextAutoLinkEffect), "TextAutoLinkEffect")]
 [assembly: ExportEffect(typeof(AndroidTextSizingListenerEffect), "TextSizingListenerEffect")]
 [assembly: ExportEffect(typeof(AndroidTooltipEffect), "TooltipEffect")]
+[assembly: ExportEffect(typeof(AndroidViewLifecycleEffect), "ViewLifecycleEffect")]
 
 // The toolkit's controls that have an Android renderer of their own; the carousel's replaces the plugin's.
 [assembly: ExportRenderer(typeof(HtmlLabel), typeof(AndroidHtmlLabelRenderer))]

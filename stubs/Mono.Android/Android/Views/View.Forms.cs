@@ -1,6 +1,7 @@
 // Stands in for Android.Views.View (the Forms platform's pieces): a view keeps where it is laid out in its parent
 // and gives its place on the screen from there, the system bar flags, elevation and listeners set on it; touches
-// dispatched to it reach its Touch handlers. Nothing is drawn or measured: a view measures as its layout size.
+// dispatched to it reach its Touch handlers; its joining and leaving a window is told to its handlers. Nothing is
+// drawn or measured: a view measures as its layout size.
 using System;
 
 namespace Android.Views
@@ -196,6 +197,30 @@ namespace Android.Views
 
         public bool IsAttachedToWindow { get; private set; }
 
+        public event EventHandler<ViewAttachedToWindowEventArgs> ViewAttachedToWindow;
+
+        public event EventHandler<ViewDetachedFromWindowEventArgs> ViewDetachedFromWindow;
+
+        public partial class ViewAttachedToWindowEventArgs : EventArgs
+        {
+            public ViewAttachedToWindowEventArgs(View attachedView)
+            {
+                AttachedView = attachedView;
+            }
+
+            public View AttachedView { get; }
+        }
+
+        public partial class ViewDetachedFromWindowEventArgs : EventArgs
+        {
+            public ViewDetachedFromWindowEventArgs(View detachedView)
+            {
+                DetachedView = detachedView;
+            }
+
+            public View DetachedView { get; }
+        }
+
         /// <summary>
         /// The view and the views it holds join a window (an activity's content).
         /// </summary>
@@ -208,6 +233,7 @@ namespace Android.Views
 
             IsAttachedToWindow = true;
             OnAttachedToWindow();
+            ViewAttachedToWindow?.Invoke(this, new ViewAttachedToWindowEventArgs(this));
             for (var i = 0; this is ViewGroup group && i < group.ChildCount; i++)
             {
                 group.GetChildAt(i).DispatchAttachedToWindow();
@@ -228,6 +254,7 @@ namespace Android.Views
 
             IsAttachedToWindow = false;
             OnDetachedFromWindow();
+            ViewDetachedFromWindow?.Invoke(this, new ViewDetachedFromWindowEventArgs(this));
         }
 
         protected virtual void OnAttachedToWindow()

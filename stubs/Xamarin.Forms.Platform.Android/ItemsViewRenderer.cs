@@ -1,0 +1,108 @@
+// Stands in for the renderer Xamarin.Forms' Android platform gives a CollectionView (and any ItemsView): as its
+// RecyclerView adapter does, each item gets a view made from the item template (the one a template selector picks
+// for it; a grouped view's group headers from theirs) with the item as its binding context, added to the items view
+// as a logical child, so it is rendered (its effects attached, its view activated) like any element shown. The views
+// follow the items source: an item kept keeps its view, an item gone loses it. Nothing is drawn or recycled.
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Linq;
+using Android.Content;
+
+namespace Xamarin.Forms.Platform.Android
+{
+    public class ItemsViewRenderer : VisualElementRenderer<ItemsView>
+    {
+        private readonly Dictionary<object, View> _itemViews = new Dictionary<object, View>();
+        private INotifyCollectionChanged _observedSource;
+
+        public ItemsViewRenderer(Context context)
+            : base(context)
+        {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<ItemsView> e)
+        {
+            base.OnElementChanged(e);
+            foreach (var view in _itemViews.Values)
+            {
+                e.OldElement?.RemoveLogicalChild(view);
+            }
+
+            _itemViews.Clear();
+            UpdateItems();
+        }
+
+        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            base.OnElementPropertyChanged(sender, e);
+            if (e.PropertyName == ItemsView.ItemsSourceProperty.PropertyName || e.PropertyName == ItemsView.ItemTemplateProperty.PropertyName)
+            {
+                UpdateItems();
+            }
+        }
+
+        private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => Device.BeginInvokeOnMainThread(UpdateItems);
+
+        /// <summary>
+        /// The item views become those of the items (and group headers) the source holds now.
+        /// </summary>
+        private void UpdateItems()
+        {
+            var source = Element?.ItemsSource;
+            if (_observedSource != source)
+            {
+                if (_observedSource != null)
+                {
+                    _observedSource.CollectionChanged -= OnCollectionChanged;
+                }
+
+                _observedSource = source as INotifyCollectionChanged;
+                if (_observedSource != null)
+                {
+                    _observedSource.CollectionChanged += OnCollectionChanged;
+                }
+            }
+
+            var shown = new List<(object Item, DataTemplate Template)>();
+            foreach (var item in source?.Cast<object>().ToList() ?? new List<object>())
+            {
+                if (Element is GroupableItemsView { IsGrouped: true } grouped && item is IEnumerable group)
+                {
+                    shown.Add((item, grouped.GroupHeaderTemplate));
+                    shown.AddRange(group.Cast<object>().Select(groupItem => (groupItem, Element.ItemTemplate)));
+                }
+                else
+                {
+                    shown.Add((item, Element.ItemTemplate));
+                }
+            }
+
+            foreach (var gone in _itemViews.Keys.Except(shown.Select(s => s.Item)).ToList())
+            {
+                Element?.RemoveLogicalChild(_itemViews[gone]);
+                _itemViews.Remove(gone);
+            }
+
+            foreach (var (item, template) in shown.Where(s => s.Item != null && s.Template != null && !_itemViews.ContainsKey(s.Item)))
+            {
+                var view = (View)(template is DataTemplateSelector selector ? selector.SelectTemplate(item, Element) : template).CreateContent();
+                view.BindingContext = item;
+                _itemViews[item] = view;
+                Element.AddLogicalChild(view);
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && _observedSource != null)
+            {
+                _observedSource.CollectionChanged -= OnCollectionChanged;
+                _observedSource = null;
+            }
+
+            base.Dispose(disposing);
+        }
+    }
+}

@@ -157,12 +157,13 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         /// <summary>
-        /// The children shown: a navigation or tabbed page shows its current page only, other elements all their
-        /// children.
+        /// The children shown: a navigation or tabbed page shows its current page only, a table view its view cells'
+        /// views, other elements all their children.
         /// </summary>
         private static IEnumerable<VisualElement> ShownChildren(VisualElement element) =>
             element is IPageContainer<Page> pageContainer
                 ? new[] { pageContainer.CurrentPage }.Where(page => page != null)
+                : element is TableView tableView ? tableView.Root.SelectMany(section => section).OfType<ViewCell>().Select(cell => cell.View).Where(v => v != null)
                 : ((IElementController)element).LogicalChildren.OfType<VisualElement>();
 
         private void OnChildrenChanged(object sender, ElementEventArgs e) => PackageChildren(ShownChildren(Element));

@@ -80,7 +80,7 @@ namespace Program.Tests.Android
         private static Page Current(Page page) => page switch
         {
             NavigationPage navigationPage => Current(navigationPage.CurrentPage),
-            FlyoutPage flyoutPage => Current(flyoutPage.Detail),
+            FlyoutPage flyoutPage => Current(flyoutPage.IsPresented ? flyoutPage.Flyout : flyoutPage.Detail),
             TabbedPage tabbedPage => Current(tabbedPage.CurrentPage),
             _ => page
         };
@@ -170,45 +170,57 @@ namespace Program.Tests.Android
         /// </summary>
         public async Task TapAsync(ICommand command)
         {
-            foreach (var view in Views)
+            // A user waits until the view is there and enabled.
+            for (var i = 0; i < 100; i++)
             {
-                switch (view)
+                var (view, parameter) = Bound(command);
+                if (view != null && command.CanExecute(parameter) || i == 99 && view != null)
                 {
-                    case Button button when button.Command == command:
-                        ((IButtonController)button).SendClicked();
-                        break;
-                    case ImageButton button when button.Command == command:
-                        ((IButtonController)button).SendClicked();
-                        break;
-                    case TapGestureRecognizer gesture when gesture.Command == command:
-                        gesture.SendTapped(Views.OfType<View>().First(v => v.GestureRecognizers.Contains(gesture)));
-                        break;
-                    case MenuItem item when item.Command == command:
-                        ((IMenuItemController)item).Activate();
-                        break;
-                    default:
-                        var (property, value) = Properties(view).FirstOrDefault(p => p.Value == command);
-                        if (property == null)
-                        {
-                            continue;
-                        }
+                    switch (view)
+                    {
+                        case IButtonController button:
+                            button.SendClicked();
+                            break;
+                        case TapGestureRecognizer gesture:
+                            gesture.SendTapped(Views.OfType<View>().First(v => v.GestureRecognizers.Contains(gesture)));
+                            break;
+                        case IMenuItemController item:
+                            item.Activate();
+                            break;
+                        default:
+                            if (command.CanExecute(parameter))
+                            {
+                                command.Execute(parameter);
+                            }
 
-                        var parameter = Properties(view).FirstOrDefault(p => p.Property.PropertyName == property.PropertyName + "Parameter"
-                                                                          || p.Property.PropertyName == property.PropertyName.Replace("Command", "CommandParameter")).Value;
-                        if (command.CanExecute(parameter))
-                        {
-                            command.Execute(parameter);
-                        }
+                            break;
+                    }
 
-                        break;
+                    // The command may run on: give it its turn.
+                    await Task.Delay(100);
+                    return;
                 }
 
-                // The command may run on: give it its turn.
                 await Task.Delay(100);
-                return;
             }
 
             throw new InvalidOperationException($"no view on {Top?.GetType().Name} is bound to the command");
+        }
+
+        /// <summary>The view of the page on top bound to the command, and the parameter its tap gives.</summary>
+        private (BindableObject View, object Parameter) Bound(ICommand command)
+        {
+            foreach (var view in Views)
+            {
+                var (property, _) = Properties(view).FirstOrDefault(p => p.Value == command);
+                if (property != null)
+                {
+                    return (view, Properties(view).FirstOrDefault(p => p.Property.PropertyName == property.PropertyName + "Parameter"
+                                                                    || p.Property.PropertyName == property.PropertyName.Replace("Command", "CommandParameter")).Value);
+                }
+            }
+
+            return (null, null);
         }
 
         private static readonly FieldInfo _propertiesField = typeof(BindableObject).GetField("_properties", BindingFlags.Instance | BindingFlags.NonPublic);

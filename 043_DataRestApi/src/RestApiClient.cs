@@ -1,3 +1,4 @@
+using System;
 using Common.Http.Contract;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
@@ -22,9 +23,15 @@ namespace Data.RestApi
 			Converters = { new StringEnumConverter() }
 		}));
 
-		public static TApi For<TApi>(IAuthenticatedHttpClientFactory httpClientFactory)
+		/// <summary>
+		/// A base address given replaces the server address set.
+		/// </summary>
+		public static TApi For<TApi>(IAuthenticatedHttpClientFactory httpClientFactory, string baseAddress = null)
 		{
-			return RestService.For<TApi>(httpClientFactory.Create(), _refitSettings);
+			var httpClient = httpClientFactory.Create();
+			if (!string.IsNullOrEmpty(baseAddress))
+				httpClient.BaseAddress = new Uri(baseAddress);
+			return RestService.For<TApi>(httpClient, _refitSettings);
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Common.Extension;
@@ -21,7 +22,13 @@ namespace Data.RestApi.Service.Demo
 			_httpClientFactory = httpClientFactory;
 		}
 
-		private IDemoApi Api => RestApiClient.For<IDemoApi>(_httpClientFactory);
+		/// <summary>
+		/// The setting (of the environment) naming the demo server, which onboarding asks before any
+		/// company address is typed; without it the demo is asked of the company server set.
+		/// </summary>
+		public const string DemoServerUrlSetting = "PROGRAM_DEMO_SERVER_URL";
+
+		private IDemoApi Api => RestApiClient.For<IDemoApi>(_httpClientFactory, Environment.GetEnvironmentVariable(DemoServerUrlSetting));
 
 		public async Task<IDemoRequestResult> RequestDemoAccountAsync(DemoRequest request, CancellationToken? cancellationToken = null)
 		{

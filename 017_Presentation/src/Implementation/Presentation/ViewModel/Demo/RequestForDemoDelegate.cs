@@ -85,16 +85,16 @@ namespace Presentation.Implementation.Presentation.ViewModel.Demo {
                 await _authenticationService.AuthenticateWithPasswordAsync(username, password);
 
 
-                // Takes only the first project snapshot; if the demo project is not in it,
-                // demoProject is null and is still passed on.
-                var allProjectsStatuses = await _projectService.ObserveProjects().FirstAsync();
+                // Waits for the project list that the sign-in refreshes to hold the demo project.
+                var allProjectsStatuses = await _projectService.ObserveProjects().FirstAsync(aggs => aggs.Any(agg => agg.Project.Id == result.Project.Id));
                 var projects = allProjectsStatuses.Select(agg => agg.Project);
                 var demoProject = projects.FirstOrDefault(p => p.Id == result.Project.Id);
                 // Navigation happens before synchronization finishes, so the list is on screen
                 // while the sync runs.
                 await _navigationService.NavigateToAsync(() => _projectListViewModelFactory(new[] { demoProject }));
-                // Both a successful and a failed sync end the wait, so the current project is set
-                // either way.
+                // The list begins the download once the user picks its synchronization mode: waits
+                // for the project downloaded, then for its synchronization to stop.
+                await _projectService.ObserveProjects().FirstAsync(aggs => aggs.Any(agg => agg.Project.Id == demoProject.Id && agg.LocalDataStatus != ProjectLocalDataStatus.NotDownloaded));
                 await _projectSynchronizationService.GetRunningSynchronizationHandle(demoProject)
                                                     .WhenAnyValue(h => h.Status)
                                                     .Where((status) => (status == SynchronizationStatus.SucceededPerfectly) || (status == SynchronizationStatus.Faulted))

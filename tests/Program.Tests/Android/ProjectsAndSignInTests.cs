@@ -32,26 +32,6 @@ namespace Program.Tests.Android
 
         public ProjectsAndSignInTests(CompanyServer server) => _server = server;
 
-        /// <summary>
-        /// Onboarding's login, the company URL and the user name, then the password typed and, after
-        /// the pause a user makes, Log in tapped.
-        /// </summary>
-        private async Task<AuthenticationUserNamePasswordContentPage> TypePasswordAsync(RunningProgram program, string password)
-        {
-            await program.TapAsync((await program.ShownAsync<OnboardingContentPage>()).ViewModel.LoginCommand);
-            var companyUrlPage = await program.ShownAsync<AuthenticationCompanyUrlContentPage>();
-            program.Type(_server.Url, e => e.BindingContext == companyUrlPage.ViewModel.CompanyUrlViewModel);
-            await program.TapAsync(companyUrlPage.ViewModel.ProceedCommand);
-            var userNamePage = await program.ShownAsync<AuthenticationUserNameContentPage>();
-            program.Type("alice.martin");
-            await program.TapAsync(userNamePage.ViewModel.LoginCommand);
-            var passwordPage = await program.ShownAsync<AuthenticationUserNamePasswordContentPage>();
-            program.Type(password, e => e is Entry { IsPassword: true });
-            await Task.Delay(1000);
-            await program.TapAsync(passwordPage.ViewModel.LoginCommand);
-            return passwordPage;
-        }
-
         /// <summary>The row of the project list shown once its command given can run (the list makes new rows as the projects change).</summary>
         private static async Task<ProjectViewModel> RowAsync(RunningProgram program, Func<ProjectViewModel, ICommand> command, int seconds = 30)
         {
@@ -83,7 +63,7 @@ namespace Program.Tests.Android
         public async Task ADownloadedProjectOpensFromItsRow()
         {
             using var program = RunningProgram.Start();
-            await TypePasswordAsync(program, "Harbour-2026");
+            await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
 
             await program.TapAsync((await RowAsync(program, r => r.DownloadProjectCommand)).DownloadProjectCommand);
             await PickOfflineModeAsync(program);
@@ -96,8 +76,18 @@ namespace Program.Tests.Android
         public async Task AWrongPasswordShowsThePasswordPagesMessage()
         {
             using var program = RunningProgram.Start();
+            await program.TapAsync((await program.ShownAsync<OnboardingContentPage>()).ViewModel.LoginCommand);
+            var companyUrlPage = await program.ShownAsync<AuthenticationCompanyUrlContentPage>();
+            program.Type(_server.Url, e => e.BindingContext == companyUrlPage.ViewModel.CompanyUrlViewModel);
+            await program.TapAsync(companyUrlPage.ViewModel.ProceedCommand);
+            var userNamePage = await program.ShownAsync<AuthenticationUserNameContentPage>();
+            program.Type("alice.martin");
+            await program.TapAsync(userNamePage.ViewModel.LoginCommand);
+            var passwordPage = await program.ShownAsync<AuthenticationUserNamePasswordContentPage>();
+            program.Type("Harbour-2025", e => e is Entry { IsPassword: true });
+            await Task.Delay(1000);
 
-            await TypePasswordAsync(program, "Harbour-2025");
+            await program.TapAsync(passwordPage.ViewModel.LoginCommand);
 
             await program.ShownAsync<AuthenticationUserNamePasswordContentPage>(p => p.BannerInformativeMessage?.Message == Strings.LoginFormAuthenticationFailedErrorMessage, 10);
         }

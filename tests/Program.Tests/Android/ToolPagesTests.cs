@@ -1,16 +1,37 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using Android.App;
 using Android.Content;
 using Presentation.Resources.i18n;
-using Presentation.ViewModel.Diagnostic;
+using Presentation.ViewModel.About.Credit;
+using Presentation.ViewModel.Debug;
+using Presentation.ViewModel.Menu;
+using Presentation.ViewModel.Picker.Project;
+using Presentation.ViewModel.Project;
+using Presentation.ViewModel.Project.LaunchPad.Feature;
+using Presentation.ViewModel.Project.LaunchPad.Shortcut;
+using Program.Tests.Server;
 using Program.Tests.Views;
+using TalreRen.Forms.Controls.WebView;
 using TalreRen.Forms.Droid;
 using TalreRen.Forms.Droid.Manager;
+using TalreRen.Forms.View.About.Credit;
+using TalreRen.Forms.View.DashboardViewer;
+using TalreRen.Forms.View.Debug;
 using TalreRen.Forms.View.Diagnostic;
+using TalreRen.Forms.View.Menu;
 using TalreRen.Forms.View.Onboarding;
+using TalreRen.Forms.View.Picker.Project;
+using TalreRen.Forms.View.Project;
+using TalreRen.Forms.View.Project.LaunchPad;
+using TalreRen.Forms.View.Settings;
+using Xamarin.CommunityToolkit.UI.Views;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
+using Application = Xamarin.Forms.Application;
 
 namespace Program.Tests.Android
 {
@@ -18,8 +39,94 @@ namespace Program.Tests.Android
     /// The settings, credits, app diagnostic, dashboard and debug pages, from the start.
     /// </summary>
     [Collection(nameof(InputPopupTests))]
-    public class ToolPagesTests
+    public class ToolPagesTests : IClassFixture<CompanyServer>
     {
+        private readonly CompanyServer _server;
+
+        public ToolPagesTests(CompanyServer server) => _server = server;
+
+        /// <summary>
+        /// Settings changed on the page (a switch, the drawing image size) are saved, and the page
+        /// opened again shows them.
+        /// </summary>
+        [Fact]
+        public async Task SettingsChangedOnThePageAreSavedAndReadBack()
+        {
+            using var program = RunningProgram.Start();
+            await OpenProjectAsync(program);
+
+            var settings = await OpenSettingsAsync(program);
+            program.Views.OfType<SwitchCell>().Single(c => c.Text == Strings.SettingsCameraSectionSavePhotoToAlbumLabelTitle).On = true;
+            program.Type("1234", e => e.Keyboard == Keyboard.Numeric);
+            await program.TapAsync(settings.ViewModel.SaveCommand);
+            await program.ShownAsync<ProjectLaunchPadContentPage>();
+
+            settings = await OpenSettingsAsync(program);
+            Assert.True(program.Views.OfType<SwitchCell>().Single(c => c.Text == Strings.SettingsCameraSectionSavePhotoToAlbumLabelTitle).On);
+            Assert.Equal("1234", program.Views.OfType<Entry>().Single(e => e.Keyboard == Keyboard.Numeric).Text);
+        }
+
+        /// <summary>
+        /// A recording session started and stopped on the debug page lists, in its viewer, the
+        /// lines the program logged while it ran.
+        /// </summary>
+        [Fact]
+        public async Task ARecordingSessionListsTheLinesLoggedWhileItRan()
+        {
+            using var program = RunningProgram.Start();
+            await OpenProjectAsync(program);
+            await program.TapAsync(await ShortcutAsync(program, Strings.ProjectLaunchPadShortcutItemDebugTitle));
+            var debug = (await program.ShownAsync<DebugContentPage>()).ViewModel;
+
+            await program.TapAsync(debug.StartLogRecordingSessionCommand);
+            await Task.Delay(1000);
+            await program.TapAsync(debug.StopLogRecordingSessionCommand);
+            await program.TapAsync(debug.ShowLogRecordingSessionCommand);
+
+            await program.ShownAsync<LogRecordingSessionViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is LogRecordingSessionViewerViewModel.LogRecordViewModel));
+        }
+
+        /// <summary>
+        /// The seed's dashboard, opened from the launch pad, loads the dashboard viewer's page in
+        /// its web view with the access token the server gave and the company's API address.
+        /// </summary>
+        [Fact]
+        public async Task TheDashboardViewerLoadsItsUrlWithTheToken()
+        {
+            using var program = RunningProgram.Start();
+            await OpenProjectAsync(program);
+            View Dashboards() => program.Views.OfType<Expander>().SingleOrDefault(e => (e.BindingContext as BaseFeatureItemViewModel)?.Title == Strings.ProjectLaunchPadFeatureDashboardsTitle)?.Header;
+            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Dashboards() != null);
+            var dashboards = Dashboards();
+            dashboards.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(dashboards);
+            await program.TapAsync(program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().First(f => f.Title == "Site progress").FeatureCommand);
+
+            var page = await program.ShownAsync<DashboardViewerContentPage>();
+            var webView = ((ViewRenderer<WebView, global::Android.Webkit.WebView>)Platform.GetRenderer(program.Views.OfType<DashboardViewerWebView>().Single())).Control;
+            await program.ShownAsync<DashboardViewerContentPage>(_ => webView.Url != null);
+            Assert.EndsWith("/index.html#/dashboard", webView.Url);
+            Assert.Equal(_server.Url + "api", page.ViewModel.DashboardViewerParameter.ApiBaseUrl);
+            Assert.NotEmpty(page.ViewModel.DashboardViewerParameter.DashboardAccessToken);
+        }
+
+        /// <summary>
+        /// The side menu's About, then Acknowledgements, lists the packages the program uses.
+        /// </summary>
+        [Fact]
+        public async Task TheCreditsListShows()
+        {
+            using var program = RunningProgram.Start();
+            await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
+            ((FlyoutPage)((NavigationPage)Application.Current.MainPage).CurrentPage).IsPresented = true; // the drawer's toggle
+
+            View About() => program.Views.OfType<Expander>().SingleOrDefault(e => (e.BindingContext as MenuItemViewModel)?.Title == Strings.MenuItemAboutTitle)?.Header;
+            await program.ShownAsync<MainSideMenuContentPage>(_ => About() != null);
+            About().GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(About());
+            await program.TapAsync(program.Views.Select(v => v.BindingContext).OfType<MenuItemViewModel>().Single(m => m.Title == Strings.MenuItemAcknowledgmentsTitle).OnClickCommand);
+
+            await program.ShownAsync<CreditListContentPage>(p => program.Views.Any(v => (v.BindingContext as CreditItemViewModel)?.Title == "Xamarin.Forms"));
+        }
+
         /// <summary>
         /// The app's diagnostics shortcut, tapped once the app has run, opens the diagnostic page,
         /// whose "export app metadata" shares the metadata encrypted with the project's public key:
@@ -28,7 +135,7 @@ namespace Program.Tests.Android
         [Fact]
         public async Task ExportingAppMetadataSharesItEncrypted()
         {
-            using var program = RunningProgram.Start();
+            var program = RunningProgram.Start();
             await program.ShownAsync<OnboardingContentPage>();
             program.Dispose();
             var shortcut = new MainActivity
@@ -40,7 +147,7 @@ namespace Program.Tests.Android
 
             var page = await program.ShownAsync<AppDiagnosticContentPage>();
             var shared = Xamarin.Essentials.Share.Requests.Count;
-            await program.TapAsync((System.Windows.Input.ICommand)page.ViewModel.Actions.SelectMany(g => g).Single(a => a.Name == Strings.AppDiagnosticExportAppMetaDataActionTitle).Command);
+            await program.TapAsync((ICommand)page.ViewModel.Actions.SelectMany(g => g).Single(a => a.Name == Strings.AppDiagnosticExportAppMetaDataActionTitle).Command);
 
             for (var i = 0; i < 100 && Xamarin.Essentials.Share.Requests.Count == shared; i++)
                 await Task.Delay(100);
@@ -49,6 +156,38 @@ namespace Program.Tests.Android
             Assert.Equal(3, parts.Length);
             Assert.All(new[] { parts[0].TrimStart('['), parts[1].TrimEnd(']') }, sealedKey => Assert.Equal(256, Convert.FromBase64String(sealedKey).Length));
             Assert.NotEmpty(Convert.FromBase64String(parts[2]));
+        }
+
+        /// <summary>The settings page, once it shows the stored settings (the company URL typed at sign-in).</summary>
+        private async Task<SettingsContentPage> OpenSettingsAsync(RunningProgram program)
+        {
+            await program.TapAsync(await ShortcutAsync(program, Strings.ProjectLaunchPadShortcutItemSettingsTitle));
+            return await program.ShownAsync<SettingsContentPage>(p => p.ViewModel.CompanyUrlViewModel.ApiUrl == _server.Url && ((ICommand)p.ViewModel.SaveCommand).CanExecute(null));
+        }
+
+        /// <summary>Signs in, downloads the seed project (offline) and opens it: its launch pad.</summary>
+        private async Task<ProjectLaunchPadContentPage> OpenProjectAsync(RunningProgram program)
+        {
+            await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
+            await program.TapAsync((await RowAsync(program, r => r.DownloadProjectCommand)).DownloadProjectCommand);
+            await program.ShownAsync<ProjectSynchronizationModePickerPopupContentPage>();
+            program.Views.OfType<TapGestureRecognizer>().Single(g => (g.CommandParameter as ProjectSynchronizationModePickerViewModel.ProjectSynchronizationModeOption)?.Id == "offlineModeId").SendTapped(null);
+            await program.TapAsync((await RowAsync(program, r => r.OpenProjectCommand, 60)).OpenProjectCommand);
+            return await program.ShownAsync<ProjectLaunchPadContentPage>();
+        }
+
+        private static async Task<ICommand> ShortcutAsync(RunningProgram program, string title)
+        {
+            ShortcutItemViewModel Shortcut() => program.Views.Select(v => v.BindingContext).OfType<ShortcutItemViewModel>().FirstOrDefault(s => s.Title == title);
+            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Shortcut() != null);
+            return Shortcut().ShortcutCommand;
+        }
+
+        private static async Task<ProjectViewModel> RowAsync(RunningProgram program, Func<ProjectViewModel, ICommand> command, int seconds = 30)
+        {
+            ProjectViewModel Row() => program.Views.Select(v => v.BindingContext).OfType<ProjectViewModel>().FirstOrDefault();
+            await program.ShownAsync<ProjectListContentPage>(_ => Row() is { } row && command(row).CanExecute(null), seconds);
+            return Row();
         }
     }
 }

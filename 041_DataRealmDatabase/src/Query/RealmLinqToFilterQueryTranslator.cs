@@ -9,7 +9,7 @@ namespace Data.RealmDatabase.Query
 {
     /// <summary>
     /// Writes a predicate over a Realm model as a Realm query string, as Filter reads it: member
-    /// paths from the parameter, comparisons, AND, OR, NOT, the string tests Contains, StartsWith
+    /// paths from the parameter (or a selector invoked on it), comparisons, AND, OR, NOT, the string tests Contains, StartsWith
     /// and EndsWith and Equals (case-insensitive when given an ignore-case comparison), Contains on a
     /// list of values (IN) and on a list property (ANY). Parts that do not read the parameter are evaluated into literals; a stored
     /// object is compared by its Id.
@@ -168,9 +168,11 @@ namespace Data.RealmDatabase.Query
 
         private static Expression Strip(Expression node)
         {
-            while (node is UnaryExpression unary && (node.NodeType == ExpressionType.Convert || node.NodeType == ExpressionType.ConvertChecked))
+            while (node is UnaryExpression unary && (node.NodeType == ExpressionType.Convert || node.NodeType == ExpressionType.ConvertChecked)
+                   || node is InvocationExpression { Expression: LambdaExpression } invocation && Strip(invocation.Arguments.Single()) is ParameterExpression)
             {
-                node = unary.Operand;
+                // A selector invoked on the parameter reads the parameter's properties.
+                node = node is UnaryExpression convert ? convert.Operand : ((LambdaExpression)((InvocationExpression)node).Expression).Body;
             }
 
             return node;

@@ -6,12 +6,14 @@ using Business.Contract.Model.Issue;
 using Data.RealmDatabase;
 using Data.RealmDatabase.Model.Category;
 using Data.RealmDatabase.Model.Issue;
+using Data.RealmDatabase.Query;
 using Xunit;
 
 namespace Program.Tests.Data
 {
     /// <summary>
-    /// A finder's filter rewritten onto the Realm types, as the issue search's registry maps the issue.
+    /// A finder's filter rewritten onto the Realm types, as the issue search's registry maps the issue,
+    /// and written as a Realm query.
     /// </summary>
     public class ConverterExpressionVisitorTests
     {
@@ -28,6 +30,17 @@ namespace Program.Tests.Data
             RealmIssue Issue(string id) => new RealmIssue { IssueTemplate = new RealmIssueTemplate { Subcategory = new RealmSubcategory { Id = id } } };
             Assert.True(predicate(Issue("sub-observations")));
             Assert.False(predicate(Issue("sub-inspections")));
+        }
+
+        [Fact]
+        public void A_selector_invoked_on_the_parameter_is_written_as_the_path_it_reads()
+        {
+            Expression<Func<RealmIssue, string>> id = i => i.Id;
+            var item = Expression.Parameter(typeof(RealmIssue), "item");
+            var ids = new[] { "i-crack", "i-new" };
+            var filter = Expression.Lambda(Expression.Call(typeof(Enumerable), nameof(Enumerable.Contains), new[] { typeof(string) }, Expression.Constant(ids), Expression.Invoke(id, item)), item);
+
+            Assert.Equal("Id IN {\"i-crack\", \"i-new\"}", new RealmLinqToFilterQueryTranslator().Translate(filter));
         }
     }
 }

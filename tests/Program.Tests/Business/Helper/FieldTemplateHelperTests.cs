@@ -1,9 +1,13 @@
 using System;
 using System.Globalization;
+using Business.Contract.Model.Common;
 using Business.Contract.Model.Common.Field.History.MetaData;
 using Business.Contract.Model.Common.Field.Template.MetaData;
 using Business.Contract.Model.Form.Field;
+using Business.Contract.Model.Issue.Field;
 using Business.Implementation.Helper.Field.Form;
+using Business.Implementation.Helper.Field.Issue;
+using Business.Model.Converter.EnumConverter.Common;
 using Business.Model.EntityConverter.Form.Field;
 using Program.Tests.Business.Contract;
 using Xunit;
@@ -51,6 +55,17 @@ namespace Program.Tests.Business.Helper
                 (nameof(ILinkFieldHistoryMetaData.DocumentIds), new[] { "d1", "d2", "d3", "d4" }));
 
             Assert.Equal(expected, new GenericFormFieldLinkTypedFieldTemplateHelper().SerializeFieldHistoryValue(template, links));
+        }
+
+        [Fact]
+        public void A_pass_fail_na_answer_is_written_as_its_code_and_read_back()
+        {
+            var helper = new GenericIssueFieldPassFailNaTypedFieldTemplateHelper(new PassFailNaConverter());
+            var raw = helper.SerializeFieldHistoryValue(null, PassFailNa.Fail);
+
+            Assert.Equal("fail", raw);
+            Assert.True(helper.TryExtractFieldHistoryValue(null, Fake.Of<IIssueFieldHistory>((nameof(IIssueFieldHistory.RawValue), raw)), out PassFailNa value));
+            Assert.Equal(PassFailNa.Fail, value);
         }
     }
 }

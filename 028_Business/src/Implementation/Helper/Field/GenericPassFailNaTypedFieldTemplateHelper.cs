@@ -11,7 +11,7 @@ using System;
 namespace Business.Implementation.Helper.Field
 {
     /// <summary>
-    /// Reads a PassFailNa value from the raw text of a history entry. All other value types go to
+    /// Reads and writes a PassFailNa value as the raw text of a history entry. All other value types go to
     /// the text helper.
     /// </summary>
     internal class GenericPassFailNaTypedFieldTemplateHelper<TFieldTemplate, TFieldHistory, TContentType> : GenericTextTypedFieldTemplateHelper<TFieldTemplate, TFieldHistory, TContentType>
@@ -47,6 +47,20 @@ namespace Business.Implementation.Helper.Field
             }
 
             return base.TryExtractFieldHistoryValue(fieldTemplate, fieldHistory, out value);
+        }
+
+        /// <summary>
+        /// A PassFailNa value is stored as the converter's string for it.
+        /// </summary>
+        protected override bool TryGetString<TValue>(TValue value, out string valueAsString)
+        {
+            if (value is PassFailNa passFailNa)
+            {
+                valueAsString = _passFailNaEnumConverter.ToString(passFailNa);
+                return true;
+            }
+
+            return base.TryGetString(value, out valueAsString);
         }
     }
 }

@@ -200,6 +200,7 @@ namespace Business.Module
                     {
                         new GenericIssueFieldTextTypedFieldTemplateHelper(IssueFieldTemplateContentType.Text),
                         new GenericIssueFieldTextTypedFieldTemplateHelper(IssueFieldTemplateContentType.TextMultiLine),
+                        new GenericIssueFieldTextTypedFieldTemplateHelper(IssueFieldTemplateContentType.Checkbox),
                         new GenericIssueFieldTextTypedFieldTemplateHelper<ITeam>(
                             IssueFieldTemplateContentType.TeamList,
                             team => (team != null, team?.Name)),

@@ -28,6 +28,12 @@ namespace TalreRen.Forms.View.Picker.Location
         {
             base.InitUi(disposables);
 
+            // The selected values sheet, with its Set button, shows while the picker is shown.
+            this.WhenAnyValue(x => x.ViewModel)
+                .WhereNotNull()
+                .Subscribe(vm => { vm.IsShown = true; })
+                .DisposeWith(disposables);
+
             var webviewSerialDisposable = new SerialDisposable().DisposeWith(disposables);
             // StartWith forces an initial build before any reload request, and CombineLatest
             // rebuilds on either a reload signal or a new view model.

@@ -6,6 +6,9 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Autofac;
 using Autofac.Core;
+using Autofac.Core.Lifetime;
+using Autofac.Core.Registration;
+using Autofac.Core.Resolving.Pipeline;
 using Business.Contract.Model.User;
 using Business.Contract.Service.User;
 using Common.Contract.Logger;
@@ -29,6 +32,7 @@ namespace Presentation
     public partial class AppBootstrapper
     {
         private IContainer _container;
+        private ISharingLifetimeScope _scope;
         private readonly SerialDisposable _initializationSerialDisposable;
         private readonly SerialDisposable _userScopeSerialDisposable = new SerialDisposable();
         private readonly SerialDisposable _projectScopeSerialDisposable = new SerialDisposable();
@@ -63,10 +67,11 @@ namespace Presentation
             // last-registration-wins rule a platform module can override a shared service.
             foreach (var module in _modules.Concat(platformSpecificModule))
                 containerBuilder.RegisterModule(module);
+            containerBuilder.RegisterServiceMiddlewareSource(new CurrentScopeMiddleware(this));
 
             // The app-wide scope the registrations of ContainerLifetime.App live in.
             var appScope = containerBuilder.Build().BeginLifetimeScope(ContainerLifetime.App);
-            _container = new AutofacComponentContextContainerAdapter(appScope);
+            _container = new AutofacComponentContextContainerAdapter(_scope = (ISharingLifetimeScope)appScope);
             BeginScopes(appScope);
             return _container;
         }
@@ -84,15 +89,44 @@ namespace Presentation
                 {
                     _projectScopeSerialDisposable.Disposable = null;
                     _userScopeSerialDisposable.Disposable = userScope = signedIn ? appScope.BeginLifetimeScope(ContainerLifetime.User) : null;
-                    _container = new AutofacComponentContextContainerAdapter(userScope ?? appScope);
+                    _container = new AutofacComponentContextContainerAdapter(_scope = (ISharingLifetimeScope)(userScope ?? appScope));
                 });
             appScope.Resolve<IProjectManager>().WhenAnyValue(m => m.CurrentProject)
                 .Subscribe(project =>
                 {
                     var projectScope = project == null || userScope == null ? null : userScope.BeginLifetimeScope(ContainerLifetime.Project);
                     _projectScopeSerialDisposable.Disposable = projectScope;
-                    _container = new AutofacComponentContextContainerAdapter(projectScope ?? userScope ?? appScope);
+                    _container = new AutofacComponentContextContainerAdapter(_scope = (ISharingLifetimeScope)(projectScope ?? userScope ?? appScope));
                 });
+        }
+
+        /// <summary>
+        /// Serves a request made in the container's root (a singleton's Func, Lazy or component
+        /// context) for a registration of a tagged scope in the innermost scope begun, the one
+        /// Container follows: the root sees none of the scopes begun under it.
+        /// </summary>
+        private class CurrentScopeMiddleware : IServiceMiddlewareSource, IResolveMiddleware
+        {
+            private readonly AppBootstrapper _bootstrapper;
+
+            public CurrentScopeMiddleware(AppBootstrapper bootstrapper)
+            {
+                _bootstrapper = bootstrapper;
+            }
+
+            public PipelinePhase Phase => PipelinePhase.ResolveRequestStart;
+
+            public void ProvideMiddleware(Service service, IComponentRegistryServices availableServices, IResolvePipelineBuilder pipelineBuilder)
+            {
+                pipelineBuilder.Use(this);
+            }
+
+            public void Execute(ResolveRequestContext context, Action<ResolveRequestContext> next)
+            {
+                if (context.ActivationScope.Tag == LifetimeScope.RootTag && context.Registration.Lifetime is MatchingScopeLifetime)
+                    context.ChangeScope(_bootstrapper._scope);
+                next(context);
+            }
         }
 
         /// <summary>

@@ -1,9 +1,6 @@
 namespace Presentation.Module
 {
     using System;
-    using Business.Contract.Model.Project;
-    using Business.Contract.Model.User;
-    using Presentation.ViewModel.Project.LaunchPad;
     using System.Collections.Generic;
     using System.Globalization;
     using System.Linq;
@@ -1162,14 +1159,8 @@ namespace Presentation.Module
                    .As<IProjectConsistencyCheckService>();
 
             // The concrete loader is a single instance. The lazy decorator below therefore defers
-            // its creation without ever creating a second copy. Being app-wide, it builds the
-            // launch pad through the bootstrapper's container, which is in the opened project's scope.
+            // its creation without ever creating a second copy.
             builder.RegisterType<ProjectLoaderService>()
-                   .WithParameter((p, c) => p.ParameterType == typeof(Func<IUser, IProject, ProjectLaunchPadViewModel>), (p, c) =>
-                   {
-                       var bootstrapper = c.Resolve<AppBootstrapper>();
-                       return new Func<IUser, IProject, ProjectLaunchPadViewModel>((u, pr) => bootstrapper.Container.Resolve<Func<IUser, IProject, ProjectLaunchPadViewModel>>()(u, pr));
-                   })
                    .SingleInstance();
             // IProjectLoaderService consumers get the lazy decorator. Resolving
             // ProjectLoaderService by its concrete type skips the lazy wrapper.

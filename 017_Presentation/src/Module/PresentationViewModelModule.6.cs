@@ -19,6 +19,7 @@ using Presentation.Implementation.Presentation.ViewModel.PlanViewer;
 using Presentation.Implementation.Presentation.ViewModel.PlanViewer.Control;
 using Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad;
 using Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.Message;
+using Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.Shortcut;
 using Presentation.Implementation.Presentation.ViewModel.UnifiedSearch;
 using Presentation.ViewModel.Authentication;
 using Presentation.ViewModel.Common;
@@ -129,9 +130,11 @@ namespace Presentation.Module
             // This standalone plan viewer has no local navigation component, so null is passed for
             // ILocalNavigationComponentWithNavigationService. Its control delegate uses the
             // unfiltered feature manager and gets no link-item decorator.
-            builder.Register<Func<PlanViewerViewModel>>(c => () =>
+            builder.Register<Func<PlanViewerViewModel>>(c =>
             {
                 var context = c.Resolve<IComponentContext>();
+                return () =>
+            {
                 // PlanViewerNavigationService is registered as SingleInstance, so every standalone
                 // plan viewer built here shares the same navigation service instance.
                 PlanViewerNavigationService ns = context.Resolve<PlanViewerNavigationService>();
@@ -143,6 +146,7 @@ namespace Presentation.Module
                 }))))));
 
                 return planViewerVM;
+            };
             });
 
             // The interface is forwarded to the concrete registration so that both resolve to the
@@ -220,10 +224,18 @@ namespace Presentation.Module
             // NFC tag data extraction goes through the URI extractor only.
             builder.Register<IDataExtractor<INFCTag, string>>(c => c.Resolve<NFCTagUriDataExtractor>());
 
-            // Registers an empty set, so the launch pad produces no shortcut items.
+            // Each shortcut factory sits behind a Lazy, so a factory is only resolved when the
+            // launch pad first uses it. The array order is the order of the launch pad's shortcuts.
             builder.Register<IEnumerable<IItemFactory<ShortcutItemViewModel>>>(c =>
                 new IItemFactory<ShortcutItemViewModel>[]
                 {
+                    new LazyItemFactoryDecorator<ShortcutItemViewModel>(new Lazy<IItemFactory<ShortcutItemViewModel>>(c.Resolve<Func<DocumentRepositoryProjectLaunchPadShortcutFactory>>())),
+                    new LazyItemFactoryDecorator<ShortcutItemViewModel>(new Lazy<IItemFactory<ShortcutItemViewModel>>(c.Resolve<Func<HelpAndSupportProjectLaunchPadShortcutFactory>>())),
+                    new LazyItemFactoryDecorator<ShortcutItemViewModel>(new Lazy<IItemFactory<ShortcutItemViewModel>>(c.Resolve<Func<QRCodeSearchProjectLaunchPadShortcutFactory>>())),
+                    new LazyItemFactoryDecorator<ShortcutItemViewModel>(new Lazy<IItemFactory<ShortcutItemViewModel>>(c.Resolve<Func<NFCTagSearchProjectLaunchPadShortcutFactory>>())),
+                    new LazyItemFactoryDecorator<ShortcutItemViewModel>(new Lazy<IItemFactory<ShortcutItemViewModel>>(c.Resolve<Func<ProjectSettingsProjectLaunchPadShortcutFactory>>())),
+                    new LazyItemFactoryDecorator<ShortcutItemViewModel>(new Lazy<IItemFactory<ShortcutItemViewModel>>(c.Resolve<Func<DebugProjectLaunchPadShortcutFactory>>())),
+                    new LazyItemFactoryDecorator<ShortcutItemViewModel>(new Lazy<IItemFactory<ShortcutItemViewModel>>(c.Resolve<Func<ExternalCameraProjectLaunchPadShortcutFactory>>()))
                 }
             );
         }

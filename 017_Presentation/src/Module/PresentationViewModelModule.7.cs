@@ -45,7 +45,7 @@ namespace Presentation.Module
         {
             // Lifetime tags used in this file: App outlives User, and User outlives Project.
             // Resolving a tagged registration fails when no scope with that tag is active.
-            builder.RegisterType<SupportMenuItemsProvider>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
+            builder.RegisterType<SupportMenuItemsProvider>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
             builder.RegisterType<ToolsMenuItemsProvider>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
             // The app version is supplied as a Func, so the version text is read each time it is
             // needed rather than once. AppVersionProvider is resolved when this provider is built.
@@ -64,8 +64,7 @@ namespace Presentation.Module
             builder
                 .RegisterType<ShortcutItemViewModel>()
                 .AsSelf()
-                .WithParameter((p, c) => p.ParameterType == typeof(Func<string>), (p, c) => new Func<string>(c.Resolve<AppVersionProvider>().GetHumanReadableAppVersion))
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
+                .WithParameter((p, c) => p.ParameterType == typeof(Func<string>), (p, c) => new Func<string>(c.Resolve<AppVersionProvider>().GetHumanReadableAppVersion));
 
             builder
                 .RegisterType<ProjectLaunchPadViewModel>()
@@ -92,8 +91,9 @@ namespace Presentation.Module
                 .WithParameter((p, c) => p.ParameterType == typeof(string), (_, c) => "M")
                 .InstancePerMatchingLifetimeScope(ContainerLifetime.App);
             
-            // Menu item providers are wrapped lazily. The provider and its decorator live in the
-            // Project scope, where the Project and User scoped menu item providers it takes live.
+            // Menu item providers are wrapped lazily. The provider, its decorator and the menu item
+            // providers it takes live in the User scope: the project list shows the menu with no
+            // project open.
             builder
                 .RegisterType<MainSideMenuItemProvider>()
                 .AsSelf()
@@ -104,15 +104,15 @@ namespace Presentation.Module
                     c.Resolve<AboutMenuItemsProvider>(),
                     c.Resolve<SignoutMenuItemsProvider>()
                 })
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
+                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
             builder
                 .RegisterLazyDecorator<IMenuItemProvider, MainSideMenuItemProvider, LazyMenuItemProviderDecorator>(lazyInstance => new LazyMenuItemProviderDecorator(lazyInstance))
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
+                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
 
             builder
                 .RegisterType<PasscodeGeneratorMenuItemsProvider>()
                 .AsSelf()
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.Project);
+                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
 
             
             // Wraps any plan-viewer delegate with a filter view model. Each call produces a new

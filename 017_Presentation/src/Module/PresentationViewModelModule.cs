@@ -7,6 +7,7 @@ using Business.Contract.Model.Bundle;
 using Business.Contract.Model.Category;
 using Business.Contract.Model.Document;
 using Business.Contract.Model.Form.FormStatus;
+using Business.Contract.Model.Project;
 using Business.Contract.Model.Resource;
 using Presentation.Contract.Context;
 using Presentation.Contract.Service.Resource;
@@ -151,7 +152,14 @@ namespace Presentation.Module {
             builder.RegisterType<ViewModel.Company.CompanyUrlViewModel>();
             builder.RegisterType<ViewModel.Project.ProjectViewModel>();
             builder.RegisterType<ViewModel.Project.LaunchPad.UserViewModel>();
-            builder.RegisterType<ViewModel.Project.LaunchPad.SynchronizedProjectViewModel>();
+            // Its synchronisation clears the current project, which ends the Project scope it is made
+            // in, and then makes the project list: in the scope the app is then in (the bootstrapper's).
+            builder.RegisterType<ViewModel.Project.LaunchPad.SynchronizedProjectViewModel>()
+                .WithParameter((p, c) => p.ParameterType == typeof(Func<IEnumerable<IProject>, ViewModel.Project.ProjectListViewModel>), (p, c) =>
+                {
+                    var bootstrapper = c.Resolve<AppBootstrapper>();
+                    return new Func<IEnumerable<IProject>, ViewModel.Project.ProjectListViewModel>(projects => bootstrapper.Container.Resolve<Func<IEnumerable<IProject>, ViewModel.Project.ProjectListViewModel>>()(projects));
+                });
             builder.RegisterType<Implementation.Presentation.ViewModel.Project.LaunchPad.SynchronizedProjectViewModelDelegate>().As<ViewModel.Project.LaunchPad.ISynchronizedProjectViewModelDelegate>();
             builder.RegisterType<ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver>();
             builder.RegisterLazyDecorator<ViewModel.FormViewer.FormFieldValueSetter.IFormFieldValueSetterResolver, ViewModel.FormViewer.FormFieldValueSetter.FormFieldValueSetterResolver, Implementation.Presentation.ViewModel.FormViewer.FormFieldValueSetter.LazyFormFieldValueSetterResolverDecorator>(new ViewModelRegistrationHandlers().CreateLazyFormFieldValueSetterResolver);
@@ -170,6 +178,8 @@ namespace Presentation.Module {
             // The form viewer's editor and history controls, picked by mode.
             builder.Register(new ViewModelRegistrationHandlers().CreateFormViewerControlViewModelFactory);
             builder.Register(new ViewModelRegistrationHandlers().CreateFormHistoryControlViewModelFactory);
+            // The comment history's comments: Autofac makes no factory taking two arguments of one type.
+            builder.Register(new ViewModelRegistrationHandlers().CreateFormCommentViewModelFactory);
             // The item view models, pickers, wrappers and launch pad factories the screens build through
             // their Func factories.
             builder.RegisterSource(new Autofac.Features.ResolveAnything.AnyConcreteTypeNotAlreadyRegisteredSource(t => t.Assembly == typeof(PresentationViewModelModule).Assembly && t.Namespace.Contains("ViewModel")));

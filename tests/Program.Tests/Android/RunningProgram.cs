@@ -106,7 +106,23 @@ namespace Program.Tests.Android
         /// recognizers and behaviors of each view, with the items the platform made for its
         /// collection views and the cells of its list and table views.
         /// </summary>
-        public IReadOnlyList<BindableObject> Views => Walk(Top).ToList();
+        public IReadOnlyList<BindableObject> Views
+        {
+            get
+            {
+                // The app may add or remove views while they are walked: the walk is made again.
+                for (var i = 0; ; i++)
+                {
+                    try
+                    {
+                        return Walk(Top).ToList();
+                    }
+                    catch (InvalidOperationException) when (i < 10)
+                    {
+                    }
+                }
+            }
+        }
 
         private static IEnumerable<BindableObject> Walk(Element element)
         {
@@ -256,6 +272,18 @@ namespace Program.Tests.Android
             _instrumentation.CallActivityOnPause(_mainActivity);
             _instrumentation.CallActivityOnStop(_mainActivity);
             _instrumentation.CallActivityOnDestroy(_mainActivity);
+            // The process ends with its last activity: its popups go with it.
+            foreach (var popup in PopupNavigation.Instance.PopupStack.ToList())
+            {
+                try
+                {
+                    PopupNavigation.Instance.RemovePageAsync(popup, false).Wait();
+                }
+                catch (InvalidOperationException)
+                {
+                    // The app was still changing the popup's views as it went.
+                }
+            }
         }
     }
 }

@@ -122,7 +122,7 @@ namespace Program.Tests.Android
             View About() => program.Views.OfType<Expander>().SingleOrDefault(e => (e.BindingContext as MenuItemViewModel)?.Title == Strings.MenuItemAboutTitle)?.Header;
             await program.ShownAsync<MainSideMenuContentPage>(_ => About() != null);
             About().GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(About());
-            await program.TapAsync(program.Views.Select(v => v.BindingContext).OfType<MenuItemViewModel>().Single(m => m.Title == Strings.MenuItemAcknowledgmentsTitle).OnClickCommand);
+            await program.TapAsync(program.Views.Select(v => v.BindingContext).OfType<MenuItemViewModel>().Distinct().Single(m => m.Title == Strings.MenuItemAcknowledgmentsTitle).OnClickCommand);
 
             await program.ShownAsync<CreditListContentPage>(p => program.Views.Any(v => (v.BindingContext as CreditItemViewModel)?.Title == "Xamarin.Forms"));
         }

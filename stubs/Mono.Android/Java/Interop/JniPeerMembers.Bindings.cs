@@ -3,7 +3,7 @@
 // setter puts on it and gives it back to the getter; a call that returns the receiver's own type (a builder)
 // returns the receiver, one that returns another Java type returns a peer object of the stand-in (kept, so the
 // same getter or static call gives the same object again), and any other call returns the type's default.
-// Every call is written to JniRuntime.Invocations.
+// Every call is written to JniRuntime.Invocations; a call an SDK answers through a callback is answered (Answers).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -480,6 +480,7 @@ namespace Java.Interop
             {
                 _invocations.Add(new JniInvocation(typeName, name, signature, receiver?.Value, arguments));
             }
+            Answer(typeName, name, arguments);
             var returnType = Parse(signature).Return;
             var target = receiver ?? ClassOf(typeName);
             var property = PropertyName(name, arguments.Length);

@@ -117,8 +117,9 @@ namespace Program.Tests.Android
                     {
                         return Walk(Top).ToList();
                     }
-                    catch (InvalidOperationException) when (i < 10)
+                    catch (InvalidOperationException) when (i < 50)
                     {
+                        System.Threading.Thread.Sleep(50);
                     }
                 }
             }
@@ -132,7 +133,7 @@ namespace Program.Tests.Android
             }
 
             yield return element;
-            var children = ((IElementController)element).LogicalChildren.AsEnumerable();
+            var children = ((IElementController)element).LogicalChildren.ToList().AsEnumerable();
             if (element is Page page)
             {
                 children = children.Concat(page.ToolbarItems).Append(NavigationPage.GetTitleView(page));

@@ -82,13 +82,13 @@ namespace Presentation.ViewModel.Project.LaunchPad
             _lazyFeatureGroups = CreateLazyReadOnlyObservableCollection(InitFeatureGroups);
             _lazyShortcuts = CreateLazyReadOnlyObservableCollection(InitShortcuts);
 
-            // The current project is cleared before the page is popped, so whatever screen comes
-            // back no longer sees this project as open.
-            _backCommand = ReactiveCommand.CreateFromTask(() =>
+            // The page is popped before the current project is cleared, so the project's scope
+            // does not end under this launch pad while it still runs.
+            _backCommand = ReactiveCommand.CreateFromTask(async () =>
             {
                 EventTracker.UserEvent("Back");
+                await _navigationService.PopNavigationStackAsync();
                 _projectManager.CurrentProject = null;
-                return _navigationService.PopNavigationStackAsync();
             }).HandleException(this);
         }
 

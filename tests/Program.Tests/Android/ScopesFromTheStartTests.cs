@@ -1,0 +1,93 @@
+using System;
+using System.Linq;
+using System.Reactive.Linq;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Autofac.Core;
+using Microsoft.AppCenter.Crashes;
+using Presentation.Resources.i18n;
+using Presentation.ViewModel.Menu;
+using Presentation.ViewModel.Picker.Project;
+using Presentation.ViewModel.Project;
+using Presentation.ViewModel.Project.LaunchPad.Feature;
+using Presentation.ViewModel.Project.LaunchPad.Shortcut;
+using Program.Tests.Server;
+using Program.Tests.Views;
+using TalreRen.Forms.View.DocumentRepository;
+using TalreRen.Forms.View.Picker.Project;
+using TalreRen.Forms.View.PlanViewer;
+using TalreRen.Forms.View.Project;
+using TalreRen.Forms.View.Project.LaunchPad;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Program.Tests.Android
+{
+    /// <summary>
+    /// From the start against the company server, through the scopes the app begins at sign-in and
+    /// at a project's opening: the project list with its side menu, a project opened, left,
+    /// synchronised from its launch pad and opened again with its plans, and the launch pad's shortcuts.
+    /// </summary>
+    [Collection(nameof(InputPopupTests))]
+    public class ScopesFromTheStartTests : IClassFixture<CompanyServer>
+    {
+        private readonly CompanyServer _server;
+
+        public ScopesFromTheStartTests(CompanyServer server) => _server = server;
+
+        /// <summary>The row of the project list shown once its command given can run.</summary>
+        private static async Task<ProjectViewModel> RowAsync(RunningProgram program, Func<ProjectViewModel, ICommand> command)
+        {
+            ProjectViewModel Row() => program.Views.Select(v => v.BindingContext).OfType<ProjectViewModel>().FirstOrDefault();
+            await program.ShownAsync<ProjectListContentPage>(_ => Row() is { } row && command(row).CanExecute(null), 60);
+            return Row();
+        }
+
+        /// <summary>Signs in, downloads the project from its row in offline mode and opens it.</summary>
+        private async Task<ProjectLaunchPadContentPage> OpenedAsync(RunningProgram program)
+        {
+            await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
+            await program.TapAsync((await RowAsync(program, r => r.DownloadProjectCommand)).DownloadProjectCommand);
+            await program.ShownAsync<ProjectSynchronizationModePickerPopupContentPage>();
+            program.Views.OfType<TapGestureRecognizer>().Single(g => (g.CommandParameter as ProjectSynchronizationModePickerViewModel.ProjectSynchronizationModeOption)?.Id == "offlineModeId").SendTapped(null);
+            await program.TapAsync((await RowAsync(program, r => r.OpenProjectCommand)).OpenProjectCommand);
+            return await program.ShownAsync<ProjectLaunchPadContentPage>();
+        }
+
+        [Fact]
+        public async Task AProjectOpenedLeftAndSynchronisedFromItsLaunchPadOpensAgainWithItsPlans()
+        {
+            var tracked = Crashes.TrackedErrors.Count;
+            using var program = RunningProgram.Start();
+
+            await program.TapAsync((await OpenedAsync(program)).ViewModel.BackCommand);
+            Assert.NotEmpty(((MainSideMenuViewModel)((FlyoutPage)(await program.ShownAsync<ProjectListContentPage>()).Parent.Parent).Flyout.BindingContext).MenuItems);
+            await program.TapAsync((await RowAsync(program, r => r.OpenProjectCommand)).OpenProjectCommand);
+            // No view of the launch pad is bound to its project's synchronisation.
+            await (await program.ShownAsync<ProjectLaunchPadContentPage>()).ViewModel.ProjectViewModel.SynchronizeProjectCommand.Execute();
+            await program.TapAsync((await RowAsync(program, r => r.OpenProjectCommand)).OpenProjectCommand);
+            BaseFeatureItemViewModel ViewPlans() => program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == Strings.ProjectLaunchPadFeatureViewPlansTitle);
+            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => ViewPlans() != null);
+            await program.TapAsync(ViewPlans().FeatureCommand);
+
+            await program.ShownAsync<PlanViewerContentPage>();
+            Assert.DoesNotContain(Crashes.TrackedErrors.Skip(tracked), e => e.Exception is DependencyResolutionException or ObjectDisposedException or ArgumentNullException);
+        }
+
+        [Fact]
+        public async Task TheLaunchPadShowsEachShortcutWithItsOwnTitleAndCommand()
+        {
+            using var program = RunningProgram.Start();
+            await OpenedAsync(program);
+
+            // The NFC tag search needs an NFC adapter, which the host lacks.
+            await program.ShownAsync<ProjectLaunchPadContentPage>(p => p.ViewModel.Shortcuts.Count == 6);
+            var shortcuts = program.Views.Select(v => v.BindingContext).OfType<ShortcutItemViewModel>().Distinct().ToList();
+            Assert.Equal(new[] { Strings.ProjectLaunchPadShortcutItemDocumentRepositoryTitle, Strings.ProjectLaunchPadShortcutItemSupportTitle, Strings.ProjectLaunchPadShortcutItemQRCodeSearchTitle,
+                Strings.ProjectLaunchPadShortcutItemSettingsTitle, Strings.ProjectLaunchPadShortcutItemDebugTitle, Strings.ProjectLaunchPadShortcutItemExternalCameraDiscoveryTitle }, shortcuts.Select(s => s.Title));
+            Assert.Equal(6, shortcuts.Select(s => s.ShortcutCommand).Distinct().Count());
+            await program.TapAsync(shortcuts[0].ShortcutCommand);
+            await program.ShownAsync<Page>(p => p.Parent is DocumentRepositoryTabbedPage);
+        }
+    }
+}

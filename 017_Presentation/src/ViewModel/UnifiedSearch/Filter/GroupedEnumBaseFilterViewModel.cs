@@ -31,6 +31,11 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter
         /// </summary>
         public IReadOnlyCollection<IGrouping<string, TEnumItemViewModel>> EnumValues => _enumValues.Value;
 
+        /// <summary>
+        /// Whether the enumeration has been loaded.
+        /// </summary>
+        protected bool IsEnumValuesLoaded => _enumValues.IsValueCreated;
+
 
         /// <summary>
         /// Both delegates are checked at once. Calling SetUp again replaces the pending or loaded

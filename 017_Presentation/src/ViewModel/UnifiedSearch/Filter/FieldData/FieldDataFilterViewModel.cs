@@ -37,9 +37,12 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData
     {
       _navigationService = navigationService;
 
-      // Builders are owned by this filter and disposed with it, whether or not they are selected.
+      // Builders are owned by this filter and disposed with it, whether or not they are selected;
+      // an enumeration never loaded has none (loading it here would search a project now closed).
       Disposable.Create(() =>
       {
+        if (!IsEnumValuesLoaded) return;
+
         foreach (var templatedFieldDataConditionBuilderViewModel in EnumValues.SelectMany(g => g))
         {
           templatedFieldDataConditionBuilderViewModel.Dispose();

@@ -51,6 +51,8 @@ namespace Program.Tests.Android
         private static async Task PickAsync(RunningProgram program, string text)
         {
             await program.ShownAsync<Page>(_ => program.Views.OfType<Label>().Any(l => l.Text == text));
+            // A user reads the list before picking: the picker has taken its selection up by then.
+            await Task.Delay(500);
             var option = program.Views.OfType<Label>().First(l => l.Text == text).BindingContext;
             var options = program.Views.OfType<CollectionView>().First(c => c.ItemsSource.Cast<object>().Contains(option));
             if (options.SelectionMode == SelectionMode.Multiple)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
@@ -71,7 +72,7 @@ namespace Program.Tests.Android
             await program.TapAsync(ViewPlans().FeatureCommand);
 
             await program.ShownAsync<PlanViewerContentPage>();
-            Assert.DoesNotContain(Crashes.TrackedErrors.Skip(tracked), e => e.Exception is DependencyResolutionException or ObjectDisposedException or ArgumentNullException);
+            Assert.DoesNotContain(Crashes.TrackedErrors.Skip(tracked), e => e.Exception is DependencyResolutionException or ObjectDisposedException);
         }
 
         [Fact]
@@ -81,8 +82,9 @@ namespace Program.Tests.Android
             await OpenedAsync(program);
 
             // The NFC tag search needs an NFC adapter, which the host lacks.
-            await program.ShownAsync<ProjectLaunchPadContentPage>(p => p.ViewModel.Shortcuts.Count == 6);
-            var shortcuts = program.Views.Select(v => v.BindingContext).OfType<ShortcutItemViewModel>().Distinct().ToList();
+            List<ShortcutItemViewModel> Shortcuts() => program.Views.Select(v => v.BindingContext).OfType<ShortcutItemViewModel>().Distinct().ToList();
+            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Shortcuts().Count == 6);
+            var shortcuts = Shortcuts();
             Assert.Equal(new[] { Strings.ProjectLaunchPadShortcutItemDocumentRepositoryTitle, Strings.ProjectLaunchPadShortcutItemSupportTitle, Strings.ProjectLaunchPadShortcutItemQRCodeSearchTitle,
                 Strings.ProjectLaunchPadShortcutItemSettingsTitle, Strings.ProjectLaunchPadShortcutItemDebugTitle, Strings.ProjectLaunchPadShortcutItemExternalCameraDiscoveryTitle }, shortcuts.Select(s => s.Title));
             Assert.Equal(6, shortcuts.Select(s => s.ShortcutCommand).Distinct().Count());

@@ -150,6 +150,7 @@ namespace Business.Service.Project.Synchronization
 					// Download marking, success marking and option persistence run only after the
 					// sync finishes without throwing; any failure here goes to the catch blocks
 					// and the attempt is recorded as unsuccessful.
+					_projectRecoveryService.DeleteBackupOfProject(targetProject);
 					await MarkProjectAsDownloadedAsync(projectContext, synchronizationStartingDate, DateTimeOffset.Now);
 					_projectLocalStateListener.OnProjectStateChanged(targetProject, LocalState.Synchronized);
 

@@ -119,6 +119,7 @@ namespace Presentation.Module {
             // The issue finder asks for its item service by this name. It receives the
             // edit-on-creation decorator instead of the default item service.
             builder.Register(c => c.Resolve<EditItemOnCreationItemServiceDecorator>()).Named<IItemService>("IssueFinder").SingleInstance();
+            builder.RegisterType<IssueFinderViewModel>().WithParameter(ResolvedParameter.ForNamed<IItemService>("IssueFinder"));
             builder.Register(c => {
                           // The finder view model needs a factory for its search view model that
                           // already holds the caller's filter initializer. The ResolvedParameter
@@ -167,6 +168,7 @@ namespace Presentation.Module {
             // The process finder asks for its item service by this name. Like the issue finder, it
             // receives the edit-on-creation decorator.
             builder.Register(c => c.Resolve<EditItemOnCreationItemServiceDecorator>()).Named<IItemService>("ProcessFinder").SingleInstance();
+            builder.RegisterType<ProcessFinderViewModel>().WithParameter(ResolvedParameter.ForNamed<IItemService>("ProcessFinder"));
             builder.Register(c => {
                           Func<FinderOptions?, Action<IEnumerable<FilterViewModel>>, ProcessFinderViewModel> IssueFinderViewModel(IComponentContext c1) =>
                               (options, filterInitializer) => c1.Resolve<ProcessFinderViewModel>(TypedParameter.From(options),

@@ -42,6 +42,8 @@ namespace Presentation.Module
             builder.Register(CreateFieldViewModelAddIssueStatusViewModelFactory);
             builder.Register(CreateMultiIssueAddIssueStatusViewModelFactory);
             builder.Register(CreateIssueCommentViewModelFactory);
+            foreach (var fieldViewModel in new[] { typeof(IssueEditTextFieldViewModel), typeof(IssueEditIntegerFieldViewModel), typeof(IssueEditDecimalFieldViewModel), typeof(ViewModel.FormViewer.Control.InlineEditor.Field.FormViewerInlineTextFieldViewModel), typeof(ViewModel.FormViewer.Control.InlineEditor.Field.FormViewerInlineIntegerFieldViewModel), typeof(ViewModel.FormViewer.Control.InlineEditor.Field.FormViewerInlineDecimalFieldViewModel) })
+                builder.RegisterType(fieldViewModel).WithParameter(IsDataInputInfoInputMethodParameter, CreateDataInputInfoInputMethod);
         }
 
         /// <summary>

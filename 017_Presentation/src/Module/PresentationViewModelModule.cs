@@ -191,7 +191,7 @@ namespace Presentation.Module {
                 "ProjectLaunchPadFeatureGroupProvider", "DashboardViewerErrorHandler", "FormFieldTemplateFieldTypeConverter",
                 "IssueFieldTemplateConverter", "IssueLinkFieldHistoryConverter", "FormLinkFieldHistoryConverter",
                 "ProjectLaunchPadInformativeMessageProvider", "IssueFieldTemplateContentTypeConverter", "ProjectLaunchPadShortcutProvider",
-                "FormAutoFillEditorViewModelDelegate", "FormAutoFillErrorHandler", "FormViewerDelegate", "FilterViewModelValueCollectorAndRestorer",
+                "FormAutoFillEditorViewModelDelegate", "IssueAutoFillEditorViewModelDelegate", "FormAutoFillErrorHandler", "FormViewerDelegate", "FilterViewModelValueCollectorAndRestorer",
                 "FormAutoFillService", "FormNFCTagMappingDelegate", "FormQRCodeMappingDelegate", "FormViewerComputationDelegate",
                 "FormViewerErrorHandler", "IssueDetailViewModelDelegate", "IssueEditViewModelComputationDelegate", "IssueNFCTagMappingDelegate",
                 "IssueQRCodeMappingDelegate", "FormAggregatedHistoryErrorHandler", "FormAggregatedHistoryViewModelDelegate",

@@ -1,0 +1,232 @@
+using System;
+using System.Linq;
+using System.Reactive.Linq;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Presentation.ViewModel.Finder;
+using Presentation.ViewModel.FormViewer;
+using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
+using Presentation.ViewModel.Issue.AddEdit.Field;
+using Presentation.ViewModel.Issue.Summary;
+using Presentation.ViewModel.Issue.Detail;
+using Presentation.ViewModel.Picker.Project;
+using Presentation.ViewModel.Project;
+using Presentation.ViewModel.Project.LaunchPad.Feature;
+using Program.Tests.Server;
+using Program.Tests.Views;
+using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.FormViewer;
+using TalreRen.Forms.View.Process.Detail;
+using TalreRen.Forms.View.Issue.AddEdit;
+using TalreRen.Forms.View.Issue.Detail;
+using TalreRen.Forms.View.ItemAssign;
+using TalreRen.Forms.View.Picker.Location;
+using TalreRen.Forms.View.Picker.Project;
+using TalreRen.Forms.View.Project;
+using TalreRen.Forms.View.Project.LaunchPad;
+using Xamarin.CommunityToolkit.UI.Views;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Program.Tests.Android
+{
+    /// <summary>
+    /// From the start against the company server: the seed's observations and inspections through
+    /// the launch pad's Quality tiles, their finders, pickers, edit page and form viewer.
+    /// </summary>
+    [Collection(nameof(InputPopupTests))]
+    public class IssuesAndFormsTests : IClassFixture<CompanyServer>
+    {
+        private readonly CompanyServer _server;
+
+        public IssuesAndFormsTests(CompanyServer server) => _server = server;
+
+        /// <summary>Signs in, downloads the seed project from its row (offline mode) and opens it: the launch pad.</summary>
+        private async Task<RunningProgram> LaunchPadAsync(string user = "alice.martin", string password = "Harbour-2026")
+        {
+            var program = RunningProgram.Start();
+            await program.SignInAsync(_server.Url, user, password);
+            await TapRowAsync(program, r => r.DownloadProjectCommand);
+            await program.ShownAsync<ProjectSynchronizationModePickerPopupContentPage>();
+            program.Views.OfType<TapGestureRecognizer>().Single(g => (g.CommandParameter as ProjectSynchronizationModePickerViewModel.ProjectSynchronizationModeOption)?.Id == "offlineModeId").SendTapped(null);
+            await TapRowAsync(program, r => r.OpenProjectCommand, 60);
+            await program.ShownAsync<ProjectLaunchPadContentPage>();
+            return program;
+        }
+
+        /// <summary>Taps the command of the project list's row once it can run (the list makes new rows as the projects change).</summary>
+        private static async Task TapRowAsync(RunningProgram program, Func<ProjectViewModel, ICommand> command, int seconds = 30)
+        {
+            ProjectViewModel Row() => program.Views.Select(v => v.BindingContext).OfType<ProjectViewModel>().FirstOrDefault();
+            for (var i = 0; ; i++)
+            {
+                try
+                {
+                    await program.ShownAsync<ProjectListContentPage>(_ => Row() is { } row && command(row).CanExecute(null), seconds);
+                    await program.TapAsync(command(Row()));
+                    return;
+                }
+                catch (InvalidOperationException) when (i < 3)
+                {
+                }
+            }
+        }
+
+        /// <summary>Opens the launch pad's Quality group and taps its tile of the title given.</summary>
+        private static async Task TapQualityTileAsync(RunningProgram program, string title)
+        {
+            Expander Quality() => program.Views.OfType<Expander>().FirstOrDefault(e => (e.BindingContext as BaseFeatureItemViewModel)?.Title == "Quality");
+            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Quality() != null);
+            var quality = Quality();
+            if (!quality.IsExpanded)
+                ((TapGestureRecognizer)quality.Header.GestureRecognizers.Single()).SendTapped(quality.Header);
+            await program.TapAsync(program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().First(f => f.Title == title).FeatureCommand);
+        }
+
+        /// <summary>Picks the option labelled so in the picker on top, once it shows it, as a tap on its row selects it.</summary>
+        private static async Task PickAsync(RunningProgram program, string text)
+        {
+            (CollectionView Options, object Option) Find() =>
+                (from c in program.Views.OfType<CollectionView>()
+                 from o in c.ItemsSource.Cast<object>().SelectMany(o => (o as System.Collections.IEnumerable)?.Cast<object>() ?? new[] { o })
+                 where program.Views.OfType<Label>().Any(l => l.Text == text && l.BindingContext == o)
+                 select (c, o)).FirstOrDefault();
+            await program.ShownAsync<Page>(_ => Find().Options != null);
+            // A user reads the list before picking: the picker has taken its selection up by then.
+            await Task.Delay(500);
+            var (options, option) = Find();
+            options.SelectedItem = option;
+        }
+
+        [Fact]
+        public async Task EachFinderListsItsSeedItem()
+        {
+            using var program = await LaunchPadAsync();
+
+            await TapQualityTileAsync(program, "Observations");
+            var issues = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            Assert.Equal("OBS-001", Assert.Single(issues.Results).ClientId);
+
+            await program.TapAsync(issues.BackCommand);
+            await program.ShownAsync<ProjectLaunchPadContentPage>();
+            await TapQualityTileAsync(program, "Inspections");
+            var processes = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            Assert.Equal("INS-001", Assert.Single(processes.Results).ClientId);
+        }
+
+        [Fact]
+        public async Task AnIssueIsAddedThroughThePickersAndTheEditPageListedAndPushed()
+        {
+            using (var program = await LaunchPadAsync())
+            {
+                await TapQualityTileAsync(program, "Observations");
+                var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+                await program.TapAsync(finder.AddItemCommand);
+                await PickAsync(program, "Observation");
+                var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
+                await program.TapAsync(locationPicker.ChangeLocationCommand);
+                await PickAsync(program, "Lobby");
+                await program.TapAsync(locationPicker.SetCommand);
+
+                var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is Entry))).ViewModel;
+                program.Type("Crack by the door", e => e.BindingContext is IssueEditTextFieldViewModel);
+                var quantity = edit.IssueFields.OfType<IssueEditIntegerFieldViewModel>().Single();
+                program.Type("three", e => e.BindingContext == quantity);
+                await program.ShownAsync<IssueEditContentPage>(_ => !quantity.ValueRule.IsValid && !((ICommand)edit.SaveCommand).CanExecute(null));
+                program.Type("3", e => e.BindingContext == quantity);
+                await program.TapAsync(edit.IssueFields.OfType<IssueEditListFieldViewModel>().Single().ChangeValueCommand);
+                await PickAsync(program, "High");
+                await program.TapAsync(edit.SaveCommand);
+                await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2);
+
+                await program.TapAsync(finder.BackCommand);
+                // No view of the launch pad is bound to its project's synchronisation.
+                await (await program.ShownAsync<ProjectLaunchPadContentPage>()).ViewModel.ProjectViewModel.SynchronizeProjectCommand.Execute();
+                await program.ShownAsync<ProjectListContentPage>(_ => program.Views.Select(v => v.BindingContext).OfType<ProjectViewModel>().FirstOrDefault() is { } row && ((ICommand)row.OpenProjectCommand).CanExecute(null), 60);
+            }
+
+            // Another member's device gets it from the server, numbered.
+            using var other = await LaunchPadAsync("bruno.silva", "Quay-Side-7");
+            await TapQualityTileAsync(other, "Observations");
+            var pulled = (await other.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2)).ViewModel;
+            Assert.Contains("OBS-002", pulled.Results.Select(r => r.ClientId));
+        }
+
+        /// <summary>Opens the seed observation from the Observations finder: its detail.</summary>
+        private static async Task<IssueDetailViewModel> SeedIssueAsync(RunningProgram program)
+        {
+            await TapQualityTileAsync(program, "Observations");
+            await TapGestureAsync(program, (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.SelectIssueCommand);
+            return (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel != null)).ViewModel;
+        }
+
+        [Fact]
+        public async Task AnIssuesStatusChanges()
+        {
+            using var program = await LaunchPadAsync();
+            var detail = await SeedIssueAsync(program);
+
+            // The status badge sits in the header of the fields list, which the driver's walk does not reach.
+            await program.ShownAsync<IssueDetailContentPage>(_ => ((ICommand)detail.ChangeStatusCommand).CanExecute(null));
+            detail.ChangeStatusCommand.Execute().Subscribe();
+            var status = (await program.ShownAsync<AddIssueStatusPopupPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapAsync(status.EditStatusCommand);
+            await PickAsync(program, "Closed");
+            await program.TapAsync((await program.ShownAsync<AddIssueStatusPopupPage>(_ => status.IsStatusChanged)).ViewModel.SaveCommand);
+
+            await program.ShownAsync<IssueDetailContentPage>(_ => detail.Status?.Title == "Closed");
+        }
+
+        [Fact]
+        public async Task AnAssigneeTeamIsPickedAndSaved()
+        {
+            using var program = await LaunchPadAsync();
+            var detail = await SeedIssueAsync(program);
+
+            // No view of the detail is bound to its assignee history.
+            detail.ShowAssigneeHistoryCommand.Execute().Subscribe();
+            var history = (await program.ShownAsync<ItemAssigneeHistoryPopupPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapAsync(history.ChangeItemAssigneeCommand);
+            var change = (await program.ShownAsync<ChangeItemAssigneePopupPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapAsync(change.PickAssignedTeamCommand);
+            await PickAsync(program, "By team");
+            await PickAsync(program, "Site team");
+            await program.TapAsync((await program.ShownAsync<ChangeItemAssigneePopupPage>(_ => change.AssignedTeam == "Site team")).ViewModel.SaveCommand);
+
+            await program.ShownAsync<ItemAssigneeHistoryPopupPage>(_ => history.AssigneeHistories.Count == 1 && program.Views.OfType<Label>().Any(l => l.Text == "Site team"));
+        }
+
+        [Fact]
+        public async Task AFormsFieldsAreFilledInTheInlineEditorAndItsStatusChanges()
+        {
+            using var program = await LaunchPadAsync();
+            await TapQualityTileAsync(program, "Inspections");
+            var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            await TapGestureAsync(program, finder.SelectProcessCommand);
+            await TapGestureAsync(program, (await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowFormCommand);
+            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode == FormViewerControlMode.ExternalEditor)).ViewModel;
+            // No view on the page is bound to the mode's command (the mode editor is not built).
+            viewer.SetFormViewerControlModeCommand.Execute(FormViewerControlMode.InlineEditor).Subscribe();
+            await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is FormViewerInlineTextFieldViewModel && v is Entry));
+            program.Type("Formwork checked", e => e.BindingContext is FormViewerInlineTextFieldViewModel);
+            program.Type("90", e => e.BindingContext is FormViewerInlineIntegerFieldViewModel);
+
+            // The status banner's tap opens the status history; the banner is outside the page content the driver walks.
+            viewer.ShowFormStatusHistoryCommand.Execute().Subscribe();
+            var change = (await program.ShownAsync<Page>(p => p.BindingContext is FormViewerFormStatusHistoryViewModel { FormViewerChangeFormStatusViewModel: not null })).BindingContext as FormViewerFormStatusHistoryViewModel;
+            await program.TapAsync(change.FormViewerChangeFormStatusViewModel.EditFormStatusCommand);
+            await PickAsync(program, "Checked");
+            await program.TapAsync(change.FormViewerChangeFormStatusViewModel.SaveCommand);
+
+            await program.ShownAsync<FormViewerContentPage>(_ => viewer.CurrentFormStatusLabel?.Title == "Checked");
+        }
+
+        /// <summary>Taps the row (its tap gesture, which carries the row as the parameter) of the page on top bound to the command, once it shows.</summary>
+        private static async Task TapGestureAsync(RunningProgram program, ICommand command)
+        {
+            await program.ShownAsync<Page>(_ => program.Views.OfType<TapGestureRecognizer>().Any(g => g.Command == command));
+            var row = program.Views.OfType<TapGestureRecognizer>().First(g => g.Command == command);
+            row.SendTapped(program.Views.OfType<View>().First(v => v.GestureRecognizers.Contains(row)));
+        }
+    }
+}

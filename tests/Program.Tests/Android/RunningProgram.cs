@@ -41,6 +41,9 @@ namespace Program.Tests.Android
                 field.SetValue(null, null);
             }
 
+            // Nor has it the databases the last one held in memory: it reads their files.
+            ((IDictionary)typeof(Realms.Realm).Assembly.GetType("Realms.Sync.RealmStore").GetField("_stores", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+
             // The data folder, and the home and temp folders in it, as stubs/AndroidHost sets them.
             Environment.SetEnvironmentVariable(global::Android.OS.Environment.DataFolderVariable, dataFolder);
             MainApp = new MainApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
@@ -153,6 +156,11 @@ namespace Program.Tests.Android
                 children = children.Concat(listView.IsGroupingEnabled ? Enumerable.Range(0, items.Count).SelectMany(i => items.GetGroup(i)) : items);
             }
 
+            if (element is SwipeView swipeView)
+            {
+                children = children.Concat(new[] { swipeView.LeftItems, swipeView.RightItems, swipeView.TopItems, swipeView.BottomItems }.SelectMany(items => items).OfType<Element>());
+            }
+
             if (element is TableView tableView)
             {
                 children = children.Concat(tableView.Root.SelectMany(section => section));
@@ -224,10 +232,10 @@ namespace Program.Tests.Android
             throw new InvalidOperationException($"no view on {Top?.GetType().Name} is bound to the command");
         }
 
-        /// <summary>The view of the page on top bound to the command, and the parameter its tap gives.</summary>
+        /// <summary>The view of the page on top bound to the command (a button, gesture or item before any other), and the parameter its tap gives.</summary>
         private (BindableObject View, object Parameter) Bound(ICommand command)
         {
-            foreach (var view in Views)
+            foreach (var view in Views.OrderBy(v => v is IButtonController or TapGestureRecognizer or IMenuItemController ? 0 : 1))
             {
                 var (property, _) = Properties(view).FirstOrDefault(p => p.Value == command);
                 if (property != null)

@@ -2,24 +2,35 @@
 // RecyclerView adapter does, each item gets a view made from the item template (the one a template selector picks
 // for it; a grouped view's group headers from theirs) with the item as its binding context, added to the items view
 // as a logical child, so it is rendered (its effects attached, its view activated) like any element shown. The views
-// follow the items source: an item kept keeps its view, an item gone loses it. Nothing is drawn or recycled.
+// follow the items source: an item kept keeps its view, an item gone loses it. The items view's effects get the
+// renderer's RecyclerView as their control, as on Android. Nothing is drawn or recycled.
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using Android.Content;
+using AndroidX.RecyclerView.Widget;
 
 namespace Xamarin.Forms.Platform.Android
 {
     public class ItemsViewRenderer : VisualElementRenderer<ItemsView>
     {
         private readonly Dictionary<object, View> _itemViews = new Dictionary<object, View>();
+        private readonly RecyclerView _recyclerView;
         private INotifyCollectionChanged _observedSource;
 
         public ItemsViewRenderer(Context context)
             : base(context)
         {
+            _recyclerView = new RecyclerView(context);
+            AddView(_recyclerView);
+        }
+
+        protected override void OnRegisterEffect(PlatformEffect effect)
+        {
+            base.OnRegisterEffect(effect);
+            effect.SetControl(_recyclerView);
         }
 
         protected override void OnElementChanged(ElementChangedEventArgs<ItemsView> e)

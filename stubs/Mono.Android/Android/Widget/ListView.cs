@@ -36,7 +36,7 @@ namespace Android.Widget
         bool IsEnabled(int position);
     }
 
-    public partial class ListView : ViewGroup
+    public partial class ListView : AbsListView
     {
         public ListView(Context context)
             : base(context)

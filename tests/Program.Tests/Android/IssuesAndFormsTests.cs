@@ -128,7 +128,7 @@ namespace Program.Tests.Android
                 await PickAsync(program, "Lobby");
                 await program.TapAsync(locationPicker.SetCommand);
 
-                var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is Entry))).ViewModel;
+                var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditIntegerFieldViewModel && v is Entry))).ViewModel;
                 program.Type("Crack by the door", e => e.BindingContext is IssueEditTextFieldViewModel);
                 var quantity = edit.IssueFields.OfType<IssueEditIntegerFieldViewModel>().Single();
                 program.Type("three", e => e.BindingContext == quantity);

@@ -80,7 +80,9 @@ namespace Program.Tests.Android
             var quality = Quality();
             if (!quality.IsExpanded)
                 ((TapGestureRecognizer)quality.Header.GestureRecognizers.Single()).SendTapped(quality.Header);
-            await program.TapAsync(program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().First(f => f.Title == title).FeatureCommand);
+            BaseFeatureItemViewModel Tile() => program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == title);
+            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Tile() != null);
+            await program.TapAsync(Tile().FeatureCommand);
         }
 
         /// <summary>Picks the option labelled so in the picker on top, once it shows it, as a tap on its row selects it.</summary>
@@ -128,7 +130,7 @@ namespace Program.Tests.Android
                 await PickAsync(program, "Lobby");
                 await program.TapAsync(locationPicker.SetCommand);
 
-                var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditIntegerFieldViewModel && v is Entry))).ViewModel;
+                var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditLinkFieldViewModel))).ViewModel;
                 program.Type("Crack by the door", e => e.BindingContext is IssueEditTextFieldViewModel);
                 var quantity = edit.IssueFields.OfType<IssueEditIntegerFieldViewModel>().Single();
                 program.Type("three", e => e.BindingContext == quantity);
@@ -161,10 +163,17 @@ namespace Program.Tests.Android
         }
 
         [Fact]
-        public async Task AnIssuesStatusChanges()
+        public async Task AnIssueIsCommentedAndItsStatusChanges()
         {
             using var program = await LaunchPadAsync();
             var detail = await SeedIssueAsync(program);
+
+            // No view of the detail is bound to adding a comment.
+            detail.AddCommentCommand.Execute().Subscribe();
+            var comment = (await program.ShownAsync<IssueDetailAddCommentPopupPage>(p => p.ViewModel != null)).ViewModel;
+            program.Type("Checked on site");
+            await program.TapAsync(comment.AddCommentCommand);
+            await program.ShownAsync<IssueDetailContentPage>(_ => detail.Comments.Count == 1);
 
             // The status badge sits in the header of the fields list, which the driver's walk does not reach.
             await program.ShownAsync<IssueDetailContentPage>(_ => ((ICommand)detail.ChangeStatusCommand).CanExecute(null));

@@ -41,6 +41,9 @@ namespace Program.Tests.Android
                 field.SetValue(null, null);
             }
 
+            // Nor has it the databases the last one held in memory: it reads their files.
+            ((IDictionary)typeof(Realms.Realm).Assembly.GetType("Realms.Sync.RealmStore").GetField("_stores", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+
             // The data folder, and the home and temp folders in it, as stubs/AndroidHost sets them.
             Environment.SetEnvironmentVariable(global::Android.OS.Environment.DataFolderVariable, dataFolder);
             MainApp = new MainApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
@@ -106,7 +109,24 @@ namespace Program.Tests.Android
         /// recognizers and behaviors of each view, with the items the platform made for its
         /// collection views and the cells of its list and table views.
         /// </summary>
-        public IReadOnlyList<BindableObject> Views => Walk(Top).ToList();
+        public IReadOnlyList<BindableObject> Views
+        {
+            get
+            {
+                // The app may add or remove views while they are walked: the walk is made again.
+                for (var i = 0; ; i++)
+                {
+                    try
+                    {
+                        return Walk(Top).ToList();
+                    }
+                    catch (InvalidOperationException) when (i < 50)
+                    {
+                        System.Threading.Thread.Sleep(50);
+                    }
+                }
+            }
+        }
 
         private static IEnumerable<BindableObject> Walk(Element element)
         {
@@ -116,7 +136,7 @@ namespace Program.Tests.Android
             }
 
             yield return element;
-            var children = ((IElementController)element).LogicalChildren.AsEnumerable();
+            var children = ((IElementController)element).LogicalChildren.ToList().AsEnumerable();
             if (element is Page page)
             {
                 children = children.Concat(page.ToolbarItems).Append(NavigationPage.GetTitleView(page));
@@ -134,6 +154,11 @@ namespace Program.Tests.Android
             {
                 var items = (Xamarin.Forms.ITemplatedItemsList<Cell>)listView.TemplatedItems;
                 children = children.Concat(listView.IsGroupingEnabled ? Enumerable.Range(0, items.Count).SelectMany(i => items.GetGroup(i)) : items);
+            }
+
+            if (element is SwipeView swipeView)
+            {
+                children = children.Concat(new[] { swipeView.LeftItems, swipeView.RightItems, swipeView.TopItems, swipeView.BottomItems }.SelectMany(items => items).OfType<Element>());
             }
 
             if (element is TableView tableView)
@@ -207,10 +232,10 @@ namespace Program.Tests.Android
             throw new InvalidOperationException($"no view on {Top?.GetType().Name} is bound to the command");
         }
 
-        /// <summary>The view of the page on top bound to the command, and the parameter its tap gives.</summary>
+        /// <summary>The view of the page on top bound to the command (a button, gesture or item before any other), and the parameter its tap gives.</summary>
         private (BindableObject View, object Parameter) Bound(ICommand command)
         {
-            foreach (var view in Views)
+            foreach (var view in Views.OrderBy(v => v is IButtonController or TapGestureRecognizer or IMenuItemController ? 0 : 1))
             {
                 var (property, _) = Properties(view).FirstOrDefault(p => p.Value == command);
                 if (property != null)
@@ -256,6 +281,18 @@ namespace Program.Tests.Android
             _instrumentation.CallActivityOnPause(_mainActivity);
             _instrumentation.CallActivityOnStop(_mainActivity);
             _instrumentation.CallActivityOnDestroy(_mainActivity);
+            // The process ends with its last activity: its popups go with it.
+            foreach (var popup in PopupNavigation.Instance.PopupStack.ToList())
+            {
+                try
+                {
+                    PopupNavigation.Instance.RemovePageAsync(popup, false).Wait();
+                }
+                catch (InvalidOperationException)
+                {
+                    // The app was still changing the popup's views as it went.
+                }
+            }
         }
     }
 }

@@ -192,6 +192,8 @@ namespace Presentation
                 }
                 else
                 {
+                    // Made current again as sign-in does, which begins the User scope the list needs.
+                    await userService.MarkUserAsLastLoggedInUserAsync(user);
                     await navigationService.NavigateToAsync(Container.Resolve<Func<ProjectListViewModel>>(), true);
                 }
             });

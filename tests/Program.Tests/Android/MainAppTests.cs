@@ -63,9 +63,8 @@ namespace Program.Tests.Android
             foreach (var initializer in bootstrapper.Container.Resolve<IEnumerable<IBoostrapperAppInitializer>>().OrderByDescending(i => i.Priority))
                 initializer.Init();
 
-            // Not there besides the auto-fill editor's: the plan legend image provider is the plan
-            // viewer shown, and none is.
-            Assert.Equal(new[] { "IssueAutoFillEditorViewModel", "IPlanViewerLegendImageProvider" }, AppBootstrapperTests.Unresolved(bootstrapper, typeof(MainApp)));
+            // Not there: the plan legend image provider is the plan viewer shown, and none is.
+            Assert.Equal(new[] { "IPlanViewerLegendImageProvider" }, AppBootstrapperTests.Unresolved(bootstrapper, typeof(MainApp)));
         }
     }
 }

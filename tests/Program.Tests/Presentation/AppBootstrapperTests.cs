@@ -108,9 +108,7 @@ namespace Program.Tests.Presentation
             var bootstrapper = new AppBootstrapper();
             bootstrapper.InitIoc(new Autofac.Module[] { new PlatformModule() });
 
-            // Still failing: the issue auto-fill editor's delegate is left out of the build (its field
-            // setter reads a lookup API nothing defines).
-            Assert.Equal(new[] { "IssueAutoFillEditorViewModel" }, Unresolved(bootstrapper, typeof(AppBootstrapper)));
+            Assert.Empty(Unresolved(bootstrapper, typeof(AppBootstrapper)));
         }
 
         /// <summary>

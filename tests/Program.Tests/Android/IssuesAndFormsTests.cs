@@ -194,7 +194,8 @@ namespace Program.Tests.Android
 
             // No view of the detail is bound to its assignee history.
             detail.ShowAssigneeHistoryCommand.Execute().Subscribe();
-            var history = (await program.ShownAsync<ItemAssigneeHistoryPopupPage>(p => p.ViewModel != null)).ViewModel;
+            // Its button shows once the change can run.
+            var history = (await program.ShownAsync<ItemAssigneeHistoryPopupPage>(p => p.ViewModel != null && ((ICommand)p.ViewModel.ChangeItemAssigneeCommand).CanExecute(null))).ViewModel;
             await program.TapAsync(history.ChangeItemAssigneeCommand);
             var change = (await program.ShownAsync<ChangeItemAssigneePopupPage>(p => p.ViewModel != null)).ViewModel;
             await program.TapAsync(change.PickAssignedTeamCommand);

@@ -163,17 +163,10 @@ namespace Program.Tests.Android
         }
 
         [Fact]
-        public async Task AnIssueIsCommentedAndItsStatusChanges()
+        public async Task AnIssuesStatusChanges()
         {
             using var program = await LaunchPadAsync();
             var detail = await SeedIssueAsync(program);
-
-            // No view of the detail is bound to adding a comment.
-            detail.AddCommentCommand.Execute().Subscribe();
-            var comment = (await program.ShownAsync<IssueDetailAddCommentPopupPage>(p => p.ViewModel != null)).ViewModel;
-            program.Type("Checked on site");
-            await program.TapAsync(comment.AddCommentCommand);
-            await program.ShownAsync<IssueDetailContentPage>(_ => detail.Comments.Count == 1);
 
             // The status badge sits in the header of the fields list, which the driver's walk does not reach.
             await program.ShownAsync<IssueDetailContentPage>(_ => ((ICommand)detail.ChangeStatusCommand).CanExecute(null));

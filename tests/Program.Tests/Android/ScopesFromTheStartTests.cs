@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Autofac.Core;
 using Microsoft.AppCenter.Crashes;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.Menu;
@@ -27,7 +26,7 @@ namespace Program.Tests.Android
     /// <summary>
     /// From the start against the company server, through the scopes the app begins at sign-in and
     /// at a project's opening: the project list with its side menu, a project opened, left,
-    /// synchronised from its launch pad and opened again with its plans, and the launch pad's shortcuts.
+    /// synchronised from its launch pad and from its row, opened again with its plans, and the launch pad's shortcuts.
     /// </summary>
     [Collection(nameof(InputPopupTests))]
     public class ScopesFromTheStartTests : IClassFixture<CompanyServer>
@@ -36,13 +35,25 @@ namespace Program.Tests.Android
 
         public ScopesFromTheStartTests(CompanyServer server) => _server = server;
 
-        /// <summary>The row of the project list shown once its command given can run.</summary>
-        private static async Task<ProjectViewModel> RowAsync(RunningProgram program, Func<ProjectViewModel, ICommand> command)
+        /// <summary>The first row of the project list shown.</summary>
+        private static ProjectViewModel Row(RunningProgram program) => program.Views.Select(v => v.BindingContext).OfType<ProjectViewModel>().FirstOrDefault();
+
+        /// <summary>
+        /// The row of the project list shown once its command given can run, and once the row given
+        /// has gone: a synchronisation ends with the project's new state, which the list shows in a new row.
+        /// </summary>
+        private static async Task<ProjectViewModel> RowAsync(RunningProgram program, Func<ProjectViewModel, ICommand> command, ProjectViewModel gone = null)
         {
-            ProjectViewModel Row() => program.Views.Select(v => v.BindingContext).OfType<ProjectViewModel>().FirstOrDefault();
-            await program.ShownAsync<ProjectListContentPage>(_ => Row() is { } row && command(row).CanExecute(null), 60);
-            return Row();
+            await program.ShownAsync<ProjectListContentPage>(_ => Row(program) is { } row && row != gone && command(row).CanExecute(null), 60);
+            return Row(program);
         }
+
+        private static BaseFeatureItemViewModel ViewPlans(RunningProgram program) =>
+            program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == Strings.ProjectLaunchPadFeatureViewPlansTitle);
+
+        /// <summary>The launch pad once its features show (they are made in the background), as a user sees it before leaving it.</summary>
+        private static Task<ProjectLaunchPadContentPage> LaunchPadAsync(RunningProgram program) =>
+            program.ShownAsync<ProjectLaunchPadContentPage>(_ => ViewPlans(program) != null);
 
         /// <summary>Signs in, downloads the project from its row in offline mode and opens it.</summary>
         private async Task<ProjectLaunchPadContentPage> OpenedAsync(RunningProgram program)
@@ -52,11 +63,11 @@ namespace Program.Tests.Android
             await program.ShownAsync<ProjectSynchronizationModePickerPopupContentPage>();
             program.Views.OfType<TapGestureRecognizer>().Single(g => (g.CommandParameter as ProjectSynchronizationModePickerViewModel.ProjectSynchronizationModeOption)?.Id == "offlineModeId").SendTapped(null);
             await program.TapAsync((await RowAsync(program, r => r.OpenProjectCommand)).OpenProjectCommand);
-            return await program.ShownAsync<ProjectLaunchPadContentPage>();
+            return await LaunchPadAsync(program);
         }
 
         [Fact]
-        public async Task AProjectOpenedLeftAndSynchronisedFromItsLaunchPadOpensAgainWithItsPlans()
+        public async Task AProjectOpenedLeftAndSynchronisedFromItsLaunchPadAndItsRowOpensAgainWithItsPlans()
         {
             var tracked = Crashes.TrackedErrors.Count;
             using var program = RunningProgram.Start();
@@ -65,14 +76,16 @@ namespace Program.Tests.Android
             Assert.NotEmpty(((MainSideMenuViewModel)((FlyoutPage)(await program.ShownAsync<ProjectListContentPage>()).Parent.Parent).Flyout.BindingContext).MenuItems);
             await program.TapAsync((await RowAsync(program, r => r.OpenProjectCommand)).OpenProjectCommand);
             // No view of the launch pad is bound to its project's synchronisation.
-            await (await program.ShownAsync<ProjectLaunchPadContentPage>()).ViewModel.ProjectViewModel.SynchronizeProjectCommand.Execute();
-            await program.TapAsync((await RowAsync(program, r => r.OpenProjectCommand)).OpenProjectCommand);
-            BaseFeatureItemViewModel ViewPlans() => program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == Strings.ProjectLaunchPadFeatureViewPlansTitle);
-            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => ViewPlans() != null);
-            await program.TapAsync(ViewPlans().FeatureCommand);
+            await (await LaunchPadAsync(program)).ViewModel.ProjectViewModel.SynchronizeProjectCommand.Execute();
+            await program.ShownAsync<ProjectListContentPage>(_ => Row(program) != null);
+            var row = await RowAsync(program, r => r.SynchronizeProjectCommand, Row(program));
+            await program.TapAsync(row.SynchronizeProjectCommand);
+            await program.TapAsync((await RowAsync(program, r => r.OpenProjectCommand, row)).OpenProjectCommand);
+            await LaunchPadAsync(program);
+            await program.TapAsync(ViewPlans(program).FeatureCommand);
 
             await program.ShownAsync<PlanViewerContentPage>();
-            Assert.DoesNotContain(Crashes.TrackedErrors.Skip(tracked), e => e.Exception is DependencyResolutionException or ObjectDisposedException);
+            Assert.Empty(Crashes.TrackedErrors.Skip(tracked).Select(e => e.Exception.ToString()));
         }
 
         [Fact]

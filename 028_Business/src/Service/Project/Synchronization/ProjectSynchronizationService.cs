@@ -129,13 +129,15 @@ namespace Business.Service.Project.Synchronization
 							// the first successful one.
 							syncSession.SetMetadataProperty(RealmSynchronizationSessionAttemptMetadataProperty.IsFirstSynchronizationAttempt, projectInitialDownload);
 							syncSession.SetMetadataProperty(RealmSynchronizationSessionAttemptMetadataProperty.IsFirstSuccessfulSynchronizationAttempt, projectInitialDownload);
-							realm.Add(syncSession);
+							realm.Add(syncSession, update: true);
 						});
 					});
 
 					try
 					{
 						await new TalreRen.RDrive.Synchronization.DataSynchronizationService(_authenticatedHttpClientFactory.Create).SynchronizeDataAsync(configuration, synchronizationHandle.CancellationToken);
+						// The sync context's writes are kept once the whole run succeeds.
+						await synchronizationHandle.CommitAsync();
 					}
 					finally
 					{

@@ -48,6 +48,23 @@ namespace Program.Tests.Android
             return Row(program);
         }
 
+        /// <summary>
+        /// The row shown once it can synchronise and stays so a while: the synchronisation the
+        /// launch pad asks for starts a moment after the list shows (and may end before it is seen).
+        /// </summary>
+        private static async Task<ProjectViewModel> SettledRowAsync(RunningProgram program)
+        {
+            ProjectViewModel row;
+            do
+            {
+                row = await RowAsync(program, r => r.SynchronizeProjectCommand);
+                await Task.Delay(1500);
+            }
+            while (row != await RowAsync(program, r => r.SynchronizeProjectCommand));
+
+            return row;
+        }
+
         private static BaseFeatureItemViewModel ViewPlans(RunningProgram program) =>
             program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == Strings.ProjectLaunchPadFeatureViewPlansTitle);
 
@@ -77,8 +94,7 @@ namespace Program.Tests.Android
             await program.TapAsync((await RowAsync(program, r => r.OpenProjectCommand)).OpenProjectCommand);
             // No view of the launch pad is bound to its project's synchronisation.
             await (await LaunchPadAsync(program)).ViewModel.ProjectViewModel.SynchronizeProjectCommand.Execute();
-            await program.ShownAsync<ProjectListContentPage>(_ => Row(program) != null);
-            var row = await RowAsync(program, r => r.SynchronizeProjectCommand, Row(program));
+            var row = await SettledRowAsync(program);
             await program.TapAsync(row.SynchronizeProjectCommand);
             await program.TapAsync((await RowAsync(program, r => r.OpenProjectCommand, row)).OpenProjectCommand);
             await LaunchPadAsync(program);

@@ -2,8 +2,10 @@
 // page (and each page shown after it: a new main page, a modal page, a popup), and the activity's lifecycle
 // starts, sends to sleep and resumes the app.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using Android.OS;
+using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.App;
 using AColor = Android.Graphics.Color;
@@ -15,6 +17,7 @@ namespace Xamarin.Forms.Platform.Android
     {
         private FormsApplication _application;
         private Platform _platform;
+        private readonly List<Page> _popups = new List<Page>();
         private bool _started;
         private bool _sleeping;
 
@@ -48,6 +51,7 @@ namespace Xamarin.Forms.Platform.Android
             {
                 _application.PropertyChanged -= OnApplicationPropertyChanged;
                 _application.PageAppearing -= OnPageAppearing;
+                _application.PageDisappearing -= OnPageDisappearing;
             }
 
             FormsApplication.Current = application;
@@ -56,6 +60,7 @@ namespace Xamarin.Forms.Platform.Android
             application.NavigationProxy.Inner = _platform;
             application.PropertyChanged += OnApplicationPropertyChanged;
             application.PageAppearing += OnPageAppearing;
+            application.PageDisappearing += OnPageDisappearing;
             ShowMainPage();
         }
 
@@ -102,6 +107,7 @@ namespace Xamarin.Forms.Platform.Android
             {
                 _application.PropertyChanged -= OnApplicationPropertyChanged;
                 _application.PageAppearing -= OnPageAppearing;
+                _application.PageDisappearing -= OnPageDisappearing;
                 if (_application.MainPage != null)
                 {
                     Platform.DisposeRenderer(_application.MainPage);
@@ -136,8 +142,29 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         /// <summary>
-        /// A page appearing outside the main page's tree (a popup) gets its renderers.
+        /// A page appearing outside the main page's tree (a popup) gets its renderers and, as the popup plugin adds
+        /// it to the decor view, joins the window over the content.
         /// </summary>
-        private void OnPageAppearing(object sender, Page page) => Platform.ShowPage(page, this);
+        private void OnPageAppearing(object sender, Page page)
+        {
+            var view = Platform.ShowPage(page, this).View;
+            if (view.Parent == null && page.Parent is FormsApplication)
+            {
+                _popups.Add(page);
+                Window.AddContentView(view, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
+            }
+        }
+
+        /// <summary>
+        /// A popup disappearing leaves the window and loses its renderers.
+        /// </summary>
+        private void OnPageDisappearing(object sender, Page page)
+        {
+            if (_popups.Remove(page))
+            {
+                ((ViewGroup)Window.DecorView).RemoveView(Platform.GetRenderer(page).View);
+                Platform.DisposeRenderer(page);
+            }
+        }
     }
 }

@@ -2,7 +2,7 @@
 // RecyclerView adapter does, each item gets a view made from the item template (the one a template selector picks
 // for it; a grouped view's group headers from theirs) with the item as its binding context, added to the items view
 // as a logical child, so it is rendered (its effects attached, its view activated) like any element shown. The views
-// follow the items source: an item kept keeps its view, an item gone loses it. The items view's effects get the
+// follow the items source and, grouped, each group's items: an item kept keeps its view, an item gone loses it. The items view's effects get the
 // renderer's RecyclerView as their control, as on Android. Nothing is drawn or recycled.
 using System.Collections;
 using System.Collections.Generic;
@@ -18,7 +18,7 @@ namespace Xamarin.Forms.Platform.Android
     {
         private readonly Dictionary<object, View> _itemViews = new Dictionary<object, View>();
         private readonly RecyclerView _recyclerView;
-        private INotifyCollectionChanged _observedSource;
+        private readonly List<INotifyCollectionChanged> _observedSources = new List<INotifyCollectionChanged>();
 
         public ItemsViewRenderer(Context context)
             : base(context)
@@ -62,22 +62,23 @@ namespace Xamarin.Forms.Platform.Android
         private void UpdateItems()
         {
             var source = Element?.ItemsSource;
-            if (_observedSource != source)
+            var items = source?.Cast<object>().ToList() ?? new List<object>();
+            // As Forms' grouped source does, a grouped view also follows each group's changes.
+            var observed = new[] { source }.Concat(Element is GroupableItemsView { IsGrouped: true } ? items : new List<object>()).OfType<INotifyCollectionChanged>().ToList();
+            foreach (var gone in _observedSources.Except(observed).ToList())
             {
-                if (_observedSource != null)
-                {
-                    _observedSource.CollectionChanged -= OnCollectionChanged;
-                }
+                gone.CollectionChanged -= OnCollectionChanged;
+                _observedSources.Remove(gone);
+            }
 
-                _observedSource = source as INotifyCollectionChanged;
-                if (_observedSource != null)
-                {
-                    _observedSource.CollectionChanged += OnCollectionChanged;
-                }
+            foreach (var added in observed.Except(_observedSources).ToList())
+            {
+                added.CollectionChanged += OnCollectionChanged;
+                _observedSources.Add(added);
             }
 
             var shown = new List<(object Item, DataTemplate Template)>();
-            foreach (var item in source?.Cast<object>().ToList() ?? new List<object>())
+            foreach (var item in items)
             {
                 if (Element is GroupableItemsView { IsGrouped: true } grouped && item is IEnumerable group)
                 {
@@ -107,10 +108,10 @@ namespace Xamarin.Forms.Platform.Android
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && _observedSource != null)
+            if (disposing)
             {
-                _observedSource.CollectionChanged -= OnCollectionChanged;
-                _observedSource = null;
+                _observedSources.ForEach(observed => observed.CollectionChanged -= OnCollectionChanged);
+                _observedSources.Clear();
             }
 
             base.Dispose(disposing);

@@ -20,10 +20,16 @@ namespace Presentation.ViewModel
             logger, schedulerProvider, eventTracker, errorTracker)
         {
             _context = context;
+        }
 
-            // Dropping the reference on dispose means Context reads null afterwards; callers must
-            // allow for that.
-            Disposable.Create(() => _context = null).DisposeWith(Disposables);
+        /// <summary>
+        /// Dropping the reference on dispose means Context reads null afterwards; it is dropped
+        /// after the view model's own disposables, which may still read it.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            _context = null;
         }
 
         internal TContext Context => _context;

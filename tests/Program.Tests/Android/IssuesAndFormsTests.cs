@@ -202,23 +202,32 @@ namespace Program.Tests.Android
             using var program = await LaunchPadAsync();
             await TapQualityTileAsync(program, "Inspections");
             var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            // A new search makes new rows: a user taps a row of the results shown.
+            await program.ShownAsync<ProcessFinderBackdropContentPage>(p => program.Views.OfType<TapGestureRecognizer>().Where(g => g.Command == finder.SelectProcessCommand).All(g => p.ViewModel.Results.Contains(g.CommandParameter)));
             await TapGestureAsync(program, finder.SelectProcessCommand);
             await TapGestureAsync(program, (await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowFormCommand);
             var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode == FormViewerControlMode.ExternalEditor)).ViewModel;
             // No view on the page is bound to the mode's command (the mode editor is not built).
             viewer.SetFormViewerControlModeCommand.Execute(FormViewerControlMode.InlineEditor).Subscribe();
-            await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is FormViewerInlineTextFieldViewModel && v is Entry));
+            // A user types once the form shows its fields with their values (the seed's slump).
+            await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is FormViewerInlineTextFieldViewModel && v is Entry)
+                && program.Views.OfType<Entry>().Any(e => e.BindingContext is FormViewerInlineIntegerFieldViewModel && e.Text == "80"));
             program.Type("Formwork checked", e => e.BindingContext is FormViewerInlineTextFieldViewModel);
             program.Type("90", e => e.BindingContext is FormViewerInlineIntegerFieldViewModel);
 
             // The status banner's tap opens the status history; the banner is outside the page content the driver walks.
             viewer.ShowFormStatusHistoryCommand.Execute().Subscribe();
-            var change = (await program.ShownAsync<Page>(p => p.BindingContext is FormViewerFormStatusHistoryViewModel { FormViewerChangeFormStatusViewModel: not null })).BindingContext as FormViewerFormStatusHistoryViewModel;
+            // The history makes a new status change each time the permissions tell it: the one shown with its default status is the last.
+            var change = (await program.ShownAsync<Page>(p => p.BindingContext is FormViewerFormStatusHistoryViewModel { FormViewerChangeFormStatusViewModel.FormStatus: not null })).BindingContext as FormViewerFormStatusHistoryViewModel;
             await program.TapAsync(change.FormViewerChangeFormStatusViewModel.EditFormStatusCommand);
             await PickAsync(program, "Checked");
             await program.TapAsync(change.FormViewerChangeFormStatusViewModel.SaveCommand);
 
-            await program.ShownAsync<FormViewerContentPage>(_ => viewer.CurrentFormStatusLabel?.Title == "Checked");
+            // "Checked" ends the form: the viewer closes on it. The process lists the form so, and the form reopened (in the
+            // inline editor kept for the project) shows the values typed.
+            var process = (await program.ShownAsync<ProcessDetailContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Checked"))).ViewModel;
+            await TapGestureAsync(program, process.ShowFormCommand);
+            await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<InputView>().Count(e => e.Text is "Formwork checked" or "90") == 2);
         }
 
         /// <summary>Taps the row (its tap gesture, which carries the row as the parameter) of the page on top bound to the command, once it shows.</summary>

@@ -2,8 +2,8 @@
 // RecyclerView adapter does, each item gets a view made from the item template (the one a template selector picks
 // for it; a grouped view's group headers from theirs) with the item as its binding context, added to the items view
 // as a logical child, so it is rendered (its effects attached, its view activated) like any element shown. The views
-// follow the items source and, grouped, each group's items: an item kept keeps its view, an item gone loses it. The items view's effects get the
-// renderer's RecyclerView as their control, as on Android. Nothing is drawn or recycled.
+// follow the items source and, grouped, each group's items: an item kept keeps its view, an item gone loses it. The
+// items view's effects get the renderer's RecyclerView as their control, as on Android. Nothing is drawn or recycled.
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;

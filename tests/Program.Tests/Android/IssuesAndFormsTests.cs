@@ -224,7 +224,7 @@ namespace Program.Tests.Android
             await program.TapAsync(change.FormViewerChangeFormStatusViewModel.SaveCommand);
 
             // "Checked" ends the form: the viewer closes on it. The process lists the form so, and the form reopened (in the
-            // inline editor kept for the project) shows the values typed.
+            // inline editor kept for the project) shows the values typed, saved as it closed.
             var process = (await program.ShownAsync<ProcessDetailContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Checked"))).ViewModel;
             await TapGestureAsync(program, process.ShowFormCommand);
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<InputView>().Count(e => e.Text is "Formwork checked" or "90") == 2);

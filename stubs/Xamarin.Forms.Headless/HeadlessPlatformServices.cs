@@ -100,12 +100,6 @@ namespace Xamarin.Forms.Headless
             private readonly object _signalling = new object();
 
             /// <summary>
-            /// Animations are off, as on an Android device whose animator duration scale is 0: each one ends at once.
-            /// There is no main thread here, so a tick would run an animation's callback beside the code changing it.
-            /// </summary>
-            public override bool SystemEnabled => false;
-
-            /// <summary>
             /// A tick that comes while the last one still runs is skipped: the timer's callbacks may overlap, and an
             /// animation signalled twice at once finishes twice.
             /// </summary>

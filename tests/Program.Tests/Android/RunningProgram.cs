@@ -235,6 +235,19 @@ namespace Program.Tests.Android
         /// <summary>The view of the page on top bound to the command (a button, gesture or item before any other), and the parameter its tap gives.</summary>
         private (BindableObject View, object Parameter) Bound(ICommand command)
         {
+            // The app may change a view's properties as they are read: the next try reads them again.
+            try
+            {
+                return BoundOnce(command);
+            }
+            catch (InvalidOperationException)
+            {
+                return (null, null);
+            }
+        }
+
+        private (BindableObject View, object Parameter) BoundOnce(ICommand command)
+        {
             foreach (var view in Views.OrderBy(v => v is IButtonController or TapGestureRecognizer or IMenuItemController ? 0 : 1))
             {
                 var (property, _) = Properties(view).FirstOrDefault(p => p.Value == command);

@@ -113,6 +113,11 @@ namespace Xamarin.Forms.Headless
                 {
                     SendSignals();
                 }
+                catch (NullReferenceException)
+                {
+                    // On Android ticks and the code that starts or ends an animation share the main thread; here the
+                    // tick runs beside it and may find an animation half ended: the next tick signals the rest.
+                }
                 finally
                 {
                     Monitor.Exit(_signalling);

@@ -107,7 +107,8 @@ namespace Program.Tests.Android
 
             await TapQualityTileAsync(program, "Observations");
             var issues = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
-            Assert.Equal("OBS-001", Assert.Single(issues.Results).ClientId);
+            // The class's server keeps the issues its other tests add.
+            Assert.Contains("OBS-001", issues.Results.Select(r => r.ClientId));
 
             await program.TapAsync(issues.BackCommand);
             await program.ShownAsync<ProjectLaunchPadContentPage>();
@@ -117,7 +118,7 @@ namespace Program.Tests.Android
         }
 
         [Fact]
-        public async Task IssuesAreAddedThroughThePickersAndTheEditPageListedAndPushed()
+        public async Task AnIssueIsAddedThroughThePickersAndTheEditPageListedAndPushed()
         {
             using (var program = await LaunchPadAsync())
             {

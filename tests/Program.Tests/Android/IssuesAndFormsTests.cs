@@ -107,8 +107,7 @@ namespace Program.Tests.Android
 
             await TapQualityTileAsync(program, "Observations");
             var issues = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
-            // The class's server keeps the issues its other tests add.
-            Assert.Contains("OBS-001", issues.Results.Select(r => r.ClientId));
+            Assert.Equal("OBS-001", Assert.Single(issues.Results).ClientId);
 
             await program.TapAsync(issues.BackCommand);
             await program.ShownAsync<ProjectLaunchPadContentPage>();
@@ -118,7 +117,7 @@ namespace Program.Tests.Android
         }
 
         [Fact]
-        public async Task AnIssueIsAddedThroughThePickersAndTheEditPageListedAndPushed()
+        public async Task IssuesAreAddedThroughThePickersAndTheEditPageListedAndPushed()
         {
             using (var program = await LaunchPadAsync())
             {

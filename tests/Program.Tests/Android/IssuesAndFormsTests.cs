@@ -45,59 +45,8 @@ namespace Program.Tests.Android
         private async Task<RunningProgram> LaunchPadAsync(string user = "alice.martin", string password = "Harbour-2026")
         {
             var program = RunningProgram.Start();
-            await program.SignInAsync(_server.Url, user, password);
-            await TapRowAsync(program, r => r.DownloadProjectCommand);
-            await program.ShownAsync<ProjectSynchronizationModePickerPopupContentPage>();
-            program.Views.OfType<TapGestureRecognizer>().Single(g => (g.CommandParameter as ProjectSynchronizationModePickerViewModel.ProjectSynchronizationModeOption)?.Id == "offlineModeId").SendTapped(null);
-            await TapRowAsync(program, r => r.OpenProjectCommand, 60);
-            await program.ShownAsync<ProjectLaunchPadContentPage>();
+            await program.LaunchPadAsync(_server.Url, user, password);
             return program;
-        }
-
-        /// <summary>Taps the command of the project list's row once it can run (the list makes new rows as the projects change).</summary>
-        private static async Task TapRowAsync(RunningProgram program, Func<ProjectViewModel, ICommand> command, int seconds = 30)
-        {
-            ProjectViewModel Row() => program.Views.Select(v => v.BindingContext).OfType<ProjectViewModel>().FirstOrDefault();
-            for (var i = 0; ; i++)
-            {
-                try
-                {
-                    await program.ShownAsync<ProjectListContentPage>(_ => Row() is { } row && command(row).CanExecute(null), seconds);
-                    await program.TapAsync(command(Row()));
-                    return;
-                }
-                catch (InvalidOperationException) when (i < 3)
-                {
-                }
-            }
-        }
-
-        /// <summary>Opens the launch pad's Quality group and taps its tile of the title given.</summary>
-        private static async Task TapQualityTileAsync(RunningProgram program, string title)
-        {
-            Expander Quality() => program.Views.OfType<Expander>().FirstOrDefault(e => (e.BindingContext as BaseFeatureItemViewModel)?.Title == "Quality");
-            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Quality() != null);
-            var quality = Quality();
-            if (!quality.IsExpanded)
-                ((TapGestureRecognizer)quality.Header.GestureRecognizers.Single()).SendTapped(quality.Header);
-            BaseFeatureItemViewModel Tile() => program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == title);
-            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Tile() != null);
-            await program.TapAsync(Tile().FeatureCommand);
-        }
-
-        /// <summary>Picks the option labelled so in the picker on top, once it shows it, as a tap on its row selects it.</summary>
-        private static async Task PickAsync(RunningProgram program, string text)
-        {
-            (CollectionView Options, object Option) Find() =>
-                (from c in program.Views.OfType<CollectionView>()
-                 from o in c.ItemsSource.Cast<object>().SelectMany(o => (o as System.Collections.IEnumerable)?.Cast<object>() ?? new[] { o })
-                 where program.Views.OfType<Label>().Any(l => l.Text == text && l.BindingContext == o)
-                 select (c, o)).FirstOrDefault();
-            await program.ShownAsync<Page>(_ => Find().Options != null);
-            // A user reads the list before picking: the picker has taken its selection up by then.
-            await Task.Delay(500);
-            var (options, option) = Find();
-            options.SelectedItem = option;
         }
 
         [Fact]
@@ -105,13 +54,13 @@ namespace Program.Tests.Android
         {
             using var program = await LaunchPadAsync();
 
-            await TapQualityTileAsync(program, "Observations");
+            await program.TapQualityTileAsync("Observations");
             var issues = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
             Assert.Equal("OBS-001", Assert.Single(issues.Results).ClientId);
 
             await program.TapAsync(issues.BackCommand);
             await program.ShownAsync<ProjectLaunchPadContentPage>();
-            await TapQualityTileAsync(program, "Inspections");
+            await program.TapQualityTileAsync("Inspections");
             var processes = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
             Assert.Equal("INS-001", Assert.Single(processes.Results).ClientId);
         }
@@ -121,13 +70,13 @@ namespace Program.Tests.Android
         {
             using (var program = await LaunchPadAsync())
             {
-                await TapQualityTileAsync(program, "Observations");
+                await program.TapQualityTileAsync("Observations");
                 var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
                 await program.TapAsync(finder.AddItemCommand);
-                await PickAsync(program, "Observation");
+                await program.PickAsync("Observation");
                 var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
                 await program.TapAsync(locationPicker.ChangeLocationCommand);
-                await PickAsync(program, "Lobby");
+                await program.PickAsync("Lobby");
                 await program.TapAsync(locationPicker.SetCommand);
 
                 var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditLinkFieldViewModel))).ViewModel;
@@ -137,7 +86,7 @@ namespace Program.Tests.Android
                 await program.ShownAsync<IssueEditContentPage>(_ => !quantity.ValueRule.IsValid && !((ICommand)edit.SaveCommand).CanExecute(null));
                 program.Type("3", e => e.BindingContext == quantity);
                 await program.TapAsync(edit.IssueFields.OfType<IssueEditListFieldViewModel>().Single().ChangeValueCommand);
-                await PickAsync(program, "High");
+                await program.PickAsync("High");
                 await program.TapAsync(edit.SaveCommand);
                 await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2);
 
@@ -149,7 +98,7 @@ namespace Program.Tests.Android
 
             // Another member's device gets it from the server, numbered.
             using var other = await LaunchPadAsync("bruno.silva", "Quay-Side-7");
-            await TapQualityTileAsync(other, "Observations");
+            await other.TapQualityTileAsync("Observations");
             var pulled = (await other.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2)).ViewModel;
             Assert.Contains("OBS-002", pulled.Results.Select(r => r.ClientId));
         }
@@ -157,8 +106,8 @@ namespace Program.Tests.Android
         /// <summary>Opens the seed observation from the Observations finder: its detail.</summary>
         private static async Task<IssueDetailViewModel> SeedIssueAsync(RunningProgram program)
         {
-            await TapQualityTileAsync(program, "Observations");
-            await TapGestureAsync(program, (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.SelectIssueCommand);
+            await program.TapQualityTileAsync("Observations");
+            await program.TapGestureAsync((await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.SelectIssueCommand);
             return (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel != null)).ViewModel;
         }
 
@@ -173,7 +122,7 @@ namespace Program.Tests.Android
             detail.ChangeStatusCommand.Execute().Subscribe();
             var status = (await program.ShownAsync<AddIssueStatusPopupPage>(p => p.ViewModel != null)).ViewModel;
             await program.TapAsync(status.EditStatusCommand);
-            await PickAsync(program, "Closed");
+            await program.PickAsync("Closed");
             await program.TapAsync((await program.ShownAsync<AddIssueStatusPopupPage>(_ => status.IsStatusChanged)).ViewModel.SaveCommand);
 
             await program.ShownAsync<IssueDetailContentPage>(_ => detail.Status?.Title == "Closed");
@@ -192,8 +141,8 @@ namespace Program.Tests.Android
             await program.TapAsync(history.ChangeItemAssigneeCommand);
             var change = (await program.ShownAsync<ChangeItemAssigneePopupPage>(p => p.ViewModel != null)).ViewModel;
             await program.TapAsync(change.PickAssignedTeamCommand);
-            await PickAsync(program, "By team");
-            await PickAsync(program, "Site team");
+            await program.PickAsync("By team");
+            await program.PickAsync("Site team");
             await program.TapAsync((await program.ShownAsync<ChangeItemAssigneePopupPage>(_ => change.AssignedTeam == "Site team")).ViewModel.SaveCommand);
 
             await program.ShownAsync<ItemAssigneeHistoryPopupPage>(_ => history.AssigneeHistories.Count == 1 && program.Views.OfType<Label>().Any(l => l.Text == "Site team"));
@@ -203,12 +152,12 @@ namespace Program.Tests.Android
         public async Task AFormsFieldsAreFilledInTheInlineEditorAndItsStatusChanges()
         {
             using var program = await LaunchPadAsync();
-            await TapQualityTileAsync(program, "Inspections");
+            await program.TapQualityTileAsync("Inspections");
             var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
             // A new search makes new rows: a user taps a row of the results shown.
             await program.ShownAsync<ProcessFinderBackdropContentPage>(p => program.Views.OfType<TapGestureRecognizer>().Where(g => g.Command == finder.SelectProcessCommand).All(g => p.ViewModel.Results.Contains(g.CommandParameter)));
-            await TapGestureAsync(program, finder.SelectProcessCommand);
-            await TapGestureAsync(program, (await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowFormCommand);
+            await program.TapGestureAsync(finder.SelectProcessCommand);
+            await program.TapGestureAsync((await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowFormCommand);
             var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode == FormViewerControlMode.ExternalEditor)).ViewModel;
             // No view on the page is bound to the mode's command (the mode editor is not built).
             viewer.SetFormViewerControlModeCommand.Execute(FormViewerControlMode.InlineEditor).Subscribe();
@@ -223,22 +172,14 @@ namespace Program.Tests.Android
             // The history makes a new status change each time the permissions tell it: the one shown with its default status is the last.
             var change = (await program.ShownAsync<Page>(p => p.BindingContext is FormViewerFormStatusHistoryViewModel { FormViewerChangeFormStatusViewModel.FormStatus: not null })).BindingContext as FormViewerFormStatusHistoryViewModel;
             await program.TapAsync(change.FormViewerChangeFormStatusViewModel.EditFormStatusCommand);
-            await PickAsync(program, "Checked");
+            await program.PickAsync("Checked");
             await program.TapAsync(change.FormViewerChangeFormStatusViewModel.SaveCommand);
 
             // "Checked" ends the form: the viewer closes on it. The process lists the form so, and the form reopened (in the
             // inline editor kept for the project) shows the values typed, saved as it closed.
             var process = (await program.ShownAsync<ProcessDetailContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Checked"))).ViewModel;
-            await TapGestureAsync(program, process.ShowFormCommand);
+            await program.TapGestureAsync(process.ShowFormCommand);
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<InputView>().Count(e => e.Text is "Formwork checked" or "90") == 2);
-        }
-
-        /// <summary>Taps the row (its tap gesture, which carries the row as the parameter) of the page on top bound to the command, once it shows.</summary>
-        private static async Task TapGestureAsync(RunningProgram program, ICommand command)
-        {
-            await program.ShownAsync<Page>(_ => program.Views.OfType<TapGestureRecognizer>().Any(g => g.Command == command));
-            var row = program.Views.OfType<TapGestureRecognizer>().First(g => g.Command == command);
-            row.SendTapped(program.Views.OfType<View>().First(v => v.GestureRecognizers.Contains(row)));
         }
     }
 }

@@ -28,35 +28,6 @@ namespace Program.Tests.Android
 
         public ProjectJobsTests(CompanyServer server) => _server = server;
 
-        /// <summary>The project list's row once its command given can run.</summary>
-        private static async Task<ProjectViewModel> RowAsync(RunningProgram program, Func<ProjectViewModel, ICommand> command)
-        {
-            ProjectViewModel Row() => program.Views.Select(v => v.BindingContext).OfType<ProjectViewModel>().FirstOrDefault();
-            await program.ShownAsync<ProjectListContentPage>(_ => Row() is { } row && command(row).CanExecute(null), 60);
-            return Row();
-        }
-
-        /// <summary>Signs in and downloads the project (offline), as a user does; gives its row.</summary>
-        private async Task<ProjectViewModel> DownloadAsync(RunningProgram program)
-        {
-            await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
-            await program.TapAsync((await RowAsync(program, r => r.DownloadProjectCommand)).DownloadProjectCommand);
-            await program.ShownAsync<ProjectSynchronizationModePickerPopupContentPage>();
-            program.Views.OfType<TapGestureRecognizer>().Single(g => (g.CommandParameter as ProjectSynchronizationModePickerViewModel.ProjectSynchronizationModeOption)?.Id == "offlineModeId").SendTapped(null);
-            return await RowAsync(program, r => r.OpenProjectCommand);
-        }
-
-        /// <summary>Presses the button of the dialog shown that reads so, once it shows, as a user does.</summary>
-        private static async Task PressAsync(string text)
-        {
-            Button Shown() => global::Android.App.Dialog.Shown.OfType<AlertDialog>()
-                .SelectMany(d => new[] { DialogButtonType.Positive, DialogButtonType.Negative, DialogButtonType.Neutral }.Select(w => d.GetButton((int)w)))
-                .FirstOrDefault(b => b?.Text == text);
-            for (var i = 0; i < 300 && Shown() == null; i++)
-                await Task.Delay(100);
-            Shown().PerformClick();
-        }
-
         /// <summary>
         /// The user deletes the downloaded project from its row and presses OK on the confirmation:
         /// the project is no longer downloaded, and can be downloaded again.
@@ -65,12 +36,12 @@ namespace Program.Tests.Android
         public async Task AProjectIsDeletedOnceItsConfirmationIsPressed()
         {
             using var program = RunningProgram.Start();
-            var row = await DownloadAsync(program);
+            var row = await program.DownloadAsync(_server.Url);
 
             await program.TapAsync(row.DeleteProjectCommand);
-            await PressAsync(Strings.ButtonOkTitle);
+            await RunningProgram.PressAsync(Strings.ButtonOkTitle);
 
-            await RowAsync(program, r => r.DownloadProjectCommand);
+            await program.RowAsync(r => r.DownloadProjectCommand);
         }
 
         /// <summary>
@@ -84,11 +55,11 @@ namespace Program.Tests.Android
             using (var program = RunningProgram.Start())
             {
                 dataFolder = program.DataFolder;
-                await DownloadAsync(program);
+                await program.DownloadAsync(_server.Url);
             }
 
             using var again = RunningProgram.Start(dataFolder);
-            var row = await RowAsync(again, r => r.OpenProjectCommand);
+            var row = await again.RowAsync(r => r.OpenProjectCommand);
             Assert.Equal("Harbour Tower", row.ProjectDisplayName);
             await again.TapAsync(row.OpenProjectCommand);
             await again.ShownAsync<ProjectLaunchPadContentPage>();

@@ -11,13 +11,22 @@ using Android.Content;
 using Android.Runtime;
 using ApplicationService.Android.Notification;
 using ApplicationService.Crash.AppCenter.Service;
+using AndroidX.AppCompat.App;
+using Presentation.ViewModel.Picker.Project;
+using Presentation.ViewModel.Project;
+using Presentation.ViewModel.Project.LaunchPad.Feature;
+using Presentation.ViewModel.Project.LaunchPad.Shortcut;
 using Rg.Plugins.Popup.Services;
 using TalreRen.Forms.Droid;
 using TalreRen.Forms.View.Authentication;
 using TalreRen.Forms.View.Onboarding;
+using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Project;
+using TalreRen.Forms.View.Project.LaunchPad;
+using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Application = Xamarin.Forms.Application;
+using Button = Android.Widget.Button;
 
 namespace Program.Tests.Android
 {
@@ -286,6 +295,117 @@ namespace Program.Tests.Android
             await Task.Delay(1000);
             await TapAsync(passwordPage.ViewModel.LoginCommand);
             return await ShownAsync<ProjectListContentPage>();
+        }
+
+        /// <summary>The first row of the project list shown.</summary>
+        public ProjectViewModel Row => Views.Select(v => v.BindingContext).OfType<ProjectViewModel>().FirstOrDefault();
+
+        /// <summary>
+        /// The row of the project list shown once its command given can run, and once the row given
+        /// has gone: the list makes new rows as the projects change.
+        /// </summary>
+        public async Task<ProjectViewModel> RowAsync(Func<ProjectViewModel, ICommand> command, ProjectViewModel gone = null, int seconds = 60)
+        {
+            await ShownAsync<ProjectListContentPage>(_ => Row is { } row && row != gone && command(row).CanExecute(null), seconds);
+            return Row;
+        }
+
+        /// <summary>Taps the command of the project list's row once it can run (a new row may replace the one seen as it is tapped).</summary>
+        public async Task TapRowAsync(Func<ProjectViewModel, ICommand> command, int seconds = 60)
+        {
+            for (var i = 0; ; i++)
+            {
+                try
+                {
+                    await TapAsync(command(await RowAsync(command, seconds: seconds)));
+                    return;
+                }
+                catch (InvalidOperationException) when (i < 3)
+                {
+                }
+            }
+        }
+
+        /// <summary>Taps the offline mode of the synchronization mode picker that a first download shows.</summary>
+        public async Task PickOfflineModeAsync()
+        {
+            await ShownAsync<ProjectSynchronizationModePickerPopupContentPage>();
+            Views.OfType<TapGestureRecognizer>().Single(g => (g.CommandParameter as ProjectSynchronizationModePickerViewModel.ProjectSynchronizationModeOption)?.Id == "offlineModeId").SendTapped(null);
+        }
+
+        /// <summary>Signs in and downloads the seed project from its row (offline mode); gives its row once it opens.</summary>
+        public async Task<ProjectViewModel> DownloadAsync(string companyUrl, string userName = "alice.martin", string password = "Harbour-2026")
+        {
+            await SignInAsync(companyUrl, userName, password);
+            await TapRowAsync(r => r.DownloadProjectCommand);
+            await PickOfflineModeAsync();
+            return await RowAsync(r => r.OpenProjectCommand);
+        }
+
+        /// <summary>Signs in, downloads the seed project and opens it from its row: its launch pad.</summary>
+        public async Task<ProjectLaunchPadContentPage> LaunchPadAsync(string companyUrl, string userName = "alice.martin", string password = "Harbour-2026")
+        {
+            await DownloadAsync(companyUrl, userName, password);
+            await TapRowAsync(r => r.OpenProjectCommand);
+            return await ShownAsync<ProjectLaunchPadContentPage>();
+        }
+
+        /// <summary>The command of the launch pad's shortcut of the title given, once it shows.</summary>
+        public async Task<ICommand> ShortcutAsync(string title)
+        {
+            ShortcutItemViewModel Shortcut() => Views.Select(v => v.BindingContext).OfType<ShortcutItemViewModel>().FirstOrDefault(s => s.Title == title);
+            await ShownAsync<ProjectLaunchPadContentPage>(_ => Shortcut() != null);
+            return Shortcut().ShortcutCommand;
+        }
+
+        /// <summary>Opens the launch pad's Quality group and taps its tile of the title given.</summary>
+        public async Task TapQualityTileAsync(string title)
+        {
+            Expander Quality() => Views.OfType<Expander>().FirstOrDefault(e => (e.BindingContext as BaseFeatureItemViewModel)?.Title == "Quality");
+            await ShownAsync<ProjectLaunchPadContentPage>(_ => Quality() != null);
+            var quality = Quality();
+            if (!quality.IsExpanded)
+                ((TapGestureRecognizer)quality.Header.GestureRecognizers.Single()).SendTapped(quality.Header);
+            BaseFeatureItemViewModel Tile() => Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == title);
+            await ShownAsync<ProjectLaunchPadContentPage>(_ => Tile() != null);
+            await TapAsync(Tile().FeatureCommand);
+        }
+
+        /// <summary>Taps the row (its tap gesture, which carries the row as the parameter) of the page on top bound to the command, once it shows.</summary>
+        public async Task TapGestureAsync(ICommand command)
+        {
+            await ShownAsync<Page>(_ => Views.OfType<TapGestureRecognizer>().Any(g => g.Command == command));
+            var row = Views.OfType<TapGestureRecognizer>().First(g => g.Command == command);
+            row.SendTapped(Views.OfType<View>().First(v => v.GestureRecognizers.Contains(row)));
+        }
+
+        /// <summary>Picks the option labelled so in the picker on top, once it shows it, as a tap on its row selects it.</summary>
+        public async Task PickAsync(string text)
+        {
+            (CollectionView Options, object Option) Find() =>
+                (from c in Views.OfType<CollectionView>()
+                 from o in c.ItemsSource.Cast<object>().SelectMany(o => (o as IEnumerable)?.Cast<object>() ?? new[] { o })
+                 where Views.OfType<Label>().Any(l => l.Text == text && l.BindingContext == o)
+                 select (c, o)).FirstOrDefault();
+            await ShownAsync<Page>(_ => Find().Options != null);
+            // A user reads the list before picking: the picker has taken its selection up by then.
+            await Task.Delay(500);
+            var (options, option) = Find();
+            if (options.SelectionMode == SelectionMode.Multiple)
+                options.SelectedItems.Add(option);
+            else
+                options.SelectedItem = option;
+        }
+
+        /// <summary>Presses the button of the dialog shown that reads so, once it shows, as a user does.</summary>
+        public static async Task PressAsync(string text)
+        {
+            Button Shown() => global::Android.App.Dialog.Shown.OfType<AlertDialog>()
+                .SelectMany(d => new[] { DialogButtonType.Positive, DialogButtonType.Negative, DialogButtonType.Neutral }.Select(w => d.GetButton((int)w)))
+                .FirstOrDefault(b => b?.Text == text);
+            for (var i = 0; i < 300 && Shown() == null; i++)
+                await Task.Delay(100);
+            Shown().PerformClick();
         }
 
         /// <summary>The activity is paused, stopped and destroyed, as when the user leaves the app.</summary>

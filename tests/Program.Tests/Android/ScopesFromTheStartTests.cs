@@ -35,19 +35,6 @@ namespace Program.Tests.Android
 
         public ScopesFromTheStartTests(CompanyServer server) => _server = server;
 
-        /// <summary>The first row of the project list shown.</summary>
-        private static ProjectViewModel Row(RunningProgram program) => program.Views.Select(v => v.BindingContext).OfType<ProjectViewModel>().FirstOrDefault();
-
-        /// <summary>
-        /// The row of the project list shown once its command given can run, and once the row given
-        /// has gone: a synchronisation ends with the project's new state, which the list shows in a new row.
-        /// </summary>
-        private static async Task<ProjectViewModel> RowAsync(RunningProgram program, Func<ProjectViewModel, ICommand> command, ProjectViewModel gone = null)
-        {
-            await program.ShownAsync<ProjectListContentPage>(_ => Row(program) is { } row && row != gone && command(row).CanExecute(null), 60);
-            return Row(program);
-        }
-
         /// <summary>
         /// The row shown once it can synchronise and stays so a while: the synchronisation the
         /// launch pad asks for starts a moment after the list shows (and may end before it is seen).
@@ -57,10 +44,10 @@ namespace Program.Tests.Android
             ProjectViewModel row;
             do
             {
-                row = await RowAsync(program, r => r.SynchronizeProjectCommand);
+                row = await program.RowAsync(r => r.SynchronizeProjectCommand);
                 await Task.Delay(1500);
             }
-            while (row != await RowAsync(program, r => r.SynchronizeProjectCommand));
+            while (row != await program.RowAsync(r => r.SynchronizeProjectCommand));
 
             return row;
         }
@@ -75,11 +62,8 @@ namespace Program.Tests.Android
         /// <summary>Signs in, downloads the project from its row in offline mode and opens it.</summary>
         private async Task<ProjectLaunchPadContentPage> OpenedAsync(RunningProgram program)
         {
-            await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
-            await program.TapAsync((await RowAsync(program, r => r.DownloadProjectCommand)).DownloadProjectCommand);
-            await program.ShownAsync<ProjectSynchronizationModePickerPopupContentPage>();
-            program.Views.OfType<TapGestureRecognizer>().Single(g => (g.CommandParameter as ProjectSynchronizationModePickerViewModel.ProjectSynchronizationModeOption)?.Id == "offlineModeId").SendTapped(null);
-            await program.TapAsync((await RowAsync(program, r => r.OpenProjectCommand)).OpenProjectCommand);
+            await program.DownloadAsync(_server.Url);
+            await program.TapRowAsync(r => r.OpenProjectCommand);
             return await LaunchPadAsync(program);
         }
 
@@ -91,12 +75,12 @@ namespace Program.Tests.Android
 
             await program.TapAsync((await OpenedAsync(program)).ViewModel.BackCommand);
             Assert.NotEmpty(((MainSideMenuViewModel)((FlyoutPage)(await program.ShownAsync<ProjectListContentPage>()).Parent.Parent).Flyout.BindingContext).MenuItems);
-            await program.TapAsync((await RowAsync(program, r => r.OpenProjectCommand)).OpenProjectCommand);
+            await program.TapAsync((await program.RowAsync(r => r.OpenProjectCommand)).OpenProjectCommand);
             // No view of the launch pad is bound to its project's synchronisation.
             await (await LaunchPadAsync(program)).ViewModel.ProjectViewModel.SynchronizeProjectCommand.Execute();
             var row = await SettledRowAsync(program);
             await program.TapAsync(row.SynchronizeProjectCommand);
-            await program.TapAsync((await RowAsync(program, r => r.OpenProjectCommand, row)).OpenProjectCommand);
+            await program.TapAsync((await program.RowAsync(r => r.OpenProjectCommand, row)).OpenProjectCommand);
             await LaunchPadAsync(program);
             await program.TapAsync(ViewPlans(program).FeatureCommand);
 

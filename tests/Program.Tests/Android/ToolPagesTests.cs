@@ -53,7 +53,7 @@ namespace Program.Tests.Android
         public async Task SettingsChangedOnThePageAreSavedAndReadBack()
         {
             using var program = RunningProgram.Start();
-            await OpenProjectAsync(program);
+            await program.LaunchPadAsync(_server.Url);
 
             var settings = await OpenSettingsAsync(program);
             program.Views.OfType<SwitchCell>().Single(c => c.Text == Strings.SettingsCameraSectionSavePhotoToAlbumLabelTitle).On = true;
@@ -74,8 +74,8 @@ namespace Program.Tests.Android
         public async Task ARecordingSessionListsTheLinesLoggedWhileItRan()
         {
             using var program = RunningProgram.Start();
-            await OpenProjectAsync(program);
-            await program.TapAsync(await ShortcutAsync(program, Strings.ProjectLaunchPadShortcutItemDebugTitle));
+            await program.LaunchPadAsync(_server.Url);
+            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDebugTitle));
             var debug = (await program.ShownAsync<DebugContentPage>()).ViewModel;
 
             await program.TapAsync(debug.StartLogRecordingSessionCommand);
@@ -94,7 +94,7 @@ namespace Program.Tests.Android
         public async Task TheDashboardViewerLoadsItsUrlWithTheToken()
         {
             using var program = RunningProgram.Start();
-            await OpenProjectAsync(program);
+            await program.LaunchPadAsync(_server.Url);
             View Dashboards() => program.Views.OfType<Expander>().SingleOrDefault(e => (e.BindingContext as BaseFeatureItemViewModel)?.Title == Strings.ProjectLaunchPadFeatureDashboardsTitle)?.Header;
             await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Dashboards() != null);
             var dashboards = Dashboards();
@@ -161,33 +161,8 @@ namespace Program.Tests.Android
         /// <summary>The settings page, once it shows the stored settings (the company URL typed at sign-in).</summary>
         private async Task<SettingsContentPage> OpenSettingsAsync(RunningProgram program)
         {
-            await program.TapAsync(await ShortcutAsync(program, Strings.ProjectLaunchPadShortcutItemSettingsTitle));
+            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemSettingsTitle));
             return await program.ShownAsync<SettingsContentPage>(p => p.ViewModel.CompanyUrlViewModel.ApiUrl == _server.Url && ((ICommand)p.ViewModel.SaveCommand).CanExecute(null));
-        }
-
-        /// <summary>Signs in, downloads the seed project (offline) and opens it: its launch pad.</summary>
-        private async Task<ProjectLaunchPadContentPage> OpenProjectAsync(RunningProgram program)
-        {
-            await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
-            await program.TapAsync((await RowAsync(program, r => r.DownloadProjectCommand)).DownloadProjectCommand);
-            await program.ShownAsync<ProjectSynchronizationModePickerPopupContentPage>();
-            program.Views.OfType<TapGestureRecognizer>().Single(g => (g.CommandParameter as ProjectSynchronizationModePickerViewModel.ProjectSynchronizationModeOption)?.Id == "offlineModeId").SendTapped(null);
-            await program.TapAsync((await RowAsync(program, r => r.OpenProjectCommand, 60)).OpenProjectCommand);
-            return await program.ShownAsync<ProjectLaunchPadContentPage>();
-        }
-
-        private static async Task<ICommand> ShortcutAsync(RunningProgram program, string title)
-        {
-            ShortcutItemViewModel Shortcut() => program.Views.Select(v => v.BindingContext).OfType<ShortcutItemViewModel>().FirstOrDefault(s => s.Title == title);
-            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Shortcut() != null);
-            return Shortcut().ShortcutCommand;
-        }
-
-        private static async Task<ProjectViewModel> RowAsync(RunningProgram program, Func<ProjectViewModel, ICommand> command, int seconds = 30)
-        {
-            ProjectViewModel Row() => program.Views.Select(v => v.BindingContext).OfType<ProjectViewModel>().FirstOrDefault();
-            await program.ShownAsync<ProjectListContentPage>(_ => Row() is { } row && command(row).CanExecute(null), seconds);
-            return Row();
         }
     }
 }

@@ -60,7 +60,8 @@ namespace Program.Tests.Android
 
             using var again = RunningProgram.Start(dataFolder);
             var row = await again.RowAsync(r => r.OpenProjectCommand);
-            Assert.Equal("Harbour Tower", row.ProjectDisplayName);
+            // The row takes its name up once it shows.
+            await again.ShownAsync<ProjectListContentPage>(_ => row.ProjectDisplayName == "Harbour Tower");
             await again.TapAsync(row.OpenProjectCommand);
             await again.ShownAsync<ProjectLaunchPadContentPage>();
         }

@@ -306,8 +306,9 @@ namespace Program.Tests.Android
         /// </summary>
         public async Task<ProjectViewModel> RowAsync(Func<ProjectViewModel, ICommand> command, ProjectViewModel gone = null, int seconds = 60)
         {
-            await ShownAsync<ProjectListContentPage>(_ => Row is { } row && row != gone && command(row).CanExecute(null), seconds);
-            return Row;
+            ProjectViewModel shown = null;
+            await ShownAsync<ProjectListContentPage>(_ => (shown = Row) is { } row && row != gone && command(row).CanExecute(null), seconds);
+            return shown;
         }
 
         /// <summary>Taps the command of the project list's row once it can run (a new row may replace the one seen as it is tapped).</summary>

@@ -7,6 +7,7 @@ using Android.Content;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.About.Credit;
 using Presentation.ViewModel.Debug;
+using Presentation.ViewModel.Diagnostic;
 using Presentation.ViewModel.Menu;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Project;
@@ -107,6 +108,7 @@ namespace Program.Tests.Android
             Assert.EndsWith("/index.html#/dashboard", webView.Url);
             Assert.Equal(_server.Url + "api", page.ViewModel.DashboardViewerParameter.ApiBaseUrl);
             Assert.NotEmpty(page.ViewModel.DashboardViewerParameter.DashboardAccessToken);
+
         }
 
         /// <summary>
@@ -125,6 +127,31 @@ namespace Program.Tests.Android
             await program.TapAsync(program.Views.Select(v => v.BindingContext).OfType<MenuItemViewModel>().Distinct().Single(m => m.Title == Strings.MenuItemAcknowledgmentsTitle).OnClickCommand);
 
             await program.ShownAsync<CreditListContentPage>(p => program.Views.Any(v => (v.BindingContext as CreditItemViewModel)?.Title == "Xamarin.Forms"));
+        }
+
+        /// <summary>
+        /// The side menu's Tools, then Diagnostic, opens the diagnostic runner, where "Report an
+        /// error" runs and passes.
+        /// </summary>
+        [Fact]
+        public async Task TheDiagnosticRunnerRunsReportAnError()
+        {
+            using var program = RunningProgram.Start();
+            await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
+            ((FlyoutPage)((NavigationPage)Application.Current.MainPage).CurrentPage).IsPresented = true; // the drawer's toggle
+
+            View Tools() => program.Views.OfType<Expander>().SingleOrDefault(e => (e.BindingContext as MenuItemViewModel)?.Title == Strings.MenuItemToolsTitle)?.Header;
+            await program.ShownAsync<MainSideMenuContentPage>(_ => Tools() != null);
+            Tools().GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(Tools());
+            MenuItemViewModel Diagnostic() => program.Views.Select(v => v.BindingContext).OfType<MenuItemViewModel>().FirstOrDefault(m => m.Title == Strings.MenuItemDiagnosticRunnerTitle);
+            await program.ShownAsync<MainSideMenuContentPage>(_ => Diagnostic() != null);
+            await program.TapAsync(Diagnostic().OnClickCommand);
+
+            DiagnosticScenarioViewModel ReportAnError() => program.Views.Select(v => v.BindingContext).OfType<DiagnosticScenarioViewModel>().FirstOrDefault(s => s.Title == Strings.DiagnosticCrashReportingReportErrorDiagnosticScenarioTitle);
+            await program.ShownAsync<DiagnosticRunnerContentPage>(_ => ReportAnError() != null);
+            var reportAnError = ReportAnError();
+            await program.TapAsync(reportAnError.RunCommand);
+            await program.ShownAsync<DiagnosticRunnerContentPage>(_ => reportAnError.Result?.IsSuccess == true);
         }
 
         /// <summary>

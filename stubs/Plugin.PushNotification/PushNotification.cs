@@ -122,7 +122,8 @@ namespace Plugin.PushNotification
         }
 
         /// <summary>
-        /// Reports a tapped notification whose intent started or reached an activity: its extras are the data.
+        /// Reports a tapped notification whose intent started or reached an activity: its extras are the data, each
+        /// value as a string.
         /// </summary>
         public static void ProcessIntent(Activity activity, Intent intent, bool enableDelayedResponse = true)
         {
@@ -132,7 +133,7 @@ namespace Plugin.PushNotification
                 return;
             }
 
-            var data = extras.KeySet().ToDictionary(key => key, key => (object)extras.GetString(key));
+            var data = extras.KeySet().ToDictionary(key => key, key => (object)$"{extras.Get(key)}");
             var identifier = data.TryGetValue(ActionIdentifierKey, out var action) ? action as string : null;
             if (string.IsNullOrEmpty(identifier))
             {

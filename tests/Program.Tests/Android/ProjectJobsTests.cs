@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Android.Content;
+using Android.OS;
 using AndroidX.AppCompat.App;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.Picker.Project;
@@ -63,6 +64,30 @@ namespace Program.Tests.Android
             Assert.Equal("Harbour Tower", row.ProjectDisplayName);
             await again.TapAsync(row.OpenProjectCommand);
             await again.ShownAsync<ProjectLaunchPadContentPage>();
+        }
+
+        /// <summary>
+        /// A notification tapped while the app is not running starts it, once the user has signed
+        /// in, on the user's project list.
+        /// </summary>
+        [Fact]
+        public async Task ANotificationTappedWhileTheAppIsNotRunningStartsItOnTheProjectList()
+        {
+            string dataFolder;
+            using (var program = RunningProgram.Start())
+            {
+                dataFolder = program.DataFolder;
+                await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
+            }
+
+            var extras = new Bundle();
+            extras.PutString("title", "Harbour Tower");
+            extras.PutString("body", "A new issue was assigned to you.");
+            using var again = RunningProgram.StartFromNotification(dataFolder, extras);
+
+            await again.RowAsync(r => r.DownloadProjectCommand);
+            await Task.Delay(1000);
+            Assert.IsType<ProjectListContentPage>(again.Top);
         }
     }
 }

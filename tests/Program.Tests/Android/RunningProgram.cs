@@ -18,6 +18,7 @@ using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Presentation.ViewModel.Project.LaunchPad.Shortcut;
 using Rg.Plugins.Popup.Services;
 using TalreRen.Forms.Droid;
+using TalreRen.Forms.Droid.Implementation.ApplicationService.PushNotification;
 using TalreRen.Forms.View.Authentication;
 using TalreRen.Forms.View.Onboarding;
 using TalreRen.Forms.View.Picker.Project;
@@ -40,7 +41,7 @@ namespace Program.Tests.Android
         private readonly Instrumentation _instrumentation = new();
         private readonly MainActivity _mainActivity;
 
-        private RunningProgram(string dataFolder)
+        private RunningProgram(string dataFolder, Func<MainApp, Intent> launch = null)
         {
             DataFolder = dataFolder;
             // Each start is a new process: the head's process-wide singletons are made anew.
@@ -63,7 +64,7 @@ namespace Program.Tests.Android
             _mainActivity = new MainActivity
             {
                 Application = MainApp,
-                Intent = new Intent(MainApp, typeof(MainActivity)).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher)
+                Intent = launch?.Invoke(MainApp) ?? new Intent(MainApp, typeof(MainActivity)).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher)
             };
             _instrumentation.CallActivityOnCreate(_mainActivity, null);
             _instrumentation.CallActivityOnStart(_mainActivity);
@@ -78,6 +79,19 @@ namespace Program.Tests.Android
         /// <summary>Starts the program over the data folder given, or a new one.</summary>
         public static RunningProgram Start(string dataFolder = null) =>
             new(dataFolder ?? Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), nameof(RunningProgram), Guid.NewGuid().ToString("N"))).FullName);
+
+        /// <summary>
+        /// Starts the program over the data folder given as Android does when a notification is
+        /// tapped while it is not running: the head's NotificationActivity, created with the
+        /// notification's extras, starts MainActivity with the intent it makes.
+        /// </summary>
+        public static RunningProgram StartFromNotification(string dataFolder, global::Android.OS.Bundle extras) =>
+            new(dataFolder, app =>
+            {
+                var tapped = new NotificationActivity { Application = app, Intent = new Intent(app, typeof(NotificationActivity)).PutExtras(extras) };
+                new Instrumentation().CallActivityOnCreate(tapped, null);
+                return tapped.StartedActivities.Last();
+            });
 
         /// <summary>The page on top: the last popup, else the last modal page, else the page the navigation shows.</summary>
         public Page Top

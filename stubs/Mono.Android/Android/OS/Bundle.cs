@@ -39,7 +39,16 @@ namespace Android.OS
             }
         }
 
-        public Java.Lang.Object Get(string key) => _values.TryGetValue(key, out var value) ? value as Java.Lang.Object : null;
+        /// <summary>
+        /// The value put under the key, boxed as Java boxes it (text, a boolean, an int).
+        /// </summary>
+        public Java.Lang.Object Get(string key) => _values.TryGetValue(key, out var value) ? value switch
+        {
+            string text => new Java.Lang.String(text),
+            bool flag => new Java.Lang.Boolean(flag),
+            int number => new Java.Lang.Integer(number),
+            _ => value as Java.Lang.Object
+        } : null;
 
         public void PutString(string key, string value) => _values[key] = value;
 

@@ -101,5 +101,7 @@ namespace Java.Lang
         public bool Value { get; }
 
         public static implicit operator Boolean(bool value) => new Boolean(value);
+
+        public override string ToString() => Value ? "true" : "false";
     }
 }

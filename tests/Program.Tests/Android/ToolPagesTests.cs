@@ -17,6 +17,7 @@ using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.Controls.WebView;
 using TalreRen.Forms.Droid;
+using TalreRen.Forms.Droid.Implementation.Presentation.UI.Generic;
 using TalreRen.Forms.Droid.Manager;
 using TalreRen.Forms.View.About.Credit;
 using TalreRen.Forms.View.DashboardViewer;
@@ -89,7 +90,8 @@ namespace Program.Tests.Android
 
         /// <summary>
         /// The seed's dashboard, opened from the launch pad, loads the dashboard viewer's page in
-        /// its web view with the access token the server gave and the company's API address.
+        /// its web view with the access token the server gave and the company's API address; the
+        /// page, once it reports it is initialized, is set up with no warning.
         /// </summary>
         [Fact]
         public async Task TheDashboardViewerLoadsItsUrlWithTheToken()
@@ -109,6 +111,14 @@ namespace Program.Tests.Android
             Assert.Equal(_server.Url + "api", page.ViewModel.DashboardViewerParameter.ApiBaseUrl);
             Assert.NotEmpty(page.ViewModel.DashboardViewerParameter.DashboardAccessToken);
 
+            // The page's script (which nothing runs here) reports through the bridge the app gave it.
+            var bridge = (WebViewWebViewDelegate.JSBridge)webView.JavascriptInterfaces["jsBridge"];
+            bridge.HandleMessage("{\"Name\":\"TalreRenWrapperInitialized\"}");
+            await Task.Delay(1000);
+            Assert.Null(page.ViewModel.WarningMessage);
+            bridge.HandleMessage("{\"Name\":\"DashboardViewerInitialized\"}");
+            await Task.Delay(1000);
+            Assert.Null(page.ViewModel.WarningMessage);
         }
 
         /// <summary>

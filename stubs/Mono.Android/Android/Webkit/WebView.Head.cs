@@ -1,5 +1,6 @@
 // Stands in for what Android.Webkit's WebView is set up with (settings, clients, script interfaces): nothing is
-// loaded or drawn and no script runs; a script evaluated gives its callback no value.
+// loaded or drawn and no script runs; a script evaluated gives its callback "null", as Android gives a script with no
+// value.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -33,7 +34,7 @@ namespace Android.Webkit
 
         public void SetInitialScale(int scaleInPercent) => InitialScale = scaleInPercent;
 
-        public void EvaluateJavascript(string script, IValueCallback resultCallback) => resultCallback?.OnReceiveValue(null);
+        public void EvaluateJavascript(string script, IValueCallback resultCallback) => resultCallback?.OnReceiveValue(new Java.Lang.String("null"));
     }
 
     public partial class WebSettings : Java.Lang.Object

@@ -1,7 +1,8 @@
 // Stands in for AndroidX.Fragment.App: fragments, the FragmentActivity holding them and its FragmentManager. A
 // fragment added (a transaction commit, or DialogFragment.Show) goes through its lifecycle on the main looper as
 // on Android: OnAttach, OnCreate, OnCreateDialog (dialogs), OnCreateView with the activity's inflater, OnViewCreated,
-// OnStart, OnResume; removing it (or Dismiss) runs OnPause, OnStop, OnDestroyView, OnDestroy, OnDetach.
+// OnStart, OnResume; removing it (or Dismiss) runs OnPause, OnStop, OnDestroyView, OnDestroy, OnDetach, and
+// dismisses a DialogFragment's dialog.
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
@@ -341,6 +342,15 @@ namespace AndroidX.Fragment.App
             Dialog.Window.DecorView = view;
             Dialog.Show();
             return view;
+        }
+
+        /// <summary>
+        /// Removed, the fragment dismisses its dialog, as its OnDestroyView does on Android.
+        /// </summary>
+        internal override void PerformRemove()
+        {
+            Dialog?.Dismiss();
+            base.PerformRemove();
         }
     }
 }

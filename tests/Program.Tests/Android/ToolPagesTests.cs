@@ -7,6 +7,7 @@ using Android.Content;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.About.Credit;
 using Presentation.ViewModel.Debug;
+using Presentation.ViewModel.Diagnostic;
 using Presentation.ViewModel.Menu;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Project;
@@ -16,6 +17,7 @@ using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.Controls.WebView;
 using TalreRen.Forms.Droid;
+using TalreRen.Forms.Droid.Implementation.Presentation.UI.Generic;
 using TalreRen.Forms.Droid.Manager;
 using TalreRen.Forms.View.About.Credit;
 using TalreRen.Forms.View.DashboardViewer;
@@ -87,8 +89,29 @@ namespace Program.Tests.Android
         }
 
         /// <summary>
+        /// The debug page's memory usage switch shows the memory in the head-up display; switched
+        /// off, the display goes.
+        /// </summary>
+        [Fact]
+        public async Task TheHeadUpDisplayGoesOnceItsSwitchIsOff()
+        {
+            using var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url);
+            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDebugTitle));
+            var debug = (await program.ShownAsync<DebugContentPage>()).ViewModel;
+            bool Shown() => Dialog.Shown.ToList().Any(d => (d.Window.DecorView as global::Android.Views.ViewGroup)?.GetChildAt(0) is global::Android.Widget.TextView t && t.Text.StartsWith("RAM"));
+
+            await program.TapAsync(debug.SetShowMemoryUsageInHeadUpDisplayCommand);
+            await program.ShownAsync<DebugContentPage>(_ => Shown());
+            await program.TapAsync(debug.SetShowMemoryUsageInHeadUpDisplayCommand);
+
+            await program.ShownAsync<DebugContentPage>(_ => !Shown(), 10);
+        }
+
+        /// <summary>
         /// The seed's dashboard, opened from the launch pad, loads the dashboard viewer's page in
-        /// its web view with the access token the server gave and the company's API address.
+        /// its web view with the access token the server gave and the company's API address; the
+        /// page, once it reports it is initialized, is set up with no warning.
         /// </summary>
         [Fact]
         public async Task TheDashboardViewerLoadsItsUrlWithTheToken()
@@ -107,6 +130,15 @@ namespace Program.Tests.Android
             Assert.EndsWith("/index.html#/dashboard", webView.Url);
             Assert.Equal(_server.Url + "api", page.ViewModel.DashboardViewerParameter.ApiBaseUrl);
             Assert.NotEmpty(page.ViewModel.DashboardViewerParameter.DashboardAccessToken);
+
+            // The page's script (which nothing runs here) reports through the bridge the app gave it.
+            var bridge = (WebViewWebViewDelegate.JSBridge)webView.JavascriptInterfaces["jsBridge"];
+            bridge.HandleMessage("{\"Name\":\"TalreRenWrapperInitialized\"}");
+            await Task.Delay(1000);
+            Assert.Null(page.ViewModel.WarningMessage);
+            bridge.HandleMessage("{\"Name\":\"DashboardViewerInitialized\"}");
+            await Task.Delay(1000);
+            Assert.Null(page.ViewModel.WarningMessage);
         }
 
         /// <summary>
@@ -125,6 +157,31 @@ namespace Program.Tests.Android
             await program.TapAsync(program.Views.Select(v => v.BindingContext).OfType<MenuItemViewModel>().Distinct().Single(m => m.Title == Strings.MenuItemAcknowledgmentsTitle).OnClickCommand);
 
             await program.ShownAsync<CreditListContentPage>(p => program.Views.Any(v => (v.BindingContext as CreditItemViewModel)?.Title == "Xamarin.Forms"));
+        }
+
+        /// <summary>
+        /// The side menu's Tools, then Diagnostic, opens the diagnostic runner, where "Report an
+        /// error" runs and passes.
+        /// </summary>
+        [Fact]
+        public async Task TheDiagnosticRunnerRunsReportAnError()
+        {
+            using var program = RunningProgram.Start();
+            await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
+            ((FlyoutPage)((NavigationPage)Application.Current.MainPage).CurrentPage).IsPresented = true; // the drawer's toggle
+
+            View Tools() => program.Views.OfType<Expander>().SingleOrDefault(e => (e.BindingContext as MenuItemViewModel)?.Title == Strings.MenuItemToolsTitle)?.Header;
+            await program.ShownAsync<MainSideMenuContentPage>(_ => Tools() != null);
+            Tools().GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(Tools());
+            MenuItemViewModel Diagnostic() => program.Views.Select(v => v.BindingContext).OfType<MenuItemViewModel>().FirstOrDefault(m => m.Title == Strings.MenuItemDiagnosticRunnerTitle);
+            await program.ShownAsync<MainSideMenuContentPage>(_ => Diagnostic() != null);
+            await program.TapAsync(Diagnostic().OnClickCommand);
+
+            DiagnosticScenarioViewModel ReportAnError() => program.Views.Select(v => v.BindingContext).OfType<DiagnosticScenarioViewModel>().FirstOrDefault(s => s.Title == Strings.DiagnosticCrashReportingReportErrorDiagnosticScenarioTitle);
+            await program.ShownAsync<DiagnosticRunnerContentPage>(_ => ReportAnError() != null);
+            var reportAnError = ReportAnError();
+            await program.TapAsync(reportAnError.RunCommand);
+            await program.ShownAsync<DiagnosticRunnerContentPage>(_ => reportAnError.Result?.IsSuccess == true);
         }
 
         /// <summary>

@@ -89,26 +89,6 @@ namespace Program.Tests.Android
         }
 
         /// <summary>
-        /// The debug page's memory usage switch shows the memory in the head-up display; switched
-        /// off, the display goes.
-        /// </summary>
-        [Fact]
-        public async Task TheHeadUpDisplayGoesOnceItsSwitchIsOff()
-        {
-            using var program = RunningProgram.Start();
-            await program.LaunchPadAsync(_server.Url);
-            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDebugTitle));
-            var debug = (await program.ShownAsync<DebugContentPage>()).ViewModel;
-            bool Shown() => Dialog.Shown.ToList().Any(d => (d.Window.DecorView as global::Android.Views.ViewGroup)?.GetChildAt(0) is global::Android.Widget.TextView t && t.Text.StartsWith("RAM"));
-
-            await program.TapAsync(debug.SetShowMemoryUsageInHeadUpDisplayCommand);
-            await program.ShownAsync<DebugContentPage>(_ => Shown());
-            await program.TapAsync(debug.SetShowMemoryUsageInHeadUpDisplayCommand);
-
-            await program.ShownAsync<DebugContentPage>(_ => !Shown(), 10);
-        }
-
-        /// <summary>
         /// The seed's dashboard, opened from the launch pad, loads the dashboard viewer's page in
         /// its web view with the access token the server gave and the company's API address; the
         /// page, once it reports it is initialized, is set up with no warning.

@@ -34,11 +34,9 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
             editor.SetBinding(Toolkit.XF.Controls.Field.BaseTextBasedFieldEditorContentView.FieldLabelProperty,
                               nameof(FormViewerInlineProcessIdFieldViewModel.FieldLabel));
 
-            // Resources["FieldContentView"] throws KeyNotFoundException if this view's resources
-            // lack that key.
             return new BaseContentView<FormViewerInlineProcessIdFieldViewModel>
                    {
-                           Style = (Style)Resources["FieldContentView"],
+                           Style = (Style)Application.Current.Resources.Get("FieldContentView"),
                            Content = editor
                    };
         }
@@ -61,7 +59,7 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 
             return new BaseContentView<FormViewerInlineReadOnlyDateFieldViewModel>
                    {
-                           Style = (Style)Resources["FieldContentView"],
+                           Style = (Style)Application.Current.Resources.Get("FieldContentView"),
                            Content = editor
                    };
         }

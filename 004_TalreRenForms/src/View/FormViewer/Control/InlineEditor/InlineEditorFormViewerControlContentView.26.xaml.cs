@@ -93,7 +93,7 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 				if ( element is VisualElement visualElement && visualElement.Resources.TryGetValue ( key, out var value ) )
 					return value;
 
-			return Application.Current.Resources [ key ];
+			return Application.Current.Resources.Get ( key );
 		}
 	}
 }

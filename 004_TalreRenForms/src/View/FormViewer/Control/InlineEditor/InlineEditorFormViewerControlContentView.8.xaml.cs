@@ -19,13 +19,13 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 				// binding context.
 				var contentView = new BaseContentView<FormViewerInlineCheckboxFieldViewModel>
 				{
-					Style = (Style) this.Resources["FieldContentView"]
+					Style = (Style) Application.Current.Resources.Get("FieldContentView")
 				};
 				
 				var checkBoxView = new CheckboxView
 				{
 					VerticalOptions = LayoutOptions.Center,
-					Margin = (Thickness) this.Resources["SmallMarginLeftRight"],
+					Margin = (Thickness) Application.Current.Resources.Get("SmallMarginLeftRight"),
 				};
 
 				checkBoxView.SetBinding(CheckboxView.IsCheckedProperty, new Binding("IsChecked"));
@@ -41,7 +41,7 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 
 				var isMandatoryBinding = new Binding("IsMandatory");
 
-				isMandatoryBinding.Converter = (IValueConverter) this.Resources["IsMandatoryConverter"];
+				isMandatoryBinding.Converter = (IValueConverter) Application.Current.Resources.Get("IsMandatoryConverter");
 
 				mb.Bindings.Add(isMandatoryBinding);
 

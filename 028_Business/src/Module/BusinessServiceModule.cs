@@ -141,6 +141,7 @@ namespace Business.Module
                     {
                         new GenericFormFieldTextTypedFieldTemplateHelper(FormFieldTemplateContentType.Text),
                         new GenericFormFieldTextTypedFieldTemplateHelper(FormFieldTemplateContentType.TextMultiLine),
+                        new GenericFormFieldTextTypedFieldTemplateHelper(FormFieldTemplateContentType.Checkbox),
                         new GenericFormFieldTextTypedFieldTemplateHelper<ITeam>(
                             FormFieldTemplateContentType.TeamList,
                             team => (team != null, team?.Name)),

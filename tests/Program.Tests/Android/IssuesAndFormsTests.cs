@@ -24,6 +24,7 @@ using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Project;
 using TalreRen.Forms.View.Project.LaunchPad;
+using TalreRen.Toolkit.XF.Controls;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xunit;
@@ -180,6 +181,31 @@ namespace Program.Tests.Android
             var process = (await program.ShownAsync<ProcessDetailContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Checked"))).ViewModel;
             await program.TapGestureAsync(process.ShowFormCommand);
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<InputView>().Count(e => e.Text is "Formwork checked" or "90") == 2);
+        }
+
+        [Fact]
+        public async Task AChecklistsCheckboxAndPassFailFieldsAreSetInTheInlineEditorAndReadBack()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Inspections");
+            var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            await program.ShownAsync<ProcessFinderBackdropContentPage>(p => program.Views.OfType<TapGestureRecognizer>().Where(g => g.Command == finder.SelectProcessCommand).All(g => p.ViewModel.Results.Contains(g.CommandParameter)));
+            await program.TapGestureAsync(finder.SelectProcessCommand);
+            var process = (await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapGestureAsync(process.ShowFormCommand);
+            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode == FormViewerControlMode.ExternalEditor)).ViewModel;
+            // No view on the page is bound to the mode's command (the mode editor is not built).
+            viewer.SetFormViewerControlModeCommand.Execute(FormViewerControlMode.InlineEditor).Subscribe();
+            await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v is PassFailNACheckboxView));
+            await program.TapAsync(((FormViewerInlineCheckboxFieldViewModel)program.Views.OfType<CheckboxView>().Single().BindingContext).ChangeStateCommand);
+            await program.TapAsync(((FormViewerInlinePassFailNaFieldViewModel)program.Views.OfType<PassFailNACheckboxView>().Single().BindingContext).ChangeStateCommand);
+            await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<CheckboxView>().Single().IsChecked && program.Views.OfType<PassFailNACheckboxView>().Single().Value == PassFailNA.Pass);
+            await program.TapAsync(viewer.CloseFormViewerCommand);
+
+            // Reopened (in the inline editor kept for the project), the form reads them back.
+            await program.ShownAsync<ProcessDetailContentPage>();
+            await program.TapGestureAsync(process.ShowFormCommand);
+            await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<CheckboxView>().Any(c => c.IsChecked) && program.Views.OfType<PassFailNACheckboxView>().Any(c => c.Value == PassFailNA.Pass));
         }
     }
 }

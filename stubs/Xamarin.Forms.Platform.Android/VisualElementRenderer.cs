@@ -272,6 +272,24 @@ namespace Xamarin.Forms.Platform.Android
     }
 
     /// <summary>
+    /// Stands in for the scroll view's renderer: as on Android, the renderer is itself the scrolling view, so its
+    /// effects get it as their control.
+    /// </summary>
+    public class ScrollViewRenderer : VisualElementRenderer<ScrollView>
+    {
+        public ScrollViewRenderer(Context context)
+            : base(context)
+        {
+        }
+
+        protected override void OnRegisterEffect(PlatformEffect effect)
+        {
+            base.OnRegisterEffect(effect);
+            effect.SetControl(this);
+        }
+    }
+
+    /// <summary>
     /// Stands in for the page renderer: the page's view group; the page appears while the view is in a window.
     /// </summary>
     public class PageRenderer : VisualElementRenderer<Page>

@@ -19,6 +19,7 @@ using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Process.Detail;
 using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.Issue.Detail;
+using TalreRen.Forms.View.Issue.History;
 using TalreRen.Forms.View.ItemAssign;
 using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
@@ -147,6 +148,20 @@ namespace Program.Tests.Android
             await program.TapAsync((await program.ShownAsync<ChangeItemAssigneePopupPage>(_ => change.AssignedTeam == "Site team")).ViewModel.SaveCommand);
 
             await program.ShownAsync<ItemAssigneeHistoryPopupPage>(_ => history.AssigneeHistories.Count == 1 && program.Views.OfType<Label>().Any(l => l.Text == "Site team"));
+        }
+
+        [Fact]
+        public async Task AnIssuesHistoryOpensAndCloses()
+        {
+            using var program = await LaunchPadAsync();
+            var detail = await SeedIssueAsync(program);
+
+            // No view of the detail is bound to its history.
+            detail.ShowHistoryCommand.Execute().Subscribe();
+            var history = (await program.ShownAsync<IssueAggregatedHistoryContentPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapAsync(history.BackCommand);
+
+            await program.ShownAsync<IssueDetailContentPage>();
         }
 
         [Fact]

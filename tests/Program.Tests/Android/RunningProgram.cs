@@ -149,6 +149,9 @@ namespace Program.Tests.Android
             if (element is Page page)
             {
                 children = children.Concat(page.ToolbarItems).Append(NavigationPage.GetTitleView(page));
+                // A tab shows under the toolbar of the tabbed page that holds it.
+                if (page.Parent is TabbedPage tabbedPage)
+                    children = children.Append(NavigationPage.GetTitleView(tabbedPage));
             }
 
             if (element is View view)

@@ -1,9 +1,11 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Android.App;
 using Android.Content;
+using Newtonsoft.Json.Linq;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.About.Credit;
 using Presentation.ViewModel.Debug;
@@ -68,7 +70,7 @@ namespace Program.Tests.Android
 
         /// <summary>
         /// A recording session started and stopped on the debug page lists, in its viewer, the
-        /// lines the program logged while it ran.
+        /// lines the program logged while it ran, and its export writes them with their levels.
         /// </summary>
         [Fact]
         public async Task ARecordingSessionListsTheLinesLoggedWhileItRan()
@@ -83,7 +85,15 @@ namespace Program.Tests.Android
             await program.TapAsync(debug.StopLogRecordingSessionCommand);
             await program.TapAsync(debug.ShowLogRecordingSessionCommand);
 
-            await program.ShownAsync<LogRecordingSessionViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is LogRecordingSessionViewerViewModel.LogRecordViewModel));
+            var viewer = (await program.ShownAsync<LogRecordingSessionViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is LogRecordingSessionViewerViewModel.LogRecordViewModel))).ViewModel;
+            await program.TapAsync(viewer.ExportToFileCommand);
+
+            string Exported() => Directory.GetFiles(program.DataFolder, "Log_*.json", SearchOption.AllDirectories).SingleOrDefault();
+            for (var i = 0; i < 100 && Exported() == null; i++)
+                await Task.Delay(100);
+            var records = JArray.Parse(File.ReadAllText(Exported()));
+            Assert.Equal(viewer.Logs.Count, records.Count);
+            Assert.All(records, r => Assert.True(r["Level"] != null && !string.IsNullOrEmpty((string)r["Log"])));
         }
 
         /// <summary>

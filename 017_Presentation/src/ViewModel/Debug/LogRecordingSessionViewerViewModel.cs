@@ -47,8 +47,11 @@ namespace Presentation.ViewModel.Debug
 
             internal LogRecord Record => _logRecord;
 
+            // A ReactiveObject is a data contract: the export writes only the members marked.
+            [JsonProperty]
             public LogLevel Level => _logRecord.Level;
 
+            [JsonProperty]
             public string Log => _logRecord.Log;
         }
 

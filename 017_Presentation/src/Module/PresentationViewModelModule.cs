@@ -180,6 +180,9 @@ namespace Presentation.Module {
             builder.Register(new ViewModelRegistrationHandlers().CreateFormHistoryControlViewModelFactory);
             // The comment history's comments: Autofac makes no factory taking two arguments of one type.
             builder.Register(new ViewModelRegistrationHandlers().CreateFormCommentViewModelFactory);
+            // The process confirmation, given the single or multi process delegate it runs.
+            builder.Register(new ViewModelRegistrationHandlers().CreateSingleProcessConfirmAddingFactory);
+            builder.Register(new ViewModelRegistrationHandlers().CreateMultiProcessConfirmAddingFactory);
             // The item view models, pickers, wrappers and launch pad factories the screens build through
             // their Func factories.
             builder.RegisterSource(new Autofac.Features.ResolveAnything.AnyConcreteTypeNotAlreadyRegisteredSource(t => t.Assembly == typeof(PresentationViewModelModule).Assembly && t.Namespace.Contains("ViewModel")));

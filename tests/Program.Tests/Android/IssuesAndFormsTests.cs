@@ -16,6 +16,7 @@ using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.View.Finder;
 using TalreRen.Forms.View.FormViewer;
+using TalreRen.Forms.View.Process.AddEdit;
 using TalreRen.Forms.View.Process.Detail;
 using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.Issue.Detail;
@@ -101,6 +102,45 @@ namespace Program.Tests.Android
             await other.TapQualityTileAsync("Observations");
             var pulled = (await other.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2)).ViewModel;
             Assert.Contains("OBS-002", pulled.Results.Select(r => r.ClientId));
+        }
+
+        [Fact]
+        public async Task TwoProcessesAreAddedWithTheirReferencesListedAndPushed()
+        {
+            using (var program = await LaunchPadAsync())
+            {
+                await program.TapQualityTileAsync("Inspections");
+                var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+                foreach (var reference in new[] { "REF-A", "REF-B" })
+                {
+                    var count = finder.Results.Count;
+                    await program.TapAsync(finder.AddItemCommand);
+                    await program.PickAsync("Inspection");
+                    var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
+                    await program.TapAsync(locationPicker.ChangeLocationCommand);
+                    await program.PickAsync("Lobby");
+                    await program.TapAsync(locationPicker.SetCommand);
+
+                    var confirm = (await program.ShownAsync<ConfirmAddingProcessPopupPage>(p => p.ViewModel != null)).ViewModel;
+                    program.Type(reference, e => e.IsEnabled);
+                    await program.ShownAsync<ConfirmAddingProcessPopupPage>(_ => confirm.ExternalReference == reference);
+                    await program.TapAsync(confirm.SaveCommand);
+                    // No view of the detail is bound to its back command (the page swallows the back press).
+                    (await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.BackCommand.Execute().Subscribe();
+                    await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == count + 1);
+                }
+
+                await program.TapAsync(finder.BackCommand);
+                // No view of the launch pad is bound to its project's synchronisation.
+                await (await program.ShownAsync<ProjectLaunchPadContentPage>()).ViewModel.ProjectViewModel.SynchronizeProjectCommand.Execute();
+                await program.RowAsync(r => r.OpenProjectCommand);
+            }
+
+            // Another member's device gets them from the server, numbered.
+            using var other = await LaunchPadAsync("bruno.silva", "Quay-Side-7");
+            await other.TapQualityTileAsync("Inspections");
+            var pulled = (await other.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 3)).ViewModel;
+            Assert.Contains("INS-003", pulled.Results.Select(r => r.ClientId));
         }
 
         /// <summary>Opens the seed observation from the Observations finder: its detail.</summary>

@@ -179,20 +179,21 @@ namespace Presentation.Module {
                       }).As<Func<FinderOptions?, Action<IEnumerable<FilterViewModel>>, ProcessFinderViewModel>>()
                 .SingleInstance();
 
-            // Each DocumentRepositoryViewModel built by this factory is given the repository
-            // document delegate. The factory's own argument is never used, so whatever delegate
-            // the caller passes does not reach the view model.
+            // Each DocumentRepositoryViewModel built by this factory gives the caller's document
+            // delegate to each tab's document rows; the launch pad's repository gives them the
+            // repository document delegate, which opens a document's preview.
             builder.Register(c => {
                 Func<IDocumentViewModelDelegate<IDocumentFromRepository>, DocumentRepositoryViewModel>
                     DocumentRepositoryViewModel(IComponentContext c1) => (c2) => {
-                        return c1.Resolve<DocumentRepositoryViewModel>(new ResolvedParameter((p,
-                                                                           b) => p.ParameterType == typeof(IDocumentViewModelDelegate<IDocumentFromRepository>),
-                                                                       (p,
-                                                                        b) => b.Resolve<DocumentRepositoryDocumentViewModelDelegate>()));
+                        return DocumentRepositoryViewModelFactory(c1)(c2);
                     };
 
                 return DocumentRepositoryViewModel(c.Resolve<IComponentContext>());
             }).AsSelf();
+            builder.Register(c => {
+                var c1 = c.Resolve<IComponentContext>();
+                return new Func<DocumentRepositoryViewModel>(() => DocumentRepositoryViewModelFactory(c1)(c1.Resolve<DocumentRepositoryDocumentViewModelDelegate>()));
+            });
             builder.Register(c => {
                           // Each document view model is created with an observer that does
                           // nothing, so notifications it sends about itself are dropped.

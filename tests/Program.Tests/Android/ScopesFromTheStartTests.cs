@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Microsoft.AppCenter.Crashes;
 using Presentation.Resources.i18n;
+using Presentation.ViewModel.DocumentRepository;
 using Presentation.ViewModel.Menu;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Project;
@@ -86,6 +87,22 @@ namespace Program.Tests.Android
 
             await program.ShownAsync<PlanViewerContentPage>();
             Assert.Empty(Crashes.TrackedErrors.Skip(tracked).Select(e => e.Exception.ToString()));
+        }
+
+        [Fact]
+        public async Task TheDocumentRepositoryListsTheSeedDocumentAndASearchFindsIt()
+        {
+            using var program = RunningProgram.Start();
+            await OpenedAsync(program);
+            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDocumentRepositoryTitle));
+            DocumentViewModel Row(string name) => program.Views.Select(v => v.BindingContext).OfType<DocumentViewModel>().FirstOrDefault(d => d.Name == name);
+            var repository = (DocumentRepositoryTabbedPage)(await program.ShownAsync<Page>(p => p.Parent is DocumentRepositoryTabbedPage && Row("Specifications.pdf") != null)).Parent;
+
+            // The search tab, tapped as a user does.
+            repository.CurrentPage = repository.Children.Last();
+            await program.ShownAsync<Page>(p => p == repository.Children.Last());
+            program.Type("Spec");
+            await program.ShownAsync<Page>(p => p == repository.Children.Last() && Row("Specifications.pdf") != null);
         }
 
         [Fact]

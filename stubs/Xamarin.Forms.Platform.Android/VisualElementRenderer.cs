@@ -64,7 +64,6 @@ namespace Xamarin.Forms.Platform.Android
             Element = element;
             if (element != null)
             {
-                element.PropertyChanged += OnElementPropertyChanged;
                 if (AutoPackage)
                 {
                     element.ChildAdded += OnChildrenChanged;
@@ -74,6 +73,12 @@ namespace Xamarin.Forms.Platform.Android
             }
 
             OnElementChanged(new ElementChangedEventArgs<TElement>(oldElement, element));
+            // Followed once its control is made: another renderer of the element may change it meanwhile.
+            if (element != null)
+            {
+                element.PropertyChanged += OnElementPropertyChanged;
+            }
+
             EffectUtilities.RegisterEffectControlProvider(this, oldElement, element);
         }
 

@@ -13,12 +13,14 @@ using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Presentation.ViewModel.Project.LaunchPad.Shortcut;
 using Program.Tests.Server;
 using Program.Tests.Views;
+using TalreRen.Forms.Controls.WebView;
 using TalreRen.Forms.View.DocumentRepository;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.PlanViewer;
 using TalreRen.Forms.View.Project;
 using TalreRen.Forms.View.Project.LaunchPad;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace Program.Tests.Android
@@ -84,7 +86,9 @@ namespace Program.Tests.Android
             await LaunchPadAsync(program);
             await program.TapAsync(ViewPlans(program).FeatureCommand);
 
-            await program.ShownAsync<PlanViewerContentPage>();
+            // The plan viewer's web view is given its page.
+            await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<PlanViewerWebView>().SingleOrDefault() is { } webView
+                && ((ViewRenderer<WebView, global::Android.Webkit.WebView>)Platform.GetRenderer(webView))?.Control.Url?.EndsWith("index.html#/plan-viewer") == true);
             Assert.Empty(Crashes.TrackedErrors.Skip(tracked).Select(e => e.Exception.ToString()));
         }
 

@@ -10,6 +10,8 @@ using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
 using Resource = Presentation.Resources.i18n.Strings;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(FormHistoryViewerWebView), typeof(TalreRen.Forms.Droid.Renderers.WebView.AndroidFormHistoryViewerWebViewRenderer))]
+
 namespace TalreRen.Forms.Droid.Renderers.WebView
 {
     /// <summary>

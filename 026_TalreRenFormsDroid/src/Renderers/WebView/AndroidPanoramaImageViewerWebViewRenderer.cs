@@ -5,6 +5,8 @@ using TalreRen.Forms.Controls.WebView;
 using System;
 using Xamarin.Forms.Internals;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(PanoramaImageViewerWebView), typeof(TalreRen.Forms.Droid.Renderers.WebView.AndroidPanoramaImageViewerWebViewRenderer))]
+
 namespace TalreRen.Forms.Droid.Renderers.WebView
 {
     /// <summary>

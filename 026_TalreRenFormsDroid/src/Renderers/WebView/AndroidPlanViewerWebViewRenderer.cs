@@ -5,6 +5,8 @@ using TalreRen.Forms.Controls.WebView;
 using System;
 using Xamarin.Forms.Internals;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(PlanViewerWebView), typeof(TalreRen.Forms.Droid.Renderers.WebView.AndroidPlanViewerWebViewRenderer))]
+
 namespace TalreRen.Forms.Droid.Renderers.WebView
 {
     /// <summary>

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using Presentation.Resources.i18n;
 using Presentation.ViewModel.Finder;
 using Presentation.ViewModel.FormViewer;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
@@ -14,6 +15,7 @@ using Presentation.ViewModel.Project;
 using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Program.Tests.Server;
 using Program.Tests.Views;
+using TalreRen.Forms.Implementation.ApplicationService.Media;
 using TalreRen.Forms.View.Finder;
 using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Process.Detail;
@@ -24,6 +26,7 @@ using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Project;
 using TalreRen.Forms.View.Project.LaunchPad;
+using TalreRen.Forms.View.Settings;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xunit;
@@ -101,6 +104,29 @@ namespace Program.Tests.Android
             await other.TapQualityTileAsync("Observations");
             var pulled = (await other.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2)).ViewModel;
             Assert.Contains("OBS-002", pulled.Results.Select(r => r.ClientId));
+        }
+
+        [Fact]
+        public async Task AnInAppCameraPhotoFillsAnIssuesPhotoField()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemSettingsTitle));
+            var settings = await program.ShownAsync<SettingsContentPage>(p => p.ViewModel?.CompanyUrlViewModel.ApiUrl == _server.Url && ((ICommand)p.ViewModel.SaveCommand).CanExecute(null));
+            program.Views.OfType<SwitchCell>().Single(c => c.Text == Strings.SettingsCameraSectionUseInAppCameraServiceLabelTitle).On = true;
+            await program.TapAsync(settings.ViewModel.SaveCommand);
+            await program.TapQualityTileAsync("Observations");
+            await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.AddItemCommand);
+            await program.PickAsync("Observation");
+            var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
+            await program.TapAsync(locationPicker.ChangeLocationCommand);
+            await program.PickAsync("Lobby");
+            await program.TapAsync(locationPicker.SetCommand);
+            var photo = (await program.ShownAsync<IssueEditContentPage>(p => p.ViewModel?.IssueFields?.OfType<IssueEditImageFieldViewModel>().Any() == true)).ViewModel.IssueFields.OfType<IssueEditImageFieldViewModel>().Single();
+
+            await program.TapAsync(photo.TakePhotoCommand);
+            await program.TapAsync((await program.ShownAsync<CameraServiceContentPage>(p => p.ViewModel != null)).ViewModel.TakePhotoCommand);
+
+            await program.ShownAsync<IssueEditContentPage>(_ => photo.AsyncImageLoader != null);
         }
 
         /// <summary>Opens the seed observation from the Observations finder: its detail.</summary>

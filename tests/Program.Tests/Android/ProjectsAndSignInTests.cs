@@ -2,7 +2,9 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using ApplicationService.PushNotification.Native.Service;
 using Data.RestApi.Service.Demo;
+using Firebase.Messaging;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.Picker;
 using Presentation.ViewModel.Picker.Project;
@@ -18,6 +20,7 @@ using TalreRen.Forms.View.Project.LaunchPad;
 using Xamarin.Forms;
 using Xunit;
 using static Presentation.ViewModel.Demo.RequestForDemoViewModel;
+using Bundle = Android.OS.Bundle;
 
 namespace Program.Tests.Android
 {
@@ -41,6 +44,20 @@ namespace Program.Tests.Android
             await program.TapRowAsync(r => r.OpenProjectCommand);
 
             await program.ShownAsync<ProjectLaunchPadContentPage>();
+        }
+
+        [Fact]
+        public async Task ASignInApprovalPushReceivedInTheForegroundShowsTheApprovalPage()
+        {
+            using var program = RunningProgram.Start();
+            await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
+
+            var message = new Bundle();
+            message.PutString("attemptId", "attempt-1");
+            message.PutString("location", "Lisbon, Portugal");
+            new FirebaseMessagingServiceInterceptor().OnMessageReceived(new RemoteMessage(message));
+
+            await program.ShownAsync<AuthenticationPushAuthenticationApprovalContentPage>(seconds: 10);
         }
 
         [Fact]

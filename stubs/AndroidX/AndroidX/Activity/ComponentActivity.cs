@@ -1,5 +1,6 @@
 // Stands in for AndroidX.Activity: ComponentActivity and its back-press dispatcher (the callbacks added are kept;
-// OnBackPressed runs the last enabled one, else finishes the activity).
+// OnBackPressed runs the last enabled one, else finishes the activity); it tells the process lifecycle
+// (ProcessLifecycleOwner) as it starts, resumes, pauses and stops.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,6 +9,30 @@ namespace AndroidX.Activity
     public partial class ComponentActivity : Android.App.Activity
     {
         public OnBackPressedDispatcher OnBackPressedDispatcher { get; } = new OnBackPressedDispatcher();
+
+        protected override void OnStart()
+        {
+            base.OnStart();
+            AndroidX.Lifecycle.ProcessLifecycleOwner.Get().ActivityStarted();
+        }
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+            AndroidX.Lifecycle.ProcessLifecycleOwner.Get().ActivityResumed();
+        }
+
+        protected override void OnPause()
+        {
+            base.OnPause();
+            AndroidX.Lifecycle.ProcessLifecycleOwner.Get().ActivityPaused();
+        }
+
+        protected override void OnStop()
+        {
+            base.OnStop();
+            AndroidX.Lifecycle.ProcessLifecycleOwner.Get().ActivityStopped();
+        }
 
         public override void OnBackPressed()
         {

@@ -1,5 +1,6 @@
-// Stands in for AndroidX.Lifecycle: the process lifecycle tells its observers the events the host raises
-// (Dispatch), as the app comes to the foreground or goes to the background.
+// Stands in for AndroidX.Lifecycle: the process lifecycle follows its activities' (ComponentActivity tells it), as
+// Android's does: it starts and resumes with the first activity started and resumed, pauses and stops with the last
+// (at once, where Android waits a moment); an observer added is brought up to the process's state.
 using System.Collections.Generic;
 
 namespace AndroidX.Lifecycle
@@ -50,25 +51,67 @@ namespace AndroidX.Lifecycle
     {
         private static readonly ProcessLifecycleOwner _instance = new ProcessLifecycleOwner();
 
+        private int _startedCounter;
+        private int _resumedCounter;
+
         public static ProcessLifecycleOwner Get() => _instance;
 
         public Lifecycle Lifecycle { get; } = new ProcessLifecycle();
 
         /// <summary>
-        /// Android's part, for the host: the process went through the event.
+        /// Android's part: the process went through the event.
         /// </summary>
         public void Dispatch(Lifecycle.Event @event) => ((ProcessLifecycle)Lifecycle).Dispatch(this, @event);
+
+        internal void ActivityStarted()
+        {
+            if (_startedCounter++ == 0)
+                Dispatch(Lifecycle.Event.OnStart);
+        }
+
+        internal void ActivityResumed()
+        {
+            if (_resumedCounter++ == 0)
+                Dispatch(Lifecycle.Event.OnResume);
+        }
+
+        internal void ActivityPaused()
+        {
+            if (--_resumedCounter == 0)
+                Dispatch(Lifecycle.Event.OnPause);
+        }
+
+        internal void ActivityStopped()
+        {
+            if (--_startedCounter == 0)
+                Dispatch(Lifecycle.Event.OnStop);
+        }
 
         private sealed class ProcessLifecycle : Lifecycle
         {
             private readonly List<ILifecycleObserver> _observers = new List<ILifecycleObserver>();
 
-            public override void AddObserver(ILifecycleObserver observer) => _observers.Add(observer);
+            /// <summary>The events that led to the process's state: created, then started, then resumed.</summary>
+            private readonly List<Event> _reached = new List<Event> { Event.OnCreate };
+
+            public override void AddObserver(ILifecycleObserver observer)
+            {
+                _observers.Add(observer);
+                foreach (var @event in _reached.ToArray())
+                {
+                    (observer as ILifecycleEventObserver)?.OnStateChanged(_instance, @event);
+                }
+            }
 
             public override void RemoveObserver(ILifecycleObserver observer) => _observers.Remove(observer);
 
             internal void Dispatch(ILifecycleOwner owner, Event @event)
             {
+                if (@event == Event.OnStart || @event == Event.OnResume)
+                    _reached.Add(@event);
+                else if (@event == Event.OnPause || @event == Event.OnStop)
+                    _reached.RemoveAt(_reached.Count - 1);
+
                 foreach (var observer in _observers.ToArray())
                 {
                     (observer as ILifecycleEventObserver)?.OnStateChanged(owner, @event);

@@ -21,6 +21,11 @@ namespace Microsoft.AppCenter
         {
             foreach (var service in services)
             {
+                if (service == typeof(Crashes.Crashes))
+                {
+                    Crashes.Crashes.Start();
+                }
+
                 Log($"{service.Name} started.");
             }
         }

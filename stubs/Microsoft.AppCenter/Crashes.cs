@@ -1,7 +1,9 @@
 // Stands in for App Center's Crashes: errors tracked are kept (TrackedErrors) and written to the log with their
-// properties and attachments; there is no crash of an earlier session here, and nothing is sent.
+// properties and attachments; nothing is sent. Started, it records an exception that ends the process in a file
+// in the app's files folder, and tells it at the next start (HasCrashedInLastSessionAsync).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -10,6 +12,8 @@ namespace Microsoft.AppCenter.Crashes
     public static partial class Crashes
     {
         private static bool _enabled = true;
+        private static bool _hasCrashedInLastSession;
+        private static bool _recordingCrashes;
 
         public static Func<ErrorReport, bool> ShouldProcessErrorReport { get; set; }
 
@@ -28,7 +32,28 @@ namespace Microsoft.AppCenter.Crashes
             return Task.CompletedTask;
         }
 
-        public static Task<bool> HasCrashedInLastSessionAsync() => Task.FromResult(false);
+        public static Task<bool> HasCrashedInLastSessionAsync() => Task.FromResult(_hasCrashedInLastSession);
+
+        private static string CrashFile => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "appcenter-crash.txt");
+
+        /// <summary>
+        /// AppCenter.Start's part: the crash the last session recorded is read (and cleared), and an exception that
+        /// ends this process is recorded for the next.
+        /// </summary>
+        internal static void Start()
+        {
+            _hasCrashedInLastSession = File.Exists(CrashFile);
+            if (_hasCrashedInLastSession)
+            {
+                File.Delete(CrashFile);
+            }
+
+            if (!_recordingCrashes)
+            {
+                _recordingCrashes = true;
+                AppDomain.CurrentDomain.UnhandledException += (_, e) => File.WriteAllText(CrashFile, e.ExceptionObject.ToString());
+            }
+        }
 
         public static void TrackError(Exception exception, IDictionary<string, string> properties = null, params ErrorAttachmentLog[] attachments)
         {

@@ -112,6 +112,15 @@ namespace Program.Tests.Android
         }
 
         [Fact]
+        public async Task AnIssuesDetailShowsItsFields()
+        {
+            using var program = await LaunchPadAsync();
+            await SeedIssueAsync(program);
+
+            await program.ShownAsync<IssueDetailContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Crack in the lobby wall"));
+        }
+
+        [Fact]
         public async Task AnIssuesStatusChanges()
         {
             using var program = await LaunchPadAsync();

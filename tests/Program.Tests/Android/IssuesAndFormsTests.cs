@@ -20,10 +20,12 @@ using TalreRen.Forms.View.Process.Detail;
 using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.Issue.Detail;
 using TalreRen.Forms.View.ItemAssign;
+using TalreRen.Forms.View.ItemSubscribe;
 using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Project;
 using TalreRen.Forms.View.Project.LaunchPad;
+using TalreRen.Toolkit.XF.Behaviors;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xunit;
@@ -118,6 +120,26 @@ namespace Program.Tests.Android
             await SeedIssueAsync(program);
 
             await program.ShownAsync<IssueDetailContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Crack in the lobby wall"));
+        }
+
+        [Fact]
+        public async Task ASubscriberIsAddedAndSaved()
+        {
+            using var program = await LaunchPadAsync();
+            var detail = await SeedIssueAsync(program);
+
+            await program.TapAsync(program.Views.OfType<ImageButton>().Single(b => b.Behaviors.OfType<ShowPopupOnClickBehavior>().Any()).Command);
+            // A menu item's view runs the item's click command, which runs the item's command.
+            await program.TapAsync(program.Views.Select(v => v.BindingContext).OfType<TalreRen.Toolkit.XF.Controls.Menu.MenuItem>().First(i => i.Command == detail.ShowSubscribeIssueCommand).MenuItemClickedCommand);
+            var subscribers = (await program.ShownAsync<ItemSubscriberListPopupPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapAsync(subscribers.AddUserCommand);
+            await program.PickAsync("Select by user");
+            await program.PickAsync("Bruno Silva");
+            await program.ShownAsync<ItemSubscriberListPopupPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Bruno Silva"));
+            await program.TapAsync(subscribers.SaveCommand);
+
+            // The list closes once the new subscriber is stored.
+            await program.ShownAsync<IssueDetailContentPage>();
         }
 
         [Fact]

@@ -20,7 +20,9 @@ namespace Business.Model.Converter.EnumConverter.Permission.Action
             {  "issueEdit",  IssuePermissionAction.Edit  },
             {  "issueReopen",  IssuePermissionAction.Reopen  },
             {  "issueShare",  IssuePermissionAction.Share  },
-            {  "issueAssign",  IssuePermissionAction.Assign  }
+            {  "issueAssign",  IssuePermissionAction.Assign  },
+            {  "issueSubscribe",  IssuePermissionAction.Subscribe  },
+            {  "issueSubscribeForOthers",  IssuePermissionAction.SubscribeForOthers  }
         })
         {
         }

@@ -18,9 +18,11 @@ using TalreRen.Forms.View.Finder;
 using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Process.Detail;
 using TalreRen.Forms.View.Issue.AddEdit;
+using TalreRen.Forms.View.Issue.AddEdit.AutoFill;
 using TalreRen.Forms.View.Issue.Detail;
 using TalreRen.Forms.View.ItemAssign;
 using TalreRen.Forms.View.ItemSubscribe;
+using TalreRen.Forms.View.Picker.Issue;
 using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Project;
@@ -103,6 +105,29 @@ namespace Program.Tests.Android
             await other.TapQualityTileAsync("Observations");
             var pulled = (await other.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2)).ViewModel;
             Assert.Contains("OBS-002", pulled.Results.Select(r => r.ClientId));
+        }
+
+        [Fact]
+        public async Task AnIssueIsAutoFilledFromTheSeedIssue()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Observations");
+            await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.AddItemCommand);
+            await program.PickAsync("Observation");
+            var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
+            await program.TapAsync(locationPicker.ChangeLocationCommand);
+            await program.PickAsync("Lobby");
+            await program.TapAsync(locationPicker.SetCommand);
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditLinkFieldViewModel))).ViewModel;
+
+            // No view of the edit page is bound to its auto-fill.
+            edit.AutoFillCommand.Execute().Subscribe();
+            await program.TapGestureAsync((await program.ShownAsync<IssuePickerBackdropContentPage>(p => p.ViewModel?.Results?.Count > 0)).ViewModel.SelectValueCommand);
+            // A user saves once the fields show: the seed issue has a description and no pass/fail/N-A value.
+            var autoFill = (await program.ShownAsync<IssueAutoFillEditorContentPage>(_ => program.Views.OfType<InputView>().Any(e => e.Text == "Crack in the lobby wall"))).ViewModel;
+            await program.TapAsync(autoFill.SaveCommand);
+
+            await program.ShownAsync<IssueEditContentPage>(_ => program.Views.OfType<InputView>().Any(e => e.BindingContext is IssueEditTextFieldViewModel && e.Text == "Crack in the lobby wall"));
         }
 
         /// <summary>Opens the seed observation from the Observations finder: its detail.</summary>

@@ -64,6 +64,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit.AutoF
 
 			var fieldValueSetter = _issueFieldValueSetterResolver.GetIssueFieldValueSetter<TValue>(_issueEditFieldViewModel);
 			var dataInputInfo = new DataInputInfo(DataInputType.AutoFill, null);
+			// A null history means the source issue has no value for the field: it is cleared.
+			if (history == null) return await fieldValueSetter.ClearFieldValueAsync(_issueEditFieldViewModel, _allIssueEditFieldViewModels, dataInputInfo);
 			var valueContainer = _valueExtractor(history);
 
 			switch (valueContainer.Action)

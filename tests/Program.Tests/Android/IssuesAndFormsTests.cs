@@ -21,14 +21,18 @@ using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Process.AddEdit;
 using TalreRen.Forms.View.Process.Detail;
 using TalreRen.Forms.View.Issue.AddEdit;
+using TalreRen.Forms.View.Issue.AddEdit.AutoFill;
 using TalreRen.Forms.View.Issue.Detail;
 using TalreRen.Forms.View.Issue.History;
 using TalreRen.Forms.View.ItemAssign;
+using TalreRen.Forms.View.ItemSubscribe;
+using TalreRen.Forms.View.Picker.Issue;
 using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Project;
 using TalreRen.Forms.View.Project.LaunchPad;
 using TalreRen.Forms.View.Settings;
+using TalreRen.Toolkit.XF.Behaviors;
 using TalreRen.Toolkit.XF.Controls;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
@@ -71,19 +75,29 @@ namespace Program.Tests.Android
             Assert.Equal("INS-001", Assert.Single(processes.Results).ClientId);
         }
 
+        /// <summary>
+        /// Adds an observation from the Observations finder through the profile and location pickers (the
+        /// Lobby), up to its edit page; gives the finder.
+        /// </summary>
+        private static async Task<IssueFinderViewModel> NewObservationAsync(RunningProgram program)
+        {
+            await program.TapQualityTileAsync("Observations");
+            var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            await program.TapAsync(finder.AddItemCommand);
+            await program.PickAsync("Observation");
+            var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
+            await program.TapAsync(locationPicker.ChangeLocationCommand);
+            await program.PickAsync("Lobby");
+            await program.TapAsync(locationPicker.SetCommand);
+            return finder;
+        }
+
         [Fact]
         public async Task AnIssueIsAddedThroughThePickersAndTheEditPageListedAndPushed()
         {
             using (var program = await LaunchPadAsync())
             {
-                await program.TapQualityTileAsync("Observations");
-                var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
-                await program.TapAsync(finder.AddItemCommand);
-                await program.PickAsync("Observation");
-                var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
-                await program.TapAsync(locationPicker.ChangeLocationCommand);
-                await program.PickAsync("Lobby");
-                await program.TapAsync(locationPicker.SetCommand);
+                var finder = await NewObservationAsync(program);
 
                 var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditLinkFieldViewModel))).ViewModel;
                 program.Type("Crack by the door", e => e.BindingContext is IssueEditTextFieldViewModel);
@@ -156,13 +170,7 @@ namespace Program.Tests.Android
             var settings = await program.ShownAsync<SettingsContentPage>(p => p.ViewModel?.CompanyUrlViewModel.ApiUrl == _server.Url && ((ICommand)p.ViewModel.SaveCommand).CanExecute(null));
             program.Views.OfType<SwitchCell>().Single(c => c.Text == Strings.SettingsCameraSectionUseInAppCameraServiceLabelTitle).On = true;
             await program.TapAsync(settings.ViewModel.SaveCommand);
-            await program.TapQualityTileAsync("Observations");
-            await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.AddItemCommand);
-            await program.PickAsync("Observation");
-            var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
-            await program.TapAsync(locationPicker.ChangeLocationCommand);
-            await program.PickAsync("Lobby");
-            await program.TapAsync(locationPicker.SetCommand);
+            await NewObservationAsync(program);
             var photo = (await program.ShownAsync<IssueEditContentPage>(p => p.ViewModel?.IssueFields?.OfType<IssueEditImageFieldViewModel>().Any() == true)).ViewModel.IssueFields.OfType<IssueEditImageFieldViewModel>().Single();
 
             await program.TapAsync(photo.TakePhotoCommand);
@@ -171,12 +179,58 @@ namespace Program.Tests.Android
             await program.ShownAsync<IssueEditContentPage>(_ => photo.AsyncImageLoader != null);
         }
 
+        [Fact]
+        public async Task AnIssueIsAutoFilledFromTheSeedIssue()
+        {
+            using var program = await LaunchPadAsync();
+            await NewObservationAsync(program);
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditLinkFieldViewModel))).ViewModel;
+
+            // No view of the edit page is bound to its auto-fill.
+            edit.AutoFillCommand.Execute().Subscribe();
+            await program.TapGestureAsync((await program.ShownAsync<IssuePickerBackdropContentPage>(p => p.ViewModel?.Results?.Count > 0)).ViewModel.SelectValueCommand);
+            // A user saves once the fields show: the seed issue has a description and no pass/fail/N-A value.
+            var autoFill = (await program.ShownAsync<IssueAutoFillEditorContentPage>(_ => program.Views.OfType<InputView>().Any(e => e.Text == "Crack in the lobby wall"))).ViewModel;
+            await program.TapAsync(autoFill.SaveCommand);
+
+            await program.ShownAsync<IssueEditContentPage>(_ => program.Views.OfType<InputView>().Any(e => e.BindingContext is IssueEditTextFieldViewModel && e.Text == "Crack in the lobby wall"));
+        }
+
         /// <summary>Opens the seed observation from the Observations finder: its detail.</summary>
         private static async Task<IssueDetailViewModel> SeedIssueAsync(RunningProgram program)
         {
             await program.TapQualityTileAsync("Observations");
             await program.TapGestureAsync((await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.SelectIssueCommand);
             return (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel != null)).ViewModel;
+        }
+
+        [Fact]
+        public async Task AnIssuesDetailShowsItsFields()
+        {
+            using var program = await LaunchPadAsync();
+            await SeedIssueAsync(program);
+
+            await program.ShownAsync<IssueDetailContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Crack in the lobby wall"));
+        }
+
+        [Fact]
+        public async Task ASubscriberIsAddedAndSaved()
+        {
+            using var program = await LaunchPadAsync();
+            var detail = await SeedIssueAsync(program);
+
+            await program.TapAsync(program.Views.OfType<ImageButton>().Single(b => b.Behaviors.OfType<ShowPopupOnClickBehavior>().Any()).Command);
+            // A menu item's view runs the item's click command, which runs the item's command.
+            await program.TapAsync(program.Views.Select(v => v.BindingContext).OfType<TalreRen.Toolkit.XF.Controls.Menu.MenuItem>().First(i => i.Command == detail.ShowSubscribeIssueCommand).MenuItemClickedCommand);
+            var subscribers = (await program.ShownAsync<ItemSubscriberListPopupPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapAsync(subscribers.AddUserCommand);
+            await program.PickAsync("Select by user");
+            await program.PickAsync("Bruno Silva");
+            await program.ShownAsync<ItemSubscriberListPopupPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Bruno Silva"));
+            await program.TapAsync(subscribers.SaveCommand);
+
+            // The list closes once the new subscriber is stored.
+            await program.ShownAsync<IssueDetailContentPage>();
         }
 
         [Fact]

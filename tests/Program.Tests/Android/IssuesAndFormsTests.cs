@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using Presentation.Resources.i18n;
 using Presentation.ViewModel.Finder;
 using Presentation.ViewModel.FormViewer;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
@@ -19,7 +20,9 @@ using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Process.Detail;
 using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.Issue.Detail;
+using TalreRen.Forms.View.Issue.History;
 using TalreRen.Forms.View.ItemAssign;
+using TalreRen.Forms.View.LinkField;
 using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Project;
@@ -134,8 +137,7 @@ namespace Program.Tests.Android
             using var program = await LaunchPadAsync();
             var detail = await SeedIssueAsync(program);
 
-            // No view of the detail is bound to its assignee history.
-            detail.ShowAssigneeHistoryCommand.Execute().Subscribe();
+            await program.TapMenuItemAsync(detail.ShowAssigneeHistoryCommand);
             // Its button shows once the change can run.
             var history = (await program.ShownAsync<ItemAssigneeHistoryPopupPage>(p => p.ViewModel != null && ((ICommand)p.ViewModel.ChangeItemAssigneeCommand).CanExecute(null))).ViewModel;
             await program.TapAsync(history.ChangeItemAssigneeCommand);
@@ -146,6 +148,52 @@ namespace Program.Tests.Android
             await program.TapAsync((await program.ShownAsync<ChangeItemAssigneePopupPage>(_ => change.AssignedTeam == "Site team")).ViewModel.SaveCommand);
 
             await program.ShownAsync<ItemAssigneeHistoryPopupPage>(_ => history.AssigneeHistories.Count == 1 && program.Views.OfType<Label>().Any(l => l.Text == "Site team"));
+        }
+
+        [Fact]
+        public async Task AnIssueIsEditedFromItsDetailsMenuAndItsLinksAndHistoryOpenFromIt()
+        {
+            using var program = await LaunchPadAsync();
+            var detail = await SeedIssueAsync(program);
+
+            await program.TapMenuItemAsync(detail.EditIssueCommand);
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Crack widened", e => e.BindingContext is IssueEditTextFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+
+            await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.ShowLinksAndReferencesCommand);
+            await program.TapAsync((await program.ShownAsync<LinkFieldListContentPage>(p => p.ViewModel != null)).ViewModel.BackCommand);
+
+            await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.ShowHistoryCommand);
+            await program.ShownAsync<IssueChronologicalHistoryContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Crack widened"));
+        }
+
+        [Fact]
+        public async Task AnAddedIssueIsDeletedFromItsDetailsMenuOnceConfirmedAndLeavesTheFinder()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Observations");
+            var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            var seeded = finder.Results.Select(r => r.ClientId).ToList();
+            await program.TapAsync(finder.AddItemCommand);
+            await program.PickAsync("Observation");
+            var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
+            await program.TapAsync(locationPicker.ChangeLocationCommand);
+            await program.PickAsync("Lobby");
+            await program.TapAsync(locationPicker.SetCommand);
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Loose tile", e => e.BindingContext is IssueEditTextFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+            var added = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == seeded.Count + 1)).ViewModel.Results.Single(r => !seeded.Contains(r.ClientId)).ClientId;
+
+            await program.TapGestureAsync(finder.SelectIssueCommand);
+            var detail = (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel?.ClientId == added)).ViewModel;
+            await program.TapMenuItemAsync(detail.DeleteIssueCommand);
+            await RunningProgram.PressAsync(Strings.ButtonCancelTitle);
+            await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.DeleteIssueCommand);
+            await RunningProgram.PressAsync(Strings.ButtonOkTitle);
+
+            await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Select(r => r.ClientId).SequenceEqual(seeded) == true);
         }
 
         [Fact]

@@ -17,12 +17,14 @@ using Presentation.ViewModel.Project;
 using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Presentation.ViewModel.Project.LaunchPad.Shortcut;
 using Rg.Plugins.Popup.Services;
+using TalreRen.Forms.Controls.Menu;
 using TalreRen.Forms.Droid;
 using TalreRen.Forms.View.Authentication;
 using TalreRen.Forms.View.Onboarding;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Project;
 using TalreRen.Forms.View.Project.LaunchPad;
+using TalreRen.Toolkit.XF.Behaviors;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Application = Xamarin.Forms.Application;
@@ -406,6 +408,15 @@ namespace Program.Tests.Android
             for (var i = 0; i < 300 && Shown() == null; i++)
                 await Task.Delay(100);
             Shown().PerformClick();
+        }
+
+        /// <summary>Opens the more-actions menu of the page on top and taps its item bound to the command, once the item shows.</summary>
+        public async Task TapMenuItemAsync(ICommand command)
+        {
+            TalreRen.Toolkit.XF.Controls.Menu.MenuItem Item() => Views.Select(v => v.BindingContext).OfType<TalreRen.Toolkit.XF.Controls.Menu.MenuItem>().FirstOrDefault(i => i.Command == command);
+            await TapAsync(Views.OfType<ImageButton>().Single(b => b.Behaviors.OfType<ShowPopupOnClickBehavior>().Any(p => p.PopupPage is MenuPopupPage)).Command);
+            await ShownAsync<MenuPopupPage>(_ => Item() != null);
+            await TapAsync(Item().MenuItemClickedCommand);
         }
 
         /// <summary>The activity is paused, stopped and destroyed, as when the user leaves the app.</summary>

@@ -75,7 +75,7 @@ namespace Program.Tests.Views
 
             var page = Activate<IssueDetailViewModel, IssueDetailContentPage>(viewModel);
 
-            var subscribe = (MenuItem)((MenuGroup)((MenuView)((MenuPopupPage)page.FindByName("MenuPopup")).PopupContent).MenuGroups[0])[0];
+            var subscribe = (MenuItem)((MenuGroup)((MenuView)((MenuPopupPage)page.FindByName("MenuPopup")).PopupContent).MenuGroups[1])[3];
             Assert.Same(viewModel.SubscribeIssueCommand, subscribe.Command);
         }
 

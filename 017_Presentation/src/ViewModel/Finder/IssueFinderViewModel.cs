@@ -108,8 +108,18 @@ namespace Presentation.ViewModel.Finder
                     // The detail view model is built lazily by the navigation service rather than
                     // up front.
                     await NavigationService.PushToNavigationStackAsync(() =>
-                            _issueDetailViewModelFactory(issueVm.Context,
-                                IssueDetailViewModel.IssueDetailOptions.From(true, true)),
+                        {
+                            var issueDetailViewModel = _issueDetailViewModelFactory(issueVm.Context,
+                                IssueDetailViewModel.IssueDetailOptions.From(true, true));
+                            // An issue deleted from its detail leaves the results: the search runs
+                            // again, as after an add.
+                            issueDetailViewModel.DeleteIssueCommand
+                                .Where(deleted => deleted)
+                                .SelectMany(_ => UnifiedSearchViewModel.ApplyFiltersCommand.Execute())
+                                .Subscribe()
+                                .DisposeWith(Disposables);
+                            return issueDetailViewModel;
+                        },
                         autoDisposeViewModel: true);
                 }
 

@@ -207,8 +207,7 @@ namespace Program.Tests.Android
             await program.TapGestureAsync(finder.SelectProcessCommand);
             await program.TapGestureAsync((await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowFormCommand);
             var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode == FormViewerControlMode.ExternalEditor)).ViewModel;
-            // No view on the page is bound to the mode's command (the mode editor is not built).
-            viewer.SetFormViewerControlModeCommand.Execute(FormViewerControlMode.InlineEditor).Subscribe();
+            await program.TapAsync(viewer.SetFormViewerControlModeCommand);
             // A user types once the form shows its fields with their values (the seed's slump).
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is FormViewerInlineTextFieldViewModel && v is Entry)
                 && program.Views.OfType<Entry>().Any(e => e.BindingContext is FormViewerInlineIntegerFieldViewModel && e.Text == "80"));

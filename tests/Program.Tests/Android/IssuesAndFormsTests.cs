@@ -17,6 +17,7 @@ using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.View.Finder;
 using TalreRen.Forms.View.FormViewer;
+using TalreRen.Forms.View.ItemController;
 using TalreRen.Forms.View.Process.Detail;
 using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.Issue.Detail;
@@ -194,6 +195,17 @@ namespace Program.Tests.Android
             await RunningProgram.PressAsync(Strings.ButtonOkTitle);
 
             await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Select(r => r.ClientId).SequenceEqual(seeded) == true);
+        }
+
+        [Fact]
+        public async Task AProcessControllerHistoryOpensFromItsDetailsMenu()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Inspections");
+            await program.TapGestureAsync((await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.SelectProcessCommand);
+
+            await program.TapMenuItemAsync((await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowControllerHistoryCommand);
+            await program.ShownAsync<ItemControllerHistoryPopupPage>(p => p.ViewModel != null && program.Views.OfType<Label>().Any(l => l.Text == "Site team"));
         }
 
         [Fact]

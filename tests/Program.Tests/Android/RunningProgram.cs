@@ -415,7 +415,8 @@ namespace Program.Tests.Android
         {
             TalreRen.Toolkit.XF.Controls.Menu.MenuItem Item() => Views.Select(v => v.BindingContext).OfType<TalreRen.Toolkit.XF.Controls.Menu.MenuItem>().FirstOrDefault(i => i.Command == command);
             await TapAsync(Views.OfType<ImageButton>().Single(b => b.Behaviors.OfType<ShowPopupOnClickBehavior>().Any(p => p.PopupPage is MenuPopupPage)).Command);
-            await ShownAsync<MenuPopupPage>(_ => Item() != null);
+            // A user waits until the item is enabled.
+            await ShownAsync<MenuPopupPage>(_ => Item() is { } item && item.MenuItemClickedCommand.CanExecute(item.CommandParameter));
             await TapAsync(Item().MenuItemClickedCommand);
         }
 

@@ -19,6 +19,7 @@ using Presentation.ViewModel.Project.LaunchPad.Shortcut;
 using Rg.Plugins.Popup.Services;
 using TalreRen.Forms.Controls.Menu;
 using TalreRen.Forms.Droid;
+using TalreRen.Forms.Droid.Implementation.ApplicationService.PushNotification;
 using TalreRen.Forms.View.Authentication;
 using TalreRen.Forms.View.Onboarding;
 using TalreRen.Forms.View.Picker.Project;
@@ -42,7 +43,7 @@ namespace Program.Tests.Android
         private readonly Instrumentation _instrumentation = new();
         private readonly MainActivity _mainActivity;
 
-        private RunningProgram(string dataFolder)
+        private RunningProgram(string dataFolder, Func<MainApp, Intent> launch = null)
         {
             DataFolder = dataFolder;
             // Each start is a new process: the head's process-wide singletons are made anew.
@@ -65,7 +66,7 @@ namespace Program.Tests.Android
             _mainActivity = new MainActivity
             {
                 Application = MainApp,
-                Intent = new Intent(MainApp, typeof(MainActivity)).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher)
+                Intent = launch?.Invoke(MainApp) ?? new Intent(MainApp, typeof(MainActivity)).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher)
             };
             _instrumentation.CallActivityOnCreate(_mainActivity, null);
             _instrumentation.CallActivityOnStart(_mainActivity);
@@ -80,6 +81,19 @@ namespace Program.Tests.Android
         /// <summary>Starts the program over the data folder given, or a new one.</summary>
         public static RunningProgram Start(string dataFolder = null) =>
             new(dataFolder ?? Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), nameof(RunningProgram), Guid.NewGuid().ToString("N"))).FullName);
+
+        /// <summary>
+        /// Starts the program over the data folder given as Android does when a notification is
+        /// tapped while it is not running: the head's NotificationActivity, created with the
+        /// notification's extras, starts MainActivity with the intent it makes.
+        /// </summary>
+        public static RunningProgram StartFromNotification(string dataFolder, global::Android.OS.Bundle extras) =>
+            new(dataFolder, app =>
+            {
+                var tapped = new NotificationActivity { Application = app, Intent = new Intent(app, typeof(NotificationActivity)).PutExtras(extras) };
+                new Instrumentation().CallActivityOnCreate(tapped, null);
+                return tapped.StartedActivities.Last();
+            });
 
         /// <summary>The page on top: the last popup, else the last modal page, else the page the navigation shows.</summary>
         public Page Top
@@ -151,6 +165,9 @@ namespace Program.Tests.Android
             if (element is Page page)
             {
                 children = children.Concat(page.ToolbarItems).Append(NavigationPage.GetTitleView(page));
+                // A tab shows under the toolbar of the tabbed page that holds it.
+                if (page.Parent is TabbedPage tabbedPage)
+                    children = children.Append(NavigationPage.GetTitleView(tabbedPage));
             }
 
             if (element is View view)
@@ -308,8 +325,9 @@ namespace Program.Tests.Android
         /// </summary>
         public async Task<ProjectViewModel> RowAsync(Func<ProjectViewModel, ICommand> command, ProjectViewModel gone = null, int seconds = 60)
         {
-            await ShownAsync<ProjectListContentPage>(_ => Row is { } row && row != gone && command(row).CanExecute(null), seconds);
-            return Row;
+            ProjectViewModel shown = null;
+            await ShownAsync<ProjectListContentPage>(_ => (shown = Row) is { } row && row != gone && command(row).CanExecute(null), seconds);
+            return shown;
         }
 
         /// <summary>Taps the command of the project list's row once it can run (a new row may replace the one seen as it is tapped).</summary>

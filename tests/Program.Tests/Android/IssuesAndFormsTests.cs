@@ -17,6 +17,7 @@ using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.View.Finder;
 using TalreRen.Forms.View.FormViewer;
+using TalreRen.Forms.View.FormViewer.History;
 using TalreRen.Forms.View.ItemController;
 using TalreRen.Forms.View.Process.Detail;
 using TalreRen.Forms.View.Issue.AddEdit;
@@ -179,8 +180,9 @@ namespace Program.Tests.Android
             await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.ShowLinksAndReferencesCommand);
             await program.TapAsync((await program.ShownAsync<LinkFieldListContentPage>(p => p.ViewModel != null)).ViewModel.BackCommand);
 
-            await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.EditIssueCommand);
-            await program.ShownAsync<IssueEditContentPage>(_ => program.Views.OfType<InputView>().Any(e => e.BindingContext is IssueEditTextFieldViewModel && e.Text == "Crack widened"));
+            // The edit is saved: the history shows it.
+            await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.ShowHistoryCommand);
+            await program.ShownAsync<IssueAggregatedHistoryContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Edited"));
         }
 
         [Fact]
@@ -220,6 +222,22 @@ namespace Program.Tests.Android
 
             await program.TapMenuItemAsync((await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowControllerHistoryCommand);
             await program.ShownAsync<ItemControllerHistoryPopupPage>(p => p.ViewModel != null && program.Views.OfType<Label>().Any(l => l.Text == "Site team"));
+        }
+
+        [Fact]
+        public async Task AFormsCommentsAndHistoryOpenFromItsMenu()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Inspections");
+            await program.TapGestureAsync((await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.SelectProcessCommand);
+            await program.TapGestureAsync((await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowFormCommand);
+            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel;
+
+            await program.TapMenuItemAsync(viewer.ShowCommentHistoryCommand);
+            await program.TapAsync((await program.ShownAsync<FormViewerFormCommentHistoryPopupPage>(p => p.ViewModel != null)).ViewModel.CloseHistoryCommand);
+
+            await program.TapMenuItemAsync((await program.ShownAsync<FormViewerContentPage>()).ViewModel.ShowFormHistoryCommand);
+            await program.ShownAsync<FormAggregatedHistoryContentPage>(p => p.ViewModel != null);
         }
 
         [Fact]

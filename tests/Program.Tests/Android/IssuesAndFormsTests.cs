@@ -19,6 +19,8 @@ using TalreRen.Forms.Implementation.ApplicationService.Media;
 using TalreRen.Forms.View.Finder;
 using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Process.AddEdit;
+using TalreRen.Forms.View.FormViewer.History;
+using TalreRen.Forms.View.ItemController;
 using TalreRen.Forms.View.Process.Detail;
 using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.Issue.AddEdit.AutoFill;
@@ -27,6 +29,7 @@ using TalreRen.Forms.View.Issue.History;
 using TalreRen.Forms.View.ItemAssign;
 using TalreRen.Forms.View.ItemSubscribe;
 using TalreRen.Forms.View.Picker.Issue;
+using TalreRen.Forms.View.LinkField;
 using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Project;
@@ -144,8 +147,7 @@ namespace Program.Tests.Android
                     program.Type(reference, e => e.IsEnabled);
                     await program.ShownAsync<ConfirmAddingProcessPopupPage>(_ => confirm.ExternalReference == reference);
                     await program.TapAsync(confirm.SaveCommand);
-                    // No view of the detail is bound to its back command (the page swallows the back press).
-                    (await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.BackCommand.Execute().Subscribe();
+                    await program.TapAsync((await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.BackCommand);
                     await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == count + 1);
                 }
 
@@ -239,9 +241,7 @@ namespace Program.Tests.Android
             using var program = await LaunchPadAsync();
             var detail = await SeedIssueAsync(program);
 
-            // The status badge sits in the header of the fields list, which the driver's walk does not reach.
-            await program.ShownAsync<IssueDetailContentPage>(_ => ((ICommand)detail.ChangeStatusCommand).CanExecute(null));
-            detail.ChangeStatusCommand.Execute().Subscribe();
+            await program.TapMenuItemAsync(detail.ChangeStatusCommand);
             var status = (await program.ShownAsync<AddIssueStatusPopupPage>(p => p.ViewModel != null)).ViewModel;
             await program.TapAsync(status.EditStatusCommand);
             await program.PickAsync("Closed");
@@ -256,8 +256,7 @@ namespace Program.Tests.Android
             using var program = await LaunchPadAsync();
             var detail = await SeedIssueAsync(program);
 
-            // No view of the detail is bound to its assignee history.
-            detail.ShowAssigneeHistoryCommand.Execute().Subscribe();
+            await program.TapMenuItemAsync(detail.ShowAssigneeHistoryCommand);
             // Its button shows once the change can run.
             var history = (await program.ShownAsync<ItemAssigneeHistoryPopupPage>(p => p.ViewModel != null && ((ICommand)p.ViewModel.ChangeItemAssigneeCommand).CanExecute(null))).ViewModel;
             await program.TapAsync(history.ChangeItemAssigneeCommand);
@@ -276,12 +275,85 @@ namespace Program.Tests.Android
             using var program = await LaunchPadAsync();
             var detail = await SeedIssueAsync(program);
 
-            // No view of the detail is bound to its history.
-            detail.ShowHistoryCommand.Execute().Subscribe();
+            await program.TapMenuItemAsync(detail.ShowHistoryCommand);
             var history = (await program.ShownAsync<IssueAggregatedHistoryContentPage>(p => p.ViewModel != null)).ViewModel;
             await program.TapAsync(history.BackCommand);
 
             await program.ShownAsync<IssueDetailContentPage>();
+        }
+
+        [Fact]
+        public async Task AnIssueIsEditedFromItsDetailsMenuAndItsLinksOpenFromIt()
+        {
+            using var program = await LaunchPadAsync();
+            var detail = await SeedIssueAsync(program);
+
+            await program.TapMenuItemAsync(detail.EditIssueCommand);
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Crack widened", e => e.BindingContext is IssueEditTextFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+
+            await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.ShowLinksAndReferencesCommand);
+            await program.TapAsync((await program.ShownAsync<LinkFieldListContentPage>(p => p.ViewModel != null)).ViewModel.BackCommand);
+
+            // The edit is saved: the history shows it.
+            await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.ShowHistoryCommand);
+            await program.ShownAsync<IssueAggregatedHistoryContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Edited"));
+        }
+
+        [Fact]
+        public async Task AnAddedIssueIsDeletedFromItsDetailsMenuOnceConfirmedAndLeavesTheFinder()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Observations");
+            var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            var seeded = finder.Results.Select(r => r.ClientId).ToList();
+            await program.TapAsync(finder.AddItemCommand);
+            await program.PickAsync("Observation");
+            var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
+            await program.TapAsync(locationPicker.ChangeLocationCommand);
+            await program.PickAsync("Lobby");
+            await program.TapAsync(locationPicker.SetCommand);
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Loose tile", e => e.BindingContext is IssueEditTextFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+            var added = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == seeded.Count + 1)).ViewModel.Results.Single(r => !seeded.Contains(r.ClientId)).ClientId;
+
+            await program.TapGestureAsync(finder.SelectIssueCommand);
+            var detail = (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel?.ClientId == added)).ViewModel;
+            await program.TapMenuItemAsync(detail.DeleteIssueCommand);
+            await RunningProgram.PressAsync(Strings.ButtonCancelTitle);
+            await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.DeleteIssueCommand);
+            await RunningProgram.PressAsync(Strings.ButtonOkTitle);
+
+            await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Select(r => r.ClientId).SequenceEqual(seeded) == true);
+        }
+
+        [Fact]
+        public async Task AProcessControllerHistoryOpensFromItsDetailsMenu()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Inspections");
+            await program.TapGestureAsync((await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.SelectProcessCommand);
+
+            await program.TapMenuItemAsync((await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowControllerHistoryCommand);
+            await program.ShownAsync<ItemControllerHistoryPopupPage>(p => p.ViewModel != null && program.Views.OfType<Label>().Any(l => l.Text == "Site team"));
+        }
+
+        [Fact]
+        public async Task AFormsCommentsAndHistoryOpenFromItsMenu()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Inspections");
+            await program.TapGestureAsync((await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.SelectProcessCommand);
+            await program.TapGestureAsync((await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowFormCommand);
+            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel;
+
+            await program.TapMenuItemAsync(viewer.ShowCommentHistoryCommand);
+            await program.TapAsync((await program.ShownAsync<FormViewerFormCommentHistoryPopupPage>(p => p.ViewModel != null)).ViewModel.CloseHistoryCommand);
+
+            await program.TapMenuItemAsync((await program.ShownAsync<FormViewerContentPage>()).ViewModel.ShowFormHistoryCommand);
+            await program.ShownAsync<FormAggregatedHistoryContentPage>(p => p.ViewModel != null);
         }
 
         [Fact]
@@ -295,8 +367,7 @@ namespace Program.Tests.Android
             await program.TapGestureAsync(finder.SelectProcessCommand);
             await program.TapGestureAsync((await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowFormCommand);
             var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode == FormViewerControlMode.ExternalEditor)).ViewModel;
-            // No view on the page is bound to the mode's command (the mode editor is not built).
-            viewer.SetFormViewerControlModeCommand.Execute(FormViewerControlMode.InlineEditor).Subscribe();
+            await program.TapAsync(viewer.SetFormViewerControlModeCommand);
             // A user types once the form shows its fields with their values (the seed's slump).
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is FormViewerInlineTextFieldViewModel && v is Entry)
                 && program.Views.OfType<Entry>().Any(e => e.BindingContext is FormViewerInlineIntegerFieldViewModel && e.Text == "80"));
@@ -329,8 +400,7 @@ namespace Program.Tests.Android
             var process = (await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel;
             await program.TapGestureAsync(process.ShowFormCommand);
             var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode == FormViewerControlMode.ExternalEditor)).ViewModel;
-            // No view on the page is bound to the mode's command (the mode editor is not built).
-            viewer.SetFormViewerControlModeCommand.Execute(FormViewerControlMode.InlineEditor).Subscribe();
+            await program.TapAsync(viewer.SetFormViewerControlModeCommand);
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v is PassFailNACheckboxView));
             await program.TapAsync(((FormViewerInlineCheckboxFieldViewModel)program.Views.OfType<CheckboxView>().Single().BindingContext).ChangeStateCommand);
             await program.TapAsync(((FormViewerInlinePassFailNaFieldViewModel)program.Views.OfType<PassFailNACheckboxView>().Single().BindingContext).ChangeStateCommand);

@@ -71,6 +71,18 @@ namespace Xamarin.Forms.Platform.Android
             ((IElementController)Element)?.SetValueFromRenderer(Entry.TextProperty, EditText.Text);
     }
 
+    public class EntryRenderer : EntryRendererBase<EditText>
+    {
+        public EntryRenderer(Context context)
+            : base(context)
+        {
+        }
+
+        protected override EditText EditText => Control;
+
+        protected override EditText CreateNativeControl() => new EditText(Context);
+    }
+
     public abstract class EditorRendererBase<TControl> : ViewRenderer<Editor, TControl>
         where TControl : AView
     {

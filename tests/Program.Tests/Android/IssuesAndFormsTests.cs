@@ -3,6 +3,9 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using Android.Views.InputMethods;
+using Android.Widget;
+using Presentation.Resources.i18n;
 using Presentation.ViewModel.Finder;
 using Presentation.ViewModel.FormViewer;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
@@ -12,6 +15,7 @@ using Presentation.ViewModel.Issue.Detail;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Project;
 using Presentation.ViewModel.Project.LaunchPad.Feature;
+using Presentation.ViewModel.UnifiedSearch.Filter;
 using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.View.Finder;
@@ -26,6 +30,7 @@ using TalreRen.Forms.View.Project;
 using TalreRen.Forms.View.Project.LaunchPad;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace Program.Tests.Android
@@ -101,6 +106,25 @@ namespace Program.Tests.Android
             await other.TapQualityTileAsync("Observations");
             var pulled = (await other.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2)).ViewModel;
             Assert.Contains("OBS-002", pulled.Results.Select(r => r.ClientId));
+        }
+
+        [Fact]
+        public async Task AFindersFilterIsAddedSetAndApplied()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Observations");
+            var finder = await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0);
+            await program.TapAsync(await program.BoundCommandAsync(nameof(finder.ShowBackLayerCommand)));
+            await program.TapAsync(finder.ViewModel.UnifiedSearchViewModel.AddFilterCommand);
+            await program.PickAsync(Strings.UnifiedSearchIssueIssueTemplateTitleCriteriaTitle);
+
+            // Snags only, typed and taken with the keyboard's Done key: the seed's observation drops out.
+            await program.ShownAsync<IssueFinderBackdropContentPage>(_ => program.Views.Any(v => v is Entry && v.BindingContext is FreeTextMultiValueFilterViewModel));
+            program.Type("Snag", e => e.BindingContext is FreeTextMultiValueFilterViewModel);
+            ((ViewRenderer<Entry, EditText>)Platform.GetRenderer(program.Views.OfType<Entry>().Single(e => e.BindingContext is FreeTextMultiValueFilterViewModel))).Control.OnEditorAction(ImeAction.Done);
+            await program.TapAsync(await program.BoundCommandAsync(nameof(finder.DismissBackLayerCommand)));
+
+            await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 0);
         }
 
         /// <summary>Opens the seed observation from the Observations finder: its detail.</summary>

@@ -408,6 +408,23 @@ namespace Program.Tests.Android
             Shown().PerformClick();
         }
 
+        private static readonly FieldInfo _bindingField = typeof(BindableObject).GetNestedType("BindablePropertyContext", BindingFlags.NonPublic).GetField("Binding");
+
+        /// <summary>
+        /// The command a view of the page on top is bound to by the path given, once it shows: for a command the page
+        /// makes anew each time it is read (the backdrop's show and dismiss commands).
+        /// </summary>
+        public async Task<ICommand> BoundCommandAsync(string path)
+        {
+            ICommand Find() => (from view in Views
+                                let properties = (IDictionary)_propertiesField.GetValue(view)
+                                from BindableProperty property in properties.Keys.Cast<BindableProperty>().ToList()
+                                where (_bindingField.GetValue(properties[property]) as Binding)?.Path == path
+                                select view.GetValue(property) as ICommand).FirstOrDefault(c => c != null);
+            await ShownAsync<Page>(_ => Find() != null);
+            return Find();
+        }
+
         /// <summary>The activity is paused, stopped and destroyed, as when the user leaves the app.</summary>
         public void Dispose()
         {

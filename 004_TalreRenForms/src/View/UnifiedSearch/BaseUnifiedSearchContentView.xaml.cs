@@ -1,19 +1,21 @@
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace TalreRen.Forms.View.UnifiedSearch
 {
     /// <summary>
-    /// The criteria block of a unified search view, headed by its title.
+    /// The criteria block of a unified search view, headed by its title: the enabled filters, each
+    /// shown through its filter view, and the add, reset and manage-bookmarks actions.
     /// </summary>
-    public class BaseUnifiedSearchContentView : ContentView
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class BaseUnifiedSearchContentView : ContentView
     {
         public static readonly BindableProperty TitleProperty = BindableProperty.Create(nameof(Title), typeof(string),
-            typeof(BaseUnifiedSearchContentView), default(string),
-            propertyChanged: (b, o, n) => ((Label) ((BaseUnifiedSearchContentView) b).Content).Text = (string) n);
+            typeof(BaseUnifiedSearchContentView), default(string));
 
         public BaseUnifiedSearchContentView()
         {
-            Content = new Label();
+            InitializeComponent();
         }
 
         public string Title

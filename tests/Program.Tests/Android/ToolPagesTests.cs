@@ -88,7 +88,8 @@ namespace Program.Tests.Android
 
         /// <summary>
         /// The seed's dashboard, opened from the launch pad, loads the dashboard viewer's page in
-        /// its web view with the access token the server gave and the company's API address.
+        /// its web view with the access token the server gave and the company's API address; the
+        /// viewer's dashboard picker lists it.
         /// </summary>
         [Fact]
         public async Task TheDashboardViewerLoadsItsUrlWithTheToken()
@@ -107,6 +108,11 @@ namespace Program.Tests.Android
             Assert.EndsWith("/index.html#/dashboard", webView.Url);
             Assert.Equal(_server.Url + "api", page.ViewModel.DashboardViewerParameter.ApiBaseUrl);
             Assert.NotEmpty(page.ViewModel.DashboardViewerParameter.DashboardAccessToken);
+
+            // The title's picker lists the project's dashboard; picking it shows it.
+            await program.TapAsync(page.ViewModel.PickDashboardCommand);
+            await program.PickAsync("Site progress");
+            await program.ShownAsync<DashboardViewerContentPage>(p => p.ViewModel.DashboardTitle == "Site progress");
         }
 
         /// <summary>

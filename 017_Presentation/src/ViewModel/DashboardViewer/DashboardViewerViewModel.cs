@@ -670,10 +670,10 @@ namespace Presentation.ViewModel.DashboardViewer
         #region Private members
         private void UpdateDashboardPickerOptions()
         {
-            // The current dashboard is left out so the picker lists only the others. Requires both
-            // Dashboards and DashboardToBeDisplayed to be set, which the command's enable
-            // condition and the default selection provide.
-            var options = Dashboards.Where(dashboard => dashboard.Id != DashboardToBeDisplayed.Id);
+            // Every dashboard of the project is listed, the one shown too: leaving it out left a
+            // project's only dashboard with an empty picker. Requires Dashboards to be set, which
+            // the command's enable condition provides.
+            var options = Dashboards;
 
             var obc = _lazyDashboardPickerOptionsObc.Value;
 

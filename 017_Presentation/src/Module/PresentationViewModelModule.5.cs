@@ -52,7 +52,8 @@ namespace Presentation.Module
         private void Load5(ContainerBuilder builder)
         {
 
-            builder.RegisterType<DashboardViewModel>().AsSelf().InstancePerLifetimeScope();
+            // One view model a dashboard: the viewer makes one for each of the project's dashboards.
+            builder.RegisterType<DashboardViewModel>().AsSelf().InstancePerDependency();
 
             builder.Register<Func<IIssueContext, ItemAssigneeHistoryViewModel>>(c =>
             {

@@ -3,6 +3,8 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using Android.Views.InputMethods;
+using Android.Widget;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.Finder;
 using Presentation.ViewModel.FormViewer;
@@ -13,6 +15,7 @@ using Presentation.ViewModel.Issue.Detail;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Project;
 using Presentation.ViewModel.Project.LaunchPad.Feature;
+using Presentation.ViewModel.UnifiedSearch.Filter;
 using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.Implementation.ApplicationService.Media;
@@ -35,10 +38,10 @@ using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Project;
 using TalreRen.Forms.View.Project.LaunchPad;
 using TalreRen.Forms.View.Settings;
-using TalreRen.Toolkit.XF.Behaviors;
 using TalreRen.Toolkit.XF.Controls;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace Program.Tests.Android
@@ -198,6 +201,25 @@ namespace Program.Tests.Android
             await program.ShownAsync<IssueEditContentPage>(_ => program.Views.OfType<InputView>().Any(e => e.BindingContext is IssueEditTextFieldViewModel && e.Text == "Crack in the lobby wall"));
         }
 
+        [Fact]
+        public async Task AFindersFilterIsAddedSetAndApplied()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Observations");
+            var finder = await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0);
+            await program.TapAsync(await program.BoundCommandAsync(nameof(finder.ShowBackLayerCommand)));
+            await program.TapAsync(finder.ViewModel.UnifiedSearchViewModel.AddFilterCommand);
+            await program.PickAsync(Strings.UnifiedSearchIssueIssueTemplateTitleCriteriaTitle);
+
+            // Snags only, typed and taken with the keyboard's Done key: the seed's observation drops out.
+            await program.ShownAsync<IssueFinderBackdropContentPage>(_ => program.Views.Any(v => v is Entry && v.BindingContext is FreeTextMultiValueFilterViewModel));
+            program.Type("Snag", e => e.BindingContext is FreeTextMultiValueFilterViewModel);
+            ((ViewRenderer<Entry, EditText>)Platform.GetRenderer(program.Views.OfType<Entry>().Single(e => e.BindingContext is FreeTextMultiValueFilterViewModel))).Control.OnEditorAction(ImeAction.Done);
+            await program.TapAsync(await program.BoundCommandAsync(nameof(finder.DismissBackLayerCommand)));
+
+            await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 0);
+        }
+
         /// <summary>Opens the seed observation from the Observations finder: its detail.</summary>
         private static async Task<IssueDetailViewModel> SeedIssueAsync(RunningProgram program)
         {
@@ -221,9 +243,7 @@ namespace Program.Tests.Android
             using var program = await LaunchPadAsync();
             var detail = await SeedIssueAsync(program);
 
-            await program.TapAsync(program.Views.OfType<ImageButton>().Single(b => b.Behaviors.OfType<ShowPopupOnClickBehavior>().Any()).Command);
-            // A menu item's view runs the item's click command, which runs the item's command.
-            await program.TapAsync(program.Views.Select(v => v.BindingContext).OfType<TalreRen.Toolkit.XF.Controls.Menu.MenuItem>().First(i => i.Command == detail.ShowSubscribeIssueCommand).MenuItemClickedCommand);
+            await program.TapMenuItemAsync(detail.ShowSubscribeIssueCommand);
             var subscribers = (await program.ShownAsync<ItemSubscriberListPopupPage>(p => p.ViewModel != null)).ViewModel;
             await program.TapAsync(subscribers.AddUserCommand);
             await program.PickAsync("Select by user");

@@ -101,7 +101,8 @@ namespace Program.Tests.Android
         /// <summary>
         /// The seed's dashboard, opened from the launch pad, loads the dashboard viewer's page in
         /// its web view with the access token the server gave and the company's API address; the
-        /// page, once it reports it is initialized, is set up with no warning.
+        /// page, once it reports it is initialized, is set up with no warning; the viewer's dashboard
+        /// picker lists the project's other dashboard, and picking it shows it.
         /// </summary>
         [Fact]
         public async Task TheDashboardViewerLoadsItsUrlWithTheToken()
@@ -129,6 +130,11 @@ namespace Program.Tests.Android
             bridge.HandleMessage("{\"Name\":\"DashboardViewerInitialized\"}");
             await Task.Delay(1000);
             Assert.Null(page.ViewModel.WarningMessage);
+
+            // The title's picker lists the project's other dashboard; picking it shows it.
+            await program.TapAsync(page.ViewModel.PickDashboardCommand);
+            await program.PickAsync("Quality overview");
+            await program.ShownAsync<DashboardViewerContentPage>(p => p.ViewModel.DashboardTitle == "Quality overview");
         }
 
         /// <summary>

@@ -510,7 +510,10 @@ namespace TalreRen.Forms.Droid.Module
                    .Named<IHttpMessageHandlerFactory>("platform-specific")
                    .SingleInstance();
 
+            // The button titles are left to the service's own strings, not the app version that a
+            // plain Func<string> resolves to.
             builder.RegisterType<AndroidDateTimeInputService>()
+                   .WithParameter((p, c) => p.ParameterType == typeof(Func<string>), (p, c) => null)
                    .As<IDateTimeInputService>()
                    .Named<IDateTimeInputService>("platform-specific")
                    .SingleInstance();

@@ -390,6 +390,30 @@ namespace Program.Tests.Android
         }
 
         [Fact]
+        public async Task AFormsDueDateIsSetThroughTheDateDialogInTheInlineEditor()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Inspections");
+            var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            await program.ShownAsync<ProcessFinderBackdropContentPage>(p => program.Views.OfType<TapGestureRecognizer>().Where(g => g.Command == finder.SelectProcessCommand).All(g => p.ViewModel.Results.Contains(g.CommandParameter)));
+            await program.TapGestureAsync(finder.SelectProcessCommand);
+            await program.TapGestureAsync((await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowFormCommand);
+            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode == FormViewerControlMode.ExternalEditor)).ViewModel;
+            await program.TapAsync(viewer.SetFormViewerControlModeCommand);
+            await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is FormViewerInlineDateFieldViewModel));
+            var due = (FormViewerInlineDateFieldViewModel)program.Views.First(v => v.BindingContext is FormViewerInlineDateFieldViewModel).BindingContext;
+
+            await program.TapAsync(due.ChangeDateCommand);
+            var dialog = await program.DataInputDialogAsync();
+            dialog.FindViewById<global::Android.Widget.DatePicker>(global::ApplicationService.Android.Resource.Id.spinnerDatePicker).DateTime = new DateTime(2026, 5, 2);
+            // A user taps the button that reads "Set".
+            new[] { global::ApplicationService.Android.Resource.Id.dialogClearButton, global::ApplicationService.Android.Resource.Id.dialogSetButton }
+                .Select(id => dialog.FindViewById<global::Android.Widget.Button>(id)).Single(b => b.Text == "Set").PerformClick();
+
+            await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext == due && (v is Label l && l.Text?.Contains("2026") == true || v is InputView e && e.Text?.Contains("2026") == true)));
+        }
+
+        [Fact]
         public async Task AChecklistsCheckboxAndPassFailFieldsAreSetInTheInlineEditorAndReadBack()
         {
             using var program = await LaunchPadAsync();

@@ -457,5 +457,14 @@ namespace Program.Tests.Android
                 }
             }
         }
+
+        /// <summary>The head's data-input dialog (date, number, text or signature) shown over the activity, once it shows.</summary>
+        public async Task<global::Android.Views.View> DataInputDialogAsync()
+        {
+            global::Android.Views.View Shown() => _mainActivity.SupportFragmentManager.FindFragmentByTag("dataInputPicker")?.View;
+            for (var i = 0; i < 300 && Shown() == null; i++)
+                await Task.Delay(100);
+            return Shown();
+        }
     }
 }

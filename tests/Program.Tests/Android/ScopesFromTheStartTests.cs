@@ -14,8 +14,10 @@ using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Presentation.ViewModel.Project.LaunchPad.Shortcut;
 using Program.Tests.Server;
 using Program.Tests.Views;
+using TalreRen.Forms.View.Authentication;
 using TalreRen.Forms.View.DocumentRepository;
 using TalreRen.Forms.View.Picker.Project;
+using TalreRen.Forms.View.Menu;
 using TalreRen.Forms.View.PlanViewer;
 using TalreRen.Forms.View.Project;
 using TalreRen.Forms.View.Project.LaunchPad;
@@ -103,6 +105,23 @@ namespace Program.Tests.Android
             await program.ShownAsync<Page>(p => p == repository.Children.Last());
             program.Type("Spec");
             await program.ShownAsync<Page>(p => p == repository.Children.Last() && Row("Specifications.pdf") != null);
+        }
+
+        [Fact]
+        public async Task SigningOutFromTheSideMenuShowsTheSignInAndTracksNoError()
+        {
+            var tracked = Crashes.TrackedErrors.Count;
+            using var program = RunningProgram.Start();
+            await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
+            ((FlyoutPage)((NavigationPage)Application.Current.MainPage).CurrentPage).IsPresented = true; // the drawer's toggle
+
+            MenuItemViewModel SignOut() => program.Views.Select(v => v.BindingContext).OfType<MenuItemViewModel>().FirstOrDefault(m => m.Title == Strings.MenuItemSignOutTitle);
+            await program.ShownAsync<MainSideMenuContentPage>(_ => SignOut() != null);
+            await program.TapAsync(SignOut().OnClickCommand);
+
+            await program.ShownAsync<AuthenticationCompanyUrlContentPage>();
+            await Task.Delay(1000); // the side menu's providers built their items again a moment after the sign-in page showed
+            Assert.Empty(Crashes.TrackedErrors.Skip(tracked).Select(e => e.Exception.ToString()));
         }
 
         [Fact]

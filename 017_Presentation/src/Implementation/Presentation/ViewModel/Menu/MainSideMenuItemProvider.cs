@@ -9,7 +9,7 @@ using DynamicData;
 
 namespace Presentation.Implementation.Presentation.ViewModel.Menu
 {
-    public class MainSideMenuItemProvider : IMenuItemProvider
+    public class MainSideMenuItemProvider : IMenuItemProvider, IDisposable
     {
         private readonly IEnumerable<IMenuItemsProvider> _menuItemsProviders;
         private readonly Lazy<IObservableList<MenuItemViewModel>> _lazyMenuItems;
@@ -31,6 +31,15 @@ namespace Presentation.Implementation.Presentation.ViewModel.Menu
         public IObservableList<MenuItemViewModel> GetMenuItems()
         {
             return _lazyMenuItems.Value;
+        }
+
+        /// <summary>
+        /// Ends the subscription to the menu item providers with the scope that made them (the
+        /// user's, ended at sign-out), so none of them builds items afterwards.
+        /// </summary>
+        public void Dispose()
+        {
+            _menuItemDisposable?.Dispose();
         }
 
         /// <summary>

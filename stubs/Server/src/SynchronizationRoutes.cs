@@ -123,7 +123,9 @@ namespace Server
 				var zip = new MemoryStream();
 				using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
 					foreach (var (resource, name) in stored.Skip(((page ?? 1) - 1) * size).Take(size))
-						using (var entry = archive.CreateEntry(resource.ResourceType + "s/" + Path.GetFileName(name)).Open())
+						// A document's file is named after its document, as the app keeps it (016's EntityResourceIdentifier).
+						using (var entry = archive.CreateEntry(resource.ResourceType + "s/" + Path.GetFileName(resource.ResourceType is ResourceType.Document or ResourceType.LinkedDocument
+							? BlobStorage.BlobName(resource.ResourceType, resource.ReferenceEntityId, resource.MimeType) : name)).Open())
 							await blobs.Blob(projectCode, name).DownloadToAsync(entry);
 
 				context.Response.Headers["Resource-Count"] = stored.Count.ToString();

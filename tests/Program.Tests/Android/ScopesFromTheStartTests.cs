@@ -14,7 +14,9 @@ using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Presentation.ViewModel.Project.LaunchPad.Shortcut;
 using Program.Tests.Server;
 using Program.Tests.Views;
+using Syncfusion.SfPdfViewer.XForms;
 using TalreRen.Forms.View.Authentication;
+using TalreRen.Forms.View.DocumentPreview;
 using TalreRen.Forms.View.DocumentRepository;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Menu;
@@ -92,7 +94,7 @@ namespace Program.Tests.Android
         }
 
         [Fact]
-        public async Task TheDocumentRepositoryListsTheSeedDocumentAndASearchFindsIt()
+        public async Task TheDocumentRepositoryListsTheSeedDocumentASearchFindsItAndItsPreviewOpens()
         {
             using var program = RunningProgram.Start();
             await OpenedAsync(program);
@@ -105,6 +107,10 @@ namespace Program.Tests.Android
             await program.ShownAsync<Page>(p => p == repository.Children.Last());
             program.Type("Spec");
             await program.ShownAsync<Page>(p => p == repository.Children.Last() && Row("Specifications.pdf") != null);
+
+            // The row found, tapped (its card's gesture): the preview opens with the document loaded.
+            await program.TapGestureAsync(program.Views.OfType<TapGestureRecognizer>().First(g => (g.BindingContext as BindableObject)?.BindingContext == Row("Specifications.pdf")).Command);
+            await program.ShownAsync<DocumentPreviewContentPage>(_ => program.Views.OfType<SfPdfViewer>().Any(v => v.SaveDocumentAsync().Result?.Length == 218)); // the seed's PDF
         }
 
         [Fact]

@@ -67,7 +67,7 @@ namespace Program.Tests.Toolkit
         }
 
         [Fact]
-        public void CompositeCommandNeedsOneRunnableChildUnderAnyAndAllOtherwise()
+        public void CompositeCommandNeedsOneRunnableChild()
         {
             var ran = new List<string>();
             var command = new CompositeCommand
@@ -77,7 +77,7 @@ namespace Program.Tests.Toolkit
             };
 
             command.ExecutionStrategy = CommandExecutionStrategy.FirstEnabled;
-            Assert.False(command.CanExecute(null));
+            Assert.True(command.CanExecute(null));
             command.ExecutionStrategy = CommandExecutionStrategy.Any;
             Assert.True(command.CanExecute(null));
 

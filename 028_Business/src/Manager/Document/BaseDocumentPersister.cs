@@ -43,14 +43,22 @@ namespace Business.Manager.Document
 
         public bool IsPersisted(IDocument document) => GetPersistedDocumentInfo(document) != null;
 
+        /// <summary>
+        /// A document the project's synchronisation brought (offline mode) is stored under its id
+        /// too, with no record: its info is the document's own.
+        /// </summary>
         public IDocumentInfo GetPersistedDocumentInfo(IDocument document)
         {
             var projectContext = ProjectContext;
+            var resourceDescription = _entityResourceIdentifier.GetResourceDescription(document, projectContext.User, projectContext.Project);
             return projectContext.ProjectRealmService.ExecuteInRealmThread(realm =>
             {
                 var persistedDocument = realm.Find<RealmPersistedDocument>(document.Id);
                 return persistedDocument == null ? null : ToDocumentInfo(projectContext, persistedDocument);
-            });
+            }) ?? (projectContext.ResourceService.Exists(resourceDescription)
+                ? new DocumentInfo(document.Id, document.SyncedDate, document.SyncedDate ?? default, document.FileFormat,
+                    () => projectContext.ResourceService.GetResourceStreamAsync(resourceDescription).GetAwaiter().GetResult())
+                : null);
         }
 
         public IEnumerable<IDocumentInfo> GetAllPersistedDocumentInfos()

@@ -138,14 +138,15 @@ namespace Program.Tests.Android
         {
             get
             {
-                // The app may add or remove views while they are walked: the walk is made again.
+                // The app may add or remove views while they are walked (a popup appears on the thread of its frame):
+                // the walk is made again.
                 for (var i = 0; ; i++)
                 {
                     try
                     {
                         return Walk(Top).ToList();
                     }
-                    catch (InvalidOperationException) when (i < 50)
+                    catch (Exception e) when (e is InvalidOperationException or ArgumentException && i < 50)
                     {
                         System.Threading.Thread.Sleep(50);
                     }
@@ -433,8 +434,9 @@ namespace Program.Tests.Android
         {
             TalreRen.Toolkit.XF.Controls.Menu.MenuItem Item() => Views.Select(v => v.BindingContext).OfType<TalreRen.Toolkit.XF.Controls.Menu.MenuItem>().FirstOrDefault(i => i.Command == command);
             await TapAsync(Views.OfType<ImageButton>().Single(b => b.Behaviors.OfType<ShowPopupOnClickBehavior>().Any(p => p.PopupPage is MenuPopupPage)).Command);
-            // A user waits until the item is enabled.
-            await ShownAsync<MenuPopupPage>(_ => Item() is { } item && item.MenuItemClickedCommand.CanExecute(item.CommandParameter));
+            // A user waits until the item's command can run (the item's view shows enabled once its dismissal can: a
+            // tap before then only closes the menu).
+            await ShownAsync<MenuPopupPage>(_ => Item() is { } item && item.Command.CanExecute(item.CommandParameter));
             await TapAsync(Item().MenuItemClickedCommand);
         }
 

@@ -13,11 +13,16 @@ namespace Rg.Plugins.Popup.Services
         public static IPopupNavigation Instance { get; } = new PopupStackNavigation();
 
         /// <summary>
-        /// A pushed page joins the app (its Parent is the application) and appears; a removed one
-        /// disappears and leaves it.
+        /// A pushed page joins the stack at once, and the app (its Parent is the application) when it appears at
+        /// the next frame; a removed one disappears and leaves it.
         /// </summary>
         private sealed class PopupStackNavigation : IPopupNavigation
         {
+            /// <summary>
+            /// A frame of the display, as the headless platform's ticker signals them.
+            /// </summary>
+            private const int FrameMilliseconds = 16;
+
             private readonly List<PopupPage> _stack = new List<PopupPage>();
 
             public IReadOnlyList<PopupPage> PopupStack => _stack;
@@ -30,10 +35,27 @@ namespace Rg.Plugins.Popup.Services
                 }
 
                 _stack.Add(page);
+                _ = AttachAsync(page);
+                return Task.CompletedTask;
+            }
+
+            /// <summary>
+            /// On Android the popup's view is added to the window on the main thread, and the page appears when the
+            /// view is attached, at the next frame's layout pass: after the work already posted to the main thread
+            /// (such as the view model the page's activator gives it).
+            /// </summary>
+            private async Task AttachAsync(PopupPage page)
+            {
+                await Task.Delay(FrameMilliseconds);
+                if (!_stack.Contains(page))
+                {
+                    // Removed before its view was attached: it never appears.
+                    return;
+                }
+
                 page.Parent = Application.Current;
                 page.SendAppearing();
                 page.SendAppearingAnimation();
-                return Task.CompletedTask;
             }
 
             public Task PopAsync(bool animate = true)

@@ -129,35 +129,54 @@ namespace Program.Tests.Android
             Assert.Contains("OBS-002", pulled.Results.Select(r => r.ClientId));
         }
 
+        /// <summary>
+        /// Adds an inspection from the Inspections finder through the profile and location pickers (the Lobby) and
+        /// the confirmation with the reference given; the finder behind the new process's detail lists it.
+        /// </summary>
+        private static async Task AddInspectionAsync(RunningProgram program, string reference)
+        {
+            await program.TapQualityTileAsync("Inspections");
+            var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            var count = finder.Results.Count;
+            await program.TapAsync(finder.AddItemCommand);
+            await program.PickAsync("Inspection");
+            var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
+            await program.TapAsync(locationPicker.ChangeLocationCommand);
+            await program.PickAsync("Lobby");
+            await program.TapAsync(locationPicker.SetCommand);
+
+            var confirm = (await program.ShownAsync<ConfirmAddingProcessPopupPage>(p => p.ViewModel != null)).ViewModel;
+            program.Type(reference, e => e.IsEnabled);
+            await program.ShownAsync<ConfirmAddingProcessPopupPage>(_ => confirm.ExternalReference == reference);
+            await program.TapAsync(confirm.SaveCommand);
+            await program.ShownAsync<ProcessDetailContentPage>(_ => finder.Results?.Count == count + 1);
+        }
+
+        /// <summary>
+        /// Two inspections are added, each in its own run of the app (here the confirmation's close comes after the
+        /// new detail's push, which it then takes off: no main thread orders them as a device's does), listed, and
+        /// pushed by the list row's synchronisation; another member's device pulls them numbered.
+        /// </summary>
         [Fact]
         public async Task TwoProcessesAreAddedWithTheirReferencesListedAndPushed()
         {
+            string dataFolder;
             using (var program = await LaunchPadAsync())
             {
-                await program.TapQualityTileAsync("Inspections");
-                var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
-                foreach (var reference in new[] { "REF-A", "REF-B" })
-                {
-                    var count = finder.Results.Count;
-                    await program.TapAsync(finder.AddItemCommand);
-                    await program.PickAsync("Inspection");
-                    var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
-                    await program.TapAsync(locationPicker.ChangeLocationCommand);
-                    await program.PickAsync("Lobby");
-                    await program.TapAsync(locationPicker.SetCommand);
+                dataFolder = program.DataFolder;
+                await AddInspectionAsync(program, "REF-A");
+            }
 
-                    var confirm = (await program.ShownAsync<ConfirmAddingProcessPopupPage>(p => p.ViewModel != null)).ViewModel;
-                    program.Type(reference, e => e.IsEnabled);
-                    await program.ShownAsync<ConfirmAddingProcessPopupPage>(_ => confirm.ExternalReference == reference);
-                    await program.TapAsync(confirm.SaveCommand);
-                    await program.TapAsync((await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.BackCommand);
-                    await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == count + 1);
-                }
+            using (var again = RunningProgram.Start(dataFolder))
+            {
+                await again.TapRowAsync(r => r.OpenProjectCommand);
+                await AddInspectionAsync(again, "REF-B");
+            }
 
-                await program.TapAsync(finder.BackCommand);
-                // No view of the launch pad is bound to its project's synchronisation.
-                await (await program.ShownAsync<ProjectLaunchPadContentPage>()).ViewModel.ProjectViewModel.SynchronizeProjectCommand.Execute();
-                await program.RowAsync(r => r.OpenProjectCommand);
+            using (var again = RunningProgram.Start(dataFolder))
+            {
+                await again.TapRowAsync(r => r.SynchronizeProjectCommand);
+                await again.RowAsync(r => r.OpenProjectCommand);
             }
 
             // Another member's device gets them from the server, numbered.

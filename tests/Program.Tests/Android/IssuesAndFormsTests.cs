@@ -186,6 +186,38 @@ namespace Program.Tests.Android
             Assert.Contains("INS-003", pulled.Results.Select(r => r.ClientId));
         }
 
+        /// <summary>An inspection added (not yet on the server) is edited from its detail's menu: its new reference is saved.</summary>
+        [Fact]
+        public async Task AnAddedProcessIsEditedFromItsDetailsMenu()
+        {
+            string dataFolder;
+            using (var program = await LaunchPadAsync())
+            {
+                dataFolder = program.DataFolder;
+                await AddInspectionAsync(program, "REF-C");
+            }
+
+            using var again = RunningProgram.Start(dataFolder);
+            await again.TapRowAsync(r => r.OpenProjectCommand);
+            await again.TapQualityTileAsync("Inspections");
+            var finder = (await again.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2)).ViewModel;
+            var added = finder.Results.Single(r => r.ClientId != "INS-001");
+            await again.ShownAsync<ProcessFinderBackdropContentPage>(_ => again.Views.OfType<TapGestureRecognizer>().Any(g => g.CommandParameter == added));
+            var row = again.Views.OfType<TapGestureRecognizer>().First(g => g.CommandParameter == added);
+            row.SendTapped(again.Views.OfType<View>().First(v => v.GestureRecognizers.Contains(row)));
+            // The new inspection opens on its form; closed, the form leaves its detail.
+            await again.TapAsync((await again.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel.CloseFormViewerCommand);
+            var detail = (await again.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel?.ExternalReference == "REF-C")).ViewModel;
+
+            await again.TapMenuItemAsync(detail.EditProcessCommand);
+            var edit = (await again.ShownAsync<EditProcessPopupPage>(p => p.ViewModel != null)).ViewModel;
+            again.Type("REF-D", e => e.IsEnabled);
+            await again.ShownAsync<EditProcessPopupPage>(_ => edit.ExternalReference == "REF-D");
+            await again.TapAsync(edit.SaveCommand);
+
+            await again.ShownAsync<ProcessDetailContentPage>(_ => detail.ExternalReference == "REF-D");
+        }
+
         [Fact]
         public async Task AnInAppCameraPhotoFillsAnIssuesPhotoField()
         {

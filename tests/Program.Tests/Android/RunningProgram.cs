@@ -213,6 +213,12 @@ namespace Program.Tests.Android
                 throw new InvalidOperationException($"{entries.Count} entries on {Top?.GetType().Name} match");
             }
 
+            // A user types once the entry shows: its renderer, made as the page shows, would set it back.
+            for (var i = 0; i < 20 && Xamarin.Forms.Platform.Android.Platform.GetRenderer(entries[0]) == null; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+
             entries[0].Text = text;
             (entries[0] as Entry)?.SendCompleted();
         }

@@ -13,6 +13,7 @@ using Presentation.ViewModel.Issue.AddEdit.Field;
 using Presentation.ViewModel.Issue.Summary;
 using Presentation.ViewModel.Issue.Detail;
 using Presentation.ViewModel.Picker.Project;
+using Presentation.ViewModel.Process.Detail;
 using Presentation.ViewModel.Project;
 using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Presentation.ViewModel.UnifiedSearch.Filter;
@@ -400,14 +401,33 @@ namespace Program.Tests.Android
             await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Select(r => r.ClientId).SequenceEqual(seeded) == true);
         }
 
+        /// <summary>Opens the seed inspection from the Inspections finder, once its rows show the results: its detail.</summary>
+        private static async Task<ProcessDetailViewModel> SeedInspectionAsync(RunningProgram program)
+        {
+            await program.TapQualityTileAsync("Inspections");
+            var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            // A new search makes new rows: a user taps a row of the results shown.
+            await program.ShownAsync<ProcessFinderBackdropContentPage>(p => program.Views.OfType<TapGestureRecognizer>().Where(g => g.Command == finder.SelectProcessCommand).All(g => p.ViewModel.Results.Contains(g.CommandParameter)));
+            await program.TapGestureAsync(finder.SelectProcessCommand);
+            return (await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel;
+        }
+
+        /// <summary>Opens the process's form, which shows in the external editor, and switches the viewer to the inline editor from its toolbar.</summary>
+        private static async Task<FormViewerViewModel> InlineEditorAsync(RunningProgram program, ProcessDetailViewModel process)
+        {
+            await program.TapGestureAsync(process.ShowFormCommand);
+            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode == FormViewerControlMode.ExternalEditor)).ViewModel;
+            await program.TapAsync(viewer.SetFormViewerControlModeCommand);
+            return viewer;
+        }
+
         [Fact]
         public async Task AProcessControllerHistoryOpensFromItsDetailsMenu()
         {
             using var program = await LaunchPadAsync();
-            await program.TapQualityTileAsync("Inspections");
-            await program.TapGestureAsync((await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.SelectProcessCommand);
+            var process = await SeedInspectionAsync(program);
 
-            await program.TapMenuItemAsync((await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowControllerHistoryCommand);
+            await program.TapMenuItemAsync(process.ShowControllerHistoryCommand);
             await program.ShownAsync<ItemControllerHistoryPopupPage>(p => p.ViewModel != null && program.Views.OfType<Label>().Any(l => l.Text == "Site team"));
         }
 
@@ -415,9 +435,7 @@ namespace Program.Tests.Android
         public async Task AFormsCommentsAndHistoryOpenFromItsMenu()
         {
             using var program = await LaunchPadAsync();
-            await program.TapQualityTileAsync("Inspections");
-            await program.TapGestureAsync((await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.SelectProcessCommand);
-            await program.TapGestureAsync((await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowFormCommand);
+            await program.TapGestureAsync((await SeedInspectionAsync(program)).ShowFormCommand);
             var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel;
 
             await program.TapMenuItemAsync(viewer.ShowCommentHistoryCommand);
@@ -431,14 +449,7 @@ namespace Program.Tests.Android
         public async Task AFormsFieldsAreFilledInTheInlineEditorAndItsStatusChanges()
         {
             using var program = await LaunchPadAsync();
-            await program.TapQualityTileAsync("Inspections");
-            var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
-            // A new search makes new rows: a user taps a row of the results shown.
-            await program.ShownAsync<ProcessFinderBackdropContentPage>(p => program.Views.OfType<TapGestureRecognizer>().Where(g => g.Command == finder.SelectProcessCommand).All(g => p.ViewModel.Results.Contains(g.CommandParameter)));
-            await program.TapGestureAsync(finder.SelectProcessCommand);
-            await program.TapGestureAsync((await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowFormCommand);
-            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode == FormViewerControlMode.ExternalEditor)).ViewModel;
-            await program.TapAsync(viewer.SetFormViewerControlModeCommand);
+            var viewer = await InlineEditorAsync(program, await SeedInspectionAsync(program));
             // A user types once the form shows its fields with their values (the seed's slump).
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is FormViewerInlineTextFieldViewModel && v is Entry)
                 && program.Views.OfType<Entry>().Any(e => e.BindingContext is FormViewerInlineIntegerFieldViewModel && e.Text == "80"));
@@ -464,13 +475,7 @@ namespace Program.Tests.Android
         public async Task AFormsDueDateIsSetThroughTheDateDialogInTheInlineEditor()
         {
             using var program = await LaunchPadAsync();
-            await program.TapQualityTileAsync("Inspections");
-            var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
-            await program.ShownAsync<ProcessFinderBackdropContentPage>(p => program.Views.OfType<TapGestureRecognizer>().Where(g => g.Command == finder.SelectProcessCommand).All(g => p.ViewModel.Results.Contains(g.CommandParameter)));
-            await program.TapGestureAsync(finder.SelectProcessCommand);
-            await program.TapGestureAsync((await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowFormCommand);
-            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode == FormViewerControlMode.ExternalEditor)).ViewModel;
-            await program.TapAsync(viewer.SetFormViewerControlModeCommand);
+            await InlineEditorAsync(program, await SeedInspectionAsync(program));
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is FormViewerInlineDateFieldViewModel));
             var due = (FormViewerInlineDateFieldViewModel)program.Views.First(v => v.BindingContext is FormViewerInlineDateFieldViewModel).BindingContext;
 
@@ -488,14 +493,8 @@ namespace Program.Tests.Android
         public async Task AChecklistsCheckboxAndPassFailFieldsAreSetInTheInlineEditorAndReadBack()
         {
             using var program = await LaunchPadAsync();
-            await program.TapQualityTileAsync("Inspections");
-            var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
-            await program.ShownAsync<ProcessFinderBackdropContentPage>(p => program.Views.OfType<TapGestureRecognizer>().Where(g => g.Command == finder.SelectProcessCommand).All(g => p.ViewModel.Results.Contains(g.CommandParameter)));
-            await program.TapGestureAsync(finder.SelectProcessCommand);
-            var process = (await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel;
-            await program.TapGestureAsync(process.ShowFormCommand);
-            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode == FormViewerControlMode.ExternalEditor)).ViewModel;
-            await program.TapAsync(viewer.SetFormViewerControlModeCommand);
+            var process = await SeedInspectionAsync(program);
+            var viewer = await InlineEditorAsync(program, process);
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v is PassFailNACheckboxView));
             await program.TapAsync(((FormViewerInlineCheckboxFieldViewModel)program.Views.OfType<CheckboxView>().Single().BindingContext).ChangeStateCommand);
             await program.TapAsync(((FormViewerInlinePassFailNaFieldViewModel)program.Views.OfType<PassFailNACheckboxView>().Single().BindingContext).ChangeStateCommand);

@@ -26,7 +26,7 @@ namespace Program.Tests.Android
 {
     /// <summary>
     /// From the start against the company server: the sign-in's refusal, a project downloaded
-    /// from its row, and a demo requested from onboarding.
+    /// from its row, and a demo requested from onboarding, opened once synchronised.
     /// </summary>
     [Collection(nameof(InputPopupTests))]
     public class ProjectsAndSignInTests : IClassFixture<CompanyServer>
@@ -81,7 +81,7 @@ namespace Program.Tests.Android
         }
 
         [Fact]
-        public async Task ADemoRequestedFromOnboardingSignsTheNewUserInAndSynchronisesTheDemoProject()
+        public async Task ADemoRequestedFromOnboardingSignsTheNewUserInAndOpensTheDemoProjectOnceSynchronised()
         {
             Environment.SetEnvironmentVariable(RestApiDemoProjectService.DemoServerUrlSetting, _server.Url);
             using var program = RunningProgram.Start();
@@ -106,7 +106,8 @@ namespace Program.Tests.Android
             await program.TapAsync(form.RequestDemoAccountCommand);
             await program.PickOfflineModeAsync();
 
-            Assert.Equal("Harbour Tower (demo)", (await program.RowAsync(r => r.OpenProjectCommand)).ProjectDisplayName);
+            // Once synchronised, the demo project (the only one the list shows) opens for the new user.
+            await program.ShownAsync<ProjectLaunchPadContentPage>(seconds: 90);
         }
     }
 }

@@ -399,8 +399,7 @@ namespace Presentation.ViewModel.Project
                                 .Where(x => x == SynchronizationStatus.SucceededPerfectly ||
                                             x == SynchronizationStatus.SucceededWithNonCriticalErrors ||
                                             x == SynchronizationStatus.Faulted ||
-                                            x == SynchronizationStatus.Cancelled ||
-                                            x == SynchronizationStatus.NotStarted)
+                                            x == SynchronizationStatus.Cancelled)
                                 .FirstAsync();
                         }
                         finally

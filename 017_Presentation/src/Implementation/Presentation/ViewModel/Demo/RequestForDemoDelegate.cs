@@ -15,6 +15,7 @@ using Common.Extension;
 using EntitySynchronizer.Contract.Entity;
 
 using Presentation.Contract.Manager;
+using Presentation.Contract.Service.Project;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.Demo;
 using ApplicationService.Contract.Navigation;
@@ -30,6 +31,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Demo {
         private readonly IProjectService _projectService;
         private readonly IProjectSynchronizationService _projectSynchronizationService;
         private readonly IProjectManager _projectManager;
+        private readonly IProjectLoaderService _projectLoaderService;
         private readonly Func<System.Collections.Generic.IEnumerable<global::Business.Contract.Model.Project.IProject>, ProjectListViewModel> _projectListViewModelFactory;
         public RequestForDemoDelegate(ILogger logger,
                                       INavigationService navigationService,
@@ -38,6 +40,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Demo {
                                       IProjectService projectService,
                                       IProjectSynchronizationService projectSynchronizationService,
                                       IProjectManager projectManager,
+                                      IProjectLoaderService projectLoaderService,
                                       Func<System.Collections.Generic.IEnumerable<global::Business.Contract.Model.Project.IProject>, ProjectListViewModel> projectListViewModelFactory) {
 
             logger.AssertNotNull(nameof(logger));
@@ -46,6 +49,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Demo {
             authenticationService.AssertNotNull(nameof(authenticationService));
             projectService.AssertNotNull(nameof(projectService));
             projectManager.AssertNotNull(nameof(projectManager));
+            projectLoaderService.AssertNotNull(nameof(projectLoaderService));
             projectListViewModelFactory.AssertNotNull(nameof(projectListViewModelFactory));
 
             _logger = logger;
@@ -55,6 +59,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Demo {
             _projectService = projectService;
             _projectSynchronizationService = projectSynchronizationService;
             _projectManager = projectManager;
+            _projectLoaderService = projectLoaderService;
             _projectListViewModelFactory = projectListViewModelFactory;
 
         }
@@ -101,8 +106,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.Demo {
                                                     .FirstAsync()
                                                     .ToTask();
                 _logger.Debug("Trying to set current project...");
-                // Set only after the sync has stopped.
-                _projectManager.CurrentProject = demoProject;
+                // Opened only after the sync has stopped: the project loader makes it the current
+                // project and shows its launch pad.
+                await _projectLoaderService.LoadProjectAsync(demoProject);
 
             } catch (global::Business.Contract.Exceptions.Authentication.AuthenticationIncorrectUserNameOrPasswordException e) {
                 throw new ServiceErrorException(Strings.LoginFormAuthenticationFailedErrorMessage, e);

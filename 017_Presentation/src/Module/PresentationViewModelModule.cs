@@ -262,6 +262,7 @@ namespace Presentation.Module {
             builder.RegisterType<Implementation.Presentation.ViewModel.Picker.Team.TeamProfileOptionPickerSorter>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Picker.User.UserOptionPickerSorter>();
             builder.RegisterType<Implementation.Presentation.ViewModel.PlanViewer.Control.PlanViewerControlDelegate>().AsSelf().As<ViewModel.PlanViewer.Control.IPlanViewerControlDelegate>();
+            builder.RegisterType<Implementation.Presentation.ViewModel.PlanViewer.ItemViewModel.PlanViewerDrawingViewModelDelegate>().As<ViewModel.PlanViewer.ItemViewModel.IPlanViewerDrawingViewModelDelegate>();
             builder.RegisterType<Implementation.Presentation.ViewModel.PlanViewer.ItemViewModel.ImageDownsamplingPlanViewerDrawingViewModelDelegateDecorator>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Process.MultiProcessConfirmAddingProcessViewModelDelegate>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Process.SingleProcessConfirmAddingProcessViewModelDelegate>();

@@ -1,7 +1,8 @@
 // Stands in for what Android.Webkit's WebView is set up with (settings, clients, script interfaces): nothing is
-// loaded or drawn and no script runs; a script evaluated gives its callback "null", as Android gives a script with no
-// value.
+// loaded or drawn and no script runs; the scripts evaluated are kept, and each gives its callback the value the page
+// gives it where a test plays the page, else "null", as Android gives a script with no value.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Android.Content;
 
@@ -34,7 +35,22 @@ namespace Android.Webkit
 
         public void SetInitialScale(int scaleInPercent) => InitialScale = scaleInPercent;
 
-        public void EvaluateJavascript(string script, IValueCallback resultCallback) => resultCallback?.OnReceiveValue(new Java.Lang.String("null"));
+        /// <summary>
+        /// The scripts evaluated, in their order.
+        /// </summary>
+        public ConcurrentQueue<string> EvaluatedScripts { get; } = new ConcurrentQueue<string>();
+
+        /// <summary>
+        /// The page, where a test plays it: the value (JSON, as Android gives it) of a script evaluated, or null for a
+        /// script with no value.
+        /// </summary>
+        public Func<string, string> Page { get; set; }
+
+        public void EvaluateJavascript(string script, IValueCallback resultCallback)
+        {
+            EvaluatedScripts.Enqueue(script);
+            resultCallback?.OnReceiveValue(new Java.Lang.String(Page?.Invoke(script) ?? "null"));
+        }
     }
 
     public partial class WebSettings : Java.Lang.Object

@@ -1,0 +1,118 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Presentation.Resources.i18n;
+using Presentation.ViewModel.PlanViewer;
+using Presentation.ViewModel.Project.LaunchPad.Feature;
+using Program.Tests.Server;
+using Program.Tests.Views;
+using TalreRen.Forms.Controls.WebView;
+using TalreRen.Forms.Droid.Implementation.Presentation.UI.Generic;
+using TalreRen.Forms.View.PlanViewer;
+using TalreRen.Forms.View.Project.LaunchPad;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+namespace Program.Tests.Android
+{
+    /// <summary>
+    /// The plan viewer, from the start: the drawing it shows and its search.
+    /// </summary>
+    [Collection(nameof(InputPopupTests))]
+    public class PlanViewerTests : IClassFixture<CompanyServer>
+    {
+        private readonly CompanyServer _server;
+
+        public PlanViewerTests(CompanyServer server) => _server = server;
+
+        /// <summary>
+        /// Opens the plans from the launch pad and plays the viewer's page in its web view: the page reports it is
+        /// initialized, ready, and once it is given the drawing, loaded (it gives the id of the drawing it was given).
+        /// Gives the page and its web view once the drawing, its locations and its issues are sent.
+        /// </summary>
+        private static async Task<(PlanViewerContentPage Page, global::Android.Webkit.WebView WebView)> PlansShownAsync(RunningProgram program)
+        {
+            BaseFeatureItemViewModel ViewPlans() => program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == Strings.ProjectLaunchPadFeatureViewPlansTitle);
+            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => ViewPlans() != null);
+            await program.TapAsync(ViewPlans().FeatureCommand);
+
+            global::Android.Webkit.WebView NativeWebView() => program.Views.OfType<PlanViewerWebView>().SingleOrDefault() is { } view
+                ? ((ViewRenderer<WebView, global::Android.Webkit.WebView>)Platform.GetRenderer(view))?.Control
+                : null;
+            var page = await program.ShownAsync<PlanViewerContentPage>(_ => NativeWebView()?.Url?.EndsWith("index.html#/plan-viewer") == true);
+            var webView = NativeWebView();
+            string drawingId = null;
+            webView.Page = script =>
+            {
+                var drawing = Regex.Match(script, @"setDrawing\(\{drawing: (.*) \}\)$");
+                if (drawing.Success)
+                    drawingId = (string)JObject.Parse(drawing.Groups[1].Value)["drawingId"];
+                return script == "talreren.planViewer.getDrawing().id" && drawingId != null ? JsonConvert.SerializeObject(drawingId) : null;
+            };
+
+            var bridge = (WebViewWebViewDelegate.JSBridge)webView.JavascriptInterfaces["jsBridge"];
+            bridge.HandleMessage("{\"Name\":\"TalreRenWrapperInitialized\"}");
+            await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Contains("setPlanViewerEventHandler()"));
+            bridge.HandleMessage("{\"Name\":\"PlanViewerReady\"}");
+            await program.ShownAsync<PlanViewerContentPage>(_ => drawingId != null);
+            bridge.HandleMessage("{\"Name\":\"PlanViewerLoaded\"}");
+            await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Any(s => s.StartsWith("window.talreren.planViewer.setLocations"))
+                                                             && webView.EvaluatedScripts.Contains("setAccumulatedIssues();"));
+            return (page, webView);
+        }
+
+        /// <summary>Taps the row of the search results bound to the item matching, as a user taps it in the list.</summary>
+        private static void TapResult(RunningProgram program, Func<BaseSearchResultItemViewModel, bool> match)
+        {
+            var list = program.Views.OfType<ListView>().Single(l => l.ItemsSource is IEnumerable groups && groups.Cast<IEnumerable>().Any(g => g.Cast<object>().Any()));
+            var groups = ((IEnumerable)list.ItemsSource).Cast<IEnumerable>().Select(g => g.Cast<BaseSearchResultItemViewModel>().ToList()).ToList();
+            var group = groups.FindIndex(g => g.Any(match));
+            list.NotifyRowTapped(group, groups[group].FindIndex(r => match(r)));
+        }
+
+        /// <summary>
+        /// "View plans" shows the default drawing: the viewer is sent the drawing, its location and its issue. Its
+        /// search, opened and switched to locations, finds nothing for "zzz" and the Lobby for "Lob"; picking the
+        /// Lobby centres the viewer on it.
+        /// </summary>
+        [Fact]
+        public async Task ThePlanViewerShowsTheDrawingAndCentresOnALocationPickedInItsSearch()
+        {
+            using var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url);
+            var (page, webView) = await PlansShownAsync(program);
+
+            var scripts = webView.EvaluatedScripts.ToList();
+            Assert.Contains(scripts, s => s.Contains("\"drawingId\":\"d-level1\""));
+            var locations = Regex.Match(scripts.Last(s => s.StartsWith("window.talreren.planViewer.setLocations")), @"locations : (.*) \}\);$").Groups[1].Value;
+            var lobby = JArray.Parse(locations).Single(l => (string)l["title"] == "Lobby");
+            Assert.Contains(scripts, s => s.StartsWith("accumulateIssues(") && s.Contains("\"id\":\"i-crack\""));
+
+            // The search, switched to locations once it shows its mode.
+            var search = page.ViewModel.PlanViewerSearchViewModel;
+            await program.TapAsync(page.ViewModel.SetPlanViewerModeCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => search.SearchMode == SearchMode.Drawing);
+            await program.TapAsync(search.ToggleSearchModeCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<SearchBar>().SingleOrDefault()?.Placeholder == Strings.PlanViewerSearchModeSearchLocationPlaceholder
+                                                             && program.Views.OfType<Button>().Any(b => b.Text == Strings.PlanViewerSearchModeLocationTitle));
+
+            LocationSearchResultItemViewModel Lobby() => program.Views.Select(v => v.BindingContext).OfType<LocationSearchResultItemViewModel>().FirstOrDefault(r => r.Title == "Lobby");
+            program.Type("zzz");
+            await program.ShownAsync<PlanViewerContentPage>(_ => search.SearchFilterText == "zzz" && !search.SearchInProgress && !search.SearchResults.Any());
+            Assert.Null(Lobby());
+            program.Type("Lob");
+            await program.ShownAsync<PlanViewerContentPage>(_ => Lobby() != null);
+
+            var sent = webView.EvaluatedScripts.Count;
+            TapResult(program, r => r == Lobby());
+            await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Skip(sent).Any(s => s.StartsWith("moveToSelectedPosition(")));
+            var position = Regex.Match(webView.EvaluatedScripts.Skip(sent).First(s => s.StartsWith("moveToSelectedPosition(")), @"position: (.*)\}\)$").Groups[1].Value;
+            Assert.Equal(((double)lobby["x"], (double)lobby["y"]), ((double)JObject.Parse(position)["x"], (double)JObject.Parse(position)["y"]));
+        }
+    }
+}

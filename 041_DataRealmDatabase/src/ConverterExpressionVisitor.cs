@@ -82,6 +82,16 @@ namespace Data.RealmDatabase
                 : node.Update(expression);
         }
 
+        protected override Expression VisitUnary(UnaryExpression node)
+        {
+            // A conversion of a nullable entity property ((int) i.Number, an int?) converts the Realm type's
+            // property of that name, which may be plain (int).
+            var operand = Visit(node.Operand);
+            return operand != null && operand.Type != node.Operand.Type
+                ? Expression.MakeUnary(node.NodeType, operand, node.Type)
+                : node.Update(operand);
+        }
+
         protected override Expression VisitBinary(BinaryExpression node)
         {
             var left = Visit(node.Left);

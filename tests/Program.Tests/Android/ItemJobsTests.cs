@@ -1,0 +1,156 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Android.Views.InputMethods;
+using Android.Widget;
+using Presentation.Resources.i18n;
+using Presentation.ViewModel.Issue.AddEdit.Field;
+using Presentation.ViewModel.UnifiedSearch.Filter;
+using Program.Tests.Server;
+using Program.Tests.Views;
+using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.FormViewer;
+using TalreRen.Forms.View.Issue.AddEdit;
+using TalreRen.Forms.View.Issue.Detail;
+using TalreRen.Forms.View.Picker.Location;
+using TalreRen.Forms.View.Process.AddEdit;
+using TalreRen.Forms.View.Process.Detail;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+namespace Program.Tests.Android
+{
+    /// <summary>
+    /// From the start against the company server: an observation's list pick, its number filter and
+    /// a second edit, and an inspection deleted from its detail, through the pages a user has.
+    /// </summary>
+    [Collection(nameof(InputPopupTests))]
+    public class ItemJobsTests : IClassFixture<CompanyServer>
+    {
+        private readonly CompanyServer _server;
+
+        public ItemJobsTests(CompanyServer server) => _server = server;
+
+        /// <summary>Signs in, downloads the seed project from its row (offline mode) and opens it: the launch pad.</summary>
+        private async Task<RunningProgram> LaunchPadAsync()
+        {
+            var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url);
+            return program;
+        }
+
+        /// <summary>Severity picked "High" in the add-issue edit page stays picked, is saved and shows in the new issue's detail.</summary>
+        [Fact]
+        public async Task AListPickInTheAddIssueEditPageSticksAndIsReadBackFromTheDetail()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Observations");
+            var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            var seeded = finder.Results.Select(r => r.ClientId).ToList();
+            await program.TapAsync(finder.AddItemCommand);
+            await program.PickAsync("Observation");
+            var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
+            await program.TapAsync(locationPicker.ChangeLocationCommand);
+            await program.PickAsync("Lobby");
+            await program.TapAsync(locationPicker.SetCommand);
+
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Chipped step", e => e.BindingContext is IssueEditTextFieldViewModel);
+            var severity = edit.IssueFields.OfType<IssueEditListFieldViewModel>().Single();
+            await program.TapAsync(severity.ChangeValueCommand);
+            await program.PickAsync("High");
+            await program.ShownAsync<IssueEditContentPage>(_ => program.Views.OfType<Label>().Any(l => l.BindingContext == severity && l.Text == "High"));
+            await program.TapAsync(edit.SaveCommand);
+
+            var added = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == seeded.Count + 1)).ViewModel.Results.Single(r => !seeded.Contains(r.ClientId));
+            await program.ShownAsync<IssueFinderBackdropContentPage>(_ => program.Views.OfType<TapGestureRecognizer>().Any(g => g.CommandParameter == added));
+            var row = program.Views.OfType<TapGestureRecognizer>().First(g => g.CommandParameter == added);
+            row.SendTapped(program.Views.OfType<View>().First(v => v.GestureRecognizers.Contains(row)));
+            await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel?.ClientId == added.ClientId && program.Views.OfType<Label>().Any(l => l.Text == "High"));
+        }
+
+        /// <summary>The Observations finder's number filter, set to a number no observation has, leaves no result.</summary>
+        [Fact]
+        public async Task TheIssueNumberFilterFiltersTheFinder()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Observations");
+            var finder = await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0);
+            await program.TapAsync(await program.BoundCommandAsync(nameof(finder.ShowBackLayerCommand)));
+            await program.TapAsync(finder.ViewModel.UnifiedSearchViewModel.AddFilterCommand);
+            await program.PickAsync(Strings.UnifiedSearchIssueIssueIdCriteriaTitle);
+
+            // Number 2 (the seed's observation is number 1), taken with the keyboard's Done key.
+            await program.ShownAsync<IssueFinderBackdropContentPage>(_ => program.Views.Any(v => v is Entry && v.BindingContext is IntegerMultiValueFilterViewModel));
+            program.Type("2", e => e.BindingContext is IntegerMultiValueFilterViewModel);
+            ((ViewRenderer<Entry, EditText>)Platform.GetRenderer(program.Views.OfType<Entry>().Single(e => e.BindingContext is IntegerMultiValueFilterViewModel))).Control.OnEditorAction(ImeAction.Done);
+            await program.TapAsync(await program.BoundCommandAsync(nameof(finder.DismissBackLayerCommand)));
+
+            await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 0);
+        }
+
+        /// <summary>The seed observation edited from its detail's menu, then opened for edit again: the second edit shows the first's description.</summary>
+        [Fact]
+        public async Task ASecondEditOfAnIssueShowsTheFirstEditsValues()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Observations");
+            await program.TapGestureAsync((await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.SelectIssueCommand);
+            var detail = (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel != null)).ViewModel;
+
+            await program.TapMenuItemAsync(detail.EditIssueCommand);
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView { Text: "Crack in the lobby wall" }))).ViewModel;
+            program.Type("Crack widened", e => e.BindingContext is IssueEditTextFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+            await program.ShownAsync<IssueDetailContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Crack widened"));
+
+            await program.TapMenuItemAsync(detail.EditIssueCommand);
+            await program.ShownAsync<IssueEditContentPage>(p => p.ViewModel != edit && program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView { Text: "Crack widened" }));
+        }
+
+        /// <summary>
+        /// An inspection added in one run of the app (not yet on the server) is deleted in the next from its detail's
+        /// menu, once confirmed (the dialog's OK): the Inspections finder behind it no longer lists it.
+        /// </summary>
+        [Fact]
+        public async Task AnAddedProcessIsDeletedFromItsDetailsMenuAndLeavesTheFinder()
+        {
+            string dataFolder;
+            using (var program = await LaunchPadAsync())
+            {
+                dataFolder = program.DataFolder;
+                await program.TapQualityTileAsync("Inspections");
+                var first = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+                await program.TapAsync(first.AddItemCommand);
+                await program.PickAsync("Inspection");
+                var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
+                await program.TapAsync(locationPicker.ChangeLocationCommand);
+                await program.PickAsync("Lobby");
+                await program.TapAsync(locationPicker.SetCommand);
+                var confirm = (await program.ShownAsync<ConfirmAddingProcessPopupPage>(p => p.ViewModel != null)).ViewModel;
+                program.Type("REF-X", e => e.IsEnabled);
+                await program.ShownAsync<ConfirmAddingProcessPopupPage>(_ => confirm.ExternalReference == "REF-X");
+                await program.TapAsync(confirm.SaveCommand);
+                await program.ShownAsync<ProcessDetailContentPage>(_ => first.Results?.Count == 2);
+            }
+
+            using var again = RunningProgram.Start(dataFolder);
+            await again.TapRowAsync(r => r.OpenProjectCommand);
+            await again.TapQualityTileAsync("Inspections");
+            var finder = (await again.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2)).ViewModel;
+            var added = finder.Results.Single(r => r.ClientId != "INS-001");
+            await again.ShownAsync<ProcessFinderBackdropContentPage>(_ => again.Views.OfType<TapGestureRecognizer>().Any(g => g.CommandParameter == added));
+            var row = again.Views.OfType<TapGestureRecognizer>().First(g => g.CommandParameter == added);
+            row.SendTapped(again.Views.OfType<View>().First(v => v.GestureRecognizers.Contains(row)));
+            // The new inspection opens on its form; closed, the form leaves its detail.
+            await again.TapAsync((await again.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel.CloseFormViewerCommand);
+            var detail = (await again.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel?.ExternalReference == "REF-X")).ViewModel;
+
+            await again.TapMenuItemAsync(detail.DeleteProcessCommand);
+            // The confirming button is the one that reads OK (the dialog's negative one today).
+            await RunningProgram.PressAsync(Strings.ButtonOkTitle);
+
+            await again.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Select(r => r.ClientId).SequenceEqual(new[] { "INS-001" }) == true);
+        }
+    }
+}

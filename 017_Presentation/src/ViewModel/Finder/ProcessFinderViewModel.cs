@@ -109,8 +109,18 @@ namespace Presentation.ViewModel.Finder
                     // The detail view model is built lazily by the navigation service rather than
                     // up front.
                     await NavigationService.PushToNavigationStackAsync(() =>
-                            _processDetailViewModelFactory(processVm.Context,
-                                ProcessDetailViewModel.ProcessDetailOptions.From(true, true)),
+                        {
+                            var processDetailViewModel = _processDetailViewModelFactory(processVm.Context,
+                                ProcessDetailViewModel.ProcessDetailOptions.From(true, true));
+                            // A process deleted from its detail leaves the results: the search runs
+                            // again, as after an add.
+                            processDetailViewModel.DeleteProcessCommand
+                                .Where(deleted => deleted)
+                                .SelectMany(_ => UnifiedSearchViewModel.ApplyFiltersCommand.Execute())
+                                .Subscribe()
+                                .DisposeWith(Disposables);
+                            return processDetailViewModel;
+                        },
                         autoDisposeViewModel: true);
                 }
 

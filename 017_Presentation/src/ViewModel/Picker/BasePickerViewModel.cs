@@ -44,7 +44,9 @@ namespace Presentation.ViewModel.Picker
             _navigationService = navigationService.AssertNotNull(nameof(navigationService));
             _pickerOptions = pickerOptions ?? PickerOptions.Default();
 
-            _pickerWillDismissSubject = new Subject<Unit>().DisposeWith(Disposables);
+            // Not disposed with the picker: the owner's dismiss stream may still tell it once the picker has
+            // popped itself (and been disposed) after an action.
+            _pickerWillDismissSubject = new Subject<Unit>();
             _valueSelectedSubject = new Subject<TValue>().DisposeWith(Disposables);
             _actionSubject = new Subject<DataInputResult<TValue>>();
 

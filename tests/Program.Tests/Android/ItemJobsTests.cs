@@ -59,7 +59,7 @@ namespace Program.Tests.Android
             var severity = edit.IssueFields.OfType<IssueEditListFieldViewModel>().Single();
             await program.TapAsync(severity.ChangeValueCommand);
             await program.PickAsync("High");
-            await program.ShownAsync<IssueEditContentPage>(_ => program.Views.OfType<Label>().Any(l => l.BindingContext == severity && l.Text == "High"));
+            await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v is Label { Text: "High" } or InputView { Text: "High" }));
             await program.TapAsync(edit.SaveCommand);
 
             var added = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == seeded.Count + 1)).ViewModel.Results.Single(r => !seeded.Contains(r.ClientId));

@@ -213,8 +213,9 @@ namespace Program.Tests.Android
                 throw new InvalidOperationException($"{entries.Count} entries on {Top?.GetType().Name} match");
             }
 
-            // A user types once the entry shows: its renderer, made as the page shows, would set it back.
-            for (var i = 0; i < 20 && Xamarin.Forms.Platform.Android.Platform.GetRenderer(entries[0]) == null; i++)
+            // A user types once the entry shows (its renderer, made as the page shows, would set it back) and is
+            // enabled (an issue field's entry is, once its text input method is bound: text typed before then was lost).
+            for (var i = 0; i < 20 && (Xamarin.Forms.Platform.Android.Platform.GetRenderer(entries[0]) == null || !entries[0].IsEnabled); i++)
             {
                 System.Threading.Thread.Sleep(100);
             }

@@ -73,6 +73,27 @@ namespace TalreRen.Forms.View.FormViewer
                 .Subscribe(isVisible => SubscribedMenuItem.IsVisible = isVisible)
                 .DisposeWith(disposables);
 
+            /* Form Status Banner */
+            // The banner colour follows the current status label's Color, and Switch moves to a new
+            // label when one is set. With no label the banner becomes transparent.
+            this.WhenAnyValue(x => x.ViewModel.CurrentFormStatusLabel)
+                .Select(formStatusLabelVM => formStatusLabelVM?.WhenAnyValue(vm => vm.Color) ?? Observable.Return(System.Drawing.Color.Transparent))
+                .Switch()
+                .Select(color => (Color)color)
+                .BindTo(this, v => v.Banner.BackgroundColor)
+                .DisposeWith(disposables);
+
+            // The banner text follows the current label's Title, and is null when there is no label.
+            this.WhenAnyValue(x => x.ViewModel.CurrentFormStatusLabel)
+                .Select(formStatusLabelVM => formStatusLabelVM?.WhenAnyValue(vm => vm.Title) ?? Observable.Return<string>(null))
+                .Switch()
+                .BindTo(this, v => v.Banner.Text)
+                .DisposeWith(disposables);
+
+            // Tapping the banner runs the command that opens the form's status history.
+            this.OneWayBind(ViewModel, viewModel => viewModel.ShowFormStatusHistoryCommand, view => view.Banner.Command)
+                .DisposeWith(disposables);
+
             /* Data Capture FormViewerControl */
             this.WhenAnyValue(x => x.ViewModel.FormViewerControlViewModel)
                 .Subscribe(controlVM =>

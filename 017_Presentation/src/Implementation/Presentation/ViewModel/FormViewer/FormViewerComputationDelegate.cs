@@ -434,6 +434,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
                         break;
                     }
 
+                case FormFieldTemplateContentType.Integer:
                 case FormFieldTemplateContentType.ProgressIndicator:
                     {
                         if (_formFieldTemplateHelper.TryExtractFieldHistoryValue(formFieldTemplate, fieldHistory, out int? value) && value != null)

@@ -402,7 +402,7 @@ namespace Program.Tests.Android
         }
 
         /// <summary>Opens the seed inspection from the Inspections finder, once its rows show the results: its detail.</summary>
-        private static async Task<ProcessDetailViewModel> SeedInspectionAsync(RunningProgram program)
+        internal static async Task<ProcessDetailViewModel> SeedInspectionAsync(RunningProgram program)
         {
             await program.TapQualityTileAsync("Inspections");
             var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
@@ -413,7 +413,7 @@ namespace Program.Tests.Android
         }
 
         /// <summary>Opens the process's form, which shows in the external editor, and switches the viewer to the inline editor from its toolbar.</summary>
-        private static async Task<FormViewerViewModel> InlineEditorAsync(RunningProgram program, ProcessDetailViewModel process)
+        internal static async Task<FormViewerViewModel> InlineEditorAsync(RunningProgram program, ProcessDetailViewModel process)
         {
             await program.TapGestureAsync(process.ShowFormCommand);
             var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode == FormViewerControlMode.ExternalEditor)).ViewModel;
@@ -456,8 +456,8 @@ namespace Program.Tests.Android
             program.Type("Formwork checked", e => e.BindingContext is FormViewerInlineTextFieldViewModel);
             program.Type("90", e => e.BindingContext is FormViewerInlineIntegerFieldViewModel);
 
-            // The status banner's tap opens the status history; the banner is outside the page content the driver walks.
-            viewer.ShowFormStatusHistoryCommand.Execute().Subscribe();
+            // The status banner's tap opens the status history.
+            await program.TapAsync(viewer.ShowFormStatusHistoryCommand);
             // The history makes a new status change each time the permissions tell it: the one shown with its default status is the last.
             var change = (await program.ShownAsync<Page>(p => p.BindingContext is FormViewerFormStatusHistoryViewModel { FormViewerChangeFormStatusViewModel.FormStatus: not null })).BindingContext as FormViewerFormStatusHistoryViewModel;
             await program.TapAsync(change.FormViewerChangeFormStatusViewModel.EditFormStatusCommand);

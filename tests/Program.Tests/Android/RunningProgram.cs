@@ -440,8 +440,7 @@ namespace Program.Tests.Android
         {
             TalreRen.Toolkit.XF.Controls.Menu.MenuItem Item() => Views.Select(v => v.BindingContext).OfType<TalreRen.Toolkit.XF.Controls.Menu.MenuItem>().FirstOrDefault(i => i.Command == command);
             await TapAsync(Views.OfType<ImageButton>().Single(b => b.Behaviors.OfType<ShowPopupOnClickBehavior>().Any(p => p.PopupPage is MenuPopupPage)).Command);
-            // A user waits until the item's command can run (the item's view shows enabled once its dismissal can: a
-            // tap before then only closes the menu).
+            // A user waits until the item's command can run (its view shows, enabled, then).
             await ShownAsync<MenuPopupPage>(_ => Item() is { } item && item.Command.CanExecute(item.CommandParameter));
             await TapAsync(Item().MenuItemClickedCommand);
         }

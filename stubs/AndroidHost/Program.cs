@@ -1,8 +1,9 @@
-// Stands in for Android starting the app, and does that and no more: it makes the app's data folder (the
-// PROGRAM_DATA_DIR setting; the process's home and temp folders lie in it, as Xamarin.Android sets them), creates
-// MainApp and MainActivity (with the launcher intent) and calls their lifecycle as Android does, then runs the
-// main thread's loop until Ctrl+C, when the activity is paused, stopped and destroyed. It prints the title and
-// type of each page as it is shown.
+// Stands in for Android starting the app, and does that and no more: it makes its thread the main thread (the main
+// looper's), makes the app's data folder (the PROGRAM_DATA_DIR setting; the process's home and temp folders lie in
+// it, as Xamarin.Android sets them), creates MainApp and MainActivity (with the launcher intent) and calls their
+// lifecycle as Android does, then runs the main thread's loop (the work the app posted meanwhile first) until
+// Ctrl+C, when the activity is paused, stopped and destroyed. It prints the title and type of each page as it is
+// shown.
 using System;
 using Android.App;
 using Android.Content;
@@ -15,6 +16,7 @@ namespace AndroidHost
     {
         public static void Main()
         {
+            Looper.PrepareMainLooper();
             var instrumentation = new Instrumentation();
 
             var mainApp = new MainApp(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);

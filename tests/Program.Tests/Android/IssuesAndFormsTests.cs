@@ -132,7 +132,8 @@ namespace Program.Tests.Android
 
         /// <summary>
         /// Adds an inspection from the Inspections finder through the profile and location pickers (the Lobby) and
-        /// the confirmation with the reference given; the finder behind the new process's detail lists it.
+        /// the confirmation with the reference given; the finder behind the new process's detail (or the form it opens
+        /// on) lists it.
         /// </summary>
         private static async Task AddInspectionAsync(RunningProgram program, string reference)
         {
@@ -150,34 +151,33 @@ namespace Program.Tests.Android
             program.Type(reference, e => e.IsEnabled);
             await program.ShownAsync<ConfirmAddingProcessPopupPage>(_ => confirm.ExternalReference == reference);
             await program.TapAsync(confirm.SaveCommand);
-            await program.ShownAsync<ProcessDetailContentPage>(_ => finder.Results?.Count == count + 1);
+            await program.ShownAsync<Page>(p => p is ProcessDetailContentPage or FormViewerContentPage && finder.Results?.Count == count + 1);
         }
 
         /// <summary>
-        /// Two inspections are added, each in its own run of the app (here the confirmation's close comes after the
-        /// new detail's push, which it then takes off: no main thread orders them as a device's does), listed, and
-        /// pushed by the list row's synchronisation; another member's device pulls them numbered.
+        /// Two inspections are added one after the other, each shown in its own detail (its reference and forms) that
+        /// Back leaves for the finder listing it, and pushed by the list row's synchronisation; another member's
+        /// device pulls them numbered.
         /// </summary>
         [Fact]
         public async Task TwoProcessesAreAddedWithTheirReferencesListedAndPushed()
         {
-            string dataFolder;
             using (var program = await LaunchPadAsync())
             {
-                dataFolder = program.DataFolder;
-                await AddInspectionAsync(program, "REF-A");
-            }
+                foreach (var reference in new[] { "REF-A", "REF-B" })
+                {
+                    await AddInspectionAsync(program, reference);
+                    // The new inspection opens on its form; closed, the form leaves its detail.
+                    await program.TapAsync((await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel.CloseFormViewerCommand);
+                    var detail = (await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel?.ExternalReference == reference && p.ViewModel.Forms?.Count > 0)).ViewModel;
+                    await program.TapAsync(detail.BackCommand);
+                    var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>()).ViewModel;
+                    await program.TapAsync(finder.BackCommand);
+                }
 
-            using (var again = RunningProgram.Start(dataFolder))
-            {
-                await again.TapRowAsync(r => r.OpenProjectCommand);
-                await AddInspectionAsync(again, "REF-B");
-            }
-
-            using (var again = RunningProgram.Start(dataFolder))
-            {
-                await again.TapRowAsync(r => r.SynchronizeProjectCommand);
-                await again.RowAsync(r => r.OpenProjectCommand);
+                await program.TapAsync((await program.ShownAsync<ProjectLaunchPadContentPage>()).ViewModel.BackCommand);
+                await program.TapRowAsync(r => r.SynchronizeProjectCommand);
+                await program.RowAsync(r => r.OpenProjectCommand);
             }
 
             // Another member's device gets them from the server, numbered.

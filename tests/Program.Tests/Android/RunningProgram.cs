@@ -35,13 +35,27 @@ namespace Program.Tests.Android
 {
     /// <summary>
     /// The program as a user has it: started as Android (and stubs/AndroidHost) starts it, MainApp,
-    /// then MainActivity, over its own data folder; the test reads the page on top (popup, modal,
-    /// then navigation), types into its entries and taps its views bound to commands.
+    /// then MainActivity, on the main thread, over its own data folder; the test reads the page on top
+    /// (popup, modal, then navigation), and types into its entries and taps its views bound to commands
+    /// on the main thread, where a user's touch is delivered.
     /// </summary>
     public sealed class RunningProgram : IDisposable
     {
         private readonly Instrumentation _instrumentation = new();
         private readonly MainActivity _mainActivity;
+
+        /// <summary>
+        /// The tests' programs share the test run's process and its main thread (and a program's views outlive it
+        /// there): an exception its work throws on the main thread, which would end an app's process, is written out
+        /// and leaves the run going.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void WriteOutMainThreadExceptions() =>
+            AndroidEnvironment.UnhandledExceptionRaiser += (_, e) =>
+            {
+                Console.Error.WriteLine($"Unhandled on the main thread: {e.Exception}");
+                e.Handled = true;
+            };
 
         private RunningProgram(string dataFolder, Func<MainApp, Intent> launch = null)
         {
@@ -58,20 +72,80 @@ namespace Program.Tests.Android
 
             // The data folder, and the home and temp folders in it, as stubs/AndroidHost sets them.
             Environment.SetEnvironmentVariable(global::Android.OS.Environment.DataFolderVariable, dataFolder);
-            MainApp = new MainApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
-            Environment.SetEnvironmentVariable("HOME", MainApp.FilesDir.Path);
-            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
-            Environment.SetEnvironmentVariable("TMPDIR", MainApp.CacheDir.Path);
-            _instrumentation.CallApplicationOnCreate(MainApp);
-            _mainActivity = new MainActivity
+            (MainApp, _mainActivity) = OnMainThread(() =>
             {
-                Application = MainApp,
-                Intent = launch?.Invoke(MainApp) ?? new Intent(MainApp, typeof(MainActivity)).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher)
-            };
-            _instrumentation.CallActivityOnCreate(_mainActivity, null);
-            _instrumentation.CallActivityOnStart(_mainActivity);
-            _instrumentation.CallActivityOnResume(_mainActivity);
+                var mainApp = new MainApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
+                Environment.SetEnvironmentVariable("HOME", mainApp.FilesDir.Path);
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
+                Environment.SetEnvironmentVariable("TMPDIR", mainApp.CacheDir.Path);
+                _instrumentation.CallApplicationOnCreate(mainApp);
+                var mainActivity = new MainActivity
+                {
+                    Application = mainApp,
+                    Intent = launch?.Invoke(mainApp) ?? new Intent(mainApp, typeof(MainActivity)).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher)
+                };
+                _instrumentation.CallActivityOnCreate(mainActivity, null);
+                _instrumentation.CallActivityOnStart(mainActivity);
+                _instrumentation.CallActivityOnResume(mainActivity);
+                return (mainApp, mainActivity);
+            });
         }
+
+        /// <summary>
+        /// Runs the function on the main thread, at once when called there, and waits for its result (a minute at
+        /// most: the main thread may be kept busy).
+        /// </summary>
+        private static T OnMainThread<T>(Func<T> function)
+        {
+            if (global::Android.OS.Looper.MainLooper.IsCurrentThread)
+            {
+                return function();
+            }
+
+            var task = OnMainThreadAsync(function);
+            try
+            {
+                if (!task.Wait(TimeSpan.FromMinutes(1)))
+                {
+                    throw new TimeoutException("the main thread was busy for a minute");
+                }
+            }
+            catch (AggregateException)
+            {
+                // Its own exception is thrown below.
+            }
+
+            return task.GetAwaiter().GetResult();
+        }
+
+        /// <summary>
+        /// Runs the function on the process's main thread (the main looper's), after the work posted there before
+        /// it, and gives its result; the test's own code goes on off the main thread.
+        /// </summary>
+        private static Task<T> OnMainThreadAsync<T>(Func<T> function)
+        {
+            var done = new TaskCompletionSource<T>(TaskCreationOptions.RunContinuationsAsynchronously);
+            global::Android.App.Application.SynchronizationContext.Post(_ =>
+            {
+                try
+                {
+                    done.SetResult(function());
+                }
+                catch (Exception e)
+                {
+                    done.SetException(e);
+                }
+            }, null);
+            return done.Task;
+        }
+
+        /// <summary>Runs the action on the main thread, as a user's touch is delivered there, once the work posted before it has run.</summary>
+        private static Task OnMainThreadAsync(Action action) =>
+            OnMainThreadAsync(() =>
+            {
+                action();
+                return true;
+            });
 
         /// <summary>The app's data folder (what Android keeps under /data/data/&lt;package&gt;).</summary>
         public string DataFolder { get; }
@@ -138,13 +212,14 @@ namespace Program.Tests.Android
         {
             get
             {
-                // The app may add or remove views while they are walked (a popup appears on the thread of its frame):
-                // the walk is made again.
+                // The views are walked on the main thread, where the platform reads them (the app changes them there,
+                // and a list makes its cells as it is read). The app may still add or remove views from another
+                // thread while they are walked: the walk is made again.
                 for (var i = 0; ; i++)
                 {
                     try
                     {
-                        return Walk(Top).ToList();
+                        return OnMainThread(() => Walk(Top).ToList());
                     }
                     catch (Exception e) when (e is InvalidOperationException or ArgumentException && i < 50)
                     {
@@ -219,8 +294,12 @@ namespace Program.Tests.Android
                 System.Threading.Thread.Sleep(100);
             }
 
-            entries[0].Text = text;
-            (entries[0] as Entry)?.SendCompleted();
+            OnMainThread(() =>
+            {
+                entries[0].Text = text;
+                (entries[0] as Entry)?.SendCompleted();
+                return true;
+            });
         }
 
         /// <summary>
@@ -236,25 +315,29 @@ namespace Program.Tests.Android
                 var (view, parameter) = Bound(command);
                 if (view != null && command.CanExecute(parameter) || i == 99 && view != null)
                 {
-                    switch (view)
+                    var tapped = view is TapGestureRecognizer recognizer ? Views.OfType<View>().First(v => v.GestureRecognizers.Contains(recognizer)) : null;
+                    await OnMainThreadAsync(() =>
                     {
-                        case IButtonController button:
-                            button.SendClicked();
-                            break;
-                        case TapGestureRecognizer gesture:
-                            gesture.SendTapped(Views.OfType<View>().First(v => v.GestureRecognizers.Contains(gesture)));
-                            break;
-                        case IMenuItemController item:
-                            item.Activate();
-                            break;
-                        default:
-                            if (command.CanExecute(parameter))
-                            {
-                                command.Execute(parameter);
-                            }
+                        switch (view)
+                        {
+                            case IButtonController button:
+                                button.SendClicked();
+                                break;
+                            case TapGestureRecognizer gesture:
+                                gesture.SendTapped(tapped);
+                                break;
+                            case IMenuItemController item:
+                                item.Activate();
+                                break;
+                            default:
+                                if (command.CanExecute(parameter))
+                                {
+                                    command.Execute(parameter);
+                                }
 
-                            break;
-                    }
+                                break;
+                        }
+                    });
 
                     // The command may run on: give it its turn.
                     await Task.Delay(100);
@@ -357,7 +440,8 @@ namespace Program.Tests.Android
         public async Task PickOfflineModeAsync()
         {
             await ShownAsync<ProjectSynchronizationModePickerPopupContentPage>();
-            Views.OfType<TapGestureRecognizer>().Single(g => (g.CommandParameter as ProjectSynchronizationModePickerViewModel.ProjectSynchronizationModeOption)?.Id == "offlineModeId").SendTapped(null);
+            var offline = Views.OfType<TapGestureRecognizer>().Single(g => (g.CommandParameter as ProjectSynchronizationModePickerViewModel.ProjectSynchronizationModeOption)?.Id == "offlineModeId");
+            await OnMainThreadAsync(() => offline.SendTapped(null));
         }
 
         /// <summary>Signs in and downloads the seed project from its row (offline mode); gives its row once it opens.</summary>
@@ -392,7 +476,7 @@ namespace Program.Tests.Android
             await ShownAsync<ProjectLaunchPadContentPage>(_ => Quality() != null);
             var quality = Quality();
             if (!quality.IsExpanded)
-                ((TapGestureRecognizer)quality.Header.GestureRecognizers.Single()).SendTapped(quality.Header);
+                await OnMainThreadAsync(() => ((TapGestureRecognizer)quality.Header.GestureRecognizers.Single()).SendTapped(quality.Header));
             BaseFeatureItemViewModel Tile() => Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == title);
             await ShownAsync<ProjectLaunchPadContentPage>(_ => Tile() != null);
             await TapAsync(Tile().FeatureCommand);
@@ -403,7 +487,8 @@ namespace Program.Tests.Android
         {
             await ShownAsync<Page>(_ => Views.OfType<TapGestureRecognizer>().Any(g => g.Command == command));
             var row = Views.OfType<TapGestureRecognizer>().First(g => g.Command == command);
-            row.SendTapped(Views.OfType<View>().First(v => v.GestureRecognizers.Contains(row)));
+            var tapped = Views.OfType<View>().First(v => v.GestureRecognizers.Contains(row));
+            await OnMainThreadAsync(() => row.SendTapped(tapped));
         }
 
         /// <summary>Picks the option labelled so in the picker on top, once it shows it, as a tap on its row selects it.</summary>
@@ -418,10 +503,13 @@ namespace Program.Tests.Android
             // A user reads the list before picking: the picker has taken its selection up by then.
             await Task.Delay(500);
             var (options, option) = Find();
-            if (options.SelectionMode == SelectionMode.Multiple)
-                options.SelectedItems.Add(option);
-            else
-                options.SelectedItem = option;
+            await OnMainThreadAsync(() =>
+            {
+                if (options.SelectionMode == SelectionMode.Multiple)
+                    options.SelectedItems.Add(option);
+                else
+                    options.SelectedItem = option;
+            });
         }
 
         /// <summary>Presses the button of the dialog shown that reads so, once it shows, as a user does.</summary>
@@ -432,7 +520,8 @@ namespace Program.Tests.Android
                 .FirstOrDefault(b => b?.Text == text);
             for (var i = 0; i < 300 && Shown() == null; i++)
                 await Task.Delay(100);
-            Shown().PerformClick();
+            var button = Shown();
+            await OnMainThreadAsync(() => button.PerformClick());
         }
 
         /// <summary>Opens the more-actions menu of the page on top and taps its item bound to the command, once the item shows.</summary>
@@ -464,24 +553,27 @@ namespace Program.Tests.Android
         }
 
         /// <summary>The activity is paused, stopped and destroyed, as when the user leaves the app.</summary>
-        public void Dispose()
-        {
-            _instrumentation.CallActivityOnPause(_mainActivity);
-            _instrumentation.CallActivityOnStop(_mainActivity);
-            _instrumentation.CallActivityOnDestroy(_mainActivity);
-            // The process ends with its last activity: its popups go with it.
-            foreach (var popup in PopupNavigation.Instance.PopupStack.ToList())
+        public void Dispose() =>
+            OnMainThread(() =>
             {
-                try
+                _instrumentation.CallActivityOnPause(_mainActivity);
+                _instrumentation.CallActivityOnStop(_mainActivity);
+                _instrumentation.CallActivityOnDestroy(_mainActivity);
+                // The process ends with its last activity: its popups go with it.
+                foreach (var popup in PopupNavigation.Instance.PopupStack.ToList())
                 {
-                    PopupNavigation.Instance.RemovePageAsync(popup, false).Wait();
+                    try
+                    {
+                        PopupNavigation.Instance.RemovePageAsync(popup, false).Wait();
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // The app was still changing the popup's views as it went.
+                    }
                 }
-                catch (InvalidOperationException)
-                {
-                    // The app was still changing the popup's views as it went.
-                }
-            }
-        }
+
+                return true;
+            });
 
         /// <summary>The head's data-input dialog (date, number, text or signature) shown over the activity, once it shows.</summary>
         public async Task<global::Android.Views.View> DataInputDialogAsync()

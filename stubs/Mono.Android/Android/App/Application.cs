@@ -1,5 +1,5 @@
 // Stands in for Android.App.Application: the app object; its static Context is the application created last,
-// or a plain context over the data folder while there is none.
+// or a plain context over the data folder while there is none. Its SynchronizationContext posts to the main thread.
 using System;
 
 namespace Android.App
@@ -19,6 +19,11 @@ namespace Android.App
         }
 
         public static Android.Content.Context Context => _context ??= new Android.Content.Context();
+
+        /// <summary>
+        /// The main thread's synchronization context: work posted to it runs on the main looper.
+        /// </summary>
+        public static System.Threading.SynchronizationContext SynchronizationContext => Android.OS.Looper.MainLooper.SynchronizationContext;
 
         public virtual void OnCreate()
         {

@@ -8,8 +8,6 @@ namespace Android.OS
 {
     public partial class Looper : Java.Lang.Object
     {
-        public static Looper MainLooper { get; } = new Looper();
-
         public static Looper MyLooper() => MainLooper;
 
         /// <summary>

@@ -17,7 +17,10 @@ namespace Business.Model.Converter.EnumConverter.Permission.Action
             {  "formAssign",  FormPermissionAction.Assign  },
             {  "formChangeStatus",  FormPermissionAction.ChangeFormStatus  },
             {  "formClose",  FormPermissionAction.Close  },
-            {  "formShare",  FormPermissionAction.Share  }
+            {  "formShare",  FormPermissionAction.Share  },
+            {  "formSubscribe",  FormPermissionAction.Subscribe  },
+            {  "formReject",  FormPermissionAction.RejectForm  },
+            {  "formManageSubscribers",  FormPermissionAction.ManageSubscribers  }
         })
         {
         }

@@ -551,7 +551,10 @@ namespace TalreRen.Forms.Droid.Module
                    .Named<INumberInputService>("platform-specific")
                    .SingleInstance();
 
+            // The button titles are left to the service's own strings, not the app version that a
+            // plain Func<string> resolves to.
             builder.RegisterType<AndroidSignatureInputService>()
+                   .WithParameter((p, c) => p.ParameterType == typeof(Func<string>), (p, c) => null)
                    .As<ISignatureInputService>()
                    .Named<ISignatureInputService>("platform-specific")
                    .SingleInstance();

@@ -394,9 +394,9 @@ namespace Program.Tests.Android
             await program.TapGestureAsync(finder.SelectIssueCommand);
             var detail = (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel?.ClientId == added)).ViewModel;
             await program.TapMenuItemAsync(detail.DeleteIssueCommand);
-            await RunningProgram.PressAsync(Strings.ButtonCancelTitle);
+            await RunningProgram.PressAsync(Strings.ButtonCancelTitle, global::Android.Content.DialogButtonType.Negative);
             await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.DeleteIssueCommand);
-            await RunningProgram.PressAsync(Strings.ButtonOkTitle);
+            await RunningProgram.PressAsync(Strings.ButtonOkTitle, global::Android.Content.DialogButtonType.Positive);
 
             await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Select(r => r.ClientId).SequenceEqual(seeded) == true);
         }

@@ -424,11 +424,11 @@ namespace Program.Tests.Android
                 options.SelectedItem = option;
         }
 
-        /// <summary>Presses the button of the dialog shown that reads so, once it shows, as a user does.</summary>
-        public static async Task PressAsync(string text)
+        /// <summary>Presses the button of the dialog shown that reads so (of the kind given, if any), once it shows, as a user does.</summary>
+        public static async Task PressAsync(string text, DialogButtonType? which = null)
         {
             Button Shown() => global::Android.App.Dialog.Shown.OfType<AlertDialog>()
-                .SelectMany(d => new[] { DialogButtonType.Positive, DialogButtonType.Negative, DialogButtonType.Neutral }.Select(w => d.GetButton((int)w)))
+                .SelectMany(d => (which is { } w ? new[] { w } : new[] { DialogButtonType.Positive, DialogButtonType.Negative, DialogButtonType.Neutral }).Select(w => d.GetButton((int)w)))
                 .FirstOrDefault(b => b?.Text == text);
             for (var i = 0; i < 300 && Shown() == null; i++)
                 await Task.Delay(100);

@@ -34,7 +34,7 @@ namespace Presentation.Implementation.Presentation.Factory.Dialog {
         }
 
         /// <summary>
-        /// Cancel is listed before OK; keep this order if button position matters to the renderer.
+        /// OK is listed before Cancel, as the renderer makes the first button the positive one.
         /// </summary>
         public DialogConfiguration CreateConfirmationDialog(string title, string message, string okButtonId = "ok",
             string cancelButtonId = "cancel") {
@@ -42,13 +42,13 @@ namespace Presentation.Implementation.Presentation.Factory.Dialog {
                 Title = title,
                 Message = message,
                 Buttons = new List<DialogButton> {
+                    new DialogButton(okButtonId) {
+                        Style = DialogButton.DialogButtonStyle.Highlight, Title = Resources.ButtonOkTitle
+                    },
                     new DialogButton(cancelButtonId) {
                         // Button titles are always the localized Cancel and OK texts; only the ids
                         // can be changed.
                         Style = DialogButton.DialogButtonStyle.Cancel, Title = Resources.ButtonCancelTitle
-                    },
-                    new DialogButton(okButtonId) {
-                        Style = DialogButton.DialogButtonStyle.Highlight, Title = Resources.ButtonOkTitle
                     }
                 },
                 Type = DialogConfiguration.DialogType.RequireAcknowledgement,

@@ -40,6 +40,11 @@ namespace Server
 			{
 				project.SeedCode = project.Code;
 				project.Data = Read<SyncPullUpsertDTO>(Path.Combine("projects", project.Code, "data.json"));
+				// The seed is what the server holds: each record synced and received as it was created,
+				// where the seed gives no other date (a device shows a record's received date).
+				foreach (var entity in typeof(SyncPullUpsertDTO).GetProperties().SelectMany(p => ((IList)p.GetValue(project.Data)).Cast<object>()))
+					foreach (var date in new[] { "SyncedDate", "ReceivedDate" }.Select(name => entity.GetType().GetProperty(name)).Where(d => d != null && (DateTime)d.GetValue(entity) == default))
+						date.SetValue(entity, entity.GetType().GetProperty("CreatedDate").GetValue(entity));
 				project.Permissions = Read<JsonObject>(Path.Combine("projects", project.Code, "permissions.json"));
 				project.AutomationRules = Read<JsonArray>(Path.Combine("projects", project.Code, "automation-rules.json"));
 			}

@@ -1,0 +1,170 @@
+using System;
+using System.Linq;
+using System.Reactive.Linq;
+using System.Threading.Tasks;
+using Presentation.ViewModel.FormViewer;
+using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
+using Presentation.ViewModel.Issue.AddEdit.Field;
+using Presentation.ViewModel.Process.Detail;
+using Program.Tests.Server;
+using Program.Tests.Views;
+using TalreRen.Forms.Controls;
+using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.FormViewer;
+using TalreRen.Forms.View.Issue.AddEdit;
+using TalreRen.Forms.View.ItemController;
+using TalreRen.Forms.View.ItemSubscribe;
+using TalreRen.Forms.View.Picker.Location;
+using TalreRen.Forms.View.Process.Detail;
+using TalreRen.Toolkit.XF.Controls;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Program.Tests.Android
+{
+    /// <summary>
+    /// From the start against the company server: the seed form's subscribers, dates and number field,
+    /// and the head's signature dialog.
+    /// </summary>
+    [Collection(nameof(InputPopupTests))]
+    public class FormsAndDialogsTests : IClassFixture<CompanyServer>
+    {
+        private readonly CompanyServer _server;
+
+        public FormsAndDialogsTests(CompanyServer server) => _server = server;
+
+        /// <summary>Signs in, downloads the seed project from its row (offline mode) and opens it: the launch pad.</summary>
+        private async Task<RunningProgram> LaunchPadAsync(string user = "alice.martin", string password = "Harbour-2026")
+        {
+            var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url, user, password);
+            return program;
+        }
+
+        /// <summary>Opens the seed inspection from the Inspections finder, once its rows show the results: its detail.</summary>
+        private static async Task<ProcessDetailViewModel> SeedInspectionAsync(RunningProgram program)
+        {
+            await program.TapQualityTileAsync("Inspections");
+            var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            await program.ShownAsync<ProcessFinderBackdropContentPage>(p => program.Views.OfType<TapGestureRecognizer>().Where(g => g.Command == finder.SelectProcessCommand).All(g => p.ViewModel.Results.Contains(g.CommandParameter)));
+            await program.TapGestureAsync(finder.SelectProcessCommand);
+            return (await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel;
+        }
+
+        /// <summary>Opens the seed inspection's form in the inline editor (switched to from the viewer's toolbar, or kept for the project).</summary>
+        private static async Task<FormViewerViewModel> InlineEditorAsync(RunningProgram program)
+        {
+            await program.TapGestureAsync((await SeedInspectionAsync(program)).ShowFormCommand);
+            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode is FormViewerControlMode.ExternalEditor or FormViewerControlMode.InlineEditor)).ViewModel;
+            if (viewer.FormViewerControlMode == FormViewerControlMode.ExternalEditor)
+                await program.TapAsync(viewer.SetFormViewerControlModeCommand);
+            return viewer;
+        }
+
+        /// <summary>The seed's 2025-03-11 (09:00 UTC) as the app shows a record's date, before its time.</summary>
+        private const string SeedDate = "Tuesday, March 11, 2025";
+
+        /// <summary>The slump's entry of the inline editor.</summary>
+        private static Entry Slump(RunningProgram program) => program.Views.OfType<Entry>().SingleOrDefault(e => e.BindingContext is FormViewerInlineIntegerFieldViewModel);
+
+        /// <summary>What the slump's entry tells under it (its validation's message), if anything.</summary>
+        private static string Refusal(RunningProgram program) => ((IMaterialTextInputControl)Slump(program))?.AssistiveText;
+
+        [Fact]
+        public async Task AFormIsSubscribedToFromItsViewersMenu()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapGestureAsync((await SeedInspectionAsync(program)).ShowFormCommand);
+            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel;
+
+            await program.TapMenuItemAsync(viewer.ShowSubscribeFormCommand);
+            var subscribers = (await program.ShownAsync<ItemSubscriberListPopupPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapAsync(subscribers.AddUserCommand);
+            await program.PickAsync("Select by user");
+            await program.PickAsync("Bruno Silva");
+            await program.ShownAsync<ItemSubscriberListPopupPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Bruno Silva"));
+            await program.TapAsync(subscribers.SaveCommand);
+
+            // The list closes once the new subscriber is stored.
+            await program.ShownAsync<FormViewerContentPage>();
+        }
+
+        [Fact]
+        public async Task TheSignatureDialogOfAnIssuesSignatureFieldReadsClearAndSet()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Observations");
+            await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.AddItemCommand);
+            await program.PickAsync("Observation");
+            var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
+            await program.TapAsync(locationPicker.ChangeLocationCommand);
+            await program.PickAsync("Lobby");
+            await program.TapAsync(locationPicker.SetCommand);
+            var edit = (await program.ShownAsync<IssueEditContentPage>(p => p.ViewModel?.IssueFields?.OfType<IssueEditSignatureFieldViewModel>().Any() == true)).ViewModel;
+
+            await program.TapAsync(edit.IssueFields.OfType<IssueEditSignatureFieldViewModel>().Single().ChangeSignatureCommand);
+            var dialog = await program.DataInputDialogAsync();
+
+            Assert.Equal(new[] { "Clear", "Set" }, new[] { global::ApplicationService.Android.Resource.Id.dialogClearButton, global::ApplicationService.Android.Resource.Id.dialogSetButton }
+                .Select(id => dialog.FindViewById<global::Android.Widget.Button>(id).Text));
+        }
+
+        /// <summary>
+        /// The seed's dates read as the seed has them (2025-03-11): the inspection's controller history and its form's
+        /// status history.
+        /// </summary>
+        [Fact]
+        public async Task TheSeedInspectionsControllerAndFormStatusHistoriesReadTheSeedsDates()
+        {
+            using var program = await LaunchPadAsync();
+            var process = await SeedInspectionAsync(program);
+
+            await program.TapMenuItemAsync(process.ShowControllerHistoryCommand);
+            var controllers = await program.ShownAsync<ItemControllerHistoryPopupPage>(p => p.ViewModel != null && program.Views.OfType<RecordDateLabel>().Any(d => !string.IsNullOrEmpty(d.Date)));
+            Assert.StartsWith(SeedDate, program.Views.OfType<RecordDateLabel>().Single().Date);
+            await program.TapAsync(controllers.ViewModel.BackCommand);
+
+            await program.TapGestureAsync((await program.ShownAsync<ProcessDetailContentPage>()).ViewModel.ShowFormCommand);
+            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel;
+            // The status banner's tap opens the status history; the banner is outside the page content the driver walks.
+            viewer.ShowFormStatusHistoryCommand.Execute().Subscribe();
+            await program.ShownAsync<FormViewerFormStatusHistoryPopupPage>(_ => program.Views.OfType<RecordDateLabel>().Any(d => !string.IsNullOrEmpty(d.Date)));
+            Assert.StartsWith(SeedDate, program.Views.OfType<RecordDateLabel>().Single().Date);
+        }
+
+        /// <summary>
+        /// A slump typed wrong is refused; the one typed after it is kept: read back as the form reopens, and pushed
+        /// (another member's device pulls it).
+        /// </summary>
+        [Fact]
+        public async Task ASlumpTypedAfterARefusedOneIsReadBackAndPushed()
+        {
+            string dataFolder;
+            using (var program = await LaunchPadAsync())
+            {
+                dataFolder = program.DataFolder;
+                var viewer = await InlineEditorAsync(program);
+                await program.ShownAsync<FormViewerContentPage>(_ => Slump(program)?.Text == "80");
+
+                program.Type("12a", e => e.BindingContext is FormViewerInlineIntegerFieldViewModel);
+                await program.ShownAsync<FormViewerContentPage>(_ => Refusal(program) == "Enter a valid number or calculation.");
+                program.Type("120", e => e.BindingContext is FormViewerInlineIntegerFieldViewModel);
+                await program.ShownAsync<FormViewerContentPage>(_ => Refusal(program) == null);
+                await program.TapAsync(viewer.CloseFormViewerCommand);
+
+                await program.TapGestureAsync((await program.ShownAsync<ProcessDetailContentPage>()).ViewModel.ShowFormCommand);
+                await program.ShownAsync<FormViewerContentPage>(_ => Slump(program)?.Text == "120");
+            }
+
+            using (var again = RunningProgram.Start(dataFolder))
+            {
+                await again.TapRowAsync(r => r.SynchronizeProjectCommand);
+                await again.RowAsync(r => r.OpenProjectCommand);
+            }
+
+            using var other = await LaunchPadAsync("bruno.silva", "Quay-Side-7");
+            await InlineEditorAsync(other);
+            await other.ShownAsync<FormViewerContentPage>(_ => Slump(other)?.Text == "120");
+        }
+    }
+}

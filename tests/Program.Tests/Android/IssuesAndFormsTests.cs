@@ -487,6 +487,8 @@ namespace Program.Tests.Android
                 .Select(id => dialog.FindViewById<global::Android.Widget.Button>(id)).Single(b => b.Text == "Set").PerformClick();
 
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext == due && (v is Label l && l.Text?.Contains("2026") == true || v is InputView e && e.Text?.Contains("2026") == true)));
+            // It reads as a date, in the template's format.
+            Assert.Contains("2 May 2026", program.Views.Where(v => v.BindingContext == due).Select(v => (v as Label)?.Text ?? (v as InputView)?.Text));
         }
 
         [Fact]

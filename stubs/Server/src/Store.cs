@@ -39,12 +39,7 @@ namespace Server
 			foreach (var project in Projects)
 			{
 				project.SeedCode = project.Code;
-				project.Data = Read<SyncPullUpsertDTO>(Path.Combine("projects", project.Code, "data.json"));
-				// The seed is what the server holds: each record synced and received as it was created,
-				// where the seed gives no other date (a device shows a record's received date).
-				foreach (var entity in typeof(SyncPullUpsertDTO).GetProperties().SelectMany(p => ((IList)p.GetValue(project.Data)).Cast<object>()))
-					foreach (var date in new[] { "SyncedDate", "ReceivedDate" }.Select(name => entity.GetType().GetProperty(name)).Where(d => d != null && (DateTime)d.GetValue(entity) == default))
-						date.SetValue(entity, entity.GetType().GetProperty("CreatedDate").GetValue(entity));
+				project.Data = Held(Read<SyncPullUpsertDTO>(Path.Combine("projects", project.Code, "data.json")));
 				project.Permissions = Read<JsonObject>(Path.Combine("projects", project.Code, "permissions.json"));
 				project.AutomationRules = Read<JsonArray>(Path.Combine("projects", project.Code, "automation-rules.json"));
 			}
@@ -67,6 +62,18 @@ namespace Server
 		public TimeSpan AccessTokenLifetime { get; } = TimeSpan.FromHours(1);
 
 		private T Read<T>(string path) => JsonSerializer.Deserialize<T>(File.ReadAllText(Path.Combine(SeedFolder, path)), Json);
+
+		/// <summary>
+		/// The seed's records as the server holds them: each synced and received as it was created,
+		/// where the seed gives no other date (a device shows a record's received date).
+		/// </summary>
+		private static SyncPullUpsertDTO Held(SyncPullUpsertDTO data)
+		{
+			foreach (var entity in typeof(SyncPullUpsertDTO).GetProperties().SelectMany(p => ((IList)p.GetValue(data)).Cast<object>()))
+				foreach (var date in new[] { "SyncedDate", "ReceivedDate" }.Select(name => entity.GetType().GetProperty(name)).Where(d => d != null && (DateTime)d.GetValue(entity) == default))
+					date.SetValue(entity, entity.GetType().GetProperty("CreatedDate").GetValue(entity));
+			return data;
+		}
 
 		public User FindUser(string userName)
 		{
@@ -173,7 +180,7 @@ namespace Server
 				{
 					Id = seed.Id + "-demo-" + number, Code = seed.Code + "-DEMO-" + number, DisplayName = seed.DisplayName + " (demo)", Language = seed.Language, TimeZone = seed.TimeZone,
 					CreatedDate = DateTimeOffset.UtcNow, Tags = seed.Tags, Members = { user.Id }, SeedCode = seed.Code,
-					Data = Read<SyncPullUpsertDTO>(Path.Combine("projects", seed.Code, "data.json")),
+					Data = Held(Read<SyncPullUpsertDTO>(Path.Combine("projects", seed.Code, "data.json"))),
 					Permissions = Read<JsonObject>(Path.Combine("projects", seed.Code, "permissions.json")),
 					AutomationRules = Read<JsonArray>(Path.Combine("projects", seed.Code, "automation-rules.json"))
 				};

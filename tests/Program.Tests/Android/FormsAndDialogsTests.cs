@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using Presentation.ViewModel.FormViewer;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
 using Presentation.ViewModel.Issue.AddEdit.Field;
@@ -125,7 +126,7 @@ namespace Program.Tests.Android
             await program.TapAsync(controllers.ViewModel.BackCommand);
 
             await program.TapGestureAsync((await program.ShownAsync<ProcessDetailContentPage>()).ViewModel.ShowFormCommand);
-            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel;
+            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null && ((ICommand)p.ViewModel.ShowFormStatusHistoryCommand).CanExecute(null))).ViewModel;
             // The status banner's tap opens the status history; the banner is outside the page content the driver walks.
             viewer.ShowFormStatusHistoryCommand.Execute().Subscribe();
             await program.ShownAsync<FormViewerFormStatusHistoryPopupPage>(_ => program.Views.OfType<RecordDateLabel>().Any(d => !string.IsNullOrEmpty(d.Date)));

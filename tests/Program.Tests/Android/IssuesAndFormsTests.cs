@@ -394,9 +394,9 @@ namespace Program.Tests.Android
             await program.TapGestureAsync(finder.SelectIssueCommand);
             var detail = (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel?.ClientId == added)).ViewModel;
             await program.TapMenuItemAsync(detail.DeleteIssueCommand);
-            await RunningProgram.PressAsync(Strings.ButtonCancelTitle);
+            await RunningProgram.PressAsync(Strings.ButtonCancelTitle, global::Android.Content.DialogButtonType.Negative);
             await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.DeleteIssueCommand);
-            await RunningProgram.PressAsync(Strings.ButtonOkTitle);
+            await RunningProgram.PressAsync(Strings.ButtonOkTitle, global::Android.Content.DialogButtonType.Positive);
 
             await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Select(r => r.ClientId).SequenceEqual(seeded) == true);
         }
@@ -487,6 +487,8 @@ namespace Program.Tests.Android
                 .Select(id => dialog.FindViewById<global::Android.Widget.Button>(id)).Single(b => b.Text == "Set").PerformClick();
 
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext == due && (v is Label l && l.Text?.Contains("2026") == true || v is InputView e && e.Text?.Contains("2026") == true)));
+            // It reads as a date, in the template's format.
+            Assert.Contains("2 May 2026", program.Views.Where(v => v.BindingContext == due).Select(v => (v as Label)?.Text ?? (v as InputView)?.Text));
         }
 
         [Fact]

@@ -40,7 +40,7 @@ namespace Program.Tests.Android
         public async Task AFormsStatusChangesFromItsBanner()
         {
             using var program = await LaunchPadAsync();
-            await program.TapGestureAsync((await IssuesAndFormsTests.SeedInspectionAsync(program)).ShowFormCommand);
+            await program.TapGestureAsync((await program.SeedInspectionAsync()).ShowFormCommand);
             var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel;
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<Button>().Any(b => b.Command == viewer.ShowFormStatusHistoryCommand && b.Text == "To check"));
 
@@ -59,7 +59,7 @@ namespace Program.Tests.Android
         public async Task AComputedFieldShowsItsValueInTheInlineEditorsAllFieldsView()
         {
             using var program = await LaunchPadAsync();
-            var viewer = await IssuesAndFormsTests.InlineEditorAsync(program, await IssuesAndFormsTests.SeedInspectionAsync(program));
+            var viewer = await program.InlineEditorAsync(await program.SeedInspectionAsync());
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<Entry>().Any(e => e.BindingContext is FormViewerInlineIntegerFieldViewModel && e.Text == "80"));
             Assert.DoesNotContain(program.Views, v => v.BindingContext is FormViewerInlineReadOnlyIntegerFieldViewModel);
 
@@ -79,7 +79,7 @@ namespace Program.Tests.Android
         public async Task AMenuOffersOnlyTheItemsWhoseCommandsCanRun()
         {
             using var program = await LaunchPadAsync();
-            var process = await IssuesAndFormsTests.SeedInspectionAsync(program);
+            var process = await program.SeedInspectionAsync();
             await program.ShownAsync<Page>(_ => process.ClientId == "INS-001");
 
             await program.TapAsync(program.Views.OfType<ImageButton>().Single(b => b.Behaviors.OfType<ShowPopupOnClickBehavior>().Any(p => p.PopupPage is MenuPopupPage)).Command);

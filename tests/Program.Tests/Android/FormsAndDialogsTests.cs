@@ -42,26 +42,6 @@ namespace Program.Tests.Android
             return program;
         }
 
-        /// <summary>Opens the seed inspection from the Inspections finder, once its rows show the results: its detail.</summary>
-        private static async Task<ProcessDetailViewModel> SeedInspectionAsync(RunningProgram program)
-        {
-            await program.TapQualityTileAsync("Inspections");
-            var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
-            await program.ShownAsync<ProcessFinderBackdropContentPage>(p => program.Views.OfType<TapGestureRecognizer>().Where(g => g.Command == finder.SelectProcessCommand).All(g => p.ViewModel.Results.Contains(g.CommandParameter)));
-            await program.TapGestureAsync(finder.SelectProcessCommand);
-            return (await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel;
-        }
-
-        /// <summary>Opens the seed inspection's form in the inline editor (switched to from the viewer's toolbar, or kept for the project).</summary>
-        private static async Task<FormViewerViewModel> InlineEditorAsync(RunningProgram program)
-        {
-            await program.TapGestureAsync((await SeedInspectionAsync(program)).ShowFormCommand);
-            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode is FormViewerControlMode.ExternalEditor or FormViewerControlMode.InlineEditor)).ViewModel;
-            if (viewer.FormViewerControlMode == FormViewerControlMode.ExternalEditor)
-                await program.TapAsync(viewer.SetFormViewerControlModeCommand);
-            return viewer;
-        }
-
         /// <summary>The seed's 2025-03-11 (09:00 UTC) as the app shows a record's date, before its time.</summary>
         private const string SeedDate = "Tuesday, March 11, 2025";
 
@@ -75,7 +55,7 @@ namespace Program.Tests.Android
         public async Task AFormIsSubscribedToFromItsViewersMenu()
         {
             using var program = await LaunchPadAsync();
-            await program.TapGestureAsync((await SeedInspectionAsync(program)).ShowFormCommand);
+            await program.TapGestureAsync((await program.SeedInspectionAsync()).ShowFormCommand);
             var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel;
 
             await program.TapMenuItemAsync(viewer.ShowSubscribeFormCommand);
@@ -118,7 +98,7 @@ namespace Program.Tests.Android
         public async Task TheSeedInspectionsControllerAndFormStatusHistoriesReadTheSeedsDates()
         {
             using var program = await LaunchPadAsync();
-            var process = await SeedInspectionAsync(program);
+            var process = await program.SeedInspectionAsync();
 
             await program.TapMenuItemAsync(process.ShowControllerHistoryCommand);
             var controllers = await program.ShownAsync<ItemControllerHistoryPopupPage>(p => p.ViewModel != null && program.Views.OfType<RecordDateLabel>().Any(d => !string.IsNullOrEmpty(d.Date)));
@@ -126,9 +106,9 @@ namespace Program.Tests.Android
             await program.TapAsync(controllers.ViewModel.BackCommand);
 
             await program.TapGestureAsync((await program.ShownAsync<ProcessDetailContentPage>()).ViewModel.ShowFormCommand);
-            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null && ((ICommand)p.ViewModel.ShowFormStatusHistoryCommand).CanExecute(null))).ViewModel;
-            // The status banner's tap opens the status history; the banner is outside the page content the driver walks.
-            viewer.ShowFormStatusHistoryCommand.Execute().Subscribe();
+            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel;
+            // The status banner's tap opens the status history.
+            await program.TapAsync(viewer.ShowFormStatusHistoryCommand);
             await program.ShownAsync<FormViewerFormStatusHistoryPopupPage>(_ => program.Views.OfType<RecordDateLabel>().Any(d => !string.IsNullOrEmpty(d.Date)));
             Assert.StartsWith(SeedDate, program.Views.OfType<RecordDateLabel>().Single().Date);
         }
@@ -144,7 +124,7 @@ namespace Program.Tests.Android
             using (var program = await LaunchPadAsync())
             {
                 dataFolder = program.DataFolder;
-                var viewer = await InlineEditorAsync(program);
+                var viewer = await program.InlineEditorAsync(await program.SeedInspectionAsync());
                 await program.ShownAsync<FormViewerContentPage>(_ => Slump(program)?.Text == "80");
 
                 program.Type("12a", e => e.BindingContext is FormViewerInlineIntegerFieldViewModel);
@@ -164,7 +144,7 @@ namespace Program.Tests.Android
             }
 
             using var other = await LaunchPadAsync("bruno.silva", "Quay-Side-7");
-            await InlineEditorAsync(other);
+            await other.InlineEditorAsync(await other.SeedInspectionAsync());
             await other.ShownAsync<FormViewerContentPage>(_ => Slump(other)?.Text == "120");
         }
     }

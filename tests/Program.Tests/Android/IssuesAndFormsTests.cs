@@ -131,30 +131,6 @@ namespace Program.Tests.Android
         }
 
         /// <summary>
-        /// Adds an inspection from the Inspections finder through the profile and location pickers (the Lobby) and
-        /// the confirmation with the reference given; the finder behind the new process's detail (or the form it opens
-        /// on) lists it.
-        /// </summary>
-        private static async Task AddInspectionAsync(RunningProgram program, string reference)
-        {
-            await program.TapQualityTileAsync("Inspections");
-            var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
-            var count = finder.Results.Count;
-            await program.TapAsync(finder.AddItemCommand);
-            await program.PickAsync("Inspection");
-            var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
-            await program.TapAsync(locationPicker.ChangeLocationCommand);
-            await program.PickAsync("Lobby");
-            await program.TapAsync(locationPicker.SetCommand);
-
-            var confirm = (await program.ShownAsync<ConfirmAddingProcessPopupPage>(p => p.ViewModel != null)).ViewModel;
-            program.Type(reference, e => e.IsEnabled);
-            await program.ShownAsync<ConfirmAddingProcessPopupPage>(_ => confirm.ExternalReference == reference);
-            await program.TapAsync(confirm.SaveCommand);
-            await program.ShownAsync<Page>(p => p is ProcessDetailContentPage or FormViewerContentPage && finder.Results?.Count == count + 1);
-        }
-
-        /// <summary>
         /// Two inspections are added one after the other, each shown in its own detail (its reference and forms) that
         /// Back leaves for the finder listing it, and pushed by the list row's synchronisation; another member's
         /// device pulls them numbered.
@@ -166,7 +142,7 @@ namespace Program.Tests.Android
             {
                 foreach (var reference in new[] { "REF-A", "REF-B" })
                 {
-                    await AddInspectionAsync(program, reference);
+                    await program.AddInspectionAsync(reference);
                     // The new inspection opens on its form; closed, the form leaves its detail.
                     await program.TapAsync((await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel.CloseFormViewerCommand);
                     var detail = (await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel?.ExternalReference == reference && p.ViewModel.Forms?.Count > 0)).ViewModel;
@@ -195,7 +171,7 @@ namespace Program.Tests.Android
             using (var program = await LaunchPadAsync())
             {
                 dataFolder = program.DataFolder;
-                await AddInspectionAsync(program, "REF-C");
+                await program.AddInspectionAsync("REF-C");
             }
 
             using var again = RunningProgram.Start(dataFolder);
@@ -401,31 +377,11 @@ namespace Program.Tests.Android
             await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Select(r => r.ClientId).SequenceEqual(seeded) == true);
         }
 
-        /// <summary>Opens the seed inspection from the Inspections finder, once its rows show the results: its detail.</summary>
-        internal static async Task<ProcessDetailViewModel> SeedInspectionAsync(RunningProgram program)
-        {
-            await program.TapQualityTileAsync("Inspections");
-            var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
-            // A new search makes new rows: a user taps a row of the results shown.
-            await program.ShownAsync<ProcessFinderBackdropContentPage>(p => program.Views.OfType<TapGestureRecognizer>().Where(g => g.Command == finder.SelectProcessCommand).All(g => p.ViewModel.Results.Contains(g.CommandParameter)));
-            await program.TapGestureAsync(finder.SelectProcessCommand);
-            return (await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel;
-        }
-
-        /// <summary>Opens the process's form, which shows in the external editor, and switches the viewer to the inline editor from its toolbar.</summary>
-        internal static async Task<FormViewerViewModel> InlineEditorAsync(RunningProgram program, ProcessDetailViewModel process)
-        {
-            await program.TapGestureAsync(process.ShowFormCommand);
-            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode == FormViewerControlMode.ExternalEditor)).ViewModel;
-            await program.TapAsync(viewer.SetFormViewerControlModeCommand);
-            return viewer;
-        }
-
         [Fact]
         public async Task AProcessControllerHistoryOpensFromItsDetailsMenu()
         {
             using var program = await LaunchPadAsync();
-            var process = await SeedInspectionAsync(program);
+            var process = await program.SeedInspectionAsync();
 
             await program.TapMenuItemAsync(process.ShowControllerHistoryCommand);
             await program.ShownAsync<ItemControllerHistoryPopupPage>(p => p.ViewModel != null && program.Views.OfType<Label>().Any(l => l.Text == "Site team"));
@@ -435,7 +391,7 @@ namespace Program.Tests.Android
         public async Task AFormsCommentsAndHistoryOpenFromItsMenu()
         {
             using var program = await LaunchPadAsync();
-            await program.TapGestureAsync((await SeedInspectionAsync(program)).ShowFormCommand);
+            await program.TapGestureAsync((await program.SeedInspectionAsync()).ShowFormCommand);
             var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel;
 
             await program.TapMenuItemAsync(viewer.ShowCommentHistoryCommand);
@@ -449,7 +405,7 @@ namespace Program.Tests.Android
         public async Task AFormsFieldsAreFilledInTheInlineEditorAndItsStatusChanges()
         {
             using var program = await LaunchPadAsync();
-            var viewer = await InlineEditorAsync(program, await SeedInspectionAsync(program));
+            var viewer = await program.InlineEditorAsync(await program.SeedInspectionAsync());
             // A user types once the form shows its fields with their values (the seed's slump).
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is FormViewerInlineTextFieldViewModel && v is Entry)
                 && program.Views.OfType<Entry>().Any(e => e.BindingContext is FormViewerInlineIntegerFieldViewModel && e.Text == "80"));
@@ -475,7 +431,7 @@ namespace Program.Tests.Android
         public async Task AFormsDueDateIsSetThroughTheDateDialogInTheInlineEditor()
         {
             using var program = await LaunchPadAsync();
-            await InlineEditorAsync(program, await SeedInspectionAsync(program));
+            await program.InlineEditorAsync(await program.SeedInspectionAsync());
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is FormViewerInlineDateFieldViewModel));
             var due = (FormViewerInlineDateFieldViewModel)program.Views.First(v => v.BindingContext is FormViewerInlineDateFieldViewModel).BindingContext;
 
@@ -495,8 +451,8 @@ namespace Program.Tests.Android
         public async Task AChecklistsCheckboxAndPassFailFieldsAreSetInTheInlineEditorAndReadBack()
         {
             using var program = await LaunchPadAsync();
-            var process = await SeedInspectionAsync(program);
-            var viewer = await InlineEditorAsync(program, process);
+            var process = await program.SeedInspectionAsync();
+            var viewer = await program.InlineEditorAsync(process);
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v is PassFailNACheckboxView));
             await program.TapAsync(((FormViewerInlineCheckboxFieldViewModel)program.Views.OfType<CheckboxView>().Single().BindingContext).ChangeStateCommand);
             await program.TapAsync(((FormViewerInlinePassFailNaFieldViewModel)program.Views.OfType<PassFailNACheckboxView>().Single().BindingContext).ChangeStateCommand);

@@ -119,19 +119,7 @@ namespace Program.Tests.Android
             using (var program = await LaunchPadAsync())
             {
                 dataFolder = program.DataFolder;
-                await program.TapQualityTileAsync("Inspections");
-                var first = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
-                await program.TapAsync(first.AddItemCommand);
-                await program.PickAsync("Inspection");
-                var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
-                await program.TapAsync(locationPicker.ChangeLocationCommand);
-                await program.PickAsync("Lobby");
-                await program.TapAsync(locationPicker.SetCommand);
-                var confirm = (await program.ShownAsync<ConfirmAddingProcessPopupPage>(p => p.ViewModel != null)).ViewModel;
-                program.Type("REF-X", e => e.IsEnabled);
-                await program.ShownAsync<ConfirmAddingProcessPopupPage>(_ => confirm.ExternalReference == "REF-X");
-                await program.TapAsync(confirm.SaveCommand);
-                await program.ShownAsync<ProcessDetailContentPage>(_ => first.Results?.Count == 2);
+                await program.AddInspectionAsync("REF-X");
             }
 
             using var again = RunningProgram.Start(dataFolder);
@@ -147,7 +135,7 @@ namespace Program.Tests.Android
             var detail = (await again.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel?.ExternalReference == "REF-X")).ViewModel;
 
             await again.TapMenuItemAsync(detail.DeleteProcessCommand);
-            // The confirming button is the one that reads OK (the dialog's negative one today).
+            // The confirming button is the one that reads OK.
             await RunningProgram.PressAsync(Strings.ButtonOkTitle);
 
             await again.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Select(r => r.ClientId).SequenceEqual(new[] { "INS-001" }) == true);

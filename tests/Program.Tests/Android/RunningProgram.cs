@@ -12,7 +12,9 @@ using Android.Runtime;
 using ApplicationService.Android.Notification;
 using ApplicationService.Crash.AppCenter.Service;
 using AndroidX.AppCompat.App;
+using Presentation.ViewModel.FormViewer;
 using Presentation.ViewModel.Picker.Project;
+using Presentation.ViewModel.Process.Detail;
 using Presentation.ViewModel.Project;
 using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Presentation.ViewModel.Project.LaunchPad.Shortcut;
@@ -21,8 +23,13 @@ using TalreRen.Forms.Controls.Menu;
 using TalreRen.Forms.Droid;
 using TalreRen.Forms.Droid.Implementation.ApplicationService.PushNotification;
 using TalreRen.Forms.View.Authentication;
+using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Onboarding;
+using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
+using TalreRen.Forms.View.Process.AddEdit;
+using TalreRen.Forms.View.Process.Detail;
 using TalreRen.Forms.View.Project;
 using TalreRen.Forms.View.Project.LaunchPad;
 using TalreRen.Toolkit.XF.Behaviors;
@@ -481,6 +488,50 @@ namespace Program.Tests.Android
             BaseFeatureItemViewModel Tile() => Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == title);
             await ShownAsync<ProjectLaunchPadContentPage>(_ => Tile() != null);
             await TapAsync(Tile().FeatureCommand);
+        }
+
+        /// <summary>Opens the seed inspection from the Inspections finder, once its rows show the results: its detail.</summary>
+        public async Task<ProcessDetailViewModel> SeedInspectionAsync()
+        {
+            await TapQualityTileAsync("Inspections");
+            var finder = (await ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            // A new search makes new rows: a user taps a row of the results shown.
+            await ShownAsync<ProcessFinderBackdropContentPage>(p => Views.OfType<TapGestureRecognizer>().Where(g => g.Command == finder.SelectProcessCommand).All(g => p.ViewModel.Results.Contains(g.CommandParameter)));
+            await TapGestureAsync(finder.SelectProcessCommand);
+            return (await ShownAsync<ProcessDetailContentPage>(p => p.ViewModel != null)).ViewModel;
+        }
+
+        /// <summary>Opens the process's form and switches the viewer to the inline editor from its toolbar (unless the project kept it).</summary>
+        public async Task<FormViewerViewModel> InlineEditorAsync(ProcessDetailViewModel process)
+        {
+            await TapGestureAsync(process.ShowFormCommand);
+            var viewer = (await ShownAsync<FormViewerContentPage>(p => p.ViewModel?.FormViewerControlMode is FormViewerControlMode.ExternalEditor or FormViewerControlMode.InlineEditor)).ViewModel;
+            if (viewer.FormViewerControlMode == FormViewerControlMode.ExternalEditor)
+                await TapAsync(viewer.SetFormViewerControlModeCommand);
+            return viewer;
+        }
+
+        /// <summary>
+        /// Adds an inspection at the Lobby with the reference given from the Inspections finder (profile and location
+        /// pickers, then the confirmation), once the finder lists it and the new inspection shows.
+        /// </summary>
+        public async Task AddInspectionAsync(string reference)
+        {
+            await TapQualityTileAsync("Inspections");
+            var finder = (await ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            var count = finder.Results.Count;
+            await TapAsync(finder.AddItemCommand);
+            await PickAsync("Inspection");
+            var locationPicker = (await ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
+            await TapAsync(locationPicker.ChangeLocationCommand);
+            await PickAsync("Lobby");
+            await TapAsync(locationPicker.SetCommand);
+
+            var confirm = (await ShownAsync<ConfirmAddingProcessPopupPage>(p => p.ViewModel != null)).ViewModel;
+            Type(reference, e => e.IsEnabled);
+            await ShownAsync<ConfirmAddingProcessPopupPage>(_ => confirm.ExternalReference == reference);
+            await TapAsync(confirm.SaveCommand);
+            await ShownAsync<Page>(p => p is ProcessDetailContentPage or FormViewerContentPage && finder.Results?.Count == count + 1);
         }
 
         /// <summary>Taps the row (its tap gesture, which carries the row as the parameter) of the page on top bound to the command, once it shows.</summary>

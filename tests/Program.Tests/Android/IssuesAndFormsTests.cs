@@ -243,8 +243,7 @@ namespace Program.Tests.Android
             await NewObservationAsync(program);
             var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditLinkFieldViewModel))).ViewModel;
 
-            // No view of the edit page is bound to its auto-fill.
-            edit.AutoFillCommand.Execute().Subscribe();
+            await program.TapAsync(edit.AutoFillCommand);
             await program.TapGestureAsync((await program.ShownAsync<IssuePickerBackdropContentPage>(p => p.ViewModel?.Results?.Count > 0)).ViewModel.SelectValueCommand);
             // A user saves once the fields show: the seed issue has a description and no pass/fail/N-A value.
             var autoFill = (await program.ShownAsync<IssueAutoFillEditorContentPage>(_ => program.Views.OfType<InputView>().Any(e => e.Text == "Crack in the lobby wall"))).ViewModel;

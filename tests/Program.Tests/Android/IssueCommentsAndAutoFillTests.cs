@@ -74,7 +74,8 @@ namespace Program.Tests.Android
             await program.TapAsync(locationPicker.SetCommand);
 
             Button Fill() => program.Views.OfType<Button>().FirstOrDefault(b => b.Text == Strings.IssueEditAutoFillWithPreviousIssueInstanceInformativeMessagePositiveButtonTitle);
-            await program.ShownAsync<IssueEditContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == Strings.IssueEditAutoFillWithPreviousIssueInstanceInformativeMessage) && Fill() != null);
+            // A user reads the fields and the offer above them.
+            await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditLinkFieldViewModel) && program.Views.OfType<Label>().Any(l => l.Text == Strings.IssueEditAutoFillWithPreviousIssueInstanceInformativeMessage) && Fill() != null);
             await program.TapAsync(Fill().Command);
 
             await program.ShownAsync<IssueEditContentPage>(_ => program.Views.OfType<InputView>().Any(e => e.BindingContext is IssueEditTextFieldViewModel && e.Text == "Crack in the lobby wall") && Fill() == null);

@@ -234,7 +234,7 @@ namespace Program.Tests.Android
             for (var i = 0; i < 100; i++)
             {
                 var (view, parameter) = Bound(command);
-                if (view != null && command.CanExecute(parameter) || i == 99 && view != null)
+                if (view != null && command.CanExecute(parameter) && view is not VisualElement { IsEnabled: false } || i == 99 && view != null)
                 {
                     switch (view)
                     {

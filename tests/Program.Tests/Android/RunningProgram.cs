@@ -321,7 +321,7 @@ namespace Program.Tests.Android
             for (var i = 0; i < 100; i++)
             {
                 var (view, parameter) = Bound(command);
-                if (view != null && command.CanExecute(parameter) || i == 99 && view != null)
+                if (view != null && command.CanExecute(parameter) && view is not VisualElement { IsEnabled: false } || i == 99 && view != null)
                 {
                     var tapped = view is TapGestureRecognizer recognizer ? Views.OfType<View>().First(v => v.GestureRecognizers.Contains(recognizer)) : null;
                     await OnMainThreadAsync(() =>

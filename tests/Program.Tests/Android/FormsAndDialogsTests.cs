@@ -74,13 +74,7 @@ namespace Program.Tests.Android
         public async Task TheSignatureDialogOfAnIssuesSignatureFieldReadsClearAndSet()
         {
             using var program = await LaunchPadAsync();
-            await program.TapQualityTileAsync("Observations");
-            await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel.AddItemCommand);
-            await program.PickAsync("Observation");
-            var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
-            await program.TapAsync(locationPicker.ChangeLocationCommand);
-            await program.PickAsync("Lobby");
-            await program.TapAsync(locationPicker.SetCommand);
+            await program.NewObservationAsync();
             var edit = (await program.ShownAsync<IssueEditContentPage>(p => p.ViewModel?.IssueFields?.OfType<IssueEditSignatureFieldViewModel>().Any() == true)).ViewModel;
 
             await program.TapAsync(edit.IssueFields.OfType<IssueEditSignatureFieldViewModel>().Single().ChangeSignatureCommand);

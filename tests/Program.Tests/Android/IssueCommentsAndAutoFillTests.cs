@@ -64,14 +64,7 @@ namespace Program.Tests.Android
         {
             using var program = RunningProgram.Start();
             await program.LaunchPadAsync(_server.Url);
-            await program.TapQualityTileAsync("Observations");
-            var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
-            await program.TapAsync(finder.AddItemCommand);
-            await program.PickAsync("Observation");
-            var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
-            await program.TapAsync(locationPicker.ChangeLocationCommand);
-            await program.PickAsync("Lobby");
-            await program.TapAsync(locationPicker.SetCommand);
+            await program.NewObservationAsync();
 
             Button Fill() => program.Views.OfType<Button>().FirstOrDefault(b => b.Text == Strings.IssueEditAutoFillWithPreviousIssueInstanceInformativeMessagePositiveButtonTitle);
             // A user reads the fields and the offer above them.

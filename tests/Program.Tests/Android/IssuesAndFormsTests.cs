@@ -82,29 +82,12 @@ namespace Program.Tests.Android
             Assert.Equal("INS-001", Assert.Single(processes.Results).ClientId);
         }
 
-        /// <summary>
-        /// Adds an observation from the Observations finder through the profile and location pickers (the
-        /// Lobby), up to its edit page; gives the finder.
-        /// </summary>
-        private static async Task<IssueFinderViewModel> NewObservationAsync(RunningProgram program)
-        {
-            await program.TapQualityTileAsync("Observations");
-            var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
-            await program.TapAsync(finder.AddItemCommand);
-            await program.PickAsync("Observation");
-            var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
-            await program.TapAsync(locationPicker.ChangeLocationCommand);
-            await program.PickAsync("Lobby");
-            await program.TapAsync(locationPicker.SetCommand);
-            return finder;
-        }
-
         [Fact]
         public async Task AnIssueIsAddedThroughThePickersAndTheEditPageListedAndPushed()
         {
             using (var program = await LaunchPadAsync())
             {
-                var finder = await NewObservationAsync(program);
+                var finder = await program.NewObservationAsync();
 
                 var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditLinkFieldViewModel))).ViewModel;
                 program.Type("Crack by the door", e => e.BindingContext is IssueEditTextFieldViewModel);
@@ -203,7 +186,7 @@ namespace Program.Tests.Android
             var settings = await program.ShownAsync<SettingsContentPage>(p => p.ViewModel?.CompanyUrlViewModel.ApiUrl == _server.Url && ((ICommand)p.ViewModel.SaveCommand).CanExecute(null));
             program.Views.OfType<SwitchCell>().Single(c => c.Text == Strings.SettingsCameraSectionUseInAppCameraServiceLabelTitle).On = true;
             await program.TapAsync(settings.ViewModel.SaveCommand);
-            await NewObservationAsync(program);
+            await program.NewObservationAsync();
             var photo = (await program.ShownAsync<IssueEditContentPage>(p => p.ViewModel?.IssueFields?.OfType<IssueEditImageFieldViewModel>().Any() == true)).ViewModel.IssueFields.OfType<IssueEditImageFieldViewModel>().Single();
 
             await program.TapAsync(photo.TakePhotoCommand);
@@ -216,7 +199,7 @@ namespace Program.Tests.Android
         public async Task AnIssueIsAutoFilledFromTheSeedIssue()
         {
             using var program = await LaunchPadAsync();
-            await NewObservationAsync(program);
+            await program.NewObservationAsync();
             var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditLinkFieldViewModel))).ViewModel;
 
             await program.TapAsync(edit.AutoFillCommand);
@@ -352,15 +335,8 @@ namespace Program.Tests.Android
         public async Task AnAddedIssueIsDeletedFromItsDetailsMenuOnceConfirmedAndLeavesTheFinder()
         {
             using var program = await LaunchPadAsync();
-            await program.TapQualityTileAsync("Observations");
-            var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            var finder = await program.NewObservationAsync();
             var seeded = finder.Results.Select(r => r.ClientId).ToList();
-            await program.TapAsync(finder.AddItemCommand);
-            await program.PickAsync("Observation");
-            var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
-            await program.TapAsync(locationPicker.ChangeLocationCommand);
-            await program.PickAsync("Lobby");
-            await program.TapAsync(locationPicker.SetCommand);
             var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
             program.Type("Loose tile", e => e.BindingContext is IssueEditTextFieldViewModel);
             await program.TapAsync(edit.SaveCommand);

@@ -44,15 +44,8 @@ namespace Program.Tests.Android
         public async Task AListPickInTheAddIssueEditPageSticksAndIsReadBackFromTheDetail()
         {
             using var program = await LaunchPadAsync();
-            await program.TapQualityTileAsync("Observations");
-            var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            var finder = await program.NewObservationAsync();
             var seeded = finder.Results.Select(r => r.ClientId).ToList();
-            await program.TapAsync(finder.AddItemCommand);
-            await program.PickAsync("Observation");
-            var locationPicker = (await program.ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
-            await program.TapAsync(locationPicker.ChangeLocationCommand);
-            await program.PickAsync("Lobby");
-            await program.TapAsync(locationPicker.SetCommand);
 
             var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
             program.Type("Chipped step", e => e.BindingContext is IssueEditTextFieldViewModel);

@@ -12,6 +12,7 @@ using Android.Runtime;
 using ApplicationService.Android.Notification;
 using ApplicationService.Crash.AppCenter.Service;
 using AndroidX.AppCompat.App;
+using Presentation.ViewModel.Finder;
 using Presentation.ViewModel.FormViewer;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Process.Detail;
@@ -488,6 +489,23 @@ namespace Program.Tests.Android
             BaseFeatureItemViewModel Tile() => Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == title);
             await ShownAsync<ProjectLaunchPadContentPage>(_ => Tile() != null);
             await TapAsync(Tile().FeatureCommand);
+        }
+
+        /// <summary>
+        /// Adds an observation from the Observations finder through the profile and location pickers (the
+        /// Lobby), up to its edit page; gives the finder.
+        /// </summary>
+        public async Task<IssueFinderViewModel> NewObservationAsync()
+        {
+            await TapQualityTileAsync("Observations");
+            var finder = (await ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            await TapAsync(finder.AddItemCommand);
+            await PickAsync("Observation");
+            var locationPicker = (await ShownAsync<LocationOnDrawingPickerContentPage>()).ViewModel;
+            await TapAsync(locationPicker.ChangeLocationCommand);
+            await PickAsync("Lobby");
+            await TapAsync(locationPicker.SetCommand);
+            return finder;
         }
 
         /// <summary>Opens the seed inspection from the Inspections finder, once its rows show the results: its detail.</summary>

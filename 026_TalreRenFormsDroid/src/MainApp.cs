@@ -2,6 +2,7 @@ using System;
 using Android.App;
 using Android.Runtime;
 using ApplicationService.Android.Notification;
+using Plugin.PushNotification;
 using Presentation.Resources.i18n;
 using TalreRen.Forms.Droid.Helper;
 using TalreRen.Forms.Droid.Implementation.ApplicationService.PushNotification;
@@ -46,6 +47,9 @@ namespace TalreRen.Forms.Droid
             // running app or starts MainActivity.
             AndroidLocalNotificationService.Instance.NotificationActivityType = typeof(NotificationActivity);
             AndroidLocalNotificationService.Instance.Initialize();
+
+            // A tapped push notification opens the same trampoline activity.
+            PushNotificationManager.NotificationActivityType = typeof(NotificationActivity);
 
             _lazyApp = new Lazy<App>(() => new App(new Autofac.Module[]
             {

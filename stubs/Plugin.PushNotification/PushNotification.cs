@@ -1,8 +1,9 @@
 // Stands in for Plugin.PushNotification: IPushNotification, CrossPushNotification.Current, PushNotificationManager
-// and PNMessagingService.
+// and PNMessagingService (which posts a message received in the background as a notification, as the plugin's does).
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Android.App;
 using Android.Content;
 using Firebase.Messaging;
@@ -91,6 +92,18 @@ namespace Plugin.PushNotification
         /// </summary>
         public const string ActionIdentifierKey = "action_identifier";
 
+        /// <summary>
+        /// The channel the plugin posts its notifications in.
+        /// </summary>
+        public const string DefaultNotificationChannelId = "PushNotificationChannel";
+
+        private static int _notificationId;
+
+        /// <summary>
+        /// The activity that a tapped notification of the plugin starts, which the app gives.
+        /// </summary>
+        public static Type NotificationActivityType { get; set; }
+
         public string Token { get; private set; }
 
         public event EventHandler<PushNotificationTokenEventArgs> OnTokenRefresh;
@@ -156,6 +169,40 @@ namespace Plugin.PushNotification
             Instance.OnNotificationReceived?.Invoke(Instance, new PushNotificationDataEventArgs(data));
         }
 
+        /// <summary>
+        /// As the plugin's default handler does: a message received while the app is not in the foreground is posted
+        /// as a notification, its title and body from the message, whose tap starts the app's notification activity
+        /// with the message's data as extras.
+        /// </summary>
+        internal static void Notify(IDictionary<string, object> data)
+        {
+            var process = new ActivityManager.RunningAppProcessInfo();
+            ActivityManager.GetMyMemoryState(process);
+            if (process.Importance == Importance.Foreground)
+            {
+                return;
+            }
+
+            var context = Application.Context;
+            var notificationManager = (NotificationManager)context.GetSystemService(Context.NotificationService);
+            notificationManager.CreateNotificationChannel(new NotificationChannel(DefaultNotificationChannelId, "General", NotificationImportance.Default));
+            var intent = new Intent(context, NotificationActivityType);
+            foreach (var entry in data)
+            {
+                intent.PutExtra(entry.Key, $"{entry.Value}");
+            }
+
+            var id = Interlocked.Increment(ref _notificationId);
+            notificationManager.Notify(id, new Notification
+            {
+                ChannelId = DefaultNotificationChannelId,
+                Title = data.TryGetValue("title", out var title) ? $"{title}" : null,
+                Text = data.TryGetValue("body", out var body) || data.TryGetValue("message", out body) ? $"{body}" : null,
+                When = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                ContentIntent = PendingIntent.GetActivity(context, id, intent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable)
+            });
+        }
+
         internal static void RegisterError(string message)
         {
             Instance.OnNotificationError?.Invoke(Instance, new PushNotificationErrorEventArgs(message));
@@ -163,8 +210,8 @@ namespace Plugin.PushNotification
     }
 
     /// <summary>
-    /// The plugin's Firebase messaging service: a received message's data goes to OnNotificationReceived, a new token
-    /// to OnTokenRefresh.
+    /// The plugin's Firebase messaging service: a received message's data goes to OnNotificationReceived (and, in the
+    /// background, to a notification), a new token to OnTokenRefresh.
     /// </summary>
     public class PNMessagingService : FirebaseMessagingService
     {
@@ -176,7 +223,9 @@ namespace Plugin.PushNotification
                 PushNotificationManager.RegisterError("The message carries no data.");
                 return;
             }
-            PushNotificationManager.RegisterData(data.ToDictionary(entry => entry.Key, entry => (object)entry.Value));
+            var parameters = data.ToDictionary(entry => entry.Key, entry => (object)entry.Value);
+            PushNotificationManager.RegisterData(parameters);
+            PushNotificationManager.Notify(parameters);
         }
 
         public override void OnNewToken(string token)

@@ -43,7 +43,7 @@ namespace Program.Tests.Android
         private readonly Instrumentation _instrumentation = new();
         private readonly MainActivity _mainActivity;
 
-        private RunningProgram(string dataFolder, Func<MainApp, Intent> launch = null)
+        private RunningProgram(string dataFolder, Func<MainApp, MainActivity> launch = null)
         {
             DataFolder = dataFolder;
             // Each start is a new process: the head's process-wide singletons are made anew.
@@ -63,14 +63,18 @@ namespace Program.Tests.Android
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
             Environment.SetEnvironmentVariable("TMPDIR", MainApp.CacheDir.Path);
             _instrumentation.CallApplicationOnCreate(MainApp);
-            _mainActivity = new MainActivity
+            _mainActivity = launch?.Invoke(MainApp);
+            if (_mainActivity == null)
             {
-                Application = MainApp,
-                Intent = launch?.Invoke(MainApp) ?? new Intent(MainApp, typeof(MainActivity)).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher)
-            };
-            _instrumentation.CallActivityOnCreate(_mainActivity, null);
-            _instrumentation.CallActivityOnStart(_mainActivity);
-            _instrumentation.CallActivityOnResume(_mainActivity);
+                _mainActivity = new MainActivity
+                {
+                    Application = MainApp,
+                    Intent = new Intent(MainApp, typeof(MainActivity)).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher)
+                };
+                _instrumentation.CallActivityOnCreate(_mainActivity, null);
+                _instrumentation.CallActivityOnStart(_mainActivity);
+                _instrumentation.CallActivityOnResume(_mainActivity);
+            }
         }
 
         /// <summary>The app's data folder (what Android keeps under /data/data/&lt;package&gt;).</summary>
@@ -84,16 +88,29 @@ namespace Program.Tests.Android
 
         /// <summary>
         /// Starts the program over the data folder given as Android does when a notification is
-        /// tapped while it is not running: the head's NotificationActivity, created with the
+        /// tapped while it is not running: the head's NotificationActivity, started with the
         /// notification's extras, starts MainActivity with the intent it makes.
         /// </summary>
         public static RunningProgram StartFromNotification(string dataFolder, global::Android.OS.Bundle extras) =>
             new(dataFolder, app =>
             {
-                var tapped = new NotificationActivity { Application = app, Intent = new Intent(app, typeof(NotificationActivity)).PutExtras(extras) };
-                new Instrumentation().CallActivityOnCreate(tapped, null);
-                return tapped.StartedActivities.Last();
+                app.StartActivity(new Intent(app, typeof(NotificationActivity)).PutExtras(extras));
+                return MainActivity.Instance;
             });
+
+        /// <summary>The user leaves the app for the home screen: its activity is paused and stopped.</summary>
+        public void Leave()
+        {
+            _instrumentation.CallActivityOnPause(_mainActivity);
+            _instrumentation.CallActivityOnStop(_mainActivity);
+        }
+
+        /// <summary>The app comes back to the front: its activity is started and resumed again.</summary>
+        public void Return()
+        {
+            _instrumentation.CallActivityOnStart(_mainActivity);
+            _instrumentation.CallActivityOnResume(_mainActivity);
+        }
 
         /// <summary>The page on top: the last popup, else the last modal page, else the page the navigation shows.</summary>
         public Page Top

@@ -1,6 +1,8 @@
 // Stands in for Android.App.Activity: a screen whose lifecycle the host (stubs/AndroidHost) drives by calling
-// its callbacks; what is set on it is kept, and RunOnUiThread runs on the Forms main-thread dispatcher.
+// its callbacks, or that a context starts (created, started and resumed, ended when it finishes); what is set on it
+// is kept, and RunOnUiThread runs on the Forms main-thread dispatcher.
 using System;
+using System.Threading;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
@@ -61,17 +63,119 @@ namespace Android.App
         /// <summary>
         /// Android's part, for the host that runs the activity: the lifecycle callbacks in their order.
         /// </summary>
-        public void PerformCreate(Bundle savedInstanceState) => OnCreate(savedInstanceState);
+        public void PerformCreate(Bundle savedInstanceState)
+        {
+            _state = State.Created;
+            OnCreate(savedInstanceState);
+        }
 
-        public void PerformStart() => OnStart();
+        public void PerformStart()
+        {
+            _state = State.Started;
+            OnStart();
+        }
 
-        public void PerformResume() => OnResume();
+        public void PerformResume()
+        {
+            _state = State.Resumed;
+            Interlocked.Increment(ref _resumedCount);
+            OnResume();
+        }
 
-        public void PerformPause() => OnPause();
+        public void PerformPause()
+        {
+            _state = State.Paused;
+            Interlocked.Decrement(ref _resumedCount);
+            OnPause();
+        }
 
-        public void PerformStop() => OnStop();
+        public void PerformStop()
+        {
+            _state = State.Stopped;
+            OnStop();
+        }
 
-        public void PerformDestroy() => OnDestroy();
+        public void PerformDestroy()
+        {
+            _state = State.Destroyed;
+            OnDestroy();
+        }
+
+        private enum State
+        {
+            None,
+            Created,
+            Started,
+            Resumed,
+            Paused,
+            Stopped,
+            Destroyed
+        }
+
+        private State _state;
+
+        private static int _resumedCount;
+
+        /// <summary>
+        /// Whether an activity of the app is resumed (the app is in the foreground).
+        /// </summary>
+        internal static bool AnyResumed => Volatile.Read(ref _resumedCount) > 0;
+
+        /// <summary>
+        /// Set once a context has started the activity (see <see cref="Start"/>): from then on Finish ends it.
+        /// </summary>
+        private int _running;
+
+        /// <summary>
+        /// Android's part for an activity a context starts: the activity the intent names is made with the intent,
+        /// created, started and resumed, as the host starts the head's; one that finishes meanwhile goes no further
+        /// and is destroyed.
+        /// </summary>
+        internal static void Start(Intent intent)
+        {
+            var activity = (Activity)Activator.CreateInstance(intent.Component, true);
+            activity.Intent = intent;
+            activity.Application = Application.Context as Application;
+            var instrumentation = new Instrumentation();
+            instrumentation.CallActivityOnCreate(activity, null);
+            if (!activity.IsFinishing)
+            {
+                instrumentation.CallActivityOnStart(activity);
+            }
+            if (!activity.IsFinishing)
+            {
+                instrumentation.CallActivityOnResume(activity);
+            }
+            Volatile.Write(ref activity._running, 1);
+            if (activity.IsFinishing)
+            {
+                activity.End();
+            }
+        }
+
+        /// <summary>
+        /// A finished activity that a context started is paused, stopped and destroyed, from where it is.
+        /// </summary>
+        private void End()
+        {
+            if (Interlocked.Exchange(ref _running, 0) == 0)
+            {
+                return;
+            }
+            var instrumentation = new Instrumentation();
+            if (_state == State.Resumed)
+            {
+                instrumentation.CallActivityOnPause(this);
+            }
+            if (_state == State.Started || _state == State.Paused)
+            {
+                instrumentation.CallActivityOnStop(this);
+            }
+            if (_state != State.Destroyed)
+            {
+                instrumentation.CallActivityOnDestroy(this);
+            }
+        }
 
         public void PerformNewIntent(Intent intent) => OnNewIntent(intent);
 
@@ -145,7 +249,11 @@ namespace Android.App
         {
         }
 
-        public virtual void Finish() => IsFinishing = true;
+        public virtual void Finish()
+        {
+            IsFinishing = true;
+            End();
+        }
 
         public void SetResult(Result resultCode) => ResultCode = resultCode;
 

@@ -1,4 +1,5 @@
-// Stands in for Android.App.ActivityManager's memory figures: the host's memory as .NET sees it.
+// Stands in for Android.App.ActivityManager's memory figures: the host's memory as .NET sees it; the app's process
+// is in the foreground while one of its activities is resumed.
 using System;
 
 namespace Android.App
@@ -32,6 +33,17 @@ namespace Android.App
             outInfo.LowMemory = info.MemoryLoadBytes >= info.HighMemoryLoadThresholdBytes;
         }
 
+        /// <summary>
+        /// The app's process: in the foreground while one of its activities is resumed, else cached.
+        /// </summary>
+        public static void GetMyMemoryState(RunningAppProcessInfo outState) =>
+            outState.Importance = Activity.AnyResumed ? Importance.Foreground : Importance.Cached;
+
+        public partial class RunningAppProcessInfo : Java.Lang.Object
+        {
+            public Importance Importance { get; set; }
+        }
+
         public partial class MemoryInfo : Java.Lang.Object
         {
             public long AvailMem { get; set; }
@@ -42,5 +54,11 @@ namespace Android.App
 
             public bool LowMemory { get; set; }
         }
+    }
+
+    public enum Importance
+    {
+        Foreground = 100,
+        Cached = 400
     }
 }

@@ -1,6 +1,7 @@
 // Stands in for Android's notifications: the NotificationManager keeps the notifications posted (listable by
 // ActiveNotifications, cancellable) and the channels created; AlarmManager keeps the alarms set; a PendingIntent
-// keeps its intent. Nothing is shown and no alarm fires.
+// keeps its intent, and an activity's, sent (as a tapped notification sends its content intent), starts it. Nothing
+// is shown and no alarm fires.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -139,6 +140,11 @@ namespace Android.App
         public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => Get(requestCode, intent, flags, false);
 
         public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => Get(requestCode, intent, flags, true);
+
+        /// <summary>
+        /// Android's part when the intent is sent (its notification tapped): the activity it names is started.
+        /// </summary>
+        public void Send() => Application.Context.StartActivity(Intent);
 
         public void Cancel()
         {

@@ -108,13 +108,21 @@ namespace Android.Content
             }
         }
 
+        /// <summary>
+        /// The activity of the app that the intent names is started (created, started and resumed; it ends when it
+        /// finishes); an intent for another app is only kept, as no other app is here.
+        /// </summary>
         public virtual void StartActivity(Intent intent)
         {
             StartedActivities.Add(intent);
+            if (intent.Component != null && typeof(Android.App.Activity).IsAssignableFrom(intent.Component))
+            {
+                Android.App.Activity.Start(intent);
+            }
         }
 
         /// <summary>
-        /// The intents started from this context, in order (nothing opens them here).
+        /// The intents started from this context, in order.
         /// </summary>
         public IList<Intent> StartedActivities { get; } = new List<Intent>();
     }

@@ -84,6 +84,18 @@ namespace Data.RealmDatabase
 
         protected override Expression VisitBinary(BinaryExpression node)
         {
+            // An enum compared with the string the Realm type keeps it as (its code, the value's name in lower case,
+            // as ScanningType's "qrcode"): the string is compared with the value's name, in any case.
+            if (node.Left is UnaryExpression { NodeType: ExpressionType.Convert } enumLeft && enumLeft.Operand.Type.IsEnum
+                && node.Right is UnaryExpression { NodeType: ExpressionType.Convert } enumRight && enumRight.Operand.Type == enumLeft.Operand.Type
+                && Visit(enumLeft.Operand) is { } code && code.Type == typeof(string)
+                && (node.NodeType == ExpressionType.Equal || node.NodeType == ExpressionType.NotEqual))
+            {
+                var name = Expression.Call(Expression.Convert(Visit(enumRight.Operand), typeof(object)), nameof(ToString), null);
+                Expression equal = Expression.Call(typeof(string).GetMethod(nameof(string.Equals), new[] { typeof(string), typeof(string), typeof(StringComparison) }), code, name, Expression.Constant(StringComparison.OrdinalIgnoreCase));
+                return node.NodeType == ExpressionType.Equal ? equal : Expression.Not(equal);
+            }
+
             var left = Visit(node.Left);
             var right = Visit(node.Right);
             if (left.Type != right.Type && Nullable.GetUnderlyingType(left.Type) == right.Type)

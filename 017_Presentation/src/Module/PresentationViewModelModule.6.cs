@@ -69,7 +69,7 @@ namespace Presentation.Module
 
                 return (subcategory, @delegate) =>
                 {
-                    IssueFinderUnifiedSearchFilterProvider unifiedSearchFilterProvider = c.Resolve<IssueFinderUnifiedSearchFilterProvider>();
+                    IssueFinderUnifiedSearchFilterProvider unifiedSearchFilterProvider = context.Resolve<IssueFinderUnifiedSearchFilterProvider>();
 
                     return context.Resolve<IssueUnifiedSearchViewModel>(new TypedParameter(typeof(ISubcategory), subcategory), new TypedParameter(typeof(IIssueUnifiedSearchViewModelDelegate), @delegate), new TypedParameter(typeof(IUnifiedSearchFilterProvider), unifiedSearchFilterProvider));
                 };
@@ -83,7 +83,7 @@ namespace Presentation.Module
 
                 return (subcategory, @delegate) =>
                 {
-                    ProcessFinderUnifiedSearchFilterProvider unifiedSearchFilterProvider = c.Resolve<ProcessFinderUnifiedSearchFilterProvider>();
+                    ProcessFinderUnifiedSearchFilterProvider unifiedSearchFilterProvider = context.Resolve<ProcessFinderUnifiedSearchFilterProvider>();
 
                     return context.Resolve<ProcessUnifiedSearchViewModel>(new TypedParameter(typeof(ISubcategory), subcategory), new TypedParameter(typeof(IProcessUnifiedSearchViewModelDelegate), @delegate), new TypedParameter(typeof(IUnifiedSearchFilterProvider), unifiedSearchFilterProvider));
                 };

@@ -12,6 +12,7 @@ using Presentation.Resources.i18n;
 using Program.Tests.Server;
 using Program.Tests.Views;
 using SkiaSharp;
+using Presentation.ViewModel.Issue.Summary;
 using TalreRen.Forms.View.Finder;
 using TalreRen.Forms.View.PlanViewer;
 using TalreRen.Forms.View.Project.LaunchPad;
@@ -91,7 +92,8 @@ namespace Program.Tests.Android
             {
                 await SearchAsync(program, Strings.ProjectLaunchPadShortcutItemLocationAndItemSearchItemsDialogOptionTitle);
 
-                await program.ShownAsync<IssueFinderBackdropContentPage>();
+                // The finder lists the seed's observation in the lobby, whose description was first scanned from that code.
+                await program.ShownAsync<IssueFinderBackdropContentPage>(_ => program.Views.Select(v => v.BindingContext).OfType<IssueSummaryViewModel>().Any(i => i.Title == "Observation" && i.LocationTitle == "Lobby"));
             }
             finally
             {

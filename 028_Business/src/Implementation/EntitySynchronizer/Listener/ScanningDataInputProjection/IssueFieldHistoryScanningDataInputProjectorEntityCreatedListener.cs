@@ -51,6 +51,7 @@ namespace Business.Implementation.EntitySynchronizer.Listener.ScanningDataInputP
 
                     var p = new RealmIssueFieldScanningDataInputProjection()
                     {
+                        Id = entity.Id,
                         IssueFieldHistoryId = entity.Id,
                         ScanningType = _scanningTypeEnumConverter.ToString(scanningInfo.ScanningType),
                         ScanningContentHash = scanningInfo.ContentHash
@@ -74,6 +75,10 @@ namespace Business.Implementation.EntitySynchronizer.Listener.ScanningDataInputP
                         // Find returns null, the next line throws.
                         var fieldHistory = realm.Find<global::Data.RealmDatabase.Model.Issue.RealmIssueFieldHistory>(entity.Id);
                         p.IssueId = fieldHistory.IssueId;
+                        // The search reads the latest filled scan of each issue: its value and dates.
+                        p.IssueFieldHistoryValue = fieldHistory.Value;
+                        p.CreatedDate = fieldHistory.CreatedDate;
+                        p.ReceivedDate = fieldHistory.ReceivedDate;
                     });
 
                     await projectContext.ProjectProjectionRealmService.ExecuteInRealmThreadAsync(realm =>

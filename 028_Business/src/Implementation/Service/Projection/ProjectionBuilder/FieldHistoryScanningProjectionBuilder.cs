@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Business.Contract.Extension.Model.Common.Field.History.MetaData;
 using Business.Contract.Model.Common.Field.History.MetaData;
 using Business.Contract.Model.Form.Field;
 using Business.Contract.Model.Issue.Field;
@@ -91,13 +92,21 @@ namespace Business.Implementation.Service.Projection.ProjectionBuilder
                 // Only entries that have a data-input type, a scanning type or scanning info are
                 // projected. ToList materialises the query before the projection is built in
                 // memory, because the Realm query cannot run these converters.
+                // An entry received from the server tells its scan in its Meta: the projection keeps the scan's type
+                // and hash with the entry's issue, value and dates, as the search reads them.
                 var issueFieldDataInputHistories = realm.All<RealmIssueFieldHistory>()
-                                                        .Filter("DataInputType != nil OR ScanningType != nil OR ScanningInfoJson != nil")
+                                                        .Filter("DataInputType != nil OR ScanningType != nil OR ScanningInfoJson != nil OR Meta CONTAINS 'dataInputInfo'")
                                                         .ToList()
                                                         .Select(fieldHistory => new RealmIssueFieldScanningDataInputProjection
                                                         {
                                                             Id                             = fieldHistory.Id,
-                                                            ScanningType                   = fieldHistory.ScanningType,
+                                                            IssueFieldHistoryId            = fieldHistory.Id,
+                                                            IssueId                        = fieldHistory.IssueId,
+                                                            IssueFieldHistoryValue         = fieldHistory.Value,
+                                                            CreatedDate                    = fieldHistory.CreatedDate,
+                                                            ReceivedDate                   = fieldHistory.ReceivedDate,
+                                                            ScanningType                   = fieldHistory.ScanningType ?? ParseMetaDataDataInputInfo(fieldHistory).TryCastOrDefault(dii => dii.TryGetScanningInfo(out var info) ? _scanningTypeEnumConverter.ToString(info.ScanningType) : null),
+                                                            ScanningContentHash            = ParseMetaDataDataInputInfo(fieldHistory).TryCastOrDefault(dii => dii.TryGetScanningInfo(out var info) ? info.ContentHash : null),
                                                             ScanningInfoJson               = fieldHistory.ScanningInfoJson,
                                                             DataInputTypes                 = _issueFieldTemplateContentTypeConverter.ToString(((IssueFieldTemplateContentType?) fieldHistory.DataInputType).SafeValue()),
                                                             DataInputInfoJson              = fieldHistory.DataInputInfoJson,                                                            

@@ -69,7 +69,8 @@ namespace Program.Tests.Android
             await RunningProgram.PressAsync(option);
         }
 
-        private static async Task ShownAsync(Func<bool> shown)
+        /// <summary>Waits up to 30 seconds until the message (a toast, a snackbar) is shown, as a user waits to read it.</summary>
+        private static async Task SeenAsync(Func<bool> shown)
         {
             for (var i = 0; i < 300 && !shown(); i++)
             {
@@ -114,7 +115,11 @@ namespace Program.Tests.Android
             {
                 await SearchAsync(program, Strings.ProjectLaunchPadShortcutItemLocationAndItemSearchItemsDialogOptionTitle);
 
-                await ShownAsync(() => Toast.Shown.ToList().Any(t => t.Text == Strings.QRCodeSearchServiceNoItemFound));
+                await SeenAsync(() =>
+                {
+                    lock (Toast.Shown)
+                        return Toast.Shown.Any(t => t.Text == Strings.QRCodeSearchServiceNoItemFound);
+                });
             }
             finally
             {
@@ -180,11 +185,17 @@ namespace Program.Tests.Android
 
             var notification = notifications.ActiveNotifications.Skip(shown).Single().Notification;
             Assert.Equal(("Harbour Tower", "OBS-001 was assigned to you."), (notification.Title, notification.Text));
-            var snackbars = Snackbar.Shown.Count;
+            int snackbars;
+            lock (Snackbar.Shown)
+                snackbars = Snackbar.Shown.Count;
             notification.ContentIntent.Send();
             program.Return();
 
-            await ShownAsync(() => Snackbar.Shown.Skip(snackbars).ToList().Any(s => s.Text == "Deep linking: " + Strings.FeatureComingSoonMessage));
+            await SeenAsync(() =>
+            {
+                lock (Snackbar.Shown)
+                    return Snackbar.Shown.Skip(snackbars).Any(s => s.Text == "Deep linking: " + Strings.FeatureComingSoonMessage);
+            });
         }
     }
 }

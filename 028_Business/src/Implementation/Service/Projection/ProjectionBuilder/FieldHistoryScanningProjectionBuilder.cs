@@ -89,11 +89,11 @@ namespace Business.Implementation.Service.Projection.ProjectionBuilder
 
             await projectContext.ProjectRealmService.ExecuteInRealmThreadAsync(realm =>
             {
-                // Only entries that have a data-input type, a scanning type or scanning info are
-                // projected. ToList materialises the query before the projection is built in
-                // memory, because the Realm query cannot run these converters.
-                // An entry received from the server tells its scan in its Meta: the projection keeps the scan's type
-                // and hash with the entry's issue, value and dates, as the search reads them.
+                // Only entries that have a data-input type, a scanning type, scanning info or
+                // data-input info in their Meta (as received from the server) are projected.
+                // ToList materialises the query before the projection is built in memory, because
+                // the Realm query cannot run these converters. The projection keeps the scan's
+                // type and hash with the entry's issue, value and dates, as the search reads them.
                 var issueFieldDataInputHistories = realm.All<RealmIssueFieldHistory>()
                                                         .Filter("DataInputType != nil OR ScanningType != nil OR ScanningInfoJson != nil OR Meta CONTAINS 'dataInputInfo'")
                                                         .ToList()

@@ -65,7 +65,7 @@ namespace Program.Tests.Android
                 e.Handled = true;
             };
 
-        private RunningProgram(string dataFolder, Func<MainApp, Intent> launch = null)
+        private RunningProgram(string dataFolder, Func<MainApp, MainActivity> launch = null)
         {
             DataFolder = dataFolder;
             // Each start is a new process: the head's process-wide singletons are made anew.
@@ -87,14 +87,19 @@ namespace Program.Tests.Android
                 Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
                 Environment.SetEnvironmentVariable("TMPDIR", mainApp.CacheDir.Path);
                 _instrumentation.CallApplicationOnCreate(mainApp);
-                var mainActivity = new MainActivity
+                var mainActivity = launch?.Invoke(mainApp);
+                if (mainActivity == null)
                 {
-                    Application = mainApp,
-                    Intent = launch?.Invoke(mainApp) ?? new Intent(mainApp, typeof(MainActivity)).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher)
-                };
-                _instrumentation.CallActivityOnCreate(mainActivity, null);
-                _instrumentation.CallActivityOnStart(mainActivity);
-                _instrumentation.CallActivityOnResume(mainActivity);
+                    mainActivity = new MainActivity
+                    {
+                        Application = mainApp,
+                        Intent = new Intent(mainApp, typeof(MainActivity)).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher)
+                    };
+                    _instrumentation.CallActivityOnCreate(mainActivity, null);
+                    _instrumentation.CallActivityOnStart(mainActivity);
+                    _instrumentation.CallActivityOnResume(mainActivity);
+                }
+
                 return (mainApp, mainActivity);
             });
         }
@@ -166,15 +171,32 @@ namespace Program.Tests.Android
 
         /// <summary>
         /// Starts the program over the data folder given as Android does when a notification is
-        /// tapped while it is not running: the head's NotificationActivity, created with the
+        /// tapped while it is not running: the head's NotificationActivity, started with the
         /// notification's extras, starts MainActivity with the intent it makes.
         /// </summary>
         public static RunningProgram StartFromNotification(string dataFolder, global::Android.OS.Bundle extras) =>
             new(dataFolder, app =>
             {
-                var tapped = new NotificationActivity { Application = app, Intent = new Intent(app, typeof(NotificationActivity)).PutExtras(extras) };
-                new Instrumentation().CallActivityOnCreate(tapped, null);
-                return tapped.StartedActivities.Last();
+                app.StartActivity(new Intent(app, typeof(NotificationActivity)).PutExtras(extras));
+                return MainActivity.Instance;
+            });
+
+        /// <summary>The user leaves the app for the home screen: its activity is paused and stopped.</summary>
+        public void Leave() =>
+            OnMainThread(() =>
+            {
+                _instrumentation.CallActivityOnPause(_mainActivity);
+                _instrumentation.CallActivityOnStop(_mainActivity);
+                return true;
+            });
+
+        /// <summary>The app comes back to the front: its activity is started and resumed again.</summary>
+        public void Return() =>
+            OnMainThread(() =>
+            {
+                _instrumentation.CallActivityOnStart(_mainActivity);
+                _instrumentation.CallActivityOnResume(_mainActivity);
+                return true;
             });
 
         /// <summary>The page on top: the last popup, else the last modal page, else the page the navigation shows.</summary>

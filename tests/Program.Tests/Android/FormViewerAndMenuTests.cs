@@ -60,8 +60,9 @@ namespace Program.Tests.Android
         {
             using var program = await LaunchPadAsync();
             var viewer = await program.InlineEditorAsync(await program.SeedInspectionAsync());
-            await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<Entry>().Any(e => e.BindingContext is FormViewerInlineIntegerFieldViewModel && e.Text == "80"));
-            Assert.DoesNotContain(program.Views, v => v.BindingContext is FormViewerInlineReadOnlyIntegerFieldViewModel);
+            // Until the form is known to be editable, every field shows; then the computed one is hidden.
+            await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<Entry>().Any(e => e.BindingContext is FormViewerInlineIntegerFieldViewModel && e.Text == "80")
+                && !program.Views.Any(v => v.BindingContext is FormViewerInlineReadOnlyIntegerFieldViewModel));
 
             await program.TapAsync(((InlineEditorFormViewerControlViewModel)viewer.FormViewerControlViewModel).SetIsAllFieldsShownCommand);
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is FormViewerInlineReadOnlyIntegerFieldViewModel && v is InputView)

@@ -132,9 +132,12 @@ namespace Presentation.ViewModel.Finder
             base.WhenActivated(disposables);
 
             // Results stay null until a search first completes, so only the first activation
-            // triggers a search, and returning to the screen keeps earlier results.
+            // triggers a search, and returning to the screen keeps earlier results. The search waits
+            // until the command can run: that first reaches it through the main-thread scheduler,
+            // often after this activation (a search asked for before then was dropped).
             if (Results == null)
-                Observable.Return(Unit.Default).InvokeCommand(this, t => t.UnifiedSearchViewModel.ApplyFiltersCommand);
+                UnifiedSearchViewModel.ApplyFiltersCommand.CanExecute.FirstAsync(c => c).Select(_ => Unit.Default)
+                    .InvokeCommand(this, t => t.UnifiedSearchViewModel.ApplyFiltersCommand).DisposeWith(disposables);
 
             Title = GetTitle();
 

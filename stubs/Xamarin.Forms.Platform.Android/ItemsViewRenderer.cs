@@ -57,9 +57,18 @@ namespace Xamarin.Forms.Platform.Android
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => Device.BeginInvokeOnMainThread(UpdateItems);
 
         /// <summary>
-        /// The item views become those of the items (and group headers) the source holds now.
+        /// The item views become those of the items (and group headers) the source holds now. One update at a time, as
+        /// on Android's one UI thread: the headless dispatcher runs the app's main-thread work on the thread that posts it.
         /// </summary>
         private void UpdateItems()
+        {
+            lock (_itemViews)
+            {
+                UpdateItemsNow();
+            }
+        }
+
+        private void UpdateItemsNow()
         {
             var source = Element?.ItemsSource;
             var items = source?.Cast<object>().ToList() ?? new List<object>();

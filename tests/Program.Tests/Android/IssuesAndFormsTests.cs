@@ -428,7 +428,9 @@ namespace Program.Tests.Android
             using var program = await LaunchPadAsync();
             var process = await program.SeedInspectionAsync();
             var viewer = await program.InlineEditorAsync(process);
-            await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v is PassFailNACheckboxView));
+            // A user taps once the fields show editable: until the form is known to be editable (late on a loaded machine)
+            // every field shows, disabled, and a tap does nothing.
+            await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<CheckboxView>().Any(c => c.IsEnabled) && program.Views.OfType<PassFailNACheckboxView>().Any(c => c.IsEnabled));
             await program.TapAsync(((FormViewerInlineCheckboxFieldViewModel)program.Views.OfType<CheckboxView>().Single().BindingContext).ChangeStateCommand);
             await program.TapAsync(((FormViewerInlinePassFailNaFieldViewModel)program.Views.OfType<PassFailNACheckboxView>().Single().BindingContext).ChangeStateCommand);
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<CheckboxView>().Single().IsChecked && program.Views.OfType<PassFailNACheckboxView>().Single().Value == PassFailNA.Pass);

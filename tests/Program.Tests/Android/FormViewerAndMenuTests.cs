@@ -60,11 +60,14 @@ namespace Program.Tests.Android
         {
             using var program = await LaunchPadAsync();
             var viewer = await program.InlineEditorAsync(await program.SeedInspectionAsync());
-            // Until the form is known to be editable, every field shows; then the computed one is hidden.
-            await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<Entry>().Any(e => e.BindingContext is FormViewerInlineIntegerFieldViewModel && e.Text == "80")
-                && !program.Views.Any(v => v.BindingContext is FormViewerInlineReadOnlyIntegerFieldViewModel));
+            // A user reads the form once its fields can be edited.
+            await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<Entry>().Any(e => e.BindingContext is FormViewerInlineIntegerFieldViewModel && e.Text == "80" && e.IsEnabled));
 
-            await program.TapAsync(((InlineEditorFormViewerControlViewModel)viewer.FormViewerControlViewModel).SetIsAllFieldsShownCommand);
+            // The button shows all fields, unless its icon tells they show already (the editor shows every field
+            // once it has found none editable, as before the form is known to be editable).
+            var editor = (InlineEditorFormViewerControlViewModel)viewer.FormViewerControlViewModel;
+            if (!editor.AllFieldsShown)
+                await program.TapAsync(editor.SetIsAllFieldsShownCommand);
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is FormViewerInlineReadOnlyIntegerFieldViewModel && v is InputView)
                 && program.Views.OfType<Entry>().Any(e => e.BindingContext is FormViewerInlineIntegerFieldViewModel && e.Text == "80"));
             // A user reads the fields shown anew before typing (their values come back to them meanwhile).

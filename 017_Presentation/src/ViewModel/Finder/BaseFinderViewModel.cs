@@ -149,6 +149,16 @@ namespace Presentation.ViewModel.Finder
                 .DisposeWith(disposables);
         }
 
+        /// <summary>
+        /// An item deleted from the detail opened from the results leaves them: the search runs again,
+        /// as after an add, each time the detail reports a delete.
+        /// </summary>
+        protected void SearchAgainOnDelete(IObservable<bool> deleted) =>
+            deleted.Where(d => d)
+                   .SelectMany(_ => UnifiedSearchViewModel.ApplyFiltersCommand.Execute())
+                   .Subscribe()
+                   .DisposeWith(Disposables);
+
         protected abstract string GetTitle();
         protected abstract string FormatResultTitle(int resultCount);
         protected abstract Task ShowDisplaySettingsAsync();

@@ -111,13 +111,7 @@ namespace Presentation.ViewModel.Finder
                         {
                             var issueDetailViewModel = _issueDetailViewModelFactory(issueVm.Context,
                                 IssueDetailViewModel.IssueDetailOptions.From(true, true));
-                            // An issue deleted from its detail leaves the results: the search runs
-                            // again, as after an add.
-                            issueDetailViewModel.DeleteIssueCommand
-                                .Where(deleted => deleted)
-                                .SelectMany(_ => UnifiedSearchViewModel.ApplyFiltersCommand.Execute())
-                                .Subscribe()
-                                .DisposeWith(Disposables);
+                            SearchAgainOnDelete(issueDetailViewModel.DeleteIssueCommand);
                             return issueDetailViewModel;
                         },
                         autoDisposeViewModel: true);

@@ -112,13 +112,7 @@ namespace Presentation.ViewModel.Finder
                         {
                             var processDetailViewModel = _processDetailViewModelFactory(processVm.Context,
                                 ProcessDetailViewModel.ProcessDetailOptions.From(true, true));
-                            // A process deleted from its detail leaves the results: the search runs
-                            // again, as after an add.
-                            processDetailViewModel.DeleteProcessCommand
-                                .Where(deleted => deleted)
-                                .SelectMany(_ => UnifiedSearchViewModel.ApplyFiltersCommand.Execute())
-                                .Subscribe()
-                                .DisposeWith(Disposables);
+                            SearchAgainOnDelete(processDetailViewModel.DeleteProcessCommand);
                             return processDetailViewModel;
                         },
                         autoDisposeViewModel: true);

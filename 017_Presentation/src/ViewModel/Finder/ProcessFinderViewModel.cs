@@ -166,15 +166,19 @@ namespace Presentation.ViewModel.Finder
         {
             var processAggregates = await _processSearchService.SearchProcessesAsync(filter);
             var resultDisposables = new CompositeDisposable();
-            // Assigning to the serial disposable disposes every summary view model created for the
-            // previous search.
-            SearchSerialDisposable.Disposable = resultDisposables;
             // Summary view models are created lazily on first access and registered with this
             // search's disposables, so they live only until the next search.
             Observable.Return(new ReadOnlyLazyConvertedList<IProcessAggregate, ProcessSummaryViewModel>(processAggregates,
                     x => _processSummaryViewModelFactory(x.ToProcessContext()).DisposeWith(resultDisposables), true))
                 .ObserveOn(SchedulerProvider.MainThreadScheduler)
-                .BindTo(this, t => t.Results);
+                .Subscribe(results =>
+                {
+                    Results = results;
+                    // Assigning to the serial disposable disposes every summary view model created
+                    // for the previous search, once its rows are replaced (until then they can be
+                    // tapped).
+                    SearchSerialDisposable.Disposable = resultDisposables;
+                });
         }
 
         protected override string GetTitle()

@@ -577,13 +577,17 @@ namespace Program.Tests.Android
         /// <summary>Taps the row (its tap gesture, which carries the row as the parameter) of the page on top bound to the command, once it shows.</summary>
         public async Task TapGestureAsync(ICommand command)
         {
-            // The row and its view are found in one look: a new search may replace the rows between two.
+            // The row and its view are found and tapped in one step on the main thread, as a touch lands on the row
+            // shown then: a new search may replace the rows between two.
             (TapGestureRecognizer Row, View Tapped) Find(IReadOnlyList<BindableObject> views) =>
                 (from g in views.OfType<TapGestureRecognizer>() where g.Command == command
                  from v in views.OfType<View>() where v.GestureRecognizers.Contains(g) select (g, v)).FirstOrDefault();
-            (TapGestureRecognizer Row, View Tapped) found = default;
-            await ShownAsync<Page>(_ => (found = Find(Views)).Row != null);
-            await OnMainThreadAsync(() => found.Row.SendTapped(found.Tapped));
+            await ShownAsync<Page>(_ => OnMainThread(() =>
+            {
+                var (row, tapped) = Find(Views);
+                row?.SendTapped(tapped);
+                return row != null;
+            }));
         }
 
         /// <summary>Picks the option labelled so in the picker on top, once it shows it, as a tap on its row selects it.</summary>

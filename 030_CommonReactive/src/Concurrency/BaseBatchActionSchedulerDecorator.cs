@@ -17,7 +17,9 @@ namespace Common.Reactive.Concurrency
     {
         private readonly ILogger _logger;
         private readonly IScheduler _innerScheduler;
-        private HashSet<IActionWrapper> _actionWrappers;
+        // Kept in the order the actions were scheduled, the order a batch runs them in (a set
+        // would hand out first a later action put in the slot of a disposed one).
+        private List<IActionWrapper> _actionWrappers;
 
         // We have to lock our execution up as ReactiveUI makes use of multiple threads when
         // calling .Schedule, which breaks differently.
@@ -29,7 +31,7 @@ namespace Common.Reactive.Concurrency
 
             _logger = logger;
             _innerScheduler = innerScheduler;
-            _actionWrappers = new HashSet<IActionWrapper>();
+            _actionWrappers = new List<IActionWrapper>();
             _semaphoreSlim = new SemaphoreSlim(1);
         }
 
@@ -37,7 +39,7 @@ namespace Common.Reactive.Concurrency
 
         protected IScheduler InnerScheduler => _innerScheduler;
 
-        protected HashSet<IActionWrapper> ActionWrappers => _actionWrappers;
+        protected List<IActionWrapper> ActionWrappers => _actionWrappers;
 
         public IDisposable Schedule<TState>(TState state, Func<IScheduler, TState, IDisposable> action)
         {

@@ -13,20 +13,22 @@ namespace Program.Tests.Common.Reactive
     public class CommonReactiveTests
     {
         [Fact]
-        public void BufferedSchedulerRunsTheActionsOfOneSpanTogetherWhenItEnds()
+        public void BufferedSchedulerRunsTheActionsOfOneSpanTogetherWhenItEndsInTheOrderScheduled()
         {
             var clock = new HistoricalScheduler();
             var scheduler = new BufferedSchedulerDecorator(new RecordingLogger(), clock, TimeSpan.FromSeconds(1));
             var ran = new List<int>();
 
+            var disposed = scheduler.Schedule(() => ran.Add(0));
             scheduler.Schedule(() => ran.Add(1));
+            disposed.Dispose();
             clock.AdvanceBy(TimeSpan.FromMilliseconds(500));
             scheduler.Schedule(() => ran.Add(2));
             scheduler.Schedule(() => ran.Add(3)).Dispose();
             Assert.Empty(ran);
 
             clock.AdvanceBy(TimeSpan.FromMilliseconds(600));
-            Assert.Equal(new[] { 1, 2 }, ran.OrderBy(i => i));
+            Assert.Equal(new[] { 1, 2 }, ran);
 
             // The next action opens a new span of its own.
             scheduler.Schedule(() => ran.Add(4));

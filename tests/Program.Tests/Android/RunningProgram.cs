@@ -589,11 +589,15 @@ namespace Program.Tests.Android
         /// <summary>Picks the option labelled so in the picker on top, once it shows it, as a tap on its row selects it.</summary>
         public async Task PickAsync(string text)
         {
-            (CollectionView Options, object Option) Find() =>
-                (from c in Views.OfType<CollectionView>()
-                 from o in c.ItemsSource.Cast<object>().SelectMany(o => (o as IEnumerable)?.Cast<object>() ?? new[] { o })
-                 where Views.OfType<Label>().Any(l => l.Text == text && l.BindingContext == o)
-                 select (c, o)).FirstOrDefault();
+            // The options are read on the main thread, where the app changes them, with the views of one look.
+            (CollectionView Options, object Option) Find() => OnMainThread(() =>
+            {
+                var views = Views;
+                return (from c in views.OfType<CollectionView>()
+                        from o in c.ItemsSource.Cast<object>().SelectMany(o => (o as IEnumerable)?.Cast<object>() ?? new[] { o })
+                        where views.OfType<Label>().Any(l => l.Text == text && l.BindingContext == o)
+                        select (c, o)).FirstOrDefault();
+            });
             await ShownAsync<Page>(_ => Find().Options != null);
             // A user reads the list before picking: the picker has taken its selection up by then.
             await Task.Delay(500);

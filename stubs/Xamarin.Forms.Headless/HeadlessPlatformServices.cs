@@ -113,10 +113,11 @@ namespace Xamarin.Forms.Headless
                 {
                     SendSignals();
                 }
-                catch (NullReferenceException)
+                catch (Exception e) when (e is NullReferenceException or InvalidOperationException)
                 {
                     // On Android ticks and the code that starts or ends an animation share the main thread; here the
-                    // tick runs beside it and may find an animation half ended: the next tick signals the rest.
+                    // tick runs beside it and may find an animation half ended, or end one that code has just ended
+                    // (its task is already completed): the next tick signals the rest.
                 }
                 finally
                 {

@@ -14,6 +14,7 @@ using Presentation.ViewModel.Issue.Summary;
 using Presentation.ViewModel.Issue.Detail;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Process.Detail;
+using Presentation.ViewModel.Process.Summary;
 using Presentation.ViewModel.Project;
 using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Presentation.ViewModel.UnifiedSearch.Filter;
@@ -161,10 +162,7 @@ namespace Program.Tests.Android
             await again.TapRowAsync(r => r.OpenProjectCommand);
             await again.TapQualityTileAsync("Inspections");
             var finder = (await again.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2)).ViewModel;
-            var added = finder.Results.Single(r => r.ClientId != "INS-001");
-            await again.ShownAsync<ProcessFinderBackdropContentPage>(_ => again.Views.OfType<TapGestureRecognizer>().Any(g => g.CommandParameter == added));
-            var row = again.Views.OfType<TapGestureRecognizer>().First(g => g.CommandParameter == added);
-            row.SendTapped(again.Views.OfType<View>().First(v => v.GestureRecognizers.Contains(row)));
+            await again.TapGestureAsync(finder.SelectProcessCommand, r => ((ProcessSummaryViewModel)r).ClientId != "INS-001");
             // The new inspection opens on its form; closed, the form leaves its detail.
             await again.TapAsync((await again.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel.CloseFormViewerCommand);
             var detail = (await again.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel?.ExternalReference == "REF-C")).ViewModel;
@@ -215,9 +213,7 @@ namespace Program.Tests.Android
         public async Task AFindersFilterIsAddedSetAndApplied()
         {
             using var program = await LaunchPadAsync();
-            await program.TapQualityTileAsync("Observations");
-            var finder = await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0);
-            await program.TapAsync(await program.BoundCommandAsync(nameof(finder.ShowBackLayerCommand)));
+            var finder = await program.ObservationFiltersAsync();
             await program.TapAsync(finder.ViewModel.UnifiedSearchViewModel.AddFilterCommand);
             await program.PickAsync(Strings.UnifiedSearchIssueIssueTemplateTitleCriteriaTitle);
 

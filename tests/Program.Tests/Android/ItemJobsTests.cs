@@ -4,6 +4,8 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.Issue.AddEdit.Field;
+using Presentation.ViewModel.Issue.Summary;
+using Presentation.ViewModel.Process.Summary;
 using Presentation.ViewModel.UnifiedSearch.Filter;
 using Program.Tests.Server;
 using Program.Tests.Views;
@@ -56,9 +58,7 @@ namespace Program.Tests.Android
             await program.TapAsync(edit.SaveCommand);
 
             var added = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == seeded.Count + 1)).ViewModel.Results.Single(r => !seeded.Contains(r.ClientId));
-            await program.ShownAsync<IssueFinderBackdropContentPage>(_ => program.Views.OfType<TapGestureRecognizer>().Any(g => g.CommandParameter == added));
-            var row = program.Views.OfType<TapGestureRecognizer>().First(g => g.CommandParameter == added);
-            row.SendTapped(program.Views.OfType<View>().First(v => v.GestureRecognizers.Contains(row)));
+            await program.TapGestureAsync(finder.SelectIssueCommand, r => ((IssueSummaryViewModel)r).ClientId == added.ClientId);
             await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel?.ClientId == added.ClientId && program.Views.OfType<Label>().Any(l => l.Text == "High"));
         }
 
@@ -67,9 +67,7 @@ namespace Program.Tests.Android
         public async Task TheIssueNumberFilterFiltersTheFinder()
         {
             using var program = await LaunchPadAsync();
-            await program.TapQualityTileAsync("Observations");
-            var finder = await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0);
-            await program.TapAsync(await program.BoundCommandAsync(nameof(finder.ShowBackLayerCommand)));
+            var finder = await program.ObservationFiltersAsync();
             await program.TapAsync(finder.ViewModel.UnifiedSearchViewModel.AddFilterCommand);
             await program.PickAsync(Strings.UnifiedSearchIssueIssueIdCriteriaTitle);
 
@@ -119,10 +117,7 @@ namespace Program.Tests.Android
             await again.TapRowAsync(r => r.OpenProjectCommand);
             await again.TapQualityTileAsync("Inspections");
             var finder = (await again.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2)).ViewModel;
-            var added = finder.Results.Single(r => r.ClientId != "INS-001");
-            await again.ShownAsync<ProcessFinderBackdropContentPage>(_ => again.Views.OfType<TapGestureRecognizer>().Any(g => g.CommandParameter == added));
-            var row = again.Views.OfType<TapGestureRecognizer>().First(g => g.CommandParameter == added);
-            row.SendTapped(again.Views.OfType<View>().First(v => v.GestureRecognizers.Contains(row)));
+            await again.TapGestureAsync(finder.SelectProcessCommand, r => ((ProcessSummaryViewModel)r).ClientId != "INS-001");
             // The new inspection opens on its form; closed, the form leaves its detail.
             await again.TapAsync((await again.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel.CloseFormViewerCommand);
             var detail = (await again.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel?.ExternalReference == "REF-X")).ViewModel;

@@ -514,6 +514,20 @@ namespace Program.Tests.Android
         }
 
         /// <summary>
+        /// Opens the Observations finder's filter panel, as a user does once the finder has shown its results and
+        /// settled: a search that starts collapses the panel, and the page runs one as it shows (none can start
+        /// once the filters are applied, until one changes). Gives the finder's page.
+        /// </summary>
+        public async Task<IssueFinderBackdropContentPage> ObservationFiltersAsync()
+        {
+            await TapQualityTileAsync("Observations");
+            var finder = await ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0 && !((ICommand)p.ViewModel.UnifiedSearchViewModel.ApplyFiltersCommand).CanExecute(null));
+            await Task.Delay(500);
+            await TapAsync(await BoundCommandAsync(nameof(finder.ShowBackLayerCommand)));
+            return finder;
+        }
+
+        /// <summary>
         /// Adds an observation from the Observations finder through the profile and location pickers (the
         /// Lobby), up to its edit page; gives the finder.
         /// </summary>
@@ -574,13 +588,16 @@ namespace Program.Tests.Android
             await ShownAsync<Page>(p => p is ProcessDetailContentPage or FormViewerContentPage && finder.Results?.Count == count + 1);
         }
 
-        /// <summary>Taps the row (its tap gesture, which carries the row as the parameter) of the page on top bound to the command, once it shows.</summary>
-        public async Task TapGestureAsync(ICommand command)
+        /// <summary>
+        /// Taps the row (its tap gesture, which carries the row as the parameter) of the page on top bound to the command,
+        /// the first or the first whose row matches, once it shows.
+        /// </summary>
+        public async Task TapGestureAsync(ICommand command, Func<object, bool> match = null)
         {
             // The row and its view are found and tapped in one step on the main thread, as a touch lands on the row
             // shown then: a new search may replace the rows between two.
             (TapGestureRecognizer Row, View Tapped) Find(IReadOnlyList<BindableObject> views) =>
-                (from g in views.OfType<TapGestureRecognizer>() where g.Command == command
+                (from g in views.OfType<TapGestureRecognizer>() where g.Command == command && (match == null || match(g.CommandParameter))
                  from v in views.OfType<View>() where v.GestureRecognizers.Contains(g) select (g, v)).FirstOrDefault();
             await ShownAsync<Page>(_ => OnMainThread(() =>
             {

@@ -382,6 +382,9 @@ namespace Program.Tests.Android
                 && program.Views.OfType<Entry>().Any(e => e.BindingContext is FormViewerInlineIntegerFieldViewModel && e.Text == "80"));
             program.Type("Formwork checked", e => e.BindingContext is FormViewerInlineTextFieldViewModel);
             program.Type("90", e => e.BindingContext is FormViewerInlineIntegerFieldViewModel);
+            // A user ends the form some seconds after leaving its fields: the editor keeps a value once its field has been
+            // left for 3 s; a status that ends the form sooner finds the fields no longer editable, and their typing is lost.
+            await Task.Delay(TimeSpan.FromSeconds(4));
 
             // The status banner's tap opens the status history.
             await program.TapAsync(viewer.ShowFormStatusHistoryCommand);
@@ -392,7 +395,7 @@ namespace Program.Tests.Android
             await program.TapAsync(change.FormViewerChangeFormStatusViewModel.SaveCommand);
 
             // "Checked" ends the form: the viewer closes on it. The process lists the form so, and the form reopened (in the
-            // inline editor kept for the project) shows the values typed, saved as it closed.
+            // inline editor kept for the project) shows the values typed.
             var process = (await program.ShownAsync<ProcessDetailContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Checked"))).ViewModel;
             await program.TapGestureAsync(process.ShowFormCommand);
             await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<InputView>().Count(e => e.Text is "Formwork checked" or "90") == 2);

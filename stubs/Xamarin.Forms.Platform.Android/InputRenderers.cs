@@ -67,8 +67,13 @@ namespace Xamarin.Forms.Platform.Android
 
         protected virtual void UpdatePlaceHolderText() => EditText.Hint = Element.Placeholder;
 
-        private void OnEditTextChanged(object sender, global::Android.Text.TextChangedEventArgs e) =>
-            ((IElementController)Element)?.SetValueFromRenderer(Entry.TextProperty, EditText.Text);
+        // The native text goes back to the element only where it differs (the element's own text set there comes back
+        // the same), as Xamarin.Forms' renderer does.
+        private void OnEditTextChanged(object sender, global::Android.Text.TextChangedEventArgs e)
+        {
+            if (Element != null && EditText.Text != (Element.Text ?? string.Empty))
+                ((IElementController)Element).SetValueFromRenderer(Entry.TextProperty, EditText.Text);
+        }
     }
 
     public class EntryRenderer : EntryRendererBase<EditText>
@@ -141,8 +146,13 @@ namespace Xamarin.Forms.Platform.Android
 
         protected virtual void UpdatePlaceholderText() => EditText.Hint = Element.Placeholder;
 
-        private void OnEditTextChanged(object sender, global::Android.Text.TextChangedEventArgs e) =>
-            ((IElementController)Element)?.SetValueFromRenderer(Editor.TextProperty, EditText.Text);
+        // The native text goes back to the element only where it differs (the element's own text set there comes back
+        // the same), as Xamarin.Forms' renderer does.
+        private void OnEditTextChanged(object sender, global::Android.Text.TextChangedEventArgs e)
+        {
+            if (Element != null && EditText.Text != (Element.Text ?? string.Empty))
+                ((IElementController)Element).SetValueFromRenderer(Editor.TextProperty, EditText.Text);
+        }
     }
 
     public class SearchBarRenderer : ViewRenderer<SearchBar, SearchView>

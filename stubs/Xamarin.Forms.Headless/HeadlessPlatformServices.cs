@@ -1,5 +1,6 @@
 // Stands in for a Xamarin.Forms platform's services (what Forms.Init sets on a device): the main
-// thread is the calling thread, timers run on the thread pool, and nothing is drawn.
+// thread is the calling thread, timers run on the thread pool, animations tick on the platform's
+// main thread where one is given, and nothing is drawn.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -24,6 +25,12 @@ namespace Xamarin.Forms.Headless
         public string RuntimePlatform => Device.Android;
 
         public OSAppTheme RequestedTheme => OSAppTheme.Unspecified;
+
+        /// <summary>
+        /// The platform's main thread (its synchronization context), as the Android platform's Forms.Init gives it,
+        /// where animations are ticked; none where Forms runs without a platform.
+        /// </summary>
+        public static SynchronizationContext MainThread { get; set; }
 
         /// <summary>
         /// Runs the action at once, on the calling thread.
@@ -99,11 +106,29 @@ namespace Xamarin.Forms.Headless
 
             private readonly object _signalling = new object();
 
+            private int _posted;
+
+            /// <summary>
+            /// Ticks on the main thread where there is one, as Android's do (an animation's end, and the code awaiting
+            /// it, then run there), one posted at a time; else on the timer's thread.
+            /// </summary>
+            protected override void EnableTimer() => _timer = new Timer(_ =>
+            {
+                if (MainThread == null)
+                    Signal();
+                else if (Interlocked.Exchange(ref _posted, 1) == 0)
+                    MainThread.Post(__ =>
+                    {
+                        _posted = 0;
+                        Signal();
+                    }, null);
+            }, null, 16, 16);
+
             /// <summary>
             /// A tick that comes while the last one still runs is skipped: the timer's callbacks may overlap, and an
             /// animation signalled twice at once finishes twice.
             /// </summary>
-            protected override void EnableTimer() => _timer = new Timer(_ =>
+            private void Signal()
             {
                 if (!Monitor.TryEnter(_signalling))
                 {
@@ -123,7 +148,7 @@ namespace Xamarin.Forms.Headless
                 {
                     Monitor.Exit(_signalling);
                 }
-            }, null, 16, 16);
+            }
 
             protected override void DisableTimer()
             {

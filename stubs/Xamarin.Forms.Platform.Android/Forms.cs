@@ -30,6 +30,7 @@ namespace Xamarin.Forms
                 }
 
                 Headless.Headless.Init();
+                Headless.HeadlessPlatformServices.MainThread = global::Android.App.Application.SynchronizationContext;
                 Device.SetIdiom(TargetIdiom.Phone);
                 Device.Info = new AndroidDeviceInfo();
                 Registrar.RegisterAll(new[]

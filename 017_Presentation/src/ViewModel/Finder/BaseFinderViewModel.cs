@@ -159,6 +159,20 @@ namespace Presentation.ViewModel.Finder
                    .Subscribe()
                    .DisposeWith(Disposables);
 
+        /// <summary>
+        /// A search's results replace the shown ones on the main thread; the previous search's item view
+        /// models (held by the serial disposable) are disposed then, once their rows are replaced (until
+        /// then they can be tapped).
+        /// </summary>
+        protected void ShowResults(IReadOnlyList<TItem> results, IDisposable resultDisposables) =>
+            Observable.Return(results)
+                .ObserveOn(SchedulerProvider.MainThreadScheduler)
+                .Subscribe(r =>
+                {
+                    Results = r;
+                    SearchSerialDisposable.Disposable = resultDisposables;
+                });
+
         protected abstract string GetTitle();
         protected abstract string FormatResultTitle(int resultCount);
         protected abstract Task ShowDisplaySettingsAsync();

@@ -165,17 +165,9 @@ namespace Presentation.ViewModel.Finder
             var resultDisposables = new CompositeDisposable();
             // Summary view models are created lazily on first access and registered with this
             // search's disposables, so they live only until the next search.
-            Observable.Return(new ReadOnlyLazyConvertedList<IIssueAggregate, IssueSummaryViewModel>(issueAggregates,
-                    x => _issueSummaryViewModelFactory(x.ToIssueContext()).DisposeWith(resultDisposables), true))
-                .ObserveOn(SchedulerProvider.MainThreadScheduler)
-                .Subscribe(results =>
-                {
-                    Results = results;
-                    // Assigning to the serial disposable disposes every summary view model created
-                    // for the previous search, once its rows are replaced (until then they can be
-                    // tapped).
-                    SearchSerialDisposable.Disposable = resultDisposables;
-                });
+            ShowResults(new ReadOnlyLazyConvertedList<IIssueAggregate, IssueSummaryViewModel>(issueAggregates,
+                    x => _issueSummaryViewModelFactory(x.ToIssueContext()).DisposeWith(resultDisposables), true),
+                resultDisposables);
         }
 
         protected override string GetTitle()

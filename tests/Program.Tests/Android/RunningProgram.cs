@@ -65,7 +65,7 @@ namespace Program.Tests.Android
                 e.Handled = true;
             };
 
-        private RunningProgram(string dataFolder, Func<MainApp, MainActivity> launch = null)
+        private RunningProgram(string dataFolder, Action<MainApp> launch = null)
         {
             DataFolder = dataFolder;
             // Each start is a new process: the head's process-wide singletons are made anew.
@@ -87,21 +87,34 @@ namespace Program.Tests.Android
                 Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
                 Environment.SetEnvironmentVariable("TMPDIR", mainApp.CacheDir.Path);
                 _instrumentation.CallApplicationOnCreate(mainApp);
-                var mainActivity = launch?.Invoke(mainApp);
-                if (mainActivity == null)
+                if (launch != null)
                 {
-                    mainActivity = new MainActivity
-                    {
-                        Application = mainApp,
-                        Intent = new Intent(mainApp, typeof(MainActivity)).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher)
-                    };
-                    _instrumentation.CallActivityOnCreate(mainActivity, null);
-                    _instrumentation.CallActivityOnStart(mainActivity);
-                    _instrumentation.CallActivityOnResume(mainActivity);
+                    launch(mainApp);
+                    return (mainApp, null);
                 }
 
+                var mainActivity = new MainActivity
+                {
+                    Application = mainApp,
+                    Intent = new Intent(mainApp, typeof(MainActivity)).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher)
+                };
+                _instrumentation.CallActivityOnCreate(mainActivity, null);
+                _instrumentation.CallActivityOnStart(mainActivity);
+                _instrumentation.CallActivityOnResume(mainActivity);
                 return (mainApp, mainActivity);
             });
+
+            // An activity the launch started is made on the main thread after it.
+            for (var i = 0; _mainActivity == null; i++)
+            {
+                if (i == 300)
+                {
+                    throw new TimeoutException("the launch started no MainActivity");
+                }
+
+                System.Threading.Thread.Sleep(100);
+                _mainActivity = MainActivity.Instance;
+            }
         }
 
         /// <summary>
@@ -175,11 +188,7 @@ namespace Program.Tests.Android
         /// notification's extras, starts MainActivity with the intent it makes.
         /// </summary>
         public static RunningProgram StartFromNotification(string dataFolder, global::Android.OS.Bundle extras) =>
-            new(dataFolder, app =>
-            {
-                app.StartActivity(new Intent(app, typeof(NotificationActivity)).PutExtras(extras));
-                return MainActivity.Instance;
-            });
+            new(dataFolder, app => app.StartActivity(new Intent(app, typeof(NotificationActivity)).PutExtras(extras)));
 
         /// <summary>The user leaves the app for the home screen: its activity is paused and stopped.</summary>
         public void Leave() =>

@@ -12,8 +12,12 @@ using Presentation.Resources.i18n;
 using Program.Tests.Server;
 using Program.Tests.Views;
 using SkiaSharp;
+using Presentation.ViewModel.Issue.AddEdit.Field;
+using Presentation.ViewModel.Issue.Detail.Field;
 using Presentation.ViewModel.Issue.Summary;
 using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.Issue.AddEdit;
+using TalreRen.Forms.View.Issue.Detail;
 using TalreRen.Forms.View.PlanViewer;
 using TalreRen.Forms.View.Project.LaunchPad;
 using Xunit;
@@ -26,8 +30,8 @@ using Toast = Android.Widget.Toast;
 namespace Program.Tests.Android
 {
     /// <summary>
-    /// From the start against the company server: the launch pad's QR code search, with the picture
-    /// the camera sees, and a push received while the app is in the background.
+    /// From the start against the company server: the picture the camera sees, read by the launch pad's
+    /// QR code search and picked as an observation's photo, and a push received while the app is in the background.
     /// </summary>
     [Collection(nameof(InputPopupTests))]
     public class ScannerAndPushTests : IClassFixture<CompanyServer>
@@ -163,6 +167,84 @@ namespace Program.Tests.Android
             var search = await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemQRCodeSearchTitle);
             await program.ShownAsync<ProjectLaunchPadContentPage>(_ => search.CanExecute(null), 10);
             await SearchAsync(program, Strings.ProjectLaunchPadShortcutItemLocationAndItemSearchItemsDialogOptionTitle);
+        }
+
+        /// <summary>
+        /// Adds an observation from the Observations finder up to its edit page and types its description (mandatory);
+        /// gives the number of observations the finder listed and the edit page's Photo field.
+        /// </summary>
+        private static async Task<(int Listed, IssueEditImageFieldViewModel Photo)> NewObservationPhotoAsync(RunningProgram program)
+        {
+            var listed = (await program.NewObservationAsync()).Results.Count;
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditLinkFieldViewModel))).ViewModel;
+            program.Type("Crack by the door", e => e.BindingContext is IssueEditTextFieldViewModel);
+            return (listed, edit.IssueFields.OfType<IssueEditImageFieldViewModel>().Single());
+        }
+
+        /// <summary>The width and height of the picture the stream holds.</summary>
+        private static async Task<(int, int)> SizeAsync(Func<Task<Stream>> picture)
+        {
+            await using var stream = await picture();
+            using var bitmap = SKBitmap.Decode(stream);
+            return (bitmap.Width, bitmap.Height);
+        }
+
+        /// <summary>
+        /// Once the photo fills the field, at the size of the picture the camera sees (300x300), saves the observation
+        /// and synchronises the project from its row.
+        /// </summary>
+        private static async Task SavePhotoAndPushAsync(RunningProgram program, (int Listed, IssueEditImageFieldViewModel Photo) observation)
+        {
+            await program.ShownAsync<IssueEditContentPage>(_ => observation.Photo.AsyncImageLoader != null);
+            Assert.Equal((300, 300), await SizeAsync(observation.Photo.AsyncImageLoader));
+            await program.TapAsync((await program.ShownAsync<IssueEditContentPage>()).ViewModel.SaveCommand);
+            await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == observation.Listed + 1)).ViewModel.BackCommand);
+            await program.TapAsync((await program.ShownAsync<ProjectLaunchPadContentPage>()).ViewModel.BackCommand);
+            await program.TapRowAsync(r => r.SynchronizeProjectCommand);
+            await program.RowAsync(r => r.OpenProjectCommand);
+        }
+
+        /// <summary>
+        /// Another member's device pulls the observations, the one pushed last (the last numbered) with its photo at
+        /// the picture's size.
+        /// </summary>
+        private async Task PhotoIsPulledAsync(int observations)
+        {
+            using var other = RunningProgram.Start();
+            await other.LaunchPadAsync(_server.Url, "bruno.silva", "Quay-Side-7");
+            await other.TapQualityTileAsync("Observations");
+            var finder = (await other.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == observations)).ViewModel;
+            var last = finder.Results.Max(r => r.ClientId);
+            await other.TapGestureAsync(finder.SelectIssueCommand, r => ((IssueSummaryViewModel)r).ClientId == last);
+            IssueDetailImageFieldViewModel Pulled() => other.Views.Select(v => v.BindingContext).OfType<IssueDetailImageFieldViewModel>().FirstOrDefault(f => f.Image?.IsDownloaded == true);
+            await other.ShownAsync<IssueDetailContentPage>(_ => Pulled() != null);
+            Assert.Equal((300, 300), await SizeAsync(Pulled().Image.LoadResourceAsync));
+        }
+
+        /// <summary>The gallery's picker gives the picture on the device: it fills a new observation's Photo field and is pushed.</summary>
+        [Fact]
+        public async Task APicturePickedFromTheGalleryFillsAnIssuesPhotoFieldAndIsPushed()
+        {
+            PointCameraAt("HT-L1-DOOR-02");
+            try
+            {
+                (int Listed, IssueEditImageFieldViewModel Photo) observation;
+                using (var program = RunningProgram.Start())
+                {
+                    await program.LaunchPadAsync(_server.Url);
+                    observation = await NewObservationPhotoAsync(program);
+
+                    await program.TapAsync(observation.Photo.PickImageFromGalleryCommand);
+
+                    await SavePhotoAndPushAsync(program, observation);
+                }
+
+                await PhotoIsPulledAsync(observation.Listed + 1);
+            }
+            finally
+            {
+                PointCameraAt(null);
+            }
         }
 
         /// <summary>

@@ -221,13 +221,25 @@ namespace Android.App
         public virtual void OnBackPressed() => Finish();
 
         /// <summary>
-        /// No other app answers here (there is no gallery, camera or picker), so the activity hears back on the
-        /// main looper that the request was cancelled.
+        /// No other app answers here but the content picker (a get-content intent), which picks the picture the
+        /// PROGRAM_CAMERA_IMAGE setting (environment) names, the one picture on the host; with none, and for any other
+        /// request, the activity hears back on the main looper that the request was cancelled.
         /// </summary>
         public virtual void StartActivityForResult(Intent intent, int requestCode)
         {
             StartedActivities.Add(intent);
-            new Handler(Looper.MainLooper).Post(() => OnActivityResult(requestCode, Result.Canceled, null));
+            var picture = intent.Action == Intent.ActionGetContent ? System.Environment.GetEnvironmentVariable("PROGRAM_CAMERA_IMAGE") : null;
+            new Handler(Looper.MainLooper).Post(() =>
+            {
+                if (string.IsNullOrEmpty(picture))
+                {
+                    OnActivityResult(requestCode, Result.Canceled, null);
+                }
+                else
+                {
+                    OnActivityResult(requestCode, Result.Ok, new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(picture))));
+                }
+            });
         }
 
         /// <summary>

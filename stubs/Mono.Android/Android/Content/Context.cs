@@ -109,15 +109,16 @@ namespace Android.Content
         }
 
         /// <summary>
-        /// The activity of the app that the intent names is started (created, started and resumed; it ends when it
-        /// finishes); an intent for another app is only kept, as no other app is here.
+        /// The activity of the app that the intent names is started on the main thread once the caller has returned,
+        /// as Android starts it (created, started and resumed; it ends when it finishes); an intent for another app is
+        /// only kept, as no other app is here.
         /// </summary>
         public virtual void StartActivity(Intent intent)
         {
             StartedActivities.Add(intent);
             if (intent.Component != null && typeof(Android.App.Activity).IsAssignableFrom(intent.Component))
             {
-                Android.App.Activity.Start(intent);
+                Android.App.Application.SynchronizationContext.Post(_ => Android.App.Activity.Start(intent), null);
             }
         }
 

@@ -310,7 +310,7 @@ namespace Presentation.Module {
                         // after this resolve call has finished.
                         var componentContext = c.Resolve<IComponentContext>();
                         return new Func<ISubcategory, IIssueUnifiedSearchViewModelDelegate, IssueUnifiedSearchViewModel>((s, d) => {
-                            var otherFilterProvider = c.Resolve<IssueFinderUnifiedSearchFilterProvider>();
+                            var otherFilterProvider = componentContext.Resolve<IssueFinderUnifiedSearchFilterProvider>();
                             // Wraps the issue filter provider so the preset filters can be set
                             // before the screen sees them. The filters are copied to a list first,
                             // so the initializer changes those same objects and they are the ones
@@ -336,7 +336,7 @@ namespace Presentation.Module {
 			return (p, c) => {
                         var componentContext = c.Resolve<IComponentContext>();
                         return new Func<ISubcategory, IProcessUnifiedSearchViewModelDelegate, ProcessUnifiedSearchViewModel>((s, d) => {
-                            var otherFilterProvider = c.Resolve<ProcessFinderUnifiedSearchFilterProvider>();
+                            var otherFilterProvider = componentContext.Resolve<ProcessFinderUnifiedSearchFilterProvider>();
                             var filterProvider = new LambdaUnifiedSearchFilterProviderInterceptor(otherFilterProvider,filters => {
                                 var list = filters.ToList();
                                 filterInitializer(list);

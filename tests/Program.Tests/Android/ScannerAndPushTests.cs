@@ -13,6 +13,7 @@ using Program.Tests.Server;
 using Program.Tests.Views;
 using SkiaSharp;
 using Presentation.ViewModel.Issue.Summary;
+using Presentation.ViewModel.UnifiedSearch.Filter;
 using TalreRen.Forms.View.Finder;
 using TalreRen.Forms.View.PlanViewer;
 using TalreRen.Forms.View.Project.LaunchPad;
@@ -21,13 +22,15 @@ using ZXing;
 using ZXing.Common;
 using ZXing.Mobile;
 using Bundle = Android.OS.Bundle;
+using NfcAdapter = Android.Nfc.NfcAdapter;
 using Toast = Android.Widget.Toast;
 
 namespace Program.Tests.Android
 {
     /// <summary>
     /// From the start against the company server: the launch pad's QR code search, with the picture
-    /// the camera sees, and a push received while the app is in the background.
+    /// the camera sees, its NFC search, with the tag held to the reader, and a push received while the app is in the
+    /// background.
     /// </summary>
     [Collection(nameof(InputPopupTests))]
     public class ScannerAndPushTests : IClassFixture<CompanyServer>
@@ -163,6 +166,50 @@ namespace Program.Tests.Android
             var search = await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemQRCodeSearchTitle);
             await program.ShownAsync<ProjectLaunchPadContentPage>(_ => search.CanExecute(null), 10);
             await SearchAsync(program, Strings.ProjectLaunchPadShortcutItemLocationAndItemSearchItemsDialogOptionTitle);
+        }
+
+        /// <summary>
+        /// With a tag held to the reader the launch pad offers its NFC search: an unknown tag gives the search's
+        /// not-found message; the tag the seed inspection's slump was first scanned from opens the Inspections finder
+        /// with it, the finder's NFC filter holding the tag.
+        /// </summary>
+        [Fact]
+        public async Task ATagHeldToTheReaderFromTheNfcSearchOpensItsItem()
+        {
+            async Task SearchAsync(RunningProgram program, string tag)
+            {
+                Environment.SetEnvironmentVariable(NfcAdapter.TagVariable, tag);
+                var search = await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemNFCTagSearchTitle);
+                await program.ShownAsync<ProjectLaunchPadContentPage>(_ => search.CanExecute(null));
+                await program.TapAsync(search);
+                await RunningProgram.PressAsync(Strings.ProjectLaunchPadShortcutItemLocationAndItemSearchItemsDialogOptionTitle);
+            }
+
+            Environment.SetEnvironmentVariable(NfcAdapter.TagVariable, "04FFFFFFFFFF80");
+            try
+            {
+                using var program = RunningProgram.Start();
+                await program.LaunchPadAsync(_server.Url);
+                int toasts;
+                lock (Toast.Shown)
+                    toasts = Toast.Shown.Count;
+
+                await SearchAsync(program, "04FFFFFFFFFF80");
+                await SeenAsync(() =>
+                {
+                    lock (Toast.Shown)
+                        return Toast.Shown.Skip(toasts).Any(t => t.Text == Strings.NFCTagSearchServiceNoItemFound);
+                });
+
+                // An NFC-A tag's ID reaches the app in reverse byte order, as the seed keeps it.
+                await SearchAsync(program, "04A1B2C3D4E580");
+                await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel?.Results?.Any(r => r.ClientId == "INS-001") == true
+                    && p.ViewModel.UnifiedSearchViewModel.EnabledFilters.OfType<NFCTagIdentifierScanningMultiValueFilterViewModel>().Any(f => f.TagIdentifiers.Contains("80E5D4C3B2A104")));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable(NfcAdapter.TagVariable, null);
+            }
         }
 
         /// <summary>

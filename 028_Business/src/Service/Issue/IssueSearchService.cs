@@ -83,18 +83,19 @@ namespace Business.Service.Issue
 
         /// <summary>
         /// Maps each abstraction the filters name onto its Realm type, property by property of the
-        /// same name. Every visitor reads the realm passed in, so a registry is built per search.
+        /// same name (or of the Realm name given). Every visitor reads the realm passed in, so a
+        /// registry is built per search.
         /// </summary>
         private IDictionary<Type, ExpressionVisitor> GetAbstractionMappingRegistry(Realm realm)
         {
             var registry = new Dictionary<Type, ExpressionVisitor>();
 
-            void Map<TEntity, TRealmEntity>(Func<IQueryable<TRealmEntity>> realmEntities)
+            void Map<TEntity, TRealmEntity>(Func<IQueryable<TRealmEntity>> realmEntities, params (string Name, string RealmName)[] renamed)
             {
                 var names = new[] { typeof(TEntity) }.Concat(typeof(TEntity).GetInterfaces())
                     .SelectMany(t => t.GetProperties()).Select(p => p.Name)
                     .Where(n => typeof(TRealmEntity).GetProperty(n) != null).Distinct();
-                registry.Add(typeof(TEntity), new ConverterExpressionVisitor<TEntity, TRealmEntity>(registry, names.ToDictionary(n => n, n => n), realmEntities));
+                registry.Add(typeof(TEntity), new ConverterExpressionVisitor<TEntity, TRealmEntity>(registry, names.Select(n => (Name: n, RealmName: n)).Concat(renamed).ToDictionary(n => n.Name, n => n.RealmName), realmEntities));
             }
 
             Map<IIssue, RealmIssue>(() => realm.All<RealmIssue>());
@@ -103,7 +104,8 @@ namespace Business.Service.Issue
             Map<IVirtualAssignee<IIssue>, RealmIssueAssignee>(() => realm.All<RealmIssueAssignee>());
             Map<IVirtualController<IIssue>, RealmIssueController>(() => realm.All<RealmIssueController>());
             Map<IVirtualFieldHistoryScanningInfo, RealmIssueFieldScanningDataInputProjection>(() => realm.All<RealmIssueFieldScanningDataInputProjection>());
-            Map<IVirtualFieldHistoryNFCScanningInfo, RealmIssueFieldScanningDataInputProjection>(() => realm.All<RealmIssueFieldScanningDataInputProjection>());
+            // The projection keeps an NFC scan's tag identifier as its Extra.
+            Map<IVirtualFieldHistoryNFCScanningInfo, RealmIssueFieldScanningDataInputProjection>(() => realm.All<RealmIssueFieldScanningDataInputProjection>(), (nameof(IVirtualFieldHistoryNFCScanningInfo.TagIndentifier), nameof(RealmIssueFieldScanningDataInputProjection.Extra)));
             Map<IVirtualLocationTag<IIssue>, RealmLocationTag>(() => realm.All<RealmLocationTag>());
             Map<IVirtualDrawingTag<IIssue>, RealmDrawingTag>(() => realm.All<RealmDrawingTag>());
             Map<IUser, RealmUser>(() => realm.All<RealmUser>());

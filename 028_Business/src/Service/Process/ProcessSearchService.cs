@@ -206,18 +206,19 @@ namespace Business.Service.Process
 
         /// <summary>
         /// Maps each abstraction the filters name onto its Realm type, property by property of the
-        /// same name. Every visitor reads the realm passed in, so a registry is built per search.
+        /// same name (or of the Realm name given). Every visitor reads the realm passed in, so a
+        /// registry is built per search.
         /// </summary>
         private IDictionary<Type, ExpressionVisitor> GetAbstractionMappingRegistry(Realm realm)
         {
             var registry = new Dictionary<Type, ExpressionVisitor>();
 
-            void Map<TEntity, TRealmEntity>(Func<IQueryable<TRealmEntity>> realmEntities)
+            void Map<TEntity, TRealmEntity>(Func<IQueryable<TRealmEntity>> realmEntities, params (string Name, string RealmName)[] renamed)
             {
                 var names = new[] { typeof(TEntity) }.Concat(typeof(TEntity).GetInterfaces())
                     .SelectMany(t => t.GetProperties()).Select(p => p.Name)
                     .Where(n => typeof(TRealmEntity).GetProperty(n) != null).Distinct();
-                registry.Add(typeof(TEntity), new ConverterExpressionVisitor<TEntity, TRealmEntity>(registry, names.ToDictionary(n => n, n => n), realmEntities));
+                registry.Add(typeof(TEntity), new ConverterExpressionVisitor<TEntity, TRealmEntity>(registry, names.Select(n => (Name: n, RealmName: n)).Concat(renamed).ToDictionary(n => n.Name, n => n.RealmName), realmEntities));
             }
 
             Map<IProcess, RealmProcess>(() => realm.All<RealmProcess>());
@@ -228,7 +229,8 @@ namespace Business.Service.Process
             Map<IVirtualAssignee<IForm>, RealmFormAssignee>(() => realm.All<RealmFormAssignee>());
             Map<IVirtualController<IProcess>, RealmProcessController>(() => realm.All<RealmProcessController>());
             Map<IVirtualFieldHistoryScanningInfo, RealmFormFieldScanningDataInputProjection>(() => realm.All<RealmFormFieldScanningDataInputProjection>());
-            Map<IVirtualFieldHistoryNFCScanningInfo, RealmFormFieldScanningDataInputProjection>(() => realm.All<RealmFormFieldScanningDataInputProjection>());
+            // The projection keeps an NFC scan's tag identifier as its Extra.
+            Map<IVirtualFieldHistoryNFCScanningInfo, RealmFormFieldScanningDataInputProjection>(() => realm.All<RealmFormFieldScanningDataInputProjection>(), (nameof(IVirtualFieldHistoryNFCScanningInfo.TagIndentifier), nameof(RealmFormFieldScanningDataInputProjection.Extra)));
             Map<IVirtualLocationTag<IProcess>, RealmLocationTag>(() => realm.All<RealmLocationTag>());
             Map<IVirtualDrawingTag<IProcess>, RealmDrawingTag>(() => realm.All<RealmDrawingTag>());
             Map<IUser, RealmUser>(() => realm.All<RealmUser>());

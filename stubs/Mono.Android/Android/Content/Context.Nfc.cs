@@ -1,12 +1,12 @@
-// Stands in for the Android.Content members the NFC scanner calls: the app's own permission check (the host
-// declares no NFC permission) and an intent filter's data types and categories.
+// Stands in for the Android.Content members the NFC scanner calls: the app's own permission check (the permissions
+// the app declares, as NFC, are granted) and an intent filter's data types and categories.
 using System.Collections.Generic;
 
 namespace Android.Content
 {
     public partial class Context
     {
-        public virtual Android.Content.PM.Permission CheckCallingOrSelfPermission(string permission) => Android.Content.PM.Permission.Denied;
+        public virtual Android.Content.PM.Permission CheckCallingOrSelfPermission(string permission) => Android.Content.PM.Permission.Granted;
     }
 
     public partial class IntentFilter

@@ -1,7 +1,12 @@
-// Stands in for Android.Nfc.NfcAdapter: the host has no NFC adapter, so GetDefaultAdapter gives null, as on a
-// device without NFC; an adapter made here is disabled and keeps nothing dispatched to it.
+// Stands in for Android.Nfc.NfcAdapter: the host has no NFC reader. The PROGRAM_NFC_TAG setting (environment, read
+// when used) names the tag held to the reader by its ID in hex: while it is set the adapter is there and enabled,
+// and an activity that enables foreground dispatch is handed the tag on the main looper, as Android delivers a
+// discovered tag (OnNewIntent with ActionTagDiscovered and the tag in ExtraTag; an NDEF-formatted NfcA tag).
+// Without it GetDefaultAdapter gives null, as on a device without NFC.
+using System;
 using Android.App;
 using Android.Content;
+using Android.OS;
 
 namespace Android.Nfc
 {
@@ -12,16 +17,41 @@ namespace Android.Nfc
         public const string ActionTagDiscovered = "android.nfc.action.TAG_DISCOVERED";
         public const string ExtraTag = "android.nfc.extra.TAG";
 
-        public static NfcAdapter GetDefaultAdapter(Context context) => null;
+        /// <summary>The setting naming the ID (hex) of the tag held to the reader.</summary>
+        public const string TagVariable = "PROGRAM_NFC_TAG";
 
-        public bool IsEnabled => false;
+        private Activity _dispatchingActivity;
+
+        private static string HeldTag => System.Environment.GetEnvironmentVariable(TagVariable);
+
+        public static NfcAdapter GetDefaultAdapter(Context context) => HeldTag == null ? null : new NfcAdapter();
+
+        public bool IsEnabled => HeldTag != null;
 
         public void EnableForegroundDispatch(Activity activity, PendingIntent intent, IntentFilter[] filters, string[][] techLists)
         {
+            _dispatchingActivity = activity;
+            if (HeldTag is not { } id)
+            {
+                return;
+            }
+
+            var tag = new Tag(Convert.FromHexString(id), new[] { typeof(Tech.NfcA).FullName, typeof(Tech.MifareUltralight).FullName, typeof(Tech.Ndef).FullName });
+            new Handler(Looper.MainLooper).Post(() =>
+            {
+                if (_dispatchingActivity == activity)
+                {
+                    activity.PerformNewIntent(new Intent(ActionTagDiscovered).PutExtra(ExtraTag, tag));
+                }
+            });
         }
 
         public void DisableForegroundDispatch(Activity activity)
         {
+            if (_dispatchingActivity == activity)
+            {
+                _dispatchingActivity = null;
+            }
         }
     }
 }

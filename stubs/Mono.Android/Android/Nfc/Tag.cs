@@ -1,7 +1,7 @@
 // Stands in for Android.Nfc.Tag: a tag the adapter discovered, with its ID and the names of its technologies.
 namespace Android.Nfc
 {
-    public sealed partial class Tag : Java.Lang.Object
+    public sealed partial class Tag : Java.Lang.Object, Android.OS.IParcelable
     {
         private readonly byte[] _id;
         private readonly string[] _techList;

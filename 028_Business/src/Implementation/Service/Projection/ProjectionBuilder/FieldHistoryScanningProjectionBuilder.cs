@@ -93,7 +93,8 @@ namespace Business.Implementation.Service.Projection.ProjectionBuilder
                 // data-input info in their Meta (as received from the server) are projected.
                 // ToList materialises the query before the projection is built in memory, because
                 // the Realm query cannot run these converters. The projection keeps the scan's
-                // type and hash with the entry's issue, value and dates, as the search reads them.
+                // type and hash (and an NFC scan's tag identifier) with the entry's issue, value and
+                // dates, as the search reads them.
                 var issueFieldDataInputHistories = realm.All<RealmIssueFieldHistory>()
                                                         .Filter("DataInputType != nil OR ScanningType != nil OR ScanningInfoJson != nil OR Meta CONTAINS 'dataInputInfo'")
                                                         .ToList()
@@ -107,6 +108,7 @@ namespace Business.Implementation.Service.Projection.ProjectionBuilder
                                                             ReceivedDate                   = fieldHistory.ReceivedDate,
                                                             ScanningType                   = fieldHistory.ScanningType ?? ParseMetaDataDataInputInfo(fieldHistory).TryCastOrDefault(dii => dii.TryGetScanningInfo(out var info) ? _scanningTypeEnumConverter.ToString(info.ScanningType) : null),
                                                             ScanningContentHash            = ParseMetaDataDataInputInfo(fieldHistory).TryCastOrDefault(dii => dii.TryGetScanningInfo(out var info) ? info.ContentHash : null),
+                                                            Extra                          = ParseMetaDataDataInputInfo(fieldHistory).TryCastOrDefault(dii => dii.TryGetScanningInfo(out var info) && info.Extra is NFCScanningInfoExtra extra ? extra.TagIdentifier : null),
                                                             ScanningInfoJson               = fieldHistory.ScanningInfoJson,
                                                             DataInputTypes                 = _issueFieldTemplateContentTypeConverter.ToString(((IssueFieldTemplateContentType?) fieldHistory.DataInputType).SafeValue()),
                                                             DataInputInfoJson              = fieldHistory.DataInputInfoJson,                                                            
@@ -116,13 +118,19 @@ namespace Business.Implementation.Service.Projection.ProjectionBuilder
 
                 issueFiedHistoryProjections.AddRange(issueFieldDataInputHistories);
 
+                // A form's entries likewise, with the entry's form and process.
                 var formFieldDataInputHistory = realm.All<RealmFormFieldHistory>()
-                                                         .Filter("DataInputType != nil OR ScanningType != nil OR ScanningInfoJson != nil")
+                                                         .Filter("DataInputType != nil OR ScanningType != nil OR ScanningInfoJson != nil OR Meta CONTAINS 'dataInputInfo'")
                                                          .ToList()
                                                          .Select(fieldHistory => new RealmFormFieldScanningDataInputProjection
                                                          {
                                                              Id                             = fieldHistory.Id,
-                                                             ScanningType                   = fieldHistory.ScanningType,
+                                                             FormFieldHistoryId             = fieldHistory.Id,
+                                                             FormId                         = fieldHistory.FormId,
+                                                             ProcessId                      = fieldHistory.Form?.ProcessId,
+                                                             ScanningType                   = fieldHistory.ScanningType ?? ParseMetaDataDataInputInfo(fieldHistory).TryCastOrDefault(dii => dii.TryGetScanningInfo(out var info) ? _scanningTypeEnumConverter.ToString(info.ScanningType) : null),
+                                                             ScanningContentHash            = ParseMetaDataDataInputInfo(fieldHistory).TryCastOrDefault(dii => dii.TryGetScanningInfo(out var info) ? info.ContentHash : null),
+                                                             Extra                          = ParseMetaDataDataInputInfo(fieldHistory).TryCastOrDefault(dii => dii.TryGetScanningInfo(out var info) && info.Extra is NFCScanningInfoExtra extra ? extra.TagIdentifier : null),
                                                              ScanningInfoJson               = fieldHistory.ScanningInfoJson,
                                                              DataInputTypes                 = _formFieldTemplateContentTypeConverter.ToString(((FormFieldTemplateContentType?) fieldHistory.DataInputType).SafeValue()),
                                                              DataInputInfoJson              = fieldHistory.DataInputInfoJson,

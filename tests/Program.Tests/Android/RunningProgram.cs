@@ -12,8 +12,11 @@ using Android.Runtime;
 using ApplicationService.Android.Notification;
 using ApplicationService.Crash.AppCenter.Service;
 using AndroidX.AppCompat.App;
+using Presentation.Resources.i18n;
+using Presentation.ViewModel.Feature;
 using Presentation.ViewModel.Finder;
 using Presentation.ViewModel.FormViewer;
+using Presentation.ViewModel.Menu;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Process.Detail;
 using Presentation.ViewModel.Project;
@@ -24,8 +27,10 @@ using TalreRen.Forms.Controls.Menu;
 using TalreRen.Forms.Droid;
 using TalreRen.Forms.Droid.Implementation.ApplicationService.PushNotification;
 using TalreRen.Forms.View.Authentication;
+using TalreRen.Forms.View.Feature;
 using TalreRen.Forms.View.Finder;
 using TalreRen.Forms.View.FormViewer;
+using TalreRen.Forms.View.Menu;
 using TalreRen.Forms.View.Onboarding;
 using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
@@ -669,6 +674,36 @@ namespace Program.Tests.Android
                                 select view.GetValue(property) as ICommand).FirstOrDefault(c => c != null);
             await ShownAsync<Page>(_ => Find() != null);
             return Find();
+        }
+
+        /// <summary>Opens the side menu (the drawer's toggle), then its Tools, and taps the tool of the title given.</summary>
+        public async Task TapToolAsync(string title)
+        {
+            OnMainThread(() => ((FlyoutPage)((NavigationPage)Application.Current.MainPage).CurrentPage).IsPresented = true);
+            Expander Tools() => Views.OfType<Expander>().SingleOrDefault(e => (e.BindingContext as MenuItemViewModel)?.Title == Strings.MenuItemToolsTitle);
+            await ShownAsync<MainSideMenuContentPage>(_ => Tools() != null);
+            var tools = Tools();
+            if (!tools.IsExpanded)
+                await OnMainThreadAsync(() => tools.Header.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(tools.Header));
+            MenuItemViewModel Tool() => Views.Select(v => v.BindingContext).OfType<MenuItemViewModel>().FirstOrDefault(m => m.Title == title);
+            await ShownAsync<MainSideMenuContentPage>(_ => Tool() != null);
+            await TapAsync(Tool().OnClickCommand);
+        }
+
+        /// <summary>
+        /// Switches the feature preview of the name given on or off from the side menu's Tools, Feature preview, as a
+        /// user toggles its switch, and goes back once it is kept.
+        /// </summary>
+        public async Task SwitchFeaturePreviewAsync(string name, bool on)
+        {
+            await TapToolAsync(Strings.MenuItemFeaturePreviewTitle);
+            Switch Switch() => Views.OfType<Switch>().FirstOrDefault(s => (s.BindingContext as IFeaturePreviewViewModel)?.Name == name);
+            var page = await ShownAsync<FeaturePreviewListContentPage>(_ => Switch() != null);
+            var preview = (IFeaturePreviewViewModel)Switch().BindingContext;
+            await OnMainThreadAsync(() => Switch().IsToggled = on);
+            await ShownAsync<FeaturePreviewListContentPage>(_ => preview.IsEnabled == on);
+            await TapAsync(page.ViewModel.BackCommand);
+            await ShownAsync<Page>(p => p is not FeaturePreviewListContentPage);
         }
 
         /// <summary>The activity is paused, stopped and destroyed, as when the user leaves the app.</summary>

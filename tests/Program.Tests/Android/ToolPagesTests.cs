@@ -10,6 +10,7 @@ using Presentation.Resources.i18n;
 using Presentation.ViewModel.About.Credit;
 using Presentation.ViewModel.Debug;
 using Presentation.ViewModel.Diagnostic;
+using Presentation.ViewModel.Feature;
 using Presentation.ViewModel.Menu;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Project;
@@ -25,6 +26,7 @@ using TalreRen.Forms.View.About.Credit;
 using TalreRen.Forms.View.DashboardViewer;
 using TalreRen.Forms.View.Debug;
 using TalreRen.Forms.View.Diagnostic;
+using TalreRen.Forms.View.Feature;
 using TalreRen.Forms.View.Menu;
 using TalreRen.Forms.View.Onboarding;
 using TalreRen.Forms.View.Picker.Project;
@@ -164,20 +166,45 @@ namespace Program.Tests.Android
         {
             using var program = RunningProgram.Start();
             await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
-            ((FlyoutPage)((NavigationPage)Application.Current.MainPage).CurrentPage).IsPresented = true; // the drawer's toggle
-
-            View Tools() => program.Views.OfType<Expander>().SingleOrDefault(e => (e.BindingContext as MenuItemViewModel)?.Title == Strings.MenuItemToolsTitle)?.Header;
-            await program.ShownAsync<MainSideMenuContentPage>(_ => Tools() != null);
-            Tools().GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(Tools());
-            MenuItemViewModel Diagnostic() => program.Views.Select(v => v.BindingContext).OfType<MenuItemViewModel>().FirstOrDefault(m => m.Title == Strings.MenuItemDiagnosticRunnerTitle);
-            await program.ShownAsync<MainSideMenuContentPage>(_ => Diagnostic() != null);
-            await program.TapAsync(Diagnostic().OnClickCommand);
+            await program.TapToolAsync(Strings.MenuItemDiagnosticRunnerTitle);
 
             DiagnosticScenarioViewModel ReportAnError() => program.Views.Select(v => v.BindingContext).OfType<DiagnosticScenarioViewModel>().FirstOrDefault(s => s.Title == Strings.DiagnosticCrashReportingReportErrorDiagnosticScenarioTitle);
             await program.ShownAsync<DiagnosticRunnerContentPage>(_ => ReportAnError() != null);
             var reportAnError = ReportAnError();
             await program.TapAsync(reportAnError.RunCommand);
             await program.ShownAsync<DiagnosticRunnerContentPage>(_ => reportAnError.Result?.IsSuccess == true);
+        }
+
+        /// <summary>
+        /// The side menu's Tools, then Feature preview, lists the previews the build offers, each off; one switched
+        /// on, then off, shows so when the page is opened again.
+        /// </summary>
+        [Fact]
+        public async Task FeaturePreviewsAreListedOffAndSwitchingOneIsKept()
+        {
+            using var program = RunningProgram.Start();
+            await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
+
+            async Task<IFeaturePreviewViewModel[]> PreviewsAsync()
+            {
+                await program.TapToolAsync(Strings.MenuItemFeaturePreviewTitle);
+                IFeaturePreviewViewModel[] Shown() => program.Views.Select(v => v.BindingContext).OfType<IFeaturePreviewViewModel>().Distinct().ToArray();
+                var page = await program.ShownAsync<FeaturePreviewListContentPage>(_ => Shown().Length == 7);
+                var previews = Shown();
+                await program.TapAsync(page.ViewModel.BackCommand);
+                await program.ShownAsync<Page>(p => p is not FeaturePreviewListContentPage);
+                return previews;
+            }
+
+            var previews = await PreviewsAsync();
+            Assert.Contains(previews, p => p.Name == Strings.FeaturePreviewApplicationContextRestorerFeaturePreviewName);
+            Assert.Contains(previews, p => p.Name == Strings.FeaturePreviewImageEditorServiceSelectionFeaturePreviewName);
+            Assert.All(previews, p => Assert.False(p.IsEnabled));
+
+            await program.SwitchFeaturePreviewAsync(Strings.FeaturePreviewManagedHttpMessageHandlerFeatureName, true);
+            Assert.True((await PreviewsAsync()).Single(p => p.Name == Strings.FeaturePreviewManagedHttpMessageHandlerFeatureName).IsEnabled);
+            await program.SwitchFeaturePreviewAsync(Strings.FeaturePreviewManagedHttpMessageHandlerFeatureName, false);
+            Assert.All(await PreviewsAsync(), p => Assert.False(p.IsEnabled));
         }
 
         /// <summary>

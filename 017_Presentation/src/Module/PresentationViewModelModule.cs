@@ -183,6 +183,9 @@ namespace Presentation.Module {
             // The process confirmation, given the single or multi process delegate it runs.
             builder.Register(new ViewModelRegistrationHandlers().CreateSingleProcessConfirmAddingFactory);
             builder.Register(new ViewModelRegistrationHandlers().CreateMultiProcessConfirmAddingFactory);
+            // The location screen, in add mode for a drawing and point or in edit mode for a location.
+            builder.Register(new ViewModelRegistrationHandlers().CreateAddLocationViewModelFactory);
+            builder.Register(new ViewModelRegistrationHandlers().CreateEditLocationViewModelFactory);
             // The item view models, pickers, wrappers and launch pad factories the screens build through
             // their Func factories.
             builder.RegisterSource(new Autofac.Features.ResolveAnything.AnyConcreteTypeNotAlreadyRegisteredSource(t => t.Assembly == typeof(PresentationViewModelModule).Assembly && t.Namespace.Contains("ViewModel")));

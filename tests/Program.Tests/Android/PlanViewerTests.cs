@@ -12,6 +12,7 @@ using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.Controls.WebView;
 using TalreRen.Forms.Droid.Implementation.Presentation.UI.Generic;
+using TalreRen.Forms.View.Location;
 using TalreRen.Forms.View.PlanViewer;
 using TalreRen.Forms.View.Project.LaunchPad;
 using Xamarin.Forms;
@@ -66,6 +67,10 @@ namespace Program.Tests.Android
             return (page, webView);
         }
 
+        /// <summary>The page's message to the app, as its script sends it through the bridge.</summary>
+        private static void Send(global::Android.Webkit.WebView webView, string name, object data) =>
+            ((WebViewWebViewDelegate.JSBridge)webView.JavascriptInterfaces["jsBridge"]).HandleMessage(JsonConvert.SerializeObject(new { Name = name, Data = JsonConvert.SerializeObject(data) }));
+
         /// <summary>Taps the row of the search results bound to the item matching, as a user taps it in the list.</summary>
         private static void TapResult(RunningProgram program, Func<BaseSearchResultItemViewModel, bool> match)
         {
@@ -113,6 +118,72 @@ namespace Program.Tests.Android
             await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Skip(sent).Any(s => s.StartsWith("moveToSelectedPosition(")));
             var position = Regex.Match(webView.EvaluatedScripts.Skip(sent).First(s => s.StartsWith("moveToSelectedPosition(")), @"position: (.*)\}\)$").Groups[1].Value;
             Assert.Equal(((double)lobby["x"], (double)lobby["y"]), ((double)JObject.Parse(position)["x"], (double)JObject.Parse(position)["y"]));
+        }
+
+        /// <summary>
+        /// A location is added from the more-actions menu: placed on the plan, it is saved with its title and
+        /// reference and found by the location search; edited from the menu a long press on it shows (which offers it
+        /// while it is not on the server yet), its new title is found; pushed from the project list's row, another
+        /// member's device finds it.
+        /// </summary>
+        [Fact]
+        public async Task ALocationPlacedOnThePlanIsSavedFoundEditedAndPushed()
+        {
+            using (var program = RunningProgram.Start())
+            {
+                await program.LaunchPadAsync(_server.Url);
+                var (page, webView) = await PlansShownAsync(program);
+
+                var sent = webView.EvaluatedScripts.Count;
+                await program.TapMenuItemAsync(page.ViewModel.AddLocationCommand);
+                await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Skip(sent).Any(s => s.StartsWith("add({'type': 'location'")));
+                await program.TapAsync(page.ViewModel.PlanViewerControlViewModel.PlaceNewLocationCommand);
+                await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Skip(sent).Contains("confirmAdd()"));
+                Send(webView, "PlanViewerConfirmAddLocation", new { X = 0.6, Y = 0.7, LocationIds = new[] { "tempLocation1" } });
+
+                var add = await program.ShownAsync<AddEditLocationPopupPage>(p => p.ViewModel?.Title == Strings.PlanViewerAddEditLocationCreateActionTitle);
+                program.Type("Stairwell", e => e.Placeholder == Strings.PlanViewerAddEditLocationLocationTitleLabelTitle);
+                program.Type("ST-1", e => e.Placeholder == Strings.PlanViewerAddEditLocationLocationExternalReferenceLabelTitle);
+                await program.TapAsync(add.ViewModel.SaveCommand);
+                await LocationFoundAsync(program, page, "Stair", "Stairwell");
+
+                await program.ShownAsync<PlanViewerContentPage>(_ => Locations(webView).Any(l => (string)l["title"] == "Stairwell"));
+                Send(webView, "PlanViewerLocationPress", new { LocationIds = new[] { (string)Locations(webView).Single(l => (string)l["title"] == "Stairwell")["id"] } });
+                await RunningProgram.PressItemAsync(Strings.PlanViewerEditLocationDialogItemTitle);
+                var edit = await program.ShownAsync<AddEditLocationPopupPage>(p => p.ViewModel?.Title == Strings.PlanViewerAddEditLocationEditActionTitle && p.ViewModel.LocationTitle == "Stairwell");
+                Assert.Equal("ST-1", edit.ViewModel.LocationExternalReference);
+                program.Type("Stairwell North", e => e.Placeholder == Strings.PlanViewerAddEditLocationLocationTitleLabelTitle);
+                await program.TapAsync(edit.ViewModel.SaveCommand);
+                await LocationFoundAsync(program, page, "North", "Stairwell North");
+
+                await program.TapAsync(page.ViewModel.BackCommand);
+                await program.TapAsync(page.ViewModel.BackCommand);
+                await program.TapAsync((await program.ShownAsync<ProjectLaunchPadContentPage>()).ViewModel.BackCommand);
+                await program.TapRowAsync(r => r.SynchronizeProjectCommand);
+                await program.RowAsync(r => r.OpenProjectCommand);
+            }
+
+            using var other = RunningProgram.Start();
+            await other.LaunchPadAsync(_server.Url, "bruno.silva", "Quay-Side-7");
+            var (plans, _) = await PlansShownAsync(other);
+            await LocationFoundAsync(other, plans, "North", "Stairwell North");
+        }
+
+        /// <summary>The locations the viewer was last sent.</summary>
+        private static JArray Locations(global::Android.Webkit.WebView webView) =>
+            JArray.Parse(Regex.Match(webView.EvaluatedScripts.Last(s => s.StartsWith("window.talreren.planViewer.setLocations")), @"locations : (.*) \}\);$").Groups[1].Value);
+
+        /// <summary>The plan viewer's search, switched to locations, finds the location of the title given for the text typed.</summary>
+        private static async Task LocationFoundAsync(RunningProgram program, PlanViewerContentPage page, string text, string title)
+        {
+            var search = page.ViewModel.PlanViewerSearchViewModel;
+            await program.TapAsync(page.ViewModel.SetPlanViewerModeCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => search.SearchMode == SearchMode.Drawing || search.SearchMode == SearchMode.Location);
+            if (search.SearchMode == SearchMode.Drawing)
+                await program.TapAsync(search.ToggleSearchModeCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<SearchBar>().SingleOrDefault()?.Placeholder == Strings.PlanViewerSearchModeSearchLocationPlaceholder);
+            program.Type(text);
+            await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.Select(v => v.BindingContext).OfType<LocationSearchResultItemViewModel>().Any(r => r.Title == title));
         }
     }
 }

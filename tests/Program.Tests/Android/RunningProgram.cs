@@ -644,6 +644,18 @@ namespace Program.Tests.Android
             await OnMainThreadAsync(() => button.PerformClick());
         }
 
+        /// <summary>Taps the item that reads so in the list of the dialog shown, once it shows, as a user does.</summary>
+        public static async Task PressItemAsync(string text)
+        {
+            AlertDialog Shown() => global::Android.App.Dialog.Shown.OfType<AlertDialog>()
+                .LastOrDefault(d => d.ListView?.Adapter is { } items && Enumerable.Range(0, items.Count).Any(i => items.GetItem(i).ToString() == text && items.IsEnabled(i)));
+            for (var i = 0; i < 300 && Shown() == null; i++)
+                await Task.Delay(100);
+            var list = Shown().ListView;
+            var position = Enumerable.Range(0, list.Adapter.Count).First(i => list.Adapter.GetItem(i).ToString() == text);
+            await OnMainThreadAsync(() => list.PerformItemClick(null, position, position));
+        }
+
         /// <summary>Opens the more-actions menu of the page on top and taps its item bound to the command, once the item shows.</summary>
         public async Task TapMenuItemAsync(ICommand command)
         {

@@ -8,12 +8,13 @@ namespace Business.Model.Converter.EnumConverter.Permission.Action
     internal class DrawingPermissionActionConverter : KeyValuePairEnumConverter<DrawingPermissionAction>
     {
         /// <summary>
-        /// Drawings carry a single action; the key names the location being created, not a drawing
-        /// action.
+        /// These actions live on a drawing but name what gets created there: "locationCreate" becomes
+        /// CreateLocation, "quickAddCreate" CreateQuickAdd.
         /// </summary>
         public DrawingPermissionActionConverter() : base(new Dictionary<string, DrawingPermissionAction>()
         {
             {  "locationCreate",  DrawingPermissionAction.CreateLocation  },
+            {  "quickAddCreate",  DrawingPermissionAction.CreateQuickAdd  }
         })
         {
         }

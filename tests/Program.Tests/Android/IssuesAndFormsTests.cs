@@ -35,6 +35,8 @@ using TalreRen.Forms.View.ItemAssign;
 using TalreRen.Forms.View.ItemSubscribe;
 using TalreRen.Forms.View.Picker.Issue;
 using TalreRen.Forms.View.LinkField;
+using TalreRen.Forms.View.LinkField.Add;
+using TalreRen.Forms.View.LinkField.ViewEdit;
 using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Project;
@@ -325,6 +327,32 @@ namespace Program.Tests.Android
             // The edit is saved: the history shows it.
             await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.ShowHistoryCommand);
             await program.ShownAsync<IssueAggregatedHistoryContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Edited"));
+        }
+
+        /// <summary>
+        /// The seed observation's links field, edited, links existing items: Inspections picked in the category picker (its
+        /// Quality row opened), the seed inspection selected and done: the field counts one inspection.
+        /// </summary>
+        [Fact]
+        public async Task AnIssueLinksAnExistingProcessOfTheSubcategoryPicked()
+        {
+            using var program = await LaunchPadAsync();
+            var detail = await SeedIssueAsync(program);
+            await program.TapMenuItemAsync(detail.EditIssueCommand);
+            var edit = (await program.ShownAsync<IssueEditContentPage>(p => p.ViewModel?.IssueFields.OfType<IssueEditLinkFieldViewModel>().Any() == true)).ViewModel;
+            await program.TapAsync(edit.IssueFields.OfType<IssueEditLinkFieldViewModel>().Single().EditCommand);
+            var field = (await program.ShownAsync<ViewEditAllTypeLinkContentPage>(p => p.ViewModel != null)).ViewModel;
+
+            await program.TapAsync(field.LinkExistingItemsCommand);
+            await program.PickSubcategoryAsync("Quality", "Inspections");
+            var linking = (await program.ShownAsync<LinkExistingProcessBackdropContentPage>(p => p.ViewModel?.Processes?.Count > 0)).ViewModel;
+            await program.TapGestureAsync(linking.ToggleItemSelectionCommand);
+            await program.TapAsync(linking.DoneCommand);
+
+            // The link closes the field's page; opened again, it counts the inspection linked.
+            await program.ShownAsync<IssueEditContentPage>();
+            await program.TapAsync(edit.IssueFields.OfType<IssueEditLinkFieldViewModel>().Single().EditCommand);
+            await program.ShownAsync<ViewEditAllTypeLinkContentPage>(p => p.ViewModel != field && p.ViewModel?.ItemLinkTypes.SelectMany(t => t.SubTypes.Prepend(t)).Any(t => t.Title == "Inspections" && t.Count == 1) == true);
         }
 
         [Fact]

@@ -14,6 +14,7 @@ using ApplicationService.Crash.AppCenter.Service;
 using AndroidX.AppCompat.App;
 using Presentation.ViewModel.Finder;
 using Presentation.ViewModel.FormViewer;
+using Presentation.ViewModel.Picker.Category;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Process.Detail;
 using Presentation.ViewModel.Project;
@@ -27,6 +28,7 @@ using TalreRen.Forms.View.Authentication;
 using TalreRen.Forms.View.Finder;
 using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Onboarding;
+using TalreRen.Forms.View.Picker.Category;
 using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Process.AddEdit;
@@ -630,6 +632,23 @@ namespace Program.Tests.Android
                 else
                     options.SelectedItem = option;
             });
+        }
+
+        /// <summary>
+        /// Picks the subcategory in the category picker on top, as a user does: taps its category's row, which opens
+        /// to show its subcategories, then the subcategory's row, once each shows.
+        /// </summary>
+        public async Task PickSubcategoryAsync(string category, string subcategory)
+        {
+            foreach (var title in new[] { category, subcategory })
+            {
+                await ShownAsync<SubcategoryPickerContentPage>(_ => OnMainThread(() =>
+                {
+                    var row = Views.OfType<View>().FirstOrDefault(v => (v.BindingContext as ItemGroupViewModel)?.Title == title && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+                    row?.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(row);
+                    return row != null;
+                }));
+            }
         }
 
         /// <summary>Presses the button of the dialog shown that reads so (of the kind given, if any), once it shows, as a user does.</summary>

@@ -309,6 +309,23 @@ namespace Program.Tests.Android
         }
 
         [Fact]
+        public async Task AnIssuesChronologicalHistoryListsEachFieldChange()
+        {
+            using var program = await LaunchPadAsync();
+            var detail = await SeedIssueAsync(program);
+            await program.TapMenuItemAsync(detail.EditIssueCommand);
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Crack widened", e => e.BindingContext is IssueEditTextFieldViewModel);
+            program.Type("4", e => e.BindingContext is IssueEditIntegerFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+
+            await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.ShowHistoryCommand);
+            await program.TapTabAsync<IssueChronologicalHistoryContentPage>();
+            string[] Shown() => program.Views.OfType<Label>().Select(l => l.Text).ToArray();
+            await program.ShownAsync<IssueChronologicalHistoryContentPage>(_ => new[] { "Description", "Crack widened", "Quantity", "4" }.All(Shown().Contains));
+        }
+
+        [Fact]
         public async Task AnIssueIsEditedFromItsDetailsMenuAndItsLinksOpenFromIt()
         {
             using var program = await LaunchPadAsync();

@@ -607,6 +607,14 @@ namespace Program.Tests.Android
             }));
         }
 
+        /// <summary>Taps the tab of the tabbed page on top that holds a <typeparamref name="TPage"/>, once it shows; gives that page once it is on top.</summary>
+        public async Task<TPage> TapTabAsync<TPage>() where TPage : Page
+        {
+            var tabbedPage = (TabbedPage)(await ShownAsync<Page>(p => p.Parent is TabbedPage t && t.Children.OfType<TPage>().Any())).Parent;
+            await OnMainThreadAsync(() => tabbedPage.CurrentPage = tabbedPage.Children.OfType<TPage>().Single());
+            return await ShownAsync<TPage>();
+        }
+
         /// <summary>Picks the option labelled so in the picker on top, once it shows it, as a tap on its row selects it.</summary>
         public async Task PickAsync(string text)
         {

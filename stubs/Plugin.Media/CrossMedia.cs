@@ -1,4 +1,6 @@
-// Stands in for Xam.Plugin.Media's CrossMedia: no camera here, so TakePhotoAsync and TakeVideoAsync give null.
+// Stands in for Xam.Plugin.Media's CrossMedia: no camera here, so TakePhotoAsync takes what the camera sees, the
+// picture that the PROGRAM_CAMERA_IMAGE setting (environment) names, into a file of its own (without one, null, as
+// when the user leaves the camera), and TakeVideoAsync gives null.
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -16,7 +18,18 @@ namespace Plugin.Media
 
             public Task<bool> Initialize() => Task.FromResult(true);
 
-            public Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options) => Task.FromResult<MediaFile>(null);
+            public Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options)
+            {
+                var picture = Environment.GetEnvironmentVariable("PROGRAM_CAMERA_IMAGE");
+                if (string.IsNullOrEmpty(picture))
+                {
+                    return Task.FromResult<MediaFile>(null);
+                }
+
+                var photo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + Path.GetExtension(picture));
+                File.Copy(picture, photo);
+                return Task.FromResult(new MediaFile(photo));
+            }
 
             public Task<MediaFile> TakeVideoAsync(StoreVideoOptions options) => Task.FromResult<MediaFile>(null);
         }

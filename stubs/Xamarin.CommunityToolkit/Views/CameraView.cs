@@ -1,5 +1,7 @@
 // Stands in for Xamarin.CommunityToolkit's CameraView and its options and event args. There is no
-// camera here: a photo shutter press captures a blank JPEG of the view's size; video capture fails.
+// camera here: a photo shutter press captures, as a JPEG, what the camera sees, the picture that the
+// PROGRAM_CAMERA_IMAGE setting (environment) names, at its own size (without one, a blank of the view's size);
+// video capture fails.
 using System;
 using SkiaSharp;
 using Xamarin.Forms;
@@ -106,9 +108,14 @@ namespace Xamarin.CommunityToolkit.UI.Views
                 return;
             }
 
-            using (var bitmap = new SKBitmap(Math.Max(1, (int)Width), Math.Max(1, (int)Height)))
+            var picture = Environment.GetEnvironmentVariable("PROGRAM_CAMERA_IMAGE");
+            using (var bitmap = string.IsNullOrEmpty(picture) ? new SKBitmap(Math.Max(1, (int)Width), Math.Max(1, (int)Height)) : SKBitmap.Decode(picture))
             {
-                bitmap.Erase(SKColors.White);
+                if (string.IsNullOrEmpty(picture))
+                {
+                    bitmap.Erase(SKColors.White);
+                }
+
                 MediaCaptured?.Invoke(this, new MediaCapturedEventArgs(imageData: bitmap.Encode(SKEncodedImageFormat.Jpeg, 70).ToArray()));
             }
         }

@@ -20,7 +20,6 @@ using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Presentation.ViewModel.UnifiedSearch.Filter;
 using Program.Tests.Server;
 using Program.Tests.Views;
-using TalreRen.Forms.Implementation.ApplicationService.Media;
 using TalreRen.Forms.View.Finder;
 using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Process.AddEdit;
@@ -39,7 +38,6 @@ using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Project;
 using TalreRen.Forms.View.Project.LaunchPad;
-using TalreRen.Forms.View.Settings;
 using TalreRen.Toolkit.XF.Controls;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
@@ -174,23 +172,6 @@ namespace Program.Tests.Android
             await again.TapAsync(edit.SaveCommand);
 
             await again.ShownAsync<ProcessDetailContentPage>(_ => detail.ExternalReference == "REF-D");
-        }
-
-        [Fact]
-        public async Task AnInAppCameraPhotoFillsAnIssuesPhotoField()
-        {
-            using var program = await LaunchPadAsync();
-            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemSettingsTitle));
-            var settings = await program.ShownAsync<SettingsContentPage>(p => p.ViewModel?.CompanyUrlViewModel.ApiUrl == _server.Url && ((ICommand)p.ViewModel.SaveCommand).CanExecute(null));
-            program.Views.OfType<SwitchCell>().Single(c => c.Text == Strings.SettingsCameraSectionUseInAppCameraServiceLabelTitle).On = true;
-            await program.TapAsync(settings.ViewModel.SaveCommand);
-            await program.NewObservationAsync();
-            var photo = (await program.ShownAsync<IssueEditContentPage>(p => p.ViewModel?.IssueFields?.OfType<IssueEditImageFieldViewModel>().Any() == true)).ViewModel.IssueFields.OfType<IssueEditImageFieldViewModel>().Single();
-
-            await program.TapAsync(photo.TakePhotoCommand);
-            await program.TapAsync((await program.ShownAsync<CameraServiceContentPage>(p => p.ViewModel != null)).ViewModel.TakePhotoCommand);
-
-            await program.ShownAsync<IssueEditContentPage>(_ => photo.AsyncImageLoader != null);
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using Android.App;
 using Android.Content;
 using ApplicationService.PushNotification.Native.Service;
@@ -15,11 +16,14 @@ using SkiaSharp;
 using Presentation.ViewModel.Issue.AddEdit.Field;
 using Presentation.ViewModel.Issue.Detail.Field;
 using Presentation.ViewModel.Issue.Summary;
+using TalreRen.Forms.Implementation.ApplicationService.Media;
 using TalreRen.Forms.View.Finder;
 using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.Issue.Detail;
 using TalreRen.Forms.View.PlanViewer;
 using TalreRen.Forms.View.Project.LaunchPad;
+using TalreRen.Forms.View.Settings;
+using Xamarin.Forms;
 using Xunit;
 using ZXing;
 using ZXing.Common;
@@ -31,7 +35,7 @@ namespace Program.Tests.Android
 {
     /// <summary>
     /// From the start against the company server: the picture the camera sees, read by the launch pad's
-    /// QR code search and picked as an observation's photo, and a push received while the app is in the background.
+    /// QR code search and taken or picked as an observation's photo, and a push received while the app is in the background.
     /// </summary>
     [Collection(nameof(InputPopupTests))]
     public class ScannerAndPushTests : IClassFixture<CompanyServer>
@@ -235,6 +239,63 @@ namespace Program.Tests.Android
                     observation = await NewObservationPhotoAsync(program);
 
                     await program.TapAsync(observation.Photo.PickImageFromGalleryCommand);
+
+                    await SavePhotoAndPushAsync(program, observation);
+                }
+
+                await PhotoIsPulledAsync(observation.Listed + 1);
+            }
+            finally
+            {
+                PointCameraAt(null);
+            }
+        }
+
+        /// <summary>The camera (the app's, as the settings have it at first) takes the picture it sees: it fills a new observation's Photo field and is pushed.</summary>
+        [Fact]
+        public async Task ACameraPhotoFillsAnIssuesPhotoFieldAndIsPushed()
+        {
+            PointCameraAt("HT-L1-DOOR-02");
+            try
+            {
+                (int Listed, IssueEditImageFieldViewModel Photo) observation;
+                using (var program = RunningProgram.Start())
+                {
+                    await program.LaunchPadAsync(_server.Url);
+                    observation = await NewObservationPhotoAsync(program);
+
+                    await program.TapAsync(observation.Photo.TakePhotoCommand);
+
+                    await SavePhotoAndPushAsync(program, observation);
+                }
+
+                await PhotoIsPulledAsync(observation.Listed + 1);
+            }
+            finally
+            {
+                PointCameraAt(null);
+            }
+        }
+
+        /// <summary>The in-app camera, turned on in the settings, takes the picture it sees: it fills a new observation's Photo field and is pushed.</summary>
+        [Fact]
+        public async Task AnInAppCameraPhotoFillsAnIssuesPhotoFieldAndIsPushed()
+        {
+            PointCameraAt("HT-L1-DOOR-02");
+            try
+            {
+                (int Listed, IssueEditImageFieldViewModel Photo) observation;
+                using (var program = RunningProgram.Start())
+                {
+                    await program.LaunchPadAsync(_server.Url);
+                    await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemSettingsTitle));
+                    var settings = await program.ShownAsync<SettingsContentPage>(p => p.ViewModel?.CompanyUrlViewModel.ApiUrl == _server.Url && ((ICommand)p.ViewModel.SaveCommand).CanExecute(null));
+                    program.Views.OfType<SwitchCell>().Single(c => c.Text == Strings.SettingsCameraSectionUseInAppCameraServiceLabelTitle).On = true;
+                    await program.TapAsync(settings.ViewModel.SaveCommand);
+                    observation = await NewObservationPhotoAsync(program);
+
+                    await program.TapAsync(observation.Photo.TakePhotoCommand);
+                    await program.TapAsync((await program.ShownAsync<CameraServiceContentPage>(p => p.ViewModel != null)).ViewModel.TakePhotoCommand);
 
                     await SavePhotoAndPushAsync(program, observation);
                 }

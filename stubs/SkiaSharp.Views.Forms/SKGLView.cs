@@ -19,9 +19,17 @@ namespace SkiaSharp.Views.Forms
     }
 
     /// <summary>
+    /// What the platform's renderer tells the view: a touch on it, while EnableTouchEvents is on.
+    /// </summary>
+    public interface ISKGLViewController : IViewController
+    {
+        void OnTouch(SKTouchEventArgs e);
+    }
+
+    /// <summary>
     /// A view drawn by its PaintSurface handlers, again on each InvalidateSurface and size change.
     /// </summary>
-    public class SKGLView : View
+    public class SKGLView : View, ISKGLViewController
     {
         public static readonly BindableProperty HasRenderLoopProperty =
             BindableProperty.Create(nameof(HasRenderLoop), typeof(bool), typeof(SKGLView), false);
@@ -54,11 +62,14 @@ namespace SkiaSharp.Views.Forms
         protected virtual void OnPaintSurface(SKPaintGLSurfaceEventArgs e) => PaintSurface?.Invoke(this, e);
 
         /// <summary>
-        /// A touch on the view, when EnableTouchEvents is on; no screen sends touches here.
+        /// A touch on the view, when EnableTouchEvents is on; no screen sends touches here: a caller tells them as the
+        /// renderer does (ISKGLViewController).
         /// </summary>
         protected virtual void OnTouch(SKTouchEventArgs e)
         {
         }
+
+        void ISKGLViewController.OnTouch(SKTouchEventArgs e) => OnTouch(e);
 
         protected override void OnSizeAllocated(double width, double height)
         {

@@ -126,8 +126,8 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         /// <summary>
-        /// The main page is the activity's content; the one it replaces loses its renderers, and the modals shown
-        /// over it go.
+        /// The main page is the activity's content, laid out over the screen; the one it replaces loses its renderers,
+        /// and the modals shown over it go.
         /// </summary>
         private void ShowMainPage()
         {
@@ -135,6 +135,11 @@ namespace Xamarin.Forms.Platform.Android
             var current = ContentView as IVisualElementRenderer;
             _platform.RemoveModals();
             SetContentView(page == null ? null : Platform.ShowPage(page, this).View);
+            if (page != null)
+            {
+                Platform.LayoutRootPage(page);
+            }
+
             if (current?.Element != null && current.Element != page)
             {
                 Platform.DisposeRenderer(current.Element);
@@ -143,7 +148,7 @@ namespace Xamarin.Forms.Platform.Android
 
         /// <summary>
         /// A page appearing outside the main page's tree (a popup) gets its renderers and, as the popup plugin adds
-        /// it to the decor view, joins the window over the content.
+        /// it to the decor view, joins the window over the content, laid out over the screen.
         /// </summary>
         private void OnPageAppearing(object sender, Page page)
         {
@@ -152,6 +157,7 @@ namespace Xamarin.Forms.Platform.Android
             {
                 _popups.Add(page);
                 Window.AddContentView(view, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
+                Platform.LayoutRootPage(page);
             }
         }
 

@@ -1,6 +1,6 @@
 // Stands in for Xamarin.Forms' Android Platform: each element shown has its renderer, created as the element's
 // exported renderer (or the default one) and given the element; the application's modal pages are shown over the
-// activity's content.
+// activity's content; the pages at the root of the window are laid out over the screen.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,8 +22,12 @@ namespace Xamarin.Forms.Platform.Android
             _activity = activity;
         }
 
+        /// <summary>
+        /// An element with a renderer is enabled on the platform, so Forms measures and lays it out.
+        /// </summary>
         internal static readonly BindableProperty RendererProperty =
-            BindableProperty.CreateAttached("Renderer", typeof(IVisualElementRenderer), typeof(Platform), default(IVisualElementRenderer));
+            BindableProperty.CreateAttached("Renderer", typeof(IVisualElementRenderer), typeof(Platform), default(IVisualElementRenderer),
+                propertyChanged: (bindable, oldValue, newValue) => ((VisualElement)bindable).IsPlatformEnabled = newValue != null);
 
         public static IVisualElementRenderer GetRenderer(VisualElement bindable) => (IVisualElementRenderer)bindable.GetValue(RendererProperty);
 
@@ -57,6 +61,12 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         /// <summary>
+        /// Lays the page out over the activity's content, the phone's screen, as the platform lays out the page at the
+        /// root of the content, of a modal or of a popup; Forms lays out the elements on it.
+        /// </summary>
+        internal static void LayoutRootPage(Page page) => page.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
+
+        /// <summary>
         /// Disposes the element's renderer and those of its children.
         /// </summary>
         internal static void DisposeRenderer(VisualElement element)
@@ -86,13 +96,14 @@ namespace Xamarin.Forms.Platform.Android
 
         /// <summary>
         /// The page on top disappears; the modal gets its renderers and its view joins the window over the content,
-        /// so it appears.
+        /// so it appears, laid out over the screen.
         /// </summary>
         Task INavigation.PushModalAsync(Page modal, bool animated)
         {
             ((IPageController)CurrentPage)?.SendDisappearing();
             _modalStack.Add(modal);
             _activity.Window.AddContentView(ShowPage(modal, _activity).View, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
+            LayoutRootPage(modal);
             return Task.CompletedTask;
         }
 

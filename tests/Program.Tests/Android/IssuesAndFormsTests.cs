@@ -20,6 +20,9 @@ using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Presentation.ViewModel.UnifiedSearch.Filter;
 using Program.Tests.Server;
 using Program.Tests.Views;
+using SkiaSharp;
+using TalreRen.Forms.Controls;
+using TalreRen.Forms.Implementation.ApplicationService.Media.ImageEditor.Skia;
 using TalreRen.Forms.Implementation.ApplicationService.Media;
 using TalreRen.Forms.View.Finder;
 using TalreRen.Forms.View.FormViewer;
@@ -180,6 +183,35 @@ namespace Program.Tests.Android
         public async Task AnInAppCameraPhotoFillsAnIssuesPhotoField()
         {
             using var program = await LaunchPadAsync();
+            await InAppCameraPhotoAsync(program);
+        }
+
+        /// <summary>A photo of a new observation, marked up with a stroke across its middle, is saved at its size with the stroke.</summary>
+        [Fact]
+        public async Task AMarkedUpPhotoIsSavedAtItsSizeWithTheStroke()
+        {
+            using var program = await LaunchPadAsync();
+            var photo = await InAppCameraPhotoAsync(program);
+            using var taken = SKBitmap.Decode(await photo.AsyncImageLoader());
+            var loader = photo.AsyncImageLoader;
+
+            await program.TapAsync(photo.MarkupImageCommand);
+            var editor = await program.ShownAsync<SkiaImageEditorServiceContentPage>(p => p.ViewModel?.Title != null);
+            var canvas = editor.FindByName<SkiaSharpView>("SkiaSharpView");
+            var (width, height) = (canvas.CanvasSize.Width, canvas.CanvasSize.Height);
+            await RunningProgram.DrawAsync(canvas, Enumerable.Range(1, 9).Select(i => new SKPoint(width * i / 10, height / 2)).ToArray());
+            await program.TapAsync(editor.ViewModel.SaveCommand);
+
+            await program.ShownAsync<IssueEditContentPage>(_ => photo.AsyncImageLoader != loader);
+            using var saved = SKBitmap.Decode(await photo.AsyncImageLoader());
+            Assert.Equal((taken.Width, taken.Height), (saved.Width, saved.Height));
+            var middle = saved.GetPixel(saved.Width / 2, saved.Height / 2);
+            Assert.True(middle.Red > 200 && middle.Green < 80 && middle.Blue < 80, $"the middle is {middle}");
+        }
+
+        /// <summary>Turns the in-app camera on in the settings and takes a photo into a new observation's photo field: the field.</summary>
+        private async Task<IssueEditImageFieldViewModel> InAppCameraPhotoAsync(RunningProgram program)
+        {
             await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemSettingsTitle));
             var settings = await program.ShownAsync<SettingsContentPage>(p => p.ViewModel?.CompanyUrlViewModel.ApiUrl == _server.Url && ((ICommand)p.ViewModel.SaveCommand).CanExecute(null));
             program.Views.OfType<SwitchCell>().Single(c => c.Text == Strings.SettingsCameraSectionUseInAppCameraServiceLabelTitle).On = true;
@@ -191,6 +223,7 @@ namespace Program.Tests.Android
             await program.TapAsync((await program.ShownAsync<CameraServiceContentPage>(p => p.ViewModel != null)).ViewModel.TakePhotoCommand);
 
             await program.ShownAsync<IssueEditContentPage>(_ => photo.AsyncImageLoader != null);
+            return photo;
         }
 
         [Fact]

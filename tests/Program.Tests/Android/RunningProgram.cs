@@ -632,6 +632,20 @@ namespace Program.Tests.Android
             });
         }
 
+        /// <summary>
+        /// Draws a finger across the Skia view through the points given (in the view's pixels), as its renderer tells
+        /// it the finger's touches on the main thread: pressed at the first, moved through the others, released at the last.
+        /// </summary>
+        public static Task DrawAsync(SkiaSharp.Views.Forms.ISKGLViewController view, params SkiaSharp.SKPoint[] points) =>
+            OnMainThreadAsync(() =>
+            {
+                for (var i = 0; i < points.Length; i++)
+                {
+                    var action = i == 0 ? SkiaSharp.Views.Forms.SKTouchAction.Pressed : i == points.Length - 1 ? SkiaSharp.Views.Forms.SKTouchAction.Released : SkiaSharp.Views.Forms.SKTouchAction.Moved;
+                    view.OnTouch(new SkiaSharp.Views.Forms.SKTouchEventArgs(1, action, points[i], action != SkiaSharp.Views.Forms.SKTouchAction.Released));
+                }
+            });
+
         /// <summary>Presses the button of the dialog shown that reads so (of the kind given, if any), once it shows, as a user does.</summary>
         public static async Task PressAsync(string text, DialogButtonType? which = null)
         {

@@ -206,6 +206,11 @@ namespace Presentation.Module
 
         private static Uri GetExternalCameraBaseUri()
         {
+            // Where the device reaches no camera's Wi-Fi (this machine), the setting names the gateway the camera
+            // answers at (an address and port).
+            if (Environment.GetEnvironmentVariable("PROGRAM_CAMERA_GATEWAY") is { } gateway)
+                return new Uri($"http://{gateway}");
+
             try
             {
                 IPAddress ipAddress = NetworkInterface.GetAllNetworkInterfaces()

@@ -644,6 +644,19 @@ namespace Program.Tests.Android
             await OnMainThreadAsync(() => button.PerformClick());
         }
 
+        /// <summary>Taps the item of the option list of the dialog shown that reads so, once it shows, as a user does.</summary>
+        public static async Task PressItemAsync(string text)
+        {
+            (global::Android.Widget.ListView List, int Position) Shown() => global::Android.App.Dialog.Shown.OfType<AlertDialog>()
+                .Where(d => d.ListView?.Adapter != null)
+                .SelectMany(d => Enumerable.Range(0, d.ListView.Adapter.Count).Where(i => d.ListView.Adapter.GetItem(i)?.ToString() == text).Select(i => (d.ListView, i)))
+                .FirstOrDefault();
+            for (var i = 0; i < 300 && Shown().List == null; i++)
+                await Task.Delay(100);
+            var (list, position) = Shown();
+            await OnMainThreadAsync(() => list.PerformItemClick(null, position, position));
+        }
+
         /// <summary>Opens the more-actions menu of the page on top and taps its item bound to the command, once the item shows.</summary>
         public async Task TapMenuItemAsync(ICommand command)
         {

@@ -12,9 +12,14 @@ using Presentation.Resources.i18n;
 using Program.Tests.Server;
 using Program.Tests.Views;
 using SkiaSharp;
+using Presentation.ViewModel.Issue.AddEdit.Field;
 using Presentation.ViewModel.Issue.Summary;
 using Presentation.ViewModel.UnifiedSearch.Filter;
 using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.Issue.AddEdit;
+using TalreRen.Forms.View.LinkField.Add.Document;
+using TalreRen.Forms.View.LinkField.ViewEdit;
+using TalreRen.Forms.View.Picker.ExternalCamera;
 using TalreRen.Forms.View.PlanViewer;
 using TalreRen.Forms.View.Project.LaunchPad;
 using Xunit;
@@ -22,6 +27,7 @@ using ZXing;
 using ZXing.Common;
 using ZXing.Mobile;
 using Bundle = Android.OS.Bundle;
+using FileFormatType = Common.Contract.FileFormatType;
 using NfcAdapter = Android.Nfc.NfcAdapter;
 using Toast = Android.Widget.Toast;
 
@@ -29,8 +35,8 @@ namespace Program.Tests.Android
 {
     /// <summary>
     /// From the start against the company server: the launch pad's QR code search, with the picture
-    /// the camera sees, its NFC search, with the tag held to the reader, and a push received while the app is in the
-    /// background.
+    /// the camera sees, its NFC search, with the tag held to the reader, a 360 camera connected from it, and a push
+    /// received while the app is in the background.
     /// </summary>
     [Collection(nameof(InputPopupTests))]
     public class ScannerAndPushTests : IClassFixture<CompanyServer>
@@ -209,6 +215,45 @@ namespace Program.Tests.Android
             finally
             {
                 Environment.SetEnvironmentVariable(NfcAdapter.TagVariable, null);
+            }
+        }
+
+        /// <summary>
+        /// The launch pad's "Connect a camera" finds the 360 camera at the Wi-Fi gateway and connects to it; a photo then
+        /// taken for a new observation's link field comes from that camera: the picture it sees (a PNG, where the
+        /// device's camera gives JPEG).
+        /// </summary>
+        [Fact]
+        public async Task ACameraConnectedFromTheLaunchPadTakesTheLinkFieldsPhoto()
+        {
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            var port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            using var camera = new OSCCamera.Camera(new Uri($"http://127.0.0.1:{port}/"));
+            Environment.SetEnvironmentVariable("PROGRAM_CAMERA_GATEWAY", camera.Address.Authority);
+            PointCameraAt("HT-L1-WALL-07");
+            try
+            {
+                using var program = RunningProgram.Start();
+                await program.LaunchPadAsync(_server.Url);
+                await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemExternalCameraDiscoveryTitle));
+                var picker = (await program.ShownAsync<ExternalCameraPickerPopupPage>(p => p.ViewModel?.Items.Any() == true)).ViewModel;
+                await program.TapAsync(picker.SelectItemCommand);
+                await program.ShortcutAsync(string.Format(Strings.ProjectLaunchPadShortcutItemExternalCameraDisconnectTitle, "Site 360"));
+
+                await program.NewObservationAsync();
+                var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditLinkFieldViewModel))).ViewModel;
+                await program.TapAsync(edit.IssueFields.OfType<IssueEditLinkFieldViewModel>().Single().EditCommand);
+                await program.TapAsync((await program.ShownAsync<ViewEditAllTypeLinkContentPage>(p => p.ViewModel != null)).ViewModel.LinkNewDocumentsCommand);
+                await RunningProgram.PressItemAsync("Site 360");
+
+                await program.ShownAsync<LinkDocumentListPreviewContentPage>(p => p.ViewModel?.Documents.SingleOrDefault()?.FileFormat == FileFormatType.Png);
+            }
+            finally
+            {
+                PointCameraAt(null);
+                Environment.SetEnvironmentVariable("PROGRAM_CAMERA_GATEWAY", null);
             }
         }
 

@@ -46,8 +46,10 @@ public class AndroidGooglePlayApplicationUpdaterService : IApplicationUpdaterSer
     {
         var versionNumber = string.Empty;
         var packageName = PackageName;
-        // The ticks value and the no-cache header keep a cached copy from being served.
-        var url = $"https://play.google.com/store/apps/details?id={packageName}&hl=en&_rand={DateTime.Now.Ticks}";
+        // The ticks value and the no-cache header keep a cached copy from being served. The store is Google Play,
+        // or the one the PROGRAM_STORE_URL setting names (where the host reaches no Google Play).
+        var store = Environment.GetEnvironmentVariable("PROGRAM_STORE_URL") ?? "https://play.google.com/";
+        var url = $"{store}store/apps/details?id={packageName}&hl=en&_rand={DateTime.Now.Ticks}";
 
         using var request = new HttpRequestMessage(HttpMethod.Get, url);
         using var handler = new HttpClientHandler();

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Azure.Storage.Blobs.Models;
 using CoreWebApi.Sync;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Http.Json;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -31,6 +32,13 @@ namespace Server
 			AuthenticationRoutes.Map(app, store);
 			ProjectRoutes.Map(app, store, blobs);
 			SynchronizationRoutes.Map(app, store, blobs);
+
+			// The app store's listing page of a package (where the program's PROGRAM_STORE_URL setting points its update
+			// check), with the version it is published at (the Store section of the settings: appsettings.json, or
+			// --Store:PACKAGE=VERSION) in the page's data, as Google Play writes it.
+			app.MapGet("/store/apps/details", (string id) => app.Configuration[$"Store:{id}"] is { } version
+				? Results.Content($"<!DOCTYPE html><html><head><title>{id}</title></head><body><script>AF_initDataCallback({{key: 'ds:5', data: [[[\"{version}\"]]]}});</script></body></html>", "text/html")
+				: Results.NotFound());
 
 			await app.RunAsync();
 		}

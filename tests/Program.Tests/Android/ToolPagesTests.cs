@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Android.App;
 using Android.Content;
+using Google.Android.Material.Snackbar;
 using Newtonsoft.Json.Linq;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.About.Credit;
@@ -40,7 +41,7 @@ using Application = Xamarin.Forms.Application;
 namespace Program.Tests.Android
 {
     /// <summary>
-    /// The settings, credits, app diagnostic, dashboard and debug pages, from the start.
+    /// The settings, credits, app diagnostic, dashboard and debug pages, and the update check, from the start.
     /// </summary>
     [Collection(nameof(InputPopupTests))]
     public class ToolPagesTests : IClassFixture<CompanyServer>
@@ -178,6 +179,63 @@ namespace Program.Tests.Android
             var reportAnError = ReportAnError();
             await program.TapAsync(reportAnError.RunCommand);
             await program.ShownAsync<DiagnosticRunnerContentPage>(_ => reportAnError.Result?.IsSuccess == true);
+        }
+
+        /// <summary>
+        /// The side menu's Tools, then Check for updates, reads the app's listing on the store: a higher version there
+        /// opens "Update available" (declined here); the installed version tells the user no update is available.
+        /// </summary>
+        [Fact]
+        public async Task CheckForUpdatesReadsTheStoresListing()
+        {
+            using var program = RunningProgram.Start();
+            await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
+            var package = program.MainApp.PackageName;
+            var installed = program.MainApp.PackageManager.GetPackageInfo(package, 0).VersionName;
+
+            async Task CheckForUpdatesAsync(string listed)
+            {
+                using var store = new CompanyServer($"--Store:{package}={listed}");
+                Environment.SetEnvironmentVariable("PROGRAM_STORE_URL", store.Url);
+                ((FlyoutPage)((NavigationPage)Application.Current.MainPage).CurrentPage).IsPresented = true; // the drawer's toggle
+                Expander Tools() => program.Views.OfType<Expander>().SingleOrDefault(e => (e.BindingContext as MenuItemViewModel)?.Title == Strings.MenuItemToolsTitle);
+                await program.ShownAsync<MainSideMenuContentPage>(_ => Tools() != null);
+                if (!Tools().IsExpanded)
+                    Tools().Header.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(Tools().Header);
+                MenuItemViewModel Check() => program.Views.Select(v => v.BindingContext).OfType<MenuItemViewModel>().FirstOrDefault(m => m.Title == Strings.MenuItemCheckForAppUpdateTitle);
+                await program.ShownAsync<MainSideMenuContentPage>(_ => Check() != null);
+                int snackbars;
+                lock (Snackbar.Shown)
+                    snackbars = Snackbar.Shown.Count;
+                await program.TapAsync(Check().OnClickCommand);
+
+                // The user reads the answer while the store is there.
+                for (var i = 0; i < 300 && !global::Android.App.Dialog.Shown.Any(d => d.Title == Strings.ApplicationUpdaterUpdateAvailableDialogTitle); i++)
+                {
+                    lock (Snackbar.Shown)
+                        if (Snackbar.Shown.Skip(snackbars).Any())
+                            break;
+                    await Task.Delay(100);
+                }
+            }
+
+            try
+            {
+                await CheckForUpdatesAsync($"{Version.Parse(installed).Major + 1}.0.0");
+                Assert.Contains(global::Android.App.Dialog.Shown, d => d.Title == Strings.ApplicationUpdaterUpdateAvailableDialogTitle);
+                await RunningProgram.PressAsync(Strings.ButtonCancelTitle);
+
+                int snackbars;
+                lock (Snackbar.Shown)
+                    snackbars = Snackbar.Shown.Count;
+                await CheckForUpdatesAsync(installed);
+                lock (Snackbar.Shown)
+                    Assert.Contains(Snackbar.Shown.Skip(snackbars), s => s.Text == Strings.ApplicationUpdaterNoUpdateAvailableMessage);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PROGRAM_STORE_URL", null);
+            }
         }
 
         /// <summary>

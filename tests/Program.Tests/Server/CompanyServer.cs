@@ -16,6 +16,12 @@ namespace Program.Tests.Server
         private readonly Process _process;
 
         public CompanyServer()
+            : this(Array.Empty<string>())
+        {
+        }
+
+        /// <summary>Started with the settings given beside its address (--Key=value).</summary>
+        internal CompanyServer(params string[] settings)
         {
             var folder = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(folder, "stubs", "Server", "Server.csproj")))
@@ -27,6 +33,8 @@ namespace Program.Tests.Server
             {
                 StartInfo = { FileName = "dotnet", ArgumentList = { server, "--urls", "http://127.0.0.1:0" }, WorkingDirectory = folder, RedirectStandardOutput = true, RedirectStandardError = true }
             };
+            foreach (var setting in settings)
+                _process.StartInfo.ArgumentList.Add(setting);
             var listening = new TaskCompletionSource<string>();
             var output = new System.Text.StringBuilder();
             void Read(object sender, DataReceivedEventArgs e)

@@ -1,5 +1,7 @@
-// Stands in for Xamarin.Essentials' Geolocation: the host has no position, so none is found.
+// Stands in for Xamarin.Essentials' Geolocation: the host has no position sensor; the position is the one the
+// PROGRAM_POSITION setting (environment, "latitude,longitude", read at each request) names, else none is found.
 using System;
+using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -7,9 +9,19 @@ namespace Xamarin.Essentials
 {
     public static partial class Geolocation
     {
-        public static Task<Location> GetLocationAsync(GeolocationRequest request, CancellationToken cancelToken) => Task.FromResult<Location>(null);
+        public const string PositionVariable = "PROGRAM_POSITION";
 
-        public static Task<Location> GetLastKnownLocationAsync() => Task.FromResult<Location>(null);
+        public static Task<Location> GetLocationAsync(GeolocationRequest request, CancellationToken cancelToken) => Task.FromResult(Position());
+
+        public static Task<Location> GetLastKnownLocationAsync() => Task.FromResult(Position());
+
+        private static Location Position()
+        {
+            var position = Environment.GetEnvironmentVariable(PositionVariable)?.Split(',');
+            return position?.Length == 2
+                ? new Location { Latitude = double.Parse(position[0], CultureInfo.InvariantCulture), Longitude = double.Parse(position[1], CultureInfo.InvariantCulture), Timestamp = DateTimeOffset.UtcNow }
+                : null;
+        }
     }
 
     public partial class GeolocationRequest

@@ -1,10 +1,13 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Android.Views.InputMethods;
 using Android.Widget;
+using Data.RealmDatabase.Model.Issue;
+using Newtonsoft.Json.Linq;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.Finder;
 using Presentation.ViewModel.FormViewer;
@@ -39,7 +42,6 @@ using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Project;
 using TalreRen.Forms.View.Project.LaunchPad;
-using TalreRen.Forms.View.Settings;
 using TalreRen.Toolkit.XF.Controls;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
@@ -180,10 +182,7 @@ namespace Program.Tests.Android
         public async Task AnInAppCameraPhotoFillsAnIssuesPhotoField()
         {
             using var program = await LaunchPadAsync();
-            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemSettingsTitle));
-            var settings = await program.ShownAsync<SettingsContentPage>(p => p.ViewModel?.CompanyUrlViewModel.ApiUrl == _server.Url && ((ICommand)p.ViewModel.SaveCommand).CanExecute(null));
-            program.Views.OfType<SwitchCell>().Single(c => c.Text == Strings.SettingsCameraSectionUseInAppCameraServiceLabelTitle).On = true;
-            await program.TapAsync(settings.ViewModel.SaveCommand);
+            await program.UseInAppCameraAsync(_server.Url);
             await program.NewObservationAsync();
             var photo = (await program.ShownAsync<IssueEditContentPage>(p => p.ViewModel?.IssueFields?.OfType<IssueEditImageFieldViewModel>().Any() == true)).ViewModel.IssueFields.OfType<IssueEditImageFieldViewModel>().Single();
 
@@ -191,6 +190,44 @@ namespace Program.Tests.Android
             await program.TapAsync((await program.ShownAsync<CameraServiceContentPage>(p => p.ViewModel != null)).ViewModel.TakePhotoCommand);
 
             await program.ShownAsync<IssueEditContentPage>(_ => photo.AsyncImageLoader != null);
+        }
+
+        /// <summary>
+        /// With the geolocation capture preview on, a photo taken with the in-app camera carries the position the
+        /// device gives: the observation saved with it keeps it in its photo field's history.
+        /// </summary>
+        [Fact]
+        public async Task APhotoCarriesTheDevicesPosition()
+        {
+            Environment.SetEnvironmentVariable(Xamarin.Essentials.Geolocation.PositionVariable, "51.5072,-0.1276");
+            try
+            {
+                using var program = RunningProgram.Start();
+                await program.DownloadAsync(_server.Url);
+                await program.SwitchFeaturePreviewAsync(Strings.FeaturePreviewGeolocationCaptureOverrideStrategyFeaturePreviewName, true);
+                await program.TapRowAsync(r => r.OpenProjectCommand);
+                await program.UseInAppCameraAsync(_server.Url);
+                await program.NewObservationAsync();
+                var edit = (await program.ShownAsync<IssueEditContentPage>(p => p.ViewModel?.IssueFields?.OfType<IssueEditImageFieldViewModel>().Any() == true)).ViewModel;
+                var photo = edit.IssueFields.OfType<IssueEditImageFieldViewModel>().Single();
+                await program.TapAsync(photo.TakePhotoCommand);
+                await program.TapAsync((await program.ShownAsync<CameraServiceContentPage>(p => p.ViewModel != null)).ViewModel.TakePhotoCommand);
+                await program.ShownAsync<IssueEditContentPage>(_ => photo.AsyncImageLoader != null);
+                program.Type("Crack by the door", e => e.BindingContext is IssueEditTextFieldViewModel);
+                await program.TapAsync(edit.SaveCommand);
+                await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2);
+
+                var histories = Directory.GetFiles(program.DataFolder, "*.realm", SearchOption.AllDirectories)
+                    .SelectMany(path => Realms.Realm.GetInstance(new Realms.RealmConfiguration(path)).All<RealmIssueFieldHistory>().ToList());
+                var meta = JObject.Parse(histories.Single(h => h.FieldHistoryImageResourceId != null).Meta);
+                Assert.Equal("success", (string)meta.SelectToken("geolocation.status"));
+                Assert.Equal(51.5072, (double)meta.SelectToken("geolocation.value.latitude"));
+                Assert.Equal(-0.1276, (double)meta.SelectToken("geolocation.value.longitude"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable(Xamarin.Essentials.Geolocation.PositionVariable, null);
+            }
         }
 
         [Fact]

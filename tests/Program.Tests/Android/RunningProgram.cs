@@ -38,6 +38,7 @@ using TalreRen.Forms.View.Process.AddEdit;
 using TalreRen.Forms.View.Process.Detail;
 using TalreRen.Forms.View.Project;
 using TalreRen.Forms.View.Project.LaunchPad;
+using TalreRen.Forms.View.Settings;
 using TalreRen.Toolkit.XF.Behaviors;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
@@ -593,6 +594,15 @@ namespace Program.Tests.Android
             await ShownAsync<Page>(p => p is ProcessDetailContentPage or FormViewerContentPage && finder.Results?.Count == count + 1);
         }
 
+        /// <summary>Switches the settings' in-app camera on from the launch pad's Settings shortcut and saves them.</summary>
+        public async Task UseInAppCameraAsync(string companyUrl)
+        {
+            await TapAsync(await ShortcutAsync(Strings.ProjectLaunchPadShortcutItemSettingsTitle));
+            var settings = await ShownAsync<SettingsContentPage>(p => p.ViewModel?.CompanyUrlViewModel.ApiUrl == companyUrl && ((ICommand)p.ViewModel.SaveCommand).CanExecute(null));
+            Views.OfType<SwitchCell>().Single(c => c.Text == Strings.SettingsCameraSectionUseInAppCameraServiceLabelTitle).On = true;
+            await TapAsync(settings.ViewModel.SaveCommand);
+        }
+
         /// <summary>
         /// Taps the row (its tap gesture, which carries the row as the parameter) of the page on top bound to the command,
         /// the first or the first whose row matches, once it shows.
@@ -692,7 +702,7 @@ namespace Program.Tests.Android
 
         /// <summary>
         /// Switches the feature preview of the name given on or off from the side menu's Tools, Feature preview, as a
-        /// user toggles its switch, and goes back once it is kept.
+        /// user toggles its switch, and goes back once it is kept, closing the side menu.
         /// </summary>
         public async Task SwitchFeaturePreviewAsync(string name, bool on)
         {
@@ -703,7 +713,8 @@ namespace Program.Tests.Android
             await OnMainThreadAsync(() => Switch().IsToggled = on);
             await ShownAsync<FeaturePreviewListContentPage>(_ => preview.IsEnabled == on);
             await TapAsync(page.ViewModel.BackCommand);
-            await ShownAsync<Page>(p => p is not FeaturePreviewListContentPage);
+            await ShownAsync<MainSideMenuContentPage>();
+            OnMainThread(() => ((FlyoutPage)((NavigationPage)Application.Current.MainPage).CurrentPage).IsPresented = false);
         }
 
         /// <summary>The activity is paused, stopped and destroyed, as when the user leaves the app.</summary>

@@ -223,7 +223,7 @@ namespace Presentation.Implementation.Presentation.Service.Geolocation
                     // final recorded point.
                     var location = lastRecordedLocationSubject.Value;
 
-                    var locationStatus = GeolocationCaptureStatus.Enabled;
+                    var locationStatus = GeolocationCaptureStatus.Success;
 
                     // With no location, the permission is checked again to tell a denied
                     // permission apart from a granted one that still gave no fix.

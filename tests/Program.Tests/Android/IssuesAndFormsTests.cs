@@ -9,6 +9,7 @@ using Presentation.Resources.i18n;
 using Presentation.ViewModel.Finder;
 using Presentation.ViewModel.FormViewer;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
+using Presentation.ViewModel.Issue.AddEdit.AutoFill.Field;
 using Presentation.ViewModel.Issue.AddEdit.Field;
 using Presentation.ViewModel.Issue.Summary;
 using Presentation.ViewModel.Issue.Detail;
@@ -235,11 +236,13 @@ namespace Program.Tests.Android
 
             await program.TapAsync(edit.AutoFillCommand);
             await program.TapGestureAsync((await program.ShownAsync<IssuePickerBackdropContentPage>(p => p.ViewModel?.Results?.Count > 0)).ViewModel.SelectValueCommand);
-            // A user saves once the fields show: the seed issue has a description and no pass/fail/N-A value.
-            var autoFill = (await program.ShownAsync<IssueAutoFillEditorContentPage>(_ => program.Views.OfType<InputView>().Any(e => e.Text == "Crack in the lobby wall"))).ViewModel;
+            // A user saves once the fields show: the seed issue has a description, its Cleaned box ticked and no pass/fail/N-A value.
+            var autoFill = (await program.ShownAsync<IssueAutoFillEditorContentPage>(_ => program.Views.OfType<InputView>().Any(e => e.Text == "Crack in the lobby wall")
+                                                                                           && program.Views.OfType<CheckboxView>().Any(c => c.BindingContext is IssueAutoFillCheckboxFieldViewModel && c.IsChecked))).ViewModel;
             await program.TapAsync(autoFill.SaveCommand);
 
-            await program.ShownAsync<IssueEditContentPage>(_ => program.Views.OfType<InputView>().Any(e => e.BindingContext is IssueEditTextFieldViewModel && e.Text == "Crack in the lobby wall"));
+            await program.ShownAsync<IssueEditContentPage>(_ => program.Views.OfType<InputView>().Any(e => e.BindingContext is IssueEditTextFieldViewModel && e.Text == "Crack in the lobby wall")
+                                                                && program.Views.OfType<CheckboxView>().Any(c => c.BindingContext is IssueEditCheckboxFieldViewModel && c.IsChecked));
         }
 
         [Fact]

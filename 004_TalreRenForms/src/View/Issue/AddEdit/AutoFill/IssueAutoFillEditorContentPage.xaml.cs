@@ -111,6 +111,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
                 fieldSelector.TypedDataTemplates.Add(entry);
             }
 
+            AddTypedTemplate(typeof(IssueAutoFillCheckboxFieldViewModel), parents => CreateCheckboxFieldTemplate().CreateContent);
             AddTypedTemplate(typeof(IssueAutoFillCreatedDateFieldViewModel), parents => CreateCreatedDateFieldTemplate().CreateContent);
             AddTypedTemplate(typeof(IssueAutoFillCreatedByTeamFieldViewModel), parents => LoadCreatedByTeamFieldTemplate);
             AddTypedTemplate(typeof(IssueAutoFillCreatedByUserFieldViewModel), parents => CreateCreatedByUserFieldTemplate().CreateContent);

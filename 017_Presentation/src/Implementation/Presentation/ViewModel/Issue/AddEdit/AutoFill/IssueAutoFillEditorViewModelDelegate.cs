@@ -1176,8 +1176,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit.AutoF
                 return metaADataSorted.SequenceEqual(metaBDataSorted, LambdaEqualityComparer.Create<KeyValuePair<string, object>>(
                     (kvp1, kvp2) =>
                     {
-                        // Handle comparing of complex lists etc
-                        return kvp1.Key.Equals(kvp2.Key) && kvp1.Value.Equals(kvp2.Value);
+                        // Handle comparing of complex lists etc: each template's metadata is read anew, so a
+                        // list (a checkbox's options) is compared by its serialized data
+                        return kvp1.Key.Equals(kvp2.Key) && Newtonsoft.Json.JsonConvert.SerializeObject(kvp1.Value) == Newtonsoft.Json.JsonConvert.SerializeObject(kvp2.Value);
                     }));
             }
             catch

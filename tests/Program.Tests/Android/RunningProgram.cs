@@ -186,9 +186,12 @@ namespace Program.Tests.Android
 
         public MainApp MainApp { get; }
 
+        /// <summary>The test run's temp folder, before a program made its own cache folder the temp folder.</summary>
+        private static readonly string TempFolder = Path.GetTempPath();
+
         /// <summary>Starts the program over the data folder given, or a new one.</summary>
         public static RunningProgram Start(string dataFolder = null) =>
-            new(dataFolder ?? Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), nameof(RunningProgram), Guid.NewGuid().ToString("N"))).FullName);
+            new(dataFolder ?? Directory.CreateDirectory(Path.Combine(TempFolder, nameof(RunningProgram), Guid.NewGuid().ToString("N"))).FullName);
 
         /// <summary>
         /// Starts the program over the data folder given as Android does when a notification is

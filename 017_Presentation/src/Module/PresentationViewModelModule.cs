@@ -122,7 +122,9 @@ namespace Presentation.Module {
             builder.RegisterType<ViewModel.Picker.Project.ProjectSynchronizationModePickerViewModel>();
             builder.RegisterType<ViewModel.PlanViewer.Add.PlanViewerQuickAddItemViewModel>();
             builder.RegisterType<ViewModel.PlanViewer.Add.PlanViewerSelectItemToAddViewModel>();
-            builder.RegisterType<ViewModel.PlanViewer.Detail.PlanViewerLocationDetailViewModel>();
+            builder.RegisterType<ViewModel.PlanViewer.Detail.PlanViewerLocationDetailViewModel>()
+                .WithParameter((p, c) => p.ParameterType == typeof(Func<ILocationContext, IObserver<ViewModel.PlanViewer.Add.PlanViewerItemToAddSelectionResult>, ViewModel.PlanViewer.Add.PlanViewerSelectItemToAddViewModel>),
+                    (p, c) => c.ResolveNamed<Func<ILocationContext, IObserver<ViewModel.PlanViewer.Add.PlanViewerItemToAddSelectionResult>, ViewModel.PlanViewer.Add.PlanViewerSelectItemToAddViewModel>>("PlanViewerSelectItemToAddViewModelRootLocationContextFactory"));
             builder.RegisterType<ViewModel.PlanViewer.SummaryList.IssueSummaryListViewModel>();
             builder.RegisterType<ViewModel.PlanViewer.SummaryList.LocationSummaryListViewModel>();
             builder.RegisterType<ViewModel.PlanViewer.SummaryList.ProcessSummaryListViewModel>();

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Presentation.Resources.i18n;
+using Presentation.ViewModel.Issue.AddEdit.Field;
 using Presentation.ViewModel.Location;
 using Presentation.ViewModel.PlanViewer;
 using Presentation.ViewModel.Project.LaunchPad.Feature;
@@ -13,8 +14,10 @@ using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.Controls.WebView;
 using TalreRen.Forms.Droid.Implementation.Presentation.UI.Generic;
+using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.PlanViewer;
 using TalreRen.Forms.View.PlanViewer.Add;
+using TalreRen.Forms.View.PlanViewer.Detail;
 using TalreRen.Forms.View.Project.LaunchPad;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
@@ -173,6 +176,37 @@ namespace Program.Tests.Android
             await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<PlanViewerSelectItemToAddContentPage>().Any());
             await program.ExpandAsync("Quality");
             await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<Label>().Count(l => l.Text is "Observations" or "Inspections") == 2);
+        }
+
+        /// <summary>
+        /// The + of a location tapped on the plan lists the kinds of item; an observation picked there, its fields
+        /// filled and saved, is added at the location: the viewer is sent it beside the seed's, both at the Lobby.
+        /// </summary>
+        [Fact]
+        public async Task AnObservationIsAddedAtALocationFromItsPanel()
+        {
+            using var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url);
+            var (_, webView) = await PlansShownAsync(program);
+
+            TapLocation(webView, "l-lobby");
+            PlanViewerLocationDetailContentPage Detail() => program.Views.OfType<PlanViewerLocationDetailContentPage>().FirstOrDefault(p => p.ViewModel != null);
+            await program.ShownAsync<PlanViewerContentPage>(_ => Detail() != null);
+            await program.TapAsync(Detail().ViewModel.AddItemToLocationCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<PlanViewerSelectItemToAddContentPage>().Any());
+            await program.ExpandAsync("Quality");
+            // Observations is the first of the kinds listed.
+            await program.TapAsync(program.Views.OfType<PlanViewerSelectItemToAddContentPage>().Single().ViewModel.SelectItemCommand);
+            await program.PickAsync("Observation");
+
+            var sent = webView.EvaluatedScripts.Count;
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditLinkFieldViewModel))).ViewModel;
+            program.Type("Crack by the stairs", e => e.BindingContext is IssueEditTextFieldViewModel);
+            program.Type("2", e => e.BindingContext is IssueEditIntegerFieldViewModel);
+            await program.TapAsync(edit.IssueFields.OfType<IssueEditListFieldViewModel>().Single().ChangeValueCommand);
+            await program.PickAsync("High");
+            await program.TapAsync(edit.SaveCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Skip(sent).Any(s => s.StartsWith("accumulateIssues(") && Regex.Matches(s, "\"locationId\":\"l-lobby\"").Count == 2));
         }
     }
 }

@@ -13,12 +13,14 @@ using Presentation.Resources.i18n;
 using Program.Tests.Server;
 using Program.Tests.Views;
 using SkiaSharp;
+using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
 using Presentation.ViewModel.Issue.AddEdit.Field;
 using Presentation.ViewModel.Issue.Detail.Field;
 using Presentation.ViewModel.Issue.Summary;
 using Presentation.ViewModel.UnifiedSearch.Filter;
 using TalreRen.Forms.Implementation.ApplicationService.Media;
 using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.Issue.Detail;
 using TalreRen.Forms.View.LinkField.Add.Document;
@@ -395,6 +397,38 @@ namespace Program.Tests.Android
             {
                 PointCameraAt(null);
                 Environment.SetEnvironmentVariable("PROGRAM_CAMERA_GATEWAY", null);
+            }
+        }
+
+        /// <summary>
+        /// A picture of an item's tag, scanned from a new observation's edit page, fills its description (the
+        /// observation template's QR code source), which lets it be saved; scanned from the inspection form's viewer,
+        /// it fills the checklist's description (the form template's).
+        /// </summary>
+        [Fact]
+        public async Task AnItemsTagScannedFromTheEditPageAndTheFormViewerFillsTheMappedField()
+        {
+            using var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url);
+            PointCameraAt("HT-L1-DOOR-02");
+            try
+            {
+                var listed = (await program.NewObservationAsync()).Results.Count;
+                var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditLinkFieldViewModel))).ViewModel;
+                await program.TapAsync(edit.ScanQRCodeCommand);
+                await program.ShownAsync<IssueEditContentPage>(_ => program.Views.OfType<InputView>().Any(e => e.BindingContext is IssueEditTextFieldViewModel && e.Text == "HT-L1-DOOR-02"));
+                await program.TapAsync(edit.SaveCommand);
+                await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == listed + 1)).ViewModel.BackCommand);
+
+                var viewer = await program.InlineEditorAsync(await program.SeedInspectionAsync());
+                // A user scans once the editor shows the form's fields.
+                await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v is InputView && v.BindingContext is FormViewerInlineTextFieldViewModel));
+                await program.TapMenuItemAsync(viewer.ScanQrCodeCommand);
+                await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<InputView>().Any(e => e.BindingContext is FormViewerInlineTextFieldViewModel && e.Text == "HT-L1-DOOR-02"));
+            }
+            finally
+            {
+                PointCameraAt(null);
             }
         }
 

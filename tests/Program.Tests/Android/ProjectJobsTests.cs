@@ -1,18 +1,23 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Android.Content;
 using Android.OS;
 using AndroidX.AppCompat.App;
+using Data.RealmDatabase.Model.Storage;
+using Google.Android.Material.Snackbar;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Project;
+using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Project;
 using TalreRen.Forms.View.Project.LaunchPad;
+using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xunit;
 using Button = Android.Widget.Button;
@@ -64,6 +69,48 @@ namespace Program.Tests.Android
             // The row takes its name up once it shows.
             await again.ShownAsync<ProjectListContentPage>(_ => row.ProjectDisplayName == "Harbour Tower");
             await again.TapAsync(row.OpenProjectCommand);
+            await again.ShownAsync<ProjectLaunchPadContentPage>();
+        }
+
+        /// <summary>
+        /// With "Restore workflow state" switched on, the app ended with the launch pad open offers, at the next
+        /// start, to restore it; the snackbar's action reopens the project.
+        /// </summary>
+        [Fact]
+        public async Task TheNextStartOffersToRestoreTheProjectLeftOpen()
+        {
+            string dataFolder;
+            using (var program = RunningProgram.Start())
+            {
+                dataFolder = program.DataFolder;
+                await program.DownloadAsync(_server.Url);
+                await program.SwitchFeaturePreviewAsync(Strings.FeaturePreviewApplicationContextRestorerFeaturePreviewName, true);
+            }
+
+            // The preview is read as the app starts: this start tracks the pages.
+            using (var program = RunningProgram.Start(dataFolder))
+            {
+                var row = await program.RowAsync(r => r.OpenProjectCommand);
+                await program.ShownAsync<ProjectListContentPage>(_ => row.ProjectDisplayName == "Harbour Tower");
+                await program.TapAsync(row.OpenProjectCommand);
+                // The user reads the launch pad, its features shown, and leaves the app, which the system ends once it
+                // has recorded that it went to the background.
+                await program.ShownAsync<ProjectLaunchPadContentPage>(_ => program.Views.OfType<Expander>().Any(e => (e.BindingContext as BaseFeatureItemViewModel)?.Title == "Quality"));
+                program.Leave();
+                await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Directory.GetFiles(dataFolder, "*.realm", SearchOption.AllDirectories)
+                    .SelectMany(path => Realms.Realm.GetInstance(new Realms.RealmConfiguration(path)).All<RealmStorageValue>().ToList())
+                    .Any(v => v.Key == "NavigationTrackingDeepLinkContextRestorerLastAppStateStorageKey" && v.Value == "Background"));
+            }
+
+            using var again = RunningProgram.Start(dataFolder);
+            Snackbar Offer()
+            {
+                lock (Snackbar.Shown)
+                    return Snackbar.Shown.LastOrDefault(s => s.ActionText == Strings.AppplicationContextRestorerSnackbarButtonTitle);
+            }
+
+            await again.ShownAsync<ProjectListContentPage>(_ => Offer() != null);
+            Offer().PerformAction();
             await again.ShownAsync<ProjectLaunchPadContentPage>();
         }
 

@@ -138,10 +138,12 @@ namespace Presentation.Implementation.Presentation.Initializer
                                 .FirstOrDefaultAsync(e => e.NavigationAction == NavigationAction.Navigated && e.WeakNavigableViewModel.TryGetTarget(out INavigableViewModel als) && als is ProjectListViewModel);
 
                             string reason = string.Empty;
-                            // A Killed state takes priority, so the crash service is only asked
-                            // when the last recorded state was something else.
+                            // A session whose last recorded state is Background (the lifecycle
+                            // records no later one) or Killed was killed; the crash service is
+                            // only asked when the last recorded state was something else.
                             switch (lastApplicationState)
                             {
+                                case ApplicationState.Background:
                                 case ApplicationState.Killed:
                                     reason = i18n.Strings.AppplicationContextRestorerAppKilledReasonDialogMessage;
                                     break;

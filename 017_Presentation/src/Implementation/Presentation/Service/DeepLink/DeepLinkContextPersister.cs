@@ -15,7 +15,7 @@ using Presentation.Contract.Service.DeepLink.Context;
 namespace Presentation.Implementation.Presentation.Service.DeepLink
 {
     /// <summary>
-    /// Persists pending deep-link contexts as a JSON array of { Type, Config } pairs under one
+    /// Persists pending deep-link contexts as a JSON array of { type, config } pairs under one
     /// storage key, and rebuilds them through the IJsonTypeConfigFactory From method.
     /// </summary>
     public class DeepLinkContextPersister : IDeepLinkContextPersister, IJsonTypeConfigFactory<IDeepLinkContext>
@@ -213,8 +213,8 @@ namespace Presentation.Implementation.Presentation.Service.DeepLink
                 var deepLinkContextMapping = deepLinkContexts
                     .Select(ctx => new
                     {
-                        Type = GetMappingType(ctx),
-                        Config = GetMappingConfig(ctx)
+                        type = GetMappingType(ctx),
+                        config = GetMappingConfig(ctx)
                     });
 
                 var json = JsonConvert.SerializeObject(deepLinkContextMapping);

@@ -63,7 +63,7 @@ namespace Presentation.Module {
                                   new PersistentInputMethodManagerDelegate<string>(
                                       c.Resolve<Common.Contract.Storage.IStorageService<string, string>>(),
                                       "CompanyURL",
-                                      m => !(m is TextInputMethod))));
+                                      m => !(m is TextInputMethod)))).Named<IInputMethod<string>>("CompanyURL");
             builder.Register(c => c.Resolve<RequestForDemoUseCaseProvider>().GroupedUseCases);
             builder.Register(c => c.Resolve<RequestForDemoCountryProvider>().Countries);
             builder.Register(c => new PhoneNumberValidator()).As<IPhoneNumberValidator>();

@@ -149,7 +149,8 @@ namespace Presentation.Module {
             builder.RegisterType<Implementation.Presentation.ViewModel.Settings.DisplaySettings.FormDisplaySettingsViewModelDelegate>().As<ViewModel.Settings.DisplaySettings.IFormDisplaySettingsViewModelDelegate>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Settings.DisplaySettings.IssueDisplaySettingsViewModelDelegate>().As<ViewModel.Settings.DisplaySettings.IIssueDisplaySettingsViewModelDelegate>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Settings.DisplaySettings.ProcessDisplaySettingsViewModelDelegate>().As<ViewModel.Settings.DisplaySettings.IProcessDisplaySettingsViewModelDelegate>();
-            builder.RegisterType<ViewModel.Company.CompanyUrlViewModel>();
+            builder.RegisterType<ViewModel.Company.CompanyUrlViewModel>()
+                .WithParameter(new Autofac.Core.ResolvedParameter((p, c) => p.ParameterType == typeof(ViewModel.Common.InputMethod.IInputMethod<string>), (p, c) => c.ResolveNamed<ViewModel.Common.InputMethod.IInputMethod<string>>("CompanyURL")));
             builder.RegisterType<ViewModel.Project.ProjectViewModel>();
             builder.RegisterType<ViewModel.Project.LaunchPad.UserViewModel>();
             // Its synchronisation clears the current project, which ends the Project scope it is made

@@ -13,7 +13,10 @@ using Program.Tests.Server;
 using Program.Tests.Views;
 using SkiaSharp;
 using Presentation.ViewModel.Issue.Summary;
+using TalreRen.Forms.Controls.MultiActionButton;
+using TalreRen.Forms.View.Authentication;
 using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.Onboarding;
 using TalreRen.Forms.View.PlanViewer;
 using TalreRen.Forms.View.Project.LaunchPad;
 using Xunit;
@@ -100,6 +103,31 @@ namespace Program.Tests.Android
             {
                 PointCameraAt(null);
             }
+        }
+
+        /// <summary>
+        /// A picture of the server's URL, scanned with the company URL page's input method, fills the company URL,
+        /// and Next goes on to the user name.
+        /// </summary>
+        [Fact]
+        public async Task AScannedCompanyUrlFillsTheFieldAndNextGoesOn()
+        {
+            using var program = RunningProgram.Start();
+            await program.TapAsync((await program.ShownAsync<OnboardingContentPage>()).ViewModel.LoginCommand);
+            var page = await program.ShownAsync<AuthenticationCompanyUrlContentPage>();
+            PointCameraAt(_server.Url);
+            try
+            {
+                await program.TapAsync(program.Views.OfType<InputMethodMultiActionButton>().Single().ScanBarcodeCommand);
+                await program.ShownAsync<AuthenticationCompanyUrlContentPage>(_ => page.ViewModel.CompanyUrlViewModel.ApiUrl == _server.Url);
+            }
+            finally
+            {
+                PointCameraAt(null);
+            }
+
+            await program.TapAsync(page.ViewModel.ProceedCommand);
+            await program.ShownAsync<AuthenticationUserNameContentPage>();
         }
 
         /// <summary>

@@ -10,6 +10,7 @@ using Autofac.Core.Lifetime;
 using Autofac.Core.Registration;
 using Autofac.Core.Resolving.Pipeline;
 using Business.Contract.Model.User;
+using Business.Contract.Service.DataMigration;
 using Business.Contract.Service.User;
 using Common.Contract.Logger;
 using Common.IoC.AutoFAC;
@@ -21,6 +22,7 @@ using Presentation.Contract.Provider;
 using Presentation.Contract.Service.Announcement;
 using Presentation.Module;
 using Presentation.ViewModel.Authentication;
+using Presentation.ViewModel.DataMigration;
 using Presentation.ViewModel.Onboarding;
 using Presentation.ViewModel.Project;
 using ApplicationService.Contract.Navigation;
@@ -157,6 +159,15 @@ namespace Presentation
             // unobserved and navigation happens asynchronously.
             _ = Task.Run(async () =>
             {
+                // Data kept by an older version of the app is migrated first, its page shown
+                // meanwhile.
+                var dataMigrationService = Container.Resolve<IDataMigrationService>();
+                if (dataMigrationService.NeedMigration)
+                {
+                    await Container.Resolve<INavigationService>().NavigateToAsync(Container.Resolve<Func<DataMigrationViewModel>>(), true);
+                    await dataMigrationService.MigrateDataAsync();
+                }
+
                 var announcementService = Container.Resolve<IAppAnnouncementService>();
                 // The announcement is consumed by this read, so it affects only the first launch
                 // after it was set.

@@ -73,6 +73,29 @@ namespace Program.Tests.Android
         }
 
         /// <summary>
+        /// A data folder kept at an older storage version (an older app's) is migrated as the program starts, before
+        /// its first page: the project list follows, at the latest version, and the project still opens.
+        /// </summary>
+        [Fact]
+        public async Task AnOlderStorageVersionIsMigratedAtStartBeforeTheFirstPage()
+        {
+            const string storageVersion = "_v";
+            string dataFolder;
+            using (var program = RunningProgram.Start())
+            {
+                dataFolder = program.DataFolder;
+                await program.DownloadAsync(_server.Url);
+                program.MainApp.GetSharedPreferences("SHARED_PREFERENCES_KEY", FileCreationMode.Private).Edit().PutString(storageVersion, "19").Commit();
+            }
+
+            using var again = RunningProgram.Start(dataFolder);
+            var row = await again.RowAsync(r => r.OpenProjectCommand);
+            Assert.Equal("20", again.MainApp.GetSharedPreferences("SHARED_PREFERENCES_KEY", FileCreationMode.Private).GetString(storageVersion, null));
+            await again.TapAsync(row.OpenProjectCommand);
+            await again.ShownAsync<ProjectLaunchPadContentPage>();
+        }
+
+        /// <summary>
         /// With "Restore workflow state" switched on, the app ended with the launch pad open offers, at the next
         /// start, to restore it; the snackbar's action reopens the project.
         /// </summary>

@@ -47,6 +47,7 @@ namespace Program.Tests.Views
                 builder.RegisterType<RGPopupXamarinFormsMasterDetailNavigationService>().As<INavigationService>().SingleInstance();
                 builder.RegisterType<IOCContainerViewActivatorResolver>().As<IViewActivatorResolver>().SingleInstance();
                 builder.RegisterInstance(Mock.Of<IFileStorageHelper>(h => h.GetAppContextDirectoryPath() == _folder));
+                builder.RegisterInstance(Mock.Of<IAppFileStorageHelper>(h => h.AppPrivateFileStoragePath == _folder));
                 builder.RegisterInstance(Mock.Of<IFeatureFlagProvider>(p => p.RequestForDemoEnabled));
                 builder.RegisterInstance(Mock.Of<IOnboardingFeatureProvider>(p => p.OnboardingFeatures == Features));
                 builder.RegisterInstance(Mock.Of<IAppAnnouncementProvider>(p => p.GetAnnouncementsAsync() == Task.FromResult<IEnumerable<IAppAnnouncement>>(Announcements)));

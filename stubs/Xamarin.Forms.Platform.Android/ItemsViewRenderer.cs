@@ -1,7 +1,8 @@
 // Stands in for the renderer Xamarin.Forms' Android platform gives a CollectionView (and any ItemsView): as its
 // RecyclerView adapter does, each item gets a view made from the item template (the one a template selector picks
 // for it; a grouped view's group headers from theirs) with the item as its binding context, added to the items view
-// as a logical child, so it is rendered (its effects attached, its view activated) like any element shown. The views
+// as a logical child, so it is rendered (its effects attached, its view activated) like any element shown; a
+// structured items view's header and footer too (a view as it is, another object from its template). The views
 // follow the items source and, grouped, each group's items: an item kept keeps its view, an item gone loses it. The
 // items view's effects get the renderer's RecyclerView as their control, as on Android. Nothing is drawn or recycled.
 using System.Collections;
@@ -48,7 +49,8 @@ namespace Xamarin.Forms.Platform.Android
         protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             base.OnElementPropertyChanged(sender, e);
-            if (e.PropertyName == ItemsView.ItemsSourceProperty.PropertyName || e.PropertyName == ItemsView.ItemTemplateProperty.PropertyName)
+            if (e.PropertyName == ItemsView.ItemsSourceProperty.PropertyName || e.PropertyName == ItemsView.ItemTemplateProperty.PropertyName
+                || e.PropertyName == StructuredItemsView.HeaderProperty.PropertyName || e.PropertyName == StructuredItemsView.FooterProperty.PropertyName)
             {
                 UpdateItems();
             }
@@ -100,16 +102,23 @@ namespace Xamarin.Forms.Platform.Android
                 }
             }
 
+            if (Element is StructuredItemsView structured)
+            {
+                shown.Insert(0, (structured.Header, structured.HeaderTemplate));
+                shown.Add((structured.Footer, structured.FooterTemplate));
+            }
+
             foreach (var gone in _itemViews.Keys.Except(shown.Select(s => s.Item)).ToList())
             {
                 Element?.RemoveLogicalChild(_itemViews[gone]);
                 _itemViews.Remove(gone);
             }
 
-            foreach (var (item, template) in shown.Where(s => s.Item != null && s.Template != null && !_itemViews.ContainsKey(s.Item)))
+            foreach (var (item, template) in shown.Where(s => s.Item != null && (s.Template != null || s.Item is View) && !_itemViews.ContainsKey(s.Item)))
             {
-                var view = (View)(template is DataTemplateSelector selector ? selector.SelectTemplate(item, Element) : template).CreateContent();
-                view.BindingContext = item;
+                var view = item as View ?? (View)(template is DataTemplateSelector selector ? selector.SelectTemplate(item, Element) : template).CreateContent();
+                if (view != item)
+                    view.BindingContext = item;
                 _itemViews[item] = view;
                 Element.AddLogicalChild(view);
             }

@@ -7,9 +7,13 @@ using Presentation.ViewModel.Issue.AddEdit.Field;
 using Presentation.ViewModel.Issue.Summary;
 using Presentation.ViewModel.Process.Summary;
 using Presentation.ViewModel.UnifiedSearch.Filter;
+using Presentation.ViewModel.UnifiedSearch.Filter.FieldData;
+using Presentation.ViewModel.UnifiedSearch.Filter.FieldData.ValueEditor;
+using TalreRen.Forms.Controls.InputViewDropdown;
 using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.UnifiedSearch.FieldData;
 using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.Issue.Detail;
@@ -78,6 +82,67 @@ namespace Program.Tests.Android
             await program.TapAsync(await program.BoundCommandAsync(nameof(finder.DismissBackLayerCommand)));
 
             await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 0);
+        }
+
+        /// <summary>
+        /// The Observations finder's data filter: "Obs" typed lists the Observation template, whose description
+        /// containing "crack" keeps the seed observation and "leak" none; the status filter's "Clo" lists Closed.
+        /// </summary>
+        [Fact]
+        public async Task TheDataFilterFiltersTheFinderByATemplatesFieldAndTheStatusFilterListsItsStatuses()
+        {
+            using var program = await LaunchPadAsync();
+            var finder = await program.ObservationFiltersAsync();
+            await program.TapAsync(finder.ViewModel.UnifiedSearchViewModel.AddFilterCommand);
+            await program.PickAsync(Strings.UnifiedSearchIssueIssueFieldDataCriteriaTitle);
+            var data = await SuggestAsync(program, Strings.UnifiedSearchIssueIssueFieldDataCriteriaTitle, "Obs");
+            await program.PickAsync("Observation");
+
+            // Its description contains "crack".
+            var builder = (await program.ShownAsync<TemplateFieldDataConditionBuilderPopupPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapAsync(builder.AddConditionCommand);
+            await program.PickAsync("Description");
+            await program.TapAsync((await program.ShownAsync<TemplateFieldDataConditionBuilderPopupPage>(_ => builder.FieldDataConditions.Count == 1)).ViewModel.FieldDataConditions.Single().SelectDataOperatorCommand);
+            await program.PickAsync(Strings.UnifiedSearchFieldDataOperatorContainTitle);
+            await TypeValueAsync("crack");
+            await program.TapAsync((await program.ShownAsync<InputViewDropdownPopupPage>()).CloseCommand);
+            // The filters apply as the panel closes: a search shows new results.
+            var shown = finder.ViewModel.Results;
+            await program.TapAsync(await program.BoundCommandAsync(nameof(finder.DismissBackLayerCommand)));
+            await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results != shown && p.ViewModel.Results.Select(r => r.ClientId).SequenceEqual(new[] { "OBS-001" }));
+
+            // The condition opened from its chip again: "leak".
+            await program.TapAsync(await program.BoundCommandAsync(nameof(finder.ShowBackLayerCommand)));
+            await program.TapAsync(((FieldDataFilterViewModel)data).OpenFieldDataConditionBuilderCommand);
+            await TypeValueAsync("leak");
+            shown = finder.ViewModel.Results;
+            await program.TapAsync(await program.BoundCommandAsync(nameof(finder.DismissBackLayerCommand)));
+            await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results != shown && p.ViewModel.Results.Count == 0);
+
+            await program.TapAsync(await program.BoundCommandAsync(nameof(finder.ShowBackLayerCommand)));
+            await program.TapAsync(finder.ViewModel.UnifiedSearchViewModel.AddFilterCommand);
+            await program.PickAsync(Strings.UnifiedSearchIssueStatusCriteriaTitle);
+            await SuggestAsync(program, Strings.UnifiedSearchIssueStatusCriteriaTitle, "Clo");
+            await program.ShownAsync<InputViewDropdownPopupPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Closed"));
+
+            async Task TypeValueAsync(string value)
+            {
+                await program.ShownAsync<TemplateFieldDataConditionBuilderPopupPage>(_ => program.Views.Any(v => v is Entry && v.BindingContext is TextWithBarcodeScanningValueEditorViewModel));
+                program.Type(value, e => e.BindingContext is TextWithBarcodeScanningValueEditorViewModel);
+                await program.TapAsync(builder.BackCommand);
+            }
+        }
+
+        /// <summary>Touches the entry of the filter named so, which opens its dropdown, and types the text there; gives the filter.</summary>
+        private static async Task<FilterViewModel> SuggestAsync(RunningProgram program, string filter, string text)
+        {
+            Entry Entry() => program.Views.OfType<Entry>().FirstOrDefault(e => (e.BindingContext as FilterViewModel)?.Name == filter);
+            await program.ShownAsync<IssueFinderBackdropContentPage>(_ => Entry() != null);
+            var entry = Entry();
+            await program.TouchAsync(entry);
+            await program.ShownAsync<InputViewDropdownPopupPage>(_ => program.Views.Contains(entry));
+            program.Type(text, e => e == entry);
+            return (FilterViewModel)entry.BindingContext;
         }
 
         /// <summary>The seed observation edited from its detail's menu, then opened for edit again: the second edit shows the first's description.</summary>

@@ -616,7 +616,8 @@ namespace Program.Tests.Android
             (CollectionView Options, object Option) Find() => OnMainThread(() =>
             {
                 var views = Views;
-                return (from c in views.OfType<CollectionView>()
+                // A list whose items are still coming (a dropdown's suggestions) has none yet.
+                return (from c in views.OfType<CollectionView>() where c.ItemsSource != null
                         from o in c.ItemsSource.Cast<object>().SelectMany(o => (o as IEnumerable)?.Cast<object>() ?? new[] { o })
                         where views.OfType<Label>().Any(l => l.Text == text && l.BindingContext == o)
                         select (c, o)).FirstOrDefault();
@@ -633,6 +634,10 @@ namespace Program.Tests.Android
                     options.SelectedItem = option;
             });
         }
+
+        /// <summary>Touches the view, as a finger lands on it: its tap gesture (a touch effect's too) runs on the main thread.</summary>
+        public Task TouchAsync(View view) =>
+            OnMainThreadAsync(() => view.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(view));
 
         /// <summary>
         /// Picks the subcategory in the category picker on top, as a user does: taps its category's row, which opens

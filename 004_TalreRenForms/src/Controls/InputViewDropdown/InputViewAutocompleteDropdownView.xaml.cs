@@ -27,7 +27,7 @@ namespace TalreRen.Forms.Controls.InputViewDropdown
         /// once.
         /// </summary>
         public static readonly BindableProperty SuggestionPaginationBehaviorPageSizeProperty =
-            BindableProperty.Create(nameof(SuggestionPaginationBehaviorPageSize), typeof(int), typeof(InputViewAutocompleteDropdownView), null, BindingMode.TwoWay);
+            BindableProperty.Create(nameof(SuggestionPaginationBehaviorPageSize), typeof(int), typeof(InputViewAutocompleteDropdownView), 15, BindingMode.TwoWay);
 
         public static readonly BindableProperty SuggestionPaginationBehaviorRemainingItemThresholdProperty =
             BindableProperty.Create(nameof(SuggestionPaginationBehaviorRemainingItemThreshold), typeof(int), typeof(InputViewAutocompleteDropdownView), null, BindingMode.TwoWay);

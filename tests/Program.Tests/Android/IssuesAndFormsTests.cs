@@ -12,6 +12,7 @@ using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
 using Presentation.ViewModel.Issue.AddEdit.Field;
 using Presentation.ViewModel.Issue.Summary;
 using Presentation.ViewModel.Issue.Detail;
+using Presentation.ViewModel.LinkField.ViewEdit;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Process.Detail;
 using Presentation.ViewModel.Process.Summary;
@@ -22,6 +23,7 @@ using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.Implementation.ApplicationService.Media;
 using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.DocumentPreview;
 using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Process.AddEdit;
 using TalreRen.Forms.View.FormViewer.History;
@@ -353,6 +355,24 @@ namespace Program.Tests.Android
             await program.ShownAsync<IssueEditContentPage>();
             await program.TapAsync(edit.IssueFields.OfType<IssueEditLinkFieldViewModel>().Single().EditCommand);
             await program.ShownAsync<ViewEditAllTypeLinkContentPage>(p => p.ViewModel != field && p.ViewModel?.ItemLinkTypes.SelectMany(t => t.SubTypes.Prepend(t)).Any(t => t.Title == "Inspections" && t.Count == 1) == true);
+        }
+
+        /// <summary>
+        /// The specifications, linked to the seed form's links field from the document repository, open in the preview
+        /// from the field's documents.
+        /// </summary>
+        [Fact]
+        public async Task ADocumentLinkedToAFormFromTheRepositoryOpensInThePreview()
+        {
+            using var program = await LaunchPadAsync();
+            await program.InlineEditorAsync(await program.SeedInspectionAsync());
+            await program.LinkRepositoryDocumentAsync(await program.FormLinksAsync(), "Specifications.pdf");
+
+            var links = await program.FormLinksAsync();
+            await program.TapGestureAsync(links.ShowLinkTypeCommand, t => t is DocumentLinkTypeViewModel);
+            await program.ShownAsync<ViewEditDocumentLinkContentPage>(p => p.ViewModel != null);
+            await program.TapDocumentAsync("Specifications.pdf");
+            await program.ShownAsync<DocumentPreviewContentPage>();
         }
 
         [Fact]

@@ -14,6 +14,8 @@ using ApplicationService.Crash.AppCenter.Service;
 using AndroidX.AppCompat.App;
 using Presentation.ViewModel.Finder;
 using Presentation.ViewModel.FormViewer;
+using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
+using Presentation.ViewModel.LinkField.ViewEdit;
 using Presentation.ViewModel.Picker.Category;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Process.Detail;
@@ -26,7 +28,11 @@ using TalreRen.Forms.Droid;
 using TalreRen.Forms.Droid.Implementation.ApplicationService.PushNotification;
 using TalreRen.Forms.View.Authentication;
 using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.Document.CollectionItem;
+using TalreRen.Forms.View.DocumentRepository;
 using TalreRen.Forms.View.FormViewer;
+using TalreRen.Forms.View.LinkField.Add.Document;
+using TalreRen.Forms.View.LinkField.ViewEdit;
 using TalreRen.Forms.View.Onboarding;
 using TalreRen.Forms.View.Picker.Category;
 using TalreRen.Forms.View.Picker.Location;
@@ -666,6 +672,62 @@ namespace Program.Tests.Android
                 await Task.Delay(100);
             var button = Shown();
             await OnMainThreadAsync(() => button.PerformClick());
+        }
+
+        /// <summary>Taps the item of the dialog list shown that reads so, once it shows, as a user does.</summary>
+        public static async Task PressItemAsync(string text)
+        {
+            (global::Android.Widget.ListView List, int Position) Shown() =>
+                (from d in global::Android.App.Dialog.Shown.OfType<AlertDialog>() where d.ListView?.Adapter != null
+                 from i in Enumerable.Range(0, d.ListView.Adapter.Count)
+                 where (d.ListView.Adapter.GetView(i, null, d.ListView) as global::Android.Widget.TextView)?.Text == text
+                 select (d.ListView, i)).FirstOrDefault();
+            for (var i = 0; i < 300 && Shown().List == null; i++)
+                await Task.Delay(100);
+            var (list, position) = Shown();
+            await OnMainThreadAsync(() => list.PerformItemClick(list.Adapter.GetView(position, null, list), position, position));
+        }
+
+        /// <summary>
+        /// Taps the card of the document named so on the page on top once its tap can run (it opens the document once
+        /// downloaded, and downloads it before).
+        /// </summary>
+        public async Task TapDocumentAsync(string name)
+        {
+            TapGestureRecognizer Card()
+            {
+                var views = Views;
+                return views.OfType<TapGestureRecognizer>().FirstOrDefault(g => g.BindingContext is BaseDocumentCollectionItemContentView && views.OfType<Label>().Any(l => l.Text == name && l.BindingContext == g.BindingContext));
+            }
+
+            await ShownAsync<Page>(_ => Card()?.Command?.CanExecute(null) == true);
+            await TapGestureAsync(Card().Command);
+        }
+
+        /// <summary>Opens the Links field of the form in the inline editor on top: its links.</summary>
+        public async Task<ViewEditAllTypeLinkViewModel> FormLinksAsync()
+        {
+            FormViewerInlineLinkFieldViewModel Field() => Views.Select(v => v.BindingContext).OfType<FormViewerInlineLinkFieldViewModel>().FirstOrDefault();
+            await ShownAsync<FormViewerContentPage>(_ => Field() != null);
+            await TapAsync(Field().EditCommand);
+            return (await ShownAsync<ViewEditAllTypeLinkContentPage>(p => p.ViewModel != null)).ViewModel;
+        }
+
+        /// <summary>
+        /// Links the document named so from the document repository to the links field shown (its documents button, the
+        /// repository picked as their source, the document's card tapped until it is picked, then linked from the preview of
+        /// the documents to link): the field's page closes.
+        /// </summary>
+        public async Task LinkRepositoryDocumentAsync(ViewEditAllTypeLinkViewModel links, string name)
+        {
+            await TapAsync(links.LinkNewDocumentsCommand);
+            await PressItemAsync(global::Presentation.Resources.i18n.Strings.LinkFieldViewEditDocumentLinkViewModelDocumentSourceDialogDocumentRepositoryOptionTitle);
+            await ShownAsync<Page>(p => p.Parent is DocumentRepositoryTabbedPage);
+            // A document not yet downloaded is downloaded by its first tap, and picked by the next.
+            while (Top.Parent is DocumentRepositoryTabbedPage)
+                await TapDocumentAsync(name);
+            await TapAsync((await ShownAsync<LinkDocumentListPreviewContentPage>(p => p.ViewModel != null)).ViewModel.LinkDocumentsCommand);
+            await ShownAsync<Page>(p => p is not (ViewEditAllTypeLinkContentPage or LinkDocumentListPreviewContentPage));
         }
 
         /// <summary>Opens the more-actions menu of the page on top and taps its item bound to the command, once the item shows.</summary>

@@ -64,8 +64,8 @@ namespace Business.Manager.Document
         }
 
         /// <summary>
-        /// Mirrors the stream lookup: a document that can already be read locally needs no download
-        /// status.
+        /// Mirrors the stream lookup: a document that can already be read locally counts as
+        /// downloaded.
         /// </summary>
         protected override DocumentStatus GetDocumentCurrentStatus(ILinkedDocument document)
         {
@@ -78,7 +78,7 @@ namespace Business.Manager.Document
             {
                 if (projectContext.ResourceService.Exists(resourceDescription))
                 {
-                    return DocumentStatus.Unknown;
+                    return DocumentStatus.Downloaded;
                 }
             }
 

@@ -23,7 +23,10 @@ namespace TalreRen.RDrive.Synchronization.Contract
 
         LinkedDocument,
 
-        DocumentThumbnailImage,
+        /// <summary>
+        /// The name Business gives the linked documents' files it uploads.
+        /// </summary>
+        DocumentThumbnailImage = LinkedDocument,
 
         DocumentResource,
 

@@ -12,6 +12,7 @@ using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
 using Presentation.ViewModel.Issue.AddEdit.Field;
 using Presentation.ViewModel.Issue.Summary;
 using Presentation.ViewModel.Issue.Detail;
+using Presentation.ViewModel.LinkField.Add.Document.Action;
 using Presentation.ViewModel.LinkField.ViewEdit;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Process.Detail;
@@ -23,6 +24,7 @@ using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.Implementation.ApplicationService.Media;
 using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.Implementation.ApplicationService.Media.PdfEditor;
 using TalreRen.Forms.View.DocumentPreview;
 using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Process.AddEdit;
@@ -38,6 +40,7 @@ using TalreRen.Forms.View.ItemSubscribe;
 using TalreRen.Forms.View.Picker.Issue;
 using TalreRen.Forms.View.LinkField;
 using TalreRen.Forms.View.LinkField.Add;
+using TalreRen.Forms.View.LinkField.Add.Document;
 using TalreRen.Forms.View.LinkField.ViewEdit;
 using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
@@ -373,6 +376,30 @@ namespace Program.Tests.Android
             await program.ShownAsync<ViewEditDocumentLinkContentPage>(p => p.ViewModel != null);
             await program.TapDocumentAsync("Specifications.pdf");
             await program.ShownAsync<DocumentPreviewContentPage>();
+        }
+
+        /// <summary>
+        /// The specifications picked from the repository for the seed form's links field are marked up before they are
+        /// linked: an ink stroke drawn in the PDF editor is saved, and the preview shows the document with it (larger).
+        /// </summary>
+        [Fact]
+        public async Task AnInkMarkupOfARepositoryPdfIsSavedAndShownInThePreview()
+        {
+            using var program = await LaunchPadAsync();
+            await program.InlineEditorAsync(await program.SeedInspectionAsync());
+            var preview = await program.PickRepositoryDocumentAsync(await program.FormLinksAsync(), "Specifications.pdf");
+            var size = preview.Documents.Single().FileSize;
+            UserInteractionDocumentActionViewModel Markup() => program.Views.Select(v => v.BindingContext).OfType<UserInteractionDocumentActionViewModel>().FirstOrDefault(a => a.ActionName == Strings.LinkFieldAddDocumentPdfMarkupDocumentActionName);
+            await program.ShownAsync<LinkDocumentListPreviewContentPage>(_ => Markup() != null);
+
+            await program.TapAsync(Markup().PerformActionCommand);
+            var editor = (await program.ShownAsync<PdfEditorServiceContentPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapAsync(editor.PickAnnotationToolCommand);
+            await program.TapAsync(editor.SelectAnnotationToolCommand, t => t is PdfAnnotationTool { AnnotationTool: AnnotationTool.Ink });
+            await program.TapAsync(editor.ApplyAnnotationCommand);
+            await program.TapAsync(editor.SaveDocumentCommand);
+
+            await program.ShownAsync<LinkDocumentListPreviewContentPage>(_ => preview.Documents.SingleOrDefault()?.FileSize is { } shown && shown != size);
         }
 
         [Fact]

@@ -15,6 +15,7 @@ using AndroidX.AppCompat.App;
 using Presentation.ViewModel.Finder;
 using Presentation.ViewModel.FormViewer;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
+using Presentation.ViewModel.LinkField.Add.Document;
 using Presentation.ViewModel.LinkField.ViewEdit;
 using Presentation.ViewModel.Picker.Category;
 using Presentation.ViewModel.Picker.Project;
@@ -344,14 +345,15 @@ namespace Program.Tests.Android
         /// <summary>
         /// Taps the view of the page on top that is bound to the command: a button, a gesture, a
         /// toolbar or menu item, or any other view or behavior whose property holds it (the command
-        /// runs with the parameter given beside it, as a tap runs it), if it can execute.
+        /// runs with the parameter given beside it, as a tap runs it), if it can execute; the first, or the first whose
+        /// parameter matches.
         /// </summary>
-        public async Task TapAsync(ICommand command)
+        public async Task TapAsync(ICommand command, Func<object, bool> match = null)
         {
             // A user waits until the view is there and enabled.
             for (var i = 0; i < 100; i++)
             {
-                var (view, parameter) = Bound(command);
+                var (view, parameter) = Bound(command, match);
                 if (view != null && command.CanExecute(parameter) && view is not VisualElement { IsEnabled: false } || i == 99 && view != null)
                 {
                     var tapped = view is TapGestureRecognizer recognizer ? Views.OfType<View>().First(v => v.GestureRecognizers.Contains(recognizer)) : null;
@@ -390,12 +392,12 @@ namespace Program.Tests.Android
         }
 
         /// <summary>The view of the page on top bound to the command (a button, gesture or item before any other), and the parameter its tap gives.</summary>
-        private (BindableObject View, object Parameter) Bound(ICommand command)
+        private (BindableObject View, object Parameter) Bound(ICommand command, Func<object, bool> match)
         {
             // The app may change a view's properties as they are read: the next try reads them again.
             try
             {
-                return BoundOnce(command);
+                return BoundOnce(command, match);
             }
             catch (InvalidOperationException)
             {
@@ -403,15 +405,16 @@ namespace Program.Tests.Android
             }
         }
 
-        private (BindableObject View, object Parameter) BoundOnce(ICommand command)
+        private (BindableObject View, object Parameter) BoundOnce(ICommand command, Func<object, bool> match)
         {
             foreach (var view in Views.OrderBy(v => v is IButtonController or TapGestureRecognizer or IMenuItemController ? 0 : 1))
             {
                 var (property, _) = Properties(view).FirstOrDefault(p => p.Value == command);
-                if (property != null)
+                var parameter = property == null ? null : Properties(view).FirstOrDefault(p => p.Property.PropertyName == property.PropertyName + "Parameter"
+                                                                                       || p.Property.PropertyName == property.PropertyName.Replace("Command", "CommandParameter")).Value;
+                if (property != null && (match == null || match(parameter)))
                 {
-                    return (view, Properties(view).FirstOrDefault(p => p.Property.PropertyName == property.PropertyName + "Parameter"
-                                                                    || p.Property.PropertyName == property.PropertyName.Replace("Command", "CommandParameter")).Value);
+                    return (view, parameter);
                 }
             }
 
@@ -714,11 +717,11 @@ namespace Program.Tests.Android
         }
 
         /// <summary>
-        /// Links the document named so from the document repository to the links field shown (its documents button, the
-        /// repository picked as their source, the document's card tapped until it is picked, then linked from the preview of
-        /// the documents to link): the field's page closes.
+        /// Picks the document named so from the document repository for the links field shown (its documents button, the
+        /// repository picked as their source, the document's card tapped until it is picked): the preview of the documents
+        /// to link.
         /// </summary>
-        public async Task LinkRepositoryDocumentAsync(ViewEditAllTypeLinkViewModel links, string name)
+        public async Task<LinkDocumentListPreviewViewModel> PickRepositoryDocumentAsync(ViewEditAllTypeLinkViewModel links, string name)
         {
             await TapAsync(links.LinkNewDocumentsCommand);
             await PressItemAsync(global::Presentation.Resources.i18n.Strings.LinkFieldViewEditDocumentLinkViewModelDocumentSourceDialogDocumentRepositoryOptionTitle);
@@ -726,7 +729,13 @@ namespace Program.Tests.Android
             // A document not yet downloaded is downloaded by its first tap, and picked by the next.
             while (Top.Parent is DocumentRepositoryTabbedPage)
                 await TapDocumentAsync(name);
-            await TapAsync((await ShownAsync<LinkDocumentListPreviewContentPage>(p => p.ViewModel != null)).ViewModel.LinkDocumentsCommand);
+            return (await ShownAsync<LinkDocumentListPreviewContentPage>(p => p.ViewModel != null)).ViewModel;
+        }
+
+        /// <summary>Links the document named so from the document repository to the links field shown: the field's page closes.</summary>
+        public async Task LinkRepositoryDocumentAsync(ViewEditAllTypeLinkViewModel links, string name)
+        {
+            await TapAsync((await PickRepositoryDocumentAsync(links, name)).LinkDocumentsCommand);
             await ShownAsync<Page>(p => p is not (ViewEditAllTypeLinkContentPage or LinkDocumentListPreviewContentPage));
         }
 

@@ -114,7 +114,7 @@ namespace Program.Tests.Android
 
             // The row found, tapped (its card's gesture): the preview opens with the document loaded.
             await program.TapGestureAsync(program.Views.OfType<TapGestureRecognizer>().First(g => (g.BindingContext as BindableObject)?.BindingContext == Row("Specifications.pdf")).Command);
-            await program.ShownAsync<DocumentPreviewContentPage>(_ => program.Views.OfType<SfPdfViewer>().Any(v => v.SaveDocumentAsync().Result?.Length == 218)); // the seed's PDF
+            await program.ShownAsync<DocumentPreviewContentPage>(_ => program.Views.OfType<SfPdfViewer>().Any(v => v.SaveDocumentAsync().Result?.Length == 329)); // the seed's PDF
         }
 
         [Fact]

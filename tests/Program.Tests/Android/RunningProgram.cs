@@ -17,6 +17,9 @@ using Presentation.ViewModel.Feature;
 using Presentation.ViewModel.Finder;
 using Presentation.ViewModel.FormViewer;
 using Presentation.ViewModel.Menu;
+using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
+using Presentation.ViewModel.LinkField.Add.Document;
+using Presentation.ViewModel.LinkField.ViewEdit;
 using Presentation.ViewModel.Picker.Category;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Process.Detail;
@@ -30,8 +33,12 @@ using TalreRen.Forms.Droid.Implementation.ApplicationService.PushNotification;
 using TalreRen.Forms.View.Authentication;
 using TalreRen.Forms.View.Feature;
 using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.Document.CollectionItem;
+using TalreRen.Forms.View.DocumentRepository;
 using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Menu;
+using TalreRen.Forms.View.LinkField.Add.Document;
+using TalreRen.Forms.View.LinkField.ViewEdit;
 using TalreRen.Forms.View.Onboarding;
 using TalreRen.Forms.View.Picker.Category;
 using TalreRen.Forms.View.Picker.Location;
@@ -362,14 +369,15 @@ namespace Program.Tests.Android
         /// <summary>
         /// Taps the view of the page on top that is bound to the command: a button, a gesture, a
         /// toolbar or menu item, or any other view or behavior whose property holds it (the command
-        /// runs with the parameter given beside it, as a tap runs it), if it can execute.
+        /// runs with the parameter given beside it, as a tap runs it), if it can execute; the first, or the first whose
+        /// parameter matches.
         /// </summary>
-        public async Task TapAsync(ICommand command)
+        public async Task TapAsync(ICommand command, Func<object, bool> match = null)
         {
             // A user waits until the view is there and enabled.
             for (var i = 0; i < 100; i++)
             {
-                var (view, parameter) = Bound(command);
+                var (view, parameter) = Bound(command, match);
                 if (view != null && command.CanExecute(parameter) && view is not VisualElement { IsEnabled: false } || i == 99 && view != null)
                 {
                     var tapped = view is TapGestureRecognizer recognizer ? Views.OfType<View>().First(v => v.GestureRecognizers.Contains(recognizer)) : null;
@@ -408,12 +416,12 @@ namespace Program.Tests.Android
         }
 
         /// <summary>The view of the page on top bound to the command (a button, gesture or item before any other), and the parameter its tap gives.</summary>
-        private (BindableObject View, object Parameter) Bound(ICommand command)
+        private (BindableObject View, object Parameter) Bound(ICommand command, Func<object, bool> match)
         {
             // The app may change a view's properties as they are read: the next try reads them again.
             try
             {
-                return BoundOnce(command);
+                return BoundOnce(command, match);
             }
             catch (InvalidOperationException)
             {
@@ -421,15 +429,16 @@ namespace Program.Tests.Android
             }
         }
 
-        private (BindableObject View, object Parameter) BoundOnce(ICommand command)
+        private (BindableObject View, object Parameter) BoundOnce(ICommand command, Func<object, bool> match)
         {
             foreach (var view in Views.OrderBy(v => v is IButtonController or TapGestureRecognizer or IMenuItemController ? 0 : 1))
             {
                 var (property, _) = Properties(view).FirstOrDefault(p => p.Value == command);
-                if (property != null)
+                var parameter = property == null ? null : Properties(view).FirstOrDefault(p => p.Property.PropertyName == property.PropertyName + "Parameter"
+                                                                                       || p.Property.PropertyName == property.PropertyName.Replace("Command", "CommandParameter")).Value;
+                if (property != null && (match == null || match(parameter)))
                 {
-                    return (view, Properties(view).FirstOrDefault(p => p.Property.PropertyName == property.PropertyName + "Parameter"
-                                                                    || p.Property.PropertyName == property.PropertyName.Replace("Command", "CommandParameter")).Value);
+                    return (view, parameter);
                 }
             }
 
@@ -670,7 +679,8 @@ namespace Program.Tests.Android
             (CollectionView Options, object Option) Find() => OnMainThread(() =>
             {
                 var views = Views;
-                return (from c in views.OfType<CollectionView>()
+                // A list whose items are still coming (a dropdown's suggestions) has none yet.
+                return (from c in views.OfType<CollectionView>() where c.ItemsSource != null
                         from o in c.ItemsSource.Cast<object>().SelectMany(o => (o as IEnumerable)?.Cast<object>() ?? new[] { o })
                         where views.OfType<Label>().Any(l => l.Text == text && l.BindingContext == o)
                         select (c, o)).FirstOrDefault();
@@ -687,6 +697,10 @@ namespace Program.Tests.Android
                     options.SelectedItem = option;
             });
         }
+
+        /// <summary>Touches the view, as a finger lands on it: its tap gesture (a touch effect's too) runs on the main thread.</summary>
+        public Task TouchAsync(View view) =>
+            OnMainThreadAsync(() => view.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(view));
 
         /// <summary>
         /// Picks the subcategory in the category picker on top, as a user does: taps its category's row, which opens
@@ -741,6 +755,54 @@ namespace Program.Tests.Android
             var list = Shown().ListView;
             var position = Enumerable.Range(0, list.Adapter.Count).First(i => list.Adapter.GetItem(i).ToString() == text);
             await OnMainThreadAsync(() => list.PerformItemClick(null, position, position));
+        }
+
+        /// <summary>
+        /// Taps the card of the document named so on the page on top once its tap can run (it opens the document once
+        /// downloaded, and downloads it before).
+        /// </summary>
+        public async Task TapDocumentAsync(string name)
+        {
+            TapGestureRecognizer Card()
+            {
+                var views = Views;
+                return views.OfType<TapGestureRecognizer>().FirstOrDefault(g => g.BindingContext is BaseDocumentCollectionItemContentView && views.OfType<Label>().Any(l => l.Text == name && l.BindingContext == g.BindingContext));
+            }
+
+            await ShownAsync<Page>(_ => Card()?.Command?.CanExecute(null) == true);
+            await TapGestureAsync(Card().Command);
+        }
+
+        /// <summary>Opens the Links field of the form in the inline editor on top: its links.</summary>
+        public async Task<ViewEditAllTypeLinkViewModel> FormLinksAsync()
+        {
+            FormViewerInlineLinkFieldViewModel Field() => Views.Select(v => v.BindingContext).OfType<FormViewerInlineLinkFieldViewModel>().FirstOrDefault();
+            await ShownAsync<FormViewerContentPage>(_ => Field() != null);
+            await TapAsync(Field().EditCommand);
+            return (await ShownAsync<ViewEditAllTypeLinkContentPage>(p => p.ViewModel != null)).ViewModel;
+        }
+
+        /// <summary>
+        /// Picks the document named so from the document repository for the links field shown (its documents button, the
+        /// repository picked as their source, the document's card tapped until it is picked): the preview of the documents
+        /// to link.
+        /// </summary>
+        public async Task<LinkDocumentListPreviewViewModel> PickRepositoryDocumentAsync(ViewEditAllTypeLinkViewModel links, string name)
+        {
+            await TapAsync(links.LinkNewDocumentsCommand);
+            await PressItemAsync(global::Presentation.Resources.i18n.Strings.LinkFieldViewEditDocumentLinkViewModelDocumentSourceDialogDocumentRepositoryOptionTitle);
+            await ShownAsync<Page>(p => p.Parent is DocumentRepositoryTabbedPage);
+            // A document not yet downloaded is downloaded by its first tap, and picked by the next.
+            while (Top.Parent is DocumentRepositoryTabbedPage)
+                await TapDocumentAsync(name);
+            return (await ShownAsync<LinkDocumentListPreviewContentPage>(p => p.ViewModel != null)).ViewModel;
+        }
+
+        /// <summary>Links the document named so from the document repository to the links field shown: the field's page closes.</summary>
+        public async Task LinkRepositoryDocumentAsync(ViewEditAllTypeLinkViewModel links, string name)
+        {
+            await TapAsync((await PickRepositoryDocumentAsync(links, name)).LinkDocumentsCommand);
+            await ShownAsync<Page>(p => p is not (ViewEditAllTypeLinkContentPage or LinkDocumentListPreviewContentPage));
         }
 
         /// <summary>Opens the more-actions menu of the page on top and taps its item bound to the command, once the item shows.</summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 using ApplicationService.Contract.Application;
 using ApplicationService.Contract.Message;
@@ -94,6 +95,12 @@ namespace Presentation.Implementation.Presentation.Initializer
             // Returned at once, before the background work finishes. The subscriptions added to it
             // later are ended when it is disposed.
             var disposables = new CompositeDisposable();
+            // Listened for from now on: the start screen may show while the stored state is read
+            // below, and a navigation before the subscription would be missed.
+            var projectListShown = _navigationService
+                .NavigationEvents
+                .FirstOrDefaultAsync(e => e.NavigationAction == NavigationAction.Navigated && e.WeakNavigableViewModel.TryGetTarget(out INavigableViewModel als) && als is ProjectListViewModel)
+                .ToTask();
             Task.Run(async () =>
             {
                 // Both the preview flag and its configuration must be on. If either is off,
@@ -133,9 +140,7 @@ namespace Presentation.Implementation.Presentation.Initializer
                             // only appears once the start screen is showing. FirstOrDefaultAsync
                             // also finishes if the stream completes with no match, and the flow
                             // then goes on.
-                            await _navigationService
-                                .NavigationEvents
-                                .FirstOrDefaultAsync(e => e.NavigationAction == NavigationAction.Navigated && e.WeakNavigableViewModel.TryGetTarget(out INavigableViewModel als) && als is ProjectListViewModel);
+                            await projectListShown;
 
                             string reason = string.Empty;
                             // A session whose last recorded state is Background (the lifecycle

@@ -692,19 +692,27 @@ namespace Program.Tests.Android
         }
 
         /// <summary>
-        /// Taps the card of the document named so on the page on top once its tap can run (it opens the document once
-        /// downloaded, and downloads it before).
+        /// Taps the card of the document named so on the page on top, once its tap can run: it opens (or picks) the
+        /// document; one not yet downloaded is downloaded by a first tap, and tapped again once it can be opened.
         /// </summary>
         public async Task TapDocumentAsync(string name)
         {
-            TapGestureRecognizer Card()
+            BaseDocumentCollectionItemContentView Card()
             {
                 var views = Views;
-                return views.OfType<TapGestureRecognizer>().FirstOrDefault(g => g.BindingContext is BaseDocumentCollectionItemContentView && views.OfType<Label>().Any(l => l.Text == name && l.BindingContext == g.BindingContext));
+                return views.OfType<BaseDocumentCollectionItemContentView>().FirstOrDefault(c => views.OfType<Label>().Any(l => l.Text == name && l.BindingContext == c));
             }
 
-            await ShownAsync<Page>(_ => Card()?.Command?.CanExecute(null) == true);
-            await TapGestureAsync(Card().Command);
+            async Task TapCardAsync() => await TapGestureAsync(Views.OfType<TapGestureRecognizer>().First(g => g.BindingContext == Card()).Command);
+
+            await ShownAsync<Page>(_ => Card() is { } card && (card.SelectCommand?.CanExecute(null) == true || card.DownloadCommand?.CanExecute(null) == true));
+            if (Card().SelectCommand?.CanExecute(null) != true)
+            {
+                await TapCardAsync();
+                await ShownAsync<Page>(_ => Card()?.SelectCommand?.CanExecute(null) == true);
+            }
+
+            await TapCardAsync();
         }
 
         /// <summary>Opens the Links field of the form in the inline editor on top: its links.</summary>
@@ -718,17 +726,14 @@ namespace Program.Tests.Android
 
         /// <summary>
         /// Picks the document named so from the document repository for the links field shown (its documents button, the
-        /// repository picked as their source, the document's card tapped until it is picked): the preview of the documents
-        /// to link.
+        /// repository picked as their source, the document's card tapped): the preview of the documents to link.
         /// </summary>
         public async Task<LinkDocumentListPreviewViewModel> PickRepositoryDocumentAsync(ViewEditAllTypeLinkViewModel links, string name)
         {
             await TapAsync(links.LinkNewDocumentsCommand);
             await PressItemAsync(global::Presentation.Resources.i18n.Strings.LinkFieldViewEditDocumentLinkViewModelDocumentSourceDialogDocumentRepositoryOptionTitle);
             await ShownAsync<Page>(p => p.Parent is DocumentRepositoryTabbedPage);
-            // A document not yet downloaded is downloaded by its first tap, and picked by the next.
-            while (Top.Parent is DocumentRepositoryTabbedPage)
-                await TapDocumentAsync(name);
+            await TapDocumentAsync(name);
             return (await ShownAsync<LinkDocumentListPreviewContentPage>(p => p.ViewModel != null)).ViewModel;
         }
 

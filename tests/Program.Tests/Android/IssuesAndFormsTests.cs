@@ -12,6 +12,7 @@ using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
 using Presentation.ViewModel.Issue.AddEdit.Field;
 using Presentation.ViewModel.Issue.Summary;
 using Presentation.ViewModel.Issue.Detail;
+using Presentation.ViewModel.Issue.History;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Process.Detail;
 using Presentation.ViewModel.Process.Summary;
@@ -323,6 +324,30 @@ namespace Program.Tests.Android
             await program.TapTabAsync<IssueChronologicalHistoryContentPage>();
             string[] Shown() => program.Views.OfType<Label>().Select(l => l.Text).ToArray();
             await program.ShownAsync<IssueChronologicalHistoryContentPage>(_ => new[] { "Description", "Crack widened", "Quantity", "4" }.All(Shown().Contains));
+        }
+
+        [Fact]
+        public async Task AnIssuesHistoryFollowsItsEditsAndItsSwitchesReorderAndFilterIt()
+        {
+            using var program = await LaunchPadAsync();
+            var detail = await SeedIssueAsync(program);
+            // The detail's history card, shown before the edit.
+            await program.SwipeToAsync(2);
+            var history = detail.IssueChronologicalHistoryViewModel;
+            string[] Shown() => program.Views.OfType<Label>().Select(l => l.Text).ToArray();
+            await program.ShownAsync<IssueDetailContentPage>(_ => history.ChronologicalItems.Count == 2 && Shown().Contains("Crack in the lobby wall"));
+
+            await program.TapMenuItemAsync(detail.EditIssueCommand);
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Crack widened", e => e.BindingContext is IssueEditTextFieldViewModel);
+            program.Type("4", e => e.BindingContext is IssueEditIntegerFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+
+            await program.ShownAsync<IssueDetailContentPage>(_ => history.ChronologicalItems.Count == 3 && Shown().Contains("Crack widened") && Shown().Contains("4"));
+            await program.TapAsync(history.SetSnapshotOrderCommand);
+            await program.ShownAsync<IssueDetailContentPage>(_ => history.ChronologicalItems.FirstOrDefault() is IFieldChangesChronologicalItemHistoryViewModel { FieldChanges: var changes } && changes.Count() == 2);
+            await program.TapAsync(history.SetSnapshotModeCommand);
+            await program.ShownAsync<IssueDetailContentPage>(_ => history.ChronologicalItems.Count == 1 && history.ChronologicalItems[0] is IStatusChangeChronologicalItemHistoryViewModel && !Shown().Contains("Crack widened"));
         }
 
         [Fact]

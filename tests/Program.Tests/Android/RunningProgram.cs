@@ -11,6 +11,7 @@ using Android.Content;
 using Android.Runtime;
 using ApplicationService.Android.Notification;
 using ApplicationService.Crash.AppCenter.Service;
+using CarouselView.FormsPlugin.Abstractions;
 using AndroidX.AppCompat.App;
 using Presentation.ViewModel.Finder;
 using Presentation.ViewModel.FormViewer;
@@ -613,6 +614,15 @@ namespace Program.Tests.Android
             var tabbedPage = (TabbedPage)(await ShownAsync<Page>(p => p.Parent is TabbedPage t && t.Children.OfType<TPage>().Any())).Parent;
             await OnMainThreadAsync(() => tabbedPage.CurrentPage = tabbedPage.Children.OfType<TPage>().Single());
             return await ShownAsync<TPage>();
+        }
+
+        /// <summary>Swipes the carousel of the page on top to its page at the position given, once it shows.</summary>
+        public async Task SwipeToAsync(int position)
+        {
+            CarouselViewControl Carousel() => Views.OfType<CarouselViewControl>().FirstOrDefault();
+            await ShownAsync<Page>(_ => Carousel() != null);
+            var carousel = Carousel();
+            await OnMainThreadAsync(() => carousel.Position = position);
         }
 
         /// <summary>Picks the option labelled so in the picker on top, once it shows it, as a tap on its row selects it.</summary>

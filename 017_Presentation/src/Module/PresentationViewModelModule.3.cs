@@ -123,13 +123,13 @@ namespace Presentation.Module {
             builder.Register(c => {
                           // The finder view model needs a factory for its search view model that
                           // already holds the caller's filter initializer. The ResolvedParameter
-                          // matches that factory's parameter type and resolves the factory with
-                          // the initializer as a typed parameter, so each finder gets its own
-                          // initializer.
+                          // matches that factory's parameter type and gives a factory whose filter
+                          // provider runs the initializer, so each finder gets its own preset
+                          // filters.
                           Func<FinderOptions?, Action<IEnumerable<FilterViewModel>>, IssueFinderViewModel> IssueFinderViewModel(IComponentContext c1) =>
                               (options, filterInitializer) => c1.Resolve<IssueFinderViewModel>(TypedParameter.From(options),
                                                                    new ResolvedParameter((p, b) => p.ParameterType == typeof(Func<ISubcategory, IIssueUnifiedSearchViewModelDelegate, IssueUnifiedSearchViewModel>),
-                                                                                         (p, b) => c1.Resolve<Func<ISubcategory, IIssueUnifiedSearchViewModelDelegate, IssueUnifiedSearchViewModel>>(TypedParameter.From(filterInitializer))));
+                                                                                         UnifiedSearchIssueFilterProviderDelegate(filterInitializer)));
 
                           return IssueFinderViewModel(c.Resolve<IComponentContext>());
                       }).As<Func<FinderOptions?, Action<IEnumerable<FilterViewModel>>, IssueFinderViewModel>>()
@@ -173,7 +173,7 @@ namespace Presentation.Module {
                           Func<FinderOptions?, Action<IEnumerable<FilterViewModel>>, ProcessFinderViewModel> IssueFinderViewModel(IComponentContext c1) =>
                               (options, filterInitializer) => c1.Resolve<ProcessFinderViewModel>(TypedParameter.From(options),
                                                                     new ResolvedParameter((p, b) => p.ParameterType == typeof(Func<ISubcategory, IProcessUnifiedSearchViewModelDelegate, ProcessUnifiedSearchViewModel>),
-                                                                                          (p, b) => c1.Resolve<Func<ISubcategory, IProcessUnifiedSearchViewModelDelegate, ProcessUnifiedSearchViewModel>>(TypedParameter.From(filterInitializer))));
+                                                                                          UnifiedSearchProcessFilterProviderDelegate(filterInitializer)));
 
                           return IssueFinderViewModel(c.Resolve<IComponentContext>());
                       }).As<Func<FinderOptions?, Action<IEnumerable<FilterViewModel>>, ProcessFinderViewModel>>()

@@ -297,6 +297,26 @@ namespace Program.Tests.Android
         }
 
         [Fact]
+        public async Task TheAssignedToMyTeamTileOpensTheFinderWithItsPresetFilters()
+        {
+            using var program = await LaunchPadAsync();
+            // An observation added here is assigned to the user's team; the seed's stays unassigned.
+            var finder = await program.NewObservationAsync();
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Loose tile", e => e.BindingContext is IssueEditTextFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+            await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2);
+            await program.TapAsync(finder.BackCommand);
+
+            BaseFeatureItemViewModel Tile() => program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == string.Format(Strings.ProjectLaunchPadFeatureAssignedToMyTeamTitle, "Site team"));
+            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Tile() != null);
+            await program.TapAsync(Tile().FeatureCommand);
+            var assigned = await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel?.Results is [{ ClientId: not "OBS-001" }] && !((ICommand)p.ViewModel.UnifiedSearchViewModel.ApplyFiltersCommand).CanExecute(null));
+            await program.TapAsync(await program.BoundCommandAsync(nameof(assigned.ShowBackLayerCommand)));
+            await program.ShownAsync<IssueFinderBackdropContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == Strings.UnifiedSearchIssueAssignedToMyTeamCriteriaTitle));
+        }
+
+        [Fact]
         public async Task AnIssuesHistoryOpensAndCloses()
         {
             using var program = await LaunchPadAsync();

@@ -124,7 +124,8 @@ namespace Presentation.Module {
                           // The finder view model needs a factory for its search view model that
                           // already holds the caller's filter initializer. The ResolvedParameter
                           // matches that factory's parameter type and gives a factory whose filter
-                          // provider runs the initializer, so each finder gets its own initializer.
+                          // provider runs the initializer, so each finder gets its own preset
+                          // filters.
                           Func<FinderOptions?, Action<IEnumerable<FilterViewModel>>, IssueFinderViewModel> IssueFinderViewModel(IComponentContext c1) =>
                               (options, filterInitializer) => c1.Resolve<IssueFinderViewModel>(TypedParameter.From(options),
                                                                    new ResolvedParameter((p, b) => p.ParameterType == typeof(Func<ISubcategory, IIssueUnifiedSearchViewModelDelegate, IssueUnifiedSearchViewModel>),

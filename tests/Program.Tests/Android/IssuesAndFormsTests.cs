@@ -18,6 +18,7 @@ using Presentation.ViewModel.Issue.Summary;
 using Presentation.ViewModel.Issue.Detail;
 using Presentation.ViewModel.LinkField.Add.Document.Action;
 using Presentation.ViewModel.LinkField.ViewEdit;
+using Presentation.ViewModel.Issue.History;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Process.Detail;
 using Presentation.ViewModel.Process.Summary;
@@ -376,6 +377,26 @@ namespace Program.Tests.Android
         }
 
         [Fact]
+        public async Task TheAssignedToMyTeamTileOpensTheFinderWithItsPresetFilters()
+        {
+            using var program = await LaunchPadAsync();
+            // An observation added here is assigned to the user's team; the seed's stays unassigned.
+            var finder = await program.NewObservationAsync();
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Loose tile", e => e.BindingContext is IssueEditTextFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+            await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2);
+            await program.TapAsync(finder.BackCommand);
+
+            BaseFeatureItemViewModel Tile() => program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == string.Format(Strings.ProjectLaunchPadFeatureAssignedToMyTeamTitle, "Site team"));
+            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Tile() != null);
+            await program.TapAsync(Tile().FeatureCommand);
+            var assigned = await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel?.Results is [{ ClientId: not "OBS-001" }] && !((ICommand)p.ViewModel.UnifiedSearchViewModel.ApplyFiltersCommand).CanExecute(null));
+            await program.TapAsync(await program.BoundCommandAsync(nameof(assigned.ShowBackLayerCommand)));
+            await program.ShownAsync<IssueFinderBackdropContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == Strings.UnifiedSearchIssueAssignedToMyTeamCriteriaTitle));
+        }
+
+        [Fact]
         public async Task AnIssuesHistoryOpensAndCloses()
         {
             using var program = await LaunchPadAsync();
@@ -403,6 +424,30 @@ namespace Program.Tests.Android
             await program.TapTabAsync<IssueChronologicalHistoryContentPage>();
             string[] Shown() => program.Views.OfType<Label>().Select(l => l.Text).ToArray();
             await program.ShownAsync<IssueChronologicalHistoryContentPage>(_ => new[] { "Description", "Crack widened", "Quantity", "4" }.All(Shown().Contains));
+        }
+
+        [Fact]
+        public async Task AnIssuesHistoryFollowsItsEditsAndItsSwitchesReorderAndFilterIt()
+        {
+            using var program = await LaunchPadAsync();
+            var detail = await SeedIssueAsync(program);
+            // The detail's history card, shown before the edit.
+            await program.SwipeToAsync(2);
+            var history = detail.IssueChronologicalHistoryViewModel;
+            string[] Shown() => program.Views.OfType<Label>().Select(l => l.Text).ToArray();
+            await program.ShownAsync<IssueDetailContentPage>(_ => history.ChronologicalItems.Count == 2 && Shown().Contains("Crack in the lobby wall"));
+
+            await program.TapMenuItemAsync(detail.EditIssueCommand);
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Crack widened", e => e.BindingContext is IssueEditTextFieldViewModel);
+            program.Type("4", e => e.BindingContext is IssueEditIntegerFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+
+            await program.ShownAsync<IssueDetailContentPage>(_ => history.ChronologicalItems.Count == 3 && Shown().Contains("Crack widened") && Shown().Contains("4"));
+            await program.TapAsync(history.SetSnapshotOrderCommand);
+            await program.ShownAsync<IssueDetailContentPage>(_ => history.ChronologicalItems.FirstOrDefault() is IFieldChangesChronologicalItemHistoryViewModel { FieldChanges: var changes } && changes.Count() == 2);
+            await program.TapAsync(history.SetSnapshotModeCommand);
+            await program.ShownAsync<IssueDetailContentPage>(_ => history.ChronologicalItems.Count == 1 && history.ChronologicalItems[0] is IStatusChangeChronologicalItemHistoryViewModel && !Shown().Contains("Crack widened"));
         }
 
         [Fact]

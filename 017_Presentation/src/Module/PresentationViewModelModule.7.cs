@@ -56,8 +56,7 @@ namespace Presentation.Module
 
             // The placement mode is read from the feature flag once, when the view model is built.
             builder.RegisterType<PlanViewerControlViewModel>().AsSelf()
-                .WithParameter((p, c) => p.ParameterType == typeof(IObservable<PlanViewerControlViewModel.PlacementMode>), (_, c) => Observable.Return(c.Resolve<IFeatureFlagProvider>().PlanViewerTapPlacementEnabled ? PlanViewerControlViewModel.PlacementMode.DragAndTap : PlanViewerControlViewModel.PlacementMode.Drag))
-                .InstancePerMatchingLifetimeScope(ContainerLifetime.User);
+                .WithParameter((p, c) => p.ParameterType == typeof(IObservable<PlanViewerControlViewModel.PlacementMode>), (_, c) => Observable.Return(c.Resolve<IFeatureFlagProvider>().PlanViewerTapPlacementEnabled ? PlanViewerControlViewModel.PlacementMode.DragAndTap : PlanViewerControlViewModel.PlacementMode.Drag));
             builder.RegisterType<PlanViewerNavigationService>().AsSelf().InstancePerMatchingLifetimeScope(ContainerLifetime.User);
 
             // Gets the same lazy app-version Func as the about menu.

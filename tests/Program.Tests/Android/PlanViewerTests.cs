@@ -32,15 +32,16 @@ namespace Program.Tests.Android
         public PlanViewerTests(CompanyServer server) => _server = server;
 
         /// <summary>
-        /// Opens the plans from the launch pad and plays the viewer's page in its web view: the page reports it is
-        /// initialized, ready, and once it is given the drawing, loaded (it gives the id of the drawing it was given).
-        /// Gives the page and its web view once the drawing, its locations and its issues are sent.
+        /// Opens the plans from the launch pad (or as the function given opens them) and plays the viewer's page in its
+        /// web view: the page reports it is initialized, ready, and once it is given the drawing, loaded (it gives the
+        /// id of the drawing it was given). Gives the page and its web view once the drawing, its locations and its
+        /// issues are sent.
         /// </summary>
-        private static async Task<(PlanViewerContentPage Page, global::Android.Webkit.WebView WebView)> PlansShownAsync(RunningProgram program)
+        private static async Task<(PlanViewerContentPage Page, global::Android.Webkit.WebView WebView)> PlansShownAsync(RunningProgram program, Func<Task> open = null)
         {
             BaseFeatureItemViewModel ViewPlans() => program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == Strings.ProjectLaunchPadFeatureViewPlansTitle);
             await program.ShownAsync<ProjectLaunchPadContentPage>(_ => ViewPlans() != null);
-            await program.TapAsync(ViewPlans().FeatureCommand);
+            await (open?.Invoke() ?? program.TapAsync(ViewPlans().FeatureCommand));
 
             global::Android.Webkit.WebView NativeWebView() => program.Views.OfType<PlanViewerWebView>().SingleOrDefault() is { } view
                 ? ((ViewRenderer<WebView, global::Android.Webkit.WebView>)Platform.GetRenderer(view))?.Control
@@ -118,6 +119,31 @@ namespace Program.Tests.Android
             await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Skip(sent).Any(s => s.StartsWith("moveToSelectedPosition(")));
             var position = Regex.Match(webView.EvaluatedScripts.Skip(sent).First(s => s.StartsWith("moveToSelectedPosition(")), @"position: (.*)\}\)$").Groups[1].Value;
             Assert.Equal(((double)lobby["x"], (double)lobby["y"]), ((double)JObject.Parse(position)["x"], (double)JObject.Parse(position)["y"]));
+        }
+
+        /// <summary>
+        /// The plans open again once left, from the launch pad's tile and from a location's code scanned by its QR code
+        /// search: each time the viewer is sent its drawing.
+        /// </summary>
+        [Fact]
+        public async Task ThePlanViewerOpensAgainFromTheTileAndFromTheQrCodeSearch()
+        {
+            using var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url);
+            var (page, _) = await PlansShownAsync(program);
+            await program.TapAsync(page.ViewModel.BackCommand);
+            (page, _) = await PlansShownAsync(program);
+            await program.TapAsync(page.ViewModel.BackCommand);
+
+            ScannerAndPushTests.PointCameraAt("locationId=l-lobby");
+            try
+            {
+                await PlansShownAsync(program, () => ScannerAndPushTests.SearchAsync(program, Strings.ProjectLaunchPadShortcutItemLocationAndItemSearchLocationDialogOptionTitle));
+            }
+            finally
+            {
+                ScannerAndPushTests.PointCameraAt(null);
+            }
         }
 
         /// <summary>

@@ -40,7 +40,7 @@ namespace Program.Tests.Android
         /// Points the camera at a QR code of the text: a picture of it (PNG) that the scanner's setting names; no
         /// text takes the setting away.
         /// </summary>
-        private static void PointCameraAt(string text)
+        internal static void PointCameraAt(string text)
         {
             if (text == null)
             {
@@ -63,7 +63,7 @@ namespace Program.Tests.Android
         }
 
         /// <summary>Taps the launch pad's QR code search and picks the search of the option given in its dialog.</summary>
-        private static async Task SearchAsync(RunningProgram program, string option)
+        internal static async Task SearchAsync(RunningProgram program, string option)
         {
             await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemQRCodeSearchTitle));
             await RunningProgram.PressAsync(option);

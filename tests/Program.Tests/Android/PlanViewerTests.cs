@@ -12,6 +12,9 @@ using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.Controls.WebView;
 using TalreRen.Forms.Droid.Implementation.Presentation.UI.Generic;
+using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.Issue.AddEdit;
+using TalreRen.Forms.View.Issue.Detail;
 using TalreRen.Forms.View.Location;
 using TalreRen.Forms.View.PlanViewer;
 using TalreRen.Forms.View.Project.LaunchPad;
@@ -35,9 +38,9 @@ namespace Program.Tests.Android
         /// Opens the plans from the launch pad (or as the function given opens them) and plays the viewer's page in its
         /// web view: the page reports it is initialized, ready, and once it is given the drawing, loaded (it gives the
         /// id of the drawing it was given). Gives the page and its web view once the drawing, its locations and its
-        /// issues are sent.
+        /// issues (its processes, where it shows no issue) are sent.
         /// </summary>
-        private static async Task<(PlanViewerContentPage Page, global::Android.Webkit.WebView WebView)> PlansShownAsync(RunningProgram program, Func<Task> open = null)
+        private static async Task<(PlanViewerContentPage Page, global::Android.Webkit.WebView WebView)> PlansShownAsync(RunningProgram program, Func<Task> open = null, bool issuesShown = true)
         {
             BaseFeatureItemViewModel ViewPlans() => program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == Strings.ProjectLaunchPadFeatureViewPlansTitle);
             await program.ShownAsync<ProjectLaunchPadContentPage>(_ => ViewPlans() != null);
@@ -64,7 +67,7 @@ namespace Program.Tests.Android
             await program.ShownAsync<PlanViewerContentPage>(_ => drawingId != null);
             bridge.HandleMessage("{\"Name\":\"PlanViewerLoaded\"}");
             await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Any(s => s.StartsWith("window.talreren.planViewer.setLocations"))
-                                                             && webView.EvaluatedScripts.Contains("setAccumulatedIssues();"));
+                                                             && webView.EvaluatedScripts.Contains(issuesShown ? "setAccumulatedIssues();" : "setAccumulatedProcesses();"));
             return (page, webView);
         }
 
@@ -210,6 +213,56 @@ namespace Program.Tests.Android
             await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<SearchBar>().SingleOrDefault()?.Placeholder == Strings.PlanViewerSearchModeSearchLocationPlaceholder);
             program.Type(text);
             await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.Select(v => v.BindingContext).OfType<LocationSearchResultItemViewModel>().Any(r => r.Title == title));
+        }
+
+        /// <summary>
+        /// The viewer's page offers its views, each reached by a tap: home shows the project's main drawing; with the
+        /// seed observation closed (from its detail), the plan hides it until the filter shows closed items, and hides
+        /// it again; a warning the viewer raises shows with its actions, and Reload makes the viewer anew.
+        /// </summary>
+        [Fact]
+        public async Task ThePlanViewersHomeFilterAndWarningAreReachedByTaps()
+        {
+            using var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url);
+            await program.TapQualityTileAsync("Observations");
+            var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            await program.TapGestureAsync(finder.SelectIssueCommand);
+            var detail = (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapMenuItemAsync(detail.ChangeStatusCommand);
+            var status = (await program.ShownAsync<AddIssueStatusPopupPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapAsync(status.EditStatusCommand);
+            await program.PickAsync("Closed");
+            await program.TapAsync((await program.ShownAsync<AddIssueStatusPopupPage>(_ => status.IsStatusChanged)).ViewModel.SaveCommand);
+            await program.ShownAsync<IssueDetailContentPage>(_ => detail.Status?.Title == "Closed");
+            await program.TapAsync(detail.BackCommand);
+            await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>()).ViewModel.BackCommand);
+            var (page, webView) = await PlansShownAsync(program, issuesShown: false);
+            Assert.DoesNotContain(webView.EvaluatedScripts, s => s.Contains("\"id\":\"i-crack\""));
+
+            await program.TapAsync(page.ViewModel.PlanViewerNavigationViewModel.HomeCommand);
+            await program.ShownAsync<PlanViewerContentPage>(p => p.ViewModel.DrawingTitle == "Level 1 plan");
+
+            // The filter shows the closed observation, then hides it.
+            var sent = webView.EvaluatedScripts.Count;
+            await program.TapAsync(page.ViewModel.SetPlanViewerModeCommand, p => p is PlanViewerViewModel.PlanViewerMode.Filtering);
+            await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.Any(v => v is Label { Text: var text } && text == Strings.PlanViewerFilterShowClosedItemMessage));
+            await program.TapAsync(page.ViewModel.PlanViewerFilterViewModel.SetShowClosedItemsCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<Switch>().Single().IsToggled
+                                                             && webView.EvaluatedScripts.Skip(sent).Any(s => s.StartsWith("accumulateIssues(") && s.Contains("\"id\":\"i-crack\"")));
+            sent = webView.EvaluatedScripts.Count;
+            await program.TapAsync(page.ViewModel.PlanViewerFilterViewModel.SetShowClosedItemsCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => !program.Views.OfType<Switch>().Single().IsToggled && webView.EvaluatedScripts.Skip(sent).Contains("setAccumulatedIssues();"));
+            Assert.DoesNotContain(webView.EvaluatedScripts.Skip(sent), s => s.Contains("\"id\":\"i-crack\""));
+
+            // The warning the page's error raises shows with its actions; Reload makes the viewer's web view anew.
+            var viewer = program.Views.OfType<PlanViewerWebView>().Single();
+            Send(webView, "PlanViewerError", new { type = "unknown", message = "The page broke" });
+            await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == Strings.PlanViewerRenderingExceptionErrorMessage)
+                                                             && program.Views.OfType<Xamarin.Forms.Button>().Any(b => b.Text == Strings.InformativeMessageDismissActionTitle));
+            await program.TapAsync(program.Views.OfType<Xamarin.Forms.Button>().Single(b => b.Text == Strings.PlanViewerRenderingExceptionReloadActionTitle).Command);
+            await program.ShownAsync<PlanViewerContentPage>(_ => !program.Views.OfType<Label>().Any(l => l.Text == Strings.PlanViewerRenderingExceptionErrorMessage)
+                                                             && program.Views.OfType<PlanViewerWebView>().SingleOrDefault() is { } shown && shown != viewer);
         }
     }
 }

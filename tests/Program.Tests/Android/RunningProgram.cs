@@ -336,14 +336,15 @@ namespace Program.Tests.Android
         /// <summary>
         /// Taps the view of the page on top that is bound to the command: a button, a gesture, a
         /// toolbar or menu item, or any other view or behavior whose property holds it (the command
-        /// runs with the parameter given beside it, as a tap runs it), if it can execute.
+        /// runs with the parameter given beside it, as a tap runs it), if it can execute; of several views bound to
+        /// it, the one whose parameter matches, if a match is given.
         /// </summary>
-        public async Task TapAsync(ICommand command)
+        public async Task TapAsync(ICommand command, Func<object, bool> parameterMatch = null)
         {
             // A user waits until the view is there and enabled.
             for (var i = 0; i < 100; i++)
             {
-                var (view, parameter) = Bound(command);
+                var (view, parameter) = Bound(command, parameterMatch);
                 if (view != null && command.CanExecute(parameter) && view is not VisualElement { IsEnabled: false } || i == 99 && view != null)
                 {
                     var tapped = view is TapGestureRecognizer recognizer ? Views.OfType<View>().First(v => v.GestureRecognizers.Contains(recognizer)) : null;
@@ -382,12 +383,12 @@ namespace Program.Tests.Android
         }
 
         /// <summary>The view of the page on top bound to the command (a button, gesture or item before any other), and the parameter its tap gives.</summary>
-        private (BindableObject View, object Parameter) Bound(ICommand command)
+        private (BindableObject View, object Parameter) Bound(ICommand command, Func<object, bool> parameterMatch = null)
         {
             // The app may change a view's properties as they are read: the next try reads them again.
             try
             {
-                return BoundOnce(command);
+                return BoundOnce(command, parameterMatch);
             }
             catch (InvalidOperationException)
             {
@@ -395,15 +396,17 @@ namespace Program.Tests.Android
             }
         }
 
-        private (BindableObject View, object Parameter) BoundOnce(ICommand command)
+        private (BindableObject View, object Parameter) BoundOnce(ICommand command, Func<object, bool> parameterMatch)
         {
             foreach (var view in Views.OrderBy(v => v is IButtonController or TapGestureRecognizer or IMenuItemController ? 0 : 1))
             {
                 var (property, _) = Properties(view).FirstOrDefault(p => p.Value == command);
                 if (property != null)
                 {
-                    return (view, Properties(view).FirstOrDefault(p => p.Property.PropertyName == property.PropertyName + "Parameter"
-                                                                    || p.Property.PropertyName == property.PropertyName.Replace("Command", "CommandParameter")).Value);
+                    var parameter = Properties(view).FirstOrDefault(p => p.Property.PropertyName == property.PropertyName + "Parameter"
+                                                                      || p.Property.PropertyName == property.PropertyName.Replace("Command", "CommandParameter")).Value;
+                    if (parameterMatch == null || parameterMatch(parameter))
+                        return (view, parameter);
                 }
             }
 

@@ -90,7 +90,7 @@ namespace Xamarin.Forms.Platform.Android
             {
                 UpdateBackgroundColor();
             }
-            else if (AutoPackage && e.PropertyName == nameof(IPageContainer<Page>.CurrentPage))
+            else if (AutoPackage && Element is IPageContainer<Page> && e.PropertyName == nameof(IPageContainer<Page>.CurrentPage))
             {
                 PackageChildren(ShownChildren(Element));
             }

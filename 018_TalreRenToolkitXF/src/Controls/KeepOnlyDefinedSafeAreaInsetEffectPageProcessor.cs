@@ -7,14 +7,13 @@ namespace TalreRen.Toolkit.XF.Controls {
         public SafeAreaInsets InsetsToKeep { get; set; }
 
         /// <summary>
-        /// ORs together the insets of every SafeAreaInsetEffect on the page. Aggregate without a
-        /// seed throws when the page has none.
+        /// ORs together the insets of every SafeAreaInsetEffect on the page (none when it has none).
         /// </summary>
         public void Process(Page page) {
             var definedEffects = page.Effects.Where(e => e is SafeAreaInsetEffect);
             var reduced = definedEffects
                 .Select(effect => ((SafeAreaInsetEffect)effect).Insets)
-                .Aggregate((acc, inset) => acc | inset);
+                .Aggregate(SafeAreaInsets.None, (acc, inset) => acc | inset);
             InsetsToKeep = reduced;
         }
     }

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Presentation.Resources.i18n;
+using Presentation.ViewModel.Location;
 using Presentation.ViewModel.PlanViewer;
 using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Program.Tests.Server;
@@ -17,6 +18,7 @@ using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.Issue.Detail;
 using TalreRen.Forms.View.Location;
 using TalreRen.Forms.View.PlanViewer;
+using TalreRen.Forms.View.PlanViewer.Add;
 using TalreRen.Forms.View.Project.LaunchPad;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
@@ -84,6 +86,11 @@ namespace Program.Tests.Android
             list.NotifyRowTapped(group, groups[group].FindIndex(r => match(r)));
         }
 
+        /// <summary>Taps the location on the plan: the page reports the location clicked.</summary>
+        private static void TapLocation(global::Android.Webkit.WebView webView, string locationId) =>
+            ((WebViewWebViewDelegate.JSBridge)webView.JavascriptInterfaces["jsBridge"])
+            .HandleMessage(JsonConvert.SerializeObject(new { Name = "PlanViewerLocationClick", Data = JsonConvert.SerializeObject(new { LocationIds = new[] { locationId } }) }));
+
         /// <summary>
         /// "View plans" shows the default drawing: the viewer is sent the drawing, its location and its issue. Its
         /// search, opened and switched to locations, finds nothing for "zzz" and the Lobby for "Lob"; picking the
@@ -147,6 +154,33 @@ namespace Program.Tests.Android
             {
                 ScannerAndPushTests.PointCameraAt(null);
             }
+        }
+
+        /// <summary>
+        /// A location tapped on the plan, as the page reports it: its detail opens in the left panel, with its title
+        /// and its items by kind, an observation and an inspection; the viewer's "Add item" lists the kinds of item.
+        /// </summary>
+        [Fact]
+        public async Task ALocationTappedOnThePlanShowsItsItemsAndAddItemListsTheirKinds()
+        {
+            using var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url);
+            var (page, webView) = await PlansShownAsync(program);
+
+            TapLocation(webView, "l-lobby");
+            await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == "Lobby" && l.BindingContext is LocationDetailViewModel));
+            await program.ExpandAsync("Quality");
+            bool Counted(string kind)
+            {
+                var labels = program.Views.OfType<Label>().ToList();
+                return labels.Any(l => l.Text == kind && labels.Any(c => c.Text == "1" && c.BindingContext == l.BindingContext));
+            }
+            await program.ShownAsync<PlanViewerContentPage>(_ => Counted("Observations") && Counted("Inspections"));
+
+            await program.TapAsync(page.ViewModel.AddPlanViewerItemCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<PlanViewerSelectItemToAddContentPage>().Any());
+            await program.ExpandAsync("Quality");
+            await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<Label>().Count(l => l.Text is "Observations" or "Inspections") == 2);
         }
 
         /// <summary>

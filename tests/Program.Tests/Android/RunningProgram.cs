@@ -300,6 +300,12 @@ namespace Program.Tests.Android
                 children = children.Concat(tableView.Root.SelectMany(section => section));
             }
 
+            // A page embedded in a view (a side panel's navigation) shows its current page.
+            if (element is TalreRen.Toolkit.XF.Controls.EmbeddedPageContentView embedded)
+            {
+                children = children.Append(embedded.CurrentPage);
+            }
+
             foreach (var child in children.Where(c => c != null).Distinct())
             {
                 foreach (var descendant in Walk(child))
@@ -506,14 +512,27 @@ namespace Program.Tests.Android
         /// <summary>Opens the launch pad's Quality group and taps its tile of the title given.</summary>
         public async Task TapQualityTileAsync(string title)
         {
-            Expander Quality() => Views.OfType<Expander>().FirstOrDefault(e => (e.BindingContext as BaseFeatureItemViewModel)?.Title == "Quality");
-            await ShownAsync<ProjectLaunchPadContentPage>(_ => Quality() != null);
-            var quality = Quality();
-            if (!quality.IsExpanded)
-                await OnMainThreadAsync(() => ((TapGestureRecognizer)quality.Header.GestureRecognizers.Single()).SendTapped(quality.Header));
+            await ShownAsync<ProjectLaunchPadContentPage>();
+            await ExpandAsync("Quality");
             BaseFeatureItemViewModel Tile() => Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == title);
             await ShownAsync<ProjectLaunchPadContentPage>(_ => Tile() != null);
             await TapAsync(Tile().FeatureCommand);
+        }
+
+        /// <summary>Opens the group of the page on top whose header reads so (a tap on its expander's header), once it shows.</summary>
+        public async Task ExpandAsync(string title)
+        {
+            static bool Under(Element element, Element header) => element != null && (element == header || Under(element.Parent, header));
+            Expander Group()
+            {
+                var views = Views;
+                return views.OfType<Expander>().FirstOrDefault(e => views.OfType<Label>().Any(l => l.Text == title && Under(l, e.Header)));
+            }
+
+            await ShownAsync<Page>(_ => Group() != null);
+            var group = Group();
+            if (!group.IsExpanded)
+                await OnMainThreadAsync(() => ((TapGestureRecognizer)group.Header.GestureRecognizers.Single()).SendTapped(group.Header));
         }
 
         /// <summary>

@@ -7,7 +7,10 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.Location;
+using Presentation.ViewModel.Issue.AddEdit.Field;
+using Presentation.ViewModel.LinkField.Add;
 using Presentation.ViewModel.PlanViewer;
+using Presentation.ViewModel.PlanViewer.Add;
 using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Program.Tests.Server;
 using Program.Tests.Views;
@@ -16,6 +19,8 @@ using TalreRen.Forms.Droid.Implementation.Presentation.UI.Generic;
 using TalreRen.Forms.View.Finder;
 using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.Issue.Detail;
+using TalreRen.Forms.View.LinkField.Add;
+using TalreRen.Forms.View.LinkField.ViewEdit;
 using TalreRen.Forms.View.Location;
 using TalreRen.Forms.View.PlanViewer;
 using TalreRen.Forms.View.PlanViewer.Add;
@@ -37,21 +42,23 @@ namespace Program.Tests.Android
         public PlanViewerTests(CompanyServer server) => _server = server;
 
         /// <summary>
-        /// Opens the plans from the launch pad (or as the function given opens them) and plays the viewer's page in its
-        /// web view: the page reports it is initialized, ready, and once it is given the drawing, loaded (it gives the
+        /// Opens the plans from the launch pad (or as the function given opens them, the viewer's page on top or
+        /// embedded in the page on top) and plays the viewer's page in its web view: the page reports it is initialized, ready, and once it is given the drawing, loaded (it gives the
         /// id of the drawing it was given). Gives the page and its web view once the drawing, its locations and its
         /// issues (its processes, where it shows no issue) are sent.
         /// </summary>
         private static async Task<(PlanViewerContentPage Page, global::Android.Webkit.WebView WebView)> PlansShownAsync(RunningProgram program, Func<Task> open = null, bool issuesShown = true)
         {
             BaseFeatureItemViewModel ViewPlans() => program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == Strings.ProjectLaunchPadFeatureViewPlansTitle);
-            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => ViewPlans() != null);
+            if (open == null)
+                await program.ShownAsync<ProjectLaunchPadContentPage>(_ => ViewPlans() != null);
             await (open?.Invoke() ?? program.TapAsync(ViewPlans().FeatureCommand));
 
             global::Android.Webkit.WebView NativeWebView() => program.Views.OfType<PlanViewerWebView>().SingleOrDefault() is { } view
                 ? ((ViewRenderer<WebView, global::Android.Webkit.WebView>)Platform.GetRenderer(view))?.Control
                 : null;
-            var page = await program.ShownAsync<PlanViewerContentPage>(_ => NativeWebView()?.Url?.EndsWith("index.html#/plan-viewer") == true);
+            await program.ShownAsync<Page>(_ => NativeWebView()?.Url?.EndsWith("index.html#/plan-viewer") == true);
+            var page = program.Views.OfType<PlanViewerContentPage>().First();
             var webView = NativeWebView();
             string drawingId = null;
             webView.Page = script =>
@@ -64,12 +71,12 @@ namespace Program.Tests.Android
 
             var bridge = (WebViewWebViewDelegate.JSBridge)webView.JavascriptInterfaces["jsBridge"];
             bridge.HandleMessage("{\"Name\":\"TalreRenWrapperInitialized\"}");
-            await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Contains("setPlanViewerEventHandler()"));
+            await program.ShownAsync<Page>(_ => webView.EvaluatedScripts.Contains("setPlanViewerEventHandler()"));
             bridge.HandleMessage("{\"Name\":\"PlanViewerReady\"}");
-            await program.ShownAsync<PlanViewerContentPage>(_ => drawingId != null);
+            await program.ShownAsync<Page>(_ => drawingId != null);
             bridge.HandleMessage("{\"Name\":\"PlanViewerLoaded\"}");
-            await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Any(s => s.StartsWith("window.talreren.planViewer.setLocations"))
-                                                             && webView.EvaluatedScripts.Contains(issuesShown ? "setAccumulatedIssues();" : "setAccumulatedProcesses();"));
+            await program.ShownAsync<Page>(_ => webView.EvaluatedScripts.Any(s => s.StartsWith("window.talreren.planViewer.setLocations"))
+                                               && webView.EvaluatedScripts.Contains(issuesShown ? "setAccumulatedIssues();" : "setAccumulatedProcesses();"));
             return (page, webView);
         }
 
@@ -297,6 +304,56 @@ namespace Program.Tests.Android
             await program.TapAsync(program.Views.OfType<Xamarin.Forms.Button>().Single(b => b.Text == Strings.PlanViewerRenderingExceptionReloadActionTitle).Command);
             await program.ShownAsync<PlanViewerContentPage>(_ => !program.Views.OfType<Label>().Any(l => l.Text == Strings.PlanViewerRenderingExceptionErrorMessage)
                                                              && program.Views.OfType<PlanViewerWebView>().SingleOrDefault() is { } shown && shown != viewer);
+        }
+
+        /// <summary>
+        /// A new observation is linked from the plan to the seed observation's link field: the field's "new items"
+        /// opens the plan, whose + lists the kinds of item to add; the observation (its profile picked, its location
+        /// tapped on the plan, its fields filled and saved) is selected, and Done links it to the field.
+        /// </summary>
+        [Fact]
+        public async Task ANewIssueIsLinkedFromThePlanToTheObservationsLinkField()
+        {
+            using var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url);
+            await program.TapQualityTileAsync("Observations");
+            var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            await program.TapGestureAsync(finder.SelectIssueCommand);
+            var detail = (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapMenuItemAsync(detail.EditIssueCommand);
+            var observation = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditLinkFieldViewModel))).ViewModel;
+            var field = program.Views.Select(v => v.BindingContext).OfType<IssueEditLinkFieldViewModel>().First();
+            Assert.True(string.IsNullOrEmpty(field.Value));
+            await program.TapAsync(field.EditCommand);
+            var links = (await program.ShownAsync<ViewEditAllTypeLinkContentPage>(p => p.ViewModel != null)).ViewModel;
+
+            LinkItemFromPlanViewerViewModel link = null;
+            var (page, webView) = await PlansShownAsync(program, async () =>
+            {
+                await program.TapAsync(links.LinkNewItemsCommand);
+                link = (await program.ShownAsync<LinkItemFromPlanViewerContentPage>(p => p.ViewModel != null)).ViewModel;
+            }, issuesShown: false);
+            await program.TapAsync(link.AddItemCommand);
+            await program.ShownAsync<LinkItemFromPlanViewerContentPage>(_ => program.Views.OfType<PlanViewerSelectItemToAddContentPage>().Any());
+            await program.ExpandAsync("Quality");
+            var kinds = program.Views.OfType<PlanViewerSelectItemToAddContentPage>().Single().ViewModel;
+            await program.TapAsync(kinds.SelectItemCommand, k => (k as ItemGroupViewModel)?.Title == "Observations");
+            await program.PickAsync("Observation");
+            // Placed at the Lobby, tapped on the plan.
+            await program.ShownAsync<LinkItemFromPlanViewerContentPage>(_ => page.ViewModel.PlanViewerControlViewModel.SelectLocationSession != null);
+            TapLocation(webView, "l-lobby");
+
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Handrail loose", e => e.BindingContext is IssueEditTextFieldViewModel);
+            program.Type("1", e => e.BindingContext == edit.IssueFields.OfType<IssueEditIntegerFieldViewModel>().Single());
+            await program.TapAsync(edit.IssueFields.OfType<IssueEditListFieldViewModel>().Single().ChangeValueCommand);
+            await program.PickAsync("High");
+            await program.TapAsync(edit.SaveCommand);
+            await program.ShownAsync<LinkItemFromPlanViewerContentPage>(_ => link.SelectedItemsViewModel.SelectedCountTitle?.StartsWith("1 ") == true);
+            await program.TapAsync(link.DoneCommand);
+            await program.ShownAsync<IssueEditContentPage>(_ => field.Value == "1");
+            await program.TapAsync(observation.SaveCommand);
+            await program.ShownAsync<IssueDetailContentPage>();
         }
     }
 }

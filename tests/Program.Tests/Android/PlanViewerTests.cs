@@ -259,10 +259,11 @@ namespace Program.Tests.Android
         /// <summary>
         /// The viewer's page offers its views, each reached by a tap: home shows the project's main drawing; with the
         /// seed observation closed (from its detail), the plan hides it until the filter shows closed items, and hides
-        /// it again; a warning the viewer raises shows with its actions, and Reload makes the viewer anew.
+        /// it again; once an observation is added from the plan's +, the quick add saves another like it; a warning the
+        /// viewer raises shows with its actions, and Reload makes the viewer anew.
         /// </summary>
         [Fact]
-        public async Task ThePlanViewersHomeFilterAndWarningAreReachedByTaps()
+        public async Task ThePlanViewersHomeFilterQuickAddAndWarningAreReachedByTaps()
         {
             using var program = RunningProgram.Start();
             await program.LaunchPadAsync(_server.Url);
@@ -295,6 +296,17 @@ namespace Program.Tests.Android
             await program.TapAsync(page.ViewModel.PlanViewerFilterViewModel.SetShowClosedItemsCommand);
             await program.ShownAsync<PlanViewerContentPage>(_ => !program.Views.OfType<Switch>().Single().IsToggled && webView.EvaluatedScripts.Skip(sent).Contains("setAccumulatedIssues();"));
             Assert.DoesNotContain(webView.EvaluatedScripts.Skip(sent), s => s.Contains("\"id\":\"i-crack\""));
+
+            // An observation added from the plan's +; the quick add adds another like it.
+            var issues = page.ViewModel.PlanViewerControlViewModel.Issues.Count;
+            await program.TapAsync(page.ViewModel.BackCommand);
+            await program.TapAsync(page.ViewModel.AddPlanViewerItemCommand);
+            await ObservationAddedAtTheLobbyAsync(program, page, webView);
+            await program.ShownAsync<PlanViewerContentPage>(_ => page.ViewModel.PlanViewerControlViewModel.Issues.Count == issues + 1);
+            await program.TapAsync(page.ViewModel.QuickAddItemCommand);
+            await program.TapAsync((await program.ShownAsync<PlanViewerQuickAddItemPopupPage>(p => p.ViewModel != null)).ViewModel.AddItemCommand);
+            await ObservationSavedAsync(program);
+            await program.ShownAsync<PlanViewerContentPage>(_ => page.ViewModel.PlanViewerControlViewModel.Issues.Count == issues + 2);
 
             // The warning the page's error raises shows with its actions; Reload makes the viewer's web view anew.
             var viewer = program.Views.OfType<PlanViewerWebView>().Single();
@@ -335,25 +347,39 @@ namespace Program.Tests.Android
             }, issuesShown: false);
             await program.TapAsync(link.AddItemCommand);
             await program.ShownAsync<LinkItemFromPlanViewerContentPage>(_ => program.Views.OfType<PlanViewerSelectItemToAddContentPage>().Any());
+            await ObservationAddedAtTheLobbyAsync(program, page, webView);
+            await program.ShownAsync<LinkItemFromPlanViewerContentPage>(_ => link.SelectedItemsViewModel.SelectedCountTitle?.StartsWith("1 ") == true);
+            await program.TapAsync(link.DoneCommand);
+            await program.ShownAsync<IssueEditContentPage>(_ => field.Value == "1");
+            await program.TapAsync(observation.SaveCommand);
+            await program.ShownAsync<IssueDetailContentPage>();
+        }
+    
+
+        /// <summary>
+        /// Adds an observation from the item kinds the plan shows (its "Observation" profile, placed at the Lobby tapped
+        /// on the plan), its fields filled and saved.
+        /// </summary>
+        private static async Task ObservationAddedAtTheLobbyAsync(RunningProgram program, PlanViewerContentPage page, global::Android.Webkit.WebView webView)
+        {
             await program.ExpandAsync("Quality");
             var kinds = program.Views.OfType<PlanViewerSelectItemToAddContentPage>().Single().ViewModel;
             await program.TapAsync(kinds.SelectItemCommand, k => (k as ItemGroupViewModel)?.Title == "Observations");
             await program.PickAsync("Observation");
-            // Placed at the Lobby, tapped on the plan.
-            await program.ShownAsync<LinkItemFromPlanViewerContentPage>(_ => page.ViewModel.PlanViewerControlViewModel.SelectLocationSession != null);
+            await program.ShownAsync<Page>(_ => page.ViewModel.PlanViewerControlViewModel.SelectLocationSession != null);
             TapLocation(webView, "l-lobby");
+            await ObservationSavedAsync(program);
+        }
 
+        /// <summary>Fills the fields of the new observation the edit page shows and saves it.</summary>
+        private static async Task ObservationSavedAsync(RunningProgram program)
+        {
             var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
             program.Type("Handrail loose", e => e.BindingContext is IssueEditTextFieldViewModel);
             program.Type("1", e => e.BindingContext == edit.IssueFields.OfType<IssueEditIntegerFieldViewModel>().Single());
             await program.TapAsync(edit.IssueFields.OfType<IssueEditListFieldViewModel>().Single().ChangeValueCommand);
             await program.PickAsync("High");
             await program.TapAsync(edit.SaveCommand);
-            await program.ShownAsync<LinkItemFromPlanViewerContentPage>(_ => link.SelectedItemsViewModel.SelectedCountTitle?.StartsWith("1 ") == true);
-            await program.TapAsync(link.DoneCommand);
-            await program.ShownAsync<IssueEditContentPage>(_ => field.Value == "1");
-            await program.TapAsync(observation.SaveCommand);
-            await program.ShownAsync<IssueDetailContentPage>();
         }
     }
 }

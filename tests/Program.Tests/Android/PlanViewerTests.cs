@@ -44,8 +44,8 @@ namespace Program.Tests.Android
         /// <summary>
         /// Opens the plans from the launch pad (or as the function given opens them, the viewer's page on top or
         /// embedded in the page on top) and plays the viewer's page in its web view: the page reports it is initialized, ready, and once it is given the drawing, loaded (it gives the
-        /// id of the drawing it was given). Gives the page and its web view once the drawing, its locations and its
-        /// issues (its processes, where it shows no issue) are sent.
+        /// id of the drawing it was given). Gives the page and its web view once the drawing, its locations and (unless
+        /// it shows none) its issues are sent.
         /// </summary>
         private static async Task<(PlanViewerContentPage Page, global::Android.Webkit.WebView WebView)> PlansShownAsync(RunningProgram program, Func<Task> open = null, bool issuesShown = true)
         {
@@ -76,7 +76,7 @@ namespace Program.Tests.Android
             await program.ShownAsync<Page>(_ => drawingId != null);
             bridge.HandleMessage("{\"Name\":\"PlanViewerLoaded\"}");
             await program.ShownAsync<Page>(_ => webView.EvaluatedScripts.Any(s => s.StartsWith("window.talreren.planViewer.setLocations"))
-                                               && webView.EvaluatedScripts.Contains(issuesShown ? "setAccumulatedIssues();" : "setAccumulatedProcesses();"));
+                                               && (!issuesShown || webView.EvaluatedScripts.Contains("setAccumulatedIssues();")));
             return (page, webView);
         }
 

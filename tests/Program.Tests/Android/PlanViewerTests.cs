@@ -8,12 +8,19 @@ using Newtonsoft.Json.Linq;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.Issue.AddEdit.Field;
 using Presentation.ViewModel.Location;
+using Presentation.ViewModel.LinkField.Add;
 using Presentation.ViewModel.PlanViewer;
+using Presentation.ViewModel.PlanViewer.Add;
 using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.Controls.WebView;
 using TalreRen.Forms.Droid.Implementation.Presentation.UI.Generic;
+using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.Issue.AddEdit;
+using TalreRen.Forms.View.Issue.Detail;
+using TalreRen.Forms.View.LinkField.Add;
+using TalreRen.Forms.View.LinkField.ViewEdit;
 using TalreRen.Forms.View.Location;
 using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.PlanViewer;
@@ -37,21 +44,23 @@ namespace Program.Tests.Android
         public PlanViewerTests(CompanyServer server) => _server = server;
 
         /// <summary>
-        /// Opens the plans from the launch pad (or as the function given opens them) and plays the viewer's page in its
-        /// web view: the page reports it is initialized, ready, and once it is given the drawing, loaded (it gives the
-        /// id of the drawing it was given). Gives the page and its web view once the drawing, its locations and its
-        /// issues are sent.
+        /// Opens the plans from the launch pad (or as the function given opens them, the viewer's page on top or
+        /// embedded in the page on top) and plays the viewer's page in its web view: the page reports it is initialized, ready, and once it is given the drawing, loaded (it gives the
+        /// id of the drawing it was given). Gives the page and its web view once the drawing, its locations and (unless
+        /// it shows none) its issues are sent.
         /// </summary>
-        private static async Task<(PlanViewerContentPage Page, global::Android.Webkit.WebView WebView)> PlansShownAsync(RunningProgram program, Func<Task> open = null)
+        private static async Task<(PlanViewerContentPage Page, global::Android.Webkit.WebView WebView)> PlansShownAsync(RunningProgram program, Func<Task> open = null, bool issuesShown = true)
         {
             BaseFeatureItemViewModel ViewPlans() => program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == Strings.ProjectLaunchPadFeatureViewPlansTitle);
-            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => ViewPlans() != null);
+            if (open == null)
+                await program.ShownAsync<ProjectLaunchPadContentPage>(_ => ViewPlans() != null);
             await (open?.Invoke() ?? program.TapAsync(ViewPlans().FeatureCommand));
 
             global::Android.Webkit.WebView NativeWebView() => program.Views.OfType<PlanViewerWebView>().SingleOrDefault() is { } view
                 ? ((ViewRenderer<WebView, global::Android.Webkit.WebView>)Platform.GetRenderer(view))?.Control
                 : null;
-            var page = await program.ShownAsync<PlanViewerContentPage>(_ => NativeWebView()?.Url?.EndsWith("index.html#/plan-viewer") == true);
+            await program.ShownAsync<Page>(_ => NativeWebView()?.Url?.EndsWith("index.html#/plan-viewer") == true);
+            var page = program.Views.OfType<PlanViewerContentPage>().First();
             var webView = NativeWebView();
             string drawingId = null;
             webView.Page = script =>
@@ -64,12 +73,12 @@ namespace Program.Tests.Android
 
             var bridge = (WebViewWebViewDelegate.JSBridge)webView.JavascriptInterfaces["jsBridge"];
             bridge.HandleMessage("{\"Name\":\"TalreRenWrapperInitialized\"}");
-            await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Contains("setPlanViewerEventHandler()"));
+            await program.ShownAsync<Page>(_ => webView.EvaluatedScripts.Contains("setPlanViewerEventHandler()"));
             bridge.HandleMessage("{\"Name\":\"PlanViewerReady\"}");
-            await program.ShownAsync<PlanViewerContentPage>(_ => drawingId != null);
+            await program.ShownAsync<Page>(_ => drawingId != null);
             bridge.HandleMessage("{\"Name\":\"PlanViewerLoaded\"}");
-            await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Any(s => s.StartsWith("window.talreren.planViewer.setLocations"))
-                                                             && webView.EvaluatedScripts.Contains("setAccumulatedIssues();"));
+            await program.ShownAsync<Page>(_ => webView.EvaluatedScripts.Any(s => s.StartsWith("window.talreren.planViewer.setLocations"))
+                                               && (!issuesShown || webView.EvaluatedScripts.Contains("setAccumulatedIssues();")));
             return (page, webView);
         }
 
@@ -278,6 +287,132 @@ namespace Program.Tests.Android
             await program.PickAsync("High");
             await program.TapAsync(edit.SaveCommand);
             await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Skip(sent).Any(s => s.StartsWith("accumulateIssues(") && Regex.Matches(s, "\"locationId\":\"l-lobby\"").Count == 2));
+        }
+
+        /// <summary>
+        /// The viewer's page offers its views, each reached by a tap: home shows the project's main drawing; with the
+        /// seed observation closed (from its detail), the plan hides it until the filter shows closed items, and hides
+        /// it again; once an observation is added from the plan's +, the quick add saves another like it; a warning the
+        /// viewer raises shows with its actions, and Reload makes the viewer anew.
+        /// </summary>
+        [Fact]
+        public async Task ThePlanViewersHomeFilterQuickAddAndWarningAreReachedByTaps()
+        {
+            using var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url);
+            await program.TapQualityTileAsync("Observations");
+            var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            await program.TapGestureAsync(finder.SelectIssueCommand);
+            var detail = (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapMenuItemAsync(detail.ChangeStatusCommand);
+            var status = (await program.ShownAsync<AddIssueStatusPopupPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapAsync(status.EditStatusCommand);
+            await program.PickAsync("Closed");
+            await program.TapAsync((await program.ShownAsync<AddIssueStatusPopupPage>(_ => status.IsStatusChanged)).ViewModel.SaveCommand);
+            await program.ShownAsync<IssueDetailContentPage>(_ => detail.Status?.Title == "Closed");
+            await program.TapAsync(detail.BackCommand);
+            await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>()).ViewModel.BackCommand);
+            var (page, webView) = await PlansShownAsync(program, issuesShown: false);
+            Assert.DoesNotContain(webView.EvaluatedScripts, s => s.Contains("\"id\":\"i-crack\""));
+
+            await program.TapAsync(page.ViewModel.PlanViewerNavigationViewModel.HomeCommand);
+            await program.ShownAsync<PlanViewerContentPage>(p => p.ViewModel.DrawingTitle == "Level 1 plan");
+
+            // The filter shows the closed observation, then hides it.
+            var sent = webView.EvaluatedScripts.Count;
+            await program.TapAsync(page.ViewModel.SetPlanViewerModeCommand, p => p is PlanViewerViewModel.PlanViewerMode.Filtering);
+            await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.Any(v => v is Label { Text: var text } && text == Strings.PlanViewerFilterShowClosedItemMessage));
+            await program.TapAsync(page.ViewModel.PlanViewerFilterViewModel.SetShowClosedItemsCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<Switch>().Single().IsToggled
+                                                             && webView.EvaluatedScripts.Skip(sent).Any(s => s.StartsWith("accumulateIssues(") && s.Contains("\"id\":\"i-crack\"")));
+            sent = webView.EvaluatedScripts.Count;
+            await program.TapAsync(page.ViewModel.PlanViewerFilterViewModel.SetShowClosedItemsCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => !program.Views.OfType<Switch>().Single().IsToggled && webView.EvaluatedScripts.Skip(sent).Contains("setAccumulatedIssues();"));
+            Assert.DoesNotContain(webView.EvaluatedScripts.Skip(sent), s => s.Contains("\"id\":\"i-crack\""));
+
+            // An observation added from the plan's +; the quick add adds another like it.
+            var issues = page.ViewModel.PlanViewerControlViewModel.Issues.Count;
+            await program.TapAsync(page.ViewModel.BackCommand);
+            await program.TapAsync(page.ViewModel.AddPlanViewerItemCommand);
+            await ObservationAddedAtTheLobbyAsync(program, page, webView);
+            await program.ShownAsync<PlanViewerContentPage>(_ => page.ViewModel.PlanViewerControlViewModel.Issues.Count == issues + 1);
+            await program.TapAsync(page.ViewModel.QuickAddItemCommand);
+            await program.TapAsync((await program.ShownAsync<PlanViewerQuickAddItemPopupPage>(p => p.ViewModel != null)).ViewModel.AddItemCommand);
+            await ObservationSavedAsync(program);
+            await program.ShownAsync<PlanViewerContentPage>(_ => page.ViewModel.PlanViewerControlViewModel.Issues.Count == issues + 2);
+
+            // The warning the page's error raises shows with its actions; Reload makes the viewer's web view anew.
+            var viewer = program.Views.OfType<PlanViewerWebView>().Single();
+            Send(webView, "PlanViewerError", new { type = "unknown", message = "The page broke" });
+            await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == Strings.PlanViewerRenderingExceptionErrorMessage)
+                                                             && program.Views.OfType<Xamarin.Forms.Button>().Any(b => b.Text == Strings.InformativeMessageDismissActionTitle));
+            await program.TapAsync(program.Views.OfType<Xamarin.Forms.Button>().Single(b => b.Text == Strings.PlanViewerRenderingExceptionReloadActionTitle).Command);
+            await program.ShownAsync<PlanViewerContentPage>(_ => !program.Views.OfType<Label>().Any(l => l.Text == Strings.PlanViewerRenderingExceptionErrorMessage)
+                                                             && program.Views.OfType<PlanViewerWebView>().SingleOrDefault() is { } shown && shown != viewer);
+        }
+
+        /// <summary>
+        /// A new observation is linked from the plan to the seed observation's link field: the field's "new items"
+        /// opens the plan, whose + lists the kinds of item to add; the observation (its profile picked, its location
+        /// tapped on the plan, its fields filled and saved) is selected, and Done links it to the field.
+        /// </summary>
+        [Fact]
+        public async Task ANewIssueIsLinkedFromThePlanToTheObservationsLinkField()
+        {
+            using var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url);
+            await program.TapQualityTileAsync("Observations");
+            var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            await program.TapGestureAsync(finder.SelectIssueCommand);
+            var detail = (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapMenuItemAsync(detail.EditIssueCommand);
+            var observation = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditLinkFieldViewModel))).ViewModel;
+            var field = program.Views.Select(v => v.BindingContext).OfType<IssueEditLinkFieldViewModel>().First();
+            Assert.True(string.IsNullOrEmpty(field.Value));
+            await program.TapAsync(field.EditCommand);
+            var links = (await program.ShownAsync<ViewEditAllTypeLinkContentPage>(p => p.ViewModel != null)).ViewModel;
+
+            LinkItemFromPlanViewerViewModel link = null;
+            var (page, webView) = await PlansShownAsync(program, async () =>
+            {
+                await program.TapAsync(links.LinkNewItemsCommand);
+                link = (await program.ShownAsync<LinkItemFromPlanViewerContentPage>(p => p.ViewModel != null)).ViewModel;
+            }, issuesShown: false);
+            await program.TapAsync(link.AddItemCommand);
+            await program.ShownAsync<LinkItemFromPlanViewerContentPage>(_ => program.Views.OfType<PlanViewerSelectItemToAddContentPage>().Any());
+            await ObservationAddedAtTheLobbyAsync(program, page, webView);
+            await program.ShownAsync<LinkItemFromPlanViewerContentPage>(_ => link.SelectedItemsViewModel.SelectedCountTitle?.StartsWith("1 ") == true);
+            await program.TapAsync(link.DoneCommand);
+            await program.ShownAsync<IssueEditContentPage>(_ => field.Value == "1");
+            await program.TapAsync(observation.SaveCommand);
+            await program.ShownAsync<IssueDetailContentPage>();
+        }
+    
+
+        /// <summary>
+        /// Adds an observation from the item kinds the plan shows (its "Observation" profile, placed at the Lobby tapped
+        /// on the plan), its fields filled and saved.
+        /// </summary>
+        private static async Task ObservationAddedAtTheLobbyAsync(RunningProgram program, PlanViewerContentPage page, global::Android.Webkit.WebView webView)
+        {
+            await program.ExpandAsync("Quality");
+            var kinds = program.Views.OfType<PlanViewerSelectItemToAddContentPage>().Single().ViewModel;
+            await program.TapAsync(kinds.SelectItemCommand, k => (k as ItemGroupViewModel)?.Title == "Observations");
+            await program.PickAsync("Observation");
+            await program.ShownAsync<Page>(_ => page.ViewModel.PlanViewerControlViewModel.SelectLocationSession != null);
+            TapLocation(webView, "l-lobby");
+            await ObservationSavedAsync(program);
+        }
+
+        /// <summary>Fills the fields of the new observation the edit page shows and saves it.</summary>
+        private static async Task ObservationSavedAsync(RunningProgram program)
+        {
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Handrail loose", e => e.BindingContext is IssueEditTextFieldViewModel);
+            program.Type("1", e => e.BindingContext == edit.IssueFields.OfType<IssueEditIntegerFieldViewModel>().Single());
+            await program.TapAsync(edit.IssueFields.OfType<IssueEditListFieldViewModel>().Single().ChangeValueCommand);
+            await program.PickAsync("High");
+            await program.TapAsync(edit.SaveCommand);
         }
     }
 }

@@ -122,7 +122,9 @@ namespace Presentation.Module {
             builder.RegisterType<ViewModel.Picker.Project.ProjectSynchronizationModePickerViewModel>();
             builder.RegisterType<ViewModel.PlanViewer.Add.PlanViewerQuickAddItemViewModel>();
             builder.RegisterType<ViewModel.PlanViewer.Add.PlanViewerSelectItemToAddViewModel>();
-            builder.RegisterType<ViewModel.PlanViewer.Detail.PlanViewerLocationDetailViewModel>();
+            builder.RegisterType<ViewModel.PlanViewer.Detail.PlanViewerLocationDetailViewModel>()
+                .WithParameter((p, c) => p.ParameterType == typeof(Func<ILocationContext, IObserver<ViewModel.PlanViewer.Add.PlanViewerItemToAddSelectionResult>, ViewModel.PlanViewer.Add.PlanViewerSelectItemToAddViewModel>),
+                    (p, c) => c.ResolveNamed<Func<ILocationContext, IObserver<ViewModel.PlanViewer.Add.PlanViewerItemToAddSelectionResult>, ViewModel.PlanViewer.Add.PlanViewerSelectItemToAddViewModel>>("PlanViewerSelectItemToAddViewModelRootLocationContextFactory"));
             builder.RegisterType<ViewModel.PlanViewer.SummaryList.IssueSummaryListViewModel>();
             builder.RegisterType<ViewModel.PlanViewer.SummaryList.LocationSummaryListViewModel>();
             builder.RegisterType<ViewModel.PlanViewer.SummaryList.ProcessSummaryListViewModel>();
@@ -149,7 +151,8 @@ namespace Presentation.Module {
             builder.RegisterType<Implementation.Presentation.ViewModel.Settings.DisplaySettings.FormDisplaySettingsViewModelDelegate>().As<ViewModel.Settings.DisplaySettings.IFormDisplaySettingsViewModelDelegate>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Settings.DisplaySettings.IssueDisplaySettingsViewModelDelegate>().As<ViewModel.Settings.DisplaySettings.IIssueDisplaySettingsViewModelDelegate>();
             builder.RegisterType<Implementation.Presentation.ViewModel.Settings.DisplaySettings.ProcessDisplaySettingsViewModelDelegate>().As<ViewModel.Settings.DisplaySettings.IProcessDisplaySettingsViewModelDelegate>();
-            builder.RegisterType<ViewModel.Company.CompanyUrlViewModel>();
+            builder.RegisterType<ViewModel.Company.CompanyUrlViewModel>()
+                .WithParameter(new Autofac.Core.ResolvedParameter((p, c) => p.ParameterType == typeof(ViewModel.Common.InputMethod.IInputMethod<string>), (p, c) => c.ResolveNamed<ViewModel.Common.InputMethod.IInputMethod<string>>("CompanyURL")));
             builder.RegisterType<ViewModel.Project.ProjectViewModel>();
             builder.RegisterType<ViewModel.Project.LaunchPad.UserViewModel>();
             // Its synchronisation clears the current project, which ends the Project scope it is made

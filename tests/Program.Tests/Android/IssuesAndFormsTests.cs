@@ -16,6 +16,9 @@ using Presentation.ViewModel.Issue.AddEdit.AutoFill.Field;
 using Presentation.ViewModel.Issue.AddEdit.Field;
 using Presentation.ViewModel.Issue.Summary;
 using Presentation.ViewModel.Issue.Detail;
+using Presentation.ViewModel.LinkField.Add.Document.Action;
+using Presentation.ViewModel.LinkField.ViewEdit;
+using Presentation.ViewModel.Issue.History;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Process.Detail;
 using Presentation.ViewModel.Process.Summary;
@@ -29,6 +32,8 @@ using TalreRen.Forms.Controls;
 using TalreRen.Forms.Implementation.ApplicationService.Media.ImageEditor.Skia;
 using TalreRen.Forms.Implementation.ApplicationService.Media;
 using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.Implementation.ApplicationService.Media.PdfEditor;
+using TalreRen.Forms.View.DocumentPreview;
 using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Process.AddEdit;
 using TalreRen.Forms.View.FormViewer.History;
@@ -43,6 +48,7 @@ using TalreRen.Forms.View.ItemSubscribe;
 using TalreRen.Forms.View.Picker.Issue;
 using TalreRen.Forms.View.LinkField;
 using TalreRen.Forms.View.LinkField.Add;
+using TalreRen.Forms.View.LinkField.Add.Document;
 using TalreRen.Forms.View.LinkField.ViewEdit;
 using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
@@ -371,6 +377,26 @@ namespace Program.Tests.Android
         }
 
         [Fact]
+        public async Task TheAssignedToMyTeamTileOpensTheFinderWithItsPresetFilters()
+        {
+            using var program = await LaunchPadAsync();
+            // An observation added here is assigned to the user's team; the seed's stays unassigned.
+            var finder = await program.NewObservationAsync();
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Loose tile", e => e.BindingContext is IssueEditTextFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+            await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2);
+            await program.TapAsync(finder.BackCommand);
+
+            BaseFeatureItemViewModel Tile() => program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == string.Format(Strings.ProjectLaunchPadFeatureAssignedToMyTeamTitle, "Site team"));
+            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Tile() != null);
+            await program.TapAsync(Tile().FeatureCommand);
+            var assigned = await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel?.Results is [{ ClientId: not "OBS-001" }] && !((ICommand)p.ViewModel.UnifiedSearchViewModel.ApplyFiltersCommand).CanExecute(null));
+            await program.TapAsync(await program.BoundCommandAsync(nameof(assigned.ShowBackLayerCommand)));
+            await program.ShownAsync<IssueFinderBackdropContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == Strings.UnifiedSearchIssueAssignedToMyTeamCriteriaTitle));
+        }
+
+        [Fact]
         public async Task AnIssuesHistoryOpensAndCloses()
         {
             using var program = await LaunchPadAsync();
@@ -398,6 +424,30 @@ namespace Program.Tests.Android
             await program.TapTabAsync<IssueChronologicalHistoryContentPage>();
             string[] Shown() => program.Views.OfType<Label>().Select(l => l.Text).ToArray();
             await program.ShownAsync<IssueChronologicalHistoryContentPage>(_ => new[] { "Description", "Crack widened", "Quantity", "4" }.All(Shown().Contains));
+        }
+
+        [Fact]
+        public async Task AnIssuesHistoryFollowsItsEditsAndItsSwitchesReorderAndFilterIt()
+        {
+            using var program = await LaunchPadAsync();
+            var detail = await SeedIssueAsync(program);
+            // The detail's history card, shown before the edit.
+            await program.SwipeToAsync(2);
+            var history = detail.IssueChronologicalHistoryViewModel;
+            string[] Shown() => program.Views.OfType<Label>().Select(l => l.Text).ToArray();
+            await program.ShownAsync<IssueDetailContentPage>(_ => history.ChronologicalItems.Count == 2 && Shown().Contains("Crack in the lobby wall"));
+
+            await program.TapMenuItemAsync(detail.EditIssueCommand);
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Crack widened", e => e.BindingContext is IssueEditTextFieldViewModel);
+            program.Type("4", e => e.BindingContext is IssueEditIntegerFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+
+            await program.ShownAsync<IssueDetailContentPage>(_ => history.ChronologicalItems.Count == 3 && Shown().Contains("Crack widened") && Shown().Contains("4"));
+            await program.TapAsync(history.SetSnapshotOrderCommand);
+            await program.ShownAsync<IssueDetailContentPage>(_ => history.ChronologicalItems.FirstOrDefault() is IFieldChangesChronologicalItemHistoryViewModel { FieldChanges: var changes } && changes.Count() == 2);
+            await program.TapAsync(history.SetSnapshotModeCommand);
+            await program.ShownAsync<IssueDetailContentPage>(_ => history.ChronologicalItems.Count == 1 && history.ChronologicalItems[0] is IStatusChangeChronologicalItemHistoryViewModel && !Shown().Contains("Crack widened"));
         }
 
         [Fact]
@@ -443,6 +493,48 @@ namespace Program.Tests.Android
             await program.ShownAsync<IssueEditContentPage>();
             await program.TapAsync(edit.IssueFields.OfType<IssueEditLinkFieldViewModel>().Single().EditCommand);
             await program.ShownAsync<ViewEditAllTypeLinkContentPage>(p => p.ViewModel != field && p.ViewModel?.ItemLinkTypes.SelectMany(t => t.SubTypes.Prepend(t)).Any(t => t.Title == "Inspections" && t.Count == 1) == true);
+        }
+
+        /// <summary>
+        /// The specifications, linked to the seed form's links field from the document repository, open in the preview
+        /// from the field's documents.
+        /// </summary>
+        [Fact]
+        public async Task ADocumentLinkedToAFormFromTheRepositoryOpensInThePreview()
+        {
+            using var program = await LaunchPadAsync();
+            await program.InlineEditorAsync(await program.SeedInspectionAsync());
+            await program.LinkRepositoryDocumentAsync(await program.FormLinksAsync(), "Specifications.pdf");
+
+            var links = await program.FormLinksAsync();
+            await program.TapGestureAsync(links.ShowLinkTypeCommand, t => t is DocumentLinkTypeViewModel);
+            await program.ShownAsync<ViewEditDocumentLinkContentPage>(p => p.ViewModel != null);
+            await program.TapDocumentAsync("Specifications.pdf");
+            await program.ShownAsync<DocumentPreviewContentPage>();
+        }
+
+        /// <summary>
+        /// The specifications picked from the repository for the seed form's links field are marked up before they are
+        /// linked: an ink stroke drawn in the PDF editor is saved, and the preview shows the document with it (larger).
+        /// </summary>
+        [Fact]
+        public async Task AnInkMarkupOfARepositoryPdfIsSavedAndShownInThePreview()
+        {
+            using var program = await LaunchPadAsync();
+            await program.InlineEditorAsync(await program.SeedInspectionAsync());
+            var preview = await program.PickRepositoryDocumentAsync(await program.FormLinksAsync(), "Specifications.pdf");
+            var size = preview.Documents.Single().FileSize;
+            UserInteractionDocumentActionViewModel Markup() => program.Views.Select(v => v.BindingContext).OfType<UserInteractionDocumentActionViewModel>().FirstOrDefault(a => a.ActionName == Strings.LinkFieldAddDocumentPdfMarkupDocumentActionName);
+            await program.ShownAsync<LinkDocumentListPreviewContentPage>(_ => Markup() != null);
+
+            await program.TapAsync(Markup().PerformActionCommand);
+            var editor = (await program.ShownAsync<PdfEditorServiceContentPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapAsync(editor.PickAnnotationToolCommand);
+            await program.TapAsync(editor.SelectAnnotationToolCommand, t => t is PdfAnnotationTool { AnnotationTool: AnnotationTool.Ink });
+            await program.TapAsync(editor.ApplyAnnotationCommand);
+            await program.TapAsync(editor.SaveDocumentCommand);
+
+            await program.ShownAsync<LinkDocumentListPreviewContentPage>(_ => preview.Documents.SingleOrDefault()?.FileSize is { } shown && shown != size);
         }
 
         [Fact]

@@ -11,12 +11,16 @@ using Android.Content;
 using Android.Runtime;
 using ApplicationService.Android.Notification;
 using ApplicationService.Crash.AppCenter.Service;
+using CarouselView.FormsPlugin.Abstractions;
 using AndroidX.AppCompat.App;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.Feature;
 using Presentation.ViewModel.Finder;
 using Presentation.ViewModel.FormViewer;
 using Presentation.ViewModel.Menu;
+using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
+using Presentation.ViewModel.LinkField.Add.Document;
+using Presentation.ViewModel.LinkField.ViewEdit;
 using Presentation.ViewModel.Picker.Category;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Process.Detail;
@@ -30,8 +34,12 @@ using TalreRen.Forms.Droid.Implementation.ApplicationService.PushNotification;
 using TalreRen.Forms.View.Authentication;
 using TalreRen.Forms.View.Feature;
 using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.Document.CollectionItem;
+using TalreRen.Forms.View.DocumentRepository;
 using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Menu;
+using TalreRen.Forms.View.LinkField.Add.Document;
+using TalreRen.Forms.View.LinkField.ViewEdit;
 using TalreRen.Forms.View.Onboarding;
 using TalreRen.Forms.View.Picker.Category;
 using TalreRen.Forms.View.Picker.Location;
@@ -186,9 +194,12 @@ namespace Program.Tests.Android
 
         public MainApp MainApp { get; }
 
+        /// <summary>The test run's temp folder, before a program made its own cache folder the temp folder.</summary>
+        private static readonly string TempFolder = Path.GetTempPath();
+
         /// <summary>Starts the program over the data folder given, or a new one.</summary>
         public static RunningProgram Start(string dataFolder = null) =>
-            new(dataFolder ?? Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), nameof(RunningProgram), Guid.NewGuid().ToString("N"))).FullName);
+            new(dataFolder ?? Directory.CreateDirectory(Path.Combine(TempFolder, nameof(RunningProgram), Guid.NewGuid().ToString("N"))).FullName);
 
         /// <summary>
         /// Starts the program over the data folder given as Android does when a notification is
@@ -317,6 +328,12 @@ namespace Program.Tests.Android
                 children = children.Concat(tableView.Root.SelectMany(section => section));
             }
 
+            // A page embedded in a view (a side panel's navigation) shows its current page.
+            if (element is TalreRen.Toolkit.XF.Controls.EmbeddedPageContentView embedded)
+            {
+                children = children.Append(embedded.CurrentPage);
+            }
+
             foreach (var child in children.Where(c => c != null).Distinct())
             {
                 foreach (var descendant in Walk(child))
@@ -353,14 +370,15 @@ namespace Program.Tests.Android
         /// <summary>
         /// Taps the view of the page on top that is bound to the command: a button, a gesture, a
         /// toolbar or menu item, or any other view or behavior whose property holds it (the command
-        /// runs with the parameter given beside it, as a tap runs it), if it can execute.
+        /// runs with the parameter given beside it, as a tap runs it), if it can execute; the first, or the first whose
+        /// parameter matches.
         /// </summary>
-        public async Task TapAsync(ICommand command)
+        public async Task TapAsync(ICommand command, Func<object, bool> match = null)
         {
             // A user waits until the view is there and enabled.
             for (var i = 0; i < 100; i++)
             {
-                var (view, parameter) = Bound(command);
+                var (view, parameter) = Bound(command, match);
                 if (view != null && command.CanExecute(parameter) && view is not VisualElement { IsEnabled: false } || i == 99 && view != null)
                 {
                     var tapped = view is TapGestureRecognizer recognizer ? Views.OfType<View>().First(v => v.GestureRecognizers.Contains(recognizer)) : null;
@@ -399,12 +417,12 @@ namespace Program.Tests.Android
         }
 
         /// <summary>The view of the page on top bound to the command (a button, gesture or item before any other), and the parameter its tap gives.</summary>
-        private (BindableObject View, object Parameter) Bound(ICommand command)
+        private (BindableObject View, object Parameter) Bound(ICommand command, Func<object, bool> match)
         {
             // The app may change a view's properties as they are read: the next try reads them again.
             try
             {
-                return BoundOnce(command);
+                return BoundOnce(command, match);
             }
             catch (InvalidOperationException)
             {
@@ -412,15 +430,16 @@ namespace Program.Tests.Android
             }
         }
 
-        private (BindableObject View, object Parameter) BoundOnce(ICommand command)
+        private (BindableObject View, object Parameter) BoundOnce(ICommand command, Func<object, bool> match)
         {
             foreach (var view in Views.OrderBy(v => v is IButtonController or TapGestureRecognizer or IMenuItemController ? 0 : 1))
             {
                 var (property, _) = Properties(view).FirstOrDefault(p => p.Value == command);
-                if (property != null)
+                var parameter = property == null ? null : Properties(view).FirstOrDefault(p => p.Property.PropertyName == property.PropertyName + "Parameter"
+                                                                                       || p.Property.PropertyName == property.PropertyName.Replace("Command", "CommandParameter")).Value;
+                if (property != null && (match == null || match(parameter)))
                 {
-                    return (view, Properties(view).FirstOrDefault(p => p.Property.PropertyName == property.PropertyName + "Parameter"
-                                                                    || p.Property.PropertyName == property.PropertyName.Replace("Command", "CommandParameter")).Value);
+                    return (view, parameter);
                 }
             }
 
@@ -520,14 +539,27 @@ namespace Program.Tests.Android
         /// <summary>Opens the launch pad's Quality group and taps its tile of the title given.</summary>
         public async Task TapQualityTileAsync(string title)
         {
-            Expander Quality() => Views.OfType<Expander>().FirstOrDefault(e => (e.BindingContext as BaseFeatureItemViewModel)?.Title == "Quality");
-            await ShownAsync<ProjectLaunchPadContentPage>(_ => Quality() != null);
-            var quality = Quality();
-            if (!quality.IsExpanded)
-                await OnMainThreadAsync(() => ((TapGestureRecognizer)quality.Header.GestureRecognizers.Single()).SendTapped(quality.Header));
+            await ShownAsync<ProjectLaunchPadContentPage>();
+            await ExpandAsync("Quality");
             BaseFeatureItemViewModel Tile() => Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == title);
             await ShownAsync<ProjectLaunchPadContentPage>(_ => Tile() != null);
             await TapAsync(Tile().FeatureCommand);
+        }
+
+        /// <summary>Opens the group of the page on top whose header reads so (a tap on its expander's header), once it shows.</summary>
+        public async Task ExpandAsync(string title)
+        {
+            static bool Under(Element element, Element header) => element != null && (element == header || Under(element.Parent, header));
+            Expander Group()
+            {
+                var views = Views;
+                return views.OfType<Expander>().FirstOrDefault(e => views.OfType<Label>().Any(l => l.Text == title && Under(l, e.Header)));
+            }
+
+            await ShownAsync<Page>(_ => Group() != null);
+            var group = Group();
+            if (!group.IsExpanded)
+                await OnMainThreadAsync(() => ((TapGestureRecognizer)group.Header.GestureRecognizers.Single()).SendTapped(group.Header));
         }
 
         /// <summary>
@@ -641,6 +673,15 @@ namespace Program.Tests.Android
             return await ShownAsync<TPage>();
         }
 
+        /// <summary>Swipes the carousel of the page on top to its page at the position given, once it shows.</summary>
+        public async Task SwipeToAsync(int position)
+        {
+            CarouselViewControl Carousel() => Views.OfType<CarouselViewControl>().FirstOrDefault();
+            await ShownAsync<Page>(_ => Carousel() != null);
+            var carousel = Carousel();
+            await OnMainThreadAsync(() => carousel.Position = position);
+        }
+
         /// <summary>Picks the option labelled so in the picker on top, once it shows it, as a tap on its row selects it.</summary>
         public async Task PickAsync(string text)
         {
@@ -648,7 +689,8 @@ namespace Program.Tests.Android
             (CollectionView Options, object Option) Find() => OnMainThread(() =>
             {
                 var views = Views;
-                return (from c in views.OfType<CollectionView>()
+                // A list whose items are still coming (a dropdown's suggestions) has none yet.
+                return (from c in views.OfType<CollectionView>() where c.ItemsSource != null
                         from o in c.ItemsSource.Cast<object>().SelectMany(o => (o as IEnumerable)?.Cast<object>() ?? new[] { o })
                         where views.OfType<Label>().Any(l => l.Text == text && l.BindingContext == o)
                         select (c, o)).FirstOrDefault();
@@ -665,6 +707,10 @@ namespace Program.Tests.Android
                     options.SelectedItem = option;
             });
         }
+
+        /// <summary>Touches the view, as a finger lands on it: its tap gesture (a touch effect's too) runs on the main thread.</summary>
+        public Task TouchAsync(View view) =>
+            OnMainThreadAsync(() => view.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(view));
 
         /// <summary>
         /// Picks the subcategory in the category picker on top, as a user does: taps its category's row, which opens
@@ -719,6 +765,59 @@ namespace Program.Tests.Android
             var list = Shown().ListView;
             var position = Enumerable.Range(0, list.Adapter.Count).First(i => list.Adapter.GetItem(i).ToString() == text);
             await OnMainThreadAsync(() => list.PerformItemClick(null, position, position));
+        }
+
+        /// <summary>
+        /// Taps the card of the document named so on the page on top, once its tap can run: it opens (or picks) the
+        /// document; one not yet downloaded is downloaded by a first tap, and tapped again once it can be opened.
+        /// </summary>
+        public async Task TapDocumentAsync(string name)
+        {
+            BaseDocumentCollectionItemContentView Card()
+            {
+                var views = Views;
+                return views.OfType<BaseDocumentCollectionItemContentView>().FirstOrDefault(c => views.OfType<Label>().Any(l => l.Text == name && l.BindingContext == c));
+            }
+
+            async Task TapCardAsync() => await TapGestureAsync(Views.OfType<TapGestureRecognizer>().First(g => g.BindingContext == Card()).Command);
+
+            await ShownAsync<Page>(_ => Card() is { } card && (card.SelectCommand?.CanExecute(null) == true || card.DownloadCommand?.CanExecute(null) == true));
+            if (Card().SelectCommand?.CanExecute(null) != true)
+            {
+                await TapCardAsync();
+                await ShownAsync<Page>(_ => Card()?.SelectCommand?.CanExecute(null) == true);
+            }
+
+            await TapCardAsync();
+        }
+
+        /// <summary>Opens the Links field of the form in the inline editor on top: its links.</summary>
+        public async Task<ViewEditAllTypeLinkViewModel> FormLinksAsync()
+        {
+            FormViewerInlineLinkFieldViewModel Field() => Views.Select(v => v.BindingContext).OfType<FormViewerInlineLinkFieldViewModel>().FirstOrDefault();
+            await ShownAsync<FormViewerContentPage>(_ => Field() != null);
+            await TapAsync(Field().EditCommand);
+            return (await ShownAsync<ViewEditAllTypeLinkContentPage>(p => p.ViewModel != null)).ViewModel;
+        }
+
+        /// <summary>
+        /// Picks the document named so from the document repository for the links field shown (its documents button, the
+        /// repository picked as their source, the document's card tapped): the preview of the documents to link.
+        /// </summary>
+        public async Task<LinkDocumentListPreviewViewModel> PickRepositoryDocumentAsync(ViewEditAllTypeLinkViewModel links, string name)
+        {
+            await TapAsync(links.LinkNewDocumentsCommand);
+            await PressItemAsync(global::Presentation.Resources.i18n.Strings.LinkFieldViewEditDocumentLinkViewModelDocumentSourceDialogDocumentRepositoryOptionTitle);
+            await ShownAsync<Page>(p => p.Parent is DocumentRepositoryTabbedPage);
+            await TapDocumentAsync(name);
+            return (await ShownAsync<LinkDocumentListPreviewContentPage>(p => p.ViewModel != null)).ViewModel;
+        }
+
+        /// <summary>Links the document named so from the document repository to the links field shown: the field's page closes.</summary>
+        public async Task LinkRepositoryDocumentAsync(ViewEditAllTypeLinkViewModel links, string name)
+        {
+            await TapAsync((await PickRepositoryDocumentAsync(links, name)).LinkDocumentsCommand);
+            await ShownAsync<Page>(p => p is not (ViewEditAllTypeLinkContentPage or LinkDocumentListPreviewContentPage));
         }
 
         /// <summary>Opens the more-actions menu of the page on top and taps its item bound to the command, once the item shows.</summary>

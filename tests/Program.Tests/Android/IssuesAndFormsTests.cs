@@ -19,6 +19,7 @@ using Presentation.ViewModel.Issue.Detail;
 using Presentation.ViewModel.LinkField.Add.Document.Action;
 using Presentation.ViewModel.LinkField.ViewEdit;
 using Presentation.ViewModel.Issue.History;
+using Presentation.ViewModel.ItemController;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Process.Detail;
 using Presentation.ViewModel.Process.Summary;
@@ -566,6 +567,53 @@ namespace Program.Tests.Android
 
             await program.TapMenuItemAsync(process.ShowControllerHistoryCommand);
             await program.ShownAsync<ItemControllerHistoryPopupPage>(p => p.ViewModel != null && program.Views.OfType<Label>().Any(l => l.Text == "Site team"));
+        }
+
+        /// <summary>The controller history shown lists the team given with its date.</summary>
+        private static bool ListsWithDate(RunningProgram program, string team) =>
+            program.Views.OfType<RecordDateLabel>().Any(d => d.BindingContext is ItemControllerHistorySummaryViewModel { ControllingTeam: var t } && t == team && !string.IsNullOrEmpty(d.Date));
+
+        /// <summary>
+        /// The seed observation's and inspection's controller is changed to Quality team from their controller
+        /// histories, which list it with its date; pushed, another member's device (bruno.silva, of both teams) pulls it.
+        /// </summary>
+        [Fact]
+        public async Task TheSeedItemsControllerIsChangedToAnotherTeamListedAndPushed()
+        {
+            async Task ChangeControllerAsync(RunningProgram program, ICommand showControllerHistory)
+            {
+                await program.TapMenuItemAsync(showControllerHistory);
+                var history = (await program.ShownAsync<ItemControllerHistoryPopupPage>(p => p.ViewModel != null && ((ICommand)p.ViewModel.ChangeItemControllerCommand).CanExecute(null))).ViewModel;
+                await program.TapAsync(history.ChangeItemControllerCommand);
+                var change = (await program.ShownAsync<ChangeItemControllerPopupPage>(p => p.ViewModel != null)).ViewModel;
+                await program.TapAsync(change.PickControllingTeamCommand);
+                await program.PickAsync("By team");
+                await program.PickAsync("Quality team");
+                await program.TapAsync((await program.ShownAsync<ChangeItemControllerPopupPage>(_ => change.ControllingTeam == "Quality team")).ViewModel.SaveCommand);
+                await program.ShownAsync<ItemControllerHistoryPopupPage>(_ => history.ControllerHistories.Count == 2 && ListsWithDate(program, "Quality team"));
+                await program.TapAsync(history.BackCommand);
+            }
+
+            using (var program = await LaunchPadAsync())
+            {
+                var issue = await SeedIssueAsync(program);
+                await ChangeControllerAsync(program, issue.ShowControllerHistoryCommand);
+                await program.TapAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.BackCommand);
+                await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>()).ViewModel.BackCommand);
+
+                var process = await program.SeedInspectionAsync();
+                await ChangeControllerAsync(program, process.ShowControllerHistoryCommand);
+                await program.TapAsync((await program.ShownAsync<ProcessDetailContentPage>()).ViewModel.BackCommand);
+                await program.TapAsync((await program.ShownAsync<ProcessFinderBackdropContentPage>()).ViewModel.BackCommand);
+
+                await program.TapAsync((await program.ShownAsync<ProjectLaunchPadContentPage>()).ViewModel.BackCommand);
+                await program.TapRowAsync(r => r.SynchronizeProjectCommand);
+                await program.RowAsync(r => r.OpenProjectCommand);
+            }
+
+            using var other = await LaunchPadAsync("bruno.silva", "Quay-Side-7");
+            await other.TapMenuItemAsync((await SeedIssueAsync(other)).ShowControllerHistoryCommand);
+            await other.ShownAsync<ItemControllerHistoryPopupPage>(_ => ListsWithDate(other, "Quality team"));
         }
 
         [Fact]

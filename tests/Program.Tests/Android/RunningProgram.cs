@@ -520,12 +520,21 @@ namespace Program.Tests.Android
             return await RowAsync(r => r.OpenProjectCommand);
         }
 
-        /// <summary>Signs in, downloads the seed project and opens it from its row: its launch pad.</summary>
+        /// <summary>
+        /// Signs in, downloads the seed project and opens it from its row: its launch pad. A member of two teams (the
+        /// seed's bruno.silva) is asked there which team he works for, and keeps Site team.
+        /// </summary>
         public async Task<ProjectLaunchPadContentPage> LaunchPadAsync(string companyUrl, string userName = "alice.martin", string password = "Harbour-2026")
         {
             await DownloadAsync(companyUrl, userName, password);
             await TapRowAsync(r => r.OpenProjectCommand);
-            return await ShownAsync<ProjectLaunchPadContentPage>();
+            var launchPad = await ShownAsync<ProjectLaunchPadContentPage>();
+            if (userName == "bruno.silva")
+            {
+                await PressAsync("Site team");
+            }
+
+            return launchPad;
         }
 
         /// <summary>The command of the launch pad's shortcut of the title given, once it shows.</summary>

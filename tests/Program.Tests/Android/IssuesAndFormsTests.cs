@@ -38,6 +38,8 @@ using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Process.AddEdit;
 using TalreRen.Forms.View.FormViewer.History;
 using TalreRen.Forms.View.ItemController;
+using TalreRen.Forms.View.Item.CollectionItem;
+using TalreRen.Forms.View.Settings.DisplaySettings;
 using TalreRen.Forms.View.Process.Detail;
 using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.Issue.AddEdit.AutoFill;
@@ -95,6 +97,35 @@ namespace Program.Tests.Android
             await program.TapQualityTileAsync("Inspections");
             var processes = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
             Assert.Equal("INS-001", Assert.Single(processes.Results).ClientId);
+        }
+
+        /// <summary>
+        /// The Inspections finder's card reads the seed inspection's title once its row has it and its location; its
+        /// display settings name Status once, and with Location switched off there and Created by and Created date on,
+        /// saved (and the form settings that follow kept), the card shows who made it and when, and no location.
+        /// </summary>
+        [Fact]
+        public async Task AFindersCardShowsItsTitleAndFollowsTheSavedDisplaySettings()
+        {
+            using var program = await LaunchPadAsync();
+            await program.TapQualityTileAsync("Inspections");
+            var finder = (await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            string[] Card() => program.Views.OfType<Label>().Where(l => l.BindingContext is BaseItemCollectionItemContentView).Select(l => l.Text).ToArray();
+            await program.ShownAsync<ProcessFinderBackdropContentPage>(_ => Card().Contains("Inspection") && Card().Contains("Lobby"));
+            var card = program.Views.OfType<BaseItemCollectionItemContentView>().Single();
+            var (createdBy, createdDate) = (card.CreatedBy, card.CreatedDate);
+            Assert.DoesNotContain(createdBy, Card());
+
+            await program.TapMenuItemAsync(finder.ShowDisplaySettingsCommand);
+            var settings = (await program.ShownAsync<EditProcessDisplaySettingsPopupPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == Strings.DisplaySettingsProcessDisplaySettingsLocationOptionTitle))).ViewModel;
+            Assert.Single(program.Views.OfType<Label>(), l => l.Text == "Status");
+            await program.TickAsync(Strings.DisplaySettingsProcessDisplaySettingsLocationOptionTitle, false);
+            await program.TickAsync(Strings.DisplaySettingsProcessDisplaySettingsCreatedByOptionTitle, true);
+            await program.TickAsync(Strings.DisplaySettingsProcessDisplaySettingsCreatedDateOptionTitle, true);
+            await program.TapAsync(settings.SaveCommand);
+            await program.TapAsync((await program.ShownAsync<EditFormDisplaySettingsPopupPage>(p => p.ViewModel != null)).ViewModel.SaveCommand);
+
+            await program.ShownAsync<ProcessFinderBackdropContentPage>(_ => Card().Contains("Inspection") && Card().Contains(createdBy) && Card().Contains(createdDate) && !Card().Contains("Lobby"));
         }
 
         [Fact]

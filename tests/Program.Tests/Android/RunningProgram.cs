@@ -708,6 +708,15 @@ namespace Program.Tests.Android
             });
         }
 
+        /// <summary>Ticks or unticks the checkbox of the page on top that shares its row's item with the label reading so, once it shows, as a tap on it does.</summary>
+        public async Task TickAsync(string text, bool on)
+        {
+            CheckBox Box() => Views.OfType<CheckBox>().FirstOrDefault(c => Views.OfType<Label>().Any(l => l.Text == text && l.BindingContext == c.BindingContext));
+            await ShownAsync<Page>(_ => Box() != null);
+            var box = Box();
+            await OnMainThreadAsync(() => box.IsChecked = on);
+        }
+
         /// <summary>Touches the view, as a finger lands on it: its tap gesture (a touch effect's too) runs on the main thread.</summary>
         public Task TouchAsync(View view) =>
             OnMainThreadAsync(() => view.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(view));

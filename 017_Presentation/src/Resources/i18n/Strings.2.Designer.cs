@@ -162,7 +162,7 @@ namespace Presentation.Resources.i18n {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Status.
+        ///   Looks up a localized string similar to Label.
         /// </summary>
         public static string DisplaySettingsProcessDisplaySettingsLabelOptionTitle {
             get {

@@ -14,31 +14,31 @@ namespace TalreRen.Forms.View.Item.CollectionItem
         #region bindable properties
 
         /// <summary>
-        /// Unlike the other properties, this one is OneWay. A command that the source replaces
-        /// after binding still reaches the card.
+        /// OneWay, like the other properties. A command that the source replaces after binding
+        /// still reaches the card.
         /// </summary>
         public static readonly BindableProperty ItemSelectedCommandProperty = BindableProperty.Create(
             nameof(ItemSelectedCommand), typeof(ICommand), typeof(BaseItemCollectionItemContentView), null,
             BindingMode.OneWay);
 
         /// <summary>
-        /// OneTime: the value is read when the binding context is applied. Later source changes are
-        /// not pushed unless the context is set again.
+        /// OneWay: later source changes reach the card, such as a title or status the row's view
+        /// model sets once it is activated.
         /// </summary>
         public static readonly BindableProperty ItemSelectedCommandParameterProperty = BindableProperty.Create(
             nameof(ItemSelectedCommandParameter), typeof(object), typeof(BaseItemCollectionItemContentView), null,
-            BindingMode.OneTime);
+            BindingMode.OneWay);
 
         public static readonly BindableProperty ClientIdProperty = BindableProperty.Create(nameof(ClientId),
-            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneTime);
+            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneWay);
 
         public static readonly BindableProperty StatusLabelTitleProperty = BindableProperty.Create(
             nameof(StatusLabelTitle), typeof(string), typeof(BaseItemCollectionItemContentView), null,
-            BindingMode.OneTime);
+            BindingMode.OneWay);
 
         public static readonly BindableProperty StatusLabelSubtitleProperty = BindableProperty.Create(
             nameof(StatusLabelSubtitle), typeof(string), typeof(BaseItemCollectionItemContentView), null,
-            BindingMode.OneTime);
+            BindingMode.OneWay);
 
         /// <summary>
         /// The default is given as null, but the type is a value type. Xamarin.Forms replaces a
@@ -46,31 +46,31 @@ namespace TalreRen.Forms.View.Item.CollectionItem
         /// </summary>
         public static readonly BindableProperty StatusLabelColorProperty = BindableProperty.Create(
             nameof(StatusLabelColor), typeof(Color), typeof(BaseItemCollectionItemContentView), null,
-            BindingMode.OneTime);
+            BindingMode.OneWay);
 
         public static readonly BindableProperty DrawingTitleProperty = BindableProperty.Create(nameof(DrawingTitle),
-            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneTime);
+            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneWay);
 
         public static readonly BindableProperty LocationTitleProperty = BindableProperty.Create(nameof(LocationTitle),
-            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneTime);
+            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneWay);
 
         public static readonly BindableProperty CreatedByProperty = BindableProperty.Create(nameof(CreatedBy),
-            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneTime);
+            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneWay);
 
         public static readonly BindableProperty CreatedDateProperty = BindableProperty.Create(nameof(CreatedDate),
-            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneTime);
+            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneWay);
 
         public static readonly BindableProperty ReceivedDateProperty = BindableProperty.Create(nameof(ReceivedDate),
-            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneTime);
+            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneWay);
 
         public static readonly BindableProperty TitleProperty = BindableProperty.Create(nameof(Title), typeof(string),
-            typeof(BaseItemCollectionItemContentView), null, BindingMode.OneTime);
+            typeof(BaseItemCollectionItemContentView), null, BindingMode.OneWay);
 
         public static readonly BindableProperty SubtitleProperty = BindableProperty.Create(nameof(Subtitle),
-            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneTime);
+            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneWay);
 
         public static readonly BindableProperty LabelProperty = BindableProperty.Create(nameof(Label),
-            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneTime);
+            typeof(string), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneWay);
 
         /// <summary>
         /// This holds a delegate, not image data. Nothing is fetched when the property is set. Any
@@ -78,7 +78,7 @@ namespace TalreRen.Forms.View.Item.CollectionItem
         /// </summary>
         public static readonly BindableProperty ThumbnailAsyncImageLoaderProperty = BindableProperty.Create(
             nameof(ThumbnailAsyncImageLoader), typeof(Func<Task<Stream>>), typeof(BaseItemCollectionItemContentView),
-            null, BindingMode.OneTime);
+            null, BindingMode.OneWay);
 
         /// <summary>
         /// A null default on an int property becomes 0, so an unbound count reads as zero rather
@@ -86,11 +86,11 @@ namespace TalreRen.Forms.View.Item.CollectionItem
         /// </summary>
         public static readonly BindableProperty LinkedDocumentCountProperty = BindableProperty.Create(
             nameof(LinkedDocumentCount), typeof(int), typeof(BaseItemCollectionItemContentView), null,
-            BindingMode.OneTime);
+            BindingMode.OneWay);
 
         public static readonly BindableProperty LinkedItemCountProperty = BindableProperty.Create(
             nameof(LinkedItemCount), typeof(int), typeof(BaseItemCollectionItemContentView), null,
-            BindingMode.OneTime);
+            BindingMode.OneWay);
 
         /// <summary>
         /// Nullable so that "no percentage" can be told apart from 0. A null default here stays
@@ -98,28 +98,28 @@ namespace TalreRen.Forms.View.Item.CollectionItem
         /// </summary>
         public static readonly BindableProperty PercentageCompleteProperty = BindableProperty.Create(
             nameof(PercentageComplete), typeof(double?), typeof(BaseItemCollectionItemContentView), null,
-            BindingMode.OneTime);
+            BindingMode.OneWay);
 
         /// <summary>
         /// Unset reads as false, because a null default on a bool becomes default(bool).
         /// </summary>
         public static readonly BindableProperty PercentageCompleteIsLoadingProperty = BindableProperty.Create(
             nameof(PercentageCompleteIsLoading), typeof(bool), typeof(BaseItemCollectionItemContentView), null,
-            BindingMode.OneTime);
+            BindingMode.OneWay);
 
         /// <summary>
-        /// OneTime like the rest. Swapping the settings object on the source after binding does not
-        /// reach an existing card.
+        /// OneWay like the rest. Swapping the settings object on the source after binding reaches
+        /// an existing card.
         /// </summary>
         public static readonly BindableProperty ItemDisplaySettingsProperty = BindableProperty.Create(
             nameof(ItemDisplaySettings), typeof(IItemDisplaySettings),
-            typeof(BaseItemCollectionItemContentView), null, BindingMode.OneTime);
+            typeof(BaseItemCollectionItemContentView), null, BindingMode.OneWay);
 
         /// <summary>
         /// Unset reads as default(Color), the same as StatusLabelColor.
         /// </summary>
         public static readonly BindableProperty CardBackgroundColorProperty = BindableProperty.Create(
-            nameof(CardBackgroundColor), typeof(Color), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneTime);
+            nameof(CardBackgroundColor), typeof(Color), typeof(BaseItemCollectionItemContentView), null, BindingMode.OneWay);
 
         #endregion
         

@@ -201,7 +201,8 @@ namespace Program.Tests.Android
             var loader = photo.AsyncImageLoader;
 
             await program.TapAsync(photo.MarkupImageCommand);
-            var editor = await program.ShownAsync<SkiaImageEditorServiceContentPage>(p => p.ViewModel?.Title != null);
+            // A user draws once the editor shows the colour it takes on opening (the last used; before it, a stroke has none).
+            var editor = await program.ShownAsync<SkiaImageEditorServiceContentPage>(p => p.ViewModel?.Title != null && !p.ViewModel.SelectedColor.IsEmpty);
             var canvas = editor.FindByName<SkiaSharpView>("SkiaSharpView");
             var (width, height) = (canvas.CanvasSize.Width, canvas.CanvasSize.Height);
             await RunningProgram.DrawAsync(canvas, Enumerable.Range(1, 9).Select(i => new SKPoint(width * i / 10, height / 2)).ToArray());

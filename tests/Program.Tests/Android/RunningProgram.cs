@@ -897,7 +897,8 @@ namespace Program.Tests.Android
         }
 
         /// <summary>The activity is paused, stopped and destroyed, as when the user leaves the app.</summary>
-        public void Dispose() =>
+        public void Dispose()
+        {
             OnMainThread(() =>
             {
                 _instrumentation.CallActivityOnPause(_mainActivity);
@@ -918,6 +919,19 @@ namespace Program.Tests.Android
 
                 return true;
             });
+            WorkRanOut();
+        }
+
+        /// <summary>
+        /// Lets the work the ended program left queued run out before the next one starts, as a device's process ends with
+        /// its app: a view of this one bound on the thread pool while the next app loads its resources finds none of them
+        /// (Application.Current is the next app from its constructor on).
+        /// </summary>
+        private static void WorkRanOut()
+        {
+            System.Threading.SpinWait.SpinUntil(() => System.Threading.ThreadPool.PendingWorkItemCount == 0, 2000);
+            System.Threading.Thread.Sleep(500);
+        }
 
         /// <summary>The head's data-input dialog (date, number, text or signature) shown over the activity, once it shows.</summary>
         public async Task<global::Android.Views.View> DataInputDialogAsync()

@@ -26,9 +26,13 @@ namespace TalreRen.Toolkit.XF.Converters
             }
         }
 
+        /// <summary>
+        /// An image source gives no stream provider back. Forms asks on each change of a two-way bound
+        /// target (ThumbnailImage.ImageSource is one): nothing is given back.
+        /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            throw new NotImplementedException();
+            return Binding.DoNothing;
         }
     }
 }

@@ -17,6 +17,7 @@ using TalreRen.Forms.View.ItemController;
 using TalreRen.Forms.View.ItemSubscribe;
 using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Process.Detail;
+using TalreRen.Forms.View.Project.LaunchPad;
 using TalreRen.Toolkit.XF.Controls;
 using Xamarin.Forms;
 using Xunit;
@@ -82,6 +83,51 @@ namespace Program.Tests.Android
 
             Assert.Equal(new[] { "Clear", "Set" }, new[] { global::ApplicationService.Android.Resource.Id.dialogClearButton, global::ApplicationService.Android.Resource.Id.dialogSetButton }
                 .Select(id => dialog.FindViewById<global::Android.Widget.Button>(id).Text));
+        }
+
+        /// <summary>The size of the signature the field shows, once it shows one.</summary>
+        private static async Task<(int, int)> SignatureSizeAsync(RunningProgram program)
+        {
+            global::Presentation.ViewModel.Resource.ResourceViewModel signature = null;
+            await program.ShownAsync<FormViewerContentPage>(_ => (signature = program.Views.Select(v => v.BindingContext).OfType<FormViewerInlineSignatureFieldViewModel>().FirstOrDefault()?.Signature) is { IsDownloaded: true });
+            // The stored file is read decrypted, as it is read: a stream that can't seek.
+            await using var stream = await signature.LoadResourceAsync();
+            using var image = SkiaSharp.SKBitmap.Decode(SkiaSharp.SKData.Create(stream));
+            return (image.Width, image.Height);
+        }
+
+        /// <summary>
+        /// The checklist's signature is signed in the head's signature dialog opened from the inline editor, on a pad of
+        /// its field's width on the form's page (500 of a 1240-pixel-wide A4 page, at 300 dpi); set, it is saved, and
+        /// pushed: another member's device pulls it.
+        /// </summary>
+        [Fact]
+        public async Task AFormsSignatureSetInTheSignatureDialogIsSavedAndPushed()
+        {
+            (int, int) signed;
+            using (var program = await LaunchPadAsync())
+            {
+                var viewer = await program.InlineEditorAsync(await program.SeedInspectionAsync());
+                await program.ShownAsync<FormViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is FormViewerInlineSignatureFieldViewModel));
+                await program.TapAsync(program.Views.Select(v => v.BindingContext).OfType<FormViewerInlineSignatureFieldViewModel>().First().ChangeSignatureCommand);
+                var dialog = await program.DataInputDialogAsync();
+                var pad = (global::Xamarin.Controls.SignaturePadView)((global::Android.Views.ViewGroup)dialog.FindViewById(global::ApplicationService.Android.Resource.Id.dialogContainerLinearLayout)).GetChildAt(0);
+                pad.AddStroke(new System.Drawing.PointF(10, 10), new System.Drawing.PointF(200, 120));
+                dialog.FindViewById<global::Android.Widget.Button>(global::ApplicationService.Android.Resource.Id.dialogSetButton).PerformClick();
+                signed = await SignatureSizeAsync(program);
+                Assert.Equal(1000, signed.Item1);
+
+                await program.TapAsync(viewer.CloseFormViewerCommand);
+                await program.TapAsync((await program.ShownAsync<ProcessDetailContentPage>()).ViewModel.BackCommand);
+                await program.TapAsync((await program.ShownAsync<ProcessFinderBackdropContentPage>()).ViewModel.BackCommand);
+                await program.TapAsync((await program.ShownAsync<ProjectLaunchPadContentPage>()).ViewModel.BackCommand);
+                await program.TapRowAsync(r => r.SynchronizeProjectCommand);
+                await program.RowAsync(r => r.OpenProjectCommand);
+            }
+
+            using var other = await LaunchPadAsync("bruno.silva", "Quay-Side-7");
+            await other.InlineEditorAsync(await other.SeedInspectionAsync());
+            Assert.Equal(signed, await SignatureSizeAsync(other));
         }
 
         /// <summary>

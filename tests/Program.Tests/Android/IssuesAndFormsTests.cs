@@ -222,13 +222,6 @@ namespace Program.Tests.Android
             await again.ShownAsync<ProcessDetailContentPage>(_ => detail.ExternalReference == "REF-D");
         }
 
-        [Fact]
-        public async Task AnInAppCameraPhotoFillsAnIssuesPhotoField()
-        {
-            using var program = await LaunchPadAsync();
-            await InAppCameraPhotoAsync(program);
-        }
-
         /// <summary>A photo of a new observation, marked up with a stroke across its middle, is saved at its size with the stroke.</summary>
         [Fact]
         public async Task AMarkedUpPhotoIsSavedAtItsSizeWithTheStroke()
@@ -281,13 +274,8 @@ namespace Program.Tests.Android
                 await program.DownloadAsync(_server.Url);
                 await program.SwitchFeaturePreviewAsync(Strings.FeaturePreviewGeolocationCaptureOverrideStrategyFeaturePreviewName, true);
                 await program.TapRowAsync(r => r.OpenProjectCommand);
-                await program.UseInAppCameraAsync(_server.Url);
-                await program.NewObservationAsync();
-                var edit = (await program.ShownAsync<IssueEditContentPage>(p => p.ViewModel?.IssueFields?.OfType<IssueEditImageFieldViewModel>().Any() == true)).ViewModel;
-                var photo = edit.IssueFields.OfType<IssueEditImageFieldViewModel>().Single();
-                await program.TapAsync(photo.TakePhotoCommand);
-                await program.TapAsync((await program.ShownAsync<CameraServiceContentPage>(p => p.ViewModel != null)).ViewModel.TakePhotoCommand);
-                await program.ShownAsync<IssueEditContentPage>(_ => photo.AsyncImageLoader != null);
+                await InAppCameraPhotoAsync(program);
+                var edit = (await program.ShownAsync<IssueEditContentPage>()).ViewModel;
                 program.Type("Crack by the door", e => e.BindingContext is IssueEditTextFieldViewModel);
                 await program.TapAsync(edit.SaveCommand);
                 await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2);

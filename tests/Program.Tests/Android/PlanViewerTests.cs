@@ -22,7 +22,6 @@ using TalreRen.Forms.View.Issue.Detail;
 using TalreRen.Forms.View.LinkField.Add;
 using TalreRen.Forms.View.LinkField.ViewEdit;
 using TalreRen.Forms.View.Location;
-using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.PlanViewer;
 using TalreRen.Forms.View.PlanViewer.Add;
 using TalreRen.Forms.View.PlanViewer.Detail;

@@ -325,10 +325,7 @@ namespace Program.Tests.Android
                 using (var program = RunningProgram.Start())
                 {
                     await program.LaunchPadAsync(_server.Url);
-                    await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemSettingsTitle));
-                    var settings = await program.ShownAsync<SettingsContentPage>(p => p.ViewModel?.CompanyUrlViewModel.ApiUrl == _server.Url && ((ICommand)p.ViewModel.SaveCommand).CanExecute(null));
-                    program.Views.OfType<SwitchCell>().Single(c => c.Text == Strings.SettingsCameraSectionUseInAppCameraServiceLabelTitle).On = true;
-                    await program.TapAsync(settings.ViewModel.SaveCommand);
+                    await program.UseInAppCameraAsync(_server.Url);
                     observation = await NewObservationPhotoAsync(program);
 
                     await program.TapAsync(observation.Photo.TakePhotoCommand);

@@ -865,10 +865,13 @@ namespace Program.Tests.Android
             return Find();
         }
 
+        /// <summary>Opens the side menu, as the drawer's toggle does on the main thread.</summary>
+        public void OpenSideMenu() => OnMainThread(() => ((FlyoutPage)((NavigationPage)Application.Current.MainPage).CurrentPage).IsPresented = true);
+
         /// <summary>Opens the side menu (the drawer's toggle), then its Tools, and taps the tool of the title given.</summary>
         public async Task TapToolAsync(string title)
         {
-            OnMainThread(() => ((FlyoutPage)((NavigationPage)Application.Current.MainPage).CurrentPage).IsPresented = true);
+            OpenSideMenu();
             Expander Tools() => Views.OfType<Expander>().SingleOrDefault(e => (e.BindingContext as MenuItemViewModel)?.Title == Strings.MenuItemToolsTitle);
             await ShownAsync<MainSideMenuContentPage>(_ => Tools() != null);
             var tools = Tools();

@@ -123,7 +123,7 @@ namespace Program.Tests.Android
             var tracked = Crashes.TrackedErrors.Count;
             using var program = RunningProgram.Start();
             await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
-            ((FlyoutPage)((NavigationPage)Application.Current.MainPage).CurrentPage).IsPresented = true; // the drawer's toggle
+            program.OpenSideMenu(); // the drawer's toggle
 
             MenuItemViewModel SignOut() => program.Views.Select(v => v.BindingContext).OfType<MenuItemViewModel>().FirstOrDefault(m => m.Title == Strings.MenuItemSignOutTitle);
             await program.ShownAsync<MainSideMenuContentPage>(_ => SignOut() != null);

@@ -115,7 +115,7 @@ namespace Program.Tests.Android
             View Dashboards() => program.Views.OfType<Expander>().SingleOrDefault(e => (e.BindingContext as BaseFeatureItemViewModel)?.Title == Strings.ProjectLaunchPadFeatureDashboardsTitle)?.Header;
             await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Dashboards() != null);
             var dashboards = Dashboards();
-            dashboards.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(dashboards);
+            await program.TouchAsync(dashboards);
             await program.TapAsync(program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().First(f => f.Title == "Site progress").FeatureCommand);
 
             var page = await program.ShownAsync<DashboardViewerContentPage>();
@@ -148,11 +148,11 @@ namespace Program.Tests.Android
         {
             using var program = RunningProgram.Start();
             await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
-            ((FlyoutPage)((NavigationPage)Application.Current.MainPage).CurrentPage).IsPresented = true; // the drawer's toggle
+            program.OpenSideMenu(); // the drawer's toggle
 
             View About() => program.Views.OfType<Expander>().SingleOrDefault(e => (e.BindingContext as MenuItemViewModel)?.Title == Strings.MenuItemAboutTitle)?.Header;
             await program.ShownAsync<MainSideMenuContentPage>(_ => About() != null);
-            About().GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(About());
+            await program.TouchAsync(About());
             await program.TapAsync(program.Views.Select(v => v.BindingContext).OfType<MenuItemViewModel>().Distinct().Single(m => m.Title == Strings.MenuItemAcknowledgmentsTitle).OnClickCommand);
 
             await program.ShownAsync<CreditListContentPage>(p => program.Views.Any(v => (v.BindingContext as CreditItemViewModel)?.Title == "Xamarin.Forms"));
@@ -224,11 +224,11 @@ namespace Program.Tests.Android
             {
                 using var store = new CompanyServer($"--Store:{package}={listed}");
                 Environment.SetEnvironmentVariable("PROGRAM_STORE_URL", store.Url);
-                ((FlyoutPage)((NavigationPage)Application.Current.MainPage).CurrentPage).IsPresented = true; // the drawer's toggle
+                program.OpenSideMenu(); // the drawer's toggle
                 Expander Tools() => program.Views.OfType<Expander>().SingleOrDefault(e => (e.BindingContext as MenuItemViewModel)?.Title == Strings.MenuItemToolsTitle);
                 await program.ShownAsync<MainSideMenuContentPage>(_ => Tools() != null);
                 if (!Tools().IsExpanded)
-                    Tools().Header.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(Tools().Header);
+                    await program.TouchAsync(Tools().Header);
                 MenuItemViewModel Check() => program.Views.Select(v => v.BindingContext).OfType<MenuItemViewModel>().FirstOrDefault(m => m.Title == Strings.MenuItemCheckForAppUpdateTitle);
                 await program.ShownAsync<MainSideMenuContentPage>(_ => Check() != null);
                 int snackbars;

@@ -398,23 +398,40 @@ namespace Program.Tests.Android
         }
 
         [Fact]
-        public async Task TheAssignedToMyTeamTileOpensTheFinderWithItsPresetFilters()
+        public async Task TheAssignedTilesOpenTheFinderWithTheirPresetFilters()
         {
             using var program = await LaunchPadAsync();
-            // An observation added here is assigned to the user's team; the seed's stays unassigned.
+            // An observation added here is assigned to the user's team, and then to the user herself; the seed's stays
+            // unassigned.
             var finder = await program.NewObservationAsync();
             var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
             program.Type("Loose tile", e => e.BindingContext is IssueEditTextFieldViewModel);
             await program.TapAsync(edit.SaveCommand);
             await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2);
-            await program.TapAsync(finder.BackCommand);
+            await program.TapGestureAsync(finder.SelectIssueCommand, r => ((IssueSummaryViewModel)r).ClientId != "OBS-001");
+            var detail = (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapMenuItemAsync(detail.ShowAssigneeHistoryCommand);
+            var history = (await program.ShownAsync<ItemAssigneeHistoryPopupPage>(p => p.ViewModel != null && ((ICommand)p.ViewModel.ChangeItemAssigneeCommand).CanExecute(null))).ViewModel;
+            await program.TapAsync(history.ChangeItemAssigneeCommand);
+            var change = (await program.ShownAsync<ChangeItemAssigneePopupPage>(p => p.ViewModel?.AssignedTeam == "Site team")).ViewModel;
+            await program.TapAsync(change.PickAssignedUserCommand);
+            await program.PickAsync("Alice Martin");
+            await program.TapAsync((await program.ShownAsync<ChangeItemAssigneePopupPage>(_ => change.AssignedUsers.Count == 1)).ViewModel.SaveCommand);
+            await program.ShownAsync<ItemAssigneeHistoryPopupPage>(_ => history.AssigneeHistories.Count == 2);
+            await program.TapAsync(history.BackCommand);
+            await program.TapAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.BackCommand);
+            await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>()).ViewModel.BackCommand);
 
-            BaseFeatureItemViewModel Tile() => program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == string.Format(Strings.ProjectLaunchPadFeatureAssignedToMyTeamTitle, "Site team"));
-            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Tile() != null);
-            await program.TapAsync(Tile().FeatureCommand);
-            var assigned = await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel?.Results is [{ ClientId: not "OBS-001" }] && !((ICommand)p.ViewModel.UnifiedSearchViewModel.ApplyFiltersCommand).CanExecute(null));
-            await program.TapAsync(await program.BoundCommandAsync(nameof(assigned.ShowBackLayerCommand)));
-            await program.ShownAsync<IssueFinderBackdropContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == Strings.UnifiedSearchIssueAssignedToMyTeamCriteriaTitle));
+            BaseFeatureItemViewModel Tile(string title) => program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == title);
+            foreach (var (tile, criteria) in new[] { (Strings.ProjectLaunchPadFeatureAssignedToMeTitle, Strings.UnifiedSearchIssueAssignedToMeCriteriaTitle), (string.Format(Strings.ProjectLaunchPadFeatureAssignedToMyTeamTitle, "Site team"), Strings.UnifiedSearchIssueAssignedToMyTeamCriteriaTitle) })
+            {
+                await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Tile(tile) != null);
+                await program.TapAsync(Tile(tile).FeatureCommand);
+                var assigned = await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel?.Results is [{ ClientId: not "OBS-001" }] && !((ICommand)p.ViewModel.UnifiedSearchViewModel.ApplyFiltersCommand).CanExecute(null));
+                await program.TapAsync(await program.BoundCommandAsync(nameof(assigned.ShowBackLayerCommand)));
+                await program.ShownAsync<IssueFinderBackdropContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == criteria));
+                await program.TapAsync(assigned.ViewModel.BackCommand);
+            }
         }
 
         [Fact]

@@ -81,6 +81,25 @@ namespace Program.Tests.Android
                 e.Handled = true;
             };
 
+        /// <summary>
+        /// Nor does an ended program's process end with it: a view its work builds on the thread pool (Forms applies a
+        /// relative binding there, in an async void) while the next program's app loads its resources finds none of them.
+        /// On a device that process is gone; here the exception is written out and leaves the run going. Any other
+        /// exception unhandled on the pool ends the run, as it ends an app's process.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void WriteOutEndedProgramsResourceLookups() =>
+            System.Runtime.ExceptionServices.ExceptionHandling.SetUnhandledExceptionHandler(e =>
+            {
+                if (e is not Xamarin.Forms.Xaml.XamlParseException || !e.Message.Contains("StaticResource not found"))
+                {
+                    return false;
+                }
+
+                Console.Error.WriteLine($"Unhandled on the thread pool: {e}");
+                return true;
+            });
+
         private RunningProgram(string dataFolder, Action<MainApp> launch = null)
         {
             DataFolder = dataFolder;

@@ -118,7 +118,8 @@ namespace Program.Tests.Android
             Assert.DoesNotContain(createdBy, Card());
 
             await program.TapMenuItemAsync(finder.ShowDisplaySettingsCommand);
-            var settings = (await program.ShownAsync<EditProcessDisplaySettingsPopupPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == Strings.DisplaySettingsProcessDisplaySettingsLocationOptionTitle))).ViewModel;
+            // The user changes them once the preview shows: its process decides the form settings that follow the save.
+            var settings = (await program.ShownAsync<EditProcessDisplaySettingsPopupPage>(p => p.ViewModel?.PreviewViewModel != null && program.Views.OfType<Label>().Any(l => l.Text == Strings.DisplaySettingsProcessDisplaySettingsLocationOptionTitle))).ViewModel;
             Assert.Single(program.Views.OfType<Label>(), l => l.Text == "Status");
             await program.TickAsync(Strings.DisplaySettingsProcessDisplaySettingsLocationOptionTitle, false);
             await program.TickAsync(Strings.DisplaySettingsProcessDisplaySettingsCreatedByOptionTitle, true);

@@ -926,7 +926,13 @@ namespace Program.Tests.Android
                 _instrumentation.CallActivityOnPause(_mainActivity);
                 _instrumentation.CallActivityOnStop(_mainActivity);
                 _instrumentation.CallActivityOnDestroy(_mainActivity);
-                // The process ends with its last activity: its popups go with it.
+                // The process ends with its last activity: its dialogs (left shown, a later test's press would find
+                // them first) and popups go with it.
+                lock (global::Android.App.Dialog.Shown)
+                {
+                    global::Android.App.Dialog.Shown.Clear();
+                }
+
                 foreach (var popup in PopupNavigation.Instance.PopupStack.ToList())
                 {
                     try

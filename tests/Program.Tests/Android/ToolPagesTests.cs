@@ -224,17 +224,10 @@ namespace Program.Tests.Android
             {
                 using var store = new CompanyServer($"--Store:{package}={listed}");
                 Environment.SetEnvironmentVariable("PROGRAM_STORE_URL", store.Url);
-                program.OpenSideMenu(); // the drawer's toggle
-                Expander Tools() => program.Views.OfType<Expander>().SingleOrDefault(e => (e.BindingContext as MenuItemViewModel)?.Title == Strings.MenuItemToolsTitle);
-                await program.ShownAsync<MainSideMenuContentPage>(_ => Tools() != null);
-                if (!Tools().IsExpanded)
-                    await program.TouchAsync(Tools().Header);
-                MenuItemViewModel Check() => program.Views.Select(v => v.BindingContext).OfType<MenuItemViewModel>().FirstOrDefault(m => m.Title == Strings.MenuItemCheckForAppUpdateTitle);
-                await program.ShownAsync<MainSideMenuContentPage>(_ => Check() != null);
                 int snackbars;
                 lock (Snackbar.Shown)
                     snackbars = Snackbar.Shown.Count;
-                await program.TapAsync(Check().OnClickCommand);
+                await program.TapToolAsync(Strings.MenuItemCheckForAppUpdateTitle);
 
                 // The user reads the answer while the store is there.
                 for (var i = 0; i < 300 && !global::Android.App.Dialog.Shown.Any(d => d.Title == Strings.ApplicationUpdaterUpdateAvailableDialogTitle); i++)

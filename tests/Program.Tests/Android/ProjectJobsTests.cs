@@ -110,9 +110,15 @@ namespace Program.Tests.Android
                 await program.SwitchFeaturePreviewAsync(Strings.FeaturePreviewApplicationContextRestorerFeaturePreviewName, true);
             }
 
-            // The preview is read as the app starts: this start tracks the pages.
+            string LastAppState() => Directory.GetFiles(dataFolder, "*.realm", SearchOption.AllDirectories)
+                .SelectMany(path => Realms.Realm.GetInstance(new Realms.RealmConfiguration(path)).All<RealmStorageValue>().ToList())
+                .FirstOrDefault(v => v.Key == "NavigationTrackingDeepLinkContextRestorerLastAppStateStorageKey")?.Value;
+
+            // The preview is read as the app starts: this start tracks the pages from the moment it records that it
+            // is in the foreground (the user reads the project list meanwhile).
             using (var program = RunningProgram.Start(dataFolder))
             {
+                await program.ShownAsync<ProjectListContentPage>(_ => LastAppState() == "Foreground");
                 var row = await program.RowAsync(r => r.OpenProjectCommand);
                 await program.ShownAsync<ProjectListContentPage>(_ => row.ProjectDisplayName == "Harbour Tower");
                 await program.TapAsync(row.OpenProjectCommand);
@@ -120,9 +126,7 @@ namespace Program.Tests.Android
                 // has recorded that it went to the background.
                 await program.ShownAsync<ProjectLaunchPadContentPage>(_ => program.Views.OfType<Expander>().Any(e => (e.BindingContext as BaseFeatureItemViewModel)?.Title == "Quality"));
                 program.Leave();
-                await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Directory.GetFiles(dataFolder, "*.realm", SearchOption.AllDirectories)
-                    .SelectMany(path => Realms.Realm.GetInstance(new Realms.RealmConfiguration(path)).All<RealmStorageValue>().ToList())
-                    .Any(v => v.Key == "NavigationTrackingDeepLinkContextRestorerLastAppStateStorageKey" && v.Value == "Background"));
+                await program.ShownAsync<ProjectLaunchPadContentPage>(_ => LastAppState() == "Background");
             }
 
             using var again = RunningProgram.Start(dataFolder);

@@ -83,15 +83,17 @@ namespace Program.Tests.Android
 
         /// <summary>
         /// Nor does an ended program's process end with it: a view its work builds on the thread pool (Forms applies a
-        /// relative binding there, in an async void) while the next program's app loads its resources finds none of them.
-        /// On a device that process is gone; here the exception is written out and leaves the run going. Any other
-        /// exception unhandled on the pool ends the run, as it ends an app's process.
+        /// relative binding there, in an async void) while Application.Current is another app without its resources (the
+        /// next program's, loading them, or a test's own) finds none of them: a StaticResource not found, or a resource
+        /// its page's code looks up read as null. On a device that process is gone; here what Forms' relative binding
+        /// throws is written out and leaves the run going. Any other exception unhandled on the pool ends the run, as it
+        /// ends an app's process.
         /// </summary>
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void WriteOutEndedProgramsResourceLookups() =>
             System.Runtime.ExceptionServices.ExceptionHandling.SetUnhandledExceptionHandler(e =>
             {
-                if (e is not Xamarin.Forms.Xaml.XamlParseException || !e.Message.Contains("StaticResource not found"))
+                if (e.StackTrace?.Contains("Xamarin.Forms.Binding.ApplyRelativeSourceBinding") != true)
                 {
                     return false;
                 }

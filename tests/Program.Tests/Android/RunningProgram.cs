@@ -266,12 +266,17 @@ namespace Program.Tests.Android
             _ => page
         };
 
-        /// <summary>The page on top once it is a <typeparamref name="TPage"/> (and, if given, matches), waiting up to the seconds given.</summary>
+        /// <summary>
+        /// The page on top once it is a <typeparamref name="TPage"/> (and, if given, matches), waiting up to the seconds
+        /// given. The page is read on the main thread, where the platform reads it: a view's property read elsewhere
+        /// (some make their value as they are first read) would race the app's layout there.
+        /// </summary>
         public async Task<TPage> ShownAsync<TPage>(Func<TPage, bool> match = null, int seconds = 30) where TPage : Page
         {
             for (var i = 0; i < seconds * 10; i++)
             {
-                if (Top is TPage page && (match == null || match(page)))
+                var page = await OnMainThreadAsync(() => Top is TPage top && (match == null || match(top)) ? top : null);
+                if (page != null)
                 {
                     return page;
                 }
@@ -443,7 +448,7 @@ namespace Program.Tests.Android
             // The app may change a view's properties as they are read: the next try reads them again.
             try
             {
-                return BoundOnce(command, match);
+                return OnMainThread(() => BoundOnce(command, match));
             }
             catch (InvalidOperationException)
             {

@@ -592,6 +592,9 @@ namespace Program.Tests.Android
             }
 
             await ShownAsync<Page>(_ => Group() != null);
+            // A user reads the group's header before a tap: the page has laid its groups out by then (a tap as the group
+            // came raced the layout of the groups the app still added).
+            await Task.Delay(500);
             var group = Group();
             if (!group.IsExpanded)
                 await OnMainThreadAsync(() => ((TapGestureRecognizer)group.Header.GestureRecognizers.Single()).SendTapped(group.Header));

@@ -105,15 +105,27 @@ namespace Program.Tests.Android
         private RunningProgram(string dataFolder, Action<MainApp> launch = null)
         {
             DataFolder = dataFolder;
-            // Each start is a new process: the head's process-wide singletons are made anew.
-            foreach (var field in new[] { typeof(MainApp), typeof(AndroidLocalNotificationService), typeof(AppCenterCrashReportingService), typeof(TalreRen.Forms.App) }
+            // Each start is a new process: the head's process-wide singletons are made anew, and its process lifecycle (an
+            // ended program's observers of the last one heard the next one's start and stop, and wrote its own stale
+            // databases over the files the next one reads).
+            foreach (var field in new[] { typeof(MainApp), typeof(AndroidLocalNotificationService), typeof(AppCenterCrashReportingService), typeof(TalreRen.Forms.App), typeof(AndroidX.Lifecycle.ProcessLifecycleOwner) }
                          .SelectMany(t => t.Assembly.GetTypes()).SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.NonPublic)).Where(f => f.Name == "_instance"))
             {
                 field.SetValue(null, null);
             }
 
-            // Nor has it the databases the last one held in memory: it reads their files.
-            ((IDictionary)typeof(Realms.Realm).Assembly.GetType("Realms.Sync.RealmStore").GetField("_stores", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            // Nor has it the databases the last one held in memory: it reads their files. The ended programs' work left
+            // going (a throttled subscription, a request answered late) writes what they held elsewhere, as an ended
+            // process writes nothing: over these files it would undo what the later programs wrote.
+            var storeType = typeof(Realms.Realm).Assembly.GetType("Realms.Sync.RealmStore");
+            var stores = (IDictionary)storeType.GetField("_stores", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "RunningProgram", "ended"));
+            foreach (var store in stores.Values)
+            {
+                storeType.GetField("_path", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(store, Path.Combine(Path.GetTempPath(), "RunningProgram", "ended", Guid.NewGuid() + ".realm"));
+            }
+
+            stores.Clear();
 
             // The data folder, and the home and temp folders in it, as stubs/AndroidHost sets them.
             Environment.SetEnvironmentVariable(global::Android.OS.Environment.DataFolderVariable, dataFolder);

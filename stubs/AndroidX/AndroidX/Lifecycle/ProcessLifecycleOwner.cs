@@ -1,6 +1,7 @@
 // Stands in for AndroidX.Lifecycle: the process lifecycle follows its activities' (ComponentActivity tells it), as
 // Android's does: it starts and resumes with the first activity started and resumed, pauses and stops with the last
-// (at once, where Android waits a moment); an observer added is brought up to the process's state.
+// (at once, where Android waits a moment); an observer added is brought up to the process's state. A process has one,
+// made as it is first asked for (a host that starts the app anew in its own process clears _instance).
 using System.Collections.Generic;
 
 namespace AndroidX.Lifecycle
@@ -49,14 +50,19 @@ namespace AndroidX.Lifecycle
 
     public partial class ProcessLifecycleOwner : Java.Lang.Object, ILifecycleOwner
     {
-        private static readonly ProcessLifecycleOwner _instance = new ProcessLifecycleOwner();
+        private static ProcessLifecycleOwner _instance;
 
         private int _startedCounter;
         private int _resumedCounter;
 
-        public static ProcessLifecycleOwner Get() => _instance;
+        private ProcessLifecycleOwner()
+        {
+            Lifecycle = new ProcessLifecycle(this);
+        }
 
-        public Lifecycle Lifecycle { get; } = new ProcessLifecycle();
+        public static ProcessLifecycleOwner Get() => _instance ??= new ProcessLifecycleOwner();
+
+        public Lifecycle Lifecycle { get; }
 
         /// <summary>
         /// Android's part: the process went through the event.
@@ -89,17 +95,23 @@ namespace AndroidX.Lifecycle
 
         private sealed class ProcessLifecycle : Lifecycle
         {
+            private readonly ProcessLifecycleOwner _owner;
             private readonly List<ILifecycleObserver> _observers = new List<ILifecycleObserver>();
 
             /// <summary>The events that led to the process's state: created, then started, then resumed.</summary>
             private readonly List<Event> _reached = new List<Event> { Event.OnCreate };
+
+            public ProcessLifecycle(ProcessLifecycleOwner owner)
+            {
+                _owner = owner;
+            }
 
             public override void AddObserver(ILifecycleObserver observer)
             {
                 _observers.Add(observer);
                 foreach (var @event in _reached.ToArray())
                 {
-                    (observer as ILifecycleEventObserver)?.OnStateChanged(_instance, @event);
+                    (observer as ILifecycleEventObserver)?.OnStateChanged(_owner, @event);
                 }
             }
 

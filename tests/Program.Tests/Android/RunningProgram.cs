@@ -105,9 +105,9 @@ namespace Program.Tests.Android
         private RunningProgram(string dataFolder, Action<MainApp> launch = null)
         {
             DataFolder = dataFolder;
-            // Each start is a new process: the head's process-wide singletons are made anew, and its process lifecycle (an
-            // ended program's observers of the last one heard the next one's start and stop, and wrote its own stale
-            // databases over the files the next one reads).
+            // Each start is a new process: the head's process-wide singletons are made anew, and its process lifecycle (with
+            // one for the whole run, an ended program's observers heard the next one's start and stop, and a program left,
+            // then ended, stopped it twice, so that later ones were never started).
             foreach (var field in new[] { typeof(MainApp), typeof(AndroidLocalNotificationService), typeof(AppCenterCrashReportingService), typeof(TalreRen.Forms.App), typeof(AndroidX.Lifecycle.ProcessLifecycleOwner) }
                          .SelectMany(t => t.Assembly.GetTypes()).SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.NonPublic)).Where(f => f.Name == "_instance"))
             {
@@ -119,10 +119,11 @@ namespace Program.Tests.Android
             // process writes nothing: over these files it would undo what the later programs wrote.
             var storeType = typeof(Realms.Realm).Assembly.GetType("Realms.Sync.RealmStore");
             var stores = (IDictionary)storeType.GetField("_stores", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "RunningProgram", "ended"));
+            var storePath = storeType.GetField("_path", BindingFlags.NonPublic | BindingFlags.Instance);
+            var endedFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "RunningProgram", "ended")).FullName;
             foreach (var store in stores.Values)
             {
-                storeType.GetField("_path", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(store, Path.Combine(Path.GetTempPath(), "RunningProgram", "ended", Guid.NewGuid() + ".realm"));
+                storePath.SetValue(store, Path.Combine(endedFolder, Guid.NewGuid() + ".realm"));
             }
 
             stores.Clear();

@@ -1,5 +1,5 @@
 // Stands in for a Xamarin.Forms platform's services (what Forms.Init sets on a device): the main
-// thread is the calling thread, timers run on the thread pool, animations tick on the platform's
+// thread is the platform's where one is given (else the calling thread), timers run on the thread pool, animations tick on the platform's
 // main thread where one is given, and nothing is drawn.
 using System;
 using System.IO;
@@ -17,7 +17,10 @@ namespace Xamarin.Forms.Headless
     {
         private static readonly HttpClient HttpClient = new HttpClient();
 
-        public bool IsInvokeRequired => false;
+        /// <summary>
+        /// Whether the calling thread is not the platform's main thread; never where Forms runs without a platform.
+        /// </summary>
+        public bool IsInvokeRequired => MainThread != null && SynchronizationContext.Current != MainThread;
 
         /// <summary>
         /// The app's platform is Android, so platform-specific values resolve as they do there.
@@ -28,14 +31,22 @@ namespace Xamarin.Forms.Headless
 
         /// <summary>
         /// The platform's main thread (its synchronization context), as the Android platform's Forms.Init gives it,
-        /// where animations are ticked; none where Forms runs without a platform.
+        /// where animations are ticked and work is invoked from other threads; none where Forms runs without a platform.
         /// </summary>
         public static SynchronizationContext MainThread { get; set; }
 
         /// <summary>
-        /// Runs the action at once, on the calling thread.
+        /// Runs the action at once on the main thread, or posts it there from another thread (after the work posted
+        /// before it), as Android's platform does; at once where Forms runs without a platform.
         /// </summary>
-        public void BeginInvokeOnMainThread(Action action) => action();
+        public void BeginInvokeOnMainThread(Action action)
+        {
+            var mainThread = MainThread;
+            if (mainThread != null && SynchronizationContext.Current != mainThread)
+                mainThread.Post(_ => action(), null);
+            else
+                action();
+        }
 
         public Ticker CreateTicker() => new HeadlessTicker();
 

@@ -1,6 +1,6 @@
 // Stands in for Xamarin.Forms.Forms of the Android platform: Init gives Forms the headless platform services, the
-// phone idiom and the device's screen, and registers the renderers, cells, image source handlers, effects and fonts
-// that the loaded assemblies export.
+// main thread (and ReactiveUI's main-thread scheduler on it), the phone idiom and the device's screen, and registers
+// the renderers, cells, image source handlers, effects and fonts that the loaded assemblies export.
 using Android.Content;
 using Android.OS;
 using Xamarin.Forms.Internals;
@@ -24,13 +24,17 @@ namespace Xamarin.Forms
             lock (_lock)
             {
                 Context = activity;
+                // The process's main thread (the main looper's), given at each start: Forms invokes there what other
+                // threads ask, and ReactiveUI's main-thread scheduler posts there, in order, as ReactiveUI's Android
+                // build (which cannot be loaded here) registers it over the main looper.
+                Headless.HeadlessPlatformServices.MainThread = global::Android.App.Application.SynchronizationContext;
+                ReactiveUI.RxApp.MainThreadScheduler = new System.Reactive.Concurrency.SynchronizationContextScheduler(global::Android.App.Application.SynchronizationContext);
                 if (IsInitialized)
                 {
                     return;
                 }
 
                 Headless.Headless.Init();
-                Headless.HeadlessPlatformServices.MainThread = global::Android.App.Application.SynchronizationContext;
                 Device.SetIdiom(TargetIdiom.Phone);
                 Device.Info = new AndroidDeviceInfo();
                 Registrar.RegisterAll(new[]

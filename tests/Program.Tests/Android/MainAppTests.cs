@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autofac;
 using System.IO;
+using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Android.App;
@@ -44,6 +45,37 @@ namespace Program.Tests.Android
             await program.TapAsync(onboarding.ViewModel.LoginCommand);
 
             await program.ShownAsync<AuthenticationCompanyUrlContentPage>();
+        }
+
+        /// <summary>
+        /// The app's main-thread work asked for from another thread runs on the main looper's thread, in order, as
+        /// Android runs it: its scheduler provider's main-thread scheduler, Forms' BeginInvokeOnMainThread and a
+        /// Handler's posts.
+        /// </summary>
+        [Fact]
+        public async Task TheAppsMainThreadWorkRunsOnTheMainLooperInOrder()
+        {
+            using var program = RunningProgram.Start();
+            await program.ShownAsync<OnboardingContentPage>();
+            var scheduler = ((App)Application.Current).AppBootstrapper.Container.Resolve<global::Common.Reactive.Contract.Provider.ISchedulerProvider>().MainThreadScheduler;
+            var ran = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            void Run(string name) => ran.Enqueue($"{name} on main: {(global::Android.OS.Looper.MainLooper.IsCurrentThread)}");
+
+            await Task.Run(() =>
+            {
+                var handler = new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper);
+                for (var i = 1; i <= 2; i++)
+                {
+                    var n = i;
+                    scheduler.Schedule(() => Run($"Scheduler {n}"));
+                    Device.BeginInvokeOnMainThread(() => Run($"Forms {n}"));
+                    handler.Post(() => Run($"Handler {n}"));
+                }
+            });
+            for (var i = 0; i < 50 && ran.Count < 6; i++)
+                await Task.Delay(100);
+
+            Assert.Equal(new[] { "Forms 1", "Forms 2", "Handler 1", "Handler 2", "Scheduler 1", "Scheduler 2" }.Select(n => $"{n} on main: True"), ran.OrderBy(r => r.Split(' ')[0], StringComparer.Ordinal));
         }
 
         /// <summary>

@@ -128,6 +128,10 @@ namespace Program.Tests.Android
 
             stores.Clear();
 
+            // Nor is it a test runner: ReactiveUI runs as in the app's process, its main-thread scheduler the one the
+            // platform gives (in a test runner's mode it would be each thread's own, the current thread).
+            Splat.ModeDetector.OverrideModeDetector(new AppProcess());
+
             // The data folder, and the home and temp folders in it, as stubs/AndroidHost sets them.
             Environment.SetEnvironmentVariable(global::Android.OS.Environment.DataFolderVariable, dataFolder);
             (MainApp, _mainActivity) = OnMainThread(() =>
@@ -227,6 +231,9 @@ namespace Program.Tests.Android
         public string DataFolder { get; }
 
         public MainApp MainApp { get; }
+
+        /// <summary>ReactiveUI's main-thread scheduler in the test run, before a program's platform gave it the main looper.</summary>
+        private static readonly System.Reactive.Concurrency.IScheduler TestRunsMainThreadScheduler = ReactiveUI.RxApp.MainThreadScheduler;
 
         /// <summary>The test run's temp folder, before a program made its own cache folder the temp folder.</summary>
         private static readonly string TempFolder = Path.GetTempPath();
@@ -970,6 +977,11 @@ namespace Program.Tests.Android
 
                 return true;
             });
+            // Nor is the main thread the test run's after it: a test without a program runs Forms and ReactiveUI on its
+            // own thread, as before any program started.
+            Xamarin.Forms.Headless.HeadlessPlatformServices.MainThread = null;
+            ReactiveUI.RxApp.MainThreadScheduler = TestRunsMainThreadScheduler;
+            Splat.ModeDetector.OverrideModeDetector(new Splat.DefaultModeDetector());
             WorkRanOut();
         }
 
@@ -982,6 +994,12 @@ namespace Program.Tests.Android
         {
             System.Threading.SpinWait.SpinUntil(() => System.Threading.ThreadPool.PendingWorkItemCount == 0, 2000);
             System.Threading.Thread.Sleep(500);
+        }
+
+        /// <summary>The app's process, which no test runner runs.</summary>
+        private sealed class AppProcess : Splat.IModeDetector
+        {
+            public bool? InUnitTestRunner() => false;
         }
 
         /// <summary>The head's data-input dialog (date, number, text or signature) shown over the activity, once it shows.</summary>

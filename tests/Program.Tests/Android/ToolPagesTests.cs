@@ -266,7 +266,8 @@ namespace Program.Tests.Android
         [Fact]
         public async Task ExportingAppMetadataSharesItEncrypted()
         {
-            var program = RunningProgram.Start();
+            // Ended again at the end, once the shortcut's activity has run in it.
+            using var program = RunningProgram.Start();
             await program.ShownAsync<OnboardingContentPage>();
             program.Dispose();
             var shortcut = new MainActivity

@@ -142,6 +142,23 @@ namespace Program.Tests.Android
         }
 
         /// <summary>
+        /// bruno.silva, of two teams, kept Site team at project open; he taps the team the launch pad shows and picks
+        /// Quality team in the dialog: the launch pad shows Quality team.
+        /// </summary>
+        [Fact]
+        public async Task TheLaunchPadsTeamIsChangedFromTheTeamItShows()
+        {
+            using var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url, "bruno.silva", "Quay-Side-7");
+            bool Shows(string team) => program.Views.OfType<Label>().Any(l => l.Text == team);
+
+            var launchPad = await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Shows("Site team"));
+            await program.TapAsync(launchPad.ViewModel.UserViewModel.SelectTeamCommand);
+            await RunningProgram.PressItemAsync("Quality team");
+            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Shows("Quality team"));
+        }
+
+        /// <summary>
         /// A notification tapped while the app is not running starts it, once the user has signed
         /// in, on the user's project list.
         /// </summary>

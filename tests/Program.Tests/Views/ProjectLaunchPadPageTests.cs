@@ -3,11 +3,13 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Reactive.Linq;
+using ApplicationService.Contract.Dialog;
 using ApplicationService.Contract.Navigation;
 using ApplicationService.Navigation.ViewActivator;
 using ApplicationService.Xamarin.Forms.View.Activator;
 using Business.Contract.Model.Project;
 using Business.Contract.Model.User;
+using Business.Contract.Service.User;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.Manager;
@@ -47,7 +49,8 @@ namespace Program.Tests.Views
                 MaterialDesignIconsHelper.FromCode("mdi-folder"), new ReadOnlyObservableCollection<BaseFeatureItemViewModel>(new ObservableCollection<BaseFeatureItemViewModel> { item }), displayType);
             var groups = Stub<IProjectLaunchPadFeatureGroupProvider>.Create().Returns("ObserveFeatureGroups", Observable.Return<IEnumerable<FeatureGroupViewModel>>(new[] { group }));
             var viewModel = new ProjectLaunchPadViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(), S<IEventTracker>(), S<IErrorTracker>(), S<INavigationService>(),
-                S<IProjectManager>(), user => null, project => null,
+                S<IProjectManager>(), user => new UserViewModel(new RecordingLogger(), new ImmediateSchedulerProvider(), S<IEventTracker>(), S<IErrorTracker>(),
+                    S<IUserService>(), user, S<IUserManager>(), S<IDialogService>(), S<INavigationService>(), () => null), project => null,
                 new ProjectLaunchPadViewModelDelegate(groups.Object, S<IProjectLaunchPadInformativeMessageProvider>(), S<IProjectLaunchPadShortcutProvider>()),
                 () => "1.0", S<IUser>(), S<IProject>());
             var activator = new XamarinPageViewActivator<ProjectLaunchPadViewModel, ProjectLaunchPadContentPage>(() => new ProjectLaunchPadContentPage(), ActivationStrategy.ReuseInstances);

@@ -25,5 +25,13 @@ namespace TalreRen.Forms.View.Project.LaunchPad {
       BindableLayout.SetItemTemplate(InformativeMessageContainer, CreateInformativeMessageTemplate());
       BindableLayout.SetItemTemplate(FeatureGroupContainer, new DataTemplate(CreateFeatureGroupView));
     }
+
+    /// <summary>
+    /// The user's view model (the current team shown at the top) is active while the page is.
+    /// </summary>
+    protected override void InitUi(CompositeDisposable disposables) {
+      base.InitUi(disposables);
+      ViewModel.UserViewModel.Activator.Activate().DisposeWith(disposables);
+    }
   }
 }

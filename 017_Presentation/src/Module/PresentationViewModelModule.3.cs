@@ -216,6 +216,16 @@ namespace Presentation.Module {
             builder.Register(c => new Func<FileCategory, IEnumerable<FileFormatType>>(c.Resolve<FileCategoryConverter>().ConvertFileFormatType))
                    .Named<Func<FileCategory, IEnumerable<FileFormatType>>>("Demo.RequestForDemo.PhotoViewModel!Certificate");
 
+            // The document repository's downloaded document categories and their document lists
+            // take their own named converter pair too.
+            builder.Register(c => new Func<FileCategory, string>(c.Resolve<FileCategoryConverter>().Convert)).Named<Func<FileCategory, string>>("DocumentRepository.DownloadedDocuments");
+            builder.Register(c => new Func<FileCategory, IEnumerable<FileFormatType>>(c.Resolve<FileCategoryConverter>().ConvertFileFormatType))
+                   .Named<Func<FileCategory, IEnumerable<FileFormatType>>>("DocumentRepository.DownloadedDocuments");
+            foreach (var viewModelType in new[] { typeof(DownloadedDocumentCategoryViewModel), typeof(DownloadedDocumentListViewModel) })
+                builder.RegisterType(viewModelType)
+                       .WithParameter(ResolvedParameter.ForNamed<Func<FileCategory, string>>("DocumentRepository.DownloadedDocuments"))
+                       .WithParameter(ResolvedParameter.ForNamed<Func<FileCategory, IEnumerable<FileFormatType>>>("DocumentRepository.DownloadedDocuments"));
+
             // This manager accepts any scanned value, because the pass-through extractor and the
             // tag payload formatter apply no URI filtering. Nothing is stored between sessions.
             // The default is the first method that is not a text input, so scanning is

@@ -280,7 +280,6 @@ namespace Presentation.Module {
             builder.RegisterType<ViewModel.DocumentRepository.DocumentSearchViewModel>();
             builder.RegisterType<ViewModel.DocumentRepository.DocumentViewModel>();
             builder.RegisterType<ViewModel.DocumentRepository.DownloadedDocumentCategoryListViewModel>();
-            builder.RegisterType<ViewModel.DocumentRepository.DownloadedDocumentListViewModel>();
             builder.RegisterType<ViewModel.Form.FormCommentViewModel>();
             builder.RegisterType<ViewModel.FormViewer.AutoFill.Control.ExternalEditor.ExternalFormAutoFillEditorControlViewModel>();
             builder.RegisterType<ViewModel.FormViewer.AutoFill.Control.InlineEditor.InlineFormAutoFillEditorControlViewModel>();
@@ -371,7 +370,7 @@ namespace Presentation.Module {
                                 return componentContext.Resolve<DocumentViewModel>(TypedParameter.From(d), TypedParameter.From(o), TypedParameter.From(dvmd));
                             })));
                         })))),
-                        TypedParameter.From(componentContext.Resolve<DownloadedDocumentCategoryListViewModel>(TypedParameter.From(new Func<FileCategory, DownloadedDocumentListViewModel>(c => {
+                        TypedParameter.From(componentContext.Resolve<DownloadedDocumentCategoryListViewModel>(TypedParameter.From<IEnumerable<FileCategory>>((FileCategory[])Enum.GetValues(typeof(FileCategory))), TypedParameter.From(new Func<FileCategory, DownloadedDocumentListViewModel>(c => {
                             return componentContext.Resolve<DownloadedDocumentListViewModel>(TypedParameter.From(c), TypedParameter.From(new Func<IDocumentFromRepository, IObserver<DocumentViewModel>, DocumentViewModel>((d, o) => {
                                 return componentContext.Resolve<DocumentViewModel>(TypedParameter.From(d), TypedParameter.From(o), TypedParameter.From(dvmd));
                             })));

@@ -118,6 +118,42 @@ namespace Program.Tests.Android
         }
 
         [Fact]
+        public async Task TheDownloadsTabCountsEachFileCategoryAndAllAndDocumentListTheSeedDocumentAndOpenItsPreview()
+        {
+            using var program = RunningProgram.Start();
+            await OpenedAsync(program);
+            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDocumentRepositoryTitle));
+            var downloads = ((DocumentRepositoryTabbedPage)(await program.ShownAsync<Page>(p => p.Parent is DocumentRepositoryTabbedPage)).Parent).Children[2];
+            await Device.InvokeOnMainThreadAsync(() => ((TabbedPage)downloads.Parent).CurrentPage = downloads); // its tab, tapped
+
+            // A row a file category, with the count of the documents held.
+            List<DownloadedDocumentCategoryViewModel> Categories() => program.Views.Select(v => v.BindingContext).OfType<DownloadedDocumentCategoryViewModel>().Distinct().ToList();
+            string Count(int count) => string.Format(Strings.DocumentRepositoryDocumentBrowserFolderItemCountTitle, count);
+            await program.ShownAsync<Page>(p => p == downloads && Categories().Select(c => (c.Name, c.Subtitle)).SequenceEqual(new[] {
+                (Strings.DocumentRepositoryFileCategoryAllTitle, Count(1)), (Strings.DocumentRepositoryFileCategoryVideoTitle, Count(0)), (Strings.DocumentRepositoryFileCategoryAudioTitle, Count(0)),
+                (Strings.DocumentRepositoryFileCategoryDocumentTitle, Count(1)), (Strings.DocumentRepositoryFileCategoryImageTitle, Count(0)) }));
+
+            // A category opened lists the documents it holds (its back button leads to the categories again).
+            async Task<List<string>> OpenAsync(string category)
+            {
+                await program.TapGestureAsync(Categories().Single(c => c.Name == category).OpenCommand);
+                await program.ShownAsync<Page>(_ => program.Views.Select(v => v.BindingContext).OfType<DownloadedDocumentListViewModel>().Any(l => l.CategoryName == category));
+                await Task.Delay(1000); // its documents are looked up in the background
+                return program.Views.Select(v => v.BindingContext).OfType<DocumentViewModel>().Select(d => d.Name).Distinct().ToList();
+            }
+
+            Assert.Empty(await OpenAsync(Strings.DocumentRepositoryFileCategoryVideoTitle));
+            foreach (var category in new[] { Strings.DocumentRepositoryFileCategoryAllTitle, Strings.DocumentRepositoryFileCategoryDocumentTitle })
+            {
+                await program.TapAsync(program.Views.OfType<TalreRen.Toolkit.XF.Controls.LocalNavigationContentView>().Single().PopNavigationStackCommand);
+                Assert.Equal(new[] { "Specifications.pdf" }, await OpenAsync(category));
+                await program.TapDocumentAsync("Specifications.pdf");
+                await program.TapAsync((await program.ShownAsync<DocumentPreviewContentPage>(_ => program.Views.OfType<SfPdfViewer>().Any(v => v.SaveDocumentAsync().Result?.Length == 329))).ViewModel.CloseCommand);
+                await program.ShownAsync<Page>(p => p == downloads);
+            }
+        }
+
+        [Fact]
         public async Task SigningOutFromTheSideMenuShowsTheSignInAndTracksNoError()
         {
             var tracked = Crashes.TrackedErrors.Count;

@@ -61,11 +61,22 @@ namespace Business.Manager.Document
                 : null);
         }
 
+        /// <summary>
+        /// The recorded documents, then those the project's synchronisation brought (held under
+        /// their id, with no record), with their own info.
+        /// </summary>
         public IEnumerable<IDocumentInfo> GetAllPersistedDocumentInfos()
         {
             var projectContext = ProjectContext;
             return projectContext.ProjectRealmService.ExecuteInRealmThread(realm =>
-                realm.All<RealmPersistedDocument>().ToList().Select(d => ToDocumentInfo(projectContext, d)).ToList());
+                realm.All<RealmPersistedDocument>().ToList().Select(d => ToDocumentInfo(projectContext, d))
+                    .Concat(realm.All<RealmDocument>().ToList()
+                        .Where(d => !d.IsFolder && realm.Find<RealmPersistedDocument>(d.Id) == null)
+                        .Select(d => (Document: d, Description: _realmEntityResourceIdentifier.GetResourceDescription(d, projectContext.User, projectContext.Project)))
+                        .Where(d => projectContext.ResourceService.Exists(d.Description))
+                        .Select(d => new DocumentInfo(d.Document.Id, d.Document.SyncedDate, d.Document.SyncedDate ?? default, d.Description.ResourceFormatType,
+                            () => projectContext.ResourceService.GetResourceStreamAsync(d.Description).GetAwaiter().GetResult())))
+                    .ToList());
         }
 
         /// <summary>

@@ -1305,10 +1305,10 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.AutoFill
                     .ToDictionary(kvp => kvp.Key, kvp => kvp.Value);
 
                 // SequenceEqual compares pairs in enumeration order, so both dictionaries must
-                // list their keys in the same order. Values use their own Equals, so a null value
-                // throws NullReferenceException, which the catch turns into false.
+                // list their keys in the same order. Each template's metadata is read anew, so
+                // values (a checkbox's options list) are compared by their serialized data.
                 return startingObjectValues.SequenceEqual(listObjectValues, LambdaEqualityComparer.Create<KeyValuePair<string, object>>(
-                    (kvp1, kvp2) => kvp1.Key.Equals(kvp2.Key) && kvp1.Value.Equals(kvp2.Value)));
+                    (kvp1, kvp2) => kvp1.Key.Equals(kvp2.Key) && Newtonsoft.Json.JsonConvert.SerializeObject(kvp1.Value) == Newtonsoft.Json.JsonConvert.SerializeObject(kvp2.Value)));
             }
             catch
             {

@@ -105,8 +105,7 @@ namespace Presentation.Module
 
         /// <summary>
         /// Registers the issue state view models, the issue screens and the issue template
-        /// providers. Singleton overrides for some of these are added later by
-        /// RegisterIssueSingletonViewModels.
+        /// providers.
         /// </summary>
         private static void RegisterIssueViewModels(ContainerBuilder builder)
         {
@@ -120,11 +119,6 @@ namespace Presentation.Module
         /// </summary>
         private static void RegisterIssueSingletonViewModels(ContainerBuilder builder)
         {
-
-            builder
-                .RegisterType<IssueHistoryViewModel>()
-                .AsSelf()
-                .SingleInstance();
         }
 
         private static void RegisterProcessAreaViewModels(ContainerBuilder builder)

@@ -53,6 +53,7 @@ using TalreRen.Forms.View.LinkField;
 using TalreRen.Forms.View.LinkField.Add;
 using TalreRen.Forms.View.LinkField.Add.Document;
 using TalreRen.Forms.View.LinkField.ViewEdit;
+using TalreRen.Forms.View.Picker.Category;
 using TalreRen.Forms.View.Picker.Location;
 using TalreRen.Forms.View.Picker.Project;
 using TalreRen.Forms.View.Project;
@@ -435,6 +436,60 @@ namespace Program.Tests.Android
             }
         }
 
+        /// <summary>
+        /// With an observation and the seed inspection's form assigned to Site team, its tile opens a picker that stays
+        /// under the finder of the subcategory picked: back on it, it no longer counts the observation closed there, it
+        /// opens the other subcategory's finder, and once it is left the tile opens again.
+        /// </summary>
+        [Fact]
+        public async Task AnAssignedTilesPickerStaysUnderItsFindersAndTheTileOpensAgain()
+        {
+            using var program = await LaunchPadAsync();
+            // A new observation is assigned to Site team; the seed inspection's form is assigned to it from its menu.
+            var observations = await program.NewObservationAsync();
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Loose tile", e => e.BindingContext is IssueEditTextFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+            await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>(_ => observations.Results?.Count == 2)).ViewModel.BackCommand);
+            await program.TapGestureAsync((await program.SeedInspectionAsync()).ShowFormCommand);
+            var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapMenuItemAsync(viewer.ShowAssignFormCommand);
+            var history = (await program.ShownAsync<ItemAssigneeHistoryPopupPage>(p => p.ViewModel != null && ((ICommand)p.ViewModel.ChangeItemAssigneeCommand).CanExecute(null))).ViewModel;
+            await program.TapAsync(history.ChangeItemAssigneeCommand);
+            var change = (await program.ShownAsync<ChangeItemAssigneePopupPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapAsync(change.PickAssignedTeamCommand);
+            await program.PickAsync("By team");
+            await program.PickAsync("Site team");
+            await program.TapAsync((await program.ShownAsync<ChangeItemAssigneePopupPage>(_ => change.AssignedTeam == "Site team")).ViewModel.SaveCommand);
+            await program.TapAsync((await program.ShownAsync<ItemAssigneeHistoryPopupPage>(_ => history.AssigneeHistories.Count == 1)).ViewModel.BackCommand);
+            await program.TapAsync((await program.ShownAsync<FormViewerContentPage>()).ViewModel.CloseFormViewerCommand);
+            await program.TapAsync((await program.ShownAsync<ProcessDetailContentPage>()).ViewModel.BackCommand);
+            await program.TapAsync((await program.ShownAsync<ProcessFinderBackdropContentPage>()).ViewModel.BackCommand);
+
+            BaseFeatureItemViewModel Tile() => program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == string.Format(Strings.ProjectLaunchPadFeatureAssignedToMyTeamTitle, "Site team"));
+            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Tile()?.Count == 2);
+            await program.TapAsync(Tile().FeatureCommand);
+            await program.PickSubcategoryAsync("Quality", "Observations");
+            await program.TapGestureAsync((await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel?.Results?.Count == 1)).ViewModel.SelectIssueCommand);
+            var detail = (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapMenuItemAsync(detail.ChangeStatusCommand);
+            var status = (await program.ShownAsync<AddIssueStatusPopupPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapAsync(status.EditStatusCommand);
+            await program.PickAsync("Closed");
+            await program.TapAsync((await program.ShownAsync<AddIssueStatusPopupPage>(_ => status.IsStatusChanged)).ViewModel.SaveCommand);
+            await program.TapAsync((await program.ShownAsync<IssueDetailContentPage>(_ => detail.Status?.Title == "Closed")).ViewModel.BackCommand);
+            await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>()).ViewModel.BackCommand);
+            await program.ShownAsync<SubcategoryPickerContentPage>(p => p.ViewModel.Items.SelectMany(i => i.SubItems).Sum(s => s.Count) == 1);
+            await program.PickSubcategoryAsync("Quality", "Inspections");
+            await program.TapAsync((await program.ShownAsync<ProcessFinderBackdropContentPage>(p => p.ViewModel?.Results?.Count == 1)).ViewModel.BackCommand);
+            await program.TapAsync((await program.ShownAsync<SubcategoryPickerContentPage>()).ViewModel.CancelCommand);
+
+            await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Tile() != null);
+            // Its one subcategory left, the tile opens that finder.
+            await program.TapAsync(Tile().FeatureCommand);
+            await program.ShownAsync<ProcessFinderBackdropContentPage>();
+        }
+
         [Fact]
         public async Task AnIssuesHistoryOpensAndCloses()
         {
@@ -487,6 +542,52 @@ namespace Program.Tests.Android
             await program.ShownAsync<IssueDetailContentPage>(_ => history.ChronologicalItems.FirstOrDefault() is IFieldChangesChronologicalItemHistoryViewModel { FieldChanges: var changes } && changes.Count() == 2);
             await program.TapAsync(history.SetSnapshotModeCommand);
             await program.ShownAsync<IssueDetailContentPage>(_ => history.ChronologicalItems.Count == 1 && history.ChronologicalItems[0] is IStatusChangeChronologicalItemHistoryViewModel && !Shown().Contains("Crack widened"));
+        }
+
+        /// <summary>
+        /// The seed observation's history, opened, then opened again after an edit, and an added observation's, each list
+        /// their issue's current history, and their mode and order switches work each time.
+        /// </summary>
+        [Fact]
+        public async Task AnIssuesHistoryOpenedAgainOrForAnotherIssueIsItsOwnAndCurrent()
+        {
+            using var program = await LaunchPadAsync();
+            async Task HistoryShowsAsync(string text)
+            {
+                await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel != null)).ViewModel.ShowHistoryCommand);
+                await program.TapTabAsync<IssueChronologicalHistoryContentPage>();
+                var history = (await program.ShownAsync<IssueChronologicalHistoryContentPage>(p => p.ViewModel != null)).ViewModel;
+                bool Shows() => program.Views.OfType<Label>().Any(l => l.Text == text);
+                await program.ShownAsync<IssueChronologicalHistoryContentPage>(_ => Shows());
+                foreach (var mode in new[] { SnapshotMode.OnlyStatusChange, SnapshotMode.All })
+                {
+                    await program.TapAsync(history.SetSnapshotModeCommand);
+                    await program.ShownAsync<IssueChronologicalHistoryContentPage>(_ => history.SnapshotMode == mode && Shows() == (mode == SnapshotMode.All));
+                }
+
+                var order = history.SnapshotOrder;
+                await program.TapAsync(history.SetSnapshotOrderCommand);
+                await program.ShownAsync<IssueChronologicalHistoryContentPage>(_ => history.SnapshotOrder != order);
+                await program.TapAsync(history.BackCommand);
+            }
+
+            var finder = await program.NewObservationAsync();
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Loose tile", e => e.BindingContext is IssueEditTextFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+            await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2);
+            await program.TapGestureAsync(finder.SelectIssueCommand, r => ((IssueSummaryViewModel)r).ClientId == "OBS-001");
+            await HistoryShowsAsync("Crack in the lobby wall");
+
+            await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.EditIssueCommand);
+            edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Crack widened", e => e.BindingContext is IssueEditTextFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+            await HistoryShowsAsync("Crack widened");
+
+            await program.TapAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.BackCommand);
+            await program.TapGestureAsync((await program.ShownAsync<IssueFinderBackdropContentPage>()).ViewModel.SelectIssueCommand, r => ((IssueSummaryViewModel)r).ClientId != "OBS-001");
+            await HistoryShowsAsync("Loose tile");
         }
 
         [Fact]

@@ -432,7 +432,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.F
                 SubcategoryPickerViewModel pickerViewModel = _subcategoryPickerViewModelFactory
                     .Invoke(
                         subcategoryItems,
-                        SubcategoryPickerViewModel.SubcategoryPickerOptions.From(closeWhenValueSelected: true, pickerTitle, null)
+                        SubcategoryPickerViewModel.SubcategoryPickerOptions.From(closeWhenValueSelected: false, pickerTitle, null)
                     ).DisposeWith(disposables);
 
                 // This completes only through TrySetCanceled, and the resulting

@@ -30,6 +30,7 @@ namespace Program.Tests.Toolkit
         public void CornerRadiusEffectShapesTheNativeViewOfTheShownPage()
         {
             var current = Application.Current;
+            var mainThreadScheduler = ReactiveUI.RxApp.MainThreadScheduler;
             var activity = new ToolkitActivity();
             Initializer.Init(activity, null);
             var box = new BoxView { BackgroundColor = Color.Red };
@@ -46,6 +47,10 @@ namespace Program.Tests.Toolkit
             finally
             {
                 Application.Current = current;
+                // Nor do the platform's main thread and scheduler stay: the tests after it run Forms and ReactiveUI on
+                // their own thread.
+                Xamarin.Forms.Headless.HeadlessPlatformServices.MainThread = null;
+                ReactiveUI.RxApp.MainThreadScheduler = mainThreadScheduler;
             }
         }
     }

@@ -55,10 +55,7 @@ namespace Business.Manager.Document
             {
                 var persistedDocument = realm.Find<RealmPersistedDocument>(document.Id);
                 return persistedDocument == null ? null : ToDocumentInfo(projectContext, persistedDocument);
-            }) ?? (projectContext.ResourceService.Exists(resourceDescription)
-                ? new DocumentInfo(document.Id, document.SyncedDate, document.SyncedDate ?? default, document.FileFormat,
-                    () => projectContext.ResourceService.GetResourceStreamAsync(resourceDescription).GetAwaiter().GetResult())
-                : null);
+            }) ?? ToHeldDocumentInfo(projectContext, document.Id, document.SyncedDate, document.FileFormat, resourceDescription);
         }
 
         /// <summary>
@@ -68,15 +65,15 @@ namespace Business.Manager.Document
         public IEnumerable<IDocumentInfo> GetAllPersistedDocumentInfos()
         {
             var projectContext = ProjectContext;
-            return projectContext.ProjectRealmService.ExecuteInRealmThread(realm =>
-                realm.All<RealmPersistedDocument>().ToList().Select(d => ToDocumentInfo(projectContext, d))
-                    .Concat(realm.All<RealmDocument>().ToList()
-                        .Where(d => !d.IsFolder && realm.Find<RealmPersistedDocument>(d.Id) == null)
-                        .Select(d => (Document: d, Description: _realmEntityResourceIdentifier.GetResourceDescription(d, projectContext.User, projectContext.Project)))
-                        .Where(d => projectContext.ResourceService.Exists(d.Description))
-                        .Select(d => new DocumentInfo(d.Document.Id, d.Document.SyncedDate, d.Document.SyncedDate ?? default, d.Description.ResourceFormatType,
-                            () => projectContext.ResourceService.GetResourceStreamAsync(d.Description).GetAwaiter().GetResult())))
-                    .ToList());
+            var (recorded, unrecorded) = projectContext.ProjectRealmService.ExecuteInRealmThread(realm => (
+                realm.All<RealmPersistedDocument>().ToList().Select(d => ToDocumentInfo(projectContext, d)).ToList(),
+                realm.All<RealmDocument>().ToList()
+                    .Where(d => !d.IsFolder && realm.Find<RealmPersistedDocument>(d.Id) == null)
+                    .Select(d => (d.Id, d.SyncedDate, Description: _realmEntityResourceIdentifier.GetResourceDescription(d, projectContext.User, projectContext.Project)))
+                    .ToList()));
+            return recorded
+                .Concat(unrecorded.Select(d => ToHeldDocumentInfo(projectContext, d.Id, d.SyncedDate, d.Description.ResourceFormatType, d.Description)).Where(i => i != null))
+                .ToList();
         }
 
         /// <summary>
@@ -122,6 +119,16 @@ namespace Business.Manager.Document
                 _fileFormatTypeConverter.FromString(persistedDocument.FileFormatType),
                 () => projectContext.ResourceService.GetResourceStreamAsync(resourceDescription).GetAwaiter().GetResult());
         }
+
+        /// <summary>
+        /// A document held under its id with no record: its info is the document's own, or null where its file is not
+        /// held.
+        /// </summary>
+        private static IDocumentInfo ToHeldDocumentInfo(IProjectContext projectContext, string documentId, DateTimeOffset? syncedDate, FileFormatType fileFormatType, IResourceDescription resourceDescription) =>
+            projectContext.ResourceService.Exists(resourceDescription)
+                ? new DocumentInfo(documentId, syncedDate, syncedDate ?? default, fileFormatType,
+                    () => projectContext.ResourceService.GetResourceStreamAsync(resourceDescription).GetAwaiter().GetResult())
+                : null;
 
         private class DocumentInfo : IDocumentInfo
         {

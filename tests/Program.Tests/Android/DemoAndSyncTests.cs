@@ -99,12 +99,7 @@ namespace Program.Tests.Android
                 await program.LinkRepositoryDocumentAsync(await program.FormLinksAsync(), "Specifications.pdf");
                 await TwoLinksAsync(program);
 
-                await program.TapAsync(viewer.CloseFormViewerCommand);
-                await program.TapAsync((await program.ShownAsync<ProcessDetailContentPage>()).ViewModel.BackCommand);
-                await program.TapAsync((await program.ShownAsync<ProcessFinderBackdropContentPage>()).ViewModel.BackCommand);
-                await program.TapAsync((await program.ShownAsync<ProjectLaunchPadContentPage>()).ViewModel.BackCommand);
-                await program.TapRowAsync(r => r.SynchronizeProjectCommand);
-                await program.RowAsync(r => r.OpenProjectCommand);
+                await program.SynchroniseFromFormViewerAsync(viewer);
             }
 
             using var other = RunningProgram.Start();

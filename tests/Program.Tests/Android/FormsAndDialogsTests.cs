@@ -117,12 +117,7 @@ namespace Program.Tests.Android
                 signed = await SignatureSizeAsync(program);
                 Assert.Equal(1000, signed.Item1);
 
-                await program.TapAsync(viewer.CloseFormViewerCommand);
-                await program.TapAsync((await program.ShownAsync<ProcessDetailContentPage>()).ViewModel.BackCommand);
-                await program.TapAsync((await program.ShownAsync<ProcessFinderBackdropContentPage>()).ViewModel.BackCommand);
-                await program.TapAsync((await program.ShownAsync<ProjectLaunchPadContentPage>()).ViewModel.BackCommand);
-                await program.TapRowAsync(r => r.SynchronizeProjectCommand);
-                await program.RowAsync(r => r.OpenProjectCommand);
+                await program.SynchroniseFromFormViewerAsync(viewer);
             }
 
             using var other = await LaunchPadAsync("bruno.silva", "Quay-Side-7");

@@ -117,12 +117,7 @@ namespace Program.Tests.Android
                 await program.TapAsync(autoFill.SaveCommand);
 
                 await program.ShownAsync<FormViewerContentPage>(_ => program.Views.OfType<CheckboxView>().Any(c => c.IsChecked));
-                await program.TapAsync(form.CloseFormViewerCommand);
-                await program.TapAsync((await program.ShownAsync<ProcessDetailContentPage>()).ViewModel.BackCommand);
-                await program.TapAsync((await program.ShownAsync<ProcessFinderBackdropContentPage>()).ViewModel.BackCommand);
-                await program.TapAsync((await program.ShownAsync<ProjectLaunchPadContentPage>()).ViewModel.BackCommand);
-                await program.TapRowAsync(r => r.SynchronizeProjectCommand);
-                await program.RowAsync(r => r.OpenProjectCommand);
+                await program.SynchroniseFromFormViewerAsync(form);
             }
 
             using var other = RunningProgram.Start();

@@ -19,6 +19,7 @@ using Presentation.ViewModel.Issue.Detail;
 using Presentation.ViewModel.LinkField.Add.Document.Action;
 using Presentation.ViewModel.LinkField.ViewEdit;
 using Presentation.ViewModel.Issue.History;
+using Presentation.ViewModel.ItemAssign;
 using Presentation.ViewModel.ItemController;
 using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Process.Detail;
@@ -338,6 +339,27 @@ namespace Program.Tests.Android
             return (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel != null)).ViewModel;
         }
 
+        /// <summary>Adds an observation described "Loose tile" from the Observations finder: the finder, once saved.</summary>
+        private static async Task<IssueFinderViewModel> AddLooseTileAsync(RunningProgram program)
+        {
+            var finder = await program.NewObservationAsync();
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            program.Type("Loose tile", e => e.BindingContext is IssueEditTextFieldViewModel);
+            await program.TapAsync(edit.SaveCommand);
+            return finder;
+        }
+
+        /// <summary>Assigns the item of the assignee history shown to Site team, by team, and saves it.</summary>
+        private static async Task AssignSiteTeamAsync(RunningProgram program, ItemAssigneeHistoryViewModel history)
+        {
+            await program.TapAsync(history.ChangeItemAssigneeCommand);
+            var change = (await program.ShownAsync<ChangeItemAssigneePopupPage>(p => p.ViewModel != null)).ViewModel;
+            await program.TapAsync(change.PickAssignedTeamCommand);
+            await program.PickAsync("By team");
+            await program.PickAsync("Site team");
+            await program.TapAsync((await program.ShownAsync<ChangeItemAssigneePopupPage>(_ => change.AssignedTeam == "Site team")).ViewModel.SaveCommand);
+        }
+
         [Fact]
         public async Task AnIssuesDetailShowsItsFields()
         {
@@ -371,13 +393,8 @@ namespace Program.Tests.Android
             using var program = await LaunchPadAsync();
             var detail = await SeedIssueAsync(program);
 
-            await program.TapMenuItemAsync(detail.ChangeStatusCommand);
-            var status = (await program.ShownAsync<AddIssueStatusPopupPage>(p => p.ViewModel != null)).ViewModel;
-            await program.TapAsync(status.EditStatusCommand);
-            await program.PickAsync("Closed");
-            await program.TapAsync((await program.ShownAsync<AddIssueStatusPopupPage>(_ => status.IsStatusChanged)).ViewModel.SaveCommand);
 
-            await program.ShownAsync<IssueDetailContentPage>(_ => detail.Status?.Title == "Closed");
+            await program.CloseIssueAsync(detail);
         }
 
         [Fact]
@@ -389,12 +406,7 @@ namespace Program.Tests.Android
             await program.TapMenuItemAsync(detail.ShowAssigneeHistoryCommand);
             // Its button shows once the change can run.
             var history = (await program.ShownAsync<ItemAssigneeHistoryPopupPage>(p => p.ViewModel != null && ((ICommand)p.ViewModel.ChangeItemAssigneeCommand).CanExecute(null))).ViewModel;
-            await program.TapAsync(history.ChangeItemAssigneeCommand);
-            var change = (await program.ShownAsync<ChangeItemAssigneePopupPage>(p => p.ViewModel != null)).ViewModel;
-            await program.TapAsync(change.PickAssignedTeamCommand);
-            await program.PickAsync("By team");
-            await program.PickAsync("Site team");
-            await program.TapAsync((await program.ShownAsync<ChangeItemAssigneePopupPage>(_ => change.AssignedTeam == "Site team")).ViewModel.SaveCommand);
+            await AssignSiteTeamAsync(program, history);
 
             await program.ShownAsync<ItemAssigneeHistoryPopupPage>(_ => history.AssigneeHistories.Count == 1 && program.Views.OfType<Label>().Any(l => l.Text == "Site team"));
         }
@@ -405,10 +417,7 @@ namespace Program.Tests.Android
             using var program = await LaunchPadAsync();
             // An observation added here is assigned to the user's team, and then to the user herself; the seed's stays
             // unassigned.
-            var finder = await program.NewObservationAsync();
-            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
-            program.Type("Loose tile", e => e.BindingContext is IssueEditTextFieldViewModel);
-            await program.TapAsync(edit.SaveCommand);
+            var finder = await AddLooseTileAsync(program);
             await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2);
             await program.TapGestureAsync(finder.SelectIssueCommand, r => ((IssueSummaryViewModel)r).ClientId != "OBS-001");
             var detail = (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel != null)).ViewModel;
@@ -446,21 +455,13 @@ namespace Program.Tests.Android
         {
             using var program = await LaunchPadAsync();
             // A new observation is assigned to Site team; the seed inspection's form is assigned to it from its menu.
-            var observations = await program.NewObservationAsync();
-            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
-            program.Type("Loose tile", e => e.BindingContext is IssueEditTextFieldViewModel);
-            await program.TapAsync(edit.SaveCommand);
+            var observations = await AddLooseTileAsync(program);
             await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>(_ => observations.Results?.Count == 2)).ViewModel.BackCommand);
             await program.TapGestureAsync((await program.SeedInspectionAsync()).ShowFormCommand);
             var viewer = (await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel;
             await program.TapMenuItemAsync(viewer.ShowAssignFormCommand);
             var history = (await program.ShownAsync<ItemAssigneeHistoryPopupPage>(p => p.ViewModel != null && ((ICommand)p.ViewModel.ChangeItemAssigneeCommand).CanExecute(null))).ViewModel;
-            await program.TapAsync(history.ChangeItemAssigneeCommand);
-            var change = (await program.ShownAsync<ChangeItemAssigneePopupPage>(p => p.ViewModel != null)).ViewModel;
-            await program.TapAsync(change.PickAssignedTeamCommand);
-            await program.PickAsync("By team");
-            await program.PickAsync("Site team");
-            await program.TapAsync((await program.ShownAsync<ChangeItemAssigneePopupPage>(_ => change.AssignedTeam == "Site team")).ViewModel.SaveCommand);
+            await AssignSiteTeamAsync(program, history);
             await program.TapAsync((await program.ShownAsync<ItemAssigneeHistoryPopupPage>(_ => history.AssigneeHistories.Count == 1)).ViewModel.BackCommand);
             await program.TapAsync((await program.ShownAsync<FormViewerContentPage>()).ViewModel.CloseFormViewerCommand);
             await program.TapAsync((await program.ShownAsync<ProcessDetailContentPage>()).ViewModel.BackCommand);
@@ -472,12 +473,8 @@ namespace Program.Tests.Android
             await program.PickSubcategoryAsync("Quality", "Observations");
             await program.TapGestureAsync((await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel?.Results?.Count == 1)).ViewModel.SelectIssueCommand);
             var detail = (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel != null)).ViewModel;
-            await program.TapMenuItemAsync(detail.ChangeStatusCommand);
-            var status = (await program.ShownAsync<AddIssueStatusPopupPage>(p => p.ViewModel != null)).ViewModel;
-            await program.TapAsync(status.EditStatusCommand);
-            await program.PickAsync("Closed");
-            await program.TapAsync((await program.ShownAsync<AddIssueStatusPopupPage>(_ => status.IsStatusChanged)).ViewModel.SaveCommand);
-            await program.TapAsync((await program.ShownAsync<IssueDetailContentPage>(_ => detail.Status?.Title == "Closed")).ViewModel.BackCommand);
+            await program.CloseIssueAsync(detail);
+            await program.TapAsync(detail.BackCommand);
             await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>()).ViewModel.BackCommand);
             await program.ShownAsync<SubcategoryPickerContentPage>(p => p.ViewModel.Items.SelectMany(i => i.SubItems).Sum(s => s.Count) == 1);
             await program.PickSubcategoryAsync("Quality", "Inspections");
@@ -571,16 +568,13 @@ namespace Program.Tests.Android
                 await program.TapAsync(history.BackCommand);
             }
 
-            var finder = await program.NewObservationAsync();
-            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
-            program.Type("Loose tile", e => e.BindingContext is IssueEditTextFieldViewModel);
-            await program.TapAsync(edit.SaveCommand);
+            var finder = await AddLooseTileAsync(program);
             await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == 2);
             await program.TapGestureAsync(finder.SelectIssueCommand, r => ((IssueSummaryViewModel)r).ClientId == "OBS-001");
             await HistoryShowsAsync("Crack in the lobby wall");
 
             await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.EditIssueCommand);
-            edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
+            var edit = (await program.ShownAsync<IssueEditContentPage>(_ => program.Views.Any(v => v.BindingContext is IssueEditTextFieldViewModel && v is InputView))).ViewModel;
             program.Type("Crack widened", e => e.BindingContext is IssueEditTextFieldViewModel);
             await program.TapAsync(edit.SaveCommand);
             await HistoryShowsAsync("Crack widened");

@@ -303,12 +303,7 @@ namespace Program.Tests.Android
             var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
             await program.TapGestureAsync(finder.SelectIssueCommand);
             var detail = (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel != null)).ViewModel;
-            await program.TapMenuItemAsync(detail.ChangeStatusCommand);
-            var status = (await program.ShownAsync<AddIssueStatusPopupPage>(p => p.ViewModel != null)).ViewModel;
-            await program.TapAsync(status.EditStatusCommand);
-            await program.PickAsync("Closed");
-            await program.TapAsync((await program.ShownAsync<AddIssueStatusPopupPage>(_ => status.IsStatusChanged)).ViewModel.SaveCommand);
-            await program.ShownAsync<IssueDetailContentPage>(_ => detail.Status?.Title == "Closed");
+            await program.CloseIssueAsync(detail);
             await program.TapAsync(detail.BackCommand);
             await program.TapAsync((await program.ShownAsync<IssueFinderBackdropContentPage>()).ViewModel.BackCommand);
             var (page, webView) = await PlansShownAsync(program, issuesShown: false);

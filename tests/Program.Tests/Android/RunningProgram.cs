@@ -19,6 +19,7 @@ using Presentation.ViewModel.Finder;
 using Presentation.ViewModel.FormViewer;
 using Presentation.ViewModel.Menu;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
+using Presentation.ViewModel.Issue.Detail;
 using Presentation.ViewModel.LinkField.Add.Document;
 using Presentation.ViewModel.LinkField.ViewEdit;
 using Presentation.ViewModel.Picker.Category;
@@ -37,6 +38,8 @@ using TalreRen.Forms.View.Finder;
 using TalreRen.Forms.View.Document.CollectionItem;
 using TalreRen.Forms.View.DocumentRepository;
 using TalreRen.Forms.View.FormViewer;
+using TalreRen.Forms.View.Issue.AddEdit;
+using TalreRen.Forms.View.Issue.Detail;
 using TalreRen.Forms.View.Menu;
 using TalreRen.Forms.View.LinkField.Add.Document;
 using TalreRen.Forms.View.LinkField.ViewEdit;
@@ -670,6 +673,31 @@ namespace Program.Tests.Android
             if (viewer.FormViewerControlMode == FormViewerControlMode.ExternalEditor)
                 await TapAsync(viewer.SetFormViewerControlModeCommand);
             return viewer;
+        }
+
+        /// <summary>
+        /// Closes the form viewer and goes back through the inspection and its finder to the project list, whose row
+        /// synchronises the project; once its row can open it again.
+        /// </summary>
+        public async Task SynchroniseFromFormViewerAsync(FormViewerViewModel viewer)
+        {
+            await TapAsync(viewer.CloseFormViewerCommand);
+            await TapAsync((await ShownAsync<ProcessDetailContentPage>()).ViewModel.BackCommand);
+            await TapAsync((await ShownAsync<ProcessFinderBackdropContentPage>()).ViewModel.BackCommand);
+            await TapAsync((await ShownAsync<ProjectLaunchPadContentPage>()).ViewModel.BackCommand);
+            await TapRowAsync(r => r.SynchronizeProjectCommand);
+            await RowAsync(r => r.OpenProjectCommand);
+        }
+
+        /// <summary>Sets the issue shown in the detail to Closed from its menu's status popup, once the detail shows it.</summary>
+        public async Task CloseIssueAsync(IssueDetailViewModel detail)
+        {
+            await TapMenuItemAsync(detail.ChangeStatusCommand);
+            var status = (await ShownAsync<AddIssueStatusPopupPage>(p => p.ViewModel != null)).ViewModel;
+            await TapAsync(status.EditStatusCommand);
+            await PickAsync("Closed");
+            await TapAsync((await ShownAsync<AddIssueStatusPopupPage>(_ => status.IsStatusChanged)).ViewModel.SaveCommand);
+            await ShownAsync<IssueDetailContentPage>(_ => detail.Status?.Title == "Closed");
         }
 
         /// <summary>

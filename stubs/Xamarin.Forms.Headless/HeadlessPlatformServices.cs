@@ -20,7 +20,7 @@ namespace Xamarin.Forms.Headless
         /// <summary>
         /// Whether the calling thread is not the platform's main thread; never where Forms runs without a platform.
         /// </summary>
-        public bool IsInvokeRequired => MainThread != null && SynchronizationContext.Current != MainThread;
+        public bool IsInvokeRequired => IsOtherThanMainThread(MainThread);
 
         /// <summary>
         /// The app's platform is Android, so platform-specific values resolve as they do there.
@@ -42,11 +42,13 @@ namespace Xamarin.Forms.Headless
         public void BeginInvokeOnMainThread(Action action)
         {
             var mainThread = MainThread;
-            if (mainThread != null && SynchronizationContext.Current != mainThread)
+            if (IsOtherThanMainThread(mainThread))
                 mainThread.Post(_ => action(), null);
             else
                 action();
         }
+
+        private static bool IsOtherThanMainThread(SynchronizationContext mainThread) => mainThread != null && SynchronizationContext.Current != mainThread;
 
         public Ticker CreateTicker() => new HeadlessTicker();
 

@@ -514,7 +514,7 @@ namespace Program.Tests.Android
             await program.TapMenuItemAsync((await program.ShownAsync<IssueDetailContentPage>()).ViewModel.ShowHistoryCommand);
             await program.TapTabAsync<IssueChronologicalHistoryContentPage>();
             string[] Shown() => program.Views.OfType<Label>().Select(l => l.Text).ToArray();
-            await program.ShownAsync<IssueChronologicalHistoryContentPage>(_ => new[] { "Description", "Crack widened", "Quantity", "4" }.All(Shown().Contains));
+            await program.ShownAsync<IssueChronologicalHistoryContentPage>(_ => new[] { "Fields changed", "Description", "Crack widened", "Quantity", "4" }.All(Shown().Contains));
         }
 
         [Fact]
@@ -651,6 +651,16 @@ namespace Program.Tests.Android
         /// The specifications picked from the repository for the seed form's links field are marked up before they are
         /// linked: an ink stroke drawn in the PDF editor is saved, and the preview shows the document with it (larger).
         /// </summary>
+        /// <summary>The document picker, opened for the seed form's links field, opens the repository's folder and picks its document.</summary>
+        [Fact]
+        public async Task TheDocumentPickerOpensTheRepositorysFolderAndPicksItsDocument()
+        {
+            using var program = await LaunchPadAsync();
+            await program.InlineEditorAsync(await program.SeedInspectionAsync());
+            var preview = await program.PickRepositoryDocumentAsync(await program.FormLinksAsync(), "Drawings", "Ground floor.pdf");
+            await program.ShownAsync<LinkDocumentListPreviewContentPage>(_ => preview.Documents.SingleOrDefault()?.DocumentNameWithExtension == "Ground floor.pdf");
+        }
+
         [Fact]
         public async Task AnInkMarkupOfARepositoryPdfIsSavedAndShownInThePreview()
         {

@@ -897,14 +897,18 @@ namespace Program.Tests.Android
 
         /// <summary>
         /// Picks the document named so from the document repository for the links field shown (its documents button, the
-        /// repository picked as their source, the document's card tapped): the preview of the documents to link.
+        /// repository picked as their source, the cards of the folders named before it and its own tapped): the preview of the documents to link.
         /// </summary>
-        public async Task<LinkDocumentListPreviewViewModel> PickRepositoryDocumentAsync(ViewEditAllTypeLinkViewModel links, string name)
+        public async Task<LinkDocumentListPreviewViewModel> PickRepositoryDocumentAsync(ViewEditAllTypeLinkViewModel links, params string[] names)
         {
             await TapAsync(links.LinkNewDocumentsCommand);
             await PressItemAsync(global::Presentation.Resources.i18n.Strings.LinkFieldViewEditDocumentLinkViewModelDocumentSourceDialogDocumentRepositoryOptionTitle);
             await ShownAsync<Page>(p => p.Parent is DocumentRepositoryTabbedPage);
-            await TapDocumentAsync(name);
+            foreach (var name in names)
+            {
+                await TapDocumentAsync(name);
+            }
+
             return (await ShownAsync<LinkDocumentListPreviewContentPage>(p => p.ViewModel != null)).ViewModel;
         }
 

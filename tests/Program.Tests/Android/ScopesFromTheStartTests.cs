@@ -59,6 +59,9 @@ namespace Program.Tests.Android
             return row;
         }
 
+        /// <summary>Whether the command can run, as its view shows it enabled.</summary>
+        private static bool CanRun(ICommand command) => command?.CanExecute(null) == true;
+
         private static BaseFeatureItemViewModel ViewPlans(RunningProgram program) =>
             program.Views.Select(v => v.BindingContext).OfType<BaseFeatureItemViewModel>().FirstOrDefault(f => f.Title == Strings.ProjectLaunchPadFeatureViewPlansTitle);
 
@@ -117,6 +120,47 @@ namespace Program.Tests.Android
             await program.ShownAsync<DocumentPreviewContentPage>(_ => program.Views.OfType<SfPdfViewer>().Any(v => v.SaveDocumentAsync().Result?.Length == 329)); // the seed's PDF
         }
 
+        /// <summary>
+        /// The repository's first tab: the specifications, held and current, offer no latest version; deleted locally from
+        /// their swipe, they offer Download and no Select, their card's tap downloads them and the next opens their preview.
+        /// </summary>
+        [Fact]
+        public async Task ADocumentDeletedLocallyOffersDownloadAndNoSelectAndItsCardDownloadsItThenOpensItsPreview()
+        {
+            using var program = RunningProgram.Start();
+            await OpenedAsync(program);
+            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDocumentRepositoryTitle));
+            DocumentViewModel Row(string name) => program.Views.Select(v => v.BindingContext).OfType<DocumentViewModel>().FirstOrDefault(d => d.Name == name);
+            await program.ShownAsync<Page>(p => p.Parent is DocumentRepositoryTabbedPage && CanRun(Row("Specifications.pdf")?.SelectCommand));
+            var specifications = Row("Specifications.pdf");
+            Assert.False(CanRun(specifications.DownloadLatestVersionCommand));
+
+            await program.TapAsync(specifications.DeleteLocallyCommand);
+            await program.ShownAsync<Page>(_ => CanRun(specifications.DownloadCommand));
+            Assert.False(CanRun(specifications.SelectCommand));
+            await program.TapDocumentAsync("Specifications.pdf");
+            await program.ShownAsync<DocumentPreviewContentPage>(_ => program.Views.OfType<SfPdfViewer>().Any(v => v.SaveDocumentAsync().Result?.Length == 329));
+        }
+
+        /// <summary>The seed's folder, in the repository's first tab, opens to list its document, which opens; Back returns to the folder, which is never deleted locally.</summary>
+        [Fact]
+        public async Task TheSeedsFolderOpensToListItsDocumentWhichOpensAndBackReturns()
+        {
+            using var program = RunningProgram.Start();
+            await OpenedAsync(program);
+            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDocumentRepositoryTitle));
+            DocumentViewModel Row(string name) => program.Views.Select(v => v.BindingContext).OfType<DocumentViewModel>().FirstOrDefault(d => d.Name == name);
+            await program.ShownAsync<Page>(p => p.Parent is DocumentRepositoryTabbedPage && CanRun(Row("Drawings")?.SelectCommand));
+            Assert.False(CanRun(Row("Drawings").DeleteLocallyCommand));
+
+            await program.TapDocumentAsync("Drawings");
+            await program.ShownAsync<Page>(_ => Row("Ground floor.pdf") != null && Row("Specifications.pdf") == null);
+            await program.TapDocumentAsync("Ground floor.pdf");
+            await program.TapAsync((await program.ShownAsync<DocumentPreviewContentPage>(_ => program.Views.OfType<SfPdfViewer>().Any(v => v.SaveDocumentAsync().Result?.Length == 330))).ViewModel.CloseCommand);
+            await program.TapAsync(((DocumentRepositoryViewModel)(await program.ShownAsync<Page>(p => p.Parent is DocumentRepositoryTabbedPage)).Parent.BindingContext).DocumentListViewModel.NavigateBackCommand);
+            await program.ShownAsync<Page>(_ => Row("Drawings") != null && Row("Specifications.pdf") != null && Row("Ground floor.pdf") == null);
+        }
+
         [Fact]
         public async Task TheDownloadsTabCountsEachFileCategoryAndAllAndDocumentListTheSeedDocumentAndOpenItsPreview()
         {
@@ -130,8 +174,8 @@ namespace Program.Tests.Android
             List<DownloadedDocumentCategoryViewModel> Categories() => program.Views.Select(v => v.BindingContext).OfType<DownloadedDocumentCategoryViewModel>().Distinct().ToList();
             string Count(int count) => string.Format(Strings.DocumentRepositoryDocumentBrowserFolderItemCountTitle, count);
             await program.ShownAsync<Page>(p => p == downloads && Categories().Select(c => (c.Name, c.Subtitle)).SequenceEqual(new[] {
-                (Strings.DocumentRepositoryFileCategoryAllTitle, Count(1)), (Strings.DocumentRepositoryFileCategoryVideoTitle, Count(0)), (Strings.DocumentRepositoryFileCategoryAudioTitle, Count(0)),
-                (Strings.DocumentRepositoryFileCategoryDocumentTitle, Count(1)), (Strings.DocumentRepositoryFileCategoryImageTitle, Count(0)) }));
+                (Strings.DocumentRepositoryFileCategoryAllTitle, Count(2)), (Strings.DocumentRepositoryFileCategoryVideoTitle, Count(0)), (Strings.DocumentRepositoryFileCategoryAudioTitle, Count(0)),
+                (Strings.DocumentRepositoryFileCategoryDocumentTitle, Count(2)), (Strings.DocumentRepositoryFileCategoryImageTitle, Count(0)) }));
 
             // A category opened lists the documents it holds (its back button leads to the categories again).
             async Task<List<string>> OpenAsync(string category)
@@ -146,7 +190,7 @@ namespace Program.Tests.Android
             foreach (var category in new[] { Strings.DocumentRepositoryFileCategoryAllTitle, Strings.DocumentRepositoryFileCategoryDocumentTitle })
             {
                 await program.TapAsync(program.Views.OfType<TalreRen.Toolkit.XF.Controls.LocalNavigationContentView>().Single().PopNavigationStackCommand);
-                Assert.Equal(new[] { "Specifications.pdf" }, await OpenAsync(category));
+                Assert.Equal(new[] { "Ground floor.pdf", "Specifications.pdf" }, (await OpenAsync(category)).OrderBy(n => n));
                 await program.TapDocumentAsync("Specifications.pdf");
                 await program.TapAsync((await program.ShownAsync<DocumentPreviewContentPage>(_ => program.Views.OfType<SfPdfViewer>().Any(v => v.SaveDocumentAsync().Result?.Length == 329))).ViewModel.CloseCommand);
                 await program.ShownAsync<Page>(p => p == downloads);

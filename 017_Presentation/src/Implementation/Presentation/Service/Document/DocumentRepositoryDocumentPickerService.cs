@@ -110,7 +110,7 @@ namespace Presentation.Implementation.Presentation.Service.Document
 
             /// <summary>
             /// Select is offered only for downloaded documents, whether or not they are on the
-            /// latest revision; documents that are not downloaded get Download first.
+            /// latest revision, and for folders, which are opened; documents that are not downloaded get Download first.
             /// </summary>
             public IObservable<IEnumerable<DocumentAction>> GetAvailableActions(IDocumentFromRepository document)
             {
@@ -129,7 +129,7 @@ namespace Presentation.Implementation.Presentation.Service.Document
                         }
 
                         if (s == DocumentStatus.Downloaded ||
-                            s == DocumentStatus.Outdated)
+                            s == DocumentStatus.Outdated || document.IsFolder)
                         {
                             actions.Add(DocumentAction.Select);
                         }

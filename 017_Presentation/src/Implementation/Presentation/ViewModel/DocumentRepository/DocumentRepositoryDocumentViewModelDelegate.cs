@@ -63,22 +63,23 @@ namespace Presentation.Implementation.Presentation.ViewModel.DocumentRepository 
 
                 // Folders can never be deleted locally, even when their status would otherwise
                 // allow it.
-                if ((s == DocumentStatus.NotDownloaded || s == DocumentStatus.Downloaded) && !document.IsFolder) {
+                if ((s == DocumentStatus.Downloaded || s == DocumentStatus.Outdated) && !document.IsFolder) {
                     res.Add(DocumentAction.DeleteLocally);
                 }
 
-                if (s == DocumentStatus.Outdated) {
+                if (s == DocumentStatus.NotDownloaded) {
                     res.Add(DocumentAction.Download);
                 }
 
-                // An up-to-date cached copy still offers fetching the latest revision, so an
-                // already cached document gets both Select and DownloadLatestRevision.
-                if (s == DocumentStatus.Downloaded) {
+                // An outdated cached copy offers fetching the latest revision, and stays selectable,
+                // so it gets both Select and DownloadLatestRevision.
+                if (s == DocumentStatus.Outdated) {
                     res.Add(DocumentAction.DownloadLatestRevision);
                 }
 
-                // A deprecated cached copy is not selectable; only Download is offered for it.
-                if (s == DocumentStatus.NotDownloaded || s == DocumentStatus.Downloaded) {
+                // A document not cached is not selectable; only Download is offered for it. A folder
+                // has no cache status and is selected to be opened.
+                if (s == DocumentStatus.Downloaded || s == DocumentStatus.Outdated || document.IsFolder) {
                     res.Add(DocumentAction.Select);
                 }
 

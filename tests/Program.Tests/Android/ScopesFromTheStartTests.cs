@@ -77,6 +77,17 @@ namespace Program.Tests.Android
             return await LaunchPadAsync(program);
         }
 
+        /// <summary>Signs in, downloads and opens the project, then taps the launch pad's document repository shortcut.</summary>
+        private async Task OpenRepositoryAsync(RunningProgram program)
+        {
+            await OpenedAsync(program);
+            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDocumentRepositoryTitle));
+        }
+
+        /// <summary>The row of the document named so on the page on top, if it shows.</summary>
+        private static DocumentViewModel DocumentRow(RunningProgram program, string name) =>
+            program.Views.Select(v => v.BindingContext).OfType<DocumentViewModel>().FirstOrDefault(d => d.Name == name);
+
         [Fact]
         public async Task AProjectOpenedLeftAndSynchronisedFromItsLaunchPadAndItsRowOpensAgainWithItsPlans()
         {
@@ -104,9 +115,8 @@ namespace Program.Tests.Android
         public async Task TheDocumentRepositoryListsTheSeedDocumentASearchFindsItAndItsPreviewOpens()
         {
             using var program = RunningProgram.Start();
-            await OpenedAsync(program);
-            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDocumentRepositoryTitle));
-            DocumentViewModel Row(string name) => program.Views.Select(v => v.BindingContext).OfType<DocumentViewModel>().FirstOrDefault(d => d.Name == name);
+            await OpenRepositoryAsync(program);
+            DocumentViewModel Row(string name) => DocumentRow(program, name);
             var repository = (DocumentRepositoryTabbedPage)(await program.ShownAsync<Page>(p => p.Parent is DocumentRepositoryTabbedPage && Row("Specifications.pdf") != null)).Parent;
 
             // The search tab, tapped as a user does.
@@ -128,9 +138,8 @@ namespace Program.Tests.Android
         public async Task ADocumentDeletedLocallyOffersDownloadAndNoSelectAndItsCardDownloadsItThenOpensItsPreview()
         {
             using var program = RunningProgram.Start();
-            await OpenedAsync(program);
-            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDocumentRepositoryTitle));
-            DocumentViewModel Row(string name) => program.Views.Select(v => v.BindingContext).OfType<DocumentViewModel>().FirstOrDefault(d => d.Name == name);
+            await OpenRepositoryAsync(program);
+            DocumentViewModel Row(string name) => DocumentRow(program, name);
             await program.ShownAsync<Page>(p => p.Parent is DocumentRepositoryTabbedPage && CanRun(Row("Specifications.pdf")?.SelectCommand));
             var specifications = Row("Specifications.pdf");
             Assert.False(CanRun(specifications.DownloadLatestVersionCommand));
@@ -147,9 +156,8 @@ namespace Program.Tests.Android
         public async Task TheSeedsFolderOpensToListItsDocumentWhichOpensAndBackReturns()
         {
             using var program = RunningProgram.Start();
-            await OpenedAsync(program);
-            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDocumentRepositoryTitle));
-            DocumentViewModel Row(string name) => program.Views.Select(v => v.BindingContext).OfType<DocumentViewModel>().FirstOrDefault(d => d.Name == name);
+            await OpenRepositoryAsync(program);
+            DocumentViewModel Row(string name) => DocumentRow(program, name);
             await program.ShownAsync<Page>(p => p.Parent is DocumentRepositoryTabbedPage && CanRun(Row("Drawings")?.SelectCommand));
             Assert.False(CanRun(Row("Drawings").DeleteLocallyCommand));
 
@@ -165,8 +173,7 @@ namespace Program.Tests.Android
         public async Task TheDownloadsTabCountsEachFileCategoryAndAllAndDocumentListTheSeedDocumentAndOpenItsPreview()
         {
             using var program = RunningProgram.Start();
-            await OpenedAsync(program);
-            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDocumentRepositoryTitle));
+            await OpenRepositoryAsync(program);
             var downloads = ((DocumentRepositoryTabbedPage)(await program.ShownAsync<Page>(p => p.Parent is DocumentRepositoryTabbedPage)).Parent).Children[2];
             await Device.InvokeOnMainThreadAsync(() => ((TabbedPage)downloads.Parent).CurrentPage = downloads); // its tab, tapped
 

@@ -73,15 +73,21 @@ namespace Business.Manager.Document
 					Status = DocumentStatus.DownloadInProgress
 				});
 
+				// The download is registered only after the await, so two concurrent calls for the
+				// same id can both start a download.
+				_documentDownloadRegistry[document.Id] = dlHandle;
+
 				IDisposable handle = null;
-				// Waits for the handle to publish a non-null Result, then unregisters the download
-				// and emits the final status.
+				// Waits for the handle to publish a non-null Result (or reads the one it already
+				// holds), then unregisters the download and emits the final status.
 				handle = Observable.FromEventPattern<PropertyChangedEventHandler, PropertyChangedEventArgs>(
 							h => ((INotifyPropertyChanged)dlHandle).PropertyChanged += h,
 							h => ((INotifyPropertyChanged)dlHandle).PropertyChanged -= h)
 						.Where(a => a.EventArgs.PropertyName == nameof(dlHandle.Result))
 						.Select(a => (a.Sender as IDownloadHandle).Result)
+						.Merge(Observable.Defer(() => Observable.Return(dlHandle.Result)))
 						.Where(r => r != null)
+						.Take(1)
 						.Subscribe(r =>
 						{
 							// Removed before the status is computed so that a failed download is
@@ -97,13 +103,10 @@ namespace Business.Manager.Document
 							});
 
 							// The subscription ends itself after the first result, detaching from
-							// the handle's PropertyChanged event.
-							handle.Dispose();
+							// the handle's PropertyChanged event (Take ends it when the result came
+							// while subscribing, before handle is set).
+							handle?.Dispose();
 						});
-
-				// The download is registered only after the await, so two concurrent calls for the
-				// same id can both start a download.
-				_documentDownloadRegistry[document.Id] = dlHandle;
 			}
 
 			return dlHandle;

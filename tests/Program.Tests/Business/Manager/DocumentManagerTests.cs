@@ -60,14 +60,7 @@ namespace Program.Tests.Business.Manager
         {
             var inner = new FakeHttpMessageHandler((request, ct) =>
                 Task.FromResult(new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent("specifications") }));
-            var clientFactory = new Mock<IHttpClientFactory>();
-            clientFactory.Setup(f => f.Create(It.IsAny<HttpMessageHandler>()))
-                .Returns((HttpMessageHandler handler) =>
-                {
-                    ((DelegatingHandler)handler).InnerHandler = inner;
-                    return new HttpClient(handler);
-                });
-            var downloader = new ManagedDocumentDownloaderService(new RecordingLogger(), clientFactory.Object);
+            var downloader = new ManagedDocumentDownloaderService(new RecordingLogger(), new FakeHttpClientFactory(inner));
             IDocumentRepositoryDocumentManager manager = new DocumentRepositoryDocumentManager(new NullLogger(),
                 new EndedDownloadDocumentService(downloader), new MemoryDocumentPersister(), Mock.Of<IDocumentRepositoryService>());
             var document = new Mock<IDocumentFromRepository>();

@@ -4,8 +4,6 @@ using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Common.Http;
-using Common.Http.Contract;
-using Moq;
 using Program.Tests.Common;
 using Program.Tests.Common.Http;
 using Xunit;
@@ -28,14 +26,7 @@ namespace Program.Tests.Business.Service
                 response.Headers.ETag = new System.Net.Http.Headers.EntityTagHeaderValue("\"v1\"");
                 return Task.FromResult(response);
             });
-            var clientFactory = new Mock<IHttpClientFactory>();
-            clientFactory.Setup(f => f.Create(It.IsAny<HttpMessageHandler>()))
-                .Returns((HttpMessageHandler handler) =>
-                {
-                    ((DelegatingHandler)handler).InnerHandler = inner;
-                    return new HttpClient(handler);
-                });
-            var service = new ManagedDocumentDownloaderService(new RecordingLogger(), clientFactory.Object);
+            var service = new ManagedDocumentDownloaderService(new RecordingLogger(), new FakeHttpClientFactory(inner));
             var uri = new Uri("http://localhost/avatars/1.png");
 
             var first = new MemoryStream();

@@ -15,27 +15,6 @@ namespace Program.Tests.Common.Http
     {
         private static readonly Uri DocumentUri = new Uri("http://localhost/documents/plan.pdf");
 
-        private class FakeHttpClientFactory : IHttpClientFactory
-        {
-            private readonly HttpMessageHandler _inner;
-
-            public FakeHttpClientFactory(HttpMessageHandler inner)
-            {
-                _inner = inner;
-            }
-
-            public HttpClient Create()
-            {
-                return new HttpClient(_inner);
-            }
-
-            public HttpClient Create(HttpMessageHandler handler)
-            {
-                ((DelegatingHandler)handler).InnerHandler = _inner;
-                return new HttpClient(handler);
-            }
-        }
-
         private static FakeHttpMessageHandler Answering(Task gate, params HttpStatusCode[] statusCodes)
         {
             var attempt = 0;

@@ -39,7 +39,7 @@ namespace TalreRen.Forms.Behaviors
         private void UpdateInputMethodMultiActionButton()
         {
             var inputMethods = GetInputMethods();
-            if (inputMethods == null)
+            if (inputMethods == null || View == null)
             {
                 return;
             }

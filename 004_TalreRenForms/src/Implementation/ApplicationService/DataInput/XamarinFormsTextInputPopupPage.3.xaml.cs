@@ -97,13 +97,13 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
             editorContainer.VerticalOptions = LayoutOptions.FillAndExpand;
 
             // Editor height is the popup height minus header, footer, two spacings, vertical
-            // margin and padding, and the message label height; Math.Min(0,x6) only ever adds back
-            // a negative label height, so a label that has not been measured yet (-1) does not
-            // shrink the editor. Example: 600-60-50-2*8-0-20-Math.Min(0,-1) = 455.
+            // margin and padding, and the message label height; Math.Min(0,x6) adds back a
+            // negative label height, so a label that has not been measured yet (-1) does not
+            // change the editor height. Example: 600-60-50-2*8-0-20-x6+Math.Min(0,x6) = 454 for x6 = -1.
             var heightBinding = new MultiBinding
             {
                 Converter = new MultiMathExpressionConverter(),
-                ConverterParameter = "x0-x1-x2-2*x3-x4-x5-Math.Min(0,x6)"
+                ConverterParameter = "x0-x1-x2-2*x3-x4-x5-x6+Math.Min(0,x6)"
             };
             // Binding order must match the x0..x6 indices in the converter expression; reordering
             // these silently changes the computed height.

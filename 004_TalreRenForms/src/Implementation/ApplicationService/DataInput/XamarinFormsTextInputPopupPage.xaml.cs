@@ -153,7 +153,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.DataInput
 
                     if (float.TryParse(fontSizeResult, out var fontSize))
                     {
-                        EditorFontSize = fontSize;
+                        Device.BeginInvokeOnMainThread(() => EditorFontSize = fontSize);
                     }
                 }
             });

@@ -89,6 +89,8 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media
             {
                 // This re-attaches the handlers that OnDisappearing removed, so events stay
                 // connected while the page is shown.
+                ViewModel.CameraView.MediaCaptured -= ViewModel.OnMediaCaptured;
+                ViewModel.CameraView.MediaCaptureFailed -= ViewModel.OnMediaCaptureFailed;
                 ViewModel.CameraView.MediaCaptured += ViewModel.OnMediaCaptured;
                 ViewModel.CameraView.MediaCaptureFailed += ViewModel.OnMediaCaptureFailed;
             }

@@ -27,8 +27,8 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media
     public class CameraServiceViewModel : ReactiveObject
     {
         /// <summary>
-        /// Reused across calls while not null and never reset, so after the first capture
-        /// completes, later calls hand back the same completed task.
+        /// Reused across calls while its capture is pending; a new one is created once the
+        /// previous task has completed.
         /// </summary>
         private TaskCompletionSource<ICameraResult> _mediaCaptureTaskCompletionSource;
         private ICameraCaptureConfiguration[] _cameraCaptureConfigurations;
@@ -175,7 +175,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media
             {
                 throw new Exception("At least one of the parameter must be set");
             }
-            if (_mediaCaptureTaskCompletionSource == null)
+            if (_mediaCaptureTaskCompletionSource == null || _mediaCaptureTaskCompletionSource.Task.IsCompleted)
             {
                 _mediaCaptureTaskCompletionSource = new TaskCompletionSource<ICameraResult>();
             }

@@ -771,7 +771,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.ImageEditor.Ski
         }
 
         /// <summary>
-        /// The recalculation runs off the main thread. On Android it first waits 500 ms. The layout
+        /// The recalculation runs on the main thread. On Android it first waits 500 ms. The layout
         /// lazies are then recreated so they read the new CanvasSize.
         /// </summary>
         private void OnSkiaSharpViewSizeChanged()
@@ -782,8 +782,11 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.ImageEditor.Ski
                 {
                     await Task.Delay(TimeSpan.FromMilliseconds(500));
                 }
-                CalculateImageScaleFactors();
-                InvalidateSurfaceView();
+                MainThread.BeginInvokeOnMainThread(() =>
+                {
+                    CalculateImageScaleFactors();
+                    InvalidateSurfaceView();
+                });
             });
         }
 

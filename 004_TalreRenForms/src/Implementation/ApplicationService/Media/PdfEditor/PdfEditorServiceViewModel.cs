@@ -581,7 +581,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.PdfEditor
                 // aggregated exception from the save.
                 if (t.Exception is not null)
                 {
-                    _pdfViewer.Unload();
+                    Device.BeginInvokeOnMainThread(_pdfViewer.Unload);
                     _pdfDocumentTaskCompletionSource!.TrySetException(t.Exception);
                     return;
                 }
@@ -590,7 +590,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.PdfEditor
                 // caller as a cancellation, not as an error.
                 if (t.IsCanceled || t.Result is null)
                 {
-                    _pdfViewer.Unload();
+                    Device.BeginInvokeOnMainThread(_pdfViewer.Unload);
                     _pdfDocumentTaskCompletionSource!.TrySetCanceled();
                     return;
                 }
@@ -602,7 +602,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.PdfEditor
                 {
                     // The viewer is unloaded on every outcome of the temp-file step, so the
                     // document is released whether the copy succeeds, fails or is cancelled.
-                    _pdfViewer.Unload();
+                    Device.BeginInvokeOnMainThread(_pdfViewer.Unload);
                     
                     if (tempFileTask.IsCanceled)
                     {

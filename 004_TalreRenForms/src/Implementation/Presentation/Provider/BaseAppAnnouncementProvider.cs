@@ -72,7 +72,7 @@ namespace TalreRen.Forms.Implementation.Presentation.Provider
         {
             // The return value is ignored: an unknown or null type string leaves the default enum
             // value.
-            Enum.TryParse(typeof(AnnouncementType), jsonMapper.AnnouncementType, true, out object announcementType);
+            Enum.TryParse(jsonMapper.AnnouncementType, true, out AnnouncementType announcementType);
 
             return new AppAnnouncement
             {

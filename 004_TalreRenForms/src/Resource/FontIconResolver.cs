@@ -102,7 +102,7 @@ namespace TalreRen.Forms.Resource
                 { "FieldTemplateRevision", MaterialDesignIconsHelper.FromCode("mdi-timeline-text") },
                 { "Filter", MaterialDesignIconsHelper.FromCode("mdi-filter") },
                 { "FlashOn", MaterialIconsHelper.FromCode("flash_on") },
-                { "FlashOff", MaterialIconsHelper.FromCode("flash_on") },
+                { "FlashOff", MaterialIconsHelper.FromCode("flash_off") },
                 { "FormViewerExternalEditor", MaterialDesignIconsHelper.FromCode("mdi-file-table") },
                 { "FormViewerInlineEditor", MaterialDesignIconsHelper.FromCode("mdi-format-list-text") },
                 { "Hexadecimal", MaterialDesignIconsHelper.FromCode("mdi-hexadecimal") },

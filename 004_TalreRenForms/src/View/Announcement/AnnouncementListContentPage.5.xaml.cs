@@ -80,7 +80,7 @@ namespace TalreRen.Forms.View.Announcement
 
             // Subscribe is needed to run the command; its errors reach ThrownExceptions and are
             // shown to the user.
-            ContentPageModel.ShowBoardListCommand.Execute().Subscribe();
+            ContentPageModel.ShowBoardListCommand.Execute().Subscribe(_ => { }, _ => { });
         }
 
         private void OnTapCreateButton(object sender, EventArgs e)

@@ -230,6 +230,8 @@ namespace TalreRen.Forms.View.Base
                 this.WrapContentIntoFrame(base.Content);
                 this.UpdateContentMargin();
                 this.UpdateContentPadding();
+                if (this.IsSet(PopupCornerRadiusProperty))
+                    this.UpdatePopupCornerRadius();
             }
             else if (propertyName == PopupContentMarginProperty.PropertyName)
             {
@@ -302,11 +304,11 @@ namespace TalreRen.Forms.View.Base
         /// <summary>
         /// Content that is already a MaterialFrame is used as is. Anything else is wrapped, copying
         /// its layout options and taking the frame's colour and style from the page's current
-        /// values. Null content is not checked and throws here.
+        /// values. Null content is not wrapped and clears the page content.
         /// </summary>
         private void WrapContentIntoFrame(Xamarin.Forms.View content)
         {
-            if (!(content is MaterialFrame mf))
+            if (content != null && !(content is MaterialFrame mf))
             {
                 mf = new MaterialFrame
                 {

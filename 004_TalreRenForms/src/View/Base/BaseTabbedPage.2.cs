@@ -144,7 +144,7 @@ namespace TalreRen.Forms.View.Base
             base.OnCurrentPageChanged();
             if (CurrentPage == null)
             {
-                SelectedIndex = 0;
+                if (Children.Count > 0) SelectedIndex = 0;
             }
             else
             {

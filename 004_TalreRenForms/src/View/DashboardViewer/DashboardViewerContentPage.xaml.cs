@@ -51,8 +51,8 @@ namespace TalreRen.Forms.View.DashboardViewer
 
         private void InitControl()
         {
-            // Repeated additions to the navigation stack do nothing once set up, because _isSetup
-            // is never reset here.
+            // Repeated additions to the navigation stack do nothing while set up; _isSetup is reset
+            // only by DeInitControl.
             if (this._isSetup)
             {
                 return;
@@ -83,6 +83,7 @@ namespace TalreRen.Forms.View.DashboardViewer
         {
             this._disposables?.Dispose();
             this._disposables = null;
+            this._isSetup = false;
         }
 
         private IDisposable InitWebView()
@@ -100,11 +101,12 @@ namespace TalreRen.Forms.View.DashboardViewer
             // The web view is visible only while ErrorMessage is null or empty, so it is hidden
             // whenever an error is shown.
             this._dashboardViewerWebView.SetBinding(XamarinForms.VisualElement.IsVisibleProperty, new XamarinForms.Binding("ErrorMessage", converter: new Xamarin.CommunityToolkit.Converters.IsNullOrEmptyConverter()));
+            var webView = this._dashboardViewerWebView;
             Disposable.Create(() =>
                 {
-                    this.WebViewContainer.Children.Remove(_dashboardViewerWebView);
+                    this.WebViewContainer.Children.Remove(webView);
 
-                    _dashboardViewerWebView.Dispose();
+                    webView.Dispose();
                     _dashboardViewerWebView = null;
                 })
                 .DisposeWith(compositeDisposable);

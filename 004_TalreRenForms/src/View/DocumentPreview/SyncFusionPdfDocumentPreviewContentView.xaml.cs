@@ -50,7 +50,13 @@ namespace TalreRen.Forms.View.DocumentPreview {
             // Each new loader replaces the previous load through Switch, so a stale stream never
             // reaches the viewer; a null loader or a null task yields a null stream.
             this.WhenAnyValue( x => x.ViewModel.AsyncDocumentLoader )
-                .Select( l => l?.Invoke()?.ToObservable() ?? Observable.Return<Stream>( null ) )
+                .Select( l => Observable.Defer( () => l?.Invoke()?.ToObservable() ?? Observable.Return<Stream>( null ) )
+                    .ObserveOn( RxApp.MainThreadScheduler )
+                    .Catch<Stream, Exception>( e =>
+                    {
+                        HandleRenderingException( e );
+                        return Observable.Empty<Stream>();
+                    } ) )
                 .Switch()
                 .ObserveOn( RxApp.MainThreadScheduler )
                 .Subscribe( stream =>

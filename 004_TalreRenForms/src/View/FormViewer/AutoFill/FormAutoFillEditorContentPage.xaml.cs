@@ -48,10 +48,13 @@ namespace TalreRen.Forms.View.FormViewer.AutoFill {
                     }
 
                     if (controlVM is ExternalFormAutoFillEditorControlViewModel externalControlVM) {
-                        // A view of the same kind is kept, so its state survives a new view model
-                        // of the same type and it still has the earlier BindingContext.
-                        if (_formViewerControlView is ExternalFormAutoFillEditorControlContentView)
+                        // The view builds its web view for the view model it was first given, so it
+                        // is only shown again for that view model; another one gets a new view.
+                        if (_formViewerControlView is ExternalFormAutoFillEditorControlContentView existingExternalView
+                            && existingExternalView.BindingContext == externalControlVM) {
+                            Content = existingExternalView;
                             return;
+                        }
 
                         var externalControlView = ExternalFormAutoFillEditorControlContentViewFactory();
 
@@ -67,8 +70,11 @@ namespace TalreRen.Forms.View.FormViewer.AutoFill {
                         externalControlView.BindingContext = externalControlVM;
                     }
                     else if (controlVM is InlineFormAutoFillEditorControlViewModel inlineControlVM) {
-                        if (_formViewerControlView is InlineFormAutoFillEditorControlContentView)
+                        if (_formViewerControlView is InlineFormAutoFillEditorControlContentView existingInlineView) {
+                            Content = existingInlineView;
+                            existingInlineView.BindingContext = inlineControlVM;
                             return;
+                        }
 
                         var inlineControlView = InlineFormAutoFillEditorControlContentViewFactory();
 

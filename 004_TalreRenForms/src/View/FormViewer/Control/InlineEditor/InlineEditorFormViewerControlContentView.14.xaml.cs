@@ -81,9 +81,10 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
                 })
                 .DisposeWith(Disposables);
 
-            // WhenAnyValue emits the current value on subscribe, so a null ListImage at that
-            // moment sets Image to null.
+            // WhenAnyValue emits the current value on subscribe; a null ListImage is skipped so it
+            // leaves Image as it is.
             this.WhenAnyValue(x => x.ViewModel.ListImage)
+                .Where(x => x != null)
                 .Select(x => x as ListViewFormViewerInlineImageListFieldViewModel)
                 .BindTo(this, v => v.Image)
                 .DisposeWith(Disposables);

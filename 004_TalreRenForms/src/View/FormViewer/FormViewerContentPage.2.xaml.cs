@@ -62,17 +62,17 @@ namespace TalreRen.Forms.View.FormViewer
                                 if (controlVM is null)
                                 {
                                     ContainerView.Content = null;
+                                    SwapFormViewerControlReference(null);
                                     return;
                                 }
                                 
                                 switch (controlVM)
                                 {
-                                    // The control view is rebuilt only when the view model's kind
-                                    // differs from the view already shown. A new view model of the
-                                    // same kind keeps the existing view.
+                                    // An external view builds its web view for the view model it
+                                    // was first given, so every external view model gets a new
+                                    // view; an inline view is rebuilt only when the kind differs.
                                     case ExternalEditorFormViewerControlViewModel
-                                        externalEditorVM when !(this.
-                                            _formViewerControlView is ExternalEditorFormViewerControlContentView):
+                                        externalEditorVM:
                                     {
                                         var formViewerControlView =
                                             ExternalEditorFormViewerControlContentViewFactory.Invoke();
@@ -106,6 +106,11 @@ namespace TalreRen.Forms.View.FormViewer
                                             formViewerControlView;
                                         formViewerControlView.BindingContext =
                                             inlineEditorVM;
+                                        break;
+                                    }
+                                    case InlineEditorFormViewerControlViewModel:
+                                    {
+                                        ContainerView.Content.BindingContext = controlVM;
                                         break;
                                     }
                                 }

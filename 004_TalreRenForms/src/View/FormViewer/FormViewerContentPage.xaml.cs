@@ -100,15 +100,22 @@ namespace TalreRen.Forms.View.FormViewer
                 {
                     if (controlVM is null)
                     {
-                        // A null control view model only clears the displayed content. The stored
-                        // view reference is not released here.
+                        // A null control view model clears the displayed content and releases the
+                        // stored view reference.
                         ContainerView.Content = null;
+                        SwapFormViewerControlReference(null);
                         return;
                     }
                     
-                    // A new view is only created when the kind of editor changes. An existing view
-                    // of the same kind is kept.
-                    if(controlVM is ExternalEditorFormViewerControlViewModel externalEditorFormViewerControlViewModel && !(_formViewerControlView is ExternalEditorFormViewerControlContentView))
+                    // An existing inline view is kept and given the new view model. An external
+                    // view builds its web view for the view model it was first given, so every
+                    // external view model gets a new view.
+                    if (controlVM is InlineEditorFormViewerControlViewModel && _formViewerControlView is InlineEditorFormViewerControlContentView)
+                    {
+                        _formViewerControlView.BindingContext = controlVM;
+                        return;
+                    }
+                    if(controlVM is ExternalEditorFormViewerControlViewModel externalEditorFormViewerControlViewModel)
                     {
                         var externalEditorFormViewerControl = ExternalEditorFormViewerControlContentViewFactory();
                         externalEditorFormViewerControl.IsInteractedWith += ControlOnIsInteractedWith;

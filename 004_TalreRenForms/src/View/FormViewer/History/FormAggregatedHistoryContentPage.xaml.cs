@@ -47,16 +47,17 @@ namespace TalreRen.Forms.View.FormViewer.History
             this.WhenAnyValue(x => x.ViewModel.FormViewerControlViewModel)
                 .Subscribe((BaseFormHistoryControlViewModel? controlVM) =>
                 {
-                    // With no view model the content view is cleared, but the previous control is
-                    // kept and is not disposed until the next swap or removal from the stack.
+                    // With no view model the content view is cleared and the previous control is
+                    // released.
                     if (controlVM is null)
                     {
                         AggregatedHistoryContentView.HistoryContentView = null;
+                        SwapFormViewerControlReference(null);
                     }
 
-                    // Swap the form viewer control view if required.
-                    if (controlVM is ExternalFormHistoryControlViewModel externalVM
-                        && _formViewerControlView is not ExternalFormHistoryControlContentView)
+                    // Swap the form viewer control view if required. An external control builds its
+                    // web view for the view model it was first given, so each one gets a new control.
+                    if (controlVM is ExternalFormHistoryControlViewModel externalVM)
                     {
                         var control = ExternalFormHistoryControlContentViewFactory();
                         control.IsInteractedWith += ControlOnIsInteractedWith;
@@ -79,6 +80,10 @@ namespace TalreRen.Forms.View.FormViewer.History
                         AggregatedHistoryContentView.HistoryContentView = control;
 
                         control.BindingContext = inlineVM;
+                    }
+                    else if (controlVM is InlineFormHistoryControlViewModel)
+                    {
+                        _formViewerControlView.BindingContext = controlVM;
                     }
 
                     if (controlVM is not null)

@@ -212,7 +212,7 @@ public partial class IssueEditContentPage : BaseContentPage<IssueEditViewModel>
             {
                 // The export runs through Task.Run. The popover only appears after the export
                 // finishes without throwing. Any failure is only written to debug output.
-                await Task.Run(async () => await this.ViewModel.ExportAsPdf().ConfigureAwait(true)).ConfigureAwait(false);
+                await Task.Run(async () => await this.ViewModel.ExportAsPdf().ConfigureAwait(true)).ConfigureAwait(true);
 
                 this.PopoverPopupView.IsVisible = true;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using Presentation.ViewModel.Issue.AddEdit.Field;
@@ -23,9 +24,8 @@ namespace TalreRen.Forms.View.Issue.AddEdit
                     .WhereNotNull()
                     .Subscribe(fields =>
                     {
-                        // The explicit type casts every item in fields.View, so any other field
-                        // type there throws InvalidCastException.
-                        foreach (IssueEditImageFieldViewModel field in fields.View)
+                        // Only image fields in fields.View are bound; other field types are skipped.
+                        foreach (IssueEditImageFieldViewModel field in fields.View.OfType<IssueEditImageFieldViewModel>())
                         {
                             field.WhenAnyValue(x => x.FieldLabel)
                                 .Subscribe(_ =>
@@ -66,16 +66,19 @@ namespace TalreRen.Forms.View.Issue.AddEdit
                                 })
                                 .DisposeWith(disposables);
 
-                            // Each non-null command value adds another tap recognizer, and none is
-                            // removed when the command changes or the page is activated again.
+                            // Each non-null command value replaces this field's tap recognizer, which
+                            // is removed again when the page is deactivated.
+                            var tapRegistration = new SerialDisposable().DisposeWith(disposables);
                             field.WhenAnyValue(x => x.ViewImageInFullScreenCommand)
                                 .Where(x => x != null && this.fieldImage != null)
                                 .Subscribe(_ =>
                                 {
-                                    this.fieldImage!.GestureRecognizers.Add(new TapGestureRecognizer
+                                    var tap = new TapGestureRecognizer
                                     {
                                         Command = field.ViewImageInFullScreenCommand
-                                    });
+                                    };
+                                    this.fieldImage!.GestureRecognizers.Add(tap);
+                                    tapRegistration.Disposable = Disposable.Create(() => this.fieldImage!.GestureRecognizers.Remove(tap));
                                 })
                                 .DisposeWith(disposables);
 

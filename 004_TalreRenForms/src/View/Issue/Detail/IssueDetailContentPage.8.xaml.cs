@@ -21,8 +21,9 @@ namespace TalreRen.Forms.View.Issue.Detail
 				var commentView = new IssueCommentCollectionItemContentView ();
 
 				var selectedBackgroundConverter = new BoolToObjectConverter ();
-				// A DynamicResource lets the highlight follow theme changes at runtime.
-				selectedBackgroundConverter.TrueObject = new DynamicResource ("ListViewSelectedItemBackgroundColor");
+				// The highlight colour is read from the application resources.
+				Application.Current.Resources.TryGetValue ("ListViewSelectedItemBackgroundColor", out var selectedBackgroundColor);
+				selectedBackgroundConverter.TrueObject = selectedBackgroundColor;
 				selectedBackgroundConverter.FalseObject = "Transparent";
 
 				// The two bound values are compared for equality and the result picks a background

@@ -36,7 +36,9 @@ namespace TalreRen.Forms.View.Issue.History
             if (Children.Count > 0)
             {
                 // InitUi may run again on later activations; returning once any tab exists stops
-                // the subscriptions from adding duplicate pages.
+                // the subscriptions from adding duplicate pages. The aggregated view model is
+                // activated again for this activation scope.
+                ViewModel?.IssueAggregatedHistoryViewModel?.Activator.Activate().DisposeWith(disposables);
                 return;
             }
 

@@ -121,6 +121,7 @@ namespace TalreRen.Forms.View.LinkField.Add
             // Any non-default search state, such as a requested search, collapses the panel.
             this
                .WhenAnyValue(_unifiedSearchViewModelExpression)
+               .Where(x => x != null)
                .Select(vm =>
                            vm
                               .WhenAnyObservable(x => x.State))

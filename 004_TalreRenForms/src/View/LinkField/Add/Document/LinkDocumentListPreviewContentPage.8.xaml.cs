@@ -39,8 +39,8 @@ namespace TalreRen.Forms.View.LinkField.Add.Document
 						HorizontalOptions = LayoutOptions.End,
 						VerticalOptions = LayoutOptions.Center
 					};
-					// Two-way so a flip writes back to IsEnabled as well as showing it.
-					toggle.SetBinding(Switch.IsToggledProperty, new Binding("IsEnabled", BindingMode.TwoWay));
+					// One-way so the switch shows IsEnabled; the command sets it.
+					toggle.SetBinding(Switch.IsToggledProperty, new Binding("IsEnabled", BindingMode.OneWay));
 
 					var behavior = new SwitchCommandBehavior();
 					behavior.SetBinding(SwitchCommandBehavior.CommandProperty, new Binding("SetIsEnabledCommand"));

@@ -41,7 +41,6 @@ namespace TalreRen.Forms.View.PlanViewer.Legend
 
                                 return default;
                             })
-                        .Skip(1)
                         .Select(_ => v))
                 .Switch()
                 .WhereNotNull()
@@ -56,7 +55,6 @@ namespace TalreRen.Forms.View.PlanViewer.Legend
 
                                 return default;
                             })
-                        .Skip(1)
                         .Select(_ => v))
                 .Switch()
                 .Subscribe(
@@ -88,7 +86,8 @@ namespace TalreRen.Forms.View.PlanViewer.Legend
                                     }
                                 }
                             });
-                    });
+                    })
+                .DisposeWith(disposables);
 
             return base.CreateBindings(disposables);
         }

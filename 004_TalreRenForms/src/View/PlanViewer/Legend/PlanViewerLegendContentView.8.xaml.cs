@@ -67,7 +67,7 @@ namespace TalreRen.Forms.View.PlanViewer.Legend
                 // does not rebind until the next activation.
                 Observable.Return(view.ViewModel)
                     .WhereNotNull()
-                    .Subscribe(BindViewModel)
+                    .Subscribe(_ => BindViewModel(this))
                     .DisposeWith(disposables);
             });
         }

@@ -108,17 +108,18 @@ namespace TalreRen.Forms.View.PlanViewer
         {
             base.InitUi(disposables);
 
-            // Each new navigation view model is activated at once, and its deactivation is only
-            // added to the page disposables. Replaced view models stay active until those
-            // disposables are disposed.
+            // Each new navigation view model is activated at once, and its deactivation is held in
+            // a serial disposable. A replaced view model is deactivated when the next one arrives,
+            // and the current one when the page disposables are disposed.
+            var navigationViewModelActivationSerialDisposable = new SerialDisposable()
+                .DisposeWith(disposables);
             this
                 .WhenAnyValue(x => x.ViewModel.PlanViewerNavigationViewModel)
                 .Subscribe(vm =>
                 {
+                    navigationViewModelActivationSerialDisposable.Disposable = Disposable
+                        .Create(() => vm.Activator.Deactivate());
                     vm.Activator.Activate();
-                    Disposable
-                        .Create(() => vm.Activator.Deactivate())
-                        .DisposeWith(disposables);
                 })
                 .DisposeWith(disposables);
 
@@ -287,7 +288,7 @@ namespace TalreRen.Forms.View.PlanViewer
                 // When the legend shows a navigation stack, back pops one level. At one or zero
                 // items it closes the panel instead. Either way the event is consumed. Without a
                 // navigation view it falls through to the checks below.
-                if (_legendContentView.LocalNavigationContentView is {} navigationContentView)
+                if (_legendContentView?.LocalNavigationContentView is {} navigationContentView)
                 {
                     if (navigationContentView.NavigationItemStack.Count() <= 1)
                     {

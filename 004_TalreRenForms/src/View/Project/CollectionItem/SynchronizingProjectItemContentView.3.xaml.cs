@@ -8,7 +8,7 @@ namespace TalreRen.Forms.View.Project.CollectionItem
         /// The bindable property registers under this name through nameof, so renaming this member
         /// also renames the binding key that XAML uses.
         /// </summary>
-        public double ProjectItemHeight { get; set; }
+        public double ProjectItemHeight { get => (double)GetValue(ProjectItemHeightProperty); set => SetValue(ProjectItemHeightProperty, value); }
 
         /// <summary>
         ///     Provide the bindable project item height property

@@ -17,7 +17,7 @@ namespace TalreRen.Forms.View.Project.LaunchPad {
 
         /// <summary>
         /// Both arguments are binding sources; the expander supplies IsExpanded and the context
-        /// holder supplies SubItems and FeatureItems.
+        /// holder supplies FeatureItems.
         /// </summary>
         private DataTemplate CreateFeatureListItemTemplate(object featureListItemExpander, object featureListContextHolder) {
             return new DataTemplate(() => {
@@ -35,7 +35,7 @@ namespace TalreRen.Forms.View.Project.LaunchPad {
                     new BoolToObjectConverter { TrueObject = 0, FalseObject = 1 }
                 };
 
-                // The first binding yields a selector index: 0 when the context holder's SubItems
+                // The first binding yields a selector index: 0 when the item's SubItems
                 // is null or empty, 1 otherwise, and "0" while that binding cannot resolve.
                 // BindingSelectorConverter uses it to choose one of the remaining bindings, so an
                 // item without sub-items runs FeatureCommand and an item with sub-items gets a
@@ -43,7 +43,7 @@ namespace TalreRen.Forms.View.Project.LaunchPad {
                 itemView.SetBinding(FeatureCollectionItemContentView.OnClickCommandProperty, new MultiBinding {
                     Converter = new BindingSelectorConverter(),
                     Bindings = {
-                        new Binding("SubItems", converter: subItemsSelectorConverter, source: featureListContextHolder) { FallbackValue = "0" },
+                        new Binding("SubItems", converter: subItemsSelectorConverter) { FallbackValue = "0" },
                         new Binding("FeatureCommand"),
                         new Binding(".", converter: new StaticValueConverter { Value = null })
                     }

@@ -65,7 +65,8 @@ namespace TalreRen.Forms.View.UnifiedSearch.FieldData.Form
                     _wrapper = FormTemplateViewerWebViewWrapperFactory(viewModel.FormTemplateViewerViewModel, webViewDelegate)
                         .DisposeWith(compositeDisposable);
                     await _wrapper.InitAsync();
-                });
+                })
+                .DisposeWith(compositeDisposable);
         }
     }
 }

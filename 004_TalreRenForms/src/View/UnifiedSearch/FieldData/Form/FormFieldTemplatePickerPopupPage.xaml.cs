@@ -75,6 +75,7 @@ namespace TalreRen.Forms.View.UnifiedSearch.FieldData.Form {
         public void DeInitControl() {
             _disposables?.Dispose();
             _disposables = null;
+            _isSetup = false;
         }
 
         private IDisposable InitWebView() {

@@ -57,18 +57,28 @@ namespace ApplicationService.Xamarin.Forms.Media
 			MainThread.InvokeOnMainThreadAsync(async () =>
 			{
 				// A new page is built for every capture.
-				var page = _pageFactory.Invoke();
-				var navigationAwarePage = page as INavigationAwarePage;
+				TPageServiceProvider page;
+				INavigationAwarePage navigationAwarePage;
+				try
+				{
+					page = _pageFactory.Invoke();
+					navigationAwarePage = page as INavigationAwarePage;
 
-				navigationAwarePage?.OnWillBeAddedToNavigationStack();
-				await navigation.PushModalAsync(page);
-				navigationAwarePage?.OnAddedToNavigationStack();
+					navigationAwarePage?.OnWillBeAddedToNavigationStack();
+					await navigation.PushModalAsync(page);
+					navigationAwarePage?.OnAddedToNavigationStack();
+				}
+				catch (Exception e)
+				{
+					tcs.TrySetException(e);
+					return;
+				}
 
 
 				try
 				{
-					// An exception from the push itself happens before this try, so the returned
-					// task would never complete.
+					// An exception from the push itself is handled above and faults the returned
+					// task.
 					var result = await taskFactory(page.GetService());
 					await page.Navigation.PopModalAsync();
 					tcs.TrySetResult(result);

@@ -39,7 +39,7 @@ namespace ApplicationService.Xamarin.Forms.Navigation
 				var lastPopup = PopupNavigation.PopupStack.LastOrDefault();
 				// The removal callback runs only if the pop completes; a failed or cancelled pop
 				// leaves the page unnotified.
-				return InvokeInMainThreadAsync(PopupNavigation.PopAsync().ContinueWith(t =>
+				return MainThread.InvokeOnMainThreadAsync(() => PopupNavigation.PopAsync().ContinueWith(t =>
 				{
 					if (TryGetINavigationAwarePage(lastPopup, out var np))
 					{
@@ -100,7 +100,7 @@ namespace ApplicationService.Xamarin.Forms.Navigation
 						}
 					});
 				}
-			});
+			}).ContinueWith(t => tcs.TrySetException(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
 			// The task ends only after the push finishes, not when the UI-thread work is queued.
 			return tcs.Task;
 		}

@@ -120,7 +120,7 @@ namespace ApplicationService.Xamarin.Forms.Navigation
 			}
 
 			return InvokeInMainThreadAsync(
-				popFactory().ContinueWith(t =>
+				() => popFactory().ContinueWith(t =>
 				{
 					if (t.Exception != null)
 						throw t.Exception;
@@ -277,14 +277,34 @@ namespace ApplicationService.Xamarin.Forms.Navigation
 			return tcs.Task;
 		}
 
+		private Task InvokeInMainThreadAsync(Func<Task> func)
+		{
+			if (MainThread.IsMainThread)
+				return func?.Invoke() ?? Task.CompletedTask;
+
+			var tcs = new TaskCompletionSource<object>();
+			InvokeInMainThread(async () =>
+			{
+				try
+				{
+					if (func != null)
+						await func();
+					tcs.TrySetResult(null);
+				}
+				catch (Exception e)
+				{
+					tcs.TrySetException(e);
+				}
+			});
+			return tcs.Task;
+		}
+
 		protected Task InvokeInMainThreadAsync(Task task)
 		{
 			if (MainThread.IsMainThread)
 				return task;
-			// The async lambda becomes an async void action, so the task returned here completes
-			// once the await begins, not when the given task ends, and the task's faults do not
-			// reach it.
-			Action action = async () =>
+			// The task returned here completes when the given task ends and carries its faults.
+			Func<Task> action = async () =>
 			{
 				await task;
 			};

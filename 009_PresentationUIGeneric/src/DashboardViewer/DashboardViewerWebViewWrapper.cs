@@ -7,6 +7,7 @@ namespace Presentation.UI.Generic.DashboardViewer
     using System.Reactive.Disposables;
     using System.Reactive.Linq;
     using System.Reactive.Subjects;
+    using System.Reactive.Threading.Tasks;
     using System.Threading.Tasks;
 
     using Business.Contract.Model.Dashboard;
@@ -210,6 +211,7 @@ namespace Presentation.UI.Generic.DashboardViewer
                     .Where(d => d != null)
                     .Select(DeserializeJsMessage<DashboardInfo>)
                     .ObserveOn(_schedulerProvider.MainThreadScheduler)
+                    .Where(dashboardInfo => dashboardInfo != null)
                     .Subscribe((dashboardInfo) =>
                     {
                         this.ViewModel.PinchZoomEnabled = dashboardInfo.PinchZoomEnabledView;
@@ -221,18 +223,32 @@ namespace Presentation.UI.Generic.DashboardViewer
                     .Where(d => d != null)
                     .Select(DeserializeJsMessage<DashboardInfo>)
                     .ObserveOn(_schedulerProvider.MainThreadScheduler)
+                    .Where(dashboardInfo => dashboardInfo != null)
                     .Subscribe((dashboardInfo) =>
                     {
                         this.ViewModel.CanChangeDashboardMode = dashboardInfo.HasMobileView;
                     })
                     .DisposeWith(bindingCompositeDisposable);
 
-                // No null filter here: a message without data fails in the converter and ends this
-                // binding.
+                // Messages without data, or with data that cannot be read, are skipped so this
+                // binding stays alive.
                 _dashboardViewerWebViewDelegate
                     .JsMessages("ReportPageChanged")
-                    .Select(msg => msg.Data)
-                    .Select(this.ConvertJsonToSingleViewModelReportPage)
+                    .Select(msg => msg?.Data)
+                    .Where(data => !string.IsNullOrEmpty(data))
+                    .Select(data =>
+                    {
+                        try
+                        {
+                            return this.ConvertJsonToSingleViewModelReportPage(data);
+                        }
+                        catch (JsonException ex)
+                        {
+                            _logger.Error(ex);
+                            return null;
+                        }
+                    })
+                    .Where(page => page != null)
                     .ObserveOn(_schedulerProvider.MainThreadScheduler)
                     .BindTo(
                         this,
@@ -323,6 +339,10 @@ namespace Presentation.UI.Generic.DashboardViewer
                 .Subscribe(_viewerInitializedEventListener)
                 .DisposeWith(this.Disposables);
 
+            var viewerInitialized = _dashboardViewerWebViewDelegate.JsMessages("DashboardViewerInitialized")
+                .FirstAsync()
+                .ToTask();
+
             await _dashboardViewerWebViewDelegate
                 .InitDashboardViewerWebViewAsync();
 
@@ -333,7 +353,7 @@ namespace Presentation.UI.Generic.DashboardViewer
                 .EvaluateJavaScriptAsync($"initAll( {json} )");
 
             // Wait until loading is finished
-            await ViewerInitializedEventNotifier.FirstAsync();
+            await viewerInitialized;
 
             // A zoom stored from an earlier camera change is restored once the viewer is ready, so
             // a rebuilt viewer keeps the user's zoom.

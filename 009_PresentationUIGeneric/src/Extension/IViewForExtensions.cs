@@ -35,6 +35,7 @@ namespace Presentation.UI.Generic.Extension
             // The command is fetched again whenever the view's ViewModel changes, so the binding
             // follows a replaced view model.
             var result = viewFor.WhenAnyValue(x => x.ViewModel)
+                                .Select(x => x ?? viewModel)
                                 .Select(commandFunc)
                                 .Select(c =>
                                 {
@@ -95,6 +96,8 @@ namespace Presentation.UI.Generic.Extension
                      {
                          // Runs for each replacement, including the seeded one.
                          var viewModel = (e.Sender as TView).ViewModel;
+                         if (viewModel == null)
+                             return Observable.Empty<TViewModel>();
                          return viewModel.FromPropertyChangedPattern()
                                          .Select(x => x.Sender as TViewModel)
                                          .StartWith(viewModel);

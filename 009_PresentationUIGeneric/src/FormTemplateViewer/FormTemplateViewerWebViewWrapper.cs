@@ -91,8 +91,18 @@ namespace Presentation.UI.Generic.FormTemplateViewer
                             FormFieldTemplates = h,
                         })
                     .Where(x => x.FormPageTemplates != null && x.FormFieldTemplates != null)
-                    .Subscribe(async _ => { await InitFormTemplateAsync(); }, ex => _logger.Error(ex.ToString()))
-                    .DisposeWith(Disposables);
+                    .Subscribe(async _ =>
+                    {
+                        try
+                        {
+                            await InitFormTemplateAsync();
+                        }
+                        catch (Exception ex)
+                        {
+                            _logger.Error(ex.ToString());
+                        }
+                    }, ex => _logger.Error(ex.ToString()))
+                    .DisposeWith(bindingDisposable);
 
                 // emit once the form template viewer has loaded and is initialized
                 //  --> initialized = true AND loaded = true

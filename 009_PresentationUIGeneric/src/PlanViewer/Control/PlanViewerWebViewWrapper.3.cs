@@ -322,10 +322,12 @@ namespace Presentation.UI.Generic.PlanViewer.Control
             if (sessionTemp is LocationSelectionSession sess && sess.State == ItemSelectionState.InProgress)
             {
                 var locationId = selectionMessage.LocationIds?.FirstOrDefault();
-                // Only the first clicked id is checked, and it must be one the session offered and
-                // one that still has a view model. A click on any other location does nothing
-                // while the session waits.
-                if (sess.LocationIds.Contains(locationId) == true && locationVmDictionnary.TryGetValue(locationId, out PlanViewerLocationViewModel locationVm))
+                // Only the first clicked id is checked, and it must be one the session offered (any
+                // id when the session offers none, meaning all) and one that still has a view model.
+                // A click on any other location does nothing while the session waits.
+                if (locationId != null
+                    && (sess.LocationIds is null || !sess.LocationIds.Any() || sess.LocationIds.Contains(locationId))
+                    && locationVmDictionnary.TryGetValue(locationId, out PlanViewerLocationViewModel locationVm))
                 {
                     sess.ConfirmSelection(locationVm);
                 }

@@ -32,6 +32,7 @@ namespace Presentation.UI.Generic.PlanViewer.Control
             IPlanViewerViewModel viewModel
             ) : base()
         {
+            _viewModel = viewModel;
             
             // get issue images and assign to the view model
 

@@ -308,13 +308,13 @@ namespace Presentation.UI.Generic.PlanViewer.Control
             // default point at (0, 0).
             if (converted != null && converted.TryGetValue("X", out var x) && converted.TryGetValue("Y", out var y))
             {
-                // AllowDecimalPoint permits no sign or exponent. A negative value such as "-12.5",
-                // or an exponent such as "1E3", fails to parse and yields the default point.
+                // Float permits a leading sign, a decimal point and an exponent, so "-12.5" and
+                // "1E3" both parse.
                 // Invariant culture makes "." the decimal separator whatever the device locale, so
                 // "12.5" parses as 12.5.
-                if (double.TryParse(x?.ToString(), NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out var parsedX))
+                if (double.TryParse(Convert.ToString(x, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out var parsedX))
 
-                    if (double.TryParse(y?.ToString(), NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out var parsedY))
+                    if (double.TryParse(Convert.ToString(y, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out var parsedY))
 
                         return new PointD(parsedX, parsedY);
             }
@@ -326,8 +326,9 @@ namespace Presentation.UI.Generic.PlanViewer.Control
         {
             var tcs = new TaskCompletionSource<IEnumerable<ILegendImage>>();
             // Only the most recent request is remembered. If a second call starts before the first
-            // finishes, the earlier task is no longer referenced here. Whatever completes this
+            // finishes, the earlier request is cancelled. Whatever completes this
             // source decides which caller gets the result.
+            _legendGenerationTaskCompletionSource?.TrySetCanceled();
             _legendGenerationTaskCompletionSource = tcs;
             var serializedIssueTemplates = Serialize(issueTemplates.Select(ConvertIssueTemplateInfo));
             var serializedProcessTemplates = Serialize(processTemplates.Select(ConvertProcessTemplateInfo));

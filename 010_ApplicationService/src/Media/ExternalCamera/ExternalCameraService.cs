@@ -60,7 +60,7 @@ namespace ApplicationService.Media.ExternalCamera
                     {
                         semaphore.Release();
                     }
-                }).Unwrap()));
+                }).Unwrap())).ContinueWith(_ => cameraSubject.OnCompleted());
 
             return
                 cameraSubject.Where(x => x != null);

@@ -18,20 +18,30 @@ namespace ApplicationService.Media.ExternalCamera.OSC
                 // Must be tested before the 400 branch, since both tests use >=.
                 if ((int) apiException.StatusCode >= 500)
                 {
-                    var errorJson = System.Text.Json.JsonSerializer.Deserialize<ApiErrorJsonMapper>(
-                        apiException.Content);
+                    var errorJson = ParseError(apiException.Content);
                     return new OSCServerSideException(errorJson?.Error?.Message, e, errorJson?.Error?.Code);
                 }
 
                 if ((int) apiException.StatusCode >= 400)
                 {
-                    var errorJson = System.Text.Json.JsonSerializer.Deserialize<ApiErrorJsonMapper>(
-                        apiException.Content);
+                    var errorJson = ParseError(apiException.Content);
                     return new OSCClientSideException(errorJson?.Error?.Message, e, errorJson?.Error?.Code);
                 }
             }
 
             return e;
+        }
+
+        private static ApiErrorJsonMapper ParseError(string content)
+        {
+            try
+            {
+                return System.Text.Json.JsonSerializer.Deserialize<ApiErrorJsonMapper>(content);
+            }
+            catch (Exception ex) when (ex is System.Text.Json.JsonException || ex is ArgumentNullException)
+            {
+                return null;
+            }
         }
     }
 }

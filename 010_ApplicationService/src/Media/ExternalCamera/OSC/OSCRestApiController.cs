@@ -311,7 +311,7 @@ namespace ApplicationService.Media.ExternalCamera.OSC
                 // The map values are untyped JSON, so they are read through ToString and parsed
                 // rather than cast.
                 if (apiCameraState.TryGetValue("batteryLevel", out var batteryLevel) &&
-                    double.TryParse(batteryLevel.ToString(), out var batteryLevelValue))
+                    double.TryParse(batteryLevel.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var batteryLevelValue))
                 {
                     cameraState.BatteryLevel = batteryLevelValue;
                 }

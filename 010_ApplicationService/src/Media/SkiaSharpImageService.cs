@@ -198,10 +198,11 @@ namespace ApplicationService.Media
                         limitSize.Width = limitWidth;
                     }
 
-                    // An image strictly smaller than the limit on both sides is returned as the
-                    // caller's own stream, not a re-encoded copy, so format and quality are
-                    // ignored in that case. The finally block still rewinds it to the start.
-                    if (rotatedBitmap.Width < limitSize.Width && rotatedBitmap.Height < limitSize.Height)
+                    // Unless upsampling is allowed, an image strictly smaller than the limit on
+                    // both sides is returned as the caller's own stream, not a re-encoded copy, so
+                    // format and quality are ignored in that case. The finally block still rewinds
+                    // it to the start.
+                    if (!allowUpsampling && rotatedBitmap.Width < limitSize.Width && rotatedBitmap.Height < limitSize.Height)
                         return imageStream;
 
                     var hRatio = (float)limitSize.Width / rotatedBitmap.Width;

@@ -116,12 +116,14 @@ namespace ApplicationService.Navigation
                 // instead of being lost in the fire-and-forget task.
                 _ = Task.Run(async () =>
                 {
+                    bool historyLockAcquired = false;
                     try
                     {
                         TViewModel vm = viewModelFactory.Invoke();
                         // The history entry is added only after the factory returns. A slow
                         // factory therefore does not hold _historyLock.
                         await _historyLock.WaitAsync();
+                        historyLockAcquired = true;
                         ViewModelHistory viewModelHistory = new ViewModelHistory(vm, autoDisposeViewModel);
                         _viewModelHistories.Add(viewModelHistory);
 
@@ -133,7 +135,10 @@ namespace ApplicationService.Navigation
                     }
                     finally
                     {
-                        _historyLock.Release();
+                        if (historyLockAcquired)
+                        {
+                            _historyLock.Release();
+                        }
                     }
                 });
 
@@ -176,10 +181,12 @@ namespace ApplicationService.Navigation
                 TaskCompletionSource<TViewModel> vmTcs = new TaskCompletionSource<TViewModel>();
                 _ = Task.Run(async () =>
                 {
+                    bool historyLockAcquired = false;
                     try
                     {
                         TViewModel vm = viewModelFactory.Invoke();
                         await _historyLock.WaitAsync();
+                        historyLockAcquired = true;
                         ViewModelHistory viewModelHistory = new ViewModelHistory(vm, autoDisposeViewModel);
                         _viewModelHistories.Add(viewModelHistory);
 
@@ -191,7 +198,10 @@ namespace ApplicationService.Navigation
                     }
                     finally
                     {
-                        _historyLock.Release();
+                        if (historyLockAcquired)
+                        {
+                            _historyLock.Release();
+                        }
                     }
                 });
                 await PresentModalAsync(() => ResolveActivatorAndActivate(vmTcs.Task));
@@ -232,10 +242,12 @@ namespace ApplicationService.Navigation
                 TaskCompletionSource<TViewModel> vmTcs = new TaskCompletionSource<TViewModel>();
                 _ = Task.Run(async () =>
                 {
+                    bool historyLockAcquired = false;
                     try
                     {
                         TViewModel vm = viewModelFactory.Invoke();
                         await _historyLock.WaitAsync();
+                        historyLockAcquired = true;
                         ViewModelHistory viewModelHistory = new ViewModelHistory(vm, autoDisposeViewModel);
                         _viewModelHistories.Add(viewModelHistory);
 
@@ -247,7 +259,10 @@ namespace ApplicationService.Navigation
                     }
                     finally
                     {
-                        _historyLock.Release();
+                        if (historyLockAcquired)
+                        {
+                            _historyLock.Release();
+                        }
                     }
                 });
                 await PushToNavigationStackAsync(() => ResolveActivatorAndActivate(vmTcs.Task));

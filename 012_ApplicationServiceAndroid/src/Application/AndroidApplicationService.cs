@@ -60,13 +60,13 @@ public class AndroidApplicationService : IApplicationService
             var emailAddress = url.Replace("mailto:", "");
             intent = new global::Android.Content.Intent(global::Android.Content.Intent.ActionSend);
             intent.SetType("text/plain");
-            intent.PutExtra(global::Android.Content.Intent.ExtraEmail, emailAddress);
+            intent.PutExtra(global::Android.Content.Intent.ExtraEmail, new string[] { emailAddress });
         }
         else if (url.StartsWith("tel:"))
         {
             var phoneNumber = url.Replace("tel:", "");
             // ActionCall dials directly and requires the call-phone permission to start.
-            intent = new global::Android.Content.Intent(global::Android.Content.Intent.ActionCall);
+            intent = new global::Android.Content.Intent(global::Android.Content.Intent.ActionCall, global::Android.Net.Uri.Parse("tel:" + phoneNumber));
             intent.PutExtra(global::Android.Content.Intent.ExtraPhoneNumber, phoneNumber);
         }
         else

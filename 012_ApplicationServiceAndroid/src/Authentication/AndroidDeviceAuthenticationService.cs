@@ -14,6 +14,7 @@ using Java.Util.Concurrent;
 using Xamarin.Essentials;
 using BiometricPrompt = global::AndroidX.Biometric.BiometricPrompt;
 using BiometricManager = global::AndroidX.Biometric.BiometricManager;
+using Strings = ApplicationService.Resources.i18n.Strings;
 
 /// <summary>
 /// Unlocks the app with the system biometric prompt, optionally falling back to the device
@@ -68,10 +69,16 @@ public class AndroidDeviceAuthenticationService: IDeviceAuthenticationService
 
             using var biometricPrompt = new BiometricPrompt(fragmentActivity, executor, biometricCallback);
             
-            using var promptInfo = new BiometricPrompt.PromptInfo.Builder()
+            var deviceCredentialAllowed = authenticationModes.Contains(AuthenticationMode.Passcode);
+            var promptInfoBuilder = new BiometricPrompt.PromptInfo.Builder()
                 .SetTitle(authenticationConfiguration.Message)
-                .SetDeviceCredentialAllowed(authenticationModes.Contains(AuthenticationMode.Passcode))
-                .Build();
+                .SetDeviceCredentialAllowed(deviceCredentialAllowed);
+            if (!deviceCredentialAllowed)
+            {
+                promptInfoBuilder.SetNegativeButtonText(Strings.ButtonCancelTitle);
+            }
+
+            using var promptInfo = promptInfoBuilder.Build();
 
             biometricPrompt.Authenticate(promptInfo);
 

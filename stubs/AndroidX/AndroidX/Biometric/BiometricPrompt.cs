@@ -53,6 +53,8 @@ namespace AndroidX.Biometric
 
             public bool DeviceCredentialAllowed { get; private set; }
 
+            public string NegativeButtonText { get; private set; }
+
             public partial class Builder : Java.Lang.Object
             {
                 private readonly PromptInfo _info = new PromptInfo();
@@ -66,6 +68,12 @@ namespace AndroidX.Biometric
                 public Builder SetDeviceCredentialAllowed(bool deviceCredentialAllowed)
                 {
                     _info.DeviceCredentialAllowed = deviceCredentialAllowed;
+                    return this;
+                }
+
+                public Builder SetNegativeButtonText(string negativeButtonText)
+                {
+                    _info.NegativeButtonText = negativeButtonText;
                     return this;
                 }
 

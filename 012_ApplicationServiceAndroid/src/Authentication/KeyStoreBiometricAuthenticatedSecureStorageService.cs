@@ -75,7 +75,7 @@ public class KeyStoreBiometricAuthenticatedSecureStorageService: IAuthenticatedS
     public async Task<bool> RemoveAsync(string key)
     {
         // Removal asks for biometric confirmation even though the cipher is not used.
-        await GetCryptoObjectAsync(CipherMode.DecryptMode);
+        await GetCryptoObjectAsync(CipherMode.EncryptMode);
         return await _storageService.RemoveAsync(GetStorageKey(key));
     }
 
@@ -127,6 +127,7 @@ public class KeyStoreBiometricAuthenticatedSecureStorageService: IAuthenticatedS
         var builder = new KeyGenParameterSpec.Builder(keyName, purpose)
             .SetBlockModes("CBC")
             .SetEncryptionPaddings(KeyProperties.EncryptionPaddingPkcs7)
+            .SetUserAuthenticationRequired(true)
             .SetInvalidatedByBiometricEnrollment(false);
                 
         keyGenerator.Init(builder.Build());

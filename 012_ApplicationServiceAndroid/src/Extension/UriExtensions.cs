@@ -22,7 +22,10 @@ namespace ApplicationService.Android.Extension
         {
           // GetColumnIndex returns -1 when the provider has no display name column.
           int index = cursor.GetColumnIndex(global::Android.Provider.OpenableColumns.DisplayName);
-          result = cursor.GetString(index);
+          if (index >= 0)
+          {
+            result = cursor.GetString(index);
+          }
         }
       }
 

@@ -80,6 +80,7 @@ public class AndroidFileThumbnailService : IFileThumbnailService
                             var firstPageBitmap = global::Android.Graphics.Bitmap.CreateBitmap(page.Width, page.Height,
                                 global::Android.Graphics.Bitmap.Config.Argb8888);
                             page.Render(firstPageBitmap, null, null, global::Android.Graphics.Pdf.PdfRenderMode.ForDisplay);
+                            page.Close();
                             thumbnail = global::Android.Media.ThumbnailUtils.ExtractThumbnail(firstPageBitmap,
                                 androidSize.Width, androidSize.Height);
                         }

@@ -28,6 +28,10 @@ namespace Android.Graphics.Pdf
             public void Render(Bitmap destination, Rect destClip, Matrix transform, PdfRenderMode renderMode)
             {
             }
+
+            public void Close()
+            {
+            }
         }
     }
 

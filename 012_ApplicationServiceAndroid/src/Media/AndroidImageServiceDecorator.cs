@@ -137,6 +137,7 @@ namespace ApplicationService.Android.Media
 			img?.Dispose();
 
 			img = BitmapFactory.DecodeStream(imageStream, null, options);
+			imageStream.TrySeekOrigin();
 
 			var temp = _fileService.CreateTempFile();
 

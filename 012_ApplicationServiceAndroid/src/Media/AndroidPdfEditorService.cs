@@ -65,6 +65,8 @@ namespace ApplicationService.Android.Media
 			var ctx = _contextProvider();
 			ctx.RunOnUiThread(() =>
 			{
+				try
+				{
 				var pm = ctx.PackageManager;
 				// The shared copy is only needed to build a resolvable intent, so it is deleted
 				// once the query has run.
@@ -85,6 +87,11 @@ namespace ApplicationService.Android.Media
 
 				tcs.TrySetResult(list.Count > 0);
 				sharedFile.Delete();
+				}
+				catch (Exception e)
+				{
+					tcs.TrySetException(e);
+				}
 			});
 
 			return tcs.Task;
@@ -98,9 +105,12 @@ namespace ApplicationService.Android.Media
 
 			var ctx = _contextProvider();
 			global::Java.IO.File sharedFile = null;
+			var editTcs = _editTaskCompletionSource;
 
 			ctx.RunOnUiThread(() =>
 			{
+				try
+				{
 				var pm = ctx.PackageManager;
 				var intent = PdfResultActivity.CreateIntent(ctx, configuration.FilePath, out sharedFile, out var uri);
 
@@ -110,6 +120,11 @@ namespace ApplicationService.Android.Media
 				// NewTask is needed because the context may not be an activity.
 				pdfResultActivityIntent.SetFlags(ActivityFlags.NewTask);
 				ctx.StartActivity(pdfResultActivityIntent);
+				}
+				catch (Exception e)
+				{
+					editTcs.TrySetException(e);
+				}
 			});
 
 			// The shared copy is deleted whether the edit succeeded, failed or was cancelled; the

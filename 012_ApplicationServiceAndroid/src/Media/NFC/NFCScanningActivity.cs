@@ -274,7 +274,7 @@ namespace ApplicationService.Android.Media.NFC
         private static void HandleNdefTag(global::Android.Nfc.Tag nfcTag, ApplicationService.Media.NFC.Tag tag,
             IObserver<Contract.Media.NFC.INFCTag> tagObserver)
         {
-            // If the Ndef tech cannot be got, the tag is still reported, as Unknown.
+            // If the Ndef tech cannot be got, the tag is still reported, without a payload.
             if (global::Android.Nfc.Tech.Ndef.Get(nfcTag) is not { } ndef)
             {
                 HandleUnknwonTagType(nfcTag, tag, tagObserver);
@@ -377,17 +377,16 @@ namespace ApplicationService.Android.Media.NFC
         private static void HandleUnknwonTagType(global::Android.Nfc.Tag nfcTag, ApplicationService.Media.NFC.Tag tag,
             IObserver<Contract.Media.NFC.INFCTag> tagObserver)
         {
-            // Reports a fresh Unknown tag with no ID, so the ID and type worked out by the caller
-            // are dropped.
-            tagObserver.OnNext(new ApplicationService.Media.NFC.Tag(Contract.Media.NFC.TagType.Unknown, null));
+            // Reports the tag with the ID and type worked out by the caller, without a payload.
+            tagObserver.OnNext(tag);
         }
 
         /// <summary>
-        /// Fires on a thread-pool thread; Invalidate only schedules a redraw.
+        /// Fires on a thread-pool thread; PostInvalidate schedules the redraw on the UI thread.
         /// </summary>
         void AnnimationTimerEllapsed(object? sender, System.Timers.ElapsedEventArgs e)
         {
-            _skiaView!.Invalidate();
+            _skiaView!.PostInvalidate();
         }
 
         readonly Stopwatch _watch = new Stopwatch();

@@ -169,6 +169,10 @@ namespace Android.Views
         {
         }
 
+        public void PostInvalidate()
+        {
+        }
+
         public void RequestLayout()
         {
         }

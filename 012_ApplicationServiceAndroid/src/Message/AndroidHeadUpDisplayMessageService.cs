@@ -41,6 +41,10 @@ namespace ApplicationService.Android.Message
             private readonly Window _parentWindow;
             private readonly GravityFlags _gravity;
 
+            public HUDDialogFragment()
+            {
+            }
+
             public HUDDialogFragment(View contentView, Window parentWindow, GravityFlags gravity)
             {
                 _contentView = contentView;
@@ -298,7 +302,10 @@ namespace ApplicationService.Android.Message
                 // until the next update.
                 _hudDialogFragment.Show(transaction, nameof(HUDDialogFragment));
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                _hudDialogFragment = null;
+            }
         }
     }
 }

@@ -126,7 +126,7 @@ public class AndroidLocalNotificationService : ILocalNotificationService
         var notification = new LocalNotification {Identifier = notificationId};
         // NoCreate returns null when no alarm exists for this identifier, so cancelling an unknown
         // id only clears a shown notification.
-        var pendingIntent = GetPendingIntent(notification, global::Android.App.PendingIntentFlags.NoCreate | global::Android.App.PendingIntentFlags.Immutable);
+        var pendingIntent = GetPendingIntent(notification, global::Android.App.PendingIntentFlags.NoCreate | global::Android.App.PendingIntentFlags.Mutable);
 
         if (pendingIntent != null)
             AlarmManager!.Cancel(pendingIntent);
@@ -168,13 +168,13 @@ public class AndroidLocalNotificationService : ILocalNotificationService
 
         var notificationIntent = new global::Android.Content.Intent(Context, typeof(NotificationActivity));
         notificationIntent.PutExtra(NotificationBundleKey, NotificationBundleHelper.ToBundle(notification));
-        // Request code 0 is shared by all notifications, so this content intent is not tied to one
+        // The notification identifier is the request code, so each content intent is tied to one
         // identifier.
         var contentIntent = global::Android.App.PendingIntent.GetActivity(
             Context,
-            0,
+            notification.Identifier,
             notificationIntent,
-            global::Android.App.PendingIntentFlags.OneShot | global::Android.App.PendingIntentFlags.Immutable);
+            global::Android.App.PendingIntentFlags.OneShot | global::Android.App.PendingIntentFlags.UpdateCurrent | global::Android.App.PendingIntentFlags.Immutable);
 
         return new AndroidX.Core.App.NotificationCompat.Builder(Context, DefaultNotificationChannelId)
             .SetContentTitle(notification.Title)

@@ -215,7 +215,7 @@ public class AndroidDevicePermissionService : IDevicePermissionService
   }
 
   /// <summary>
-  /// The first returned entry whose group equals the requested permission decides the outcome. For
+  /// The first returned entry whose group matches the requested permission decides the outcome. For
   /// Location, if coarse comes back first and is granted, a denied fine entry is never looked at
   /// and the result is Granted.
   /// </summary>
@@ -241,7 +241,7 @@ public class AndroidDevicePermissionService : IDevicePermissionService
 
       lock(_lock)
       {
-        if(permission == _requestedPermission)
+        if(permission == _requestedPermission || GetManifestNames(_requestedPermission)?.Contains(aPermission) == true)
         {
           _tcs.TrySetResult(grantResults[i] == global::Android.Content.PM.Permission.Granted ? PermissionStatus.Granted : PermissionStatus.Denied);
           return;
@@ -291,6 +291,9 @@ public class AndroidDevicePermissionService : IDevicePermissionService
 
       case global::Android.Manifest.Permission.BodySensors:
         return DevicePermission.Sensors;
+
+      case global::Android.Manifest.Permission.PostNotifications:
+        return DevicePermission.PushNotifications;
 
       case global::Android.Manifest.Permission.SendSms:
       case global::Android.Manifest.Permission.ReceiveSms:

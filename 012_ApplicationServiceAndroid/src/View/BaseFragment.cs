@@ -100,6 +100,7 @@ namespace ApplicationService.Android.View
                          Activity!.InvalidateOptionsMenu();
                      });
 
+            _uiDisposables?.Dispose();
             _uiDisposables = new CompositeDisposable(disposeEvents);
 
             // Fragments that are not activable set up their UI here, with disposables tied to the

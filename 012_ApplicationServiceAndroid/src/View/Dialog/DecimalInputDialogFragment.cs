@@ -59,7 +59,7 @@ public class DecimalInputDialogFragment : DataInputBaseDialogFragment<INumberInp
         // silently drops any character missing here.
         _allowedChars = ".,0123456789+-*/^%".ToCharArray();
         _evaluationResult = new PropertyWithEvent<DecimalResultExpressionEvaluator.EvaluationResult>();
-        _latestScannedText = string.Empty;
+        _latestScannedText = null;
         // Limits are captured once at construction, so later changes to Configuration.Min, Max or
         // DecimalPlaces do not reach the evaluator.
         _expressionEvaluator = new DecimalResultExpressionEvaluator(this.Configuration.Min, this.Configuration.Max, this.Configuration.DecimalPlaces);
@@ -195,7 +195,7 @@ public class DecimalInputDialogFragment : DataInputBaseDialogFragment<INumberInp
             return;
         }
 
-        _latestScannedText = "";
+        _latestScannedText = null;
         // Any other edit clears the scan marker, so the next identical scan is processed again and
         // the source reverts to typed input.
         _latestNumberSource = NumberSource.Keyboard;

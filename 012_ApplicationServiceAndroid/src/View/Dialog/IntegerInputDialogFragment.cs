@@ -126,7 +126,7 @@ public class IntegerInputDialogFragment : DataInputBaseDialogFragment<INumberInp
         this._maxTextView = view.FindViewById<TextView>(Resource.Id.numberInputDialogMaxTextView);
 
         // Exclude "Enter" and "Tab" keys from the keyboard input methods.
-        this._textInputEditText.InputType = InputTypes.ClassNumber | InputTypes.NumberFlagSigned;  
+        this._textInputEditText.InputType = InputTypes.ClassText | InputTypes.TextFlagNoSuggestions;  
         
         // This need to be set last because this could filter out previously set "InputType". 
         this._textInputEditText.SetFilters(new IInputFilter[] { new AllowedCharInputFilter(_allowedChars, this._textInputLayout) });
@@ -181,7 +181,7 @@ public class IntegerInputDialogFragment : DataInputBaseDialogFragment<INumberInp
         string newText = new string(args.Text.ToArray());
         // A text change equal to the last scan came from the scan itself and must not overwrite
         // NumberSource.Barcode.
-        if (newText == _latestScannedText)
+        if (!string.IsNullOrEmpty(_latestScannedText) && newText == _latestScannedText)
         {
             // We don't handle the text changed event caused by the QRCodeScanningHandler callback.
             return;

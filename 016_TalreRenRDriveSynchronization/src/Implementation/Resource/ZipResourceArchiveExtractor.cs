@@ -52,7 +52,7 @@ namespace TalreRen.RDrive.Synchronization.Implementation.Resource
 
                 // ToList forces every entry to be extracted before the archive is disposed at the
                 // end of the using block; a lazy Select would read entries from a closed archive.
-                return Task.FromResult(entries.Select((e) => ExtractEntyAndCreateResource(tempRootDir, e)).ToList().AsEnumerable());
+                return Task.FromResult(entries.Where((e) => !string.IsNullOrEmpty(e.Name)).Select((e) => ExtractEntyAndCreateResource(tempRootDir, e)).ToList().AsEnumerable());
             }
         }
 

@@ -48,7 +48,7 @@ namespace TalreRen.RDrive.Synchronization.Implementation.System
                                        TProperty yp = propertySelector(y);
                                        return equalityComparer.Equals(xp, yp);
                                    },
-                                   obj => propertySelector(obj).GetHashCode());
+                                   obj => propertySelector(obj) is TProperty p ? equalityComparer.GetHashCode(p) : 0);
         }
 
         public static LambdaEqualityComparer<TObject> Create<TObject>(Func<TObject, TObject, bool> equalityEvaluator, Func<TObject, int>? hashCodeGenerator = null)

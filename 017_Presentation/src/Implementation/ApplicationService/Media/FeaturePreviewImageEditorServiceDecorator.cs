@@ -65,7 +65,7 @@ namespace Presentation.Implementation.ApplicationService.Media
                     var imageEditorConfiguration = !string.IsNullOrEmpty(configuration) ? JsonConvert.DeserializeObject<FeaturePreviewConfigurationRegistry.ImageEditorServiceSelectionConfiguration>(configuration) : default;
                     // The service name from the JSON must match a key in the services dictionary
                     // exactly. An unknown name falls through to the default editor.
-                    if (_services.TryGetValue(imageEditorConfiguration.ServiceName, out var service))
+                    if (imageEditorConfiguration.ServiceName != null && _services.TryGetValue(imageEditorConfiguration.ServiceName, out var service))
                     {
                         _logger.Trace($"Using image editor: {imageEditorConfiguration.ServiceName}");
                         return service;

@@ -1,3 +1,4 @@
+using System.Runtime.ExceptionServices;
 using System.Threading.Tasks;
 using Business.Contract.Model.Project;
 using Business.Contract.Model.User;
@@ -128,6 +129,8 @@ namespace Presentation.Implementation.Business
 
             private long? _lastKnownPosition;
 
+            private System.Exception _disposeException;
+
             public StreamClosedLoggingDecorator(System.IO.Stream innerStream, string streamId, ILogger logger,
                                                 LogLevel logLevel)
             {
@@ -227,13 +230,13 @@ namespace Presentation.Implementation.Business
                 TrySetLastKnownLengthAndPosition();
                 try
                 {
-                    // Exceptions from the inner stream are swallowed so that Close still reaches
+                    // Exceptions from the inner stream are held back until Close has reached
                     // the log call.
                     _innerStream.Dispose();
                 }
-                catch
+                catch (System.Exception exception)
                 {
-                    // ignored
+                    _disposeException = exception;
                 }
             }
 
@@ -256,6 +259,12 @@ namespace Presentation.Implementation.Business
                 // than reading the closed stream.
                 _logger.LazyLog(_logLevel,
                     () => $"Stream [Id: {_streamId}] closed [Length: {_lastKnownLength}, Position: {_lastKnownPosition}]");
+                var disposeException = _disposeException;
+                _disposeException = null;
+                if (disposeException != null)
+                {
+                    ExceptionDispatchInfo.Capture(disposeException).Throw();
+                }
             }
 
             /// <summary>

@@ -73,7 +73,7 @@ namespace Presentation.Implementation.Common
             {
                 // Removes only one entry, so a size lowered by a later Start shrinks the buffer
                 // gradually.
-                if (_logs.Count >= _bufferSize)
+                if (_logs.Count > 0 && _logs.Count >= _bufferSize)
                 {
                     _logs.RemoveAt(0);
                 }

@@ -48,7 +48,7 @@ namespace Presentation.Implementation.Common.Caching
                 AddCachingInfo(pathNotRecorded, DateTime.MinValue);
             }
 
-            var orderedFilePathes = _cachingInfo.OrderBy(kvp => kvp.Value.LastAccessedTime).ToList();
+            var orderedFilePathes = _cachingInfo.Where(kvp => filePathes.Contains(kvp.Key)).OrderBy(kvp => kvp.Value.LastAccessedTime).ToList();
 
             var deletedSize = 0ul;
 
@@ -65,6 +65,8 @@ namespace Presentation.Implementation.Common.Caching
                 deletedFiles.Add(entryToBeDelete.Key);
 
                 File.Delete(entryToBeDelete.Key);
+
+                _cachingInfo.Remove(entryToBeDelete.Key);
 
                 // Sizes come from when the entry was recorded, so a file grown since then is
                 // counted at its old size.

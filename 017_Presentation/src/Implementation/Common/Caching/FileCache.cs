@@ -86,9 +86,9 @@ namespace Presentation.Implementation.Common.Caching
 
                 var filePath = GetFilePath(key);
 
-                // OpenWrite does not truncate, so overwriting an existing key with shorter content
-                // leaves old trailing bytes.
-                using (var fileStream = File.OpenWrite(filePath))
+                // File.Create truncates, so overwriting an existing key with shorter content
+                // leaves no old trailing bytes.
+                using (var fileStream = File.Create(filePath))
                 {
                     value.CopyTo(fileStream);
                 }

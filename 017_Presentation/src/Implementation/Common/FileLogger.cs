@@ -77,12 +77,12 @@ namespace Presentation.Implementation.Common
         }
 
         /// <summary>
-        /// Reads the file this instance is still writing; FileShare.Read on both sides lets the
-        /// opens coexist.
+        /// Reads the file this instance is still writing; the writer shares read and the reader
+        /// shares read and write, so the opens coexist.
         /// </summary>
         public StreamReader GetCurrentLog()
         {
-            var fileStream = File.Open(_currentLogFilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
+            var fileStream = File.Open(_currentLogFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
             var fileLength = fileStream.Length;
             // Rounds down to a multiple of 16 to skip a trailing partial block, e.g. 1000 bytes

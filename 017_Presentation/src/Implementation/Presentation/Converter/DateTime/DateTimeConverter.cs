@@ -9,8 +9,11 @@ namespace Presentation.Implementation.Presentation.Converter.DateTime
     {
         public System.DateTimeOffset ToDateTimeOffset(System.DateTime dateTime)
         {
-            // The DateTime is treated as UTC whatever its Kind; a Local-kind value with a nonzero
-            // offset makes the constructor throw.
+            // A Local-kind DateTime is converted to UTC first; any other Kind is treated as UTC.
+            if (dateTime.Kind == System.DateTimeKind.Local)
+            {
+                dateTime = dateTime.ToUniversalTime();
+            }
             return new System.DateTimeOffset(dateTime, System.TimeSpan.Zero);
         }
 

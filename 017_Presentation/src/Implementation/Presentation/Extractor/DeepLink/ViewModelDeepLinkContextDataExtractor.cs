@@ -47,8 +47,8 @@ namespace Presentation.Implementation.Presentation.Extractor.DeepLink
                 IssueDetailViewModel _ => true,
                 ProcessDetailViewModel _ => true,
                 FormViewerViewModel _ => true,
-                IssueFinderViewModel _ => true,
-                ProcessFinderViewModel _ => true,
+                IssueFinderViewModel {Options: {Subcategory: { }}} => true,
+                ProcessFinderViewModel {Options: {Subcategory: { }}} => true,
                 _ => false
             };
         }
@@ -112,8 +112,8 @@ namespace Presentation.Implementation.Presentation.Extractor.DeepLink
                         };
                     }
                 // Matches only when the options carry a subcategory; a finder whose Options or
-                // Subcategory is null falls through to the default case and throws, even though
-                // CanExtract returned true for it.
+                // Subcategory is null falls through to the default case and throws; CanExtract
+                // returns false for it.
                 case IssueFinderViewModel {Options: {Subcategory: { }} options}:
                     {
                         return new ItemFinderDeepLinkContext

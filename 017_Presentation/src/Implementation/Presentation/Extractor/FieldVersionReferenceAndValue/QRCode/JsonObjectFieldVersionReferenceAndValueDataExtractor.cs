@@ -65,7 +65,8 @@ namespace Presentation.Implementation.Presentation.Extractor.FieldVersionReferen
             IDictionary<string, object> jsonObject;
             try
             {
-                jsonObject = JsonConvert.DeserializeObject<IDictionary<string, object>>(rawData);
+                jsonObject = JsonConvert.DeserializeObject<IDictionary<string, object>>(rawData,
+                    new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
                 return jsonObject.Keys
                     .Where(_jsonKeyFieldVersionReferenceMapping.ContainsKey)
                     .SelectMany(key =>

@@ -27,6 +27,11 @@ namespace Presentation.Implementation.Presentation.Extractor.NFC
                 var encodings = new[] { Encoding.ASCII, Encoding.UTF8 };
                 foreach (var encoding in encodings)
                 {
+                    if (encoding == Encoding.ASCII && Array.Exists(bytes, b => b > 0x7F))
+                    {
+                        continue;
+                    }
+
                     if (Uri.TryCreate(encoding.GetString(bytes), UriKind.Absolute, out uri))
                     {
                         return true;

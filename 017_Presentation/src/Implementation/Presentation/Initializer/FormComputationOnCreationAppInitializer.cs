@@ -94,7 +94,13 @@ namespace Presentation.Implementation.Presentation.Initializer
 						.ObserveOn(_schedulerProvider.TaskPoolScheduler)
 						.Select(form =>
 						{
-							return ComputeFormAsync(form).ToObservable();
+							return ComputeFormAsync(form).ToObservable()
+								.Catch((Exception ex) =>
+								{
+									_logger.Info($"Computation of form {form.ToLogString()} failed: {ex}");
+
+									return Observable.Empty<Unit>();
+								});
 						})
 						.Switch();
 				})

@@ -104,7 +104,13 @@ namespace Presentation.Implementation.Presentation.Initializer
                                             .Where(issue => issue != null)
                                             .Synchronize()
                                             .ObserveOn(this._schedulerProvider.TaskPoolScheduler)
-                                            .Select(issue => this.ComputeIssueAsync(issue).ToObservable())
+                                            .Select(issue => this.ComputeIssueAsync(issue)
+                                                                 .ToObservable()
+                                                                 .Catch<Unit, Exception>(ex =>
+                                                                 {
+                                                                     this._logger.Info($"Computation of {issue.ToLogString()} failed: {ex}");
+                                                                     return Observable.Empty<Unit>();
+                                                                 }))
                                             .Switch();
                             })
                         .Switch()

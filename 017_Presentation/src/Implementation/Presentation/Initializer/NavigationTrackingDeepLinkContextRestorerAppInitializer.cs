@@ -229,12 +229,17 @@ namespace Presentation.Implementation.Presentation.Initializer
                                                 _deepLinkContextQueue.Enqueue(deepLinkContext);
                                                 break;
                                             case NavigationAction.NavigatedBack:
-                                                // A back navigation removes only the head of the
-                                                // queue, and only when the comparer matches it with
+                                                // A back navigation removes only the newest entry of
+                                                // the queue, and only when the comparer matches it with
                                                 // the context being left.
-                                                if (_deepLinkContextQueue.TryPeek(out IDeepLinkContext context) && comparer.Equals(context, deepLinkContext))
+                                                if (_deepLinkContextQueue.Count > 0 && comparer.Equals(_deepLinkContextQueue.Last(), deepLinkContext))
                                                 {
-                                                    _deepLinkContextQueue.Dequeue();
+                                                    var remaining = _deepLinkContextQueue.Take(_deepLinkContextQueue.Count - 1).ToArray();
+                                                    _deepLinkContextQueue.Clear();
+                                                    foreach (var item in remaining)
+                                                    {
+                                                        _deepLinkContextQueue.Enqueue(item);
+                                                    }
                                                 }
 
                                                 break;

@@ -78,7 +78,17 @@ namespace Presentation.Implementation.Presentation.Initializer
                                        return;
                                    }
 
-                                   IReadOnlyList<IInconsistency> consistencies = await _projectConsistencyService.CollectProjectInconsitenciesAsync(user, project);
+                                   IReadOnlyList<IInconsistency> consistencies;
+                                   try
+                                   {
+                                       consistencies = await _projectConsistencyService.CollectProjectInconsitenciesAsync(user, project);
+                                   }
+                                   catch (Exception e)
+                                   {
+                                       _logger.Warn($"Project consistency check failed for user {user.ToLogString()} and project {project.ToLogString()}: {e}");
+
+                                       return;
+                                   }
 
                                    // An empty result leaves any stored count in place, so a later
                                    // finding with that same count is not reported again.

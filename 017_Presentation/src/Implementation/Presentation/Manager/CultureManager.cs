@@ -80,9 +80,9 @@ namespace Presentation.Implementation.Presentation.Manager
 
         private CultureInfo ValidateApplicationLanguage(CultureInfo cultureInfo)
         {
-            if (cultureInfo == _currentCultureInfo)
+            if (cultureInfo != null && cultureInfo == CurrentCulture)
             {
-                return _currentCultureInfo;
+                return CurrentCulture;
             }
 
             // A culture is accepted when it is listed or shares its two-letter language with a

@@ -34,6 +34,9 @@ namespace Presentation.Implementation.Presentation.Manager
 
         private readonly ReadOnlyObservableCollection<ITeam> _userTeams;
 
+        private readonly object _teamLoadLock = new object();
+        private int _teamLoadVersion;
+
         [Reactive]
         public IUser LoggedInUser { get; set; }
 
@@ -85,27 +88,46 @@ namespace Presentation.Implementation.Presentation.Manager
                 .Subscribe(x =>
                 {
                     var (user, project) = x;
-                    userTeamSourceList.Clear();
+                    int version;
+                    lock (_teamLoadLock)
+                    {
+                        version = ++_teamLoadVersion;
+                        userTeamSourceList.Clear();
+                    }
                     UpdateCurrentTeam(null);
                     if (user == null || project == null)
                     {
                         return;
                     }
 
-                    // Requests started for an earlier user or project are not cancelled. Whichever
-                    // finishes last sets the list and the team.
+                    // Requests started for an earlier user or project are not cancelled. Only the
+                    // latest request sets the list and the team.
                     Task.Run(async () =>
                     {
                         try
                         {
                             var teams = await _userService.GetUserTeamsAsync(user);
-                            userTeamSourceList.Edit(l =>
+                            lock (_teamLoadLock)
                             {
-                                l.Clear();
-                                l.AddRange(teams);
-                            });
+                                if (version != _teamLoadVersion)
+                                {
+                                    return;
+                                }
+                                userTeamSourceList.Edit(l =>
+                                {
+                                    l.Clear();
+                                    l.AddRange(teams);
+                                });
+                            }
                             var team = await _userService.GetUserDefaultTeamAsync(user);
-                            UpdateCurrentTeam(team);
+                            lock (_teamLoadLock)
+                            {
+                                if (version != _teamLoadVersion)
+                                {
+                                    return;
+                                }
+                                UpdateCurrentTeam(team);
+                            }
                         }
                         catch (Exception e)
                         {

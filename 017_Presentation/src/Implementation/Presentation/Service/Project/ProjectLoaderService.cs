@@ -55,6 +55,7 @@ namespace Presentation.Implementation.Presentation.Service.Project
         private readonly Func<IUser, IProject, ProjectLaunchPadViewModel> _projectLaunchPadViewModelFactory;
 
         private IAutomationDaemon _automationDaemon;
+        private readonly SemaphoreSlim _automationDaemonSemaphore = new SemaphoreSlim(1);
         private readonly SemaphoreSlim _projectLoadingSemaphore;
         /// <summary>
         /// Holds the ids of projects whose team prompt has already been answered or dismissed in
@@ -180,22 +181,30 @@ namespace Presentation.Implementation.Presentation.Service.Project
                             Task.Run(() => _lazyPermissionService.Value.ReloadPermissionsAsync(loggedInUser, project)),
                             Task.Run(async () =>
                             {
-                                // Stopping is started but not awaited, and the daemon is disposed
-                                // right after, so the stop can still be running during Dispose.
-                                if (_automationDaemon != null && _automationDaemon.CurrentState == DaemonState.Running)
+                                await _automationDaemonSemaphore.WaitAsync();
+                                try
                                 {
-                                    _ = _automationDaemon.StopAsync();
+                                    // Stopping is started but not awaited, and the daemon is disposed
+                                    // right after, so the stop can still be running during Dispose.
+                                    if (_automationDaemon != null && _automationDaemon.CurrentState == DaemonState.Running)
+                                    {
+                                        _ = _automationDaemon.StopAsync();
+                                    }
+
+                                    _automationDaemon?.Dispose();
+
+                                    // The new daemon is created only after the rules for this project
+                                    // are reloaded, so it starts with the new project's rules. If the
+                                    // reload throws, _automationDaemon keeps pointing at the instance
+                                    // disposed above.
+                                    await _lazyAutomationRuleService.Value.ReloadAutomationRulesAsync(loggedInUser, project, false);
+                                    _automationDaemon = _automationDaemonFactory.Invoke();
+                                    await _automationDaemon.StartAsync();
                                 }
-
-                                _automationDaemon?.Dispose();
-
-                                // The new daemon is created only after the rules for this project
-                                // are reloaded, so it starts with the new project's rules. If the
-                                // reload throws, _automationDaemon keeps pointing at the instance
-                                // disposed above.
-                                await _lazyAutomationRuleService.Value.ReloadAutomationRulesAsync(loggedInUser, project, false);
-                                _automationDaemon = _automationDaemonFactory.Invoke();
-                                await _automationDaemon.StartAsync();
+                                finally
+                                {
+                                    _automationDaemonSemaphore.Release();
+                                }
                             }));
 
                         // Awaited only after the background work has started, so navigation

@@ -155,6 +155,7 @@ namespace Presentation.Implementation.Presentation.Service.Search
                         }
 
                         await ShowFinderAsync(result.Value, initFilters);
+                        tcs.TrySetResult(null);
                         return;
                     });
 

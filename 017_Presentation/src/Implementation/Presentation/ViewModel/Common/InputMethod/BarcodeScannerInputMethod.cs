@@ -45,7 +45,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Common.InputMethod
             _barcodeDataExtractor = barcodeDataExtractor;
 
             ScanBarcodeCommand = ReactiveCommand
-                .Create(
+                .CreateFromTask(
                     async () =>
                     {
                         try

@@ -49,7 +49,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Common.InputMethod
             _expectedTagTypes = expectedTagTypes;
 
             ScanNFCTagCommand = ReactiveCommand
-                .Create(
+                .CreateFromTask(
                     async () =>
                     {
                         try

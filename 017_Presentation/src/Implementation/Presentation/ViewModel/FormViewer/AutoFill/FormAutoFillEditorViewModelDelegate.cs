@@ -264,6 +264,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.AutoFill
                             .Subscribe(
                                 historiesToCopyFrom =>
                                 {
+                                    autoFillFieldViewModels = new List<BaseFormAutoFillFieldViewModel>();
                                     using (_logger.Time("Settup Autofill fields"))
                                     {
                                         try

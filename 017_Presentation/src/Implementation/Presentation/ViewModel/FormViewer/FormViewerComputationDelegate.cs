@@ -351,7 +351,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
 
                     foreach (var outputComputationCellAttribute in computationTemplate.Outputs)
                     {
-                        if (!fieldTemplateVersionReferenceMapping.TryGetValue(outputComputationCellAttribute.FieldVersionReference, out IFormFieldTemplate fieldTemplate))
+                        if (string.IsNullOrEmpty(outputComputationCellAttribute.FieldVersionReference) ||
+                            !fieldTemplateVersionReferenceMapping.TryGetValue(outputComputationCellAttribute.FieldVersionReference, out IFormFieldTemplate fieldTemplate))
                             continue;
 
                         if (allFormFieldHistoryDictionary.TryGetValue(fieldTemplate.Id, out IFormFieldHistory fieldHistory))
@@ -632,7 +633,16 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer
 
         private Task SetComputedFieldValueFromCellAsync(IWorkbook workbook, IComputationCellAttribute cellAttribute, IForm form, IFormFieldTemplate formFieldTemplate, IFormFieldHistory latestFormFieldHistory, IFormStatus currentFormStatus, IFormFieldValueSetterSession formFieldValueSetterSession)
         {
-            ICell cell = workbook.GetWorksheet(cellAttribute.WorksheetName).GetCell(cellAttribute.CellAddress);
+            ICell cell;
+            try
+            {
+                cell = workbook.GetWorksheet(cellAttribute.WorksheetName).GetCell(cellAttribute.CellAddress);
+            }
+            catch (Exception exception)
+            {
+                return Task.FromException(exception);
+            }
+
             switch (formFieldTemplate.ContentType)
             {
                 case FormFieldTemplateContentType.Date:

@@ -582,7 +582,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit.AutoF
                                                 }
                                                 else if (f is IssueEditReadOnlyDateTimeFieldViewModel issueEditReadOnlyDateTimeFieldViewModel)
                                                 {
-                                                    var fieldViewModel = _issueAutoFillReadOnlyDateFieldViewModelFactory(
+                                                    var fieldViewModel = _issueAutoFillReadOnlyDateTimeFieldViewModelFactory(
                                                         f.IssueFieldTemplate,
                                                         GetReadOnlyFieldNotCopiableIssueFieldAutoFillBehavior(),
                                                         f.IsEditable,
@@ -592,7 +592,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit.AutoF
                                                 }
                                                 else if (f is IssueEditReadOnlyDecimalFieldViewModel issueEditReadOnlyDecimalFieldViewModel)
                                                 {
-                                                    var fieldViewModel = _issueAutoFillReadOnlyDateFieldViewModelFactory(
+                                                    var fieldViewModel = _issueAutoFillReadOnlyDecimalFieldViewModelFactory(
                                                         f.IssueFieldTemplate,
                                                         GetReadOnlyFieldNotCopiableIssueFieldAutoFillBehavior(),
                                                         f.IsEditable,
@@ -613,7 +613,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit.AutoF
                                                 }
                                                 else if (f is IssueEditReadOnlyIntegerFieldViewModel issueEditReadOnlyIntegerFieldViewModel)
                                                 {
-                                                    var fieldViewModel = _issueAutoFillReadOnlyDateFieldViewModelFactory(
+                                                    var fieldViewModel = _issueAutoFillReadOnlyIntegerFieldViewModelFactory(
                                                         f.IssueFieldTemplate,
                                                         GetReadOnlyFieldNotCopiableIssueFieldAutoFillBehavior(),
                                                         f.IsEditable,
@@ -633,7 +633,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit.AutoF
                                                 }
                                                 else if (f is IssueEditReadOnlyTimeFieldViewModel issueEditReadOnlyTimeFieldViewModel)
                                                 {
-                                                    var fieldViewModel = _issueAutoFillReadOnlyDateFieldViewModelFactory(
+                                                    var fieldViewModel = _issueAutoFillReadOnlyTimeFieldViewModelFactory(
                                                         f.IssueFieldTemplate,
                                                         GetReadOnlyFieldNotCopiableIssueFieldAutoFillBehavior(),
                                                         f.IsEditable,

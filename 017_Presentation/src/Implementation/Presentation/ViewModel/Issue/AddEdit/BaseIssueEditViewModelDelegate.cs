@@ -240,7 +240,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
             // Starts with an empty list so that subscribers get a value at once. They then get
             // each field list after its history and editability have first been applied.
             _issueEditFieldViewModelsSubject = new BehaviorSubject<IEnumerable<BaseIssueEditFieldViewModel>>(Enumerable.Empty<BaseIssueEditFieldViewModel>());
-            // Starts as false so that the CombineLatest on the history stream can emit before any
+            // Starts as false so that the WithLatestFrom on the history stream can emit before any
             // save has happened.
             _issueSavingBehaviorSubject = new BehaviorSubject<bool>(false);
         }
@@ -329,12 +329,11 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
                     // list, empty or not, is published immediately.
                     if (fieldHistoryIssueEditFieldViewModel.Any())
                     {
-                        // Nothing is emitted until both the history stream and the saving flag
-                        // have a value. Updates that arrive while saving are filtered out. When
-                        // the flag returns to false, CombineLatest re-emits the latest history, so
-                        // the fields catch up with one update instead of losing it.
+                        // Only emissions of the history stream pass through, each paired with
+                        // the current saving flag. Updates that arrive while saving are filtered
+                        // out, and are not emitted again when the flag returns to false.
                         IssueFieldService.ObserveIssueFieldLatestHistoryAllTemplates(issue, TimeSpan.FromMilliseconds(250))
-                            .CombineLatest(_issueSavingBehaviorSubject)
+                            .WithLatestFrom(_issueSavingBehaviorSubject, (history, saving) => (history, saving))
                             .Where(x => !x.Item2)
                             .Select(x => x.Item1)
                             .ObserveOn(SchedulerProvider.MainThreadScheduler)

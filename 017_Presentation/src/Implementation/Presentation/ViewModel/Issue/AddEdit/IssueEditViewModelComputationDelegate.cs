@@ -161,7 +161,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
                              // The workbook is copied to temp files once per setup. Each
                              // calculation reloads it from the file, so values written in one run
                              // never carry over to the next.
-                             var computationWorkbookTempFile = await _fileService.CreateTempFileFromStreamAsync(computationTemplate.Spreadsheet).DisposeWith(disposables);
+                             var computationWorkbookTempFile = (await _fileService.CreateTempFileFromStreamAsync(computationTemplate.Spreadsheet)).DisposeWith(disposables);
 
                              // Preset resources are loaded in parallel. Each one gets a unique
                              // temp file name from its id plus a GUID, so two presets never

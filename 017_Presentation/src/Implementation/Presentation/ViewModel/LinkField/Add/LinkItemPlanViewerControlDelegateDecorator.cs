@@ -278,6 +278,10 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Add
                     _planViewerController.StartAddingItem(PlanViewerItemCreationOptions.From(subcategory, new[] { locationContext.Location }, null, locationContext.Location, false, false, true, false));
 
                 }
+                catch (OperationCanceledException)
+                {
+                    // The picker was closed without a choice, so adding is not started.
+                }
                 catch (Exception e)
                 {
                     _errorTracker.NotifyAndTrackError(e);

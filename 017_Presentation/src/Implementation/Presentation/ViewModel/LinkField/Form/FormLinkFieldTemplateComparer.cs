@@ -18,10 +18,12 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Form
 
         public int Compare(ILinkFieldTemplate<IFormFieldTemplate> x, ILinkFieldTemplate<IFormFieldTemplate> y)
         {
-            // A null item or template is ordered by the default object comparer, which puts null
-            // before non-null.
+            // A null item is ordered by the default object comparer, which puts null before
+            // non-null; a null template likewise sorts before a non-null one.
             if (x?.Template is null || y?.Template is null)
-                return Comparer<object>.Default.Compare(x, y);
+                return x is null || y is null
+                    ? Comparer<object>.Default.Compare(x, y)
+                    : Comparer<bool>.Default.Compare(y.Template is null, x.Template is null);
 
             var xTemplate = x.Template;
             var yTemplate = y.Template;

@@ -49,7 +49,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Picker.Team
 
                     return 2;
                 })
-                .ThenBy(u => u.Team.Name);
+                .ThenBy(u => u.Team?.Name);
         }
     }
 }

@@ -147,6 +147,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.PlanViewer.ItemView
 
                         if (_fileCache.TryGetValue(file, out var stream)) {
                             _logger.Debug($"Reusing cached file {file}");
+                            FileFormatType = FileFormatType.Jpeg;
                             return stream;
                         }
 

@@ -102,7 +102,7 @@ public class CategoryProjectLaunchPadFeatureGroupFactory
                         .Select(ToFeatureItemViewModels)
                         .DisposeMany()
                         .BindToSourceList(out var categoryFeatures)
-                        .Subscribe()
+                        .Subscribe(_ => { }, ex => _errorTracker.TrackError(ex))
                         .DisposeWith(composite);
 
                     // Changes are marshalled to the main thread before binding because the bound

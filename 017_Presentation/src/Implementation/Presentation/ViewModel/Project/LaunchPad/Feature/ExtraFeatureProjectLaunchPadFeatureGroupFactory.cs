@@ -186,7 +186,14 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.F
                                 return;
                             }
                             
-                            await _permissionService.ReloadPermissionsAsync(user, project);
+                            // A failed reload is skipped; the next tick tries again.
+                            try
+                            {
+                                await _permissionService.ReloadPermissionsAsync(user, project);
+                            }
+                            catch
+                            {
+                            }
                         })
                         .DisposeWith(disposable);
                 }),

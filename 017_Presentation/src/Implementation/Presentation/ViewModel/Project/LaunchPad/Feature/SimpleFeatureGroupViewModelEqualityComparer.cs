@@ -29,8 +29,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.F
             // Two groups whose FeatureItems are both null count as having equal items; item order
             // matters because SequenceEqual compares position by position.
             var featureItemsEqual = _featureItemEqualityComparer is null 
-                ? x.FeatureItems?.SequenceEqual(y?.FeatureItems) ?? (x.FeatureItems == null && y.FeatureItems == null)
-                : x.FeatureItems?.SequenceEqual(y?.FeatureItems, _featureItemEqualityComparer) ?? (x.FeatureItems == null && y.FeatureItems == null);
+                ? (y.FeatureItems == null ? null : x.FeatureItems?.SequenceEqual(y.FeatureItems)) ?? (x.FeatureItems == null && y.FeatureItems == null)
+                : (y.FeatureItems == null ? null : x.FeatureItems?.SequenceEqual(y.FeatureItems, _featureItemEqualityComparer)) ?? (x.FeatureItems == null && y.FeatureItems == null);
 
             return groupTitleAndDisplayTypeEqual && featureItemsEqual;
         }

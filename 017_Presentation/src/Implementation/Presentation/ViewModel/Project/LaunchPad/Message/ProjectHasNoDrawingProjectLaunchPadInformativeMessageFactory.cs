@@ -43,7 +43,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.M
                             return;
                         }
                         obs.OnNext(Enumerable.Empty<InformativeMessage>());
-                    }).DisposeWith(compositeDisposable);
+                    }, ex => { }).DisposeWith(compositeDisposable);
                 return compositeDisposable;
             });
         }

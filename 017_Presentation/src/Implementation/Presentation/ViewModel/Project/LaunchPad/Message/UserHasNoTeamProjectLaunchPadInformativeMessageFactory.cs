@@ -57,7 +57,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project.LaunchPad.M
                             // subscriber can react to.
                             obs.OnNext(Enumerable.Empty<InformativeMessage>());
                         }
-                    })
+                    }, obs.OnError)
                         .DisposeWith(d);
 
                 // Disposing this cancels the team lookup subscription, so no message is pushed

@@ -190,9 +190,14 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project
 
                           var synchronizationStepExtraInfo = GetExtraInfo(synchronizationHandle.SynchronizationProgress.SynchronizationStepExtraInfo);
 
-                          // This tick keeps overwriting ExtraInfo as long as the handle reports
-                          // this step, even after a terminal status has set the "completed in"
-                          // text.
+                          // Once a terminal status has set the "completed in" text on this step,
+                          // the tick leaves ExtraInfo untouched.
+                          if (currentStepTuple.ProjectSynchronizationStepViewModel.Status == SynchronizationStepStatus.Completed ||
+                              currentStepTuple.ProjectSynchronizationStepViewModel.Status == SynchronizationStepStatus.Failed)
+                          {
+                              return;
+                          }
+
                           if (currentStepTuple.StepState.StartedTime != null)
                           {
                               // The elapsed time is always the first line, placed above the

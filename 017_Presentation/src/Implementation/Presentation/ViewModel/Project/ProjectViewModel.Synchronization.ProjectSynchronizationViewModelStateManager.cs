@@ -21,14 +21,10 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project
 
         public ProjectSynchronizationViewModelMutableState GetMutableState(ISynchronizationHandle synchronizationHandle)
         {
-            // Lookup and add are two separate steps, so two callers racing on a new handle can
-            // each build a state; TryAdd keeps only the first, and the other caller holds a state
-            // that is not stored.
-            if (!_mapping.TryGetValue(synchronizationHandle, out var state))
-            {
-                state = new ProjectSynchronizationViewModelMutableState();
-                _mapping.TryAdd(synchronizationHandle, state);
-            }
+            // Lookup and add happen in one atomic step, so callers racing on a new handle all
+            // receive the same stored state.
+            var state = ((ConcurrentDictionary<ISynchronizationHandle, ProjectSynchronizationViewModelMutableState>)_mapping)
+                .GetOrAdd(synchronizationHandle, _ => new ProjectSynchronizationViewModelMutableState());
 
             return state;
         }

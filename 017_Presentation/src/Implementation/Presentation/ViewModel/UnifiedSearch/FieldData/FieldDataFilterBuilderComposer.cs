@@ -356,7 +356,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Field
                     {
                         // Text equality ignores case with the invariant culture, so "Abc" matches
                         // "aBC".
-                        predicate = predicate.Or(v => v.Equals(textEditorViewModelValue, StringComparison.InvariantCultureIgnoreCase));
+                        predicate = predicate.Or(v => v != null && v.Equals(textEditorViewModelValue, StringComparison.InvariantCultureIgnoreCase));
                     }
                 }
 

@@ -37,10 +37,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Filte
             PresetInfo? presetInfo = null;
             // Only list fields get preset info, which is taken from the root of the list tree they
             // belong to.
-            if (issueFieldTemplate.MetaData is IListFieldTemplateMetaData)
+            if (issueFieldTemplate.MetaData is IListFieldTemplateMetaData
+                && GetListFieldTree(issueFieldTemplateContext) is TreeNode<IIssueFieldTemplate> listIssueFieldTree)
             {
-                var listIssueFieldTree = GetListFieldTree(issueFieldTemplateContext);
-
                 // The preset comes from the root of the tree, not from this field, so every level
                 // of a cascading list shares one preset id.
                 var listFieldTemplateMetaData =

@@ -799,15 +799,18 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
         {
           if (fieldDataConditionFilter.SelectedValues.Any() == false) return filterBuilder;
 
-          // Each selected condition adds its own template-code filter, and these are not combined
+          // Each selected condition adds its own template-code clause, and these are combined
           // with Or. The composer then adds the field-value conditions to the same builder.
+          var templateCodeFilter = PredicateBuilder.False<IIssue>();
           foreach (var fieldDataCondition in fieldDataConditionFilter.SelectedValues)
           {
             var templateCode = fieldDataCondition.TemplateCode;
             // The code is copied to a local first, so the expression captures a plain string
             // rather than the view model.
-            filterBuilder.AddAttributeFilter(i => (i.IssueTemplate.Code == templateCode));
+            templateCodeFilter = templateCodeFilter.Or(i => (i.IssueTemplate.Code == templateCode));
           }
+
+          filterBuilder.AddAttributeFilter(templateCodeFilter);
 
           // The composer returns the builder that must be used from here on, so its result is
           // returned instead of the incoming builder.

@@ -225,12 +225,21 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Persi
                 return;
             }
 
-            // Only a boxed int matches here; a long produced by JSON loading falls through to the
-            // unsupported-value warning.
+            // A boxed int matches here; a long produced by JSON loading is accepted below when it
+            // fits in Int32, otherwise it falls through to the unsupported-value warning.
             if (filterViewModel is IntegerSingleValueFilterViewModel integerSingleValueFilterViewModel
              && value is int integerValue)
             {
                 integerSingleValueFilterViewModel.Value = integerValue;
+                return;
+            }
+
+            if (filterViewModel is IntegerSingleValueFilterViewModel integerSingleValueFilterViewModelFromLong
+             && value is long longIntegerValue
+             && longIntegerValue >= int.MinValue
+             && longIntegerValue <= int.MaxValue)
+            {
+                integerSingleValueFilterViewModelFromLong.Value = (int) longIntegerValue;
                 return;
             }
 
@@ -491,7 +500,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Persi
                 // The value may arrive as any shape a JSON store hands back (JObject/JArray or
                 // already typed mappers), so it is round-tripped through JSON to get the typed
                 // mapper list regardless of its runtime type; a null value serializes to "null"
-                // and yields a null list, which the Any() call below does not tolerate.
+                // and yields a null list, which leaves the filter cleared.
                 var filter = JsonConvert.DeserializeObject<List<FieldDataFilterJsonMapper>>(
                     JsonConvert.SerializeObject(value));
 
@@ -505,7 +514,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Persi
 
                 fieldDataFilterViewModel.SelectedValues.Clear();
 
-                if (filter.Any())
+                if (filter != null && filter.Any())
                 {
                     // ToDictionary throws on a duplicate TemplateCode across groups, so template
                     // codes must be unique over all groups.

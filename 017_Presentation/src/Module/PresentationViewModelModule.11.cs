@@ -50,7 +50,7 @@ namespace Presentation.Module
                         // A filter provider is resolved on every call and wrapped in the caller's
                         // decorator, so decorators given to different screens never share or stack
                         // on one provider.
-                        IssueFinderUnifiedSearchFilterProvider filterProvider = c.Resolve<IssueFinderUnifiedSearchFilterProvider>();
+                        IssueFinderUnifiedSearchFilterProvider filterProvider = ic.Resolve<IssueFinderUnifiedSearchFilterProvider>();
                         // The typed parameters match constructor parameters by exact type. The
                         // delegate must be passed as IIssueUnifiedSearchViewModelDelegate and the
                         // provider as IUnifiedSearchFilterProvider; passing them as their concrete
@@ -186,7 +186,7 @@ namespace Presentation.Module
                     {
                         // A fresh process filter provider is wrapped per call, for the same reason
                         // as in the issue search factory.
-                        ProcessFinderUnifiedSearchFilterProvider filterProvider = c.Resolve<ProcessFinderUnifiedSearchFilterProvider>();
+                        ProcessFinderUnifiedSearchFilterProvider filterProvider = ic.Resolve<ProcessFinderUnifiedSearchFilterProvider>();
                         return ic.Resolve<ProcessUnifiedSearchViewModel>(
                             TypedParameter.From<IProcessUnifiedSearchViewModelDelegate>(d),
                             TypedParameter.From<Presentation.ViewModel.UnifiedSearch.IUnifiedSearchFilterProvider>(new LambdaUnifiedSearchFilterProviderInterceptor(filterProvider, filterDecorator))

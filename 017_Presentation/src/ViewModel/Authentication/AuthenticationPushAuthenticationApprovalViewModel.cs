@@ -7,6 +7,7 @@ using Common.Reactive.Contract.Provider;
 using Presentation.ViewModel.Common;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.ErrorTracking;
+using Presentation.Extension;
 using ApplicationService.Contract.Navigation;
 using Presentation.Resources.i18n;
 
@@ -69,18 +70,17 @@ namespace Presentation.ViewModel.Authentication
 
             _approveCommand =
                 ReactiveCommand
-                    .Create(() =>
+                    .CreateFromTask(async () =>
                     {
                         EventTracker.UserEvent($"Approve authentication attempt {{ {_attemptId} }}");
 
-                        // Approve and cancel use ReactiveCommand.Create, so the returned tasks are
-                        // not awaited. The command completes at once, and errors from approval or
-                        // navigation never reach ThrownExceptions. Navigation also starts without
-                        // waiting for approval to finish.
-                        _authenticationService.ApprovePushAuthenticationAsync(_attemptId);
+                        // Approval is awaited before navigation, so navigation waits for approval
+                        // to finish and errors from either are shown to the user.
+                        await _authenticationService.ApprovePushAuthenticationAsync(_attemptId);
 
-                        _navigationService.PopNavigationStackAsync();
-                    });
+                        await _navigationService.PopNavigationStackAsync();
+                    })
+                    .HandleException(this);
 
             _cancelCommand =
                 ReactiveCommand

@@ -3,6 +3,7 @@ using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
+using System.Threading;
 using Business.Contract.Model.Authentication;
 using Business.Contract.Service.Authentication;
 using Common.Contract.Logger;
@@ -68,12 +69,18 @@ namespace Presentation.ViewModel.Authentication
             base.WhenActivated(disposables);
 
             var totpRefreshSubject = new Subject<Unit>();
+            var refreshPending = 0;
 
             // StartWith fetches a code as soon as the screen activates. Switch drops the result of
             // a request that is still running when a newer refresh comes in, so an older code
             // never overwrites a newer one.
             totpRefreshSubject.StartWith(Unit.Default)
-                .Select(_ => _deviceRegistrationService.GenerateTotpAsync())
+                .Select(_ => Observable.FromAsync(() => _deviceRegistrationService.GenerateTotpAsync())
+                    .Catch<ITotp, Exception>(ex =>
+                    {
+                        Interlocked.Exchange(ref refreshPending, 0);
+                        return Observable.Empty<ITotp>();
+                    }))
                 .Switch()
                 .Subscribe(totp =>
                 {
@@ -81,6 +88,7 @@ namespace Presentation.ViewModel.Authentication
                     // measured from it.
                     _propertyIsolationContainer.LastTotpGeneration = DateTime.Now;
                     _propertyIsolationContainer.Totp = totp;
+                    Interlocked.Exchange(ref refreshPending, 0);
                 })
                 .DisposeWith(disposables);
 
@@ -101,7 +109,8 @@ namespace Presentation.ViewModel.Authentication
                     if (remainingTime <= TimeSpan.Zero)
                     {
                         // trigger genration of new passcode
-                        totpRefreshSubject.OnNext(Unit.Default);
+                        if (Interlocked.CompareExchange(ref refreshPending, 1, 0) == 0)
+                            totpRefreshSubject.OnNext(Unit.Default);
                         return 0f;
                     }
                     // A zero or negative step would mean dividing by zero or getting a negative

@@ -320,7 +320,8 @@ namespace Presentation.ViewModel.DashboardViewer
             // feed into the subject is bound only while the screen is active.
             _networkAccessSubject
                 .Where(a => a == NetworkAccess.Internet)
-                .Select(x => _dashboardViewerViewModelDelegate.LoadParameterAsync().ToObservable())
+                .Select(x => CatchLoadParameterError(_dashboardViewerViewModelDelegate.LoadParameterAsync().ToObservable()
+                    .ObserveOn(SchedulerProvider.MainThreadScheduler)))
                 .Switch()
                 .ObserveOn(SchedulerProvider.MainThreadScheduler)
                 .Subscribe(p =>
@@ -668,6 +669,24 @@ namespace Presentation.ViewModel.DashboardViewer
         #endregion
 
         #region Private members
+        private IObservable<T> CatchLoadParameterError<T>(IObservable<T> source) => source
+            .Catch((Exception ex) =>
+            {
+                // An expired login shows a dedicated overlay message and offers sign-out.
+                if (ex.IsAuthenticationException())
+                {
+                    ErrorMessage = Presentation.Resources.i18n.Strings.DashboardViewerAuthenticationExpiredOverlayErrorMessage;
+
+                    _ = ShowReauthenticationDialogAsync();
+
+                    return Observable.Empty<T>();
+                }
+
+                ErrorMessage = Presentation.Resources.i18n.Strings.DashboardViewerGeneralOverlayErrorMessage;
+
+                return Observable.Empty<T>();
+            });
+
         private void UpdateDashboardPickerOptions()
         {
             // The current dashboard is left out so the picker lists only the others. Requires both

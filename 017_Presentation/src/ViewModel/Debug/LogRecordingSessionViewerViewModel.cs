@@ -153,9 +153,17 @@ namespace Presentation.ViewModel.Debug
 
             _applyFilterCommand = ReactiveCommand.Create(() =>
             {
-                // Built once per apply, not per record; an invalid pattern throws here and the
+                // Built once per apply, not per record; an invalid pattern is ignored and the
                 // previous filter stays in place.
-                var regex = new Regex(RegexFilter ?? "");
+                Regex regex;
+                try
+                {
+                    regex = new Regex(RegexFilter ?? "");
+                }
+                catch (ArgumentException)
+                {
+                    return;
+                }
                 _filteringSubject.OnNext(vm =>
                 {
                     var matchesLogLevel = _logLevelsToDisplay.Any(llvm => llvm.LogLevel == vm.Record.Level);
@@ -168,9 +176,9 @@ namespace Presentation.ViewModel.Debug
 
             _exportToFileCommand = ReactiveCommand.CreateFromTask(async () =>
             {
-                // The round-trip timestamp has no spaces to replace, but it does contain colons,
-                // which some file systems reject in names.
-                var logFileName = $"Log_{DateTime.Now:O}".Replace(" ", "_") + ".json";
+                // The round-trip timestamp has no spaces to replace; its colons, which some file
+                // systems reject in names, become dashes.
+                var logFileName = $"Log_{DateTime.Now:O}".Replace(" ", "_").Replace(":", "-") + ".json";
                 var exportDirectory = await _projectArchiverServiceDelegate.GetArchivingPathAsync();
                 // Creates the directory if it is missing; an existing one is left as is.
                 Directory.CreateDirectory(exportDirectory);

@@ -53,14 +53,20 @@ namespace Presentation.ViewModel.Diagnostic
                     RunInProgress = true;
                     EventTracker.UserEvent($"Run diagnostic:{_diagnosticScenario.GetType().Name}");
 
-                    // If RunAsync throws, the lines below are skipped, leaving Result null and
-                    // RunInProgress true; errors go to HandleException.
-                    IDiagnosticScenarioResult result = await _diagnosticScenario.RunAsync();
+                    try
+                    {
+                        // If RunAsync throws, the lines below are skipped, leaving Result null;
+                        // RunInProgress is still cleared and errors go to HandleException.
+                        IDiagnosticScenarioResult result = await _diagnosticScenario.RunAsync();
 
-                    // Wraps the raw result so the view gets severity, success state and a copyable
-                    // log.
-                    Result = _diagnosticScenarioResultViewModelFactory.Invoke(result);
-                    RunInProgress = false;
+                        // Wraps the raw result so the view gets severity, success state and a copyable
+                        // log.
+                        Result = _diagnosticScenarioResultViewModelFactory.Invoke(result);
+                    }
+                    finally
+                    {
+                        RunInProgress = false;
+                    }
                 })
                 .HandleException(this);
         }

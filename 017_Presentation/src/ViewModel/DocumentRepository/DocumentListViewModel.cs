@@ -80,9 +80,10 @@ namespace Presentation.ViewModel.DocumentRepository
                     }
 
                     _documentNavigationStack.Pop();
-                    // Only CurrentDocument is assigned here. Nothing goes through the navigation
-                    // subject, so the stack is not pushed again.
+                    // The new top also goes through the navigation subject, so a later replay
+                    // matches the top of the stack and is not pushed again.
                     CurrentDocument = _documentNavigationStack.Peek();
+                    _documentNavigationSubject.OnNext(CurrentDocument);
                 }, _documentNavigationStack.ObserveCount().Select(c => c > 1));
 
             _navigateHomeCommand = ReactiveCommand.Create(

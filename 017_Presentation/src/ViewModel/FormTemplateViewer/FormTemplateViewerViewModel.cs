@@ -124,16 +124,17 @@ namespace Presentation.ViewModel.FormTemplateViewer
             // template instead of each triggering its own fetch.
             var formPageTemplates = this._formTemplateObservable
                 .Select(
-                    ft => this._formService.GetFormPageTemplatesAsync(ft).ToObservable()
+                    ft => this._formService.GetFormPageTemplatesAsync(ft).ToObservable().Select(pages => (Template: ft, Pages: pages))
                 ).Switch()
                 .Publish();
             var formFieldTemplates = this._formTemplateObservable
                 .Select(
-                    ft => this._formFieldService.GetFormFieldTemplatesAsync(ft).ToObservable()
+                    ft => this._formFieldService.GetFormFieldTemplatesAsync(ft).ToObservable().Select(fields => (Template: ft, Fields: fields))
                 ).Switch();
-            // Emits only after both pages and fields have arrived for a template, then again
-            // whenever either side changes.
-            formPageTemplates.CombineLatest(formFieldTemplates, (pages, fieldTemplates) => (Pages: pages, FormFieldTemplates: fieldTemplates))
+            // Emits only after both pages and fields have arrived for the same template, then again
+            // whenever either side changes for that template.
+            formPageTemplates.CombineLatest(formFieldTemplates, (pages, fieldTemplates) => (PageTemplate: pages.Template, FieldTemplate: fieldTemplates.Template, Pages: pages.Pages, FormFieldTemplates: fieldTemplates.Fields))
+                .Where(x => ReferenceEquals(x.PageTemplate, x.FieldTemplate))
                 .Select(x => new ReadOnlyDictionary<string, FormTemplateViewerFormFieldTemplateViewModel>(
                     x.FormFieldTemplates.ToDictionary(
                         y => y.Id,
@@ -143,7 +144,7 @@ namespace Presentation.ViewModel.FormTemplateViewer
                 .BindTo(this, t => t.FormFieldTemplates)
                 .DisposeWith(Disposables);
             formPageTemplates
-                .Select(x => new ReadOnlyCollection<FormTemplateViewerFormPageTemplateViewModel>(x.Select(
+                .Select(x => new ReadOnlyCollection<FormTemplateViewerFormPageTemplateViewModel>(x.Pages.Select(
                         y => this._formTemplateViewerFormPageTemplateViewModelFactory.Invoke(y).DisposeWith(Disposables))
                     .OrderBy(p => p.Page).ToList())
                 ).ObserveOn(SchedulerProvider.MainThreadScheduler)

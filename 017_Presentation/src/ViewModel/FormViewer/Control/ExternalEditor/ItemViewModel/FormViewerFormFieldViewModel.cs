@@ -137,7 +137,9 @@ namespace Presentation.ViewModel.FormViewer.Control.ExternalEditor.ItemViewModel
                         .ToObservable()
                         .Select(s => s.ToByteArray().ToDataUri(resource.FileFormatType))
                         .ObserveOn(SchedulerProvider.MainThreadScheduler)
-                        .Subscribe(value => Value = value);
+                        .Subscribe(value => Value = value,
+                            e => Logger.Debug(
+                                $"Form field of template {_formFieldTemplate.Id} has errored. \n{e}"));
                 }
                 else
                 {

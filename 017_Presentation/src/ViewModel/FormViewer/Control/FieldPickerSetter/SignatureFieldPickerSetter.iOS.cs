@@ -77,7 +77,7 @@ namespace Presentation.ViewModel.FormViewer.Control.FieldPickerSetter
                 .FormFieldTemplate
                 .FieldBoxes
                 .FirstOrDefault();
-            var fieldDpi = 0D;
+            var fieldDpi = (double)_minimumSignatureDpi;
 
             var pages = await _formService
                 .GetFormPageTemplatesAsync(currentFieldWrapper.Form.FormTemplate);

@@ -91,6 +91,7 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
 
                     return ClearFieldValueAsync().ToObservable();
                 })
+                .Select(o => o.Materialize())
                 .Switch()
                 .Subscribe(_ =>
                 {

@@ -111,7 +111,7 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
                 .Where(x => x.ValueHasChanged && !x.IsFocused)
                 .Throttle(_constantProvider.FormViewerInlineEditorTextBasedFieldThrottleTimeSpan)
                 .Where(_ => !IsFocused)
-                .Select(x => PersistNewFieldValueIfValidAsync(x.Value).ToObservable())
+                .Select(x => PersistNewFieldValueIfValidAsync(x.Value).ToObservable().Catch(Observable.Empty<Unit>()))
                 .Switch()
                 .Subscribe()
                 .DisposeWith(Disposables);
@@ -230,8 +230,12 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
                 }
                 await SetFieldValueAsync(evaluationResult.Number);
             }
-            // Reset only after a successful save or clear; an exception leaves the edit pending.
-            _propertyIsolationContainer.ValueHasChanged = false;
+            // Reset only after a successful save or clear of the latest value; an exception or a
+            // newer edit leaves the edit pending.
+            if (_propertyIsolationContainer.NewValue == value)
+            {
+                _propertyIsolationContainer.ValueHasChanged = false;
+            }
         }
 
         internal class PropertyIsolationContainer : ReactiveObject, IPropertyIsolationContainer

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
@@ -109,7 +110,12 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
                 .Where(x => x.ValueHasChanged && !x.IsFocused)
                 .Throttle(_constantProvider.FormViewerInlineEditorTextBasedFieldThrottleTimeSpan)
                 .Where(_ => !IsFocused) // Focus detection unfortunately updates slower than throttle which is why we're checking user interaction here again
-                .Select(x => PersistNewFieldValueIfValidAsync(x.Value).ToObservable())
+                .Select(x => PersistNewFieldValueIfValidAsync(x.Value).ToObservable()
+                    .Catch((Exception ex) =>
+                    {
+                        Logger.Debug($"Saving field value failed: {ex.Message}");
+                        return Observable.Empty<Unit>();
+                    }))
                 .Switch()
                 .Subscribe()
                 .DisposeWith(Disposables);
@@ -195,9 +201,12 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
                 await SetFieldValueAsync(value);
             }
 
-            // The flag is reset only after the save or clear has completed. If either throws, the
-            // flag stays set.
-            _propertyIsolationContainer.ValueHasChanged = false;
+            // The flag is reset only after the save or clear of the latest value has completed. If
+            // either throws, or a newer edit came in meanwhile, the flag stays set.
+            if (_propertyIsolationContainer.NewValue == value)
+            {
+                _propertyIsolationContainer.ValueHasChanged = false;
+            }
         }
 
         internal void SetText(string text, DataInputInfo? dataInputInfo = null)

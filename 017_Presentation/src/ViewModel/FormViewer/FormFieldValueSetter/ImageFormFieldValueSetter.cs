@@ -52,7 +52,11 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
 			FileFormatType fileFormatType = value.FileFormatType;
 			// The stream provider is called here only to measure the display size. The provider
 			// itself, not this stream, is handed on to the history entry.
-			Size displayImageSize = _imageService.GetDisplayImageSize(value.ImageStreamProvider());
+			Size displayImageSize;
+			using (var imageStream = value.ImageStreamProvider())
+			{
+				displayImageSize = _imageService.GetDisplayImageSize(imageStream);
+			}
 
 			// Width and height are cast to uint, so they are expected to be non-negative.
 			var fieldHistoryInfo = new ImageBasedFormFieldHistoryInfo(

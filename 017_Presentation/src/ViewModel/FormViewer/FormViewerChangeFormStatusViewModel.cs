@@ -591,7 +591,6 @@ filterText)                                                                     
       // never yields one, this task does not complete.
       var currentStatus =
         await _lazyLatestFormStatusHistoryObservable.Value
-                                                    .FirstAsync()
                                                     .Select(h => h?.FormStatus)
                                                     .Where(s => s != null)
                                                     .Take(1)

@@ -131,7 +131,8 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                         _propertyIsolationContainer.ClearImageWrapper();
                     }
                 },
-                changeSignatureCommandCanExecute);
+                changeSignatureCommandCanExecute)
+                .HandleException(this);
 
             // Clear is enabled only when the field is editable and a signature is present.
             var clearFieldCommandCanExecute =

@@ -86,8 +86,13 @@ namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
             else
             {
                 _logger.Debug("More than one value path match the terminal value, asking for the user to pick");
-                // This can be null when the user leaves the picker without a valid choice.
+                // This is null when the user leaves the picker without a valid choice; the field
+                // then keeps its current path.
                 valuePath = await PickValuePathAsync(matchingValuePaths);
+                if (valuePath == null)
+                {
+                    return ((IssueEditListFieldViewModel)issueField).PropertyContainer.SelectedValuePath;
+                }
             }
 
             var valuePathCount = valuePath.Count();

@@ -177,19 +177,19 @@ namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
             // time string therefore comes back as a full DateTime, with the date part filled in by
             // the parser.
             if (issueField is IssueEditDateFieldViewModel && typeof(TIssueFieldValue) == typeof(string))
-                return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<string, DateTime?>(_dateIssueFieldValueSetter, v => ParseDateTimeString(v));
+                return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<string, DateTime?>(_dateIssueFieldValueSetter, v => string.IsNullOrEmpty(v) ? (DateTime?)null : ParseDateTimeString(v));
             if (issueField is IssueEditDateTimeFieldViewModel && typeof(TIssueFieldValue) == typeof(DateTime))
                 return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<DateTime, DateTime?>(_dateTimeIssueFieldValueSetter, v => v);
             if (issueField is IssueEditDateTimeFieldViewModel && typeof(TIssueFieldValue) == typeof(DateTime?))
                 return (IIssueFieldValueSetter<TIssueFieldValue>)(object)_dateTimeIssueFieldValueSetter;
             if (issueField is IssueEditDateTimeFieldViewModel && typeof(TIssueFieldValue) == typeof(string))
-                return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<string, DateTime?>(_dateTimeIssueFieldValueSetter, v => ParseDateTimeString(v));
+                return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<string, DateTime?>(_dateTimeIssueFieldValueSetter, v => string.IsNullOrEmpty(v) ? (DateTime?)null : ParseDateTimeString(v));
             if (issueField is IssueEditTimeFieldViewModel && typeof(TIssueFieldValue) == typeof(DateTime))
                 return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<DateTime, DateTime?>(_timeIssueFieldValueSetter, v => v);
             if (issueField is IssueEditTimeFieldViewModel && typeof(TIssueFieldValue) == typeof(DateTime?))
                 return (IIssueFieldValueSetter<TIssueFieldValue>)(object)_timeIssueFieldValueSetter;
             if (issueField is IssueEditTimeFieldViewModel && typeof(TIssueFieldValue) == typeof(string))
-                return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<string, DateTime?>(_timeIssueFieldValueSetter, v => ParseDateTimeString(v));
+                return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<string, DateTime?>(_timeIssueFieldValueSetter, v => string.IsNullOrEmpty(v) ? (DateTime?)null : ParseDateTimeString(v));
 
             if (issueField is IssueEditUserListFieldViewModel && typeof(TIssueFieldValue) == typeof(IUser))
                 return (IIssueFieldValueSetter<TIssueFieldValue>)(object)_userListIssueFieldValueSetter;
@@ -224,13 +224,13 @@ namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
             if (issueField is IssueEditReadOnlyDateFieldViewModel && typeof(TIssueFieldValue) == typeof(DateTime?))
                 return (IIssueFieldValueSetter<TIssueFieldValue>)(object)_readOnlyDateIssueFieldValueSetter;
             if (issueField is IssueEditReadOnlyDateFieldViewModel && typeof(TIssueFieldValue) == typeof(string))
-                return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<string, DateTime?>(_readOnlyDateIssueFieldValueSetter, v => ParseDateTimeString(v));
+                return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<string, DateTime?>(_readOnlyDateIssueFieldValueSetter, v => string.IsNullOrEmpty(v) ? (DateTime?)null : ParseDateTimeString(v));
             if (issueField is IssueEditReadOnlyDateTimeFieldViewModel && typeof(TIssueFieldValue) == typeof(DateTime))
                 return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<DateTime, DateTime?>(_readOnlyDateTimeIssueFieldValueSetter, v => v);
             if (issueField is IssueEditReadOnlyDateTimeFieldViewModel && typeof(TIssueFieldValue) == typeof(DateTime?))
                 return (IIssueFieldValueSetter<TIssueFieldValue>)(object)_readOnlyDateTimeIssueFieldValueSetter;
             if (issueField is IssueEditReadOnlyDateTimeFieldViewModel && typeof(TIssueFieldValue) == typeof(string))
-                return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<string, DateTime?>(_readOnlyDateTimeIssueFieldValueSetter, v => ParseDateTimeString(v));
+                return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<string, DateTime?>(_readOnlyDateTimeIssueFieldValueSetter, v => string.IsNullOrEmpty(v) ? (DateTime?)null : ParseDateTimeString(v));
             if (issueField is IssueEditReadOnlyDecimalFieldViewModel && typeof(TIssueFieldValue) == typeof(decimal))
                 return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<decimal, decimal?>(_readOnlyDecimalIssueFieldValueSetter, v => v);
             if (issueField is IssueEditReadOnlyDecimalFieldViewModel && typeof(TIssueFieldValue) == typeof(decimal?))
@@ -264,7 +264,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
             if (issueField is IssueEditReadOnlyTimeFieldViewModel && typeof(TIssueFieldValue) == typeof(DateTime?))
                 return (IIssueFieldValueSetter<TIssueFieldValue>)(object)_readOnlyTimeIssueFieldValueSetter;
             if (issueField is IssueEditReadOnlyTimeFieldViewModel && typeof(TIssueFieldValue) == typeof(string))
-                return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<string, DateTime?>(_readOnlyTimeIssueFieldValueSetter, v => ParseDateTimeString(v));
+                return (IIssueFieldValueSetter<TIssueFieldValue>)(object)new LambdaConvertedIssueFieldValueSetterDecorator<string, DateTime?>(_readOnlyTimeIssueFieldValueSetter, v => string.IsNullOrEmpty(v) ? (DateTime?)null : ParseDateTimeString(v));
             // The message names only the field type, not the requested value type. The same field
             // can therefore reach this throw for one value type and succeed for another.
             throw new Exception($"No value setter configured for issueField type {issueField.GetType()}");

@@ -68,10 +68,10 @@ namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
                     var parentSelectedPath = selectedPath.Take(i + 1).ToList();
 
                     // update value...note this alters the orginal Issue Field Value List
-                    result |= parentSelectedPath != null ?
+                    result |= !(parentSelectedPath != null ?
                                  parentSelectedPath.SequenceEqual(parentListField.PropertyContainer.SelectedValuePath ?? Enumerable.Empty<string>()) :
                                  // ReSharper disable once PossibleMultipleEnumeration
-                                 parentListField.PropertyContainer.SelectedValuePath?.Any() != true;
+                                 parentListField.PropertyContainer.SelectedValuePath?.Any() != true);
 
                     parentListField.PropertyContainer.SelectedValuePath = parentSelectedPath;
                     parentListField.IsolationContainer.DataInputInfo = dataInputInfo;
@@ -81,10 +81,10 @@ namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
                 // A path no longer than the ancestor count updates the ancestors only.
                 if (selectedPath.Count > parentListFields.Count)
                 {
-                    result |= selectedPath != null ?
+                    result |= !(selectedPath != null ?
                                  // ReSharper disable once PossibleNullReferenceException
                                  selectedPath.SequenceEqual(listIssueField.PropertyContainer.SelectedValuePath ?? Enumerable.Empty<string>()) :
-                                 listIssueField.PropertyContainer.SelectedValuePath?.Any() != true;
+                                 listIssueField.PropertyContainer.SelectedValuePath?.Any() != true);
 
                     listIssueField.PropertyContainer.SelectedValuePath = selectedPath;
                     listIssueField.IsolationContainer.DataInputInfo = dataInputInfo;
@@ -93,9 +93,9 @@ namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
             else
             {
                 // ReSharper disable once PossibleNullReferenceException
-                result = value != null ?
+                result = !(value != null ?
                              value.SequenceEqual(listIssueField.PropertyContainer.SelectedValuePath ?? Enumerable.Empty<string>()) :
-                             listIssueField.PropertyContainer.SelectedValuePath?.Any() != true;
+                             listIssueField.PropertyContainer.SelectedValuePath?.Any() != true);
 
                 // A copy of the incoming sequence is stored, so later changes to the caller's
                 // collection do not reach the field.

@@ -51,7 +51,7 @@ namespace Presentation.ViewModel.Issue.Detail.Field
 
             // This uses ordinal string equality. A null value counts as checked only when the box
             // attributes or their value are also null.
-            IsChecked = value == IssueDisplayFieldTemplate.FieldTemplate.FieldBox.Attributes?.Value;
+            IsChecked = IssueDisplayFieldTemplate.FieldTemplate != null && value == IssueDisplayFieldTemplate.FieldTemplate.FieldBox.Attributes?.Value;
         }
     }
 }

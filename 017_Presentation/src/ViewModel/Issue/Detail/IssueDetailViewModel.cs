@@ -371,7 +371,7 @@ namespace Presentation.ViewModel.Issue.Detail
                             _issuePermissionService.IsActionAllowed(IssuePermissionAction.Close, permissionContext),
                             _issuePermissionService.IsActionAllowed(IssuePermissionAction.Reopen, permissionContext),
                             _issueStatusService.ObserveLatestIssueStatusHistory(Context.Issue),
-                            (s1, s2, s3, h) => !h.IssueStatus.IsTerminal && s1 || s2 || h.IssueStatus.IsTerminal && s3),
+                            (s1, s2, s3, h) => !(h?.IssueStatus.IsTerminal ?? false) && s1 || s2 || (h?.IssueStatus.IsTerminal ?? false) && s3),
                     false, SchedulerProvider.MainThreadScheduler);
             
             _changeStatusCommand = ReactiveCommand
@@ -387,7 +387,7 @@ namespace Presentation.ViewModel.Issue.Detail
                     // the status dialog while the issue is not in a terminal status. Otherwise,
                     // for example a closed issue being reopened, the edit screen opens instead,
                     // with the extra edit options flags.
-                    if (allowChangeStatus && !_propertyIsolationContainer.LatestIssueStatus!.IsTerminal)
+                    if (allowChangeStatus && !(_propertyIsolationContainer.LatestIssueStatus?.IsTerminal ?? false))
                     {
                         Logger.Info("Showing issue status change UI ...");
                         await _navigationService.PresentModalAsync(() => _addIssueStatusViewModelFactory(Context));

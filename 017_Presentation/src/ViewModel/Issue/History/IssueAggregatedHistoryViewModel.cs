@@ -71,12 +71,12 @@ namespace Presentation.ViewModel.Issue.History
         {
             base.WhenActivated(disposables);
 
-            // Fills SelectedItem only while it is null, so a choice made by the user survives
-            // reloads. If the list is empty, LastOrDefault leaves it null and the next change
-            // tries again.
+            // Fills SelectedItem only while it is null or no longer in the list, so a choice made
+            // by the user survives changes that keep it. If the list is empty, LastOrDefault leaves
+            // it null and the next change tries again.
             _itemSourceList.Connect()
-                        .Where(_ => SelectedItem is null)
                         .ToCollection()
+                        .Where(items => SelectedItem is null || !items.Contains(SelectedItem))
                         .ObserveOn(SchedulerProvider.MainThreadScheduler)
                         .Subscribe((IReadOnlyCollection<IAggregatedItemHistoryViewModel> items) => SelectedItem = items.LastOrDefault())
                         .DisposeWith(disposables);

@@ -194,7 +194,7 @@ namespace Presentation.ViewModel.Issue
 
                     await _navigationService.PopNavigationStackAsync();
                 }
-            });
+            }).HandleException(this);
 
             // Saving fields requires every field to be valid and the issue to be editable. In Add
             // mode editing is always allowed, so only validity matters.

@@ -139,7 +139,9 @@ namespace Presentation.ViewModel.ItemShare
                     l.Clear();
                     l.AddRange(viewer.Users.Select(t => (false, t)));
                 });
-            });
+            },
+            // A failed load is reported and leaves both lists empty instead of ending the app.
+            ex => ErrorTracker.NotifyAndTrackError(ex));
             _addTeamCommand = ReactiveCommand.CreateFromTask(async () =>
                 {
                     EventTracker.UserEvent("Add a team");

@@ -233,8 +233,9 @@ namespace Presentation.ViewModel.LinkField.Add
             ILinkFieldHistory? fieldHistoryItem = await LinkFieldWrapper.HistoryObservable.FirstOrDefaultAsync();
             IEnumerable<string> alreadyLinkedProcessIds = fieldHistoryItem?.Meta.ProcessIds ?? Enumerable.Empty<string>();
 
+            var alreadyLinkedFilter = await Task.Run(() => FilterOutAlreadyLinkedItems(alreadyLinkedProcessIds));
             IReadOnlyList<IProcessAggregate> processAggregates = await _processSearchService.SearchProcessesAsync(
-                new SearchWithFieldFilterComposite<IProcess>(filter, FilterOutAlreadyLinkedItems(alreadyLinkedProcessIds))
+                new SearchWithFieldFilterComposite<IProcess>(filter, alreadyLinkedFilter)
             );
 
             // Processes is assigned through BindTo on the main-thread scheduler, because this
@@ -323,9 +324,9 @@ namespace Presentation.ViewModel.LinkField.Add
             var filter = builder.Build();
 
             // Blocks the calling thread until the parent-process search completes; this runs
-            // inside FilterOutAlreadyLinkedItems, which is called from PerformSearchAsync. Only a
-            // non-empty id is cached, so a form with no owning process repeats this lookup on
-            // every search.
+            // inside FilterOutAlreadyLinkedItems, which PerformSearchAsync calls on the task pool,
+            // so the UI thread does not wait. Only a non-empty id is cached, so a form with no
+            // owning process repeats this lookup on every search.
             _parentProcessId = _processSearchService.SearchProcessesAsync(filter)
                 .GetAwaiter()
                 .GetResult()

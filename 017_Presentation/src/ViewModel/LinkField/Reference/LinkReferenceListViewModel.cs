@@ -115,7 +115,8 @@ namespace Presentation.ViewModel.LinkField.Reference
             // the bound collection feeds the view.
             linkReferences.Connect()
                 .GroupOn(r => r.ParentItemSubcategory)
-                .Transform(Wrap)
+                .AutoRefreshOnObservable(g => g.List.Connect())
+                .Transform(Wrap, transformOnRefresh: true)
                 .ObserveOn(SchedulerProvider.MainThreadScheduler)
                 .Bind(out var wrappers)
                 .Subscribe()

@@ -265,7 +265,7 @@ public class ViewEditAllTypeLinkViewModel : BaseViewEditLinkViewModel {
 
             // Any other link type does nothing.
             return Task.CompletedTask;
-        });
+        }).HandleException(this);
         #endregion
     }
 
@@ -345,7 +345,7 @@ public class ViewEditAllTypeLinkViewModel : BaseViewEditLinkViewModel {
             // Look up only the ids recorded in the latest history; an empty or absent id list
             // skips the search entirely, leaving the issue dictionary empty and adding nothing to
             // the missing count.
-            if (latestLinkFieldHistory.Meta.IssueIds is var issueIds && issueIds.Count > 0) {
+            if (latestLinkFieldHistory.Meta.IssueIds is { } issueIds && issueIds.Count > 0) {
                 var issueSearchBuilder = _issueSearchWithFieldFilterBuilderFactory();
                 // Start from a false predicate so each OR adds one id; with ids A and B the filter
                 // becomes false OR Id==A OR Id==B, matching only those two issues.
@@ -368,7 +368,7 @@ public class ViewEditAllTypeLinkViewModel : BaseViewEditLinkViewModel {
                 missingIssueCount += issueIds.Count - issueAggregates.Count;
             }
 
-            if (latestLinkFieldHistory.Meta.ProcessIds is var processIds && processIds.Count > 0) {
+            if (latestLinkFieldHistory.Meta.ProcessIds is { } processIds && processIds.Count > 0) {
                 var processSearchBuilder = _processSearchWithFieldFilterBuilderFactory();
                 var predicate = PredicateBuilder.False<IProcess>();
                 foreach (var processId in processIds) {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reactive;
@@ -131,7 +132,12 @@ namespace Presentation.ViewModel.LinkField.ViewEdit
 
                         return _issueSearchService.SearchIssuesAsync(
                                 searchBuilder.Build())
-                            .ToObservable();
+                            .ToObservable()
+                            .Catch((Exception ex) =>
+                            {
+                                Logger.Debug("Searching linked issues failed: " + ex);
+                                return Observable.Empty<IEnumerable<IIssueAggregate>>();
+                            });
                     }
                 })
                 .Switch()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reactive;
@@ -128,7 +129,12 @@ namespace Presentation.ViewModel.LinkField.ViewEdit
 
                             return _processSearchService
                                 .SearchProcessesAsync(builder.Build())
-                                .ToObservable();
+                                .ToObservable()
+                                .Catch<IEnumerable<IProcessAggregate>, Exception>(ex =>
+                                {
+                                    Logger.Debug($"Searching linked processes did not complete: {ex}");
+                                    return Observable.Empty<IEnumerable<IProcessAggregate>>();
+                                });
                         }
                     }
                     else

@@ -80,12 +80,12 @@ namespace Presentation.ViewModel.Location
                 .HandleException(this); 
 
             // Delete is offered only when the location is not on the server and has no issues and
-            // no processes. ExistsOnServer is read once here, so later changes to it do not
-            // re-enable or disable delete. The services are not subscribed until the first
+            // no processes. ExistsOnServer is observed, so later changes to it re-enable or
+            // disable delete. The services are not subscribed until the first
             // activation.
             var showDeleteOptionObservable = this.DeferObservableSubscriptionToFirstActivation(() =>
                 Observable.CombineLatest(
-                    Observable.Return(Context.Location.ExistsOnServer),
+                    this.WhenAnyValue(x => x.Context.Location.ExistsOnServer),
                     _locationService.ObserveIssues(Context.Location)
                         .Select(issues => issues.Any()),
                     _locationService.ObserveProcesses(Context.Location)
@@ -148,10 +148,11 @@ namespace Presentation.ViewModel.Location
                 .BindTo(this, t => t.ExternalReference)
                 .DisposeWith(disposables);
 
-            // The tags are shown sorted with the default string order. Unlike the other bindings,
-            // this one does not observe on the main scheduler, and it throws if Tags is null.
+            // The tags are shown sorted with the default string order. Null tags are shown as an
+            // empty list.
             this.WhenAnyValue(x => x.Context.Location.Tags)
-                .Select(tags => tags.OrderBy(t => t).ToList())
+                .Select(tags => tags?.OrderBy(t => t).ToList() ?? new List<string>())
+                .ObserveOn(SchedulerProvider.MainThreadScheduler)
                 .BindTo(this, t => t.Tags)
                 .DisposeWith(disposables);
         }

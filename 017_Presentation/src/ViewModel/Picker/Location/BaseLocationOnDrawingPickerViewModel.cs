@@ -196,7 +196,8 @@ namespace Presentation.ViewModel.Picker.Location
                                         }
                                         _actionSubject.OnNext(DataInputResult<TValue>.Clear);
                                     },
-                                    canExecute: Observable.Return(_pickerOptions.AllowClearAction));
+                                    canExecute: Observable.Return(_pickerOptions.AllowClearAction))
+                                .HandleException(this);
 
             // Stays false until the first activation subscribes to CanSetValue, so Set cannot run
             // before the view model is active.
@@ -212,7 +213,8 @@ namespace Presentation.ViewModel.Picker.Location
                                         await NavigationService.PopNavigationStackAsync(deferredViewModelDispose: false);
                                         await SetValueAsync();
                                     },
-                                    canExecute: canSetValue);
+                                    canExecute: canSetValue)
+                                .HandleException(this);
 
             _changeDrawingCommand = ReactiveCommand
                                         .CreateFromTask(

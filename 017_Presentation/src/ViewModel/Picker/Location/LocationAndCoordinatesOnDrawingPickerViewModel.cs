@@ -95,7 +95,7 @@ namespace Presentation.ViewModel.Picker.Location
                 {
                     // Starts placing an item for this location, so the user can tap the exact
                     // point.
-                    PlanViewerControlViewModel.PlanViewerController.StartAddingItem(PlanViewerItemCreationOptions.From(Options.ItemProfile.Subcategory, new ILocation[] { locationOption.Location },
+                    PlanViewerControlViewModel.PlanViewerController.StartAddingItem(PlanViewerItemCreationOptions.From(Options.ItemProfile?.Subcategory, new ILocation[] { locationOption.Location },
                         Options.ItemProfile, locationOption.Location));
                 }
             }).DisposeWith(Disposables);

@@ -74,6 +74,10 @@ namespace Presentation.ViewModel.Picker.Location
                 }
 
                 // The location is collected and the updated list is published at once.
+                if (SelectionMode == SelectionMode.Single)
+                {
+                    IsolationContainer.SelectedValues.Clear();
+                }
                 IsolationContainer.SelectedValues.Add(locationOption);
                 ActionObserver.OnNext(DataInputResult<IEnumerable<LocationOptionViewModel>>.Set(IsolationContainer.SelectedValues));
 

@@ -132,6 +132,7 @@ namespace Presentation.ViewModel.Picker.Team
             _defaultTeamSorter = defaultTeamSorter;
             _defaultTeamProfileSorter = defaultTeamProfileSorter;
             _defaultUserSorter = defaultUserSorter;
+            _usersSubscription.DisposeWith(Disposables);
             // Without options, all modes are enabled, and closing on select and clearing are both
             // allowed.
             _pickerOptions = options ?? TeamPickerOptions.Default();
@@ -484,9 +485,9 @@ namespace Presentation.ViewModel.Picker.Team
             }
             else if (selectionMode == SelectionMode.ByUser)
             {
-                // A new subscription is made on every call and is not kept or disposed. Each user
-                // update replaces the shown list.
-                _teamPickerViewModelDelegate
+                // The subscription replaces any earlier one and ends when another list is shown.
+                // Each user update replaces the shown list.
+                _usersSubscription.Disposable = _teamPickerViewModelDelegate
                     .ObserveUsers()
                     .Subscribe(users => ShowUsers(users.Where(x => filteringPredicate(x))));
                 return true;
@@ -497,6 +498,7 @@ namespace Presentation.ViewModel.Picker.Team
 
         private void ShowTeams(IEnumerable<TeamOptionViewModel> teams)
         {
+            _usersSubscription.Disposable = null;
             _rawItemSourceList.Edit(l =>
             {
                 l.Clear();
@@ -509,6 +511,7 @@ namespace Presentation.ViewModel.Picker.Team
 
         private void ShowTeamProfiles(IEnumerable<TeamProfileOptionViewModel> profiles)
         {
+            _usersSubscription.Disposable = null;
             _rawItemSourceList.Edit(l =>
             {
                 l.Clear();
@@ -567,6 +570,7 @@ namespace Presentation.ViewModel.Picker.Team
         private void ShowSelectionOptions(
             IEnumerable<SelectionModeOptionViewModel<SelectionMode>> selectionModes)
         {
+            _usersSubscription.Disposable = null;
             _rawItemSourceList.Edit(l =>
             {
                 l.Clear();
@@ -621,6 +625,7 @@ namespace Presentation.ViewModel.Picker.Team
         private readonly ReactiveUI.ReactiveCommand<IOptionViewModel, Unit> _selectItemCommand;
         private readonly ISubject<DataInputResult<TeamOptionViewModel>> _actionSubject;
         private readonly PropertyIsolationContainer _propertyIsolationContainer;
+        private readonly SerialDisposable _usersSubscription = new SerialDisposable();
 
         /// <summary>
         /// Holds the picker's navigation state, the current mode and the history stack, apart from

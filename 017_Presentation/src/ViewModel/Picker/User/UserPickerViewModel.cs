@@ -189,7 +189,7 @@ namespace Presentation.ViewModel.Picker.User
                     var selectionHistories = _propertyIsolationContainer.SelectionHistories;
                     // The top entry is the screen being left. After popping it, the new top, if
                     // there is one, is replayed to rebuild the previous list; otherwise the picker
-                    // returns to the mode options. The command can only run while the stack holds
+                    // returns to its initial screen. The command can only run while the stack holds
                     // at least one entry.
                     selectionHistories.Pop();
 
@@ -199,7 +199,10 @@ namespace Presentation.ViewModel.Picker.User
                     }
                     else
                     {
-                        ShowSelectionOptions(_pickerOptions.SelectionMode);
+                        if (!TryHandleSelectionMode(_pickerOptions.SelectionMode))
+                        {
+                            ShowSelectionOptions(_pickerOptions.SelectionMode);
+                        }
                     }
                 },
                 _propertyIsolationContainer

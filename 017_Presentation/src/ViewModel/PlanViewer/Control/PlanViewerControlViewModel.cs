@@ -759,7 +759,8 @@ namespace Presentation.ViewModel.PlanViewer.Control
                                 .DisposeWith(disposables);
 
                             this.WhenAnyValue(x => x.Drawing)
-                                .Where(d => d.Id != drawing.Id)
+                                .Skip(1)
+                                .Where(d => d?.Id != drawing.Id)
                                 .Subscribe(_ => disposables.Dispose())
                                 .DisposeWith(disposables);
                         }
@@ -818,7 +819,8 @@ namespace Presentation.ViewModel.PlanViewer.Control
                                 .DisposeWith(disposables);
 
                             this.WhenAnyValue(x => x.Drawing)
-                                .Where(d => d.Id != drawing.Id)
+                                .Skip(1)
+                                .Where(d => d?.Id != drawing.Id)
                                 .Subscribe(_ => disposables.Dispose())
                                 .DisposeWith(disposables);
                         }
@@ -872,7 +874,8 @@ namespace Presentation.ViewModel.PlanViewer.Control
                                 .DisposeWith(disposables);
 
                             this.WhenAnyValue(x => x.Drawing)
-                                .Where(d => d.Id != drawing.Id)
+                                .Skip(1)
+                                .Where(d => d?.Id != drawing.Id)
                                 .Subscribe(_ => disposables.Dispose())
                                 .DisposeWith(disposables);
                         }

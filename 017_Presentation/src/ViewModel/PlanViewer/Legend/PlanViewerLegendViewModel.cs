@@ -287,6 +287,11 @@ namespace Presentation.ViewModel.PlanViewer.Legend
                     // Nothing is replayed, so subscribers that attach after a legend is published
                     // do not receive it.
                     _planViewerLegendListViewModelSubject.OnNext(planViewerLegendListViewModel);
+                },
+                ex =>
+                {
+                    // A failed load leaves the legend unpublished instead of surfacing on the main thread.
+                    Logger.Error(ex);
                 })
                 .DisposeWith(Disposables);
         }

@@ -183,9 +183,13 @@ namespace Presentation.ViewModel.PlanViewer
             this
                 .WhenAnyValue(x => x._projectManager.CurrentProject)
                 .Where(p => p != null)
-                .Subscribe(async p =>
+                .Select(p => Observable.FromAsync(() => _drawingService.GetMainDrawingAsync(p))
+                    .Catch((Exception ex) => Observable.Empty<IDrawing>()))
+                .Switch()
+                .ObserveOn(SchedulerProvider.MainThreadScheduler)
+                .Subscribe(d =>
                 {
-                    SetRootDrawing(await _drawingService.GetMainDrawingAsync(p));
+                    SetRootDrawing(d);
                 }).DisposeWith(Disposables);
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -127,6 +128,32 @@ namespace Program.Tests.RDrive
             Assert.True(SpinWait.SpinUntil(() => { lock (_host.Uploads) return _host.Uploads.Any(u => u.Transferred == 4000); }, 5000));
             lock (_host.Uploads)
                 Assert.All(_host.Uploads, u => Assert.Equal(4000ul, u.ExpectedTranferSize));
+        }
+
+        [Fact]
+        public async Task AnArchiveWithAFolderEntryHasItsFilesPulled()
+        {
+            var resources = _server.Routes["GET resources"];
+            _server.Routes["GET resources"] = r =>
+            {
+                if (r.RequestUri.Query.Contains("page=2"))
+                    return resources(r);
+                var zip = new MemoryStream();
+                using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+                {
+                    archive.CreateEntry("DrawingImages/");
+                    using (var writer = new StreamWriter(archive.CreateEntry("DrawingImages/r1.png").Open()))
+                        writer.Write("r1");
+                }
+                var response = SyncServer.Bytes(zip.ToArray());
+                response.Headers.Add("Resource-Count", "2");
+                return response;
+            };
+
+            await RunAsync();
+
+            Assert.DoesNotContain(_host.Log, l => l.StartsWith("minor"));
+            Assert.Equal(new[] { ("r1", ResourceType.DrawingImage), ("r2", ResourceType.Document) }, _host.PulledResources.Select(r => (r.Id, r.ResourceType)));
         }
 
         private class LocalResource : IUploadableResource

@@ -465,19 +465,29 @@ namespace ApplicationService.Media.ExternalCamera.OSC
                 // test.
                 if (apiException.StatusCode >= System.Net.HttpStatusCode.InternalServerError)
                 {
-                    // Throws if the error body is not JSON, and that exception escapes from the
-                    // catch block in place of the mapped one.
-                    var errorMapper = JsonSerializer.Deserialize<ApiErrorJsonMapper>(apiException.Content);
+                    var errorMapper = ReadError(apiException.Content);
                     return new OSCServerSideException(errorMapper?.Error?.Message, e, errorMapper?.Error?.Code);
                 }
                 else if (apiException.StatusCode >= System.Net.HttpStatusCode.BadRequest)
                 {
-                    var errorMapper = JsonSerializer.Deserialize<ApiErrorJsonMapper>(apiException.Content);
+                    var errorMapper = ReadError(apiException.Content);
                     return new OSCClientSideException(errorMapper?.Error?.Message, e, errorMapper?.Error?.Code);
                 }
             }
 
             return e;
+        }
+
+        private static ApiErrorJsonMapper ReadError(string content)
+        {
+            try
+            {
+                return JsonSerializer.Deserialize<ApiErrorJsonMapper>(content);
+            }
+            catch (Exception ex) when (ex is JsonException || ex is ArgumentNullException)
+            {
+                return null;
+            }
         }
 
         private PhotoStitching ConvertPhotoStitchingString(string s)

@@ -190,14 +190,15 @@ namespace Presentation.ViewModel.FormViewer.History
         {
             base.WhenActivated(disposables);
 
-            // Picks the newest group as the default selection, but only while nothing is selected,
-            // so a user's choice survives reloads; an empty list sets it to null.
+            // Picks the newest group as the default selection, but only while nothing is selected
+            // or the selection is no longer in the list, so a user's choice survives changes that
+            // keep it; an empty list sets it to null.
             _itemSourceList.Connect()
-                .Where(_ =>
-                {
-                    return SelectedItem == null;
-                })
                 .ToCollection()
+                .Where(items =>
+                {
+                    return SelectedItem == null || !items.Contains(SelectedItem);
+                })
                 .ObserveOn(SchedulerProvider.MainThreadScheduler)
                 .Subscribe(items =>
                 {

@@ -283,7 +283,11 @@ public class ViewEditAllTypeLinkViewModel : BaseViewEditLinkViewModel {
         subcategoryObservable.CombineLatest(this.WhenAnyObservable(x => x.LinkFieldWrapper.HistoryObservable))
             .Select(x => {
                 var (subcategories, latestLinkFieldHistory) = x;
-                return ComputeLinkTypesAsync(subcategories, latestLinkFieldHistory).ToObservable();
+                return ComputeLinkTypesAsync(subcategories, latestLinkFieldHistory).ToObservable()
+                    .Catch((Exception ex) => {
+                        Logger.Debug($"Searching linked items failed: {ex}");
+                        return Observable.Empty<(int missingIssueCount, IEnumerable<LinkTypeViewModel> itemLinkTypes, IEnumerable<LinkTypeViewModel> documentLinkTypes)>();
+                    });
             })
             .Switch()
             .Subscribe(x => {

@@ -131,6 +131,10 @@ namespace Presentation.ViewModel.Picker.Location
                 // Only a pick with both a location and a point is collected.
                 if(location != null && coordinates != null)
                 {
+                    if (SelectionMode == SelectionMode.Single)
+                    {
+                        IsolationContainer.SelectedValues.Clear();
+                    }
                     IsolationContainer.SelectedValues.Add(new LocationAndCoordinateSelection() { Location = IsolationContainer.SelectedLocationOption, Coordinates = coordinates});
                     ActionObserver.OnNext(DataInputResult<IEnumerable<LocationAndCoordinateSelection>>.Set(IsolationContainer.SelectedValues));
 

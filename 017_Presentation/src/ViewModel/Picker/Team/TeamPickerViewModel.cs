@@ -177,15 +177,15 @@ namespace Presentation.ViewModel.Picker.Team
                     EventTracker.UserEvent("Back");
                     var selectionHistories = _propertyIsolationContainer.SelectionHistories;
                     // The top entry is the current screen, so it is dropped first. The new top, if
-                    // any, is shown again. With an empty stack the mode menu or options root is
-                    // rebuilt from the configured modes.
+                    // any, is shown again. With an empty stack the initial screen is rebuilt from
+                    // the configured modes.
                     selectionHistories.Pop();
 
                     if (selectionHistories.TryPeek(out var history))
                     {
                         HandleSelectionHistory(history);
                     }
-                    else
+                    else if (!TryHandleSelectionMode(_pickerOptions.SelectionMode))
                     {
                         ShowSelectionOptions(_pickerOptions.SelectionMode);
                     }

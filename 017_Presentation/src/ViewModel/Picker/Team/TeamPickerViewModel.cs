@@ -213,7 +213,8 @@ namespace Presentation.ViewModel.Picker.Team
 
                         _actionSubject.OnNext(DataInputResult<TeamOptionViewModel>.Clear);
                     },
-                    canExecute: canCleat);
+                    canExecute: canCleat)
+                .HandleException(this);
 
             _selectItemCommand = ReactiveUI.ReactiveCommand.CreateFromTask<IOptionViewModel>(
                     async vm =>

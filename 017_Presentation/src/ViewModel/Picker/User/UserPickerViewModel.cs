@@ -228,7 +228,8 @@ namespace Presentation.ViewModel.Picker.User
                                 .SelectionHistories
                                 .ObserveCount()
                                 .Select(c => c > 0),
-                            (allowed, canGoBack) => allowed && !canGoBack));
+                            (allowed, canGoBack) => allowed && !canGoBack))
+                .HandleException(this);
 
             _selectItemCommand = ReactiveCommand
                 .CreateFromTask

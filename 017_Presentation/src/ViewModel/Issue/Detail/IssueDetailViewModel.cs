@@ -361,7 +361,8 @@ namespace Presentation.ViewModel.Issue.Detail
                     EventTracker.UserEvent("Add comment");
                     return _navigationService.PresentModalAsync(() =>
                         _addIssueCommentViewModelFactory(Context, AddIssueCommentViewModel.AddIssueCommentMode.Create, null));
-                });
+                })
+                .HandleException(this);
             
             var allowChangeStatusObservable = this
                 .DeferObservableSubscriptionToFirstActivation(() =>

@@ -408,5 +408,45 @@ namespace Program.Tests.Android
             await program.PickAsync("High");
             await program.TapAsync(edit.SaveCommand);
         }
+
+        /// <summary>
+        /// A new observation's location picker, which keeps one location, keeps the one picked last: the Lobby
+        /// picked, then the Stairwell (placed on the plan first), only the Stairwell is selected when Set is tapped,
+        /// the location the observation is added at.
+        /// </summary>
+        [Fact]
+        public async Task TheNewObservationsLocationPickerKeepsTheLocationPickedLast()
+        {
+            using var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url);
+            var (page, webView) = await PlansShownAsync(program);
+            var sent = webView.EvaluatedScripts.Count;
+            await program.TapMenuItemAsync(page.ViewModel.AddLocationCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Skip(sent).Any(s => s.StartsWith("add({'type': 'location'")));
+            await program.TapAsync(page.ViewModel.PlanViewerControlViewModel.PlaceNewLocationCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Skip(sent).Contains("confirmAdd()"));
+            Send(webView, "PlanViewerConfirmAddLocation", new { X = 0.6, Y = 0.7, LocationIds = new[] { "tempLocation1" } });
+            var add = await program.ShownAsync<AddEditLocationPopupPage>(p => p.ViewModel?.Title == Strings.PlanViewerAddEditLocationCreateActionTitle);
+            program.Type("Stairwell", e => e.Placeholder == Strings.PlanViewerAddEditLocationLocationTitleLabelTitle);
+            await program.TapAsync(add.ViewModel.SaveCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => Locations(webView).Any(l => (string)l["title"] == "Stairwell"));
+            await program.TapAsync(page.ViewModel.BackCommand);
+
+            await program.TapQualityTileAsync("Observations");
+            var finder = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count > 0)).ViewModel;
+            await program.TapAsync(finder.AddItemCommand);
+            await program.PickAsync("Observation");
+            var picker = (await program.ShownAsync<TalreRen.Forms.View.Picker.Location.LocationOnDrawingPickerContentPage>()).ViewModel;
+            foreach (var location in new[] { "Lobby", "Stairwell" })
+            {
+                await program.TapAsync(picker.ChangeLocationCommand);
+                await program.PickAsync(location);
+                await program.ShownAsync<Page>(_ => picker.SelectedLocationName == location && picker.SelectedValues.Any(v => v.LocationTitle == location));
+            }
+
+            Assert.Equal(new[] { "Stairwell" }, picker.SelectedValues.Select(v => v.LocationTitle));
+            await program.TapAsync(picker.SetCommand);
+            await program.ShownAsync<IssueEditContentPage>(p => p.ViewModel != null);
+        }
     }
 }

@@ -159,7 +159,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
 		/// </summary>
 		public override IObservable<IIssueStatus> ObserveCurrentStatus() => IssueStatusService
 			.ObserveLatestIssueStatusHistory(_issueContext.Issue)
-			.Select(h => h.IssueStatus);
+			.Select(h => h?.IssueStatus);
 
 		public override IObservable<IEnumerable<BaseIssueEditFieldViewModel>> ObserveIssueEditFieldViewModels(IObservable<bool> disableField = null)
 		{

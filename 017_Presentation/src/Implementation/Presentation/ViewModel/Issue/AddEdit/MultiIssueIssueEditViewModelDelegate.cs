@@ -176,7 +176,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
       /// Only the main issue's status is observed.
       /// </summary>
       public override IObservable<IIssueStatus> ObserveCurrentStatus() => 
-         IssueStatusService.ObserveLatestIssueStatusHistory(MainIssueContext.Issue).Select(h => h.IssueStatus);
+         IssueStatusService.ObserveLatestIssueStatusHistory(MainIssueContext.Issue).Select(h => h?.IssueStatus);
 
       public override IObservable<IEnumerable<BaseIssueEditFieldViewModel>> ObserveIssueEditFieldViewModels(IObservable<bool> disableField)
       {

@@ -218,7 +218,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
 
         public IObservable<IIssueStatus> ObserveCurrentIssueStatus()
         {
-            return _issueStatusService.ObserveLatestIssueStatusHistory(_issueContext.Issue).Select(h => h.IssueStatus);
+            return _issueStatusService.ObserveLatestIssueStatusHistory(_issueContext.Issue).Select(h => h?.IssueStatus);
         }
 
         public IObservable<IIssueStatus> ObserveDefaultIssueStatus()

@@ -18,11 +18,13 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Issue
 
         public int Compare(ILinkFieldTemplate<IIssueFieldTemplate> x, ILinkFieldTemplate<IIssueFieldTemplate> y)
         {
-            // When either side or its template is null, the default object comparer decides, which
-            // puts null before non-null.
+            // When either side is null, the default object comparer decides, which puts null before
+            // non-null; a null template likewise sorts before a non-null one.
             if (x?.Template == null || y?.Template == null)
             {
-                return Comparer<object>.Default.Compare(x, y);
+                return x == null || y == null
+                    ? Comparer<object>.Default.Compare(x, y)
+                    : Comparer<bool>.Default.Compare(y.Template == null, x.Template == null);
             }
 
             IssueFieldTemplateFieldBox xFieldBox = x.Template.FieldBox;

@@ -43,11 +43,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Filte
 
             // Preset information for (sub-)list fields
             PresetInfo? presetInfo = null;
-            if (formFieldTemplate.MetaData is IListFieldTemplateMetaData)
+            if (formFieldTemplate.MetaData is IListFieldTemplateMetaData
+                && GetListFieldTree(formFieldTemplateContext) is TreeNode<IFormFieldTemplate> listFieldTree)
             {
-                // GetListFieldTree returns null when no list tree holds this field's id, and the
-                // next line reads from it without a check.
-                TreeNode<IFormFieldTemplate> listFieldTree = GetListFieldTree(formFieldTemplateContext);
                 // The preset always comes from the root of the list tree, so every nested sub-list
                 // level shares the top list's preset id.
                 string presetId = (listFieldTree.GetRoot().Data.MetaData as IListFieldTemplateMetaData)?.Preset?.Id!;

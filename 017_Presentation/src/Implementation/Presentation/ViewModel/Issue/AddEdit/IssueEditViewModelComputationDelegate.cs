@@ -413,7 +413,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit
                                     foreach (var computationCellAttribute in computationTemplate.Outputs)
                                     {
                                         // Update fields with values from computation
-                                        if (fieldTemplateVersionReferenceToIssueFieldTemplateMapping.TryGetValue(computationCellAttribute.FieldVersionReference,
+                                        if (string.IsNullOrEmpty(computationCellAttribute.FieldVersionReference) == false &&
+                                            fieldTemplateVersionReferenceToIssueFieldTemplateMapping.TryGetValue(computationCellAttribute.FieldVersionReference,
                                                                                                                  out var issueFieldTemplate))
                                         {
                                             if (fieldVersionReferenceToFieldViewModelMapping.TryGetValue(issueFieldTemplate.Id,

@@ -166,7 +166,7 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
                 .Where(x => x.valueHasChanged && !x.isFocused)
                 .Throttle(_constantProvider.FormViewerInlineEditorTextBasedFieldThrottleTimeSpan)
                 .Where(_ => !IsFocused)
-                .Select(x => PersistNewFieldValueIfValidAsync(x.value).ToObservable())
+                .Select(x => PersistNewFieldValueIfValidAsync(x.value).ToObservable().Catch(Observable.Empty<Unit>()))
                 .Switch()
                 .Subscribe()
                 .DisposeWith(Disposables);
@@ -318,9 +318,13 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
                 await SetFieldValueAsync(evaluationResult.Number);
             }
 
-            // The flag is reset only after a successful clear or set. If either call throws, the
-            // flag stays set so a later attempt can retry.
-            _propertyIsolationContainer.ValueHasChanged = false;
+            // The flag is reset only after a successful clear or set of the latest value. If either
+            // call throws, or a newer edit came in meanwhile, the flag stays set so a later attempt
+            // can retry.
+            if (_propertyIsolationContainer.NewValue == value)
+            {
+                _propertyIsolationContainer.ValueHasChanged = false;
+            }
         }
 
         #endregion Methods

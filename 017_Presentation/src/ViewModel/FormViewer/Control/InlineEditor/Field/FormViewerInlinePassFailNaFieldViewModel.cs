@@ -101,6 +101,7 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
                     }
                     return ClearFieldValueAsync().ToObservable();
                 })
+                .Select(o => o.Materialize())
                 .Switch()
                 .Subscribe(_ => {
                     // Resetting the flag stops CombineLatest from re-sending the same value when

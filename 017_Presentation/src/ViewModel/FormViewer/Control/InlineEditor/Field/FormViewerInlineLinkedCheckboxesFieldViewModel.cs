@@ -112,6 +112,7 @@ public class FormViewerInlineLinkedCheckboxesFieldViewModel : BaseFormViewerInli
                 // only the latest write resets the flag.
                 return any is true ? ClearFieldValueAsync().ToObservable() : SetFieldValueAsync(toggleValue).ToObservable();
             })
+            .Select(o => o.Materialize())
             .Switch()
             .Subscribe(_ =>
             {

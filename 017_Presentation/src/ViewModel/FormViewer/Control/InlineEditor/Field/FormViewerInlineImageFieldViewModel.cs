@@ -283,6 +283,7 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
                         return Task.CompletedTask.ToObservable();
                     }
                 })
+                .Select(o => o.Materialize())
                 .Switch()
                 .Subscribe(_ => _propertyIsolationContainer.ValueHasChanged = false)
                 .DisposeWith(disposables);

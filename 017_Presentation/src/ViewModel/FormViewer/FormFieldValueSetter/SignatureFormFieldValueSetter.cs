@@ -53,7 +53,11 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
 			FileFormatType fileFormatType = value.FileFormatType;
 			// The provider is invoked once just to measure the size. The history entry keeps the
 			// provider itself.
-			Size displayImageSize = _imageService.GetDisplayImageSize(value.ImageStreamProvider());
+			Size displayImageSize;
+			using (var imageStream = value.ImageStreamProvider())
+			{
+				displayImageSize = _imageService.GetDisplayImageSize(imageStream);
+			}
 
 			// Display dimensions become uint metadata, so they are expected to be non-negative.
 			var fieldHistoryInfo = new ImageBasedFormFieldHistoryInfo(

@@ -622,7 +622,8 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             var fileFormatType = imageWrapper.FileFormatType;
             // Opens one stream only to read the display size for the metadata. The bytes for the
             // entry are read by a separate call to the loader below.
-            var imageSize = _imageService.GetDisplayImageSize(imageWrapper.AsyncImageLoader.Invoke().Result);
+            using var imageStream = imageWrapper.AsyncImageLoader.Invoke().Result;
+            var imageSize = _imageService.GetDisplayImageSize(imageStream);
 
             var metaData = IssueFieldHistoryMetaDataFactory.CreateImageIssueFieldHistoryMetaData(fileFormatType, imageWrapper.ImageSource, (uint)imageSize.Width, (uint)imageSize.Height, imageWrapper.GeolocationCapture, IsolationContainer.DataInputInfo);
             

@@ -97,18 +97,23 @@ namespace Presentation.ViewModel.Diagnostic
                         scenario.Result = null;
                     }
 
-                    // Scenarios run one after another, never in parallel; FirstAsync waits for
-                    // each run to finish before starting the next.
-                    foreach (DiagnosticScenarioViewModel scenario in scenarios)
+                    try
                     {
-                        await scenario.RunCommand.Execute().FirstAsync();
+                        // Scenarios run one after another, never in parallel; FirstAsync waits for
+                        // each run to finish before starting the next.
+                        foreach (DiagnosticScenarioViewModel scenario in scenarios)
+                        {
+                            await scenario.RunCommand.Execute().FirstAsync();
+                        }
                     }
-
-                    // Each run already clears its own flag; this pass resets all of them again
-                    // once the whole batch is done.
-                    foreach (DiagnosticScenarioViewModel scenario in scenarios)
+                    finally
                     {
-                        scenario.RunInProgress = false;
+                        // Each run already clears its own flag; this pass resets all of them again
+                        // once the whole batch is done or a scenario has thrown.
+                        foreach (DiagnosticScenarioViewModel scenario in scenarios)
+                        {
+                            scenario.RunInProgress = false;
+                        }
                     }
                 })
                 .HandleException(this);

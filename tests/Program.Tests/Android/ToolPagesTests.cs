@@ -296,5 +296,40 @@ namespace Program.Tests.Android
             await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemSettingsTitle));
             return await program.ShownAsync<SettingsContentPage>(p => p.ViewModel.CompanyUrlViewModel.ApiUrl == _server.Url && ((ICommand)p.ViewModel.SaveCommand).CanExecute(null));
         }
+
+        /// <summary>
+        /// A filter that is no regular expression, typed in the recording session's viewer and applied,
+        /// throws nothing unhandled (which ends an app's process), and the viewer still lists the lines.
+        /// </summary>
+        [Fact]
+        public async Task AnInvalidFilterAppliedInTheRecordingViewerThrowsNothing()
+        {
+            using var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url);
+            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDebugTitle));
+            var debug = (await program.ShownAsync<DebugContentPage>()).ViewModel;
+            await program.TapAsync(debug.StartLogRecordingSessionCommand);
+            await Task.Delay(1000);
+            await program.TapAsync(debug.StopLogRecordingSessionCommand);
+            await program.TapAsync(debug.ShowLogRecordingSessionCommand);
+            var viewer = (await program.ShownAsync<LogRecordingSessionViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is LogRecordingSessionViewerViewModel.LogRecordViewModel))).ViewModel;
+
+            var unhandled = new System.Collections.Concurrent.ConcurrentQueue<Exception>();
+            EventHandler<global::Android.Runtime.RaiseThrowableEventArgs> record = (_, e) => unhandled.Enqueue(e.Exception);
+            global::Android.Runtime.AndroidEnvironment.UnhandledExceptionRaiser += record;
+            try
+            {
+                program.Type("(", e => e is SearchBar);
+                await program.TapAsync(viewer.ApplyFilterCommand);
+                await Task.Delay(1000);
+            }
+            finally
+            {
+                global::Android.Runtime.AndroidEnvironment.UnhandledExceptionRaiser -= record;
+            }
+
+            Assert.DoesNotContain(unhandled, e => e.ToString().Contains(nameof(System.Text.RegularExpressions.RegexParseException)));
+            Assert.NotEmpty(viewer.Logs);
+        }
     }
 }

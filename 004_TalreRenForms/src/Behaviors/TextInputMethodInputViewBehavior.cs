@@ -90,7 +90,7 @@ namespace TalreRen.Forms.Behaviors
         {
             // When the option is false, IsEnabled is left untouched, including a value set while
             // the option was true.
-            if (!DisableInputViewWhenNoTextInputMethodIsFound)
+            if (!DisableInputViewWhenNoTextInputMethodIsFound || View == null)
             {
                 return;
             }

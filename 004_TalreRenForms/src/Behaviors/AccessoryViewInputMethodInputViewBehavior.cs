@@ -68,7 +68,7 @@ namespace TalreRen.Forms.Behaviors
         private void UpdateTextInputAccessoryView()
         {
             var inputMethods = GetInputMethods();
-            if (inputMethods == null)
+            if (inputMethods == null || _textInputAccessoryView == null)
             {
                 return;
             }

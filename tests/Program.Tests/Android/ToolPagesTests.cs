@@ -331,5 +331,28 @@ namespace Program.Tests.Android
             Assert.DoesNotContain(unhandled, e => e.ToString().Contains(nameof(System.Text.RegularExpressions.RegexParseException)));
             Assert.NotEmpty(viewer.Logs);
         }
+
+        /// <summary>
+        /// A recording session of size zero, started on the debug page, keeps the line logged last: stopped, its
+        /// viewer lists that one line.
+        /// </summary>
+        [Fact]
+        public async Task ARecordingSessionOfSizeZeroListsTheLastLineLogged()
+        {
+            using var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url);
+            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDebugTitle));
+            var debug = (await program.ShownAsync<DebugContentPage>()).ViewModel;
+            program.Type("0", e => e.Placeholder == Strings.DebugLogRecordingSessionSizePlaceholder);
+            await program.ShownAsync<DebugContentPage>(_ => debug.LogSize == 0);
+
+            await program.TapAsync(debug.StartLogRecordingSessionCommand);
+            await Task.Delay(1000);
+            await program.TapAsync(debug.StopLogRecordingSessionCommand);
+            await program.TapAsync(debug.ShowLogRecordingSessionCommand);
+
+            var viewer = (await program.ShownAsync<LogRecordingSessionViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is LogRecordingSessionViewerViewModel.LogRecordViewModel))).ViewModel;
+            Assert.Single(viewer.Logs);
+        }
     }
 }

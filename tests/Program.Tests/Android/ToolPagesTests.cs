@@ -82,15 +82,7 @@ namespace Program.Tests.Android
         {
             using var program = RunningProgram.Start();
             await program.LaunchPadAsync(_server.Url);
-            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDebugTitle));
-            var debug = (await program.ShownAsync<DebugContentPage>()).ViewModel;
-
-            await program.TapAsync(debug.StartLogRecordingSessionCommand);
-            await Task.Delay(1000);
-            await program.TapAsync(debug.StopLogRecordingSessionCommand);
-            await program.TapAsync(debug.ShowLogRecordingSessionCommand);
-
-            var viewer = (await program.ShownAsync<LogRecordingSessionViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is LogRecordingSessionViewerViewModel.LogRecordViewModel))).ViewModel;
+            var viewer = await RecordedSessionViewerAsync(program);
             await program.TapAsync(viewer.ExportToFileCommand);
 
             string Exported() => Directory.GetFiles(program.DataFolder, "Log_*.json", SearchOption.AllDirectories).SingleOrDefault();
@@ -290,6 +282,27 @@ namespace Program.Tests.Android
             Assert.NotEmpty(Convert.FromBase64String(parts[2]));
         }
 
+        /// <summary>
+        /// The viewer of a recording session started on the debug page (of the size given, typed first) and stopped a
+        /// second later, once it lists the lines.
+        /// </summary>
+        private static async Task<LogRecordingSessionViewerViewModel> RecordedSessionViewerAsync(RunningProgram program, uint? size = null)
+        {
+            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDebugTitle));
+            var debug = (await program.ShownAsync<DebugContentPage>()).ViewModel;
+            if (size != null)
+            {
+                program.Type(size.ToString(), e => e.Placeholder == Strings.DebugLogRecordingSessionSizePlaceholder);
+                await program.ShownAsync<DebugContentPage>(_ => debug.LogSize == size);
+            }
+
+            await program.TapAsync(debug.StartLogRecordingSessionCommand);
+            await Task.Delay(1000);
+            await program.TapAsync(debug.StopLogRecordingSessionCommand);
+            await program.TapAsync(debug.ShowLogRecordingSessionCommand);
+            return (await program.ShownAsync<LogRecordingSessionViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is LogRecordingSessionViewerViewModel.LogRecordViewModel))).ViewModel;
+        }
+
         /// <summary>The settings page, once it shows the stored settings (the company URL typed at sign-in).</summary>
         private async Task<SettingsContentPage> OpenSettingsAsync(RunningProgram program)
         {
@@ -306,13 +319,7 @@ namespace Program.Tests.Android
         {
             using var program = RunningProgram.Start();
             await program.LaunchPadAsync(_server.Url);
-            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDebugTitle));
-            var debug = (await program.ShownAsync<DebugContentPage>()).ViewModel;
-            await program.TapAsync(debug.StartLogRecordingSessionCommand);
-            await Task.Delay(1000);
-            await program.TapAsync(debug.StopLogRecordingSessionCommand);
-            await program.TapAsync(debug.ShowLogRecordingSessionCommand);
-            var viewer = (await program.ShownAsync<LogRecordingSessionViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is LogRecordingSessionViewerViewModel.LogRecordViewModel))).ViewModel;
+            var viewer = await RecordedSessionViewerAsync(program);
 
             var unhandled = new System.Collections.Concurrent.ConcurrentQueue<Exception>();
             EventHandler<global::Android.Runtime.RaiseThrowableEventArgs> record = (_, e) => unhandled.Enqueue(e.Exception);
@@ -341,17 +348,8 @@ namespace Program.Tests.Android
         {
             using var program = RunningProgram.Start();
             await program.LaunchPadAsync(_server.Url);
-            await program.TapAsync(await program.ShortcutAsync(Strings.ProjectLaunchPadShortcutItemDebugTitle));
-            var debug = (await program.ShownAsync<DebugContentPage>()).ViewModel;
-            program.Type("0", e => e.Placeholder == Strings.DebugLogRecordingSessionSizePlaceholder);
-            await program.ShownAsync<DebugContentPage>(_ => debug.LogSize == 0);
+            var viewer = await RecordedSessionViewerAsync(program, 0);
 
-            await program.TapAsync(debug.StartLogRecordingSessionCommand);
-            await Task.Delay(1000);
-            await program.TapAsync(debug.StopLogRecordingSessionCommand);
-            await program.TapAsync(debug.ShowLogRecordingSessionCommand);
-
-            var viewer = (await program.ShownAsync<LogRecordingSessionViewerContentPage>(_ => program.Views.Any(v => v.BindingContext is LogRecordingSessionViewerViewModel.LogRecordViewModel))).ViewModel;
             Assert.Single(viewer.Logs);
         }
     }

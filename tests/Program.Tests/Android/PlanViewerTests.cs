@@ -81,6 +81,20 @@ namespace Program.Tests.Android
             return (page, webView);
         }
 
+        /// <summary>
+        /// A new location added from the more-actions menu and placed on the plan: the add popup, once it shows.
+        /// </summary>
+        private static async Task<AddEditLocationPopupPage> PlaceNewLocationAsync(RunningProgram program, PlanViewerContentPage page, global::Android.Webkit.WebView webView)
+        {
+            var sent = webView.EvaluatedScripts.Count;
+            await program.TapMenuItemAsync(page.ViewModel.AddLocationCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Skip(sent).Any(s => s.StartsWith("add({'type': 'location'")));
+            await program.TapAsync(page.ViewModel.PlanViewerControlViewModel.PlaceNewLocationCommand);
+            await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Skip(sent).Contains("confirmAdd()"));
+            Send(webView, "PlanViewerConfirmAddLocation", new { X = 0.6, Y = 0.7, LocationIds = new[] { "tempLocation1" } });
+            return await program.ShownAsync<AddEditLocationPopupPage>(p => p.ViewModel?.Title == Strings.PlanViewerAddEditLocationCreateActionTitle);
+        }
+
         /// <summary>The page's message to the app, as its script sends it through the bridge.</summary>
         private static void Send(global::Android.Webkit.WebView webView, string name, object data) =>
             ((WebViewWebViewDelegate.JSBridge)webView.JavascriptInterfaces["jsBridge"]).HandleMessage(JsonConvert.SerializeObject(new { Name = name, Data = JsonConvert.SerializeObject(data) }));
@@ -153,14 +167,7 @@ namespace Program.Tests.Android
                 await program.LaunchPadAsync(_server.Url);
                 var (page, webView) = await PlansShownAsync(program);
 
-                var sent = webView.EvaluatedScripts.Count;
-                await program.TapMenuItemAsync(page.ViewModel.AddLocationCommand);
-                await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Skip(sent).Any(s => s.StartsWith("add({'type': 'location'")));
-                await program.TapAsync(page.ViewModel.PlanViewerControlViewModel.PlaceNewLocationCommand);
-                await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Skip(sent).Contains("confirmAdd()"));
-                Send(webView, "PlanViewerConfirmAddLocation", new { X = 0.6, Y = 0.7, LocationIds = new[] { "tempLocation1" } });
-
-                var add = await program.ShownAsync<AddEditLocationPopupPage>(p => p.ViewModel?.Title == Strings.PlanViewerAddEditLocationCreateActionTitle);
+                var add = await PlaceNewLocationAsync(program, page, webView);
                 program.Type("Stairwell", e => e.Placeholder == Strings.PlanViewerAddEditLocationLocationTitleLabelTitle);
                 program.Type("ST-1", e => e.Placeholder == Strings.PlanViewerAddEditLocationLocationExternalReferenceLabelTitle);
                 await program.TapAsync(add.ViewModel.SaveCommand);
@@ -420,13 +427,7 @@ namespace Program.Tests.Android
             using var program = RunningProgram.Start();
             await program.LaunchPadAsync(_server.Url);
             var (page, webView) = await PlansShownAsync(program);
-            var sent = webView.EvaluatedScripts.Count;
-            await program.TapMenuItemAsync(page.ViewModel.AddLocationCommand);
-            await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Skip(sent).Any(s => s.StartsWith("add({'type': 'location'")));
-            await program.TapAsync(page.ViewModel.PlanViewerControlViewModel.PlaceNewLocationCommand);
-            await program.ShownAsync<PlanViewerContentPage>(_ => webView.EvaluatedScripts.Skip(sent).Contains("confirmAdd()"));
-            Send(webView, "PlanViewerConfirmAddLocation", new { X = 0.6, Y = 0.7, LocationIds = new[] { "tempLocation1" } });
-            var add = await program.ShownAsync<AddEditLocationPopupPage>(p => p.ViewModel?.Title == Strings.PlanViewerAddEditLocationCreateActionTitle);
+            var add = await PlaceNewLocationAsync(program, page, webView);
             program.Type("Stairwell", e => e.Placeholder == Strings.PlanViewerAddEditLocationLocationTitleLabelTitle);
             await program.TapAsync(add.ViewModel.SaveCommand);
             await program.ShownAsync<PlanViewerContentPage>(_ => Locations(webView).Any(l => (string)l["title"] == "Stairwell"));

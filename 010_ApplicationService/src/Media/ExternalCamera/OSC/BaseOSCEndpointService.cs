@@ -18,30 +18,18 @@ namespace ApplicationService.Media.ExternalCamera.OSC
                 // Must be tested before the 400 branch, since both tests use >=.
                 if ((int) apiException.StatusCode >= 500)
                 {
-                    var errorJson = ParseError(apiException.Content);
+                    var errorJson = ReadError(apiException.Content);
                     return new OSCServerSideException(errorJson?.Error?.Message, e, errorJson?.Error?.Code);
                 }
 
                 if ((int) apiException.StatusCode >= 400)
                 {
-                    var errorJson = ParseError(apiException.Content);
+                    var errorJson = ReadError(apiException.Content);
                     return new OSCClientSideException(errorJson?.Error?.Message, e, errorJson?.Error?.Code);
                 }
             }
 
             return e;
-        }
-
-        private static ApiErrorJsonMapper ParseError(string content)
-        {
-            try
-            {
-                return System.Text.Json.JsonSerializer.Deserialize<ApiErrorJsonMapper>(content);
-            }
-            catch (Exception ex) when (ex is System.Text.Json.JsonException || ex is ArgumentNullException)
-            {
-                return null;
-            }
         }
     }
 }

@@ -478,7 +478,7 @@ namespace ApplicationService.Media.ExternalCamera.OSC
             return e;
         }
 
-        private static ApiErrorJsonMapper ReadError(string content)
+        internal static ApiErrorJsonMapper ReadError(string content)
         {
             try
             {

@@ -67,26 +67,26 @@ namespace ApplicationService.Android.Media
 			{
 				try
 				{
-				var pm = ctx.PackageManager;
-				// The shared copy is only needed to build a resolvable intent, so it is deleted
-				// once the query has run.
-				var intent = PdfResultActivity.CreateIntent(ctx, pdfFilePath, out var sharedFile, out var uri);
+					var pm = ctx.PackageManager;
+					// The shared copy is only needed to build a resolvable intent, so it is deleted
+					// once the query has run.
+					var intent = PdfResultActivity.CreateIntent(ctx, pdfFilePath, out var sharedFile, out var uri);
 
-				IList<global::Android.Content.PM.ResolveInfo> list;
+					IList<global::Android.Content.PM.ResolveInfo> list;
 
-				// From API 33 the flags overload takes PackageInfoFlags; older levels take a plain
-				// int.
-				if ((int)Build.VERSION.SdkInt < 33)
-				{
-					list = pm.QueryIntentActivities(intent, 0);
-				}
-				else
-				{
-					list = pm.QueryIntentActivities(intent, global::Android.Content.PM.PackageInfoFlags.MetaData);
-				}
+					// From API 33 the flags overload takes PackageInfoFlags; older levels take a plain
+					// int.
+					if ((int)Build.VERSION.SdkInt < 33)
+					{
+						list = pm.QueryIntentActivities(intent, 0);
+					}
+					else
+					{
+						list = pm.QueryIntentActivities(intent, global::Android.Content.PM.PackageInfoFlags.MetaData);
+					}
 
-				tcs.TrySetResult(list.Count > 0);
-				sharedFile.Delete();
+					tcs.TrySetResult(list.Count > 0);
+					sharedFile.Delete();
 				}
 				catch (Exception e)
 				{
@@ -111,15 +111,15 @@ namespace ApplicationService.Android.Media
 			{
 				try
 				{
-				var pm = ctx.PackageManager;
-				var intent = PdfResultActivity.CreateIntent(ctx, configuration.FilePath, out sharedFile, out var uri);
+					var pm = ctx.PackageManager;
+					var intent = PdfResultActivity.CreateIntent(ctx, configuration.FilePath, out sharedFile, out var uri);
 
-				var pdfResultActivityIntent = new Intent(ctx, typeof(PdfResultActivity));
-				pdfResultActivityIntent.PutExtra(PdfResultActivity.ExtraIntentKey, intent);
-				pdfResultActivityIntent.PutExtra(PdfResultActivity.ExtraFilePathKey, sharedFile.Path);
-				// NewTask is needed because the context may not be an activity.
-				pdfResultActivityIntent.SetFlags(ActivityFlags.NewTask);
-				ctx.StartActivity(pdfResultActivityIntent);
+					var pdfResultActivityIntent = new Intent(ctx, typeof(PdfResultActivity));
+					pdfResultActivityIntent.PutExtra(PdfResultActivity.ExtraIntentKey, intent);
+					pdfResultActivityIntent.PutExtra(PdfResultActivity.ExtraFilePathKey, sharedFile.Path);
+					// NewTask is needed because the context may not be an activity.
+					pdfResultActivityIntent.SetFlags(ActivityFlags.NewTask);
+					ctx.StartActivity(pdfResultActivityIntent);
 				}
 				catch (Exception e)
 				{

@@ -320,28 +320,18 @@ namespace Presentation.ViewModel.DashboardViewer
             // feed into the subject is bound only while the screen is active.
             _networkAccessSubject
                 .Where(a => a == NetworkAccess.Internet)
-                .Select(x => CatchLoadParameterError(_dashboardViewerViewModelDelegate.LoadParameterAsync().ToObservable()
-                    .ObserveOn(SchedulerProvider.MainThreadScheduler)))
+                .Select(x => _dashboardViewerViewModelDelegate.LoadParameterAsync().ToObservable()
+                    .ObserveOn(SchedulerProvider.MainThreadScheduler)
+                    .Catch((Exception ex) =>
+                    {
+                        ShowLoadParameterError(ex);
+                        return Observable.Empty<IDashboardViewerParameter>();
+                    }))
                 .Switch()
                 .ObserveOn(SchedulerProvider.MainThreadScheduler)
                 .Subscribe(p =>
                 {
                     DashboardViewerParameter = p;
-                },
-                ex =>
-                {
-                    // An expired login shows a dedicated overlay message and offers sign-out. The
-                    // dialog task is not awaited so the error callback returns at once.
-                    if (ex.IsAuthenticationException())
-                    {
-                        ErrorMessage = Presentation.Resources.i18n.Strings.DashboardViewerAuthenticationExpiredOverlayErrorMessage;
-
-                        _ = ShowReauthenticationDialogAsync();
-
-                        return;
-                    }
-
-                    ErrorMessage = Presentation.Resources.i18n.Strings.DashboardViewerGeneralOverlayErrorMessage;
                 })
                 .DisposeWith(Disposables);
 
@@ -669,23 +659,25 @@ namespace Presentation.ViewModel.DashboardViewer
         #endregion
 
         #region Private members
-        private IObservable<T> CatchLoadParameterError<T>(IObservable<T> source) => source
-            .Catch((Exception ex) =>
+        /// <summary>
+        /// A failed parameter load is caught inside Switch, so a later return to Internet access
+        /// loads the parameter again.
+        /// </summary>
+        private void ShowLoadParameterError(Exception ex)
+        {
+            // An expired login shows a dedicated overlay message and offers sign-out. The
+            // dialog task is not awaited so the error callback returns at once.
+            if (ex.IsAuthenticationException())
             {
-                // An expired login shows a dedicated overlay message and offers sign-out.
-                if (ex.IsAuthenticationException())
-                {
-                    ErrorMessage = Presentation.Resources.i18n.Strings.DashboardViewerAuthenticationExpiredOverlayErrorMessage;
+                ErrorMessage = Presentation.Resources.i18n.Strings.DashboardViewerAuthenticationExpiredOverlayErrorMessage;
 
-                    _ = ShowReauthenticationDialogAsync();
+                _ = ShowReauthenticationDialogAsync();
 
-                    return Observable.Empty<T>();
-                }
+                return;
+            }
 
-                ErrorMessage = Presentation.Resources.i18n.Strings.DashboardViewerGeneralOverlayErrorMessage;
-
-                return Observable.Empty<T>();
-            });
+            ErrorMessage = Presentation.Resources.i18n.Strings.DashboardViewerGeneralOverlayErrorMessage;
+        }
 
         private void UpdateDashboardPickerOptions()
         {

@@ -251,7 +251,21 @@ namespace Presentation.ViewModel.PlanViewer
                         // Runs the delegate search off the UI thread; Switch below drops the
                         // result of any earlier search still running, so only the latest mode and
                         // text pair ever fills the list.
-                        return Task.Run(async () => await _planViewerNavigationViewModelDelegate.SearchAsync(searchMode!.Value, searchText)).ToObservable();
+                        return Task.Run(async () => await _planViewerNavigationViewModelDelegate.SearchAsync(searchMode!.Value, searchText)).ToObservable()
+                                   .Materialize()
+                                   .Do(n =>
+                                   {
+                                       if (n.Kind == NotificationKind.OnError)
+                                       {
+                                           Logger.Error(n.Exception!.ToString());
+                                           SchedulerProvider.ExecuteOnMainThreadImmediatly(() =>
+                                           {
+                                               SearchInProgress = false;
+                                           });
+                                       }
+                                   })
+                                   .Where(n => n.Kind != NotificationKind.OnError)
+                                   .Dematerialize();
                     })
                     .Switch()
                     .Subscribe(results =>
@@ -263,8 +277,8 @@ namespace Presentation.ViewModel.PlanViewer
                     l.Clear();
                     l.Add(results);
                 });
-                // SearchInProgress is cleared only after a result arrives; if the search throws,
-                // the error handler logs it, the subscription ends and the flag stays true.
+                // SearchInProgress is cleared once a result arrives; a failed search is logged and
+                // clears the flag where it is caught above, and the pipeline keeps running.
                 SchedulerProvider.ExecuteOnMainThreadImmediatly(() =>
                 {
                     SearchInProgress = false;

@@ -392,11 +392,12 @@ namespace Presentation.ViewModel.Process.AddEdit
                 .ObserveOn(SchedulerProvider.MainThreadScheduler)
                 .Subscribe(forms =>
                 {
-                    // Existing entries are replaced wholesale on each update while the new form is
-                    // left in place; inside the edit its index can shift if the number of existing
-                    // forms changes.
+                    // Existing entries are replaced wholesale on each update and the new form is
+                    // put back at its previous index, limited to the length of the list.
                     _formSourceList.Edit(l =>
                     {
+                        var currentNewForm = l.FirstOrDefault(f => f is NewFormSummaryViewModel);
+                        var currentNewFormIndex = currentNewForm != null ? l.IndexOf(currentNewForm) : -1;
                         l.RemoveMany(l.Where(x => x is ExistingFormSummaryViewModel)
                             .ToList());
                         // Forms with no received date sort after those with one of the same rank,
@@ -406,6 +407,11 @@ namespace Presentation.ViewModel.Process.AddEdit
                             {
                                 Form = f
                             })));
+                        if (currentNewForm != null)
+                        {
+                            l.Remove(currentNewForm);
+                            l.Insert(Math.Min(currentNewFormIndex, l.Count), currentNewForm);
+                        }
                     });
                 })
                 .DisposeWith(Disposables);

@@ -558,6 +558,7 @@ namespace Presentation.ViewModel.Process.Detail
 				.Subscribe()
 				.DisposeWith(Disposables);
 
+			var formAutoOpened = false;
 			formList.Connect()
 				.Transform(f => _formSummaryViewModelFactory(new FormContext
 				{
@@ -581,13 +582,15 @@ namespace Presentation.ViewModel.Process.Detail
 						// - there is a unique form available
 						if (!Context.Process.ExistsOnServer &&
 							DateTimeOffset.Now - Context.Process.CreatedDate < TimeSpan.FromSeconds(10) &&
-							forms.Count == 1)
+							forms.Count == 1 &&
+							!formAutoOpened)
 						{
 							Logger.Info("Automatically opens the only form available");
 
 							// forms.Count is 1 here, so FirstOrDefault always returns that single
 							// form and never null.
 							var formVm = forms.FirstOrDefault();
+							formAutoOpened = true;
 							_navigationService.PresentModalAsync(() => _formViewerViewModelFactory(formVm.Context));
 						}
 					},

@@ -427,7 +427,7 @@ namespace Presentation.ViewModel.Process.Summary
                     .ObserveOn(SchedulerProvider.MainThreadScheduler)
                     .Subscribe(agg =>
                     {
-                        LinkedItemCount = agg.ProcessIds.Count + agg.ProcessIds.Count;
+                        LinkedItemCount = agg.IssueIds.Count + agg.ProcessIds.Count;
                         LinkedDocumentCount = agg.DocumentIds.Count;
                     })
                     .DisposeWith(compositeDisposable);

@@ -80,8 +80,8 @@ namespace Presentation.ViewModel.Project.LaunchPad
             {
                 var list = new SourceList<ITeam>();
 
-                // Fire-and-forget load: the list stays empty until the task completes, and nothing
-                // in this subscription handles a failed load.
+                // Fire-and-forget load: the list stays empty until the task completes, and a
+                // failed load leaves it empty.
                 _userService.GetUserTeamsAsync(User)
                             .ToObservable()
                             .Subscribe(teams => list.Edit(l =>
@@ -90,7 +90,8 @@ namespace Presentation.ViewModel.Project.LaunchPad
                                 // change set with the full replacement list.
                                 l.Clear();
                                 l.AddRange(teams);
-                            }));
+                            }),
+                            _ => { });
 
                 return list;
             });

@@ -158,7 +158,7 @@ namespace Presentation.ViewModel.Project
 
                           if (storageInfo.FreeDeviceStorageSpace < _constantProvider.StorageFreeSpaceMBCritialThreshold)
                           {
-                              message = InformativeMessage.Error(Strings.ExtremelyLowStorageDetectedWarningMessage);
+                              message = InformativeMessage.Error(Strings.ExtremelyLowStorageDetectedWarningMessage, id: _lowDiskSpaceInformativeMessageId);
                           }
                           else if (storageInfo.FreeDeviceStorageSpace < _constantProvider.StorageFreeSpaceMBWarningThreshold)
                           {
@@ -167,9 +167,9 @@ namespace Presentation.ViewModel.Project
 
                           informativeMessageSourceList.Edit(l =>
                           {
-                              // Only the low-space message carries this id. The critical Error
-                              // message has no id, so it is never removed here and a new one is
-                              // added on every probe that stays below the critical threshold.
+                              // Both the low-space and the critical messages carry this id, so
+                              // at most one of them is present at a time and it is removed once
+                              // space recovers.
                               var lowDiskSpaceInformativeMessage = l.FirstOrDefault(m => m.Id == _lowDiskSpaceInformativeMessageId);
 
                               if (lowDiskSpaceInformativeMessage != null)

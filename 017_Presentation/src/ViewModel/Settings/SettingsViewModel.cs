@@ -116,14 +116,15 @@ namespace Presentation.ViewModel.Settings
 
                 // The synchronization options are copied from the loaded settings because this
                 // screen only shows the mode as formatted text and cannot edit it; if Save runs
-                // before the load completes, _settings is null and .Value throws.
+                // before the load completes, the stored settings are read now instead.
+                var loadedSettings = _settings ?? await _settingsService.GetSettingsAsync();
                 await _settingsService!.SaveAsync(new Contract.Service.Settings.Settings
                 {
                     CompanyURL = CompanyUrlViewModel.GetCompanyApiUrl(),
                     UseInAppCameraService = UseInAppCameraService,
                     SavePhotoToAlbum = SavePhotoToAlbum,
                     SaveVideoToAlbum = SaveVideoToAlbum,
-                    ProjectSynchronizationOptions = _settings!.Value.ProjectSynchronizationOptions,
+                    ProjectSynchronizationOptions = loadedSettings.ProjectSynchronizationOptions,
                     ItemDetailAutoLoadPlanViewerControl = ItemDetailAutoLoadPlanViewerControl,
                     DownsampleDrawingImage = UseDrawingImageDownsampling,
                     DrawingDownsampleImageTargetSize = DrawingDownsampleImageTargetSize,

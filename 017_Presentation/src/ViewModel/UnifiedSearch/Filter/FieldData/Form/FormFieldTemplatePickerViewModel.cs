@@ -128,6 +128,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Form
             formTemplateSourceList.Connect()
                 .StartWithEmpty()
                 .AutoRefresh(vm => vm.IsSelected, propertyChangeThrottle: TimeSpan.FromMilliseconds(200))
+                .ObserveOn(SchedulerProvider.MainThreadScheduler)
                 .Subscribe(_ =>
                 {
                     var selectedFormTemplateVM = _readOnlyFormTemplates.FirstOrDefault(vm => vm.IsSelected);

@@ -87,6 +87,9 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Issue
                                               && agg.IssueTemplate.IsPublished)
                                 .Select(agg => _issueTemplateViewModelFactory(agg.IssueTemplate)));
                         });
+                }, _ =>
+                {
+                    // If loading fails, the template list stays as it is.
                 })
                 .DisposeWith(Disposables);
 

@@ -87,6 +87,7 @@ namespace Presentation.ViewModel.UnifiedSearch.Persistence
             // pause before the lookup runs.
             this.WhenAnyValue(x => x.FiltersStateName).Merge(_existingNames.ObserveCollectionChanges().Select(_ => FiltersStateName))
                 .Throttle(_constantProvider.TextInputFilteringThrottleTimeSpan)
+                .ObserveOn(SchedulerProvider.MainThreadScheduler)
                 .Select(name => {
                     // A name not in the stored list clears the warning, and so does a null name.
                     // The warning only informs; the user can still save under a taken name.

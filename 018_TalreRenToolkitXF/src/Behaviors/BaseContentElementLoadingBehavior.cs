@@ -164,7 +164,8 @@ namespace TalreRen.Toolkit.XF.Behaviors
 
                         // Cleared only after the fade in ends, so a new IsLoading change during
                         // the fade still sees the saved content.
-                        _originalPageContent = null;
+                        if (!IsLoading)
+                            _originalPageContent = null;
                     });
                     return;
                 }

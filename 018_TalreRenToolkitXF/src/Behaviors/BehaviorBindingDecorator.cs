@@ -64,6 +64,11 @@ namespace TalreRen.Toolkit.XF.Behaviors
 
             if (propertyName == BehaviorProperty.PropertyName)
             {
+                if (Behavior != null)
+                {
+                    Behavior.BindingContext = BindingContext;
+                }
+
                 AddBehavior();
             }
         }

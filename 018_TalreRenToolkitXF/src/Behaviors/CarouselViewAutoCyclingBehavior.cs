@@ -62,6 +62,12 @@ namespace TalreRen.Toolkit.XF.Behaviors
 
         private void UpdatePeriod()
         {
+            // A period of zero or less leaves the carousel without auto cycling.
+            if (Period <= TimeSpan.Zero)
+            {
+                _timerSerialDisposable.Disposable = Disposable.Empty;
+                return;
+            }
             // The interval restarts whenever the current item changes, including manual swipes, so
             // each item gets a full Period before the next advance.
             _timerSerialDisposable.Disposable = Observable

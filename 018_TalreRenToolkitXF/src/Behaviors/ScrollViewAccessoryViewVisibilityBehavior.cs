@@ -243,8 +243,10 @@ namespace TalreRen.Toolkit.XF.Behaviors
 				if (_autoHideAccessoryViewTimer is null)
 				{
 					_autoHideAccessoryViewTimer = new Timer();
-					_autoHideAccessoryViewTimer.Elapsed += OnAutoHideAccessoryViewTimerElapsed;
 				}
+
+				_autoHideAccessoryViewTimer.Elapsed -= OnAutoHideAccessoryViewTimerElapsed;
+				_autoHideAccessoryViewTimer.Elapsed += OnAutoHideAccessoryViewTimerElapsed;
 
 				_autoHideAccessoryViewTimer.Interval = AutoHideAccessoryTimeoutDuration.TotalMilliseconds;
 				_autoHideAccessoryViewTimer.Start();
@@ -350,6 +352,8 @@ namespace TalreRen.Toolkit.XF.Behaviors
 			// restarting on every backward scroll.
 			if (_showAnimationInProgress || control.IsVisible)
 			{
+				if (!_showAnimationInProgress)
+					_autoHideAccessoryViewTimer?.Start();
 				return;
 			}
 

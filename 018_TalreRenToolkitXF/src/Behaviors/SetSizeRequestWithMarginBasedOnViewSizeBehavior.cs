@@ -60,6 +60,7 @@ namespace TalreRen.Toolkit.XF.Behaviors
 
 			if (ViewToConsider is not null)
 			{
+				ViewToConsider.PropertyChanged -= OnPropertyChanged;
 				ViewToConsider.PropertyChanged += OnPropertyChanged;
 			}
 

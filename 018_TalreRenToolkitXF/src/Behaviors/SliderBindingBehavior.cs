@@ -58,6 +58,7 @@ namespace TalreRen.Toolkit.XF.Behaviors
 
         protected override void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
+            base.OnPropertyChanged(propertyName);
 
             if (propertyName == MinimumProperty.PropertyName)
                 UpdateControlProperties();

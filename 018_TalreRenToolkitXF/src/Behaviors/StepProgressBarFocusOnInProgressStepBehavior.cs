@@ -33,7 +33,19 @@ namespace TalreRen.Toolkit.XF.Behaviors
             nameof(ScrollingTrigger),
             typeof(ScrollingTrigger),
             typeof(StepProgressBarFocusOnInProgressStepBehavior),
-            ScrollingTrigger.All);
+            ScrollingTrigger.All,
+            propertyChanging: (bindable, oldValue, newValue) =>
+            {
+                var behavior = (StepProgressBarFocusOnInProgressStepBehavior)bindable;
+                if (behavior.IsAttached)
+                    behavior.OnScrollingTriggerChanging();
+            },
+            propertyChanged: (bindable, oldValue, newValue) =>
+            {
+                var behavior = (StepProgressBarFocusOnInProgressStepBehavior)bindable;
+                if (behavior.IsAttached)
+                    behavior.OnScrollingTriggerChanged();
+            });
 
         /// <summary>
         /// Idle time after the last user scroll before the bar scrolls back to the in-progress
@@ -43,7 +55,9 @@ namespace TalreRen.Toolkit.XF.Behaviors
             nameof(NotScrolledTimeoutTimeSpan),
             typeof(TimeSpan),
             typeof(StepProgressBarFocusOnInProgressStepBehavior),
-            TimeSpan.FromSeconds(4));
+            TimeSpan.FromSeconds(4),
+            propertyChanged: (bindable, oldValue, newValue) =>
+                ((StepProgressBarFocusOnInProgressStepBehavior)bindable).UpdateNotScrolledTimeoutTimeSpan());
 
         private readonly Timer _scrollingTimeoutTimer;
 

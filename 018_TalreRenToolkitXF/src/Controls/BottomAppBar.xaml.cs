@@ -85,7 +85,7 @@ namespace TalreRen.Toolkit.XF.Controls
 			= BindableProperty.Create(
 				propertyName: nameof(Items),
 				returnType: typeof(IList),
-				defaultValue: new ObservableCollection<AppBarItem>(),
+				defaultValueCreator: bindable => new ObservableCollection<AppBarItem>(),
 				declaringType: typeof(BottomAppBar));
 
 		public BottomAppBar()

@@ -250,9 +250,9 @@ namespace TalreRen.Toolkit.XF.Controls
 
 					FloatingContainerView.TranslationY = tY;
 
-					// This uses the unclamped ti, so the percentage can go past the top lock
+					// This clamps ti only at 0, so the percentage can go past the top lock
 					// state. The check after the switch caps it.
-					ExpandedPercentage = GetPropertionDistance(ti);
+					ExpandedPercentage = GetPropertionDistance(Math.Min(0, ti));
 					break;
 
 				case GestureStatus.Completed:

@@ -92,6 +92,12 @@ namespace TalreRen.Toolkit.XF.Controls
             set => SetValue(LabelViewProperty, value);
         }
 
+        protected override void OnSizeAllocated(double width, double height)
+        {
+            base.OnSizeAllocated(width, height);
+            UpdateLabelHorizontalPosition();
+        }
+
         /// <summary>
         /// Only percentage, handle height and offset changes reposition the marker and label here.
         /// </summary>

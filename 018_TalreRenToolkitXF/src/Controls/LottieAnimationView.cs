@@ -118,6 +118,7 @@ namespace TalreRen.Toolkit.XF.Controls
             _animation = null;
 
             StopRenderringTimer();
+            _watch.Reset();
 
             if ( LottieAnimationStream == null )
             {
@@ -156,8 +157,8 @@ namespace TalreRen.Toolkit.XF.Controls
         {
             if ( _animation != null )
             {
-                // The stopwatch is never reset on reload, so a replaced animation continues from
-                // the elapsed time already accumulated.
+                // The stopwatch is reset on reload, so a replaced animation starts from its first
+                // frame.
                 if ( !_watch.IsRunning )
                 {
                     _watch.Start();

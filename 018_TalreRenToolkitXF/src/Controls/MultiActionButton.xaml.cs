@@ -250,8 +250,7 @@ namespace TalreRen.Toolkit.XF.Controls
             SelectedAction = actionButton;
 
             // The selected action's command runs only after the popup removal finishes, and is
-            // skipped if the removal faulted. The continuation has no scheduler, so the command
-            // may run off the UI thread.
+            // skipped if the removal faulted. The command itself is dispatched to the UI thread.
             HideActionListAsync().ContinueWith(t =>
             {
                 if (t.Exception != null)
@@ -261,10 +260,13 @@ namespace TalreRen.Toolkit.XF.Controls
                 // is opt-in per action and also needs CanExecute to return true.
                 if (actionButton.ExecuteCommandWhenSelected)
                 {
-                    if (actionButton.Command?.CanExecute(actionButton.CommandParameter) ?? false)
+                    Device.BeginInvokeOnMainThread(() =>
                     {
-                        actionButton.Command.Execute(actionButton.CommandParameter);
-                    }
+                        if (actionButton.Command?.CanExecute(actionButton.CommandParameter) ?? false)
+                        {
+                            actionButton.Command.Execute(actionButton.CommandParameter);
+                        }
+                    });
                 }
             });
         }

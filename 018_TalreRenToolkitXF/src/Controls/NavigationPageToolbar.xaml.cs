@@ -97,7 +97,7 @@ namespace TalreRen.Toolkit.XF.Controls
             }
 
             Grid.SetColumn(titleView, 1);
-            ContentGrid.Children.Add(titleView);
+            ContentGrid.Children.Insert(1, titleView);
         }
 
         private void AdjustTitleLabelAlignment()
@@ -119,10 +119,10 @@ namespace TalreRen.Toolkit.XF.Controls
             // than its text does not make the left edge look further left than the text is.
             double titleLabelLeftEdge = titleLabelCenterXCoord - Math.Min(titleLabel.Width, _latestTitleLabelSizeMeasurement!.Value.Width) / 2;
 
-            // If centring would push the text's left edge under the right item width, the title
-            // stays at its grid position and is left aligned; otherwise it is shifted by the
-            // offset and centred.
-            if (RightItemStackLayout.Bounds.Width > titleLabelLeftEdge + centeringOffset)
+            // Centred text is as far from either edge, so if centring would push it under the
+            // wider of the left and right items, the title stays at its grid position and is left
+            // aligned; otherwise it is shifted by the offset and centred.
+            if (Math.Max(LeftItemStackLayout.Bounds.Width, RightItemStackLayout.Bounds.Width) > titleLabelLeftEdge + centeringOffset)
             {
                 titleLabel.TranslationX = 0;
                 titleLabel.HorizontalTextAlignment = TextAlignment.Start;

@@ -79,8 +79,17 @@ namespace TalreRen.Toolkit.XF.Controls
             }
         }
 
+        private View _placedButton;
+
         private void UpdateButton()
         {
+            if (_placedButton != null && _placedButton != Button && Children.Contains(_placedButton))
+            {
+                Children.Remove(_placedButton);
+            }
+
+            _placedButton = Button;
+
             if (Button == null)
             {
                 return;

@@ -283,6 +283,12 @@ namespace TalreRen.Toolkit.XF.Controls
                     obsNotify.CollectionChanged += ItemsSource_CollectionChanged;
                 }
 
+                if (Device.RuntimePlatform == Device.iOS)
+                {
+                    CarouselView.ItemsSource = new ObservableCollection<View>(
+                        ItemsSource?.Select(t => t.Content) ?? Enumerable.Empty<View>());
+                }
+
                 OnSelectedTabIndexChanged();
             }
         }

@@ -626,7 +626,7 @@ namespace TalreRen.Toolkit.XF.Controls
                 {
                     // We need the index of the selected element to get the VisualElement handling it
                     var elementIndex = TimelineElements.IndexOf(timelineElement);
-                    var element = elementIndex < TimelineContainer.Children.Count ? TimelineContainer.Children[elementIndex] : null;
+                    var element = elementIndex >= 0 && elementIndex < TimelineContainer.Children.Count ? TimelineContainer.Children[elementIndex] : null;
 
                     if (element is null)
                     {

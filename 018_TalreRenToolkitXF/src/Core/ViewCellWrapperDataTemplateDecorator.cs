@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xamarin.Forms;
 
 namespace TalreRen.Toolkit.XF.Core
@@ -11,26 +12,33 @@ namespace TalreRen.Toolkit.XF.Core
     {
         public DataTemplate InnerDataTemplate { get; set; }
 
+        private readonly Dictionary<DataTemplate, DataTemplate> _wrappedTemplates = new Dictionary<DataTemplate, DataTemplate>();
+
         protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
         {
             if(InnerDataTemplate == null)
                 return null;
             
-            // A new template is built on every call. An inner selector is consulted when content
-            // is created, not at selection time.
-            return new DataTemplate(() =>
+            // One wrapping template is kept per selected inner template. An inner selector is
+            // consulted at selection time.
+            var selectedTemplate = InnerDataTemplate;
+            if (InnerDataTemplate is DataTemplateSelector selector)
             {
-                var selectedTemplate = InnerDataTemplate;
-                if (InnerDataTemplate is DataTemplateSelector selector)
+                selectedTemplate = selector.SelectTemplate(item, container);
+            }
+            if (!_wrappedTemplates.TryGetValue(selectedTemplate, out var wrappedTemplate))
+            {
+                wrappedTemplate = new DataTemplate(() =>
                 {
-                    selectedTemplate = selector.SelectTemplate(item, container);
-                }
-                // Content that is not a View leaves the cell's View null.
-                return new ViewCell
-                {
-                    View = selectedTemplate.CreateContent() as View,
-                };
-            });
+                    // Content that is not a View leaves the cell's View null.
+                    return new ViewCell
+                    {
+                        View = selectedTemplate.CreateContent() as View,
+                    };
+                });
+                _wrappedTemplates[selectedTemplate] = wrappedTemplate;
+            }
+            return wrappedTemplate;
         }
     }
 }

@@ -56,7 +56,7 @@ namespace TalreRen.Toolkit.XF.Effects
             if (propertyName == SuggestionTextPathProperty.PropertyName ||
                 propertyName == SuggestionTypeProperty.PropertyName)
             {
-                UpdateSuggestionToText();
+                _suggestionToText = null;
             }
         }
 

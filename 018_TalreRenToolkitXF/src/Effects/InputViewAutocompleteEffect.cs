@@ -188,8 +188,8 @@ namespace TalreRen.Toolkit.XF.Effects
             }
 
             // Runs before _isInitialized is set and also filters once, so
-            // AutocompleteSelectionProcessor and AutocompleteFilteringProcessor must already be
-            // set here; a null selection processor throws.
+            // AutocompleteFilteringProcessor must already be set here; a null selection
+            // processor is skipped.
             UpdateSuggestionsToSkip();
 
             _isInitialized = true;
@@ -350,7 +350,7 @@ namespace TalreRen.Toolkit.XF.Effects
 
             // The selection processor is told before refiltering so it can act on the new skip set
             // first.
-            AutocompleteSelectionProcessor.OnSuggestionsToSkipUpdated(_suggestionsToSkip);
+            AutocompleteSelectionProcessor?.OnSuggestionsToSkipUpdated(_suggestionsToSkip);
 
             ReprocessSuggestions();
         }

@@ -16,6 +16,8 @@ namespace TalreRen.Toolkit.XF.Effects
 
         public View AccessoryView { get; set; }
 
+        object copiedBindingContext;
+
         protected override void OnAttached()
         {
             base.OnAttached();
@@ -55,8 +57,8 @@ namespace TalreRen.Toolkit.XF.Effects
         void UpdateBindingContext()
         {
             // An accessory view that already has its own binding context is left alone. Only an
-            // unset context inherits the input view's context.
-            if (AccessoryView is null || AccessoryView.BindingContext is object)
+            // unset or previously copied context follows the input view's context.
+            if (AccessoryView is null || (AccessoryView.BindingContext is object && !ReferenceEquals(AccessoryView.BindingContext, copiedBindingContext)))
             {
                 return;
             }
@@ -65,7 +67,8 @@ namespace TalreRen.Toolkit.XF.Effects
 
             InputView inputView = (InputView)Element;
 
-            AccessoryView.BindingContext = inputView.BindingContext;
+            copiedBindingContext = inputView.BindingContext;
+            AccessoryView.BindingContext = copiedBindingContext;
         }
 
     }

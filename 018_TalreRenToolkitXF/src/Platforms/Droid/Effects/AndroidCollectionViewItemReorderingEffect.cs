@@ -22,6 +22,8 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Effects
     {
         private RecyclerView RecyclerView => Control as RecyclerView ?? Container as RecyclerView;
 
+        private ItemTouchHelper _touchHelper;
+
         private CollectionViewItemReorderingEffect Effect
         {
             get => Element.Effects.FirstOrDefault(e => e is CollectionViewItemReorderingEffect) as CollectionViewItemReorderingEffect;
@@ -67,8 +69,8 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Effects
             if(RecyclerView != null)
             {
                 var touchCallback = new RecyclerViewReorderController(this);
-                var touchHelper = new ItemTouchHelper(touchCallback);
-                touchHelper.AttachToRecyclerView(RecyclerView);
+                _touchHelper = new ItemTouchHelper(touchCallback);
+                _touchHelper.AttachToRecyclerView(RecyclerView);
 
                 var animator = RecyclerView.GetItemAnimator();
                 if(animator != null)
@@ -82,6 +84,8 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Effects
 
         protected override void OnDetached()
         {
+            _touchHelper?.AttachToRecyclerView(null);
+            _touchHelper = null;
 
         }
     }

@@ -1,6 +1,6 @@
 // Stands in for AndroidX.RecyclerView.Widget's RecyclerView, ItemTouchHelper and DividerItemDecoration: a list view
-// keeping its adapter, item animator and scroll state; a touch helper attached to it keeps its callback, which a
-// caller drives as a drag would. Nothing is drawn.
+// keeping its adapter, item animator and scroll state; a touch helper attached to it (until it is detached) keeps its
+// callback, which a caller drives as a drag would. Nothing is drawn.
 using Android.Content;
 
 namespace AndroidX.RecyclerView.Widget
@@ -73,8 +73,18 @@ namespace AndroidX.RecyclerView.Widget
 
         public Callback TouchCallback { get; }
 
+        private RecyclerView _recyclerView;
+
+        /// <summary>
+        /// Attaches to the list, leaving the one it was attached to; null only detaches.
+        /// </summary>
         public void AttachToRecyclerView(RecyclerView recyclerView)
         {
+            if (_recyclerView != null && _recyclerView.ItemTouchHelper == this)
+            {
+                _recyclerView.ItemTouchHelper = null;
+            }
+            _recyclerView = recyclerView;
             if (recyclerView != null)
             {
                 recyclerView.ItemTouchHelper = this;

@@ -14,6 +14,11 @@ namespace Android.Widget
         public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
 
         /// <summary>
+        /// The position of the first child shown; nothing is laid out, so the first.
+        /// </summary>
+        public int FirstVisiblePosition => 0;
+
+        /// <summary>
         /// Tells the ScrollStateChanged handlers of the list's new scroll state.
         /// </summary>
         public void SetScrollState(ScrollState scrollState) => ScrollStateChanged?.Invoke(this, new ScrollStateChangedEventArgs(this, scrollState));

@@ -33,6 +33,10 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Effects
         /// measured from (0,0).
         /// </summary>
         private Point _lastViewScrollPosition;
+        private int _lastRecyclerScrollX;
+        private int _lastRecyclerScrollY;
+        private int _lastListFirstPosition;
+        private int _lastListFirstTop;
 
         protected override void OnAttached()
         {
@@ -111,6 +115,16 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Effects
             var dx = e.ScrollX - e.OldScrollX;
             var dy = e.ScrollY - e.OldScrollY;
 
+            if (sender is RecyclerView scrolledView)
+            {
+                var currentScrollX = scrolledView.ComputeHorizontalScrollOffset();
+                var currentScrollY = scrolledView.ComputeVerticalScrollOffset();
+                dx = currentScrollX - _lastRecyclerScrollX;
+                dy = currentScrollY - _lastRecyclerScrollY;
+                _lastRecyclerScrollX = currentScrollX;
+                _lastRecyclerScrollY = currentScrollY;
+            }
+
             _effect.SendScrolledEventArgs(new ScrolledEventArgs(dx, dy, source));
         }
 
@@ -118,6 +132,18 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Effects
         {
             var dx = e.ScrollX - e.OldScrollX;
             var dy = e.ScrollY - e.OldScrollY;
+
+            if (sender is AbsListView listView && listView.ChildCount > 0)
+            {
+                var index = _lastListFirstPosition - listView.FirstVisiblePosition;
+                if (index >= 0 && index < listView.ChildCount)
+                {
+                    dy = _lastListFirstTop - listView.GetChildAt(index).Top;
+                }
+
+                _lastListFirstPosition = listView.FirstVisiblePosition;
+                _lastListFirstTop = listView.GetChildAt(0).Top;
+            }
 
             _effect.SendScrolledEventArgs(new ScrolledEventArgs(dx, dy, _controlScrollSource));
         }

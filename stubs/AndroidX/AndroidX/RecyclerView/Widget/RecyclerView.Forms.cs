@@ -30,6 +30,13 @@ namespace AndroidX.RecyclerView.Widget
 
         public ItemTouchHelper ItemTouchHelper { get; internal set; }
 
+        /// <summary>
+        /// Nothing is laid out, so the content is never scrolled from its start.
+        /// </summary>
+        public int ComputeHorizontalScrollOffset() => 0;
+
+        public int ComputeVerticalScrollOffset() => 0;
+
         public abstract partial class Adapter : Java.Lang.Object
         {
             public abstract int ItemCount { get; }

@@ -157,9 +157,9 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Effects
 
             public override void GetOutline(Android.Views.View view, Android.Graphics.Outline outline)
             {
-                // The outline starts at the offset but ends at the view's size, so a positive
-                // offset shrinks it. Example: offset (4,4) on 100x50 gives rect (4,4)-(100,50).
-                outline?.SetRoundRect((int)_offsetX, (int)_offsetY, view?.Width ?? 0, view?.Height ?? 0, _cornerRadius);
+                // The outline is the view's rect moved by the offset.
+                // Example: offset (4,4) on 100x50 gives rect (4,4)-(104,54).
+                outline?.SetRoundRect((int)_offsetX, (int)_offsetY, (view?.Width ?? 0) + (int)_offsetX, (view?.Height ?? 0) + (int)_offsetY, _cornerRadius);
             }
         }
     }

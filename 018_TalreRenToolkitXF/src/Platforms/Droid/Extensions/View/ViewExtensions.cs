@@ -205,11 +205,27 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Extensions.View
             private readonly GravityFlags _gravity;
             private SoftInput _originalSoftInput;
 
+            public KeyboardToolbarDialogFragment()
+            {
+            }
+
             public KeyboardToolbarDialogFragment(Window parentWindow, View contentView, GravityFlags gravity)
             {
                 _parentWindow = parentWindow;
                 _contentView = contentView;
                 _gravity = gravity;
+            }
+
+            public override void OnCreate(Bundle savedInstanceState)
+            {
+                base.OnCreate(savedInstanceState);
+                // A fragment re-created by the fragment manager has no content view to show, so
+                // it removes itself; the focus subscription creates a new one when needed.
+                if(_contentView == null)
+                {
+                    ShowsDialog = false;
+                    DismissAllowingStateLoss();
+                }
             }
 
             public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

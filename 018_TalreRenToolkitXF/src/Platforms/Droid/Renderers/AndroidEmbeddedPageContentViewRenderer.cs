@@ -42,7 +42,7 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Renderers
 
             // The embedded page's renderer does not go through normal Forms layout, so it is laid
             // out here whenever this view is.
-            if(Platform.GetRenderer(Element.Page) is IVisualElementRenderer pageRenderer)
+            if(Element?.Page != null && Platform.GetRenderer(Element.Page) is IVisualElementRenderer pageRenderer)
             {
                 pageRenderer.UpdateLayout();
             }

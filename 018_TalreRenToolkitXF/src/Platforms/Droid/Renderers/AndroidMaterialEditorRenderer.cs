@@ -309,9 +309,9 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Renderers
             }
             else
             {
-                // No positive line count means grow freely: the minimum of 1000 lines is set first
+                // No positive line count means grow freely: the minimum is reset to one line first
                 // and the maximum is then lifted to int.MaxValue, so no line cap is left in place.
-                Control.EditText.SetMinLines(1000);
+                Control.EditText.SetMinLines(1);
                 Control.EditText.SetMaxLines(int.MaxValue);
             }
         }

@@ -132,6 +132,7 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Renderers
                 UpdateLeadingIconViewMode();
                 UpdateTrailingIconViewMode();
                 UpdateClearButtonMode();
+                UpdateStrokeWidth();
                 return;
             }
 
@@ -334,7 +335,7 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Renderers
             // Stroke widths are given in device-independent units and converted to pixels,
             // truncating; for example 1.5 at density 2.75 gives 4 px.
             var density = DeviceDisplay.MainDisplayInfo.Density;
-            var strokeWidth = Control.IsFocused ? Entry.FocusedStrokeWidth : Entry.StrokeWidth;
+            var strokeWidth = EditText.IsFocused ? Entry.FocusedStrokeWidth : Entry.StrokeWidth;
             Control.BoxStrokeWidth = (int)(strokeWidth * density);
         }
 
@@ -392,11 +393,12 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Renderers
         {
             ImageSource imageSource = Entry.LeadingIcon;
 
-            // A null icon clears the drawable, but any cached _startIconDrawable stays and is
-            // reapplied by UpdateLeadingIconViewMode.
+            // A null icon clears the drawable and the cached _startIconDrawable, so
+            // UpdateLeadingIconViewMode has nothing to reapply.
             if (imageSource == null)
             {
                 Control.StartIconDrawable = null;
+                _startIconDrawable = null;
 
                 return;
             }

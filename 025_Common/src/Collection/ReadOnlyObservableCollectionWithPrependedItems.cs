@@ -74,10 +74,10 @@ namespace Common.Collection
                 case NotifyCollectionChangedAction.Add:
                     // Example: with 2 start items, an item added at backing index 0 is reported at
                     // index 2.
-                    arg = new NotifyCollectionChangedEventArgs(e.Action, e.NewItems, e.NewStartingIndex + _startItems.Length);
+                    arg = new NotifyCollectionChangedEventArgs(e.Action, ConvertItems(e.NewItems), e.NewStartingIndex + _startItems.Length);
                     break;
                 case NotifyCollectionChangedAction.Move:
-                    arg = new NotifyCollectionChangedEventArgs(e.Action, e.NewItems, e.NewStartingIndex + _startItems.Length, e.OldStartingIndex + _startItems.Length);
+                    arg = new NotifyCollectionChangedEventArgs(e.Action, ConvertItems(e.NewItems), e.NewStartingIndex + _startItems.Length, e.OldStartingIndex + _startItems.Length);
                     break;
                 case NotifyCollectionChangedAction.Remove:
                     arg = new NotifyCollectionChangedEventArgs(e.Action, e.OldItems, e.OldStartingIndex + _startItems.Length);
@@ -85,7 +85,7 @@ namespace Common.Collection
                 case NotifyCollectionChangedAction.Replace:
                     // Only the new starting index is passed on; the event args use it for both the
                     // old and the new items.
-                    arg = new NotifyCollectionChangedEventArgs(e.Action, e.NewItems, e.OldItems, e.NewStartingIndex + _startItems.Length);
+                    arg = new NotifyCollectionChangedEventArgs(e.Action, ConvertItems(e.NewItems), e.OldItems, e.NewStartingIndex + _startItems.Length);
                     break;
                 case NotifyCollectionChangedAction.Reset:
                     // Reset has no index, so the original args are passed through unchanged.
@@ -94,6 +94,11 @@ namespace Common.Collection
 
             }
             CollectionChanged?.Invoke(this, arg);
+        }
+
+        private IList ConvertItems(IList items)
+        {
+            return items?.Cast<TInputItem>().Select(_conversionDelegate).ToList();
         }
     }
 

@@ -59,22 +59,25 @@ namespace Common.Collection
         }
 
         /// <summary>
-        /// Unlike DisposableObservable, the finalizer also runs this whole path and reaches other
-        /// objects that may already be finalized.
+        /// The finalizer skips this path and does not reach other objects, which may already be
+        /// finalized or still in use.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
             if (!_disposedValue)
             {
-                _extraDisposable?.Dispose();
-                foreach (var item in _items)
+                if (disposing)
                 {
-                    item.Value.Dispose();
-                }
+                    _extraDisposable?.Dispose();
+                    foreach (var item in _items)
+                    {
+                        item.Value.Dispose();
+                    }
 
-                // Clearing after disposal leaves no disposed values reachable through the
-                // dictionary.
-                _items.Clear();
+                    // Clearing after disposal leaves no disposed values reachable through the
+                    // dictionary.
+                    _items.Clear();
+                }
                 _disposedValue = true;
             }
         }

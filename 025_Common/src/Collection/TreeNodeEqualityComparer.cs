@@ -47,7 +47,8 @@ namespace Common.Collection {
 
         public int GetHashCode(TreeNode<T> obj)
         {
-            return obj.GetHashCode();
+            // Equal nodes always share a level, so the level alone gives a consistent hash.
+            return obj == null ? 0 : obj.Level.GetHashCode();
         }
 
         private bool EqualsDepth(TreeNode<T> x, TreeNode<T> y)

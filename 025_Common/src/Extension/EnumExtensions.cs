@@ -19,6 +19,6 @@ namespace Common.Extension
         /// <param name="e">The to be inspected enumeration value</param>
         /// <returns>Returns a sequence of all set bits of the given enumeration</returns>
         public static IEnumerable<Enum> GetFlags(this Enum e)
-            => Enum.GetValues(e.GetType()).Cast<Enum>().Where(e.HasFlag);
+            => Enum.GetValues(e.GetType()).Cast<Enum>().Where(f => e.HasFlag(f) && !f.Equals(Enum.ToObject(e.GetType(), 0)));
     }
 }

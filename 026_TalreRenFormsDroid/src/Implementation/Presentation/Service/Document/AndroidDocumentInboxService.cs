@@ -123,7 +123,19 @@ namespace TalreRen.Forms.Droid.Implementation.Presentation.Service.Document
             // a single change set.
             var files = Directory.GetFiles(_documentInboxDirPath)
                     .Where(p => !new FileInfo(p).Attributes.HasFlag(FileAttributes.Hidden))
-                    .Select(p => new Document(_fileThumbnailService, p))
+                    .Select(p =>
+                    {
+                        try
+                        {
+                            return new Document(_fileThumbnailService, p);
+                        }
+                        catch (FileNotFoundException)
+                        {
+                            // The file was removed after the listing; skip it.
+                            return null;
+                        }
+                    })
+                    .Where(d => d != null)
                     .ToList();
 
             sourceList.Edit(l =>

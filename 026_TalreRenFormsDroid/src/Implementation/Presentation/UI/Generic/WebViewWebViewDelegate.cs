@@ -104,8 +104,8 @@ namespace TalreRen.Forms.Droid.Implementation.Presentation.UI.Generic
 
             webSettings.AllowFileAccess = true;
             webSettings.AllowContentAccess = true;
-            webSettings.AllowFileAccessFromFileURLs = true;
-            webSettings.AllowUniversalAccessFromFileURLs = true;
+            webSettings.AllowFileAccessFromFileURLs = false;
+            webSettings.AllowUniversalAccessFromFileURLs = false;
 
 
             _webView.SetWebViewClient(new CustomWebClient(

@@ -57,7 +57,7 @@ namespace TalreRen.Forms.Droid.Initializer
                     // OnUnbind and stop itself.
                     MainActivity.Instance.Destroyed += (_, __) =>
                     {
-                        if (_ is ContextWrapper contextWrapper)
+                        if (_ is ContextWrapper contextWrapper && _serviceConnection != null)
                         {
                             _logger.Info("Unbinding low memory foreground service...");
                             contextWrapper.UnbindService(_serviceConnection);

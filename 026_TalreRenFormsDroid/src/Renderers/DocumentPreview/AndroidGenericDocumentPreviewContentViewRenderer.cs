@@ -153,25 +153,34 @@ namespace TalreRen.Forms.Droid.Renderers.DocumentPreview
 				.Select(x =>
 				{
 					ITempFile tempFile = null;
-					// Blocks this pool thread until the async copy finishes; if the loader or the
-					// copy throws, Release is never called and WaitOne waits forever.
+					// Blocks this pool thread until the async copy finishes or fails.
 					var fileLoadedSemaphore = new Semaphore(0, 1);
 
 					// Create temp file from stream
 					Task.Run(async () =>
 					{
-						// A null loader makes the awaited value null, which throws inside the task
-						// and leaves the semaphore unreleased.
-						using (var resultStream = await x.stream?.Invoke())
+						try
 						{
-							tempFile = await FileService
-								.CreateTempFileFromStreamAsync(resultStream, () => $"{Guid.NewGuid()}.{x.fileFormat}", true);
-
+							// A null loader makes the awaited value null, which throws inside the task;
+							// the semaphore is still released and no temp file is produced.
+							using (var resultStream = await x.stream?.Invoke())
+							{
+								tempFile = await FileService
+									.CreateTempFileFromStreamAsync(resultStream, () => $"{Guid.NewGuid()}.{x.fileFormat}", true);
+							}
+						}
+						finally
+						{
 							fileLoadedSemaphore.Release();
 						}
 					});
 
 					fileLoadedSemaphore.WaitOne();
+
+					if (tempFile is null)
+					{
+						return default(DocumentInfo);
+					}
 
 					// Assigning replaces and disposes the temp file of the previous emission.
 					tempFileSerialDisposable.Disposable = tempFile;
@@ -183,6 +192,7 @@ namespace TalreRen.Forms.Droid.Renderers.DocumentPreview
 						FileFormat = x.fileFormat
 					};
 				})
+				.Where(x => x.Path is not null)
 				.Do(x =>
 				{
 					_currentDocumentInfo = x;
@@ -296,6 +306,13 @@ namespace TalreRen.Forms.Droid.Renderers.DocumentPreview
 
 		void ShowDocumentPreview(global::Android.Views.View contentView)
 		{
+			// Restores the native container if the error card replaced it.
+			if (_containerView.Parent is null)
+			{
+				DocumentPreviewContentView.Content = null;
+				AddView(_containerView);
+			}
+
 			// Only one preview is shown at a time; the previous content is removed first.
 			_containerView.RemoveAllViews();
 			_containerView.AddView(contentView, new ViewGroup.LayoutParams(

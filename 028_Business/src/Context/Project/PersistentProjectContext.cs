@@ -248,9 +248,13 @@ namespace Business.Context.Project
             await _permissionSetStorageServiceProvider(User, Project).RemoveStorageAsync();
             await _resourceService.DeleteProjectScopeResourcesAsync(User, Project);
 
-            // Deletes recursively and throws if the directory does not exist, for example when no
-            // database was ever created.
-            Directory.Delete(_businessFilePathDelegate.GetProjectContextDirectoryPath(_user, _project), true);
+            // Deletes recursively. A directory that was never created, for example when no
+            // database was ever opened, is skipped.
+            var projectContextDirectoryPath = _businessFilePathDelegate.GetProjectContextDirectoryPath(_user, _project);
+            if (Directory.Exists(projectContextDirectoryPath))
+            {
+                Directory.Delete(projectContextDirectoryPath, true);
+            }
         }
 
         public async Task ArchiveProjectComponentsAsync(   IProjectContext projectContext,

@@ -229,11 +229,11 @@ namespace Business.Daemon.Automation.Action
 
                         // With no team found in the fields, team and users stay null and the flow
                         // continues to the permission check, which receives a null team profile.
-                        if (teamId != null)
+                        if (teamId != null && realm.Find<RealmTeam>(teamId) is RealmTeam realmTeam)
                         {
-                            // teamId comes from field metadata. Realm.Find can return null for an
-                            // id with no stored team, and that null is passed on to Convert.
-                            team = _teamEntityConverter.Convert(realm.Find<RealmTeam>(teamId), conversionContext).ResolveAsync().Result;
+                            // teamId comes from field metadata. An id with no stored team is
+                            // treated like no team found, so team and users stay null.
+                            team = _teamEntityConverter.Convert(realmTeam, conversionContext).ResolveAsync().Result;
                             // Only users who are members of the resolved team are kept; null ids
                             // and non-members are dropped silently. For example, user ids [a,
                             // null, b] where only b is in the team give users = [b].

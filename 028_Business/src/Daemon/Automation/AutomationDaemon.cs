@@ -156,7 +156,7 @@ namespace Business.Daemon.Automation
 
         protected override Task StopAsyncInternal()
         {
-            _disposables.Dispose();
+            _disposables.Clear();
             Logger.Debug("Automation daemon stopped.");
             return Task.CompletedTask;
         }

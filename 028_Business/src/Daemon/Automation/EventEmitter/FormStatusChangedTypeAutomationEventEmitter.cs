@@ -42,9 +42,9 @@ namespace Business.Daemon.Automation.EventEmitter
 
         protected override IObservable<FormStatusChangedTypeAutomationEventArgument> ObserveEvents()
         {
-            // The async lambda yields one Task per entity. Switch then subscribes to the newest
-            // task only, so if a new entity arrives before the previous lookup finishes, the
-            // earlier event is dropped.
+            // The async lambda yields one Task per entity. Concat then emits the result of every
+            // task in arrival order, so no event is dropped when a new entity arrives before the
+            // previous lookup finishes.
             return _entityCreationObserver.CreatedEntityObservable.Select(async entity =>
             {
                 try
@@ -75,7 +75,7 @@ namespace Business.Daemon.Automation.EventEmitter
                     Logger.Error($"[{GetType().Name}] Entity creation observed but failed to emit event.\n" + ex);
                     return null;
                 }
-            }).Switch().Where(x => x != null);
+            }).Concat().Where(x => x != null);
         }
     }
 }

@@ -53,9 +53,8 @@ namespace Business.Daemon.Automation.EventEmitter
 		/// </summary>
 		protected override IObservable<Daemon.Automation.EventEmitter.EventArgument.IssueStatusChangedTypeAutomationEventArgument> ObserveEvents()
 		{
-			// Switch keeps only the newest lookup: if a second entry arrives before the first task
-			// completes, the first result is discarded, so bursts can yield fewer events than
-			// entries.
+			// Concat keeps every lookup and emits results in the order the entries arrived, so
+			// bursts yield one event per entry.
 			return _entityCreationObserver.CreatedEntityObservable
 			                              .Select(async entity =>
 			                              {
@@ -102,7 +101,7 @@ namespace Business.Daemon.Automation.EventEmitter
 			                              		return null;
 			                              	}
 			                              })
-			                              .Switch()
+			                              .Concat()
 			                              .Where(x => x != null);
 		}
 		

@@ -40,8 +40,8 @@ namespace Business.Implementation.EntitySynchronizer.Listener.ScanningDataInputP
 
         public void EntityCreated(IIssueFieldHistory entity)
         {
-            // Unlike the form listener, this assumes MetaData and DataInputInfo are never null.
-            if (entity.MetaData.DataInputInfo.TryGetScanningInfo(out ScanningInfo scanningInfo))
+            // Entries without MetaData or DataInputInfo carry no scanning info and are skipped.
+            if (entity.MetaData?.DataInputInfo != null && entity.MetaData.DataInputInfo.TryGetScanningInfo(out ScanningInfo scanningInfo))
             {
                 // The work is started without being awaited, so the caller returns at once and any
                 // exception inside stays on the unobserved task.

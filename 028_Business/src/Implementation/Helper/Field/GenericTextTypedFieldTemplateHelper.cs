@@ -42,7 +42,7 @@ namespace Business.Implementation.Helper.Field
                 && !multiLineMetaData.MultiLine)
             {
                 // strip any new line characters so that this single line text field displays all the text
-                valueAsString = valueAsString.Replace("\n", " ");
+                valueAsString = valueAsString?.Replace("\n", " ");
             }
 
             // For example, "a\nb" becomes "a b" on a single-line template; "\r" is kept.

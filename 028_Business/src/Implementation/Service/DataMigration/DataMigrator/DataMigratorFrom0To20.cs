@@ -642,7 +642,7 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
                     string clientIdFormat = "{0}-{1}";
                     // The client id is built as "<template code>-<number>", for example template
                     // "P" and number 7 give "P-7".
-                    newProcess.ClientId = string.Format(clientIdFormat, oldProcess.ProcessTemplateCode, oldProcess.Number);
+                    newProcess.ClientId = string.Format(clientIdFormat, newProcess.ProcessTemplateCode, oldProcess.Number);
                 }
             }
         }

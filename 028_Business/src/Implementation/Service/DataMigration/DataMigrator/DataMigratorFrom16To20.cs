@@ -92,12 +92,10 @@ namespace Business.Implementation.Service.DataMigration.DataMigrator
             {
                 dynamic oldForm = oldForms.ElementAt(index);
                 string oldRank = oldForm.Rank;
-                // Ranks without a comma, or that fail to parse, keep whatever value the new realm
-                // already holds for them.
-                if (oldRank.Contains(",")
-                    && decimal.TryParse(oldRank,
+                // Ranks that fail to parse keep whatever value the new realm already holds for them.
+                if (decimal.TryParse(oldRank,
                                         NumberStyles.Float,
-                                        frenchCulture,
+                                        oldRank.Contains(",") ? frenchCulture : CultureInfo.InvariantCulture,
                                         out decimal rank))
                     newForms.ElementAt(index).Rank = rank;
             }

@@ -165,7 +165,7 @@ namespace Business.Implementation.Synchronization
                 Id = lastAttempt.SessionId,
                 InstallationId = lastAttempt.Session.InstallationId,
                 MetaData = SynchronizationSessionMetaDataJsonWrapper
-                    .From(lastAttempt.MetaData)
+                    .From(lastAttempt.Session.MetaData)
             };
             _realmSynchronizationContext.SynchronizationHandle.SetSynchronizationSesssionId(session.Id);
             _logger.Info($"Resuming sync session {session.Id}");

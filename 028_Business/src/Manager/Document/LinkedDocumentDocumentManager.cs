@@ -107,11 +107,11 @@ namespace Business.Manager.Document
                 }
                 else
                 {
-                    // Find returns null for an unknown id, and the next line dereferences the
-                    // result without a check.
+                    // Find returns null for an unknown id, in which case no description is
+                    // returned.
                     var realmDocument = realm.Find<RealmDocument>(document.Id);
 
-                    if (realmDocument.DocumentResource.NeedSync)
+                    if (realmDocument != null && realmDocument.DocumentResource.NeedSync)
                     {
                         return _resourceIdentifier.GetResourceDescription(realmDocument, user, project);
                     }

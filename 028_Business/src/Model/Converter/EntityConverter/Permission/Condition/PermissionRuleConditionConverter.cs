@@ -386,7 +386,7 @@ namespace Business.Model.Converter.EntityConverter.Permission.Condition
         
         private IObservable<bool> EvaluateControlledByMyTeam(IObservable<IEnumerable<IController>> controllerObservable)
         {
-            return EvaluateController(controllerObservable, controller => controller?.Team?.Id == _businessContextManager.CurrentTeam?.Id)
+            return EvaluateController(controllerObservable, controller => controller?.Team?.Id != null && controller.Team.Id == _businessContextManager.CurrentTeam?.Id)
                     .Do(c => _logger.Trace($"Controlled by my team --> {c}"));
         }
 
@@ -404,7 +404,7 @@ namespace Business.Model.Converter.EntityConverter.Permission.Condition
         
         private IObservable<bool> EvaluateAssignedToMyTeam(IObservable<IEnumerable<IAssignee>> assigneeObservable)
         {
-            return EvaluateAssigne(assigneeObservable, assignee => assignee?.Team?.Id == _businessContextManager.CurrentTeam?.Id)
+            return EvaluateAssigne(assigneeObservable, assignee => assignee?.Team?.Id != null && assignee.Team.Id == _businessContextManager.CurrentTeam?.Id)
                     .Do(c => _logger.Trace($"Assigned to my team --> {c}"));
         }
         

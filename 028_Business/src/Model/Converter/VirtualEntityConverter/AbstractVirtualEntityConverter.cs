@@ -17,12 +17,12 @@ namespace Business.Model.Converter.VirtualEntityConverter
 
         protected IUnresolvedVirtualEntity<B> ToUnresolvedVirtualEntity(B entity, System.Func<Task> resolvingTaskFactory)
         {
-            // The continuation runs only on success, so a faulted or cancelled resolving task
-            // leaves the resulting task cancelled instead of yielding the entity.
+            // The continuation rethrows the outcome of a faulted or cancelled resolving task,
+            // so the resulting task carries that failure instead of yielding the entity.
             return new UnresolvedEntity<B>()
             {
                 Entity = entity,
-                ResolvingTaskFactory = () => resolvingTaskFactory().ContinueWith(t => entity, TaskContinuationOptions.OnlyOnRanToCompletion),
+                ResolvingTaskFactory = () => resolvingTaskFactory().ContinueWith(t => { t.GetAwaiter().GetResult(); return entity; }),
             };
         }
 

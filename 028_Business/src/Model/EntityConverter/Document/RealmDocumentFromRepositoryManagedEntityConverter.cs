@@ -34,7 +34,7 @@ namespace Business.Model.EntityConverter.Document
                 SyncedDate = data.SyncedDate,
                 LastModifiedDate = data.DocumentResource?.SyncedDate ?? data.DocumentResource?.CreatedDate ?? data.CreatedDate,
                 Name = Path.GetFileName(data.DisplayName?.TrimEnd('/') ?? String.Empty),
-                Path = Path.GetDirectoryName(data.DisplayName ?? string.Empty),
+                Path = Path.GetDirectoryName(data.DisplayName?.TrimEnd('/') ?? string.Empty),
                 FileSize = (int)(data.DocumentResource?.FileSize ?? 0L),
                 FileFormat = data.IsFolder ? FileFormatType.Folder : FileFormatTypeConverter.FromMimeType(data.DocumentResource.MimeType),
                 IsFolder = data.IsFolder,

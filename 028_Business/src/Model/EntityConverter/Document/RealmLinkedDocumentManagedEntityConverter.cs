@@ -19,7 +19,7 @@ namespace Business.Model.EntityConverter.Document
         }
 
         /// <summary>
-        /// LastModifiedDate uses the resource's received date and falls back to its created date.
+        /// LastModifiedDate uses the resource's received date and falls back to its created date, or to the record's created date without a resource.
         /// </summary>
         protected override LinkedDocument Create(RealmDocument data)
         {
@@ -28,7 +28,7 @@ namespace Business.Model.EntityConverter.Document
                 CreatedDate = data.CreatedDate,
                 ReceivedDate = data.ReceivedDate,
                 SyncedDate = data.SyncedDate,
-                LastModifiedDate = data.DocumentResource.ReceivedDate ?? data.DocumentResource.CreatedDate,
+                LastModifiedDate = data.DocumentResource?.ReceivedDate ?? data.DocumentResource?.CreatedDate ?? data.CreatedDate,
                 Name = System.IO.Path.GetFileName(data.DisplayName?.TrimEnd('/') ?? String.Empty),
                 FileSize = (int)(data.DocumentResource?.FileSize ?? 0L),
                 FileFormat = data.IsFolder ? Common.Contract.FileFormatType.Folder : FileFormatTypeConverter.FromMimeType(data.DocumentResource.MimeType),

@@ -174,7 +174,7 @@ namespace Business.Model.EntityConverter.Form.Field.MetaData
                             // being converted in this pass can be picked up from it.
                             unresolvedFormFieldTemplate = FormFieldTemplateEntityConverter.Convert(formFieldTemplate, conversionContext);
                             result.ParentFormFieldTemplate = unresolvedFormFieldTemplate.Entity;
-                        }).Wait();
+                        }).GetAwaiter().GetResult();
                         // Guards against the realm callback finishing without assigning the
                         // parent.
                         unresolvedFormFieldTemplate.AssertNotNull(nameof(unresolvedFormFieldTemplate));

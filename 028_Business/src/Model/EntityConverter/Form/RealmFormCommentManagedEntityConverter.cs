@@ -80,8 +80,9 @@ namespace Business.Model.EntityConverter.Form
 
             return resolve(async () =>
             {
-                // Mentioned users are not awaited here, so synchronization can begin before they
+                // Mentioned users are awaited here, so synchronization begins only after they
                 // resolve.
+                await Task.WhenAll(unresolvedMentionedUsers.ConvertAll(u => u.ResolveAsync()));
                 await Task.WhenAll(unresolvedCreatedByUser.ResolveAsync(),
                     unresolvedCreatedByTeam.ResolveAsync(),
                     replyToCommentUnresolvedEntity?.ResolveAsync() ?? Task.CompletedTask);

@@ -51,12 +51,11 @@ namespace Business.Model.EntityConverter.Form
             var unresolvedResource = _resourceEntityConverter.Convert(data.FormPageTemplateImage, conversionContext);
             entity.FormPageTemplateImageResource = unresolvedResource.Entity;
 
-            // Unlike the other converters, this one hands the entity to the synchronizer before
-            // the image resource resolves, so it is synchronized while that link is still pending.
-            return resultFactory(() =>
+            // The entity is handed to the synchronizer only after the image resource resolves.
+            return resultFactory(async () =>
             {
+                await Task.WhenAll(unresolvedResource.ResolveAsync());
                 entity.SynchronizeThrough(Synchronizer);
-                return Task.WhenAll(unresolvedResource.ResolveAsync());
             });
         }
 

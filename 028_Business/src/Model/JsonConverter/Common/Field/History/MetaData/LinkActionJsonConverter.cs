@@ -19,7 +19,7 @@ namespace Business.Model.JsonConverter.Common.Field.History.MetaData
             {
                 "add" => LinkAction.Add,
                 "remove" => LinkAction.Remove,
-                int x => (Business.Contract.Model.Common.Field.History.MetaData.LinkAction)x,
+                long x => (Business.Contract.Model.Common.Field.History.MetaData.LinkAction)x,
                 _ => LinkAction.Unknown
             };
         }

@@ -159,7 +159,7 @@ namespace Business.Module
 
             // Exposes the concrete converter type as a service so that the Func factory above can
             // build it.
-            builder.Register(c => c.Resolve<RealmResourceManagedEntityConverter>());
+            builder.RegisterType<RealmResourceManagedEntityConverter>();
 
             builder.Register(c =>
             {
@@ -215,7 +215,7 @@ namespace Business.Module
                     {
                         // The drawing set id is read from the Realm record only when the type test
                         // below passes. Otherwise an empty id is returned and no lookup is made.
-                        return (parentType.IsAssignableFrom(typeof(Business.Contract.Model.Drawing.IDrawing)) == false)
+                        return (parentType.IsAssignableFrom(typeof(Business.Contract.Model.Drawing.IDrawingSet)) == false)
                             ? ""
                             : realm.Find<RealmDrawing>(drawing.Id).DrawingSetId;
                     })),
@@ -278,9 +278,9 @@ namespace Business.Module
                         }
                         else if (parentType.IsAssignableFrom(typeof(Business.Contract.Model.Drawing.IDrawing)))
                         {
-                            // Only Form is guarded here. The Process step is dereferenced as it
-                            // stands.
-                            return status.Form?.Process.DrawingId;
+                            // Both Form and Process are null-guarded, so a missing link at either
+                            // step yields a null id.
+                            return status.Form?.Process?.DrawingId;
                         }
 
                         // Reached only when none of the branches match, which the filter above is
@@ -383,7 +383,7 @@ namespace Business.Module
                         }
                         else if (parentType.IsAssignableFrom(typeof(Business.Contract.Model.Drawing.IDrawing)))
                         {
-                            // Unlike the form variant, both Issue and Process are null-guarded, so
+                            // As in the form variant, both Issue and Process are null-guarded, so
                             // a missing link at either step yields a null id.
                             return status.Issue?.Process?.DrawingId;
                         }

@@ -342,15 +342,15 @@ namespace Business.Service
             where TEntity : IEntity
         {
             // The initial collection is loaded once and turned into one List that every later
-            // event mutates in place. Each emission hands out that same list, so a subscriber that
-            // keeps an earlier emission sees it change afterwards.
+            // event mutates in place. Each emission hands out a copy of that list, so a subscriber
+            // that keeps an earlier emission does not see it change afterwards.
             return initialCollectionFactory()
                 .ToObservable()
                 .Select(e => e.ToList())
                 .CombineLatest(entityEventOb.StartWith(default(IEntityChild<TEntity>)),
                     (initial, entityEvent) => ApplyEntityEventToEnumerable(entityEvent, initial))
                 .Where(result => result.refresh)
-                .Select(result => result.enumerable);
+                .Select(result => (IEnumerable<TEntity>)result.enumerable.ToList());
         }
 
         /// <summary>

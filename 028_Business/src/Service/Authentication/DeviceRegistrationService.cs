@@ -227,12 +227,12 @@ namespace Business.Service.Authentication
                 failed = !result;
             }
 
-            // This result overwrites the one from removing the id. If the id removal fails but
-            // this removal succeeds, failed ends up false and no exception is thrown.
+            // This result is combined with the one from removing the id. If either removal fails,
+            // failed ends up true and an exception is thrown.
             if (await _storageService.ContainsAsync(_totpConfigurationRetrievalKey))
             {
                 var result = await _storageService.RemoveAsync(_totpConfigurationRetrievalKey);
-                failed = !result;
+                failed = failed || !result;
             }
 
             if (failed)

@@ -29,7 +29,9 @@ namespace Business.Service.ContentEncryption
             using (var crypto = await CreateDecryptionOutputStreamAsync(ms))
             {
                 var original = new byte[value.Length];
-                var originalCount = crypto.Read(original, 0, value.Length);
+                var originalCount = 0;
+                int read;
+                while ((read = crypto.Read(original, originalCount, value.Length - originalCount)) > 0) originalCount += read;
                 return original.Take(originalCount).ToArray();
             }
         }
@@ -196,7 +198,8 @@ namespace Business.Service.ContentEncryption
                 using (var cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Read))
                 {
                     buffered = new byte[iv.Length];
-                    cs.Read(buffered, 0, buffered.Length);
+                    var bufferedCount = cs.Read(buffered, 0, buffered.Length);
+                    buffered = buffered.Take(bufferedCount).ToArray();
                 }
             }
             return (buffered, iv);

@@ -213,11 +213,11 @@ namespace Business.Service.Document
                         .Where(RealmLocalLinkedDocumentWhereClause(linkFieldInfo))
                         .Where(d => d.DisplayName == documentInfo.Name)
                         .FirstOrDefault();
-                    // A synced document matches when its display name ends with the given name.
-                    // This is looser than the local match above.
+                    // A synced document matches when its display name equals the given name or
+                    // ends with it as the file name after a folder path.
                     var realDocument = realm.All<RealmDocument>()
                         .Where(RealmDocumentWhereClause(linkFieldInfo))
-                        .Where(d => d.DisplayName.EndsWith(documentInfo.Name))
+                        .Where(d => d.DisplayName == documentInfo.Name || d.DisplayName.EndsWith("/" + documentInfo.Name))
                         .FirstOrDefault();
                     return (localLinkedDocument, realDocument);
                 });

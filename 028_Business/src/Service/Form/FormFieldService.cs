@@ -448,13 +448,14 @@ namespace Business.Service.Form
 		{
 			var fieldHistoryWrapper = await WrapFieldHistoryInfoAsync(form, historyInfo, createdDate);
 			IFormFieldHistory fieldHistory = null;
+			var historyStored = false;
 
 			try
 			{
 				await fieldHistoryWrapper.SaveResourceDelegate();
 
 				// Replace history Id by previous Id instead of new one to prevent from having 2 objects for the same latest history
-				RealmResource previousResourceToBeDeleted = null;
+				IResourceDescription previousResourceDescription = null;
 				var unresolvedHistory = await CurrentProjectContext.ProjectRealmService.ExecuteInRealmThreadAsync(realm =>
 				{
 					using var conversionContext = ConversionContext.CreateNew();
@@ -466,11 +467,16 @@ namespace Business.Service.Form
 					// therefore keeps one history row instead of adding a second one for the same
 					// moment.
 					realmFormFieldHistory.Id = historyToBeUpdated.Id;
+					records.OfType<RealmResource>().ToList().ForEach(r => r.ReferenceEntityId = historyToBeUpdated.Id);
 
 					// Read before the write below, because once the record is overwritten the link
 					// to the old image is lost. Null when the old entry had no image or no longer
 					// exists.
-					previousResourceToBeDeleted = realm.Find<RealmFormFieldHistory>(historyToBeUpdated.Id)?.FieldHistoryImage;
+					var previousResourceToBeDeleted = realm.Find<RealmFormFieldHistory>(historyToBeUpdated.Id)?.FieldHistoryImage;
+					if (previousResourceToBeDeleted is not null)
+					{
+						previousResourceDescription = _entityResourceIdentifier.GetResourceDescription(previousResourceToBeDeleted);
+					}
 
 					var unresolvedEntity = _formFieldHistoryEntityConverter.Convert(realmFormFieldHistory, conversionContext);
 					realm.Write(() =>
@@ -483,13 +489,12 @@ namespace Business.Service.Form
 
 					return unresolvedEntity;
 				});
+				historyStored = true;
 
 				// The old image file is deleted only after the new record is stored; if that
-				// delete throws, the catch below also removes the new image, although the record
-				// already points at it.
-				if (previousResourceToBeDeleted is not null)
+				// delete throws, the new image is kept, because the record already points at it.
+				if (previousResourceDescription is not null)
 				{
-					var previousResourceDescription = _entityResourceIdentifier.GetResourceDescription(previousResourceToBeDeleted);
 					var resourceService = CurrentProjectContext.ResourceService;
 					if (resourceService.Exists(previousResourceDescription))
 					{
@@ -505,7 +510,10 @@ namespace Business.Service.Form
 
 				try
 				{
-					await fieldHistoryWrapper.RemoveResourceDelegate();
+					if (!historyStored)
+					{
+						await fieldHistoryWrapper.RemoveResourceDelegate();
+					}
 				}
 				catch (Exception ex2)
 				{

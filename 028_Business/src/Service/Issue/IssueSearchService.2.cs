@@ -928,6 +928,7 @@ namespace Business.Service.Issue
                                         Meta = null,
                                         NeedSync = false,
                                         SyncedDate = DateTimeOffset.MinValue,
+                                        ReceivedDate = DateTimeOffset.MinValue,
                                         Value = null,
 
                                         Issue = x.Issue,
@@ -939,9 +940,8 @@ namespace Business.Service.Issue
                                         IssueFieldVersionReference = x.IssueFieldTemplate.VersionReference
                                     }).ToList();
 
-                            // The synthetic entries have CreatedDate MinValue and no ReceivedDate.
-                            // Since a missing ReceivedDate sorts as MaxValue, a synthetic entry
-                            // can win against real entries that do have a ReceivedDate.
+                            // The synthetic entries have CreatedDate and ReceivedDate MinValue,
+                            // so they sort as the oldest entry and real entries win when present.
                             queryResults = queryResults.Concat(createHistoryForEmptyIssueFieldTemplateId).ToList();
                         }
 
@@ -986,7 +986,13 @@ namespace Business.Service.Issue
                                 // JSON, not from Value. A time part, when present, is added to the
                                 // parsed date. For example, a date of 2020-01-02 and a time of
                                 // 13:30 give that day at 13:30.
-                                if (predicateFieldDataCondition.FieldValueType == typeof(DateTime))
+                                if ((predicateFieldDataCondition.FieldValueType == typeof(DateTime) ||
+                                     predicateFieldDataCondition.FieldValueType == typeof(TimeSpan)) &&
+                                    string.IsNullOrEmpty(h.Meta))
+                                {
+                                    return false;
+                                }
+                                else if (predicateFieldDataCondition.FieldValueType == typeof(DateTime))
                                 {
                                     var metaData = JObject.Parse(h.Meta);
                                     var date = metaData["date"]?.ToString();

@@ -56,9 +56,11 @@ namespace Business.Service.Issue
                 // null Value, so an empty-value condition can match them too.
                 if (predicateFieldDataCondition.EvaluateForEmptyValue)
                 {
+                    var issueIdsWithHistory = new HashSet<string>(issueFieldHistories.Select(h => h.IssueId));
                     var missingValueFieldHistories = projectRealm.Set<RealmIssue>()
                         .Where(f => f.IssueTemplate.Code == fieldIdentifier.EntityTemplateCode)
                         .ToList()
+                        .Where(i => !issueIdsWithHistory.Contains(i.Id))
                         .SelectMany(i => projectRealm.All<RealmIssueFieldTemplate>()
                             .Where(fft => fft.IssueTemplateId == i.IssueTemplate.Id
                                           && fft.VersionReference == fieldIdentifier.VersionReference)
@@ -88,9 +90,8 @@ namespace Business.Service.Issue
                             IssueFieldVersionReference = x.IssueFieldTemplate.VersionReference
                         });
 
-                    // Synthetic entries carry the minimum CreatedDate, so for an issue that has
-                    // real history they sort after every real entry within the same ReceivedDate
-                    // key.
+                    // Synthetic entries are added only for issues without real history, so they
+                    // never compete with real entries.
                     issueFieldHistories = issueFieldHistories.Concat(missingValueFieldHistories).ToList();
                 }
 
@@ -138,6 +139,13 @@ namespace Business.Service.Issue
                     lastVersionOfIssueFieldHistories.Where(h =>
                     {
                         object value = null;
+
+                        if ((predicateFieldDataCondition.FieldValueType == typeof(DateTime)
+                             || predicateFieldDataCondition.FieldValueType == typeof(TimeSpan))
+                            && string.IsNullOrEmpty(h.Meta))
+                        {
+                            return false;
+                        }
 
                         // Dates are read from Meta rather than Value. A "date" part, such as
                         // "2020-01-02", plus an optional "time" part, such as "10:30", gives

@@ -209,7 +209,10 @@ namespace Business.Service.LinkField
 				})
 				.DisposeMany()
 				.ToCollection()
-				.SelectMany(c => c.CombineLatest())
+				.Select(c => c.Count == 0
+					? Observable.Return<IList<Contract.Service.LinkField.IAggregatedLink>>(new List<Contract.Service.LinkField.IAggregatedLink>())
+					: c.CombineLatest())
+				.Switch()
 				.Select(c =>
 				{
 					var allIssueIds = new HashSet<string>();

@@ -209,7 +209,7 @@ namespace Business.Service.Permission
                                    })
                                    .Any(e => e.Value(t));
 
-                    cache.Add(t, matches);
+                    cache[t] = matches;
                 }
 
                 return matches;

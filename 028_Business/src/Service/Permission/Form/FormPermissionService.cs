@@ -109,7 +109,7 @@ namespace Business.Service.Permission.Form
                                                 // The current status is checked again each time the
                                                 // filter runs, because it can change after the
                                                 // filter was built.
-                                                if (context.FormLatestFormStatusHistory?.FormStatus.IsTerminal != true)
+                                                if (context.FormLatestFormStatusHistory?.FormStatus?.IsTerminal != true)
                                                     return false;
                                                 if (!reopenOptionFilter(entity))
                                                     return false;
@@ -132,7 +132,7 @@ namespace Business.Service.Permission.Form
                                 {
                                     // Closing is not offered once the current status is already
                                     // final.
-                                    if (context.FormLatestFormStatusHistory?.FormStatus.IsTerminal == true)
+                                    if (context.FormLatestFormStatusHistory?.FormStatus?.IsTerminal == true)
                                         return false;
                                     // Close may only target final statuses. Entities that are not
                                     // IFormStatus go straight to the rule filter.
@@ -155,7 +155,7 @@ namespace Business.Service.Permission.Form
                                 {
                                     // Status changes are not offered while the current status is
                                     // final; Reopen handles that case.
-                                    if (context.FormLatestFormStatusHistory?.FormStatus.IsTerminal == true)
+                                    if (context.FormLatestFormStatusHistory?.FormStatus?.IsTerminal == true)
                                         return false;
                                     // ChangeStatus may only target non-final statuses, so closing
                                     // stays under the Close action.

@@ -212,7 +212,8 @@ namespace Business.Service.Process
                                         return acc;
                                     }
 
-                                    var weigthing = formTemplateTotalFieldWeigthingMapping[p.FormTemplateId] ?? 0;
+                                    formTemplateTotalFieldWeigthingMapping.TryGetValue(p.FormTemplateId, out var mappedWeigthing);
+                                    var weigthing = mappedWeigthing ?? 0;
 
                                     // With weightings 30 and 10 (total 40) and percentages 50 and
                                     // 100, the result is 50*30/40 + 100*10/40 = 37.5 + 25 = 62.5.

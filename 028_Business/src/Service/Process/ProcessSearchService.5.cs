@@ -119,7 +119,7 @@ namespace Business.Service.Process
                 // A form counts as empty when its template has the field and its latest value is
                 // not non-empty. One process can match through any of its forms.
                 var processesIdsWhereFieldEmpty = new HashSet<string>(projectRealm.All<RealmForm>().ToList().Where(
-                    f => emptyFieldFormTemplateIds.Contains(f.FormTemplateId) && !nonEmptyValueFormIds.Contains(f.Id)).Select(f => f.Process.Id));
+                    f => emptyFieldFormTemplateIds.Contains(f.FormTemplateId) && !nonEmptyValueFormIds.Contains(f.Id) && f.Process != null).Select(f => f.Process.Id));
                 if (processesWhereEmpty == null)
                     processesWhereEmpty = new HashSet<string>(processesIdsWhereFieldEmpty);
                 else

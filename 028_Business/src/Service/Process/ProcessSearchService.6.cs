@@ -82,7 +82,7 @@ namespace Business.Service.Process
 					.GroupBy(h => h.FormId)
 					//selecting only one record per entity, and more particularly the latest
 					.Select(g => g
-					.OrderByDescending(h => h.ReceivedDate ?? DateTimeOffset.MaxValue).ThenByDescending(h => h.CreatedDate)
+					.OrderBy(h => h.Id == null).ThenByDescending(h => h.ReceivedDate ?? DateTimeOffset.MaxValue).ThenByDescending(h => h.CreatedDate)
 					.FirstOrDefault());
 
 
@@ -123,6 +123,11 @@ namespace Business.Service.Process
 						// and escape the query.
 						if (predicateFieldDataCondition.FieldValueType == typeof(DateTime))
 						{
+							if (string.IsNullOrEmpty(h.Meta))
+							{
+								return false;
+							}
+
 							var meta = JObject.Parse(h.Meta);
 
 							var date = meta["date"]?.ToString();
@@ -139,6 +144,11 @@ namespace Business.Service.Process
 						}
 						else if (predicateFieldDataCondition.FieldValueType == typeof(TimeSpan))
 						{
+							if (string.IsNullOrEmpty(h.Meta))
+							{
+								return false;
+							}
+
 							var meta = JObject.Parse(h.Meta);
 
 							var time = TimeSpan.Parse(meta["time"]?.ToString());

@@ -640,6 +640,7 @@ namespace Business.Service.Process
                                 FormFieldTemplateId = x.FormFieldTemplate.Id,
                                 Meta = null,
                                 NeedSync = false,
+                                ReceivedDate = DateTimeOffset.MinValue,
                                 SyncedDate = DateTimeOffset.MinValue,
                                 Value = null,
                                 VersionReference = x.FormFieldTemplate.VersionReference
@@ -672,6 +673,11 @@ namespace Business.Service.Process
                         .Where(h =>
                         {
                             object typedFieldValue = null;
+                            if ((predicateFieldDataCondition.FieldValueType == typeof(DateTime) || predicateFieldDataCondition.FieldValueType == typeof(TimeSpan)) && h.Meta is null)
+                            {
+                                return false;
+                            }
+
                             // DateTime values are read from the JSON in Meta, not from Value.
                             // "date" is required, and "time", when present, is added as an offset.
                             // For example, a date plus time "08:30" gives that day at 08:30.

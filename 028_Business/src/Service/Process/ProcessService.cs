@@ -299,7 +299,7 @@ namespace Business.Service.Process
           // run against a live result while it is being iterated.
           foreach (var profile in profiles.ToList())
           {
-            var templates = realm.All<RealmProcessTemplate>().Where(t => t.Code == profile.ProcessTemplateCode && t.Current == true);
+            var templates = realm.All<RealmProcessTemplate>().Where(t => t.Code == profile.ProcessTemplateCode && t.Current == true && t.IsPublished == true);
             if (subcategory != null)
             {
               var subcategoryId = subcategory.Id;

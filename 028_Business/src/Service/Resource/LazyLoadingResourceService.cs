@@ -40,6 +40,11 @@ namespace Business.Service.Resource
 		/// </summary>
 		private readonly IDictionary<string, SemaphoreSlim> _downloadInProgressSempahoreSlimMapping;
 		/// <summary>
+		/// Number of lazy loads using each semaphore entry; guarded by the lock on
+		/// <see cref="_downloadInProgressSempahoreSlimMapping"/>.
+		/// </summary>
+		private readonly IDictionary<string, int> _downloadInProgressUsageCount = new Dictionary<string, int>();
+		/// <summary>
 		/// Set after an authentication failure and cleared on each AuthenticationSucessful
 		/// notification, so downloads resume after the next login.
 		/// </summary>
@@ -220,12 +225,14 @@ namespace Business.Service.Resource
 					lazyLoadSemaphore = new SemaphoreSlim(1);
 					_downloadInProgressSempahoreSlimMapping.Add(resourceCacheKey, lazyLoadSemaphore);
 				}
+				_downloadInProgressUsageCount.TryGetValue(resourceCacheKey, out var usageCount);
+				_downloadInProgressUsageCount[resourceCacheKey] = usageCount + 1;
 			}
 
 			try
 			{
 				// Acquired inside try, so the finally block always runs Release and removes the
-				// entry, on success, early return or exception alike.
+				// entry once no other lazy load uses it, on success, early return or exception alike.
 				await lazyLoadSemaphore.WaitAsync();
 
 				// Checked again after acquiring, because a concurrent caller may have finished the
@@ -261,7 +268,16 @@ namespace Business.Service.Resource
 			{
 				lock (_downloadInProgressSempahoreSlimMapping)
 				{
-					_downloadInProgressSempahoreSlimMapping.Remove(resourceCacheKey);
+					var remaining = _downloadInProgressUsageCount[resourceCacheKey] - 1;
+					if (remaining == 0)
+					{
+						_downloadInProgressUsageCount.Remove(resourceCacheKey);
+						_downloadInProgressSempahoreSlimMapping.Remove(resourceCacheKey);
+					}
+					else
+					{
+						_downloadInProgressUsageCount[resourceCacheKey] = remaining;
+					}
 				}
 
 				lazyLoadSemaphore.Release();

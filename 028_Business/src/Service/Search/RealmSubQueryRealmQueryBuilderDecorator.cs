@@ -120,11 +120,12 @@ namespace Business.Service.Search
                 }
             }
 
-            // The linked history filters are not set here, so they are null on the built filter.
+            // The built filter carries the edited copies of every filter list.
             var tempFilter = new StaticFilter<TEntity>
             {
                 AttributeFilters = newFilters,
                 LinkedEntityAttributeFilters = newLinkedEntityFilters,
+                LinkedHistoryEntityAttributeFilters = newLinkedHistoryEntityFilters,
                 PredicateFieldDataConditionFilters = newPredicateFieldFilters,
                 UnaryFieldDataConditionFilters = newUnaryFieldFilters
             };

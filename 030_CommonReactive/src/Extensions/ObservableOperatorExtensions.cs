@@ -172,60 +172,64 @@ namespace Common.Reactive.Extensions
             this IObservable<TResult> observable,
             IObservable<Unit> whenObservable)
         {
-            // The subject forwards values until the when-observable fires; after that, callers
-            // subscribed to the result get no completion signal.
-            var subject = new Subject<TResult>();
-            IDisposable subscription = null;
+            return Observable.Create<TResult>(observer =>
+            {
+                // The subject forwards values until the when-observable fires; after that, callers
+                // subscribed to the result receive a completion signal.
+                var subject = new Subject<TResult>();
+                var resultSubscription = subject.Subscribe(observer);
+                IDisposable subscription = null;
 
-            // When the when-observable emits, dispose the main observable subscription
-            // and the subject
-            whenObservable.Select(_ => true)
-                .FirstOrDefaultAsync()
-                .Where(isFromWhenObservable => isFromWhenObservable)
-                .Subscribe(_ =>
+                // When the when-observable emits, dispose the main observable subscription
+                // and complete the subject
+                var whenSubscription = whenObservable.Select(_ => true)
+                    .FirstOrDefaultAsync()
+                    .Where(isFromWhenObservable => isFromWhenObservable)
+                    .Subscribe(_ =>
+                        {
+                            // The subscription may still be null if the when-observable fires
+                            // synchronously before the main subscribe below.
+                            subscription?.Dispose();
+                            subject.OnCompleted();
+                        },
+                        ex => subject.OnError(ex));
+
+                // Each callback checks IsDisposed first because calling OnNext on a disposed subject
+                // throws.
+                subscription = observable.Subscribe(
+                    value =>
                     {
-                        // The subscription may still be null if the when-observable fires
-                        // synchronously before the main subscribe below.
-                        subscription?.Dispose();
-                        subject.Dispose();
+                        if (subject.IsDisposed)
+                        {
+                            subscription?.Dispose();
+                            return;
+                        }
+
+                        subject.OnNext(value);
                     },
-                    ex => subject.OnError(ex));
-
-            // Each callback checks IsDisposed first because calling OnNext on a disposed subject
-            // throws.
-            subscription = observable.Subscribe(
-                value =>
-                {
-                    if (subject.IsDisposed)
+                    ex =>
                     {
-                        subscription?.Dispose();
-                        return;
-                    }
+                        if (subject.IsDisposed)
+                        {
+                            subscription?.Dispose();
+                            return;
+                        }
 
-                    subject.OnNext(value);
-                },
-                ex =>
-                {
-                    if (subject.IsDisposed)
+                        subject.OnError(ex);
+                    },
+                    () =>
                     {
-                        subscription?.Dispose();
-                        return;
-                    }
+                        if (subject.IsDisposed)
+                        {
+                            subscription?.Dispose();
+                            return;
+                        }
 
-                    subject.OnError(ex);
-                },
-                () =>
-                {
-                    if (subject.IsDisposed)
-                    {
-                        subscription?.Dispose();
-                        return;
-                    }
+                        subject.OnCompleted();
+                    });
 
-                    subject.OnCompleted();
-                });
-
-            return subject.AsObservable();
+                return new CompositeDisposable(resultSubscription, whenSubscription, subscription);
+            });
         }
 
         public static IObservable<TResult> Share<TResult>(

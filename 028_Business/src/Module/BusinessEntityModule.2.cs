@@ -605,7 +605,7 @@ namespace Business.Module
                         else if (parentType.IsAssignableFrom(typeof(IProcess)))
                             return ownedHistory.Form?.ProcessId;
                         else if (parentType.IsAssignableFrom(typeof(IDrawing)))
-                            return ownedHistory.Form?.Process.DrawingId;
+                            return ownedHistory.Form?.Process?.DrawingId;
 
                         return null;
                     }),
@@ -893,9 +893,9 @@ namespace Business.Module
                         else if (parentType.IsAssignableFrom(typeof(IProcess)))
                             return ownedFormStatusHistory.Form?.ProcessId;
                         else if (parentType.IsAssignableFrom(typeof(IDrawing)))
-                            return ownedFormStatusHistory.Form?.Process.DrawingId;
+                            return ownedFormStatusHistory.Form?.Process?.DrawingId;
                         else if (parentType.IsAssignableFrom(typeof(ILocation)))
-                            return ownedFormStatusHistory.Form?.Process.LocationId;
+                            return ownedFormStatusHistory.Form?.Process?.LocationId;
 
                         return null;
                     }),

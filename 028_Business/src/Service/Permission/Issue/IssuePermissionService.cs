@@ -106,7 +106,7 @@ namespace Business.Service.Permission.Issue
                                 // The latest status is read again on every call, because the
                                 // context can change after this filter was built; it only passes
                                 // while the issue is still terminal.
-                                if(((IIssuePermissionContext)context).IssueLatestIssueStatusHistory?.IssueStatus.IsTerminal != true) return false;
+                                if(((IIssuePermissionContext)context).IssueLatestIssueStatusHistory?.IssueStatus?.IsTerminal != true) return false;
                                 if(!reopenOptionFilter(entity)) return false;
                                 return closeOptionFilter(entity) || changeStatusOptionFilter(entity);
                             });
@@ -121,7 +121,7 @@ namespace Business.Service.Permission.Issue
                     .Select(f => new Func<T, bool>(entity =>
                     {
                         // A closed issue offers no close targets.
-                        if(((IIssuePermissionContext)context).IssueLatestIssueStatusHistory?.IssueStatus.IsTerminal == true) return false;
+                        if(((IIssuePermissionContext)context).IssueLatestIssueStatusHistory?.IssueStatus?.IsTerminal == true) return false;
                         // Close may only pick terminal statuses.
                         if(entity is Business.Contract.Model.Issue.Status.IIssueStatus status && !status.IsTerminal) return false;
                         return f(entity);
@@ -134,7 +134,7 @@ namespace Business.Service.Permission.Issue
                     .Select(f => new Func<T, bool>(entity =>
                     {
                         // A closed issue offers no status changes; it must be reopened first.
-                        if(((IIssuePermissionContext)context).IssueLatestIssueStatusHistory?.IssueStatus.IsTerminal == true) return false;
+                        if(((IIssuePermissionContext)context).IssueLatestIssueStatusHistory?.IssueStatus?.IsTerminal == true) return false;
                         // ChangeStatus may only pick non-terminal statuses; terminal ones belong
                         // to Close.
                         if(entity is Business.Contract.Model.Issue.Status.IIssueStatus status && status.IsTerminal) return false;

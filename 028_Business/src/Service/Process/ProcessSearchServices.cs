@@ -588,7 +588,7 @@ namespace Business.Service.Process
                     var formTemplateIds = new HashSet<string>(new ExtendedRealmQuery<RealmFormFieldTemplate>(projectRealm).Where(ft => ft.FormTemplate.Code == fieldIdentifier.EntityTemplateCode && ft.VersionReference == fieldIdentifier.VersionReference).ToList().GroupBy(ft => ft.FormTemplateId).Select(g => g.Key));
                     // A process counts as empty if any one of its forms lacks the value, even when
                     // its other forms have it.
-                    var processesWithEmptyField = new HashSet<string>(projectRealm.All<RealmForm>().ToList().Where(f => formTemplateIds.Contains(f.FormTemplateId) && !formsWithNotEmptyField.Contains(f.Id)).Select(f => f.Process.Id));
+                    var processesWithEmptyField = new HashSet<string>(projectRealm.All<RealmForm>().ToList().Where(f => formTemplateIds.Contains(f.FormTemplateId) && !formsWithNotEmptyField.Contains(f.Id) && f.Process != null).Select(f => f.Process.Id));
                     if (matchingIds is null)
                     {
                         matchingIds = new HashSet<string>(processesWithEmptyField);

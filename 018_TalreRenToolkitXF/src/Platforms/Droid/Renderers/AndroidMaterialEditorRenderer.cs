@@ -115,11 +115,10 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Renderers
         {
             base.OnElementPropertyChanged(sender, e);
 
-            // Focus changes return here after the clear button update, so the IsFocused test in
-            // the stroke width branch below is never reached.
             if (e.PropertyName == VisualElement.IsFocusedProperty.PropertyName)
             {
                 UpdateClearButtonMode();
+                UpdateStrokeWidth();
                 return;
             }
             if (e.PropertyName == MaterialEditor.EditorTypeProperty.PropertyName)
@@ -244,7 +243,7 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Renderers
 
             var metrics = DeviceDisplay.MainDisplayInfo;
             var density = metrics.Density;
-            var strokeWidth = Control.IsFocused ? Editor.FocusedStrokeWidth : Editor.StrokeWidth;
+            var strokeWidth = EditText.IsFocused ? Editor.FocusedStrokeWidth : Editor.StrokeWidth;
             // Stroke widths are in device-independent units; with a density of 2.5, a width of 2
             // becomes 5 pixels.
             Control.BoxStrokeWidth = (int)(strokeWidth * density);

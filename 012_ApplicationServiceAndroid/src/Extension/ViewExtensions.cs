@@ -367,11 +367,27 @@ namespace ApplicationService.Android.Extension
       private SoftInput _originalSoftInput;
 
 
+      public KeyboardToolbarDialogFragment()
+      {
+      }
+
       public KeyboardToolbarDialogFragment(global::Android.Views.Window parentWindow, global::Android.Views.View contentView, GravityFlags gravity)
       {
         _parentWindow = parentWindow;
         _contentView = contentView;
         _gravity = gravity;
+      }
+
+      public override void OnCreate(global::Android.OS.Bundle savedInstanceState)
+      {
+        base.OnCreate(savedInstanceState);
+        // A fragment re-created by the fragment manager has no content view to show, so it
+        // removes itself; the focus subscription creates a new one when needed.
+        if (_contentView is null)
+        {
+          ShowsDialog = false;
+          DismissAllowingStateLoss();
+        }
       }
 
       public override global::Android.Views.View OnCreateView(LayoutInflater inflater, ViewGroup container, global::Android.OS.Bundle savedInstanceState)

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using Google.Android.Material.TextField;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.FormViewer.AutoFill.Field;
 using Presentation.ViewModel.FormViewer.Control.InlineEditor.Field;
@@ -22,6 +23,7 @@ using TalreRen.Forms.View.Process.Detail;
 using TalreRen.Forms.View.Project.LaunchPad;
 using TalreRen.Toolkit.XF.Controls;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace Program.Tests.Android
@@ -39,7 +41,8 @@ namespace Program.Tests.Android
 
         /// <summary>
         /// On the seed observation's comments card, the add button opens the comment popup, whose action
-        /// stays disabled while the comment is blank; the comment typed is added to the card.
+        /// stays disabled while the comment is blank; its editor, which sets no line count, starts one line
+        /// tall; the comment typed is added to the card.
         /// </summary>
         [Fact]
         public async Task ACommentIsAddedFromTheIssueDetailAndABlankOneIsRefused()
@@ -53,8 +56,10 @@ namespace Program.Tests.Android
             program.Views.OfType<TalreRen.Forms.Controls.CarouselView>().Single().Position = 1;
             await program.TapAsync(detail.AddCommentCommand);
 
-            var popup = (await program.ShownAsync<IssueDetailAddCommentPopupPage>(p => p.ViewModel != null)).ViewModel;
+            var popup = (await program.ShownAsync<IssueDetailAddCommentPopupPage>(p => p.ViewModel != null && program.Views.OfType<MaterialEditor>().Any(e => Platform.GetRenderer(e) != null))).ViewModel;
             Button Add() => program.Views.OfType<Button>().Single(b => b.Command == popup.AddCommentCommand);
+            var editor = program.Views.OfType<MaterialEditor>().Single();
+            Assert.Equal(1, ((ViewRenderer<Editor, TextInputLayout>)Platform.GetRenderer(editor)).Control.EditText.MinLines);
             program.Type("   ");
             await program.ShownAsync<IssueDetailAddCommentPopupPage>(_ => popup.Comment == "   ");
             Assert.False(Add().IsEnabled);

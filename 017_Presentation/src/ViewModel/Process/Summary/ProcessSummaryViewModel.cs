@@ -417,7 +417,7 @@ namespace Presentation.ViewModel.Process.Summary
                 Thumbnail = null;
             }
 
-            if (processDisplaySettings.ShowItemItemCount
+            if (processDisplaySettings.ShowItemDocumentCount
                 || processDisplaySettings.ShowItemItemCount)
             {
                 // The observable comes back through the out parameter. Only its subscription is

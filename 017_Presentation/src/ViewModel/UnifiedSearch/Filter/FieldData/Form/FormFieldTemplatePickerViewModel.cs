@@ -83,7 +83,10 @@ namespace Presentation.ViewModel.UnifiedSearch.Filter.FieldData.Form
                     l.AddRange(agg
                         .Where(t => t.FormTemplate.Code == _formTemplateCode)
                         .Select(t => _formTemplateViewModelFactory(t.FormTemplate)));
-                }))
+                }), _ =>
+                {
+                    // If loading fails, the version list stays as it is.
+                })
                 .DisposeWith(Disposables);
 
             // Newest first, by ReceivedDate. Ties are broken by CreatedDate, also newest first.

@@ -86,7 +86,8 @@ namespace Program.Tests.Android
 
         /// <summary>
         /// The Observations finder's data filter: "Obs" typed lists the Observation template, whose description
-        /// containing "crack" keeps the seed observation and "leak" none; the status filter's "Clo" lists Closed.
+        /// containing "crack" keeps the seed observation, "leak" none, and equal to nothing leaves it out; the status
+        /// filter's "Clo" lists Closed.
         /// </summary>
         [Fact]
         public async Task TheDataFilterFiltersTheFinderByATemplatesFieldAndTheStatusFilterListsItsStatuses()
@@ -118,6 +119,16 @@ namespace Program.Tests.Android
             shown = finder.ViewModel.Results;
             await program.TapAsync(await program.BoundCommandAsync(nameof(finder.DismissBackLayerCommand)));
             await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results != shown && p.ViewModel.Results.Count == 0);
+
+            // Its description equals nothing: the seed observation's is not blank.
+            await program.TapAsync(await program.BoundCommandAsync(nameof(finder.ShowBackLayerCommand)));
+            await program.TapAsync(((FieldDataFilterViewModel)data).OpenFieldDataConditionBuilderCommand);
+            await program.TapAsync((await program.ShownAsync<TemplateFieldDataConditionBuilderPopupPage>(_ => builder.FieldDataConditions.Count == 1)).ViewModel.FieldDataConditions.Single().SelectDataOperatorCommand);
+            await program.PickAsync(Strings.UnifiedSearchFieldDataOperatorEqualTitle);
+            await TypeValueAsync("");
+            shown = finder.ViewModel.Results;
+            await program.TapAsync(await program.BoundCommandAsync(nameof(finder.DismissBackLayerCommand)));
+            await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results != shown && p.ViewModel.Results.All(r => r.ClientId != "OBS-001"));
 
             await program.TapAsync(await program.BoundCommandAsync(nameof(finder.ShowBackLayerCommand)));
             await program.TapAsync(finder.ViewModel.UnifiedSearchViewModel.AddFilterCommand);

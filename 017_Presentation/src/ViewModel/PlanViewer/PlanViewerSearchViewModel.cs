@@ -16,6 +16,7 @@ using Presentation.ViewModel.Common.InputMethod;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reactive;
@@ -252,20 +253,15 @@ namespace Presentation.ViewModel.PlanViewer
                         // result of any earlier search still running, so only the latest mode and
                         // text pair ever fills the list.
                         return Task.Run(async () => await _planViewerNavigationViewModelDelegate.SearchAsync(searchMode!.Value, searchText)).ToObservable()
-                                   .Materialize()
-                                   .Do(n =>
+                                   .Catch((Exception ex) =>
                                    {
-                                       if (n.Kind == NotificationKind.OnError)
+                                       Logger.Error(ex.ToString());
+                                       SchedulerProvider.ExecuteOnMainThreadImmediatly(() =>
                                        {
-                                           Logger.Error(n.Exception!.ToString());
-                                           SchedulerProvider.ExecuteOnMainThreadImmediatly(() =>
-                                           {
-                                               SearchInProgress = false;
-                                           });
-                                       }
-                                   })
-                                   .Where(n => n.Kind != NotificationKind.OnError)
-                                   .Dematerialize();
+                                           SearchInProgress = false;
+                                       });
+                                       return Observable.Empty<IReadOnlyList<IGrouping<string, BaseSearchResultItemViewModel>>>();
+                                   });
                     })
                     .Switch()
                     .Subscribe(results =>

@@ -194,39 +194,7 @@ namespace Common.Reactive.Extensions
                         },
                         ex => subject.OnError(ex));
 
-                // Each callback checks IsDisposed first because calling OnNext on a disposed subject
-                // throws.
-                subscription = observable.Subscribe(
-                    value =>
-                    {
-                        if (subject.IsDisposed)
-                        {
-                            subscription?.Dispose();
-                            return;
-                        }
-
-                        subject.OnNext(value);
-                    },
-                    ex =>
-                    {
-                        if (subject.IsDisposed)
-                        {
-                            subscription?.Dispose();
-                            return;
-                        }
-
-                        subject.OnError(ex);
-                    },
-                    () =>
-                    {
-                        if (subject.IsDisposed)
-                        {
-                            subscription?.Dispose();
-                            return;
-                        }
-
-                        subject.OnCompleted();
-                    });
+                subscription = observable.Subscribe(subject);
 
                 return new CompositeDisposable(resultSubscription, whenSubscription, subscription);
             });

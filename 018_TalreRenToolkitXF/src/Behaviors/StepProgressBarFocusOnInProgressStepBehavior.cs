@@ -123,20 +123,10 @@ namespace TalreRen.Toolkit.XF.Behaviors
             base.OnViewPropertyChanged(sender, e);
             if (e.PropertyName == BaseStepProgressBar.ItemsSourceProperty.PropertyName)
                 HandleItemsSource();
-            else if (e.PropertyName == NotScrolledTimeoutTimeSpanProperty.PropertyName)
-                UpdateNotScrolledTimeoutTimeSpan();
-            // A separate if, not else-if, so a trigger change is handled even when another branch
-            // above matched.
-            if (e.PropertyName == ScrollingTriggerProperty.PropertyName)
-                OnScrollingTriggerChanged();
         }
 
         private void OnViewPropertyChanging(object sender, Xamarin.Forms.PropertyChangingEventArgs args)
         {
-            if (args.PropertyName == ScrollingTriggerProperty.PropertyName)
-                OnScrollingTriggerChanging();
-
-
             // Only a ListView sender has its old items unsubscribed here; other views keep their
             // step handlers until detaching.
             if (args.PropertyName != ItemsView.ItemsSourceProperty.PropertyName

@@ -54,7 +54,7 @@ namespace Business.Model.EntityConverter.Form
             // The entity is handed to the synchronizer only after the image resource resolves.
             return resultFactory(async () =>
             {
-                await Task.WhenAll(unresolvedResource.ResolveAsync());
+                await unresolvedResource.ResolveAsync();
                 entity.SynchronizeThrough(Synchronizer);
             });
         }

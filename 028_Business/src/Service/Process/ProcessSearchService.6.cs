@@ -121,13 +121,14 @@ namespace Business.Service.Process
 						// and "time", if present, is added as an offset, e.g. date 2020-01-02 with
 						// time 10:30 gives 2020-01-02 10:30. Parse failures here are not caught
 						// and escape the query.
-						if (predicateFieldDataCondition.FieldValueType == typeof(DateTime))
+						if ((predicateFieldDataCondition.FieldValueType == typeof(DateTime) ||
+						     predicateFieldDataCondition.FieldValueType == typeof(TimeSpan)) &&
+						    string.IsNullOrEmpty(h.Meta))
 						{
-							if (string.IsNullOrEmpty(h.Meta))
-							{
-								return false;
-							}
-
+							return false;
+						}
+						else if (predicateFieldDataCondition.FieldValueType == typeof(DateTime))
+						{
 							var meta = JObject.Parse(h.Meta);
 
 							var date = meta["date"]?.ToString();
@@ -144,11 +145,6 @@ namespace Business.Service.Process
 						}
 						else if (predicateFieldDataCondition.FieldValueType == typeof(TimeSpan))
 						{
-							if (string.IsNullOrEmpty(h.Meta))
-							{
-								return false;
-							}
-
 							var meta = JObject.Parse(h.Meta);
 
 							var time = TimeSpan.Parse(meta["time"]?.ToString());

@@ -1,7 +1,0 @@
-using Presentation.ViewModel.Issue;
-
-namespace TalreRen.Forms.View.Issue.AddEdit;
-
-public partial class IssueEditContentPage : Base.BaseContentPage<IssueEditViewModel>
-{
-}

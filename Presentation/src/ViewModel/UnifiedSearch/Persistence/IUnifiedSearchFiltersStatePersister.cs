@@ -1,25 +1,31 @@
+using Business.Contract.Model.Category;
+using Business.Contract.Model.Project;
+using Presentation.ViewModel.UnifiedSearch.Filter;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 
 namespace Presentation.ViewModel.UnifiedSearch.Persistence
 {
-	public interface IUnifiedSearchFiltersStatePersister
+    public interface IUnifiedSearchFiltersStatePersister
     {
-		/// <summary>
-		/// Names of all saved filter sets. The naming screen watches this list to warn about
-		/// duplicates.
-		/// </summary>
-		ReadOnlyObservableCollection<string> FilterIds { get; }
+        /// <summary>
+        /// Ids of saved filter sets, observable so lists update as sets change.
+        /// </summary>
+        ReadOnlyObservableCollection<string> FilterIds { get; }
 
-		Task SaveAsync(FiltersState filtersState, string filtersStateName);
+        /// <summary>
+        /// Saves the current filter state under the given id.
+        /// </summary>
+        Task PersistFiltersStateAsync(string id, IEnumerable<FilterViewModel> filterViewModels);
 
-		Task<FiltersState> LoadSaveAsync(string filtersStateName);
+        Task RestoreFiltersStateAsync(string id, IEnumerable<FilterViewModel> filterViewModels);
 
-		Task DeleteAsync(string filtersStateName);
+        /// <summary>
+        /// Moves a saved set from id to newId.
+        /// </summary>
+        Task RenameAsync(string id, string newId);
 
-		/// <summary>
-		/// Both names are stored names; oldName must already exist.
-		/// </summary>
-		Task RenameAsync(string oldName, string newName);
-	}
+        Task DeleteAsync(string id);
+    }
 }

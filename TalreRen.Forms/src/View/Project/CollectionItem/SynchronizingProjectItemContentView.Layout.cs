@@ -87,7 +87,7 @@ namespace TalreRen.Forms.View.Project.CollectionItem
 
             var stepsConverter = new ProjectSynchronizationStepViewModelsToProgressBarStepsConverter
             {
-	            MarkerControlTemplate = new ControlTemplate(new dm { parentValues = new object[] { this } }.LoadDataTemplate),
+	            MarkerControlTemplate = new ControlTemplate(new StepMarkerTemplate { parentValues = new object[] { this } }.LoadDataTemplate),
 	            ContentControlTemplate = new ControlTemplate(CreateSynchronizationStepTemplate().CreateContent)
             };
             Resources.Add("ProjectSynchronizationStateToProgressBarStepConverter", stepsConverter);

@@ -13,7 +13,7 @@ namespace TalreRen.Forms.View.Project.CollectionItem
 {
     public partial class SynchronizingProjectItemContentView : ContentView
     {
-        private sealed partial class dm
+        private sealed partial class StepMarkerTemplate
         {
             internal object LoadDataTemplate()
             {

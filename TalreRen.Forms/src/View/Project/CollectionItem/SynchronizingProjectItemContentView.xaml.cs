@@ -17,7 +17,7 @@ namespace TalreRen.Forms.View.Project.CollectionItem
         /// <summary>
         /// Loads a step marker; resources are looked up through the parents it is given.
         /// </summary>
-        private sealed partial class dm
+        private sealed partial class StepMarkerTemplate
         {
             internal object[] parentValues;
         }

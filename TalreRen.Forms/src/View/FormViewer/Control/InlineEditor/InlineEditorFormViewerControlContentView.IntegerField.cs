@@ -9,7 +9,7 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 {
     public partial class InlineEditorFormViewerControlContentView : TalreRen.Forms.View.Base.BaseContentView<InlineEditorFormViewerControlViewModel>, IFormViewerControlView
     {
-        private sealed partial class nn
+        private sealed partial class IntegerFieldTemplate
         {
             internal object[] parentValues;
             private const string BindingContextHolderName = "This_FormViewerInlineIntegerFieldBindingContextHolder";

@@ -49,8 +49,8 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor {
 			Add(typeof(FormViewerInlineDecimalFieldViewModel), CreateFormViewerInlineDecimalFieldTemplate());
 			Add(typeof(FormViewerInlineDrawingFieldViewModel), new DataTemplate(LoadDrawingFieldTemplate));
 			Add(typeof(FormViewerInlineExternalReferenceFieldViewModel), new DataTemplate(LoadExternalReferenceFieldTemplate));
-			Add(typeof(FormViewerInlineImageFieldViewModel), new DataTemplate(new nm().LoadDataTemplate));
-			Add(typeof(FormViewerInlineIntegerFieldViewModel), new DataTemplate(new nn { parentValues = new object[] { this } }.LoadDataTemplate));
+			Add(typeof(FormViewerInlineImageFieldViewModel), new DataTemplate(new ImageFieldTemplate().LoadDataTemplate));
+			Add(typeof(FormViewerInlineIntegerFieldViewModel), new DataTemplate(new IntegerFieldTemplate { parentValues = new object[] { this } }.LoadDataTemplate));
 			Add(typeof(FormViewerInlineLinkedCheckboxesFieldViewModel), CreateLinkedCheckboxesFieldTemplate());
 			Add(typeof(FormViewerInlineLinkFieldViewModel), CreateInlineLinkFieldTemplate());
 			Add(typeof(FormViewerInlineListFieldViewModel), new MultiLineTextFieldDataTemplateSelector {

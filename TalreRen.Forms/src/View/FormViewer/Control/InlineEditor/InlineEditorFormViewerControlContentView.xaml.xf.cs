@@ -25,7 +25,7 @@ namespace TalreRen.Forms.View.FormViewer.Control.InlineEditor
 
     public partial class InlineEditorFormViewerControlContentView : BaseContentView<InlineEditorFormViewerControlViewModel>, IFormViewerControlView
     {
-        private sealed partial class nm
+        private sealed partial class ImageFieldTemplate
         {
             /// <summary>
             /// Builds the view for one inline image field, to be bound against a

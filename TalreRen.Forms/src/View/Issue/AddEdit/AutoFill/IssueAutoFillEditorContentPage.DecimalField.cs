@@ -12,7 +12,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill
 
 	public partial class IssueAutoFillEditorContentPage : BaseContentPage<IssueAutoFillEditorViewModel>
 	{
-		private sealed partial class le
+		private sealed partial class DecimalFieldTemplate
 		{
 			/// <summary>
 			/// Builds one decimal-field cell: a wrapper that lets the user keep the original value

@@ -13,7 +13,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill
     : BaseContentPage<IssueAutoFillEditorViewModel>
     {
 
-        private sealed partial class li
+        private sealed partial class PassFailNaFieldTemplate
         {
             internal object LoadDataTemplate()
             {

@@ -10,7 +10,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill
     public partial class IssueAutoFillEditorContentPage :
         BaseContentPage<Presentation.ViewModel.Issue.AddEdit.AutoFill.IssueAutoFillEditorViewModel>
     {
-        private sealed partial class lr
+        private sealed partial class TimeFieldTemplate
         {
             /// <summary>
             /// Builds one time-field row: a wrapper exposing the auto-fill commands, holding a

@@ -48,7 +48,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
                 resources.Add(key, template);
             }
 
-            AddResourceTemplate("SingleLineListFieldDataTemplate", parents => new ks { parentValues = parents, root = this }.LoadDataTemplate);
+            AddResourceTemplate("SingleLineListFieldDataTemplate", parents => new SingleLineListFieldTemplate { parentValues = parents, root = this }.LoadDataTemplate);
             AddResourceTemplate("MultiLineListFieldDataTemplate", parents => LoadDataTemplate);
             AddResourceTemplate("SingleLineReadOnlyTextFieldDataTemplate", parents => CreateReadOnlyTextFieldTemplate().CreateContent);
             AddResourceTemplate("MultiLineReadOnlyTextFieldDataTemplate", parents => CreateMultiLineReadOnlyTextFieldTemplate().CreateContent);
@@ -117,12 +117,12 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
             AddTypedTemplate(typeof(IssueAutoFillCreatedByUserFieldViewModel), parents => CreateCreatedByUserFieldTemplate().CreateContent);
             AddTypedTemplate(typeof(IssueAutoFillDateFieldViewModel), parents => CreateDateFieldDataTemplate().CreateContent);
             AddTypedTemplate(typeof(IssueAutoFillDateTimeFieldViewModel), parents => CreateDateTimeFieldTemplate().CreateContent);
-            AddTypedTemplate(typeof(IssueAutoFillDecimalFieldViewModel), parents => new le().LoadDataTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillDecimalFieldViewModel), parents => new DecimalFieldTemplate().LoadDataTemplate);
             AddTypedTemplate(typeof(IssueAutoFillImageFieldViewModel), parents => new ImageFieldEditorTemplate().LoadDataTemplate);
             AddTypedTemplate(typeof(IssueAutoFillIntegerFieldViewModel), parents => CreateIntegerFieldTemplate().CreateContent);
             AddTypedTemplate(typeof(IssueAutoFillLinkFieldViewModel), parents => CreateLinkFieldDataTemplate().CreateContent);
             AddMultiLineTemplate(typeof(IssueAutoFillListFieldViewModel), "SingleLineListFieldDataTemplate", "MultiLineListFieldDataTemplate");
-            AddTypedTemplate(typeof(IssueAutoFillPassFailNaFieldViewModel), parents => new li().LoadDataTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillPassFailNaFieldViewModel), parents => new PassFailNaFieldTemplate().LoadDataTemplate);
             AddTypedTemplate(typeof(IssueAutoFillReadOnlyDateFieldViewModel), parents => CreateReadOnlyDateFieldTemplate().CreateContent);
             AddTypedTemplate(typeof(IssueAutoFillReadOnlyDateTimeFieldViewModel), parents => CreateReadOnlyDateTimeFieldView);
             AddTypedTemplate(typeof(IssueAutoFillReadOnlyDecimalFieldViewModel), parents => CreateReadOnlyDecimalFieldTemplate().CreateContent);
@@ -133,7 +133,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
             AddTypedTemplate(typeof(IssueAutoFillSignatureFieldViewModel), parents => CreateSignatureFieldTemplate().CreateContent);
             AddTypedTemplate(typeof(IssueAutoFillTeamListFieldViewModel), parents => new TeamListFieldTemplate { parentValues = parents, root = this }.LoadDataTemplate);
             AddMultiLineTemplate(typeof(IssueAutoFillTextFieldViewModel), "SingleLineTextFieldDataTemplate", "MultiLineTextFieldDataTemplate");
-            AddTypedTemplate(typeof(IssueAutoFillTimeFieldViewModel), parents => new lr().LoadDataTemplate);
+            AddTypedTemplate(typeof(IssueAutoFillTimeFieldViewModel), parents => new TimeFieldTemplate().LoadDataTemplate);
             AddTypedTemplate(typeof(IssueAutoFillUserListFieldViewModel), parents => CreateUserListFieldTemplate().CreateContent);
 
             BindableLayout.SetItemTemplateSelector(fieldsLayout, fieldSelector);
@@ -238,7 +238,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
             return new BaseContentView<IssueAutoFillReadOnlyDateTimeFieldViewModel> { Content = wrapper };
         }
 
-        private sealed partial class ks {
+        private sealed partial class SingleLineListFieldTemplate {
             internal object LoadDataTemplate() => root.CreateSingleLineFieldView<IssueAutoFillListFieldViewModel>();
         }
 

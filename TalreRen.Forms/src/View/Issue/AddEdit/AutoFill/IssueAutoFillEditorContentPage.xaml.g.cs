@@ -156,7 +156,7 @@ namespace TalreRen.Forms.View.Issue.AddEdit.AutoFill {
             return _;
         }
         
-        private sealed partial class ks {
+        private sealed partial class SingleLineListFieldTemplate {
             internal object[] parentValues;
             internal IssueAutoFillEditorContentPage root;
         }

@@ -11,7 +11,7 @@ namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
 {
     public partial class InlineFormAutoFillEditorControlContentView : BaseContentView<InlineFormAutoFillEditorControlViewModel>
     {
-        private sealed partial class ox
+        private sealed partial class DateFieldTemplate
         {
             internal object LoadDataTemplate()
             {

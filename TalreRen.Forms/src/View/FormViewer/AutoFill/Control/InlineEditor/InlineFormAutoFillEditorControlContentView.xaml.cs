@@ -34,7 +34,7 @@ namespace TalreRen.Forms.View.FormViewer.AutoFill.Control.InlineEditor
             Add(typeof(FormAutoFillCreatedByTeamFieldViewModel), new DataTemplate(LoadCreatedByTeamFieldTemplate));
             Add(typeof(FormAutoFillCreatedByUserFieldViewModel), CreateCreatedByUserFieldTemplate());
             Add(typeof(FormAutoFillCreatedDateFieldViewModel), CreateCreatedDateFieldTemplate());
-            Add(typeof(FormAutoFillDateFieldViewModel), new DataTemplate(new ox().LoadDataTemplate));
+            Add(typeof(FormAutoFillDateFieldViewModel), new DataTemplate(new DateFieldTemplate().LoadDataTemplate));
             Add(typeof(FormAutoFillDateTimeFieldViewModel), new DataTemplate(CreateDateTimeFieldEditor));
             Add(typeof(FormAutoFillDecimalFieldViewModel), CreateDecimalFieldTemplate());
             Add(typeof(FormAutoFillDrawingFieldViewModel), CreateDrawingFieldEditorTemplate());

@@ -33,7 +33,7 @@ namespace Presentation.Module
 {
     public partial class PresentationViewModelModule : Autofac.Module
     {
-        private void Load9(ContainerBuilder builder)
+        private void LoadFieldHandlers(ContainerBuilder builder)
         {
             #region createIssueWithNewLocationDelegate
             // Registers a four-argument factory that builds an issue summary list for a location

@@ -40,7 +40,7 @@ using System.Reactive;
 
 namespace Presentation.Module {
     public partial class PresentationViewModelModule : Autofac.Module {
-        private void Load3(ContainerBuilder builder) {
+        private void LoadFinders(ContainerBuilder builder) {
             // Consumers receive the company domain list directly. The provider is asked for it
             // each time the list is resolved.
             builder.Register(c => c.Resolve<ICompanyDomainProvider>().CompanyDomains);

@@ -33,7 +33,7 @@ namespace Presentation.Module
         /// <summary>
         /// Registers the issue auto-fill, status and comment factories the methods below build.
         /// </summary>
-        private void Load4(ContainerBuilder builder)
+        private void LoadIssueFactories(ContainerBuilder builder)
         {
             builder.Register(CreateIssueAutoFillServiceFactory);
             builder.Register(CreateMultiIssueAutoFillServiceFactory);

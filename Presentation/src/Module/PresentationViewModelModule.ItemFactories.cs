@@ -49,7 +49,7 @@ namespace Presentation.Module
         /// keep their state across screens. InstancePerLifetimeScope types are shared within one
         /// scope only. InstancePerDependency types are new on every resolve.
         /// </summary>
-        private void Load5(ContainerBuilder builder)
+        private void LoadItemFactories(ContainerBuilder builder)
         {
 
             // One view model a dashboard: the viewer makes one for each of the project's dashboards.

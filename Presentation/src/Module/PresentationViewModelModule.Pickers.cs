@@ -30,7 +30,7 @@ namespace Presentation.Module
 {
     public partial class PresentationViewModelModule : Autofac.Module
     {
-        private void Load11(ContainerBuilder builder)
+        private void LoadPickers(ContainerBuilder builder)
         {
             builder
             .RegisterType<Presentation.ViewModel.Picker.Issue.IssuePickerViewModel>()

@@ -41,7 +41,7 @@ namespace Presentation.Module
 {
     public partial class PresentationViewModelModule : Autofac.Module
     {
-        private void Load7(ContainerBuilder builder)
+        private void LoadPlanViewerControls(ContainerBuilder builder)
         {
             // Lifetime tags used in this file: App outlives User, and User outlives Project.
             // Resolving a tagged registration fails when no scope with that tag is active.

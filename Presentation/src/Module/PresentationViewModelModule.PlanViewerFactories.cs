@@ -45,7 +45,7 @@ namespace Presentation.Module
     /// </summary>
     public partial class PresentationViewModelModule : Autofac.Module
     {
-        private void Load6(ContainerBuilder builder)
+        private void LoadPlanViewerFactories(ContainerBuilder builder)
         {
             // A single factory instance serves every resolution of the document action Func
             // registered below.

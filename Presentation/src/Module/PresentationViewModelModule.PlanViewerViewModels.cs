@@ -40,7 +40,7 @@ namespace Presentation.Module
 {
     public partial class PresentationViewModelModule : Autofac.Module
     {
-        private void Load8(ContainerBuilder builder)
+        private void LoadPlanViewerViewModels(ContainerBuilder builder)
         {
             builder.RegisterType<PlanViewerDrawingViewModel>();
             builder.RegisterType<PlanViewerViewModel>()

@@ -38,7 +38,7 @@ namespace Presentation.Module
 {
     public partial class PresentationViewModelModule : Autofac.Module
     {
-        private void Load12(ContainerBuilder builder)
+        private void LoadSearchFilters(ContainerBuilder builder)
         {
             // Each resolved Func builds a fresh placeholder provider per call and wraps it in the
             // snackbar warning decorator. The resource view model therefore never receives the

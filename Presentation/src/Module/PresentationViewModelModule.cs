@@ -30,15 +30,15 @@ namespace Presentation.Module {
         protected override void Load(ContainerBuilder builder) {
             LoadScreens(builder);
             LoadResolvedTypes(builder);
-            Load3(builder);
-            Load4(builder);
-            Load5(builder);
-            Load6(builder);
-            Load7(builder);
-            Load8(builder);
-            Load9(builder);
-            Load11(builder);
-            Load12(builder);
+            LoadFinders(builder);
+            LoadIssueFactories(builder);
+            LoadItemFactories(builder);
+            LoadPlanViewerFactories(builder);
+            LoadPlanViewerControls(builder);
+            LoadPlanViewerViewModels(builder);
+            LoadFieldHandlers(builder);
+            LoadPickers(builder);
+            LoadSearchFilters(builder);
         }
 
         /// <summary>

@@ -19,10 +19,10 @@ internal static class ISheetExtensions
         if (npoiRow is null)
             npoiRow = sheet.CreateRow(cellReference.Row);
 
-        var npoiCell = npoiRow.GetCell((int)cellReference.Col);
+        var npoiCell = npoiRow.GetCell(cellReference.Col);
 
         if (npoiCell is null)
-            npoiCell = npoiRow.CreateCell((int)cellReference.Col);
+            npoiCell = npoiRow.CreateCell(cellReference.Col);
 
         return npoiCell;
     }

@@ -386,8 +386,8 @@ namespace Business.Service.Project
                 DisplayName = dataLayerProject.DisplayName,
                 Language = dataLayerProject.Language,
                 TimeZone = dataLayerProject.TimeZone,
-                SyncedDate = (DateTimeOffset?) dataLayerProject.SyncedDate,
-                CreatedDate = (DateTimeOffset) dataLayerProject.CreatedDate,
+                SyncedDate = dataLayerProject.SyncedDate,
+                CreatedDate = dataLayerProject.CreatedDate,
                 Current = dataLayerProject.Current,
                 LogoUrl = dataLayerProject.LogoUrl
             }.With(project =>
@@ -442,7 +442,7 @@ namespace Business.Service.Project
             // Builds the predicate t => t.NeedSync against the concrete type T. The query is
             // written this way so the filter runs as a database query instead of loading every
             // object.
-            return q.Count(System.Linq.Expressions.Expression.Lambda<Func<T, bool>>((Expression) System.Linq.Expressions.Expression.Property((Expression) arg, typeof(ISynchronizable).GetMethod("get_NeedSync", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public)),
+            return q.Count(System.Linq.Expressions.Expression.Lambda<Func<T, bool>>(System.Linq.Expressions.Expression.Property(arg, typeof(ISynchronizable).GetMethod("get_NeedSync", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public)),
                 new System.Linq.Expressions.ParameterExpression[1]
                 {
                     arg
@@ -457,7 +457,7 @@ namespace Business.Service.Project
                 return new List<T>(0);
             var q = realm.All<T>();
             var arg = System.Linq.Expressions.Expression.Parameter(typeof(T), "t");
-            return q.Where(System.Linq.Expressions.Expression.Lambda<Func<T, bool>>((Expression) System.Linq.Expressions.Expression.Property((Expression) arg, typeof(ISynchronizable).GetMethod("get_NeedSync", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public)),
+            return q.Where(System.Linq.Expressions.Expression.Lambda<Func<T, bool>>(System.Linq.Expressions.Expression.Property(arg, typeof(ISynchronizable).GetMethod("get_NeedSync", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public)),
                 new System.Linq.Expressions.ParameterExpression[1]
                 {
                     arg

@@ -279,7 +279,7 @@ namespace Business.Daemon.Automation.Action
 			{
 				if (conversionContext != null)
 				{
-					((IDisposable)conversionContext).Dispose();
+					conversionContext.Dispose();
 				}
 			}
 		}

@@ -30,9 +30,8 @@ namespace Business.Implementation.Service.Support
         public ISupportConfiguration ConvertToBusinessSupportConfiguration(IDeviceSupportConfiguration configuration)
         {
             // A missing "restoreId" key leaves restoreId null, which gives a configuration with a
-            // null restore id rather than an exception. The cast fails if the server configuration
-            // is not a string-keyed dictionary.
-            _ = ((IDictionary<string, object>)configuration.Configuration).TryGetValue("restoreId", out var restoreId);
+            // null restore id rather than an exception.
+            _ = configuration.Configuration.TryGetValue("restoreId", out var restoreId);
             return new SupportConfiguration<FreshchatSupportConfiguration>(configuration.Id)
             {
                 CreatedDate   = configuration.CreatedDate,

@@ -70,7 +70,7 @@ namespace Business.Implementation.Synchronization.FinalizerAction
                             Id = localLinkedDocument.Id,
                             DownloadedDate = localLinkedDocument.SyncedDate ?? localLinkedDocument.CreatedDate,
                             SyncedDate = localLinkedDocument.SyncedDate,
-                            FileFormatType = _fileFormatTypeConverter.ToString(((IDocument)document).FileFormat)
+                            FileFormatType = _fileFormatTypeConverter.ToString(document.FileFormat)
                         }, true);
                         // The removal comes after the persisted record is added, so the document's
                         // id and dates are copied before the local row is gone.

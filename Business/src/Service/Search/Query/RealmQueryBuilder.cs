@@ -42,7 +42,7 @@ namespace Business.Service.Search.Query
 
         public IQueryable<TRealmEntity> Build(ISearchFilter<TEntity> filter)
         {
-            var realmQuery = (IQueryable<TRealmEntity>)_realm.All<TRealmEntity>();
+            var realmQuery = _realm.All<TRealmEntity>();
 
             // With neither kind of filter, every object of the type is returned without a filter
             // string.

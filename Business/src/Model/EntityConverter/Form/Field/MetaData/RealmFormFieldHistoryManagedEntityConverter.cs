@@ -108,12 +108,12 @@ namespace Business.Model.EntityConverter.Form.Field.MetaData
                     content2.Value = fieldImageResource.Entity;
                     valueResolvingTask = fieldImageResource.ResolveAsync;
                 }
-                else if (((IFormFieldHistory)entity).FormFieldTemplate.ContentType == FormFieldTemplateContentType.ReadOnlyImage)
+                else if (entity.FormFieldTemplate.ContentType == FormFieldTemplateContentType.ReadOnlyImage)
                 {
                     // Signature and Redraw fields without a stored image keep no value; only
                     // Picture templates fall back to the preset image, and only when the template
                     // metadata carries one.
-                    if (((IFormFieldHistory)entity).FormFieldTemplate.MetaData is IReadOnlyImageFieldTemplateMetaData metaData && metaData.Preset is { } preset)
+                    if (entity.FormFieldTemplate.MetaData is IReadOnlyImageFieldTemplateMetaData metaData && metaData.Preset is { } preset)
                     {
                         content2.Value = preset.Value;
                     }

@@ -63,8 +63,7 @@ namespace Business.Context.User
 
         public IUserContext GetUserContext(IUser user)
         {
-            var userContext = GetOrCreateUserContext(user);
-            return userContext;
+            return GetOrCreateUserContext(user);
         }
 
         public Task ArchiveProjectComponentsAsync(  IProjectContext projectContext,

@@ -51,8 +51,7 @@ namespace Business.Service.Bundle
             {
                 // The ToList is needed before the context is disposed, because a lazy Select would
                 // run the conversions after the using block ends.
-                var result = bundles.Select(t => _bundleEntityConverter.Convert(t, conversionContext)).ToList();
-                return result;
+                return bundles.Select(t => _bundleEntityConverter.Convert(t, conversionContext)).ToList();
             }
         }
 
@@ -87,8 +86,7 @@ namespace Business.Service.Bundle
                 {
                     // Each link row is converted through its Document, so a link whose Document is
                     // missing is passed to the converter as null.
-                    var documents = bundleDocuments.Select(t => _documentEntityConverter.Convert(t.Document, conversionContext)).ToList();
-                    return documents;
+                    return bundleDocuments.Select(t => _documentEntityConverter.Convert(t.Document, conversionContext)).ToList();
                 }
             });
 

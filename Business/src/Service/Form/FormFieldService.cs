@@ -140,8 +140,7 @@ namespace Business.Service.Form
 					}
 
 					using var conversionContext = ConversionContext.CreateNew();
-					var history = _formFieldHistoryEntityConverter.Convert(fieldHistory, conversionContext).ResolveAsync().Result;
-					return history;
+					return _formFieldHistoryEntityConverter.Convert(fieldHistory, conversionContext).ResolveAsync().Result;
 				})
 				.ToObservable())
 				.Switch();

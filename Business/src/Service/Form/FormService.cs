@@ -287,8 +287,7 @@ namespace Business.Service.Form
             }
 
             // The page templates are resolved concurrently after the realm callback has returned.
-            IFormPageTemplate[] formPageTemplates = await Task.WhenAll(unresolvedFormPageTemplates.Select(u => u.ResolveAsync()));
-            return formPageTemplates;
+            return await Task.WhenAll(unresolvedFormPageTemplates.Select(u => u.ResolveAsync()));
         }
 
         public async Task<IEnumerable<IFormTemplate>> GetFormTemplatesAsync(IProcessTemplate processTemplate)
@@ -306,8 +305,7 @@ namespace Business.Service.Form
             });
 
             // Resolution happens outside the realm callback, and the results are awaited together.
-            IFormTemplate[] resolvedFormTemplates = await Task.WhenAll(unresolvedFormTemplates.Select(u => u.ResolveAsync()));
-            return resolvedFormTemplates;
+            return await Task.WhenAll(unresolvedFormTemplates.Select(u => u.ResolveAsync()));
         }
 
         public IObservable<IForm> ObserveCreatedForms()

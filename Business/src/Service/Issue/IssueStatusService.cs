@@ -277,8 +277,7 @@ namespace Business.Service.Issue
 			// from the async GetDefaultIssueStatusAsync, which takes the lowest Sort regardless of
 			// draft. If no status is a draft, this returns null even though the template has
 			// statuses.
-			var issueStatus = issueStatuses.OrderBy(status => status.Sort).FirstOrDefault(s => s.IsDraft);
-			return issueStatus;
+			return issueStatuses.OrderBy(status => status.Sort).FirstOrDefault(s => s.IsDraft);
 		}
 
 		/// <summary>

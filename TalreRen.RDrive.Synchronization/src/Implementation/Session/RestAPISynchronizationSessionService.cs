@@ -55,8 +55,7 @@ namespace TalreRen.RDrive.Synchronization.Implementation.Session
             var api = _apiServiceProvider.Create<ISynchronizationSessionRestAPI>();
             // The request body nests the client metadata under "meta" → "clientMeta"; a null
             // clientMetaData is sent as it stands, and serverMeta is never set by the client.
-            var session = await api.CreateSynchronizationSessionAsync(project.Code, new InstallationJsonMapper { InstallationId = installation.Id, SessionMetaData = new MetaDataJsonMapper { ClientMetaData = clientMetaData } }, cancellationToken ?? CancellationToken.None);
-            return session;
+            return await api.CreateSynchronizationSessionAsync(project.Code, new InstallationJsonMapper { InstallationId = installation.Id, SessionMetaData = new MetaDataJsonMapper { ClientMetaData = clientMetaData } }, cancellationToken ?? CancellationToken.None);
         }
         #endregion
 

@@ -321,8 +321,7 @@ namespace Business.Model.EntityConverter.Form.Field.MetaData
                 {
                     return null;
                 }
-                var convertedPreset = _presetEntityConverter.Convert(dataPreset, conversionContext);
-                return convertedPreset;
+                return _presetEntityConverter.Convert(dataPreset, conversionContext);
             }).GetAwaiter().GetResult();
             return unresolvedPreset != null;
         }

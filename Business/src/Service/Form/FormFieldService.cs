@@ -377,8 +377,8 @@ namespace Business.Service.Form
 					historyInfo = new StringBasedFormFieldHistoryInfo(formFieldTemplate, value, _formFieldHistoryMetaDataFactory.CreateCreatedDateFormFieldHistoryMetaData(dateTime));
 					break;
 				case FormFieldTemplateContentType.Drawing:
-					var andTitle = process.Drawing?.Title ?? string.Empty;
-					value = _formFieldTemplateHelper.SerializeFieldHistoryValue(formFieldTemplate, andTitle);
+					var drawingTitle = process.Drawing?.Title ?? string.Empty;
+					value = _formFieldTemplateHelper.SerializeFieldHistoryValue(formFieldTemplate, drawingTitle);
 					historyInfo = new StringBasedFormFieldHistoryInfo(formFieldTemplate, value, _formFieldHistoryMetaDataFactory.CreateDrawingFormFieldHistoryMetaData());
 					break;
 				case FormFieldTemplateContentType.ExternalReference:
@@ -386,8 +386,8 @@ namespace Business.Service.Form
 					historyInfo = new StringBasedFormFieldHistoryInfo(formFieldTemplate, value, _formFieldHistoryMetaDataFactory.CreateExternalReferenceFormFieldHistoryMetaData());
 					break;
 				case FormFieldTemplateContentType.Location:
-					var andAddress = process.Location?.Title ?? string.Empty;
-					value = _formFieldTemplateHelper.SerializeFieldHistoryValue(formFieldTemplate, andAddress);
+					var locationTitle = process.Location?.Title ?? string.Empty;
+					value = _formFieldTemplateHelper.SerializeFieldHistoryValue(formFieldTemplate, locationTitle);
 					historyInfo = new StringBasedFormFieldHistoryInfo(formFieldTemplate, value, _formFieldHistoryMetaDataFactory.CreateLocationFormFieldHistoryMetaData());
 					break;
 

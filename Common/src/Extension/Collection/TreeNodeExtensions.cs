@@ -73,8 +73,8 @@ namespace Common.Extension.Collection
         {
             foreach (var child in node.Children)
             {
-                var currentNode2 = currentNode.AddChild(transormationDelegate(child.Data));
-                TransformChildren(child, currentNode2, transormationDelegate);
+                var transformedChild = currentNode.AddChild(transormationDelegate(child.Data));
+                TransformChildren(child, transformedChild, transormationDelegate);
             }
         }
     }

@@ -84,28 +84,28 @@ namespace Business.Model.EntityConverter.Form.Field.MetaData
             // Defaults to an already completed task so the shared Task.WhenAll below works for
             // every value type, including types with nothing to load.
             var valueResolvingTask = new Func<Task>(() => Task.CompletedTask);
-            if (entity is StringFormFieldHistory content)
+            if (entity is StringFormFieldHistory stringFieldEntity)
             {
-                content.Value = value;
+                stringFieldEntity.Value = value;
             }
 
             // This is a separate if rather than an else-if of the string branch, but the types are
             // distinct subclasses, so at most one branch applies.
-            if (entity is PassFailNaFormFieldHistory content1)
+            if (entity is PassFailNaFormFieldHistory passFailNaFieldEntity)
             {
-                content1.RawValue = value;
+                passFailNaFieldEntity.RawValue = value;
                 // A null stored value is passed as an empty string, so the enum converter always
                 // receives a non-null input; RawValue keeps the original, possibly null, value.
-                content1.Value = _passFailNaEnumConverter.FromString(value ?? string.Empty);
+                passFailNaFieldEntity.Value = _passFailNaEnumConverter.FromString(value ?? string.Empty);
             }
 
-            else if (entity is ImageFormFieldHistory content2)
+            else if (entity is ImageFormFieldHistory imageFormFieldHistoryEntity)
                 if (data.FieldHistoryImage != null)
                 {
                     // A stored image takes priority over the template preset, and only this path
                     // adds an async load to the resolve step.
                     var fieldImageResource = _resourceEntityConverter.Convert(data.FieldHistoryImage, conversionContext);
-                    content2.Value = fieldImageResource.Entity;
+                    imageFormFieldHistoryEntity.Value = fieldImageResource.Entity;
                     valueResolvingTask = fieldImageResource.ResolveAsync;
                 }
                 else if (entity.FormFieldTemplate.ContentType == FormFieldTemplateContentType.ReadOnlyImage)
@@ -115,14 +115,14 @@ namespace Business.Model.EntityConverter.Form.Field.MetaData
                     // metadata carries one.
                     if (entity.FormFieldTemplate.MetaData is IReadOnlyImageFieldTemplateMetaData metaData && metaData.Preset is { } preset)
                     {
-                        content2.Value = preset.Value;
+                        imageFormFieldHistoryEntity.Value = preset.Value;
                     }
                 }
 
             // A null Meta is read as an empty string, and the metadata is parsed according to the
             // template's content type.
-            var metaData2 = _metaDataConverter.FromJson(data.Meta ?? string.Empty, entity.FormFieldTemplate.ContentType, conversionContext);
-            entity.MetaData = metaData2.MetaData;
+            var unresolvedMetaData = _metaDataConverter.FromJson(data.Meta ?? string.Empty, entity.FormFieldTemplate.ContentType, conversionContext);
+            entity.MetaData = unresolvedMetaData.MetaData;
 
             return unresolvedEntity(async () =>
             {

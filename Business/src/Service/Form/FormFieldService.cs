@@ -368,7 +368,6 @@ namespace Business.Service.Form
 					break;
 				case FormFieldTemplateContentType.CreatedDate:
 					var dateTimeUtc = createdDate.UtcDateTime;
-					var unusedFormFieldMetadata = formFieldTemplate.MetaData;
 					// Falls back to UTC when the project has no usable time zone, so the stored
 					// value may be in either zone.
 					var dateTime = _projectDateTimeService.DoesProjectHaveValidTimeZoneInformation() ?

@@ -40,15 +40,15 @@ namespace Business.Manager.Document
 
 		protected abstract Task<IReadOnlyList<TDocument>> GetDocumentsFromIdsAsync(IEnumerable<string> ids);
 
-		public BaseDocumentManager(ILogger logger, IDocumentService documentService, IDocumentPersister downloadedDocumentManager)
+		public BaseDocumentManager(ILogger logger, IDocumentService documentService, IDocumentPersister documentPersister)
 		{
 			logger.AssertNotNull(nameof(logger));
 			documentService.AssertNotNull(nameof(documentService));
-			downloadedDocumentManager.AssertNotNull(nameof(downloadedDocumentManager));
+			documentPersister.AssertNotNull(nameof(documentPersister));
 
 			_logger = logger;
 			_documentService = documentService;
-			_documentPersister = downloadedDocumentManager;
+			_documentPersister = documentPersister;
 			_documentDownloadRegistry = new ConcurrentDictionary<string, IDownloadHandle>();
 			_documentStatusSubject = new Subject<StatusWrapper>();
 		}

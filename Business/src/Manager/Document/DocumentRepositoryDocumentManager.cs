@@ -17,7 +17,7 @@ namespace Business.Manager.Document
     {
         private readonly IDocumentRepositoryService _documentRepositoryService;
 
-        public DocumentRepositoryDocumentManager(ILogger logger, IDocumentService documentService, IDocumentPersister downloadedDocumentManager, IDocumentRepositoryService documentRepositoryService) : base(logger, documentService, downloadedDocumentManager)
+        public DocumentRepositoryDocumentManager(ILogger logger, IDocumentService documentService, IDocumentPersister documentPersister, IDocumentRepositoryService documentRepositoryService) : base(logger, documentService, documentPersister)
         {
             documentRepositoryService.AssertNotNull(nameof(documentRepositoryService));
 

@@ -28,7 +28,7 @@ namespace Business.Manager.Document
         private readonly IProjectContextProvider _projectContextProvider;
         private readonly IRealmEntityResourceIdentifier _resourceIdentifier;
 
-        public LinkedDocumentDocumentManager(ILogger logger, IDocumentService documentService, IDocumentPersister downloadedDocumentManager, ILinkedDocumentService linkedDocumentService, IBusinessContextManager businessContextManager, IProjectContextProvider projectContextProvider, IRealmEntityResourceIdentifier resourceIdentifier) : base(logger, documentService, downloadedDocumentManager)
+        public LinkedDocumentDocumentManager(ILogger logger, IDocumentService documentService, IDocumentPersister documentPersister, ILinkedDocumentService linkedDocumentService, IBusinessContextManager businessContextManager, IProjectContextProvider projectContextProvider, IRealmEntityResourceIdentifier resourceIdentifier) : base(logger, documentService, documentPersister)
         {
             linkedDocumentService.AssertNotNull(nameof(linkedDocumentService));
             businessContextManager.AssertNotNull(nameof(businessContextManager));

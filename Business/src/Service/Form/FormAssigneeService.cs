@@ -44,18 +44,18 @@ namespace Business.Service.Form
 			IEntityConverter<RealmFormAssignee, IFormAssignee> assigneeEntityConverter,
 			IChildrenObserver<IFormAssignee> formAssigneeChildrenObserver,
 			IEntityIdGenerator<IFormAssignee> formAssigneeIdGenerator,
-			IEntityCreatedListener<IFormAssignee> formConrollerEntityCreatedListener) :
+			IEntityCreatedListener<IFormAssignee> formAssigneeEntityCreatedListener) :
 			base(businessContextManager, currentProjectContextProvider, nonCriticalServiceErrorTrackingService)
 		{
 			assigneeEntityConverter.AssertNotNull(nameof(assigneeEntityConverter));
 			formAssigneeChildrenObserver.AssertNotNull(nameof(formAssigneeChildrenObserver));
 			formAssigneeIdGenerator.AssertNotNull(nameof(formAssigneeIdGenerator));
-			formConrollerEntityCreatedListener.AssertNotNull(nameof(formConrollerEntityCreatedListener));
+			formAssigneeEntityCreatedListener.AssertNotNull(nameof(formAssigneeEntityCreatedListener));
 
 			_assigneeEntityConverter = assigneeEntityConverter;
 			_formAssigneeChildrenObserver = formAssigneeChildrenObserver;
 			_formAssigneeIdGenerator = formAssigneeIdGenerator;
-			_formAssigneeEntityCreatedListener = formConrollerEntityCreatedListener;
+			_formAssigneeEntityCreatedListener = formAssigneeEntityCreatedListener;
 		}
 
 		public async Task<IFormAssignee> GetCurrentAssigneeAsync(IForm form)

@@ -41,19 +41,19 @@ namespace Business.Service.Form
             IEntityConverter<RealmFormSubscriber, IFormSubscriber> subscriberEntityConverter,
             IChildrenObserver<IFormSubscriber> formSubscriberChildrenObserver,
             IEntityIdGenerator<IFormSubscriber> formSubscriberIdGenerator,
-            IEntityCreatedListener<IFormSubscriber> formConrollerEntityCreatedListener) :
+            IEntityCreatedListener<IFormSubscriber> formSubscriberEntityCreatedListener) :
 
             base(businessContextManager, currentProjectContextProvider, nonCriticalServiceErrorTrackingService)
         {
             subscriberEntityConverter.AssertNotNull(nameof(subscriberEntityConverter));
             formSubscriberChildrenObserver.AssertNotNull(nameof(formSubscriberChildrenObserver));
             formSubscriberIdGenerator.AssertNotNull(nameof(formSubscriberIdGenerator));
-            formConrollerEntityCreatedListener.AssertNotNull(nameof(formConrollerEntityCreatedListener));
+            formSubscriberEntityCreatedListener.AssertNotNull(nameof(formSubscriberEntityCreatedListener));
 
             _subscriberEntityConverter = subscriberEntityConverter;
             _formSubscriberChildrenObserver = formSubscriberChildrenObserver;
             _formSubscriberIdGenerator = formSubscriberIdGenerator;
-            _formSubscriberEntityCreatedListener = formConrollerEntityCreatedListener;
+            _formSubscriberEntityCreatedListener = formSubscriberEntityCreatedListener;
         }
 
         public async Task<IEnumerable<IFormSubscriber>> AddSubscribersAsync(IForm form, SubscriberUpdateInfo subscriberInfo)

@@ -52,7 +52,7 @@ namespace Business.Service.Issue
             IEntityConverter<RealmIssueAssignee, IIssueAssignee> assigneeEntityConverter,
             IChildrenObserver<IIssueAssignee> issueAssigneeChildrenObserver,
             IEntityIdGenerator<IIssueAssignee> issueAssigneeIdGenerator,
-            IEntityCreatedListener<IIssueAssignee> issueConrollerEntityCreatedListener) : base(
+            IEntityCreatedListener<IIssueAssignee> issueAssigneeEntityCreatedListener) : base(
                 businessContextManager,
                 currentProjectContextProvider,
                 nonCriticalServiceErrorTrackingService)
@@ -60,12 +60,12 @@ namespace Business.Service.Issue
             assigneeEntityConverter.AssertNotNull(nameof(assigneeEntityConverter));
             issueAssigneeChildrenObserver.AssertNotNull(nameof(issueAssigneeChildrenObserver));
             issueAssigneeIdGenerator.AssertNotNull(nameof(issueAssigneeIdGenerator));
-            issueConrollerEntityCreatedListener.AssertNotNull(nameof(issueConrollerEntityCreatedListener));
+            issueAssigneeEntityCreatedListener.AssertNotNull(nameof(issueAssigneeEntityCreatedListener));
 
             _assigneeEntityConverter = assigneeEntityConverter;
             _issueAssigneeChildrenObserver = issueAssigneeChildrenObserver;
             _issueAssigneeIdGenerator = issueAssigneeIdGenerator;
-            _issueAssigneeEntityCreatedListener = issueConrollerEntityCreatedListener;
+            _issueAssigneeEntityCreatedListener = issueAssigneeEntityCreatedListener;
         }
 
         public async Task<IIssueAssignee> GetCurrentAssigneeAsync(IIssue issue)

@@ -55,17 +55,17 @@ namespace Business.Service.Issue
             IEntityConverter<RealmIssueSubscriber, IIssueSubscriber> subscriberEntityConverter,
             IChildrenObserver<IIssueSubscriber> issueSubscriberChildrenObserver,
             IEntityIdGenerator<IIssueSubscriber> issueSubscriberIdGenerator,
-            IEntityCreatedListener<IIssueSubscriber> issueConrollerEntityCreatedListener) : base(businessContextManager, currentProjectContextProvider, nonCriticalServiceErrorTrackingService)
+            IEntityCreatedListener<IIssueSubscriber> issueSubscriberEntityCreatedListener) : base(businessContextManager, currentProjectContextProvider, nonCriticalServiceErrorTrackingService)
         {
             subscriberEntityConverter.AssertNotNull(nameof(subscriberEntityConverter));
             issueSubscriberChildrenObserver.AssertNotNull(nameof(issueSubscriberChildrenObserver));
             issueSubscriberIdGenerator.AssertNotNull(nameof(issueSubscriberIdGenerator));
-            issueConrollerEntityCreatedListener.AssertNotNull(nameof(issueConrollerEntityCreatedListener));
+            issueSubscriberEntityCreatedListener.AssertNotNull(nameof(issueSubscriberEntityCreatedListener));
 
             _subscriberEntityConverter = subscriberEntityConverter;
             _issueSubscriberChildrenObserver = issueSubscriberChildrenObserver;
             _issueSubscriberIdGenerator = issueSubscriberIdGenerator;
-            _issueSubscriberEntityCreatedListener = issueConrollerEntityCreatedListener;
+            _issueSubscriberEntityCreatedListener = issueSubscriberEntityCreatedListener;
         }
 
         public async Task<IEnumerable<IIssueSubscriber>> AddSubscribersAsync(IIssue issue, SubscriberUpdateInfo subscriberInfo)

@@ -40,7 +40,7 @@ namespace Business.Extension
             };
 
             db.Drawing = drawingResolver?.Invoke(locationDTO.DrawingId);
-            db.ClientId = locationDTO.ClientId ?? null;
+            db.ClientId = locationDTO.ClientId;
             // Records that come from the sync service are already on the server, so they start out
             // not needing an upload.
             db.NeedSync = false;

@@ -140,11 +140,11 @@ namespace Business.Implementation.Service.ItemStatus
 		/// </summary>
 		private static bool IsAfter(RealmFormStatusHistory h1, RealmFormStatusHistory h2)
 		{
-			var h1CreatedDate = h1.ReceivedDate ?? DateTimeOffset.MaxValue;
-			var h2CreatedDate = h2.ReceivedDate ?? DateTimeOffset.MaxValue;
+			var h1ReceivedDate = h1.ReceivedDate ?? DateTimeOffset.MaxValue;
+			var h2ReceivedDate = h2.ReceivedDate ?? DateTimeOffset.MaxValue;
 
-			if (h1CreatedDate != h2CreatedDate)
-				return h1CreatedDate > h2CreatedDate;
+			if (h1ReceivedDate != h2ReceivedDate)
+				return h1ReceivedDate > h2ReceivedDate;
 			return h1.CreatedDate > h2.CreatedDate;
 		}
 

@@ -30,7 +30,7 @@ namespace Business.Model.Converter.DataDTOConverter.Issue
 
             // Created, received and synced dates all go through the same converter, so a null date
             // is converted the same way in every sync DTO.
-            var issueSyncSyncIssueStatusHistoryDTO = new SyncIssueStatusHistoryDTO
+            var syncIssueStatusHistoryDTO = new SyncIssueStatusHistoryDTO
             {
                 CreatedByUserId = issueStatusHistory.CreatedByUserId,
                 CreatedByTeamId = issueStatusHistory.CreatedByTeamId,
@@ -43,7 +43,7 @@ namespace Business.Model.Converter.DataDTOConverter.Issue
                 IssueStatusId = issueStatusHistory.IssueStatusId,
             };
 
-            return issueSyncSyncIssueStatusHistoryDTO;
+            return syncIssueStatusHistoryDTO;
         }
     }
 }

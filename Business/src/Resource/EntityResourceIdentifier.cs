@@ -109,19 +109,19 @@ namespace Business.Resource
             {
                 case ILinkedDocument linkedDocument:
                 {
-                    var id = ((EntitySynchronizer.Contract.Entity.IEntity) linkedDocument).Id;
+                    var id = linkedDocument.Id;
                     return _resourceDescriptionProvider.GetResourceDescription(ResourceType.LinkedDocument, id, linkedDocument.FileFormat, user, project);
                 }
 
                 case IDocument document:
                 {
-                    var id = ((EntitySynchronizer.Contract.Entity.IEntity) document).Id;
+                    var id = document.Id;
                     return _resourceDescriptionProvider.GetResourceDescription(ResourceType.Document, id, document.FileFormat, user, project);
                 }
 
                 case Contract.Model.User.IUser userEntity:
                 {
-                    var id = ((EntitySynchronizer.Contract.Entity.IEntity) userEntity).Id;
+                    var id = userEntity.Id;
                     return _resourceDescriptionProvider.GetResourceDescription(ResourceType.UserAvatar, id,
                         FileFormatType.Jpg, user, project);
 

@@ -117,7 +117,7 @@ namespace Business.Model.EntityConverter.Process
         /// </summary>
         internal static string GenerateIdentifierFromEntityAndParentType(Realm realm, IDocumentFromRepository document, Type parentType)
         {
-            var id = ((Business.Contract.Model.IEntity) document).Id;
+            var id = document.Id;
             if (parentType.IsAssignableFrom(typeof(IBundle)))
                 return realm.All<RealmDocumentBundle>().Where(b => b.DocumentId == id).FirstOrDefault()?.BundleId;
             return realm.Find<RealmDocument>(id)?.ParentFolderId;

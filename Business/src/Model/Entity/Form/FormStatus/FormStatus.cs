@@ -170,7 +170,7 @@ namespace Business.Model.Entity.Form.FormStatus
             }
         }
         /// <inheritdoc />
-        public bool Equals(IFormStatus other) => other != null && Id == ((EntitySynchronizer.Contract.Entity.IEntity)other).Id;
+        public bool Equals(IFormStatus other) => other != null && Id == other.Id;
         /// <inheritdoc />
         public void UpdateFrom(IFormStatus entity)
         {

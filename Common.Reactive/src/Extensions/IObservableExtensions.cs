@@ -48,8 +48,7 @@ namespace Common.Reactive.Extensions
             IEqualityComparer<TItem> equalityComparer = null)
             where TEnumerable : IEnumerable<TItem>
         {
-            var backingSourceList = new SourceList<TItem>();
-            sourceList = backingSourceList;
+            sourceList = new SourceList<TItem>();
 
             return BindToSourceList(obs, sourceList, useEditDiff, equalityComparer);
         }

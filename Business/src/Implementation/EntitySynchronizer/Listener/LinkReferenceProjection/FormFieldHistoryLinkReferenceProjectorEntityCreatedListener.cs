@@ -33,8 +33,7 @@ namespace Business.Implementation.EntitySynchronizer.Listener.LinkReferenceProje
             if (entity.FormFieldTemplate.ContentType != FormFieldTemplateContentType.Link)
                 return;
 
-            var fieldHistoryMetaData = entity.MetaData;
-            var linkFieldHistoryMetaData = fieldHistoryMetaData as ILinkFormFieldHistoryMetaData;
+            var linkFieldHistoryMetaData = entity.MetaData as ILinkFormFieldHistoryMetaData;
 
             if (linkFieldHistoryMetaData is null)
                 return;

@@ -33,8 +33,7 @@ namespace Business.Implementation.EntitySynchronizer.Listener.LinkReferenceProje
             if (entity.IssueFieldTemplate.ContentType != IssueFieldTemplateContentType.Link)
                 return;
 
-            var fieldHistoryMetaData = entity.MetaData;
-            var linkFieldHistoryMetaData = fieldHistoryMetaData as ILinkIssueFieldHistoryMetaData;
+            var linkFieldHistoryMetaData = entity.MetaData as ILinkIssueFieldHistoryMetaData;
 
             if (linkFieldHistoryMetaData is null)
                 return;

@@ -39,7 +39,7 @@ namespace Business.Context.User
 
             // Opens the realm service eagerly, so RealmService is already set when the constructor
             // returns.
-            GetRealmService();
+            OpenRealmService();
         }
 
         public IUser User { get; private set; }
@@ -76,7 +76,7 @@ namespace Business.Context.User
             zipOutputStream.CloseEntry();
         }
 
-        private void GetRealmService()
+        private void OpenRealmService()
         {
             var realmConfiguration = _userContextRealmConfigurationProvider.GetRealmConfiguration(User);
             _userContextRealmService = _realmServiceProvider.GetRealmService(realmConfiguration);

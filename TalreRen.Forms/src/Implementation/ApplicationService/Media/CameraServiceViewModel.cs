@@ -227,7 +227,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media
                         var cameraResult = new PhotoCameraResult
                         {
                             Stream = stream,
-                            Length = (long?) stream.Length,
+                            Length = stream.Length,
                             FileFormatType = FileFormatType.Jpeg
                         };
 

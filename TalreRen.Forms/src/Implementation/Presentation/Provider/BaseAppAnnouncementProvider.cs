@@ -79,7 +79,7 @@ namespace TalreRen.Forms.Implementation.Presentation.Provider
                 Id = jsonMapper.Id,
                 Title = GetLocalizedString(jsonMapper.LocalizedTitle, currentCulture),
                 Description = GetLocalizedString(jsonMapper.LocalizedDescription, currentCulture),
-                AnnouncementType = (AnnouncementType)announcementType
+                AnnouncementType = announcementType
             };
         }
 

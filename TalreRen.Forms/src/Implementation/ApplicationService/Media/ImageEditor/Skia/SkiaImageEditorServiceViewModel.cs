@@ -672,7 +672,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.ImageEditor.Ski
                             // currently transformed, not around the fingers, so the sticker turns
                             // in place.
                             var pathCenter = new SKPoint(path.Bounds.MidX, path.Bounds.MidY);
-                            var matrix = SKMatrix.CreateRotation((float)newAngle - (float)originalAngle, pathCenter.X, pathCenter.Y);
+                            var matrix = SKMatrix.CreateRotation(newAngle - originalAngle, pathCenter.X, pathCenter.Y);
 
                             var o = Magnitude(originalDirectionVector);
                             var n = Magnitude(newDirectionVector);

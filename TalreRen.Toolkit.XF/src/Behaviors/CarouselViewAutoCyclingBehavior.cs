@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Disposables;
@@ -82,7 +81,7 @@ namespace TalreRen.Toolkit.XF.Behaviors
                     // Any change to Period rebuilds the whole subscription through the serial
                     // disposable.
                     var view = View;
-                    var dataItems = (view.ItemsSource as IEnumerable)?.Cast<object>() ?? Enumerable.Empty<object>();
+                    var dataItems = view.ItemsSource?.Cast<object>() ?? Enumerable.Empty<object>();
                     // An empty or missing items source leaves the carousel where it is and avoids
                     // a modulo by zero.
                     if (!dataItems.Any())

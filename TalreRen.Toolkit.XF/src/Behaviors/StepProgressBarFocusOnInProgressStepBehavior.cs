@@ -95,7 +95,7 @@ namespace TalreRen.Toolkit.XF.Behaviors
         protected override void OnAttachedTo(BaseStepProgressBar view)
         {
             base.OnAttachedTo(view);
-            ((BindableObject)view).PropertyChanging += OnViewPropertyChanging;
+            view.PropertyChanging += OnViewPropertyChanging;
             _scrollingTimeoutTimer.Elapsed += ScrollingTimeoutTimerElapsed;
             HandleItemsSource();
             UpdateNotScrolledTimeoutTimeSpan();
@@ -108,7 +108,7 @@ namespace TalreRen.Toolkit.XF.Behaviors
         protected override void OnDetachingFrom(BaseStepProgressBar view)
         {
             base.OnDetachingFrom(view);
-            ((BindableObject)view).PropertyChanging -= OnViewPropertyChanging;
+            view.PropertyChanging -= OnViewPropertyChanging;
             _scrollingTimeoutTimer.Elapsed -= ScrollingTimeoutTimerElapsed;
             if (view.ItemsSource is INotifyCollectionChanged collection)
                 collection.CollectionChanged -= OnListViewItemsSourceCollectionChanged;

@@ -395,7 +395,7 @@ namespace TalreRen.Toolkit.XF.Controls
 				// The last lock state maps to the full draggable height instead of proportion
 				// times height. With LockStates {0, 0.75} and a height of 400, 0.75 gives 400 and
 				// 0.5 gives 200.
-				if (proportion == (double?)LockStates?.Last())
+				if (proportion == LockStates?.Last())
 				{
 					return DraggableHeight;
 				}
@@ -434,7 +434,7 @@ namespace TalreRen.Toolkit.XF.Controls
 				}
 				else
 				{
-					return this.Content as View;
+					return this.Content;
 				}
 			}
 		}

@@ -96,7 +96,7 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Renderers
             // box still reaches its tap gesture recognizers while the edit text keeps the touch.
             if (ev.Action == MotionEventActions.Up)
             {
-                foreach (var gesture in ((Xamarin.Forms.View)Element).GestureRecognizers)
+                foreach (var gesture in Element.GestureRecognizers)
                 {
                     if (gesture is TapGestureRecognizer tapGestureRecognizer && tapGestureRecognizer.Command != null)
                     {

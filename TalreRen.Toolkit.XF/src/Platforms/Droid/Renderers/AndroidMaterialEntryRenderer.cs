@@ -413,7 +413,7 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Renderers
                 Control.StartIconDrawable = drawable;
                 // The drawable is cached so the visibility update can restore it after clearing it
                 // to hide the icon.
-                _startIconDrawable = (Android.Graphics.Drawables.BitmapDrawable)drawable;
+                _startIconDrawable = drawable;
 
                 if (imageSource is FontImageSource fontImageSource)
                 {

@@ -28,7 +28,7 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Extensions.View
     {
         public static TView FirstParentOrDefault<TView>(this View view) where TView : View
         {
-            var parent = view as View;
+            var parent = view;
             while(parent != null)
             {
                 // The walk starts at the parent, so the view itself is never returned even if it

@@ -2,7 +2,6 @@ using ApplicationService.Contract.Connectivity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reactive;
 using System.Reactive.Linq;
 
 namespace ApplicationService.Connectivity
@@ -23,7 +22,7 @@ namespace ApplicationService.Connectivity
                 // DistinctUntilChanged, so the first event may repeat it.
                 return Observable.FromEventPattern<Xamarin.Essentials.ConnectivityChangedEventArgs>(handler => Xamarin.Essentials.Connectivity.ConnectivityChanged += handler,
                                                                                                     handler => Xamarin.Essentials.Connectivity.ConnectivityChanged -= handler)
-                                .Select(s => Convert(((EventPattern<object, Xamarin.Essentials.ConnectivityChangedEventArgs>)s).EventArgs.NetworkAccess))
+                                .Select(s => Convert(s.EventArgs.NetworkAccess))
                                 .DistinctUntilChanged()
                                 .StartWith(CurrentNetworkAccess);
             }
@@ -39,7 +38,7 @@ namespace ApplicationService.Connectivity
             {
                 return Observable.FromEventPattern<Xamarin.Essentials.ConnectivityChangedEventArgs>(handler => Xamarin.Essentials.Connectivity.ConnectivityChanged += handler,
                                                                                                     handler => Xamarin.Essentials.Connectivity.ConnectivityChanged -= handler)
-                                .Select(s => ((EventPattern<object, Xamarin.Essentials.ConnectivityChangedEventArgs>)s).EventArgs.ConnectionProfiles.Select(Convert).ToList())
+                                .Select(s => s.EventArgs.ConnectionProfiles.Select(Convert).ToList())
                                 .DistinctUntilChanged()
                                 .StartWith(CurrentConnectionProfiles);
             }

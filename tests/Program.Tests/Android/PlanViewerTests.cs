@@ -103,7 +103,7 @@ namespace Program.Tests.Android
         private static void TapResult(RunningProgram program, Func<BaseSearchResultItemViewModel, bool> match)
         {
             var list = program.Views.OfType<ListView>().Single(l => l.ItemsSource is IEnumerable groups && groups.Cast<IEnumerable>().Any(g => g.Cast<object>().Any()));
-            var groups = ((IEnumerable)list.ItemsSource).Cast<IEnumerable>().Select(g => g.Cast<BaseSearchResultItemViewModel>().ToList()).ToList();
+            var groups = list.ItemsSource.Cast<IEnumerable>().Select(g => g.Cast<BaseSearchResultItemViewModel>().ToList()).ToList();
             var group = groups.FindIndex(g => g.Any(match));
             list.NotifyRowTapped(group, groups[group].FindIndex(r => match(r)));
         }

@@ -78,8 +78,7 @@ namespace ApplicationService.Media
                 {
                     case IVideoCameraResult videoCameraResult:
                         var tempFile = await MapToTempFileResultAsync(cameraResult);
-                        var tempFileVideoCameraResult = new TempFileVideoCameraResult(videoCameraResult, tempFile);
-                        return tempFileVideoCameraResult;
+                        return new TempFileVideoCameraResult(videoCameraResult, tempFile);
                     default:
                         throw new Exception($"Unsupported media result {cameraResult?.GetType().Name}");
                 }
@@ -99,8 +98,7 @@ namespace ApplicationService.Media
                 {
                     case IPhotoCameraResult photoCameraResult:
                         var tempFile = await MapToTempFileResultAsync(cameraResult);
-                        var tempFilePhotoCameraResult = new TempFilePhotoCameraResult(photoCameraResult, tempFile);
-                        return tempFilePhotoCameraResult;
+                        return new TempFilePhotoCameraResult(photoCameraResult, tempFile);
                     default:
                         throw new Exception($"Unsupported media result {cameraResult?.GetType().Name}");
                 }

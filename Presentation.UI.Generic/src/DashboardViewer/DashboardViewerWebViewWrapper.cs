@@ -381,8 +381,7 @@ namespace Presentation.UI.Generic.DashboardViewer
             var p = this.ViewModel.DashboardViewerParameter;
             // Only these fields of the parameter reach the page; Serialize drops any that are
             // null.
-            var pp = new { p.ApiBaseUrl, p.DashboardAccessToken, p.OAuthClientId, p.CurrentProject, p.CurrentUser, p.CurrentUserTeams };
-            return pp;
+            return new { p.ApiBaseUrl, p.DashboardAccessToken, p.OAuthClientId, p.CurrentProject, p.CurrentUser, p.CurrentUserTeams };
         }
 
         private IEnumerable<DashboardViewerViewModel.ReportPageViewModel> ConvertJsonToMultipleViewModelReportPages(

@@ -532,8 +532,7 @@ namespace Presentation.UI.Generic.FormViewer.Control.ExternalEditor
 			var tempFile = await _webViewDelegate.CreateLocalTempFileFromStreamAsync( imageStream,
 			                                                                          () =>
 			                                                                          {
-				                                                                          var newFormName = $"{Guid.NewGuid().ToString()}.{fileFormatType}";
-				                                                                          return newFormName;
+				                                                                          return $"{Guid.NewGuid().ToString()}.{fileFormatType}";
 			                                                                          } );
 			this.Disposables.Add( tempFile );
 

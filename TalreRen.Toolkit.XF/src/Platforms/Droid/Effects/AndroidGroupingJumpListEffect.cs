@@ -213,8 +213,7 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Effects
 
             public Java.Lang.Object[] GetSections()
             {
-                var titles = SectionTitles.Select(t => new Java.Lang.String(t)).ToArray();
-                return titles;
+                return SectionTitles.Select(t => new Java.Lang.String(t)).ToArray();
             }
         }
 

@@ -71,9 +71,7 @@ namespace TalreRen.Forms.Controls
 
             CollectionView.SelectionChanged += (s, a) =>
             {
-                var l = a.CurrentSelection;
-                
-                var entry = l?.FirstOrDefault();
+                var entry = a.CurrentSelection?.FirstOrDefault();
                 
                 // An empty or null selection reports nothing.
                 if (entry == null) return;

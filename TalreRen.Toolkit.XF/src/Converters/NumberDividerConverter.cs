@@ -24,8 +24,8 @@ namespace TalreRen.Toolkit.XF.Converters
                 return i / d;
             }
             // A null value converts to 0. A Divider of 0 gives infinity, or NaN for a value of 0.
-            var five = System.Convert.ToDecimal(value);
-            return (double)five / d;
+            var number = System.Convert.ToDecimal(value);
+            return (double)number / d;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
@@ -41,8 +41,8 @@ namespace TalreRen.Toolkit.XF.Converters
                 // precision.
                 return i * d;
             }
-            var five = System.Convert.ToDecimal(value);
-            return (double)five * d;
+            var number = System.Convert.ToDecimal(value);
+            return (double)number * d;
         }
     }
 }

@@ -244,21 +244,21 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Effects
                         // The tap counts as a link only when the characters on both sides of the
                         // offset also lie in a clickable span, so taps at a link's edge fall
                         // through to normal editing.
-                        var nonLinkSpans = true;
+                        var surroundedByLink = true;
                         if (off > 0)
                         {
                             var temp = off - 1;
                             var checkSpan = buffer.GetSpans(temp, temp, Class.FromType(typeof(ClickableSpan)));
-                            nonLinkSpans &= checkSpan.Length != 0;
+                            surroundedByLink &= checkSpan.Length != 0;
                         }
                         if (off < buffer.Length() + 1)
                         {
                             var temp = off + 1;
                             var checkSpan = buffer.GetSpans(temp, temp, Class.FromType(typeof(ClickableSpan)));
-                            nonLinkSpans &= checkSpan.Length != 0;
+                            surroundedByLink &= checkSpan.Length != 0;
                         }
 
-                        if (nonLinkSpans)
+                        if (surroundedByLink)
                         {
                             if (action == MotionEventActions.Up)
                             {

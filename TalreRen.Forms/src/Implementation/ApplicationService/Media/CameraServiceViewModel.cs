@@ -151,8 +151,8 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media
                 x => x.CameraView,
                 x => x.CameraView.IsBusy,
                 x => x.VideoCaptureInProgress,
-                (canChangeCaptureMode, cameraView, isBusy, vcip) =>
-                    canChangeCaptureMode && cameraView != null && !isBusy && !vcip));
+                (canChangeCaptureMode, cameraView, isBusy, videoCaptureInProgress) =>
+                    canChangeCaptureMode && cameraView != null && !isBusy && !videoCaptureInProgress));
 
             CancelCommand = new Command(CancelCapturingTask);
         }

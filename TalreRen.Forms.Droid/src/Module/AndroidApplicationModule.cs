@@ -291,9 +291,7 @@ namespace TalreRen.Forms.Droid.Module
                        // This string is the callback URI that the web authentication flow waits
                        // for. It must match the redirect configured for the identity provider and
                        // the intent filter declared by the app.
-                       var service = new XamarinEssentialsWebAuthenticationServiceAdapter("rdrive:/authn-callback");
-
-                       return service;
+                       return new XamarinEssentialsWebAuthenticationServiceAdapter("rdrive:/authn-callback");
                    })
                    .As<IWebAuthenticationService>()
                    .Named<IWebAuthenticationService>("platform-specific")
@@ -539,9 +537,7 @@ namespace TalreRen.Forms.Droid.Module
                                             {
                                                 // A new popup page is built for each request, so no
                                                 // page state carries over between inputs.
-                                                var page = new XamarinFormsNumberInputPopupPage(barcodeScanningService, nfcScanningService, new FormattingDataExtractor<INFCTag>(nfcTagFormatter));
-
-                                                return page;
+                                                return new XamarinFormsNumberInputPopupPage(barcodeScanningService, nfcScanningService, new FormattingDataExtractor<INFCTag>(nfcTagFormatter));
                                             }
                                        );
 
@@ -579,9 +575,7 @@ namespace TalreRen.Forms.Droid.Module
                                             },
                                             () =>
                                             {
-                                                var page = new XamarinFormsTextInputPopupPage(barcodeScanningService, nfcScanningService, new FormattingDataExtractor<INFCTag>(nfcTagFormatter), storageService);
-
-                                                return page;
+                                                return new XamarinFormsTextInputPopupPage(barcodeScanningService, nfcScanningService, new FormattingDataExtractor<INFCTag>(nfcTagFormatter), storageService);
                                             }
                                        );
 
@@ -742,9 +736,7 @@ namespace TalreRen.Forms.Droid.Module
                                                                 },
                                                                 () =>
                                                                 {
-                                                                    var page = new CameraServiceContentPage(imageService());
-
-                                                                    return page;
+                                                                    return new CameraServiceContentPage(imageService());
                                                                 }
                                                            );
                                                             
@@ -929,9 +921,7 @@ namespace TalreRen.Forms.Droid.Module
                                                     // Each progress report gets a new builder from the
                                                     // channel helper, already tied to the project
                                                     // synchronization channel.
-                                                    var notificationBuilder = NotificationChannelHelper.Instance.GetNotificationBuilder(ctxProvider(), NotificationType.ProjectSynchronizationProgressReport);
-                                                    
-                                                    return notificationBuilder;
+                                                    return NotificationChannelHelper.Instance.GetNotificationBuilder(ctxProvider(), NotificationType.ProjectSynchronizationProgressReport);
                                                 });
                             }
                         )

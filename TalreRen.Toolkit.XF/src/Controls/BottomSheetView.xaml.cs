@@ -348,9 +348,7 @@ namespace TalreRen.Toolkit.XF.Controls
         bool DetectSwipeUp(PanUpdatedEventArgs e)
         {
             // Negative TotalY means the finger moved up.
-            var result = e.TotalY < 0;
-
-            return result;
+            return e.TotalY < 0;
         }
 
 		double GetClosestLockState(double translationY)

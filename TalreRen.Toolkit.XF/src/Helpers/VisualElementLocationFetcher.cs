@@ -26,9 +26,7 @@ namespace TalreRen.Toolkit.XF.Helpers
             float density = nativeView.Context.Resources.DisplayMetrics.Density;
             nativeView.GetLocationOnScreen(androidLocation);
 
-            var location = new PointF(androidLocation[0] / density, androidLocation[1] / density);
-
-            return location;
+            return new PointF(androidLocation[0] / density, androidLocation[1] / density);
         }
     }
 }

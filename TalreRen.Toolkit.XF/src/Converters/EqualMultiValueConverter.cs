@@ -16,14 +16,14 @@ namespace TalreRen.Toolkit.XF.Converters
 
             // Compares each value with the one before it; null only matches null. The result is
             // true when all are equal, e.g. [1, 1, 2] gives false.
-            var isAnyDifferent = values.Aggregate((Acc: true, LastValue: values.First()),
+            var allEqual = values.Aggregate((Acc: true, LastValue: values.First()),
                 (acc, x)
                     => (acc.Acc && ((acc.LastValue == null && x == null) || (acc.LastValue != null && acc.LastValue.Equals(x))), x)).Acc;
 
             // A converter given as the parameter post-processes the boolean.
             if (parameter is IValueConverter valueConverter)
-                return valueConverter.Convert(isAnyDifferent, targetType, null, culture);
-            return isAnyDifferent;
+                return valueConverter.Convert(allEqual, targetType, null, culture);
+            return allEqual;
         }
     }
 }

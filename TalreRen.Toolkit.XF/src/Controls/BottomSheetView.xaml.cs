@@ -241,12 +241,10 @@ namespace TalreRen.Toolkit.XF.Controls
 					// platforms it is added to the translation recorded when the gesture started.
 					var ti = (Device.RuntimePlatform == Device.Android ? FloatingContainerView.TranslationY : _translationYStart) + e.TotalY;
 
-					double res = DraggableHeight;
-
 					// Negative translation moves the sheet up. The value is clamped to the range
 					// from -DraggableHeight to 0. For example, with a height of 400, a ti of -450
 					// becomes -400 and a ti of 30 becomes 0.
-					double tY = Math.Max(Math.Min(0, ti), -Math.Abs(res));
+					double tY = Math.Max(Math.Min(0, ti), -Math.Abs(DraggableHeight));
 
 					FloatingContainerView.TranslationY = tY;
 

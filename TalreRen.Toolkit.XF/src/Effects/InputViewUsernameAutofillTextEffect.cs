@@ -68,8 +68,8 @@ namespace TalreRen.Toolkit.XF.Effects
                 return;
             }
 
-            var underlineEffect = new InputViewUsernameAutofillTextEffect();
-            visualElement.Effects.Add(underlineEffect);
+            var usernameAutofillTextEffect = new InputViewUsernameAutofillTextEffect();
+            visualElement.Effects.Add(usernameAutofillTextEffect);
         }
     }
 }

@@ -68,8 +68,8 @@ namespace TalreRen.Toolkit.XF.Effects
                 return;
             }
 
-            var underlineEffect = new KeyboardResizingEffect();
-            visualElement.Effects.Add(underlineEffect);
+            var keyboardResizingEffect = new KeyboardResizingEffect();
+            visualElement.Effects.Add(keyboardResizingEffect);
         }
     }
 }

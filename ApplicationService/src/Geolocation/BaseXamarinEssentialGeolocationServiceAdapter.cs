@@ -27,15 +27,15 @@ namespace ApplicationService.Geolocation {
 
 		public IObservable<ILocationDataPoint> TrackLocation(GeolocationCaptureConfiguration locationCaptureConfiguration, TimeSpan? locationRequestInterval = null) {
 			// Start the capture of the location if anyone is subscribing
-			var _captureTrigger = new Subject<Unit>();
+			var captureTrigger = new Subject<Unit>();
 			// Each capture result re-fires the trigger, and the throttle delays the next capture
 			// by the interval (default 5 seconds); StartWith runs the first capture at once, and
 			// Switch drops an older capture still pending when a newer one starts.
-			var result = _captureTrigger.Throttle(locationRequestInterval ?? TimeSpan.FromSeconds(5))
+			var result = captureTrigger.Throttle(locationRequestInterval ?? TimeSpan.FromSeconds(5))
 				.StartWith(Unit.Default)
 				.Select(_ => this.GetLocationDataPointAsync(locationCaptureConfiguration))
 				.Switch()
-				.Do(_ => _captureTrigger.OnNext(Unit.Default));
+				.Do(_ => captureTrigger.OnNext(Unit.Default));
 
 			// Below the highest accuracy, the last known location fills in until a fresh capture
 			// arrives; a null current point falls back to the last known one, and points that are

@@ -71,7 +71,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.ImageEditor.Ski
 
             // Timestamp of the last colour change made through the wheel. It starts at MinValue so
             // the first view-model colour is always pushed to the picker.
-            var _lastChangeFromColorPicker = DateTime.MinValue;
+            var lastChangeFromColorPicker = DateTime.MinValue;
             var threshold = TimeSpan.FromMilliseconds(200);
 
             // Keeps the picker in step with the view model. It skips equal colours, and it skips
@@ -84,7 +84,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.ImageEditor.Ski
                     // shows an opaque colour.
                     var newColor = Xamarin.Forms.Color.FromRgb(color.R, color.G, color.B);
                     var oldColor = ColorPicker.SelectedColor;
-                    if (newColor.Equals(oldColor) || DateTime.Now - _lastChangeFromColorPicker < threshold)
+                    if (newColor.Equals(oldColor) || DateTime.Now - lastChangeFromColorPicker < threshold)
                     {
                         return;
                     }
@@ -106,7 +106,7 @@ namespace TalreRen.Forms.Implementation.ApplicationService.Media.ImageEditor.Ski
                         return;
                     }
 
-                    _lastChangeFromColorPicker = DateTime.Now;
+                    lastChangeFromColorPicker = DateTime.Now;
 
                     ViewModel.SelectedColor = drawingColor;
                 })

@@ -100,44 +100,44 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Field
             switch (previousValueEditor)
             {
                 case TextValueEditorViewModel editor:
-                    previousValue = (object) editor.Value;
+                    previousValue = editor.Value;
                     break;
                 case IntegerValueEditorViewModel editor:
-                    previousValue = (object) editor.Value;
+                    previousValue = editor.Value;
                     break;
                 case DecimalValueEditorViewModel editor:
-                    previousValue = (object) editor.Value;
+                    previousValue = editor.Value;
                     break;
                 case DateValueEditorViewModel editor:
                     // Date, time and date-time editors keep their value in PropertyContainer
                     // rather than on the editor itself.
-                    previousValue = (object) editor.PropertyContainer.Value;
+                    previousValue = editor.PropertyContainer.Value;
                     break;
                 case TimeValueEditorViewModel editor:
-                    previousValue = (object) editor.PropertyContainer.Value;
+                    previousValue = editor.PropertyContainer.Value;
                     break;
                 case DateTimeValueEditorViewModel editor:
-                    previousValue = (object) editor.PropertyContainer.Value;
+                    previousValue = editor.PropertyContainer.Value;
                     break;
                 case PassFailNaValueEditorViewModel editor:
-                    previousValue = (object) editor.Value;
+                    previousValue = editor.Value;
                     break;
                 case CheckboxValueEditorViewModel editor:
                     // The checkbox editor exposes its state as IsChecked, and that bool is what
                     // the Checkbox branch matches.
-                    previousValue = (object) editor.IsChecked;
+                    previousValue = editor.IsChecked;
                     break;
                 case UserListValueEditorViewModel editor:
-                    previousValue = (object) editor.PropertyContainer.User;
+                    previousValue = editor.PropertyContainer.User;
                     break;
                 case TeamListValueEditorViewModel editor:
-                    previousValue = (object) editor.PropertyContainer.Team;
+                    previousValue = editor.PropertyContainer.Team;
                     break;
                 case ListValueEditorViewModel editor:
-                    previousValue = (object) editor.PropertyContainer.Preset;
+                    previousValue = editor.PropertyContainer.Preset;
                     break;
                 case StaticValuePickerValueEditorViewModel editor:
-                    previousValue = (object) editor.Value;
+                    previousValue = editor.Value;
                     break;
             }
 

@@ -3,7 +3,6 @@ using Business.Contract.Model.Dashboard;
 using Common.Contract.Logger;
 using Common.Extension;
 using Common.Reactive.Contract.Provider;
-using EntitySynchronizer.Contract.Entity;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
 
@@ -38,11 +37,7 @@ namespace Presentation.ViewModel.DashboardViewer
         }
 
         #region Public Properties
-        /// <summary>
-        /// The explicit cast means the dashboard must also implement IEntity; otherwise this getter
-        /// throws an InvalidCastException.
-        /// </summary>
-        public string Id => ((IEntity)_dashboard).Id;
+        public string Id => _dashboard.Id;
 
         public string Title => _dashboard.Title;
 

@@ -276,7 +276,7 @@ namespace Presentation.ViewModel.PlanViewer
                 else
                 {
                     var subject = new Subject<QuickAddItemAction>();
-                    var planViewerQuickAddItemViewModel = _planViewerQuickAddItemViewModelFactory.Invoke((ILocationContext)new LocationContext
+                    var planViewerQuickAddItemViewModel = _planViewerQuickAddItemViewModelFactory.Invoke(new LocationContext
                         {
                             Drawing = drawing,
                             Location = location

@@ -84,7 +84,7 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
             var terminalValue = value;
             var listFieldTreeNode = GetListFieldTree(formField, allFormFields)!;
             var root = listFieldTreeNode.GetRoot().Data;
-            var preset = (root.FormFieldTemplate.MetaData as IListFieldTemplateMetaData)?.Preset as IListPreset;
+            var preset = (root.FormFieldTemplate.MetaData as IListFieldTemplateMetaData)?.Preset;
             // The list field tree root parent is present in valuePath and thus not accessible in the preset.
             var maxDepth = listFieldTreeNode.IsLeaf ? int.MaxValue : listFieldTreeNode.Level + 1;
             // Every path whose terminal entry equals the input, bounded by maxDepth; zero matches

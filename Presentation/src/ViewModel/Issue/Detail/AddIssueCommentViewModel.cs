@@ -9,7 +9,6 @@ using Common.Reactive.Contract.Provider;
 using Common.Reactive.Extensions;
 using DynamicData;
 using DynamicData.Binding;
-using EntitySynchronizer.Contract.Entity;
 using Presentation.Contract.ErrorTracking;
 using Presentation.Contract.EventTracking;
 using Presentation.Contract.Formatter.CreatedBy;
@@ -105,9 +104,8 @@ namespace Presentation.ViewModel.Issue.Detail
             _issueCommentMentionedUserListViewModelFactory = issueCommentMentionedUserListViewModelFactory;
             _mode = mode;
             _removeMentionedUserSubject = new Subject<IUser>();
-            // Mentions are keyed by the entity Id, so each user, team or profile appears once. The
-            // cast requires every IUser put in here to also implement IEntity.
-            _mentionedUserSourceCache = new DynamicData.SourceCache<IUser, string>(u => ((IEntity)u).Id);
+            // Mentions are keyed by the entity Id, so each user, team or profile appears once.
+            _mentionedUserSourceCache = new DynamicData.SourceCache<IUser, string>(u => u.Id);
 
             switch (mode)
             {
@@ -217,7 +215,7 @@ namespace Presentation.ViewModel.Issue.Detail
 
                         var vm = _userPickerViewModelFactory(
                             DynamicData.ObservableCacheEx.StartWithEmpty(_mentionedUserSourceCache.Connect())
-                                .Select(_ => new Func<UserOptionViewModel, bool>(u => !_mentionedUserSourceCache.Keys.Contains(((IEntity)u.User).Id))),
+                                .Select(_ => new Func<UserOptionViewModel, bool>(u => !_mentionedUserSourceCache.Keys.Contains(u.User.Id))),
                             UserPickerViewModel.UserPickerOptions.From(
                                 true, 
                                 false, 

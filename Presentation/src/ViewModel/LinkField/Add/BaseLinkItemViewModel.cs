@@ -115,7 +115,7 @@ namespace Presentation.ViewModel.LinkField.Add
                     await LinkItemsAsync(selectedItems);
                     // The screen closes only after linking completes; if linking throws, the
                     // exception handler runs and the screen stays open.
-                    await _navigationService.PopNavigationStackAsync((NavigableViewModel)this, false);
+                    await _navigationService.PopNavigationStackAsync(this, false);
                 }, doneCommandCanExecute)
                 .HandleException(this);
         }

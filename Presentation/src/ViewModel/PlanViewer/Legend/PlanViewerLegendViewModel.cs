@@ -175,7 +175,7 @@ namespace Presentation.ViewModel.PlanViewer.Legend
                         // category instances with the same Id fall into one section. Sections are
                         // ordered by category Sort.
                         foreach (var group in validClassifiedLegendItemTemplatePermutationLegendImages
-                            .GroupBy(x => x.Subcategory.Category, (System.Collections.Generic.IEqualityComparer<Business.Contract.Model.Category.ICategory>)LambdaEqualityComparer.Create<ICategory, string>(s => s.Id))
+                            .GroupBy(x => x.Subcategory.Category, LambdaEqualityComparer.Create<ICategory, string>(s => s.Id))
                             .OrderBy(kvp => kvp.Key.Sort).ToList())
                         {
                             // Within a section, items are ordered by subcategory Sort, then by

@@ -30,7 +30,7 @@ namespace Presentation.Implementation.Presentation.Formatter.CreatedBy
 
             // Otherwise the user's name wins when present; the team is used only when there is no
             // user, and null results if neither exists.
-            return ((entity as ICreatedByUserEntity)?.CreatedByUser as IUser != null)
+            return ((entity as ICreatedByUserEntity)?.CreatedByUser != null)
                 ? FormatUser((entity as ICreatedByUserEntity)?.CreatedByUser)
                 : FormatTeam((entity as ICreatedByTeamEntity)?.CreatedByTeam);
         }

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Business.Contract.Model.Project;
 using Business.Contract.Service.Project.Synchronization;
 using Common.Extension;
-using EntitySynchronizer.Contract.Entity;
 using Presentation.Contract.Manager;
 using Presentation.Contract.Provider;
 using Presentation.Contract.Service.Settings;
@@ -40,10 +39,9 @@ namespace Presentation.Implementation.Presentation.Provider.MetaData
                 // Settings are fetched only when a project is open.
                 Settings projectSettings = await _projectSettingsService.GetSettingsAsync();
                 
-                // Id comes through the IEntity interface, which the project is cast to.
                 var attributes = new Dictionary<string, string>
                 {
-                    {"Id", ((IEntity)project).Id},
+                    {"Id", project.Id},
                     {"Code", project.Code},
                     {"DisplayName", project.DisplayName},
                     {"SettingsCompanyURL", projectSettings.CompanyURL},

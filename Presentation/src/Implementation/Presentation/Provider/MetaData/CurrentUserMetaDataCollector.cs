@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Common.Extension;
-using EntitySynchronizer.Contract.Entity;
 using Presentation.Contract.Manager;
 using Presentation.Contract.Provider;
 
@@ -32,7 +31,7 @@ namespace Presentation.Implementation.Presentation.Provider.MetaData
             {
                 var attributes = new Dictionary<string, string>
                 {
-                    {"Id", ((IEntity)user).Id},
+                    {"Id", user.Id},
                     {"Email", user.Email},
                     {"DisplayName", user.DisplayName}
                 };

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Business.Contract.Model;
 using Presentation.Contract.Context;
 using Presentation.Contract.Sorter;
 
@@ -15,8 +14,8 @@ namespace Presentation.Implementation.Presentation.Sorter.Issue
       // received (null ReceivedDate) come first as MaxValue, then newest received, then newest
       // created.
       return values.OrderByDescending(ctx => ctx is IIssueWithStatusContext c && c.LatestStatus?.IsTerminal == true ? 0 : 1)
-        .ThenByDescending(ctx => ((ISynchronizable)ctx.Issue).ReceivedDate ?? DateTimeOffset.MaxValue)
-        .ThenByDescending(ctx => ((ISynchronizable)ctx.Issue).CreatedDate)
+        .ThenByDescending(ctx => ctx.Issue.ReceivedDate ?? DateTimeOffset.MaxValue)
+        .ThenByDescending(ctx => ctx.Issue.CreatedDate)
         .ToList();
     }
 
@@ -27,8 +26,8 @@ namespace Presentation.Implementation.Presentation.Sorter.Issue
     public IEnumerable<IIssueWithStatusContext> Sort(IEnumerable<IIssueWithStatusContext> values)
     {
       return values.OrderByDescending(ctx => ctx.LatestStatus?.IsTerminal == true ? 0 : 1)
-        .ThenByDescending(ctx => ((ISynchronizable)ctx.Issue).ReceivedDate ?? DateTimeOffset.MaxValue)
-        .ThenByDescending(ctx => ((ISynchronizable)ctx.Issue).CreatedDate)
+        .ThenByDescending(ctx => ctx.Issue.ReceivedDate ?? DateTimeOffset.MaxValue)
+        .ThenByDescending(ctx => ctx.Issue.CreatedDate)
         .ToList();
     }
   }

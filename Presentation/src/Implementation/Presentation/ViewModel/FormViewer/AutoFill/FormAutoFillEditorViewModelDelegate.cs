@@ -1264,7 +1264,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.AutoFill
         /// </summary>
         private IFormFieldTemplate GetListRootFieldTemplate(IFormFieldTemplate node)
         {
-            var root = node as IFormFieldTemplate;
+            var root = node;
             var result = root;
             while (root is not null)
             {

@@ -61,7 +61,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Issue
         /// </summary>
         public Task LinkIssuesAsync(IEnumerable<IIssue> issues)
         {
-            _logger.Debug("LinkIssuesAssync [" + string.Join(",", issues.Select(i => ((EntitySynchronizer.Contract.Entity.IEntity)i).Id)) + "]");
+            _logger.Debug("LinkIssuesAssync [" + string.Join(",", issues.Select(i => i.Id)) + "]");
 
             // Process and document ids are carried over untouched so that only the issue list
             // changes.
@@ -88,7 +88,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Issue
 
         public Task LinkProcessesAsync(IEnumerable<IProcess> processes)
         {
-            _logger.Debug("LinkProcessesAssync [" + string.Join(",", processes.Select(i => ((EntitySynchronizer.Contract.Entity.IEntity)i).Id)) + "]");
+            _logger.Debug("LinkProcessesAssync [" + string.Join(",", processes.Select(i => i.Id)) + "]");
 
             var meta = GetLatestFieldMetaData(out var latestPersistedHistoryMeta);
 
@@ -114,7 +114,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Issue
 
         public Task LinkDocumentsAsync(IEnumerable<ILinkedDocument> documents)
         {
-            _logger.Debug("LinkDocumentsAsync [" + string.Join(",", documents.Select(i => ((EntitySynchronizer.Contract.Entity.IEntity)i).Id)) + "]");
+            _logger.Debug("LinkDocumentsAsync [" + string.Join(",", documents.Select(i => i.Id)) + "]");
 
             var meta = GetLatestFieldMetaData(out var latestPersistedHistoryMeta);
 
@@ -144,7 +144,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Issue
         /// </summary>
         public Task UnlinkIssuesAsync(IEnumerable<IIssue> issues)
         {
-            _logger.Debug("UnlinkIssuesAssync [" + string.Join(",", issues.Select(i => ((EntitySynchronizer.Contract.Entity.IEntity)i).Id)) + "]");
+            _logger.Debug("UnlinkIssuesAssync [" + string.Join(",", issues.Select(i => i.Id)) + "]");
 
             var meta = GetLatestFieldMetaData(out var latestPersistedHistoryMeta);
 
@@ -167,7 +167,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Issue
 
         public Task UnlinkProcessesAsync(IEnumerable<IProcess> processes)
         {
-            _logger.Debug("UnlinkProcessesAssync [" + string.Join(",", processes.Select(i => ((EntitySynchronizer.Contract.Entity.IEntity)i).Id)) + "]");
+            _logger.Debug("UnlinkProcessesAssync [" + string.Join(",", processes.Select(i => i.Id)) + "]");
 
             var meta = GetLatestFieldMetaData(out var latestPersistedHistoryMeta);
 
@@ -190,7 +190,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.LinkField.Issue
 
         public Task UnlinkDocumentsAsync(IEnumerable<ILinkedDocument> documents)
         {
-            _logger.Debug("UnlinkDocumentsAsync [" + string.Join(",", documents.Select(i => ((EntitySynchronizer.Contract.Entity.IEntity)i).Id)) + "]");
+            _logger.Debug("UnlinkDocumentsAsync [" + string.Join(",", documents.Select(i => i.Id)) + "]");
 
             var meta = GetLatestFieldMetaData(out var latestPersistedHistoryMeta);
 

@@ -198,7 +198,7 @@ namespace Presentation.ViewModel.Issue
 
             // Saving fields requires every field to be valid and the issue to be editable. In Add
             // mode editing is always allowed, so only validity matters.
-            var canSaveFields0 = this.DeferObservableSubscriptionToFirstActivation(() =>
+            var canUpdateIssueFields = this.DeferObservableSubscriptionToFirstActivation(() =>
             {
                 return _issueFieldValidSubject
                     .DistinctUntilChanged()
@@ -215,11 +215,11 @@ namespace Presentation.ViewModel.Issue
                 {
                     Logger.Debug("UpdateIssueFieldsCommand exec...");
                     return _issueEditViewModelDelegate.SaveFieldsValueAsync(_issueFieldSourceList.Items);
-                }, canSaveFields0).HandleException(this);
+                }, canUpdateIssueFields).HandleException(this);
 
             // Status is not blocking: saving is allowed when the status is unchanged, or when it
             // changed and its save can execute.
-            var canSaveFields1 = this.DeferObservableSubscriptionToFirstActivation(() =>
+            var canChangeIssueStatus = this.DeferObservableSubscriptionToFirstActivation(() =>
             {
                 return AddIssueStatusViewModel.SaveCommand.CanExecute.CombineLatest(
                     this.WhenAnyValue(x => x.AddIssueStatusViewModel.IsStatusChanged),
@@ -241,7 +241,7 @@ namespace Presentation.ViewModel.Issue
                     await _navigationService.PopNavigationStackAsync();
                 }
                 
-            }, canSaveFields1).HandleException(this);
+            }, canChangeIssueStatus).HandleException(this);
 
             // Save is only enabled when both the field update and the status change can execute.
             var canSaveFields = this.DeferObservableSubscriptionToFirstActivation(() =>

@@ -148,19 +148,19 @@ namespace Presentation.ViewModel.PlanViewer.Legend
                                 // An image matches a template only when both the id and the title
                                 // agree, so an image drawn for a template whose title has since
                                 // changed stays unclassified.
-                                if (issueTemplateInfoIndexedByTemplateId.TryGetValue(groupLegendImage.Id, out var itemTemplateInfo2)
-                                    && itemTemplateInfo2.ItemTemplate.Title == groupLegendImage.TemplateTitle)
+                                if (issueTemplateInfoIndexedByTemplateId.TryGetValue(groupLegendImage.Id, out var issueTemplateInfo)
+                                    && issueTemplateInfo.ItemTemplate.Title == groupLegendImage.TemplateTitle)
                                 {
-                                    subcategory = itemTemplateInfo2.ItemTemplate.Subcategory;
-                                    isCustomlyPositioned = itemTemplateInfo2.ItemTemplate.IssueDisplayTemplate.CustomPositioning;
-                                    itemTemplateInfo = itemTemplateInfo2;
+                                    subcategory = issueTemplateInfo.ItemTemplate.Subcategory;
+                                    isCustomlyPositioned = issueTemplateInfo.ItemTemplate.IssueDisplayTemplate.CustomPositioning;
+                                    itemTemplateInfo = issueTemplateInfo;
                                 }
-                                else if (processTemplateInfoIndexedByTemplateId.TryGetValue(groupLegendImage.Id, out var formItemTemplateInfo2)
-                                    && formItemTemplateInfo2.ItemTemplate.Title == groupLegendImage.TemplateTitle)
+                                else if (processTemplateInfoIndexedByTemplateId.TryGetValue(groupLegendImage.Id, out var processTemplateInfo)
+                                    && processTemplateInfo.ItemTemplate.Title == groupLegendImage.TemplateTitle)
                                 {
-                                    subcategory = formItemTemplateInfo2.ItemTemplate.Subcategory;
-                                    isCustomlyPositioned = formItemTemplateInfo2.ItemTemplate.ProcessDisplayTemplate.CustomPositioning;
-                                    itemTemplateInfo = formItemTemplateInfo2;
+                                    subcategory = processTemplateInfo.ItemTemplate.Subcategory;
+                                    isCustomlyPositioned = processTemplateInfo.ItemTemplate.ProcessDisplayTemplate.CustomPositioning;
+                                    itemTemplateInfo = processTemplateInfo;
                                 }
 
                                 return (Subcategory: subcategory, ItemTemplateInfo: itemTemplateInfo, IsCustomlyPositioned: isCustomlyPositioned, GroupLegendImage: groupLegendImage);

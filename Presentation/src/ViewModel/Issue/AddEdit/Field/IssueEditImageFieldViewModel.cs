@@ -325,7 +325,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                 .HandleException(this);
             
             // - Active only settings
-            var activeOnlyIsEditableAndHasNoValueObs = this.DeferObservableSubscriptionToFirstActivation(() =>
+            var canTakePhotoObs = this.DeferObservableSubscriptionToFirstActivation(() =>
                 this
                     .WhenAnyValue(x => x.IsEditable)
                     .CombineLatest(
@@ -351,13 +351,13 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             _takePhotoCommand = ReactiveCommand
                 .CreateFromTask(
                     execute: TakePhotoCommandAsync,
-                    canExecute: activeOnlyIsEditableAndHasNoValueObs)
+                    canExecute: canTakePhotoObs)
                 .HandleException(this);
 
             // - Pick image from gallery
             
             // - Active only settings
-            var activeOnlyIsEditableAndHasNoValueObs1 = this.DeferObservableSubscriptionToFirstActivation(() =>
+            var canPickImageFromGalleryObs = this.DeferObservableSubscriptionToFirstActivation(() =>
                 this
                     .WhenAnyValue(x => x.IsEditable)
                     .CombineLatest(
@@ -382,11 +382,11 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             _pickImageFromGalleryCommand = ReactiveCommand
                 .CreateFromTask(
                     execute: PickImageFromLibraryCommandAsync,
-                    canExecute: activeOnlyIsEditableAndHasNoValueObs1)
+                    canExecute: canPickImageFromGalleryObs)
                 .HandleException(this);
 
             // - Capture image with distance from AR
-            var activeOnlyIsEditableAndHasNoValueObs2 = this.DeferObservableSubscriptionToFirstActivation(() =>
+            var canCaptureImageWithDistanceFromARObs = this.DeferObservableSubscriptionToFirstActivation(() =>
                     this
                         .WhenAnyValue(x => x.IsEditable)
                         .CombineLatest(
@@ -412,7 +412,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             _captureImageWithDistanceFromAR = ReactiveCommand
                 .CreateFromTask(
                     execute: CaptureImageWithDistanceFromArCommand,
-                    canExecute: activeOnlyIsEditableAndHasNoValueObs2)
+                    canExecute: canCaptureImageWithDistanceFromARObs)
                 .HandleException(this);
             
             // - Image is set and available
@@ -456,7 +456,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                 .HandleException(this);
 
             // - Active only settings
-            var activeOnlyIsEditableAndHasValueObs3 = this.DeferObservableSubscriptionToFirstActivation(() =>
+            var canMarkUpImageObs = this.DeferObservableSubscriptionToFirstActivation(() =>
                 this
                     .WhenAnyValue(x => x.IsEditable)
                     .CombineLatest(
@@ -480,11 +480,11 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             _markupImageCommand = ReactiveCommand
                 .CreateFromTask(
                     execute: MarkUpImageCommandAsync,
-                    canExecute: activeOnlyIsEditableAndHasValueObs3)
+                    canExecute: canMarkUpImageObs)
                 .HandleException(this);
 
             // - Clear field command
-            var activeOnlyIsEditableAndHasValue4 = this.DeferObservableSubscriptionToFirstActivation(() =>
+            var canClearFieldObs = this.DeferObservableSubscriptionToFirstActivation(() =>
                     this
                         .WhenAnyValue(x => x.IsEditable)
                         .CombineLatest(
@@ -502,7 +502,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                     // avoid setting the flag a second time.
                     if (_propertyIsolationContainer.ImageWrapper != null) _propertyIsolationContainer.ValueHasChanged = true;
                     _propertyIsolationContainer.ClearImageWrapper(setValueChanged: false);
-                }, activeOnlyIsEditableAndHasValue4)
+                }, canClearFieldObs)
                 .HandleException(this);
         }
         

@@ -25,7 +25,7 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
-using c = Presentation.Resources.i18n.Strings;
+using Strings = Presentation.Resources.i18n.Strings;
 
 namespace Presentation.ViewModel.Issue.Detail
 {
@@ -110,18 +110,18 @@ namespace Presentation.ViewModel.Issue.Detail
             switch (mode)
             {
                 case AddIssueCommentMode.Create:
-                    ActionName = c.IssueDetailViewAddCommentActionTitle;
+                    ActionName = Strings.IssueDetailViewAddCommentActionTitle;
                     break;
                 case AddIssueCommentMode.Edit:
                     Comment = issueCommentViewModel.Comment;
-                    ActionName = c.IssueDetailViewEditCommentActionTitle;
+                    ActionName = Strings.IssueDetailViewEditCommentActionTitle;
                     // In Edit mode the cache starts with the comment's existing mentions, so
                     // saving without changes sends the same list back.
                     _mentionedUserSourceCache.Edit(l => l.AddOrUpdate((IEnumerable<IUser>)issueCommentViewModel.IssueComment.MentionedUsers));
                     break;
                 case AddIssueCommentMode.Reply:
                     ReplyingToComment = issueCommentViewModel;
-                    ActionName = c.IssueDetailViewReplyCommentActionTitle;
+                    ActionName = Strings.IssueDetailViewReplyCommentActionTitle;
                     break;
             }
             
@@ -139,7 +139,7 @@ namespace Presentation.ViewModel.Issue.Detail
                             case 1:
                                 return _mentionedUserSourceCache.Items.FirstOrDefault()?.DisplayName;
                             default:
-                                return string.Format(c.IssueDetailViewAddCommentMentionedUserCountPluralFormMessage, count);
+                                return string.Format(Strings.IssueDetailViewAddCommentMentionedUserCountPluralFormMessage, count);
                         }
                     })
                     .BindTo(this, t => t.MentionedUsers, SchedulerProvider.MainThreadScheduler)
@@ -158,7 +158,7 @@ namespace Presentation.ViewModel.Issue.Detail
             // meaningful for a reply.
             this.WhenAnyValue(x => x.ReplyingToComment.IssueComment)
                 .Select(issueCommentCreatedByFormatter.Format)
-                .Select(n => string.Format(c.IssueCommentReplyingToTitle, $"<b style=\"color:#3399ff\">@{n}</b>"))
+                .Select(n => string.Format(Strings.IssueCommentReplyingToTitle, $"<b style=\"color:#3399ff\">@{n}</b>"))
                 .ToPropertyEx(this, t => t.ReplyingToSubtitle, true, SchedulerProvider.MainThreadScheduler)
                 .DisposeWith(Disposables);
             

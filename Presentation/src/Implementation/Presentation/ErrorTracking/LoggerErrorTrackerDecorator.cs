@@ -59,7 +59,7 @@ namespace Presentation.Implementation.Presentation.ErrorTracking
 
             // A 12000-character exception string is logged as its first 10000 characters plus "
             // [...]"; a string of exactly 10000 is also cut, though nothing is lost.
-            _logger.Error(exceptionMessage.Length < _exceptionStringLimit ? exceptionMessage : $"{exceptionMessage.Substring(0, _exceptionStringLimit - 0)} [...]");
+            _logger.Error(exceptionMessage.Length < _exceptionStringLimit ? exceptionMessage : $"{exceptionMessage.Substring(0, _exceptionStringLimit)} [...]");
         }
     }
 }

@@ -133,8 +133,7 @@ namespace Presentation.Implementation.Common.Caching
         {
             // The key is used directly as a file name under the root, so it must be a valid
             // relative path.
-            var filePath = Path.Combine(_lazyCacheRootDirectory.Value, key);
-            return filePath;
+            return Path.Combine(_lazyCacheRootDirectory.Value, key);
         }
 
         private void CleanCacheIfNeeded()

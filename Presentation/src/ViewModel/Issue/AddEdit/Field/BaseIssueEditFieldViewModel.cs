@@ -272,8 +272,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             var computationInfo = IsolationContainer.ComputationInfo;
             var emptyFieldHistoryMetaData = IssueFieldHistoryMetaDataFactory.CreateEmptyIssueFieldHistoryMetaData(dataInputInfo, computationInfo);
 
-            var emptyIssueFieldHistoryInfo = new EmptyIssueFieldHistoryInfo(issueFieldTemplate, emptyFieldHistoryMetaData);
-            return emptyIssueFieldHistoryInfo;
+            return new EmptyIssueFieldHistoryInfo(issueFieldTemplate, emptyFieldHistoryMetaData);
         }
 
         /// <summary>

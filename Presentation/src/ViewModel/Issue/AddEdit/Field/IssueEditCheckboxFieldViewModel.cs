@@ -141,8 +141,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                 return GenerateEmptyFieldHistoryInfo(IssueFieldTemplate);
             }
 
-            var notCommitted = new StringBasedIssueFieldHistoryInfo(IssueFieldTemplate, fieldValue, metaData);
-            return notCommitted;
+            return new StringBasedIssueFieldHistoryInfo(IssueFieldTemplate, fieldValue, metaData);
         }
 
         #region private methods

@@ -113,8 +113,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
             }
 
             var searcher = new DepthFirstSearcher();
-            var valuePaths = searcher.DepthFirstSearch(preset.Value, terminalValue, maxDepth);
-            return valuePaths;
+            return searcher.DepthFirstSearch(preset.Value, terminalValue, maxDepth);
         }
 
         private async Task<IEnumerable<string>> PickValuePathAsync(IEnumerable<IEnumerable<string>> potentialMatch)

@@ -33,8 +33,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
             var potentialTeams = await _teamService.GetAllTeamsAsync();
             // Name is checked before Id, and the first team that matches either one wins. If
             // nothing matches, null is passed on.
-            var team = potentialTeams.FirstOrDefault(u => u.Name == value || u.Id == value);
-            return team;
+            return potentialTeams.FirstOrDefault(u => u.Name == value || u.Id == value);
         }
     }
 }

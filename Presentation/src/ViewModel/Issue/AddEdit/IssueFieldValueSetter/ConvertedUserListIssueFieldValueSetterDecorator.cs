@@ -33,8 +33,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
             var potentialUsers = await _userService.GetAllUsersAsync();
             // The first user that matches any of the three fields wins, so a display name shared
             // by several users picks whichever comes first. If nothing matches, null is passed on.
-            var user = potentialUsers.FirstOrDefault(u => u.DisplayName == value || u.Id == value || u.Email == value);
-            return user;
+            return potentialUsers.FirstOrDefault(u => u.DisplayName == value || u.Id == value || u.Email == value);
         }
     }
 }

@@ -76,8 +76,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Filte
             }
 
             FieldType fieldType = _formFieldTemplateFieldTypeConverter.Convert(formFieldTemplate);
-            FieldTemplate fieldTemplate = new FieldTemplate(fieldType, formFieldTemplate.Id, formFieldTemplate.VersionReference, formFieldTemplate.Property, typeof(IForm), presetInfo, staticValues);
-            return fieldTemplate;
+            return new FieldTemplate(fieldType, formFieldTemplate.Id, formFieldTemplate.VersionReference, formFieldTemplate.Property, typeof(IForm), presetInfo, staticValues);
         }
 
 

@@ -152,7 +152,7 @@ namespace Presentation.ViewModel.PlanViewer.Control
         [Reactive]
         public ReadOnlyObservableCollection<PlanViewerProcessViewModel> Processes { get; private set; }
 
-        #region ILocpalViewerInteractor
+        #region Plan viewer interaction
 
         public ILocalNavigationComponent LocalNavigationComponent =>
             _localNavigationComponentWithNavigationService;
@@ -381,7 +381,7 @@ namespace Presentation.ViewModel.PlanViewer.Control
             // Place and cancel are enabled only while the session is InProgress. WhenAnyValue on
             // the nested State yields the default state while the session is null, so the commands
             // stay disabled then.
-            var conditionForCommandFooGObservable = this
+            var isPlaceAndAddItemSessionInProgressObservable = this
                 .WhenAnyValue(x => x.PlaceAndAddItemSession.State)
                 .Select(s => s == ItemEditingState.InProgress)
                 .ObserveOn(SchedulerProvider.MainThreadScheduler);
@@ -392,7 +392,7 @@ namespace Presentation.ViewModel.PlanViewer.Control
                         // elsewhere. Only the Confirmed state, handled in OnFirstActivation,
                         // reaches the delegate.
                         PlaceAndAddItemSession.State = ItemEditingState.PendingConfirmation;
-                    }, conditionForCommandFooGObservable)
+                    }, isPlaceAndAddItemSessionInProgressObservable)
                 .HandleException(this);
             _cancelNewItemCommand = ReactiveCommand.Create(() =>
                     {
@@ -402,7 +402,7 @@ namespace Presentation.ViewModel.PlanViewer.Control
                         // above has already been raised to observers.
                         SetSessionOnMainThread<BaseItemPlaceAndAddSession>(
                             x => x.PlaceAndAddItemSession, null);
-                    }, conditionForCommandFooGObservable)
+                    }, isPlaceAndAddItemSessionInProgressObservable)
                 .HandleException(this);
 
             _moreActionOnItemsCommand = ReactiveCommand
@@ -422,7 +422,7 @@ namespace Presentation.ViewModel.PlanViewer.Control
                 }))
                 .HandleException(this);
 
-            var conditionForCommandMoveFooGObservable = this
+            var isMoveItemSessionInProgressObservable = this
                 .WhenAnyValue(x => x.MoveItemSession.State)
                 .Select(s => s == ItemEditingState.InProgress)
                 .ObserveOn(SchedulerProvider.MainThreadScheduler);
@@ -430,7 +430,7 @@ namespace Presentation.ViewModel.PlanViewer.Control
                     {
                         EventTracker.UserEvent("Place moved item");
                         MoveItemSession.State = ItemEditingState.PendingConfirmation;
-                    }, conditionForCommandMoveFooGObservable)
+                    }, isMoveItemSessionInProgressObservable)
                 .HandleException(this);
             _cancelMovingItemCommand = ReactiveCommand.Create(() =>
                     {
@@ -438,10 +438,10 @@ namespace Presentation.ViewModel.PlanViewer.Control
                         MoveItemSession.State = ItemEditingState.Cancelled;
                         SetSessionOnMainThread<BaseItemMoveSession>(
                             x => x.MoveItemSession, null);
-                    }, conditionForCommandMoveFooGObservable)
+                    }, isMoveItemSessionInProgressObservable)
                 .HandleException(this);
 
-            var conditionForCommandAddLocationFooGObservable = this
+            var isAddLocationSessionInProgressObservable = this
                 .WhenAnyValue(x => x.AddLocationSession.State)
                 .Select(s => s == ItemEditingState.InProgress)
                 .ObserveOn(SchedulerProvider.MainThreadScheduler);
@@ -449,7 +449,7 @@ namespace Presentation.ViewModel.PlanViewer.Control
                     {
                         EventTracker.UserEvent("Place new location");
                         AddLocationSession.State = ItemEditingState.PendingConfirmation;
-                    }, conditionForCommandAddLocationFooGObservable)
+                    }, isAddLocationSessionInProgressObservable)
                 .HandleException(this);
             _cancelNewLocationCommand = ReactiveCommand.Create(() =>
                     {
@@ -457,14 +457,14 @@ namespace Presentation.ViewModel.PlanViewer.Control
                         AddLocationSession.State = ItemEditingState.Cancelled;
                         SetSessionOnMainThread<LocationPlacementSession>(
                             x => x.AddLocationSession, null);
-                    }, conditionForCommandAddLocationFooGObservable)
+                    }, isAddLocationSessionInProgressObservable)
                 .HandleException(this);
 
             _moreActionOnLocationCommand = ReactiveCommand
                 .Create(new Action<PlanViewerLocationViewModel>(locationVm => { _planViewerControlDelegate.OnLocationsMoreActions(new []{ locationVm?.Context }); }))
                 .HandleException(this);
 
-            var conditionForCommandMoveLocationFooGObservable = this
+            var isMoveLocationSessionInProgressObservable = this
                 .WhenAnyValue(x => x.MoveLocationSession.State)
                 .Select(s => s == ItemEditingState.InProgress)
                 .ObserveOn(SchedulerProvider.MainThreadScheduler);
@@ -472,7 +472,7 @@ namespace Presentation.ViewModel.PlanViewer.Control
                     {
                         EventTracker.UserEvent("Place moved location");
                         MoveLocationSession.State = ItemEditingState.PendingConfirmation;
-                    }, conditionForCommandMoveLocationFooGObservable)
+                    }, isMoveLocationSessionInProgressObservable)
                 .HandleException(this);
             _cancelMovingLocationCommand = ReactiveCommand.Create(() =>
                     {
@@ -480,7 +480,7 @@ namespace Presentation.ViewModel.PlanViewer.Control
                         MoveLocationSession.State = ItemEditingState.Cancelled;
                         SetSessionOnMainThread<LocationMoveSession>(
                             x => x.MoveLocationSession, null);
-                    }, conditionForCommandMoveLocationFooGObservable)
+                    }, isMoveLocationSessionInProgressObservable)
                 .HandleException(this);
 
             _reloadPlanViewerCommand = ReactiveCommand.Create(() =>

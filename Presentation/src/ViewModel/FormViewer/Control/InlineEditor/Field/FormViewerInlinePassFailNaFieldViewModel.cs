@@ -115,8 +115,8 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor.Field
                 .Where(lh => lh != null)
                 .Select(lh => {
                     // History of another type is shown as None rather than throwing.
-                    var jsaLh = lh as IPassFailNaFormFieldHistory;
-                    return jsaLh == null ? PassFailNa.None : jsaLh.Value.ToPresentationEnumType();
+                    var passFailNaHistory = lh as IPassFailNaFormFieldHistory;
+                    return passFailNaHistory == null ? PassFailNa.None : passFailNaHistory.Value.ToPresentationEnumType();
                 })
                 .BindTo(this, t => t.Value, SchedulerProvider.MainThreadScheduler)
                 .DisposeWith(disposables);

@@ -1279,9 +1279,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.Issue.AddEdit.AutoF
                 return true;
             }
 
-            if (issueFieldHistoryToCopyFrom.MetaData is IListIssueFieldHistoryMetaData milf && currentIssueListFieldTemplatesByTemplateId.TryGetValue(currenIssueFieldViewModel.IssueFieldTemplate.Id, out var currentIssueListFieldTemplateTreeNode))
+            if (issueFieldHistoryToCopyFrom.MetaData is IListIssueFieldHistoryMetaData listFieldHistoryMetaData && currentIssueListFieldTemplatesByTemplateId.TryGetValue(currenIssueFieldViewModel.IssueFieldTemplate.Id, out var currentIssueListFieldTemplateTreeNode))
             {
-                var historyValue = milf.Items ?? Enumerable.Empty<string>();
+                var historyValue = listFieldHistoryMetaData.Items ?? Enumerable.Empty<string>();
                 if (historyValue.Any() == false)
                 {
                     // An empty item list behaves like an empty history: there is no path to check.

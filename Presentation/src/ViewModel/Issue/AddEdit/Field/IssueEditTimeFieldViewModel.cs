@@ -18,7 +18,6 @@ using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System;
 using System.Reactive;
-using System.Threading.Tasks;
 
 namespace Presentation.ViewModel.Issue.AddEdit.Field
 {
@@ -79,7 +78,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             // The command runs only while the field is editable; cancelling the picker leaves the
             // value unchanged.
             _changeTimeCommand = ReactiveUI.ReactiveCommand.CreateFromTask(
-                (Func<Task>)(async () =>
+                async () =>
                 {
                     var result = await _dateTimeInputService.PickDateTimeAsync(
                         new DateTimeInputConfiguration.Builder
@@ -101,7 +100,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
                     {
                         _propertyIsolationContainer.SelectedTime = result.Value;
                     }
-                }),
+                },
                 this.WhenAnyValue(x => x.IsEditable));
         }
 

@@ -262,7 +262,7 @@ filterText)                                                                     
                                                                                   permissionPredicate.Invoke(s.Option) &&
                                                                                   statusPredicate.Invoke(s)))
                                                              )
-                                                      .Sort(SortExpressionComparer<FormStatusOption>.Ascending(c => ((IComparable)c.Option.Sort)))
+                                                      .Sort(SortExpressionComparer<FormStatusOption>.Ascending(c => c.Option.Sort))
                                                       .ObserveOn(SchedulerProvider.MainThreadScheduler)
                                                       .Bind(out var formStatusCollection)
                                                       .Subscribe()

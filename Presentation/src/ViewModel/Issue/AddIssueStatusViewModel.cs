@@ -159,7 +159,7 @@ namespace Presentation.ViewModel.Issue
                         // or null search text matches all statuses.
                         return (IssueStatusOption o) => String.IsNullOrEmpty(filterText) || o.Option.Title.Contains(filterText, StringComparison.OrdinalIgnoreCase);
                     }))
-                    .Sort(SortExpressionComparer<IssueStatusOption>.Ascending(c => (IComparable)c.Option.Sort))
+                    .Sort(SortExpressionComparer<IssueStatusOption>.Ascending(c => c.Option.Sort))
                     .ObserveOn(this.SchedulerProvider.MainThreadScheduler)
                     .Bind(out var filteredStatuses)
                     .Subscribe()

@@ -205,7 +205,7 @@ namespace Presentation.ViewModel.FormViewer.Control.InlineEditor
                     .Connect()
                     .GroupOn(f => f.FormFieldTemplate.Page)
                     .Sort(SortExpressionComparer<IGroup<BaseFormViewerInlineFieldViewModel, int>>
-                        .Ascending(x => (IComparable) x.GroupKey))
+                        .Ascending(x => x.GroupKey))
                     .Transform(group => _formPageViewModelFactory(group.GroupKey, group.List))
                     .DisposeMany()
                     .ObserveOn(SchedulerProvider.MainThreadScheduler)

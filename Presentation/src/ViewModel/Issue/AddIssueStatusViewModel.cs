@@ -368,9 +368,7 @@ namespace Presentation.ViewModel.Issue
                     // message.
                     if (isAuthenticationAvailable == false && isStatusChanged)
                     {
-                        var errorMessage = InformativeMessage.Error(Strings.ConfirmUserIdentityDeviceNotConfiguredErrorMessage);
-
-                        return errorMessage;
+                        return InformativeMessage.Error(Strings.ConfirmUserIdentityDeviceNotConfiguredErrorMessage);
                     }
 
                     return message;

@@ -94,9 +94,7 @@ namespace Presentation.Implementation.Common.Caching
                 }
 
                 // The caller owns the returned read stream and must dispose it.
-                var result = File.OpenRead(filePath);
-
-                return result;
+                return File.OpenRead(filePath);
             }
             finally
             {

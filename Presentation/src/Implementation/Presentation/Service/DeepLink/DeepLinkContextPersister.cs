@@ -188,11 +188,9 @@ namespace Presentation.Implementation.Presentation.Service.DeepLink
 
                     // Entries whose type tag is unknown come back from From as null and are
                     // dropped here, so one bad entry does not discard the rest.
-                    var res = JsonConvert.DeserializeObject<List<IDeepLinkContext>>(json, jsonConverter)
+                    return JsonConvert.DeserializeObject<List<IDeepLinkContext>>(json, jsonConverter)
                         .Where(ctx => ctx != null)
                         .ToList();
-
-                    return res;
                 }
                 catch (Exception exc)
                 {

@@ -766,9 +766,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch
                 },
                 formTemplate =>
                 {
-                    var fieldDataConditionValue = _templateFieldDataConditionBuilderViewModelFactory.Invoke(_formFieldTemplatePicker, formTemplate.Id, formTemplate.Title, formTemplate.Code);
-
-                    return fieldDataConditionValue;
+                    return _templateFieldDataConditionBuilderViewModelFactory.Invoke(_formFieldTemplatePicker, formTemplate.Id, formTemplate.Title, formTemplate.Code);
                 });
             fieldDataConditionFilter.AttachFilterComponent<IProcess>(new LambdaFilterComponent<IProcess>(filterBuilder =>
             {

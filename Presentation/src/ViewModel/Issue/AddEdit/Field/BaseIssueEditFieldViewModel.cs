@@ -285,9 +285,7 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
             currentValueRawValue ??= string.Empty;
             newValue ??= string.Empty;
 
-            var sameValue = currentValueRawValue == newValue;
-
-            return sameValue;
+            return currentValueRawValue == newValue;
         }
         /// <summary>
         /// Two null metadata objects are equal; a missing input type counts as Manual, and

@@ -79,12 +79,10 @@ namespace Presentation.ViewModel.Issue.AddEdit.Field
         {
             get
             {
-                var entryChanged = this
+                return this
                     .WhenAnyValue(x => x.IsChecked)
                     .Skip(1)
                     .Select(_ => Unit.Default);
-
-                return entryChanged;
             }
         }
 

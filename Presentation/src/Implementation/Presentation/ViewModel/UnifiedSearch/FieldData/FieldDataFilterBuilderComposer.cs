@@ -454,9 +454,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.UnifiedSearch.Field
                 var isNoneFieldValue = false;
                 foreach (var passFailNaEditorViewModel in passFailNaValueEditorViewModels)
                 {
-                    // Both the None member and a raw 0 count as "no answer". The check on 0 covers
-                    // a value that was never set to a named member.
-                    if (passFailNaEditorViewModel.Value == PassFailNa.None || (int) passFailNaEditorViewModel.Value == 0)
+                    // Both the None member and Unknown, the default value of a field that was
+                    // never set, count as "no answer".
+                    if (passFailNaEditorViewModel.Value == PassFailNa.None || passFailNaEditorViewModel.Value == PassFailNa.Unknown)
                     {
                         isNoneFieldValue = true;
                         predicate = predicate.Or(v => v == null || v == string.Empty);

@@ -14,11 +14,11 @@ namespace Presentation.ViewModel.FormViewer.FormFieldValueSetter
     {
         private readonly ITeamService _teamService;
 
-        public ConvertedTeamListFormFieldValueSetterDecorator(IFormFieldValueSetter<ITeam> formFieldValueSetter, ITeamService userService) : base(formFieldValueSetter)
+        public ConvertedTeamListFormFieldValueSetterDecorator(IFormFieldValueSetter<ITeam> formFieldValueSetter, ITeamService teamService) : base(formFieldValueSetter)
         {
-            userService.AssertNotNull(nameof(userService));
+            teamService.AssertNotNull(nameof(teamService));
 
-            _teamService = userService;
+            _teamService = teamService;
         }
 
         protected override async Task<ITeam?> ConvertAsync(IForm form, FormFieldWrapper formField, IEnumerable<FormFieldWrapper> allFormFields, string inputValue, IDataInputInfo dataInputInfo)

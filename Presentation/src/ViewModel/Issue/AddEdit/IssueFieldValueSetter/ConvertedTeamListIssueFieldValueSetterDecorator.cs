@@ -19,13 +19,13 @@ namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
     {
         private readonly ITeamService _teamService;
 
-        public ConvertedTeamListIssueFieldValueSetterDecorator(IIssueFieldValueSetter<ITeam> formFieldValueSetter,
-            ITeamService userService)
-            : base(formFieldValueSetter)
+        public ConvertedTeamListIssueFieldValueSetterDecorator(IIssueFieldValueSetter<ITeam> innerIssueFieldValueSetter,
+            ITeamService teamService)
+            : base(innerIssueFieldValueSetter)
         {
-            userService.AssertNotNull(nameof(userService));
+            teamService.AssertNotNull(nameof(teamService));
 
-            _teamService = userService;
+            _teamService = teamService;
         }
 
         protected override async Task<ITeam> ConvertAsync(BaseIssueEditFieldViewModel issueField, IEnumerable<BaseIssueEditFieldViewModel> allIssueFields, string value)

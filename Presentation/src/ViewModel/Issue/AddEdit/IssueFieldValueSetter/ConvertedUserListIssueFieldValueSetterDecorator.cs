@@ -19,9 +19,9 @@ namespace Presentation.ViewModel.Issue.AddEdit.IssueFieldValueSetter
     {
         private readonly IUserService _userService;
 
-        public ConvertedUserListIssueFieldValueSetterDecorator(IIssueFieldValueSetter<IUser> formFieldValueSetter,
+        public ConvertedUserListIssueFieldValueSetterDecorator(IIssueFieldValueSetter<IUser> innerIssueFieldValueSetter,
             IUserService userService)
-            : base(formFieldValueSetter)
+            : base(innerIssueFieldValueSetter)
         {
             userService.AssertNotNull(nameof(userService));
 

@@ -96,7 +96,7 @@ namespace Presentation.ViewModel.FormViewer
 
             _editCommentObserver = new Subject<FormCommentViewModel>();
             _editCommentObserver
-                .Where(issueComment => issueComment != null)
+                .Where(formComment => formComment != null)
                 .SubscribeWithExceptionHandling(this, comment =>
                 {
                     EventTracker.UserEvent($"Edit {comment.Comment}");

@@ -33,9 +33,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.Picker.Team
                 t =>
                 {
                     var teamId = t.Team?.Id;
-                    var displayedTeamId = teamId;
 
-                    if (displayedTeamId == _userManager?.SelectedTeam?.Id)
+                    if (teamId == _userManager?.SelectedTeam?.Id)
                     {
                         return 0;
                     }

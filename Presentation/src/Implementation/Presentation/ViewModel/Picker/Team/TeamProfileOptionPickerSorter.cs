@@ -33,9 +33,8 @@ namespace Presentation.Implementation.Presentation.ViewModel.Picker.Team
                 t =>
                 {
                     var teamProfileId = t.TeamProfile?.Id;
-                    var displayedTeamProfileId = teamProfileId;
 
-                    if (displayedTeamProfileId == _userManager?.SelectedTeam?.TeamProfile?.Id)
+                    if (teamProfileId == _userManager?.SelectedTeam?.TeamProfile?.Id)
                     {
                         return 0;
                     }

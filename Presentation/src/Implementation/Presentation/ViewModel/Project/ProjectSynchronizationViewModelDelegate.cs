@@ -17,6 +17,7 @@ using Presentation.Contract.Formatter.DateTime;
 using Presentation.Contract.Helper.Exception;
 using Presentation.Contract.Icon;
 using Presentation.Icon;
+using Presentation.Implementation.Presentation.Service.Project;
 using Presentation.Resources.i18n;
 using Presentation.ViewModel.Project;
 using ReactiveUI;
@@ -278,7 +279,7 @@ namespace Presentation.Implementation.Presentation.ViewModel.Project
             // The reference line is added only when the attachment exists and holds a string. Any
             // other value type is ignored.
             if (attachments != null &&
-                attachments.TryGetValue("ERROR_REPORT_CORRELATION_ID_ATTACHMENT_KEY", out var correlationId) &&
+                attachments.TryGetValue(ErrorReportingProjectSynchronizationReportingService.ERROR_REPORT_CORRELATION_ID_ATTACHMENT_KEY, out var correlationId) &&
                 correlationId is string correlationIdString)
             {
                 projectSynchronizationError.ErrorReportId = string.Format(Strings.ProjectSynchronizationFailedCorrelationIdMessageComplement, correlationIdString);

@@ -14,6 +14,7 @@ using Presentation.Contract.EventTracking;
 using Presentation.Contract.Formatter.CreatedBy;
 using Presentation.Contract.Manager;
 using Presentation.Extension;
+using Presentation.Resources.i18n;
 using Presentation.ViewModel.Picker.User;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
@@ -25,7 +26,6 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
-using Strings = Presentation.Resources.i18n.Strings;
 
 namespace Presentation.ViewModel.Issue.Detail
 {

@@ -39,7 +39,6 @@ using Data.RealmDatabase.Remover.Team;
 using Data.RealmDatabase.Service.Realm;
 using Realms;
 using System;
-using System.IO;
 using System.Linq;
 
 namespace Business.Module
@@ -87,7 +86,7 @@ namespace Business.Module
 					// The second-to-last path segment is the folder holding the database file, and
 					// that folder name is the encrypted project code. The path must therefore have
 					// at least two segments, or the index throws.
-					var obfuscatedCode = fileUri.Segments[fileUri.Segments.Length - 2].Trim(Path.DirectorySeparatorChar);
+					var obfuscatedCode = fileUri.Segments[fileUri.Segments.Length - 2].Trim('/');
 					// This blocks synchronously on the async calls because the resolver is a plain
 					// Func. A caller on a thread that cannot block will stall here.
 					var code = contentEncryptionServiceProvider().DecryptStringAsync(obfuscatedCode).GetAwaiter().GetResult();

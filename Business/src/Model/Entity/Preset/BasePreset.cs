@@ -85,13 +85,6 @@ namespace Business.Model.Entity.Preset
         {
             var hashCode = -1718644786;
             hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(Id);
-            // The hash also takes in the dates, Disposables and the PropertiesToPrint sequence,
-            // which is probably compared by reference. Two presets that Equals treats as equal can
-            // therefore hash differently.
-            hashCode = hashCode * -1521134295 + EqualityComparer<System.Reactive.Disposables.CompositeDisposable>.Default.GetHashCode(Disposables);
-            hashCode = hashCode * -1521134295 + EqualityComparer<IEnumerable<(string, string)>>.Default.GetHashCode(PropertiesToPrint);
-            hashCode = hashCode * -1521134295 + CreatedDate.GetHashCode();
-            hashCode = hashCode * -1521134295 + ReceivedDate.GetHashCode();
             hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(RawValue);
             hashCode = hashCode * -1521134295 + ContentType.GetHashCode();
             return hashCode;

@@ -3,6 +3,9 @@ using System.IO;
 using System.Threading.Tasks;
 using ApplicationService.Contract.Device;
 using Autofac;
+using Business.Contract.Extension.Model.Common.Field.History.MetaData;
+using Business.Contract.Factory.Issue.Field.History.MetaData;
+using Business.Contract.Model.Common.Field.History.MetaData;
 using Business.Contract.Model.Form.Field;
 using Business.Contract.Model.Issue.Field;
 using Business.Contract.Service.Authentication;
@@ -12,6 +15,7 @@ using Business.Contract.Service.Issue;
 using Business.Contract.Service.Process;
 using Business.Contract.Service.Project;
 using Business.Contract.Service.Project.Synchronization;
+using Business.Model.EntityConverter.Issue.Field.MetaData;
 using Business.Service.ItemPercentageComplete;
 using Common.Contract;
 using Common.Http.Contract.Handler;
@@ -110,6 +114,24 @@ namespace Program.Tests.Business.Module
             var file = Assert.Single(Directory.GetFiles(root, "*", SearchOption.AllDirectories));
             Assert.Equal(Path.Combine(root, "AppData", "Resource", "UserAvatars"), Path.GetDirectoryName(file));
             Assert.True(resources.Exists(avatar));
+        }
+
+        /// <summary>
+        /// A value scanned into an issue field keeps its scanning record when its history metadata
+        /// is stored and read back.
+        /// </summary>
+        [Fact]
+        public void ScannedIssueFieldValueKeepsItsScanningRecordInTheStoredMetaData()
+        {
+            using var container = Build();
+            var converter = container.Resolve<IIssueFieldHistoryMetaDataConverter>();
+            var metaData = container.Resolve<IIssueFieldHistoryMetaDataFactory>()
+                .CreateTextIssueFieldHistoryMetaData(DataInputInfo.FromQRCodeScanning("TAG-12"));
+
+            var read = converter.FromJson(converter.ToJson(IssueFieldTemplateContentType.Text, metaData), IssueFieldTemplateContentType.Text);
+
+            Assert.True(read.MetaData.DataInputInfo.TryGetScanningInfo(out var scanningInfo));
+            Assert.Equal(ScanningType.QRCode, scanningInfo.ScanningType);
         }
     }
 }

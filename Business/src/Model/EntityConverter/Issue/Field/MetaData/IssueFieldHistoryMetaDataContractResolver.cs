@@ -19,8 +19,8 @@ namespace Business.Model.EntityConverter.Issue.Field.MetaData
             if (typeof(IIssueFieldHistoryMetaData).IsAssignableFrom(property.DeclaringType)
                 && property.PropertyName.ToLowerInvariant() == nameof(IIssueFieldHistoryMetaData.DataInputInfo).ToLowerInvariant())
             {
-                // A null info or a MANUAL, SCANNING or UNKNOWN input is left out of the JSON, so
-                // on reading, those kinds come back with DataInputInfo set to null.
+                // A null info or a MANUAL or UNKNOWN input is left out of the JSON, so on reading,
+                // those kinds come back with DataInputInfo set to null.
                 property.ShouldSerialize = instance =>
                 {
                     var meta = (IIssueFieldHistoryMetaData) instance;
@@ -33,7 +33,6 @@ namespace Business.Model.EntityConverter.Issue.Field.MetaData
                     return meta.DataInputInfo.DataInputType switch
                     {
                         DataInputType.Manual => false,
-                        DataInputType.Scan => false,
                         DataInputType.Unknown => false,
                         _ => true
                     };

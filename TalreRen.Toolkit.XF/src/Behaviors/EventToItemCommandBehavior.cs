@@ -90,12 +90,10 @@ namespace TalreRen.Toolkit.XF.Behaviors
 		[Preserve(Conditional = true)]
 		protected virtual void OnTriggerHandled(object sender = null, object eventArgs = null)
 		{
-			// The parameter is read before the binding context changes, so a CommandParameter
-			// bound relative to the context still yields its previous value here.
-			var parameter = CommandParameter;
-			// ItemCommand is read after this assignment, so a command bound through the item's
-			// context resolves against the tapped item.
+			// The parameter and ItemCommand are read after this assignment, so a CommandParameter or
+			// command bound through the item's context resolves against the tapped item.
 			BindingContext = ExtractContextFromEventArgs(eventArgs);
+			var parameter = CommandParameter;
 			var cmd = ItemCommand;
 
 			if (cmd != null)

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using TalreRen.Toolkit.XF.Behaviors;
 using TalreRen.Toolkit.XF.Controls;
 using TalreRen.Toolkit.XF.Converters;
 using TalreRen.Toolkit.XF.Core;
@@ -106,6 +107,21 @@ namespace Program.Tests.Toolkit
             holder.RemoveCommand.ChangeCanExecute();
 
             Assert.True(label.IsEnabled);
+        }
+
+        [Fact]
+        public void ATappedItemRunsTheCommandWithTheParameterBoundToIt()
+        {
+            Headless.Init();
+            var ran = new List<object>();
+            var behavior = new ItemTappedToItemCommandBehavior { ItemCommand = new Command(p => ran.Add(p)) };
+            behavior.SetBinding(EventToItemCommandBehavior.CommandParameterProperty, nameof(Place.Name));
+            var list = new ListView { ItemsSource = new[] { new Place { Name = "Lisbon" }, new Place { Name = "London" } } };
+            list.Behaviors.Add(behavior);
+
+            list.NotifyRowTapped(0, 1);
+
+            Assert.Equal(new object[] { "London" }, ran);
         }
 
         [Theory]

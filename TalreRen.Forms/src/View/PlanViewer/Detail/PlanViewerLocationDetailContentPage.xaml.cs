@@ -46,7 +46,7 @@ namespace TalreRen.Forms.View.PlanViewer.Detail
 
             // The menu button is visible while any of the combined CanExecute values is true.
             this.WhenAnyObservable(x => x.ViewModel.LocationDetailViewModel.EditCommand.CanExecute)
-                .CombineLatest(this.WhenAnyObservable(x => x.ViewModel.LocationDetailViewModel.EditCommand.CanExecute),
+                .CombineLatest(this.WhenAnyObservable(x => x.ViewModel.LocationDetailViewModel.DeleteCommand.CanExecute),
                     (a, b) => (a, b))
                 .Select(t => (stackable: t.a, navigationCommand: t.b)).Select(t => t.TupleToEnumerable().Cast<bool>().Any(x => x))
                 .BindTo(this, x => x.MoreActionsButton.IsVisible)

@@ -22,11 +22,10 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid
         /// </summary>
         public static void Init(Context activity, Bundle bundle)
         {   
-            // Material is initialised before Forms, so its visual renderers are registered by the
-            // time Forms starts up; keep this order when adding further initialisers.
-            FormsMaterial.Init(activity, bundle);
-            // Popup and CarouselView init come after Forms, which they depend on being set up.
+            // Material, Popup and CarouselView init come after Forms, which they depend on being set
+            // up; keep this order when adding further initialisers.
             Xamarin.Forms.Forms.Init(activity, bundle);
+            FormsMaterial.Init(activity, bundle);
             // init Xamarin.Forms.Popup
             Popup.Init(activity);
             // init Xamarin.Forms.CarouselView

@@ -45,10 +45,10 @@ namespace Presentation.Module {
             // each time the list is resolved.
             builder.Register(c => c.Resolve<ICompanyDomainProvider>().CompanyDomains);
             // This manager offers typing, barcode scanning and NFC scanning for the company
-            // address. Scanned barcode and NFC data go through URI extractors, so only
-            // address-like values come through. The persistent delegate stores the chosen input
-            // method under "CompanyURL". The predicate returns false for TextInputMethod, which
-            // leaves plain typing out of what the delegate accepts.
+            // address. Scanned barcode and NFC data go through URI extractors; a scanned barcode
+            // that is no absolute address comes through as it reads. The persistent delegate
+            // stores the chosen input method under "CompanyURL". The predicate returns false for
+            // TextInputMethod, which leaves plain typing out of what the delegate accepts.
             builder.Register(c => new CompositeInputMethodManager<string>(new IInputMethod<string>[] {
                                       new TextInputMethod(),
                                       new BarcodeScannerInputMethod<string>(

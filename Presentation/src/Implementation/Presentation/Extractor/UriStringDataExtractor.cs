@@ -4,8 +4,8 @@ using Presentation.Contract.Extractor;
 namespace Presentation.Implementation.Presentation.Extractor
 {
     /// <summary>
-    /// Relative strings are accepted for CanExtract, but only absolute URIs count as perfect or
-    /// yield a value.
+    /// Relative strings are accepted and extracted as well, but only absolute URIs count as
+    /// perfect.
     /// </summary>
     public class UriStringDataExtractor : IDataExtractor<string, string>
     {
@@ -18,8 +18,7 @@ namespace Presentation.Implementation.Presentation.Extractor
         public string Extract(string rawData)
         {
             Uri uri;
-            // A relative input such as "page/1" passes CanExtract yet comes back as null here.
-            if (Uri.TryCreate(rawData, UriKind.Absolute, out uri))
+            if (Uri.TryCreate(rawData, UriKind.RelativeOrAbsolute, out uri))
             {
                 return uri.ToString();
             }

@@ -95,6 +95,17 @@ namespace Program.Tests.RDrive
         }
 
         [Fact]
+        public async Task AFailedDownloadStopsTheDownloadAndTheRun()
+        {
+            _host.DownloadConfig = new DownloadConfig();
+            _server.Routes["GET resources"] = r => new HttpResponseMessage(HttpStatusCode.InternalServerError);
+
+            await Assert.ThrowsAsync<ResourceDownloadException>(RunAsync);
+
+            Assert.Equal("download stopped", _host.Log.Last());
+        }
+
+        [Fact]
         public async Task AFailedPushStopsThePushAndTheRun()
         {
             _server.Routes["POST push-session"] = r => new HttpResponseMessage(HttpStatusCode.InternalServerError);

@@ -46,65 +46,71 @@ namespace TalreRen.RDrive.Synchronization.Implementation.Steps
             stepProgress.Report(null);
             synchronizationResourceTransferProgressListener.OnPullResourcesDownloadStarted();
 
-            var resources = await _resourceDownloadService
-                .DownloadResourcesAsync(
-                    project,
-                    input,
-                    downloadConfig,
-                    new LambdaProgress<ResourceDownloadTransferProgress>(p =>
-                    {
-                        // The guard checks ExpectedPageCount but dereferences
-                        // TotalExpectedResourceCount, which must therefore have a value whenever a
-                        // page count is known.
-                        if (p.ExpectedPageCount.HasValue && p.TotalExpectedResourceCount > 0)
+            try
+            {
+                return await _resourceDownloadService
+                    .DownloadResourcesAsync(
+                        project,
+                        input,
+                        downloadConfig,
+                        new LambdaProgress<ResourceDownloadTransferProgress>(p =>
                         {
-                            // Base progress counts whole resources already transferred; a missing
-                            // count counts as zero.
-                            double progress =
-                                ((double)p.TransferedResourceCount.GetValueOrDefault() / p.TotalExpectedResourceCount.Value);
-
-                            if (p.CurrentPageProgress?.ExpectedTranferSize.HasValue == true)
+                            // The guard checks ExpectedPageCount but dereferences
+                            // TotalExpectedResourceCount, which must therefore have a value whenever a
+                            // page count is known.
+                            if (p.ExpectedPageCount.HasValue && p.TotalExpectedResourceCount > 0)
                             {
-                                // Estimate progress of current page
-                                if (p.PageSize.HasValue)
+                                // Base progress counts whole resources already transferred; a missing
+                                // count counts as zero.
+                                double progress =
+                                    ((double)p.TransferedResourceCount.GetValueOrDefault() / p.TotalExpectedResourceCount.Value);
+
+                                if (p.CurrentPageProgress?.ExpectedTranferSize.HasValue == true)
                                 {
-                                    // This is the fraction of the whole that one page represents.
-                                    // For example, with a page size of 50 and 200 resources
-                                    // expected, each page is worth 0.25.
-                                    var progressPerPage = (double)p.PageSize.Value / p.TotalExpectedResourceCount.Value;
+                                    // Estimate progress of current page
+                                    if (p.PageSize.HasValue)
+                                    {
+                                        // This is the fraction of the whole that one page represents.
+                                        // For example, with a page size of 50 and 200 resources
+                                        // expected, each page is worth 0.25.
+                                        var progressPerPage = (double)p.PageSize.Value / p.TotalExpectedResourceCount.Value;
 
-                                    // A zero expected transfer size makes this ratio NaN or
-                                    // infinite, and that carries into the reported value.
-                                    var currentPageProgress = (double)p.CurrentPageProgress.Value.Transferred / (double)p.CurrentPageProgress.Value.ExpectedTranferSize.Value;
+                                        // A zero expected transfer size makes this ratio NaN or
+                                        // infinite, and that carries into the reported value.
+                                        var currentPageProgress = (double)p.CurrentPageProgress.Value.Transferred / (double)p.CurrentPageProgress.Value.ExpectedTranferSize.Value;
 
-                                    // Continuing the example, with 100 resources done and half of
-                                    // the current page transferred, progress is 0.5 + 0.25 * 0.5 =
-                                    // 0.625, reported as 62.5.
-                                    progress += progressPerPage * currentPageProgress;
+                                        // Continuing the example, with 100 resources done and half of
+                                        // the current page transferred, progress is 0.5 + 0.25 * 0.5 =
+                                        // 0.625, reported as 62.5.
+                                        progress += progressPerPage * currentPageProgress;
+                                    }
                                 }
+
+                                if (progress > 0)
+                                    stepProgress.Report(Math.Min(100, progress * 100));
+                                else
+                                    stepProgress.Report(null);
+                            }
+                            else
+                            {
+                                stepProgress.Report(null);
                             }
 
-                            if (progress > 0)
-                                stepProgress.Report(Math.Min(100, progress * 100));
-                            else
-                                stepProgress.Report(null);
-                        }
-                        else
-                        {
-                            stepProgress.Report(null);
-                        }
-
-                        synchronizationResourceTransferProgressListener.OnPullResourcesDownloadProgress(p);
-                    }),
-                    // Failed page attempts are minor errors; the download fails only when a page
-                    // runs out of retries.
-                    Observer.Create<ResourceDownloadException>(synchronizationErrorListener.OnMinorError),
-                    resourceTypes,
-                    cancellationToken
-                );
-
-            synchronizationResourceTransferProgressListener.OnPullResourcesDownloadStopped();
-            return resources;
+                            synchronizationResourceTransferProgressListener.OnPullResourcesDownloadProgress(p);
+                        }),
+                        // Failed page attempts are minor errors; the download fails only when a page
+                        // runs out of retries.
+                        Observer.Create<ResourceDownloadException>(synchronizationErrorListener.OnMinorError),
+                        resourceTypes,
+                        cancellationToken
+                    );
+            }
+            finally
+            {
+                // Runs on success, failure and cancellation, so every OnPullResourcesDownloadStarted is
+                // paired with a stop.
+                synchronizationResourceTransferProgressListener.OnPullResourcesDownloadStopped();
+            }
         }
     }
 }

@@ -47,6 +47,14 @@ using Presentation.UI.Generic.FormViewer.History.Control.External;
 using Presentation.ViewModel.FormViewer.Control.ExternalEditor.ItemViewModel;
 using Presentation.ViewModel.FormViewer.History;
 using Presentation.ViewModel.FormViewer.History.Control.External;
+using Business.Contract.Service.ItemHistory;
+using Presentation.Contract.Converter.DateTime;
+using Presentation.Contract.Formatter.CreatedBy;
+using Presentation.Contract.Formatter.DateTime;
+using Presentation.Contract.Service.Item.Field.Link;
+using Presentation.ViewModel.LinkField;
+using FormAggregatedHistoryViewModelDelegate = Presentation.Implementation.Presentation.ViewModel.FormViewer.History.FormAggregatedHistoryViewModelDelegate;
+using ExternalFormHistoryControlViewModelDelegate = Presentation.Implementation.Presentation.ViewModel.FormViewer.History.Control.External.ExternalFormHistoryControlViewModelDelegate;
 using Presentation.ViewModel.Resource;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
@@ -200,6 +208,23 @@ namespace Program.Tests.Presentation.UIGeneric
 
             Assert.Contains("window.talreren.formViewer.setPages( {\"pageTemplates\":[{\"page\":1,\"width\":600,\"height\":0,\"templateFileUrl\":\"file:///page1.png\"}]} )",
                 webView.Calls.Where(c => c.Name == nameof(IWebViewDelegate.EvaluateJavaScriptAsync)).Select(c => (string) c.Args[0]));
+        }
+        [Fact]
+        public void AFormHistoryFieldIsLabelledWithItsFieldLabel()
+        {
+            var template = Stub<IFormFieldTemplate>.Create().Returns("get_Id", "t1").Returns("get_Property", "Inspector").Object;
+            var status = Stub<IFormStatusHistory>.Create().Returns("get_FormStatus", Stub<IFormStatus>.Create().Object).Object;
+            var state = Stub<IItemState<IFormStatusHistory, IFormFieldHistory>>.Create().Returns("get_LatestStatusHistory", status)
+                .Returns("get_LatestFieldHistories", new Dictionary<string, IFormFieldHistory> { ["t1"] = null }).Object;
+            var snapshot = Stub<IItemStateSnapshot<IFormStatusHistory, IFormFieldHistory>>.Create().Returns("get_NewState", state).Returns("get_Changes", new IStateChange[0]).Object;
+            var history = new FormAggregatedHistoryViewModelDelegate(Stub<IEventTracker>.Create().Object, Stub<IErrorTracker>.Create().Object, Stub<INavigationService>.Create().Object,
+                Stub<IFormFieldService>.Create().Returns(nameof(IFormFieldService.GetFormFieldTemplatesAsync), Task.FromResult<IEnumerable<IFormFieldTemplate>>(new[] { template })).Object,
+                Stub<ICreatedByFormatter>.Create().Object, Stub<IDateTimeConverter>.Create().Object, Stub<IDateTimeFormatter>.Create().Object, r => null, o => null, w => null,
+                Stub<ILinkFieldService<LinkFieldWrapper>>.Create().Object);
+
+            var fields = new ExternalFormHistoryControlViewModelDelegate().ConvertAggregate(history.BuildAggregatedItemHistoryViewModels(Stub<IForm>.Create().Object, new[] { snapshot }).Single());
+
+            Assert.Equal("Inspector", fields.Single().FieldLabel);
         }
         [Fact]
         public async Task AFieldPickedOnTheTemplateIsHandledAsAPrimaryInteraction()

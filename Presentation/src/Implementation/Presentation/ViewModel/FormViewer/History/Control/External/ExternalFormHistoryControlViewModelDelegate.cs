@@ -47,9 +47,9 @@ namespace Presentation.Implementation.Presentation.ViewModel.FormViewer.History.
             public string FormFieldTemplateId => _fieldViewModel.FormFieldTemplate.Id;
 
             /// <summary>
-            /// Uses the template Id as the label, the same value as FormFieldTemplateId.
+            /// Uses the field's own label, the same one the inline view shows.
             /// </summary>
-            public string FieldLabel => _fieldViewModel.FormFieldTemplate.Id;
+            public string FieldLabel => _fieldViewModel.FieldLabel;
 
             public IFormFieldTemplateMetaData TemplateMetaData => _fieldViewModel.FormFieldTemplate.MetaData;
 

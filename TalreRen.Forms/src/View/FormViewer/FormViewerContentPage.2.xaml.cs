@@ -118,7 +118,7 @@ namespace TalreRen.Forms.View.FormViewer
                         .DisposeWith(disposables);
 
                     // Emits one progress value per change of the current control's loading state.
-                    // While neither IsLoading nor IsLoadingCompletely is set, the value is
+                    // While IsLoading or IsLoadingCompletely is set, the value is
                     // PercentageCompleteOfAllChildrenThatAreLoading; otherwise it is 100. A null
                     // control contributes nothing. Switch drops the previous control's stream, so
                     // only the latest control drives the bar.
@@ -134,8 +134,8 @@ namespace TalreRen.Forms.View.FormViewer
                                         vm.WhenAnyValue(vm2 => vm2.PercentageCompleteOfAllChildrenThatAreLoading),
                                         (isNotLoading, percentageCompleteOfAllChildrenThatAreLoading) =>
                                             isNotLoading
-                                                ? (double?)percentageCompleteOfAllChildrenThatAreLoading
-                                                : 100d))
+                                                ? 100d
+                                                : (double?)percentageCompleteOfAllChildrenThatAreLoading))
                         .Switch()
                         .ObserveOnMainThread()
                         .Subscribe(

@@ -102,17 +102,24 @@ namespace Presentation.Implementation.Presentation.Initializer
                 .Retry()
                 .Subscribe(async state =>
                 {
-                    switch (state)
+                    try
                     {
-                        case ApplicationState.Foreground:
-                            // Cancelling on return to the foreground keeps a reminder from showing
-                            // while the user is in the app.
-                            await CancelScheduledLocalNotificationsAsync();
-                            break;
+                        switch (state)
+                        {
+                            case ApplicationState.Foreground:
+                                // Cancelling on return to the foreground keeps a reminder from showing
+                                // while the user is in the app.
+                                await CancelScheduledLocalNotificationsAsync();
+                                break;
 
-                        case ApplicationState.Background:
-                            await ScheduledLocalNotificationAsync();
-                            break;
+                            case ApplicationState.Background:
+                                await ScheduledLocalNotificationAsync();
+                                break;
+                        }
+                    }
+                    catch(Exception e)
+                    {
+                        _logger.Error(e);
                     }
                 })
                 .DisposeWith(disposables);

@@ -93,11 +93,10 @@ public class AndroidGooglePlayApplicationUpdaterService : IApplicationUpdaterSer
         match = Regex.Match(htmlContent, "<div[^>]*>Current Version</div>" +
             @"<span[^>]*><div[^>]*><span[^>]*>(.*?)<");
 
-        if (match.Groups.Count == 1 && match.Groups.Cast<Group>().FirstOrDefault()!.Success)
+        if (match.Groups.Count == 2 && match.Groups.Cast<Group>().FirstOrDefault()!.Success)
         {
-            // Example: this Value still contains the surrounding HTML tags, since the whole match
-            // is taken, not the captured text.
-            version = match.Value.Trim();
+            // The captured text is the version, without the surrounding HTML tags.
+            version = match.Groups[1].Value.Trim();
             return true;
         }
 

@@ -17,6 +17,7 @@ using Presentation.ViewModel.Picker.Project;
 using Presentation.ViewModel.Project;
 using Presentation.ViewModel.Project.LaunchPad.Feature;
 using Presentation.ViewModel.Project.LaunchPad.Shortcut;
+using Program.Tests.ApplicationService;
 using Program.Tests.Server;
 using Program.Tests.Views;
 using TalreRen.Forms.Controls.WebView;
@@ -243,6 +244,33 @@ namespace Program.Tests.Android
                 await CheckForUpdatesAsync(installed);
                 lock (Snackbar.Shown)
                     Assert.Contains(Snackbar.Shown.Skip(snackbars), s => s.Text == Strings.ApplicationUpdaterNoUpdateAvailableMessage);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PROGRAM_STORE_URL", null);
+            }
+        }
+
+        /// <summary>
+        /// A listing page that shows the version under "Current Version" offers the version it shows there.
+        /// </summary>
+        [Fact]
+        public async Task CheckForUpdatesReadsTheCurrentVersionOfAListingPage()
+        {
+            using var program = RunningProgram.Start();
+            await program.SignInAsync(_server.Url, "alice.martin", "Harbour-2026");
+            var listed = $"{Version.Parse(program.MainApp.PackageManager.GetPackageInfo(program.MainApp.PackageName, 0).VersionName).Major + 1}.0.0";
+            using var store = new LocalHttpServer((path, body) => (200, System.Text.Encoding.UTF8.GetBytes(
+                $"<html><body><div>Current Version</div><span><div><span>{listed}</span></div></span></body></html>")));
+            Environment.SetEnvironmentVariable("PROGRAM_STORE_URL", store.BaseUri.ToString());
+            try
+            {
+                await program.TapToolAsync(Strings.MenuItemCheckForAppUpdateTitle);
+                for (var i = 0; i < 300 && !global::Android.App.Dialog.Shown.Any(d => d.Title == Strings.ApplicationUpdaterUpdateAvailableDialogTitle); i++)
+                    await Task.Delay(100);
+
+                Assert.Contains(global::Android.App.Dialog.Shown.OfType<AndroidX.AppCompat.App.AlertDialog>(), d => d.Message == string.Format(Strings.ApplicationUpdaterUpdateAvailableDialogMessage, listed));
+                await RunningProgram.PressAsync(Strings.ButtonCancelTitle);
             }
             finally
             {

@@ -53,7 +53,7 @@ namespace ApplicationService.Media
             // throws, WhenAll rethrows before this point and none are disposed here.
             foreach (var result in results)
             {
-                result.Dispose();
+                result?.Dispose();
             }
 
             return tempFilePickingMediaResult;

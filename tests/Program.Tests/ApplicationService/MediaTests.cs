@@ -122,6 +122,18 @@ namespace Program.Tests.ApplicationService
             Assert.True(photo.Disposed && video.Disposed);
         }
 
+        /// <summary>
+        /// A single pick of a file that is neither a photo nor a video gives one null entry (as the
+        /// Android picker does), which stays null: the caller leaves its field unchanged.
+        /// </summary>
+        [Fact]
+        public async Task APickedNullEntryStaysNull()
+        {
+            var service = new TempFileMediaLibraryServiceDecorator(new Devices { Picked = new Media[] { null } }, _fileService);
+
+            Assert.Equal(new ITempFilePickingMediaResult[] { null }, await service.PickMediaAsync(null));
+        }
+
         [Fact]
         public async Task ScannedPagesBecomeTempFilesInScanOrder()
         {

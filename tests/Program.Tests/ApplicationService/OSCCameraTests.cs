@@ -4,12 +4,14 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Reactive.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using ApplicationService.Contract.Media;
 using ApplicationService.Contract.Media.ExternalCamera.Enpoint;
 using ApplicationService.Media.ExternalCamera;
 using ApplicationService.Media.ExternalCamera.OSC;
 using Common.Contract;
+using Presentation.Implementation.Presentation.Manager;
 using Xunit;
 using static Program.Tests.ApplicationService.LocalHttpServer;
 
@@ -105,6 +107,33 @@ namespace Program.Tests.ApplicationService
             Assert.Equal(0.8, state.BatteryLevel);
             Assert.Equal(new[] { "_vendorMode" }, state.VendorSpecifics.Keys);
             Assert.IsAssignableFrom<IDualFishEyePhotoTakingEndpointService>(camera.CameraEndpointServices.Single());
+        }
+
+        /// <summary>
+        /// The camera in use (the manager's) asks its state every five seconds, and a camera the
+        /// manager lets go (another one picked, or it was lost) asks no more.
+        /// </summary>
+        [Fact]
+        public async Task OnlyTheCameraInUseIsPolled()
+        {
+            var polls = 0;
+            using var server = new LocalHttpServer((path, body) => path switch
+            {
+                "/osc/info" => (200, Json(Info)),
+                "/osc/state" => (200, Json($"{{'fingerprint':'f{Interlocked.Increment(ref polls)}','state':{{'batteryLevel':0.8}}}}")),
+                _ => (200, Json("{'name':'camera.getOptions','state':'done','results':{'options':{'photoStitchingSupport':['none']}}}"))
+            });
+            var manager = new ExternalCameraManager
+            {
+                SelectedCamera = await new OSCSingleExternalCameraDiscoveryService(server.BaseUri, CreateController).DiscoverAsync()
+            };
+
+            await Observable.Interval(TimeSpan.FromMilliseconds(100)).FirstAsync(_ => polls > 0).Timeout(TimeSpan.FromSeconds(10));
+            manager.SelectedCamera = null;
+            var polled = polls;
+            await Task.Delay(TimeSpan.FromSeconds(6));
+
+            Assert.Equal(polled, polls);
         }
 
         [Fact]

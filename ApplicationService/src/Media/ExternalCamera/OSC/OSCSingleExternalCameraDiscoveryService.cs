@@ -55,8 +55,8 @@ namespace ApplicationService.Media.ExternalCamera.OSC
         }
 
         /// <summary>
-        /// Starts polling the camera as soon as it is constructed, and the subscription sits in a
-        /// composite that nothing here disposes.
+        /// Polls the camera while anything listens to its changes (the camera in use), and stops
+        /// once the last listener lets it go.
         /// </summary>
         private class OSCCameraAdapter : IExternalCamera
         {
@@ -66,8 +66,29 @@ namespace ApplicationService.Media.ExternalCamera.OSC
             private readonly IEnumerable<ICameraEndpointService> _cameraServices;
             private readonly CompositeDisposable _disposables;
             private bool _isAvailable;
+            private PropertyChangedEventHandler _propertyChanged;
 
-            public event PropertyChangedEventHandler PropertyChanged;
+            public event PropertyChangedEventHandler PropertyChanged
+            {
+                add
+                {
+                    if (_propertyChanged == null)
+                    {
+                        _disposables.Add(SetupKeepAlive());
+                    }
+
+                    _propertyChanged += value;
+                }
+                remove
+                {
+                    _propertyChanged -= value;
+
+                    if (_propertyChanged == null)
+                    {
+                        _disposables.Clear();
+                    }
+                }
+            }
 
             public OSCCameraAdapter(IOSCController oscController, ICameraInfo cameraInfo, IImmutableCameraOptions cameraOptions,
                 IEnumerable<ICameraEndpointService> cameraServices)
@@ -77,10 +98,7 @@ namespace ApplicationService.Media.ExternalCamera.OSC
                 _cameraOptions = cameraOptions;
                 _cameraServices = cameraServices;
 
-                _disposables = new CompositeDisposable
-                {
-                    SetupKeepAlive()
-                };
+                _disposables = new CompositeDisposable();
             }
 
             public string Name => _cameraInfo.Model;
@@ -92,7 +110,7 @@ namespace ApplicationService.Media.ExternalCamera.OSC
                 set
                 {
                     _isAvailable = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsAvailable)));
+                    _propertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsAvailable)));
                 }
             }
 

@@ -136,11 +136,12 @@ namespace Presentation.Module
                         var locations = Observable.Return(new ILocationContext[] { issueContext });
 
                         // Each emission of the drawing's issues is narrowed to the one issue whose
-                        // Id matches the context. If that issue is absent from an emission,
-                        // FirstOrDefault yields the default value and the conversion runs on it,
-                        // so the issue must stay on its drawing while this viewer is open.
+                        // Id matches the context. An emission without that issue (deleted, or moved
+                        // off the drawing while this viewer is open) is skipped, so the viewer keeps
+                        // the issue as it last showed it.
                         var issues = componentContext.Resolve<IDrawingService>()
                             .ObserveIssues(issueContext.Drawing)
+                            .Where(aggs => aggs.Any(x => x.Issue.Id == issueContext.Issue.Id))
                             .Select(aggs => aggs.FirstOrDefault(x => x.Issue.Id == issueContext.Issue.Id).ToIssueWithStatusContext())
                             .Do(ctx => planViewerNavigationService.NavigateTo(ctx.Drawing, ctx.Location, ctx.Issue, NavigationAction.Center))
                             .Select(ctx => new[] { ctx });
@@ -172,14 +173,15 @@ namespace Presentation.Module
                     var componentContext = c.Resolve<IComponentContext>();
                     return new Func<IProcessContext, PlanViewerControlViewModel>(processContext => {
                         // Mirrors the single-issue viewer above, keyed on the process Id instead
-                        // of the issue Id. A missing process in an emission gives the default
-                        // value to the conversion in the same way.
+                        // of the issue Id. An emission without the process is skipped in the same
+                        // way.
                         IPlanViewerNavigationService planViewerNavigationService = new ReplayPlanViewerNavigationServiceDecorator(componentContext.Resolve<PlanViewerNavigationService>());
 
                         var locations = Observable.Return(new ILocationContext[] { processContext });
 
                         var processes = componentContext.Resolve<IDrawingService>()
                             .ObserveProcesses(processContext.Drawing)
+                            .Where(aggs => aggs.Any(x => x.Process.Id == processContext.Process.Id))
                             .Select(aggs => aggs.FirstOrDefault(x => x.Process.Id == processContext.Process.Id).ToProcessWithStatusContext())
                             .Do(ctx => planViewerNavigationService.NavigateTo(ctx.Drawing, ctx.Location, ctx.Process, NavigationAction.Center))
                             .Select(ctx => new[] { ctx });

@@ -17,6 +17,7 @@ using Program.Tests.Views;
 using TalreRen.Forms.Controls.WebView;
 using TalreRen.Forms.Droid.Implementation.Presentation.UI.Generic;
 using TalreRen.Forms.View.Finder;
+using TalreRen.Forms.View.FormViewer;
 using TalreRen.Forms.View.Issue.AddEdit;
 using TalreRen.Forms.View.Issue.Detail;
 using TalreRen.Forms.View.LinkField.Add;
@@ -25,6 +26,7 @@ using TalreRen.Forms.View.Location;
 using TalreRen.Forms.View.PlanViewer;
 using TalreRen.Forms.View.PlanViewer.Add;
 using TalreRen.Forms.View.PlanViewer.Detail;
+using TalreRen.Forms.View.Process.Detail;
 using TalreRen.Forms.View.Project.LaunchPad;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
@@ -389,6 +391,53 @@ namespace Program.Tests.Android
             await program.ShownAsync<IssueDetailContentPage>();
         }
     
+
+        /// <summary>
+        /// An observation and an inspection added (not yet on the server) are each deleted from their detail while the
+        /// detail's plan viewer shows them: the drawing's items, sent again without the item, raise no error in the
+        /// viewer (the missing item was converted, which threw and ended the viewer's stream).
+        /// </summary>
+        [Fact]
+        public async Task AnAddedItemDeletedFromItsDetailLeavesItsPlanViewerWithoutAnError()
+        {
+            // The stream's error ends in a task nobody observes, so it is read where it is thrown.
+            var thrown = new System.Collections.Concurrent.ConcurrentQueue<Exception>();
+            void Record(object _, System.Runtime.ExceptionServices.FirstChanceExceptionEventArgs e)
+            {
+                if (e.Exception is NullReferenceException && e.Exception.StackTrace?.Contains("WithStatusContext") == true)
+                    thrown.Enqueue(e.Exception);
+            }
+            AppDomain.CurrentDomain.FirstChanceException += Record;
+            try
+            {
+                using var program = RunningProgram.Start();
+                await program.LaunchPadAsync(_server.Url);
+                var finder = await program.NewObservationAsync();
+                var seeded = finder.Results.Select(r => r.ClientId).ToList();
+                await ObservationSavedAsync(program);
+                var added = (await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == seeded.Count + 1)).ViewModel.Results.Single(r => !seeded.Contains(r.ClientId)).ClientId;
+                await program.TapGestureAsync(finder.SelectIssueCommand);
+                var issue = (await program.ShownAsync<IssueDetailContentPage>(p => p.ViewModel?.ClientId == added && p.ViewModel.PlanViewerControlViewModel?.Issues.Count == 1)).ViewModel;
+                await program.TapMenuItemAsync(issue.DeleteIssueCommand);
+                await RunningProgram.PressAsync(Strings.ButtonOkTitle, global::Android.Content.DialogButtonType.Positive);
+                await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel.Results?.Count == seeded.Count);
+                await program.TapAsync(finder.BackCommand);
+
+                await program.AddInspectionAsync("REF-V");
+                await program.TapAsync((await program.ShownAsync<FormViewerContentPage>(p => p.ViewModel != null)).ViewModel.CloseFormViewerCommand);
+                var process = (await program.ShownAsync<ProcessDetailContentPage>(p => p.ViewModel?.ExternalReference == "REF-V" && p.ViewModel.PlanViewerControlViewModel?.Processes.Count == 1)).ViewModel;
+                await program.TapMenuItemAsync(process.DeleteProcessCommand);
+                await RunningProgram.PressAsync(Strings.ButtonOkTitle);
+                await program.ShownAsync<ProcessFinderBackdropContentPage>();
+                await Task.Delay(1000);
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.FirstChanceException -= Record;
+            }
+
+            Assert.Empty(thrown);
+        }
 
         /// <summary>
         /// Adds an observation from the item kinds the plan shows (its "Observation" profile, placed at the Lobby tapped

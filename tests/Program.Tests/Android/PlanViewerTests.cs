@@ -355,6 +355,34 @@ namespace Program.Tests.Android
         }
 
         /// <summary>
+        /// The drawing's bottom padding leaves room for the + at the page's foot: the margin and the distance from the
+        /// page's bottom to the +'s top once the + shows (the viewer made anew by the warning's Reload), the margin
+        /// alone while it is hidden, so the viewer, which may start before the drawing shows it, gets one or the other.
+        /// </summary>
+        [Fact]
+        public async Task TheDrawingsBottomPaddingLeavesRoomForTheAddButton()
+        {
+            static double BottomPadding(global::Android.Webkit.WebView webView) => (double)JObject.Parse(Regex.Match(
+                webView.EvaluatedScripts.Last(s => s.StartsWith("window.talreren.planViewer.setPadding")), @"padding : (.*) \}\);$").Groups[1].Value)["bottom"];
+            using var program = RunningProgram.Start();
+            await program.LaunchPadAsync(_server.Url);
+            var (page, webView) = await PlansShownAsync(program);
+            var add = page.AddItemFloatingActionButton;
+            await program.ShownAsync<PlanViewerContentPage>(_ => add.IsVisible && add.Height >= 0);
+            Assert.InRange(BottomPadding(webView), 25, 25 + page.Height - add.Y + 1e-6);
+
+            var viewer = program.Views.OfType<PlanViewerWebView>().Single();
+            Send(webView, "PlanViewerError", new { type = "unknown", message = "The page broke" });
+            var (_, reloaded) = await PlansShownAsync(program, async () =>
+            {
+                await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<Xamarin.Forms.Button>().Any(b => b.Text == Strings.PlanViewerRenderingExceptionReloadActionTitle));
+                await program.TapAsync(program.Views.OfType<Xamarin.Forms.Button>().Single(b => b.Text == Strings.PlanViewerRenderingExceptionReloadActionTitle).Command);
+                await program.ShownAsync<PlanViewerContentPage>(_ => program.Views.OfType<PlanViewerWebView>().SingleOrDefault() is { } shown && shown != viewer);
+            });
+            Assert.Equal(25 + page.Height - add.Y, BottomPadding(reloaded), 6);
+        }
+
+        /// <summary>
         /// A new observation is linked from the plan to the seed observation's link field: the field's "new items"
         /// opens the plan, whose + lists the kinds of item to add; the observation (its profile picked, its location
         /// tapped on the plan, its fields filled and saved) is selected, and Done links it to the field.

@@ -76,12 +76,13 @@ namespace TalreRen.Forms.View.PlanViewer
             {
                 return Task.CompletedTask;
             }
-            // For example, a navigation bar whose bottom is at 80 gives a top padding of 105.
+            // For example, a navigation bar whose bottom is at 80 gives a top padding of 105, and a
+            // shown add button whose top is 60 above the drawing's bottom a bottom padding of 85.
             return _wrapper.SetDrawingPaddingAsync(
                 left: 25, 
                 top: 25+ FloatingNavigationBarContainer.Bounds.Bottom, 
                 right: 25, 
-                bottom: 25+ AddItemFloatingActionButton.Bounds.Top);
+                bottom: 25+ (AddItemFloatingActionButton.IsVisible ? WebViewContainer.Height - AddItemFloatingActionButton.Bounds.Top : 0));
         }
     }
 }

@@ -223,7 +223,7 @@ namespace Program.Tests.Android
         }
 
         /// <summary>Runs the action on the main thread, as a user's touch is delivered there, once the work posted before it has run.</summary>
-        private static Task OnMainThreadAsync(Action action) =>
+        internal static Task OnMainThreadAsync(Action action) =>
             OnMainThreadAsync(() =>
             {
                 action();

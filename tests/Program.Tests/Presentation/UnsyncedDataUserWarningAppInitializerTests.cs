@@ -13,6 +13,7 @@ using Presentation.Contract.EventTracking;
 using Presentation.Contract.Manager;
 using Presentation.Contract.Provider;
 using Presentation.Implementation.Presentation.Initializer;
+using Program.Tests.Android;
 using Xunit;
 
 namespace Program.Tests.Presentation
@@ -43,8 +44,8 @@ namespace Program.Tests.Presentation
             try
             {
                 // What the main thread is handed meanwhile runs after the state change's work.
-                await OnMainThreadAsync(() => states.OnNext(ApplicationState.Foreground));
-                await OnMainThreadAsync(() => { });
+                await RunningProgram.OnMainThreadAsync(() => states.OnNext(ApplicationState.Foreground));
+                await RunningProgram.OnMainThreadAsync(() => { });
             }
             finally
             {
@@ -53,17 +54,6 @@ namespace Program.Tests.Presentation
 
             Assert.DoesNotContain(failure, unhandled);
             logger.Verify(l => l.Error(It.Is<string>(s => s.Contains(failure.Message))));
-        }
-
-        private static Task OnMainThreadAsync(Action action)
-        {
-            var done = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
-            global::Android.App.Application.SynchronizationContext.Post(_ =>
-            {
-                action();
-                done.SetResult(true);
-            }, null);
-            return done.Task;
         }
     }
 }

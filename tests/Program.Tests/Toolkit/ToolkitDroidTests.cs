@@ -1,5 +1,7 @@
 using Android.Graphics.Drawables;
 using Android.OS;
+using Google.Android.Material.TextField;
+using TalreRen.Toolkit.XF.Controls;
 using TalreRen.Toolkit.XF.Effects;
 using TalreRen.Toolkit.XF.Platforms.Droid;
 using Xamarin.Forms;
@@ -49,6 +51,33 @@ namespace Program.Tests.Toolkit
                 Application.Current = current;
                 // Nor do the platform's main thread and scheduler stay: the tests after it run Forms and ReactiveUI on
                 // their own thread.
+                Xamarin.Forms.Headless.HeadlessPlatformServices.MainThread = null;
+                ReactiveUI.RxApp.MainThreadScheduler = mainThreadScheduler;
+            }
+        }
+
+        [Fact]
+        public void AMaterialEntrysFloatingLabelTakesItsColourWhileItsTextHasTheFocus()
+        {
+            var current = Application.Current;
+            var mainThreadScheduler = ReactiveUI.RxApp.MainThreadScheduler;
+            var activity = new ToolkitActivity();
+            Initializer.Init(activity, null);
+            var entry = new MaterialEntry { PlaceholderColor = Color.Blue, FloatingLabelTextColor = Color.Red };
+            try
+            {
+                activity.Start(new Application { MainPage = new ContentPage { Content = entry } });
+                var layout = ((ViewRenderer<Entry, TextInputLayout>)Platform.GetRenderer(entry)).Control;
+                Assert.Equal(Color.Blue.ToAndroid().ToArgb(), layout.HintTextColor.DefaultColor);
+
+                layout.EditText.RequestFocus();
+
+                Assert.Equal(Color.Red.ToAndroid().ToArgb(), layout.HintTextColor.DefaultColor);
+                Assert.True(entry.IsFocused);
+            }
+            finally
+            {
+                Application.Current = current;
                 Xamarin.Forms.Headless.HeadlessPlatformServices.MainThread = null;
                 ReactiveUI.RxApp.MainThreadScheduler = mainThreadScheduler;
             }

@@ -272,7 +272,7 @@ namespace TalreRen.Toolkit.XF.Platforms.Droid.Renderers
             Control.Hint = Entry.Placeholder;
         }
 
-        protected void OnFocusChange(Android.Views.View v, bool hasFocus)
+        public void OnFocusChange(Android.Views.View v, bool hasFocus)
         {
             UpdateLeadingIconViewMode();
             UpdateTrailingIconViewMode();

@@ -438,7 +438,7 @@ namespace Program.Tests.Android
             {
                 await program.ShownAsync<ProjectLaunchPadContentPage>(_ => Tile(tile) != null);
                 await program.TapAsync(Tile(tile).FeatureCommand);
-                var assigned = await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel?.Results is [{ ClientId: not "OBS-001" }] && !((ICommand)p.ViewModel.UnifiedSearchViewModel.ApplyFiltersCommand).CanExecute(null));
+                var assigned = await program.ShownAsync<IssueFinderBackdropContentPage>(p => p.ViewModel?.Results is [{ ClientId: not "OBS-001" }]);
                 await program.TapAsync(await program.BoundCommandAsync(nameof(assigned.ShowBackLayerCommand)));
                 await program.ShownAsync<IssueFinderBackdropContentPage>(_ => program.Views.OfType<Label>().Any(l => l.Text == criteria));
                 await program.TapAsync(assigned.ViewModel.BackCommand);

@@ -1,3 +1,4 @@
+using System;
 using Android.Graphics.Drawables;
 using Android.OS;
 using Google.Android.Material.TextField;
@@ -28,23 +29,19 @@ namespace Program.Tests.Toolkit
             }
         }
 
-        [Fact]
-        public void CornerRadiusEffectShapesTheNativeViewOfTheShownPage()
+        /// <summary>
+        /// Shows the view as the page of an application the toolkit's activity loads, and runs the check on it.
+        /// </summary>
+        private static void Show(View view, Action<ToolkitActivity> check)
         {
             var current = Application.Current;
             var mainThreadScheduler = ReactiveUI.RxApp.MainThreadScheduler;
             var activity = new ToolkitActivity();
             Initializer.Init(activity, null);
-            var box = new BoxView { BackgroundColor = Color.Red };
-            box.Effects.Add(new CornerRadiusEffect());
             try
             {
-                activity.Start(new Application { MainPage = new ContentPage { Content = box } });
-                CornerRadiusEffect.SetCornerRadius(box, new CornerRadius(8));
-
-                var shape = (GradientDrawable)Platform.GetRenderer(box).View.Background;
-                Assert.Equal(activity.ToPixels(8), shape.CornerRadii[0]);
-                Assert.Equal(Color.Red.ToAndroid().ToArgb(), shape.Color.ToArgb());
+                activity.Start(new Application { MainPage = new ContentPage { Content = view } });
+                check(activity);
             }
             finally
             {
@@ -57,16 +54,26 @@ namespace Program.Tests.Toolkit
         }
 
         [Fact]
+        public void CornerRadiusEffectShapesTheNativeViewOfTheShownPage()
+        {
+            var box = new BoxView { BackgroundColor = Color.Red };
+            box.Effects.Add(new CornerRadiusEffect());
+            Show(box, activity =>
+            {
+                CornerRadiusEffect.SetCornerRadius(box, new CornerRadius(8));
+
+                var shape = (GradientDrawable)Platform.GetRenderer(box).View.Background;
+                Assert.Equal(activity.ToPixels(8), shape.CornerRadii[0]);
+                Assert.Equal(Color.Red.ToAndroid().ToArgb(), shape.Color.ToArgb());
+            });
+        }
+
+        [Fact]
         public void AMaterialEntrysFloatingLabelTakesItsColourWhileItsTextHasTheFocus()
         {
-            var current = Application.Current;
-            var mainThreadScheduler = ReactiveUI.RxApp.MainThreadScheduler;
-            var activity = new ToolkitActivity();
-            Initializer.Init(activity, null);
             var entry = new MaterialEntry { PlaceholderColor = Color.Blue, FloatingLabelTextColor = Color.Red };
-            try
+            Show(entry, _ =>
             {
-                activity.Start(new Application { MainPage = new ContentPage { Content = entry } });
                 var layout = ((ViewRenderer<Entry, TextInputLayout>)Platform.GetRenderer(entry)).Control;
                 Assert.Equal(Color.Blue.ToAndroid().ToArgb(), layout.HintTextColor.DefaultColor);
 
@@ -74,13 +81,7 @@ namespace Program.Tests.Toolkit
 
                 Assert.Equal(Color.Red.ToAndroid().ToArgb(), layout.HintTextColor.DefaultColor);
                 Assert.True(entry.IsFocused);
-            }
-            finally
-            {
-                Application.Current = current;
-                Xamarin.Forms.Headless.HeadlessPlatformServices.MainThread = null;
-                ReactiveUI.RxApp.MainThreadScheduler = mainThreadScheduler;
-            }
+            });
         }
     }
 }

@@ -22,7 +22,6 @@ namespace Program.Tests.Toolkit
             public void Start(Application application)
             {
                 OnCreate(null);
-                Initializer.Init(this, null);
                 LoadApplication(application);
                 OnStart();
                 OnResume();

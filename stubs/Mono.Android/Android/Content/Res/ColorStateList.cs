@@ -5,8 +5,8 @@ namespace Android.Content.Res
     {
         public ColorStateList(int[][] states, int[] colors)
         {
-            // As on Android, the default is the colour of the last entry after the first whose state set is empty (the
-            // catch-all), else the first colour.
+            // As on Android, the default is the colour of the last entry whose state set is empty (the catch-all), else
+            // the first colour.
             DefaultColor = colors.Length > 0 ? colors[System.Math.Max(0, System.Array.FindLastIndex(states, s => s.Length == 0))] : 0;
         }
 
